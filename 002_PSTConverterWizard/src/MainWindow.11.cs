@@ -1,0 +1,939 @@
+using System;
+using System.Windows.Forms;
+
+namespace PSTConverterWizard {
+    public partial class MainWindow : System.Windows.Forms.Form {
+        private void MigrateRawMailboxFolders()
+        {
+            try
+            {
+                string subFolder = "" + this.tbxConvSource.Text.ToString();
+                string  baseFolder1 = "";
+                int lIndex = strSourceDirectory.ToString().LastIndexOf('\\');
+                if (lIndex != -1) {baseFolder1 = strSourceDirectory.ToString().Substring(lIndex+1);}
+                subFolder = subFolder + @"/" + baseFolder1;
+                mStrDestinationFolder = subFolder;
+                
+                int baseLen = strSourceDirectory.Length;
+                
+                bool blFlatBoxFlag = true;
+
+                if (!rbn_ImpersonateUserByStoreSOAP.Checked)
+                {
+                    Aspose.Email.Clients.Exchange.WebService.IEWSClient ews = this.Client;
+                    string strParentUri = "";
+                    if(chkboxPublicFolders.Checked)
+                        strParentUri = mailboxInfo.RootUri;
+                    else
+                        strParentUri = "/root";
+                    
+                    if (chkFlatMigration.Checked)
+                    {
+	                    try
+                        {
+                            string strLoopFoldername = "";
+                            string strPrevFoldername = "";
+                            
+
+                            for (int mi = 0; mi < srcMboxFiles.Count; mi++)
+
+                            {
+                                
+                                lIndex = srcMboxFiles[mi].ToString().IndexOf('\\', baseLen);
+                                if (lIndex != -1) { 
+                                    strLoopFoldername = srcMboxFiles[mi].ToString().Substring(lIndex + 1);
+                                   
+                                    if (mi > 0)
+                                    {
+                                        if (strLoopFoldername.IndexOf(strPrevFoldername, 0) != 0)
+                                        {
+                                            blFlatBoxFlag = false;
+                                            break;
+                                        }
+                                    }
+                                    else {
+                                        strPrevFoldername = strLoopFoldername;
+                                        lIndex = strPrevFoldername.IndexOf(@"\", 0);
+                                        if (lIndex != -1)
+                                        {
+                                            strPrevFoldername = strPrevFoldername.Substring(0, lIndex);
+                                        }
+                                    }
+                                }
+
+                            }
+                        }
+                        catch { }
+                        parentFolder = ews.GetFolderInfo(strParentUri);
+                    }
+                    else {
+                      parentFolder = ews.CreateFolder(strParentUri, subFolder);
+                    }         
+                }
+
+                string strFolderName = "";
+                string strImpUserPrev = "";
+                
+                for (int m = 0; m < srcMboxFiles.Count; m++)
+                {
+                   try
+                    {
+                       bool rawInternationalizedFlag = false;
+                       if (rbn_ImpersonateUserByStoreSOAP.Checked)
+                       {
+                           #region "SOAP-ImpersonateUserByStore"
+                           if (blImpersonateByStoreFlag)
+                           {
+                               try
+                               {
+                                   rawInternationalizedFlag = true;
+                                   string strImpUser = "";
+                                   string subFolder2 = srcMboxFiles[m].ToString();
+
+                                   subFolder2 = subFolder2.Substring(strSourceDirectory.Length + 1);
+                                   lIndex = subFolder2.IndexOf('\\');
+                                   if (lIndex != -1)
+                                   {
+                                       subFolder2 = subFolder2.Substring(0, lIndex);
+
+                                   }
+
+                                   if (subFolder2 != "")
+                                   {
+                                       for (int mj = 0; mj < ivrDisplayName.Count; mj++)
+                                       {
+                                           try
+                                           {
+                                               if (subFolder2.IndexOf(ivrDisplayName[mj], 0, subFolder2.Length, System.StringComparison.OrdinalIgnoreCase) == 0)
+                                               {
+                                                   strImpUser = ivrIdentifier[mj];
+                                                   break;
+                                               }
+                                           }
+                                           catch
+                                           {
+                                           }
+                                       }
+
+
+                                       if ((strImpUser != "-1"))
+                                       {
+                                           try
+                                           {
+                                               Aspose.Email.Clients.Exchange.ExchangeMailboxInfo mailboxInfo2;
+                                               String strImpUserActual;
+
+                                               try
+                                               {
+                                                   Client.ImpersonateUser(Aspose.Email.Clients.Exchange.WebService.ItemChoice.PrimarySmtpAddress, strImpUser);
+                                                   strImpUserCurrent = strImpUser;
+                                               }
+                                               catch (Exception imex) {
+
+                                                   //Google OAUTH
+                                                   if (imex.Message.IndexOf("Invalid credentials.", 0) != -1 ||
+                                                       imex.Message.IndexOf("Server cannot process the request due to timeout.", 0) != -1 && tokenSession == "Google")
+                                                   {
+                                                       accessToken();
+                                                   }
+                                                   else {
+                                                       System.Threading.Thread.Sleep(5000);
+                                                   }
+
+                                                   Client.ImpersonateUser(Aspose.Email.Clients.Exchange.WebService.ItemChoice.PrimarySmtpAddress, strImpUser);
+                                                   strImpUserCurrent = strImpUser;
+                                               }
+
+                                               mailboxInfo2 = Client.GetMailboxInfo(strImpUser);
+                                               mailboxInfo = mailboxInfo2;
+
+                                               strImpUserActual = strImpUser;
+
+                                               if (strImpUserActual != strImpUserPrev)
+                                               {
+                                                   if (strImpUserActual.Length > 0)
+                                                   {
+                                                       try
+                                                       {
+                                                           string strLogging = "";
+                                                           strLogging = "Current user - " + "Before [ImpersonateUser] " + subFolder2;
+                                                           rtbmigrationLog(strLogging);
+                                                           strLogging = "Current user - " + "After - [ImpersonateUser]  " + strImpUserActual;
+                                                           rtbmigrationLog(strLogging);
+                                                       }
+                                                       catch { }
+                                                   }
+                                                   strFolderName = subFolder2;
+                                                   strImpUserPrev = strImpUserActual;
+                                               }
+                                           }
+                                           catch (Exception)
+                                           {
+                                               continue;
+                                           }
+
+                                       }
+                                       else
+                                       {
+                                           continue;
+                                       }
+
+
+                                       Aspose.Email.Clients.Exchange.WebService.IEWSClient ews2 = this.Client;
+                                       String strParentUri2 = "";
+                                       if (chkboxPublicFolders.Checked)
+                                           strParentUri2 = mailboxInfo.RootUri;
+                                       else
+                                           strParentUri2 = "/root";
+
+                                       if (chkFlatMigration.Checked)
+                                       {
+	                                       try
+                                           {
+
+                                               String strLoopFoldername2 = "";
+                                               String strPrevFoldername2 = "";
+                                               for (int mj = 0; mj < srcMboxFiles.Count; mj++)
+                                               {
+                                                   lIndex = srcMboxFiles[mj].ToString().IndexOf('\\', baseLen);
+                                                   if (lIndex != -1)
+                                                   {
+                                                       strLoopFoldername2 = srcMboxFiles[mj].ToString().Substring(lIndex + 1);
+                                                       if (mj > 0)
+                                                       {
+                                                           if (strLoopFoldername2.IndexOf(strPrevFoldername2, 0) != 0)
+                                                           {
+                                                               blFlatBoxFlag = false;
+                                                               break;
+                                                           }
+                                                       }
+                                                       else
+                                                       {
+                                                           strPrevFoldername2 = strLoopFoldername2;
+                                                           lIndex = strPrevFoldername2.IndexOf(@"\", 0);
+                                                           if (lIndex != -1)
+                                                           {
+                                                               strPrevFoldername2 = strPrevFoldername2.Substring(0, lIndex);
+                                                           }
+                                                       }
+                                                   }
+                                               }
+
+                                           }
+                                           catch { }
+                                           parentFolder = ews2.GetFolderInfo(strParentUri2);
+
+                                       }
+                                       else
+                                       {
+                                          ews2.FolderExists(strParentUri2, subFolder,  out parentFolder);
+                                          if(Object.ReferenceEquals(parentFolder,null))
+                                             parentFolder = ews2.CreateFolder(strParentUri2, subFolder);
+
+                                       }
+                                   }
+                                   else
+                                   {
+                                       continue;
+                                   }
+                               }
+                               catch
+                               {
+
+                               }
+
+                           }
+                           #endregion
+
+                           #region "SOAP - ImpersonateUserByBatch / Google Tenant"
+                       }
+                       else if (blImpersonateByStoreFlag & blFlatBoxFlag)
+                   {
+                       string subFolder2 = srcMboxFiles[m].ToString();
+                       subFolder2 = subFolder2.Substring(strSourceDirectory.Length + 1);
+                       lIndex = subFolder2.IndexOf('\\');
+                       if (lIndex != -1)
+                       {
+                           subFolder2 = subFolder2.Substring(0, lIndex);
+                           strFolderName = subFolder2;
+                           rawInternationalizedFlag = true;
+                       }
+
+                   } else if (!blImpersonateByStoreFlag & blFlatBoxFlag)
+                        {
+                           rawInternationalizedFlag = true;
+                       }
+                       #endregion
+
+                    try
+                       {
+                           if (this.blTransferCancelFlag == true) { break; }
+                           
+                           string  subFolderOrg = "";
+                           string  strFolderPath = "";
+                           bool emailFolderFlag = false;
+                           bool contactsFolderFlag = false;
+                           bool calenderFolderFlag = false;
+                           bool taskFolderFlag = false;
+
+                           try {
+                               strFolderPath = srcMboxFiles[m].ToString().Substring(baseLen + 1);
+                               if (strFolderPath.Length > 5)
+                               {
+                                   strFolderPath = strFolderPath.Replace(@"\winmail", "");
+                               }
+                           }
+                           catch {
+                               strFolderPath = "";
+                           }
+
+
+                           CheckFileRawLevel(srcMboxFiles[m].ToString(), ref contactsFolderFlag, ref calenderFolderFlag, ref emailFolderFlag, ref taskFolderFlag);
+                           try
+                           {
+                               string strTmpFile = srcMboxFiles[m] + @"\" + "Mail.json";
+                               if (System.IO.File.Exists(strTmpFile))
+                               {
+                                   System.IO.FileInfo fi = new System.IO.FileInfo(strTmpFile);
+                                   if (fi.Length > 200)
+                                   {
+                                       emailFolderFlag = true;
+                                   }
+                               }
+                               strTmpFile = srcMboxFiles[m] + @"\" + "Calendar.json";
+                               if (System.IO.File.Exists(strTmpFile))
+                               {
+                                   System.IO.FileInfo fi = new System.IO.FileInfo(strTmpFile);
+                                   if (fi.Length > 200)
+                                   {
+                                       calenderFolderFlag = true;
+                                   }
+                               }
+                               strTmpFile = srcMboxFiles[m] + @"\" + "Task.json";
+                               if (System.IO.File.Exists(strTmpFile))
+                               {
+                                   System.IO.FileInfo fi = new System.IO.FileInfo(strTmpFile);
+                                   if (fi.Length > 200)
+                                   {
+                                       taskFolderFlag = true;
+                                   }
+                               }
+                               strTmpFile = srcMboxFiles[m] + @"\" + "Contact.json";
+                               if (System.IO.File.Exists(strTmpFile))
+                               {
+                                   System.IO.FileInfo fi = new System.IO.FileInfo(strTmpFile);
+                                   if (fi.Length > 200)
+                                   {
+                                       contactsFolderFlag = true;
+                                   }
+                               }
+
+                           }
+                           catch
+                           {
+                           }
+                           
+                           strFolder2ndWayConverstion(ref strFolderPath);
+
+                           int ichecker = 0;
+                           lIndex = strSourceDirectory.ToString().LastIndexOf('\\');
+                           if (lIndex != -1)
+                           {
+                               do
+                               {
+                                   lIndex = strFolderPath.IndexOf('\\');
+                                   if (lIndex != -1)
+                                   {
+                                       string labelcheckrevert = strFolderPath.Substring(0, lIndex);
+                                       if(labelcheckrevert.Length>5)
+                                       {
+                                           string strLast = labelcheckrevert.Substring(labelcheckrevert.Length - 5, 5);
+                                           if (strLast == @"\winmail")
+                                               labelcheckrevert = labelcheckrevert.Replace(@"\winmail", "");
+                                       }
+                                       string strBackup = "";
+                                       if (chkboxHC.Checked)
+                                       {
+	                                       strBackup = AddSymboltoFolder(ref labelcheckrevert);
+                                       }
+                                       if(strBackup.Length > 0) labelcheckrevert = strBackup;
+
+                                       if (ichecker == 0 && chkFlatMigration.Checked)
+                                       {
+                                           labelcheckrevert = "";
+                                       }
+                                       if (subFolderOrg.Length == 0)
+                                       {
+                                           subFolderOrg = subFolderOrg + labelcheckrevert;
+                                       }
+                                       else
+                                       {
+                                           subFolderOrg = subFolderOrg + @"/" + labelcheckrevert;
+                                       }
+                                       strFolderPath = strFolderPath.Remove(0, lIndex + 1);
+                                   }
+                                   else
+                                   {
+                                       if ((strFolderPath.ToLower().EndsWith("inbox")
+                                           || strFolderPath.ToLower().EndsWith(".inbox")
+                                           || strFolderPath.ToLower().EndsWith(".notes")
+                                           || strFolderPath.ToLower().EndsWith(".sent")
+                                           || strFolderPath.ToLower().EndsWith(".deleted")
+                                           || strFolderPath.ToLower().EndsWith(".journal")
+                                           || strFolderPath.ToLower().EndsWith(".drafts")
+                                           || strFolderPath.ToLower().EndsWith(".outbox")
+                                           || strFolderPath.ToLower().EndsWith(".sent_items")
+                                           || strFolderPath.ToLower().EndsWith(".junk-e-mail")
+                                           || strFolderPath.ToLower().EndsWith("junk-e-mail")
+                                           || strFolderPath.ToLower().EndsWith("notes")) || contactsFolderFlag || calenderFolderFlag || taskFolderFlag)
+                                       {
+                                           string strLast = strFolderPath;
+                                           if (subFolderOrg.Length == 0)
+                                           {
+                                               subFolderOrg = subFolderOrg + strLast;
+                                           }
+                                           else
+                                           {
+                                               subFolderOrg = subFolderOrg + @"/" + strLast;
+                                           }
+
+                                           if (strLast.ToLower().EndsWith("inbox")
+                                               || strLast.ToLower().EndsWith(".inbox")
+                                               || strLast.ToLower().EndsWith(".notes")
+                                               || strLast.ToLower().EndsWith(".sent")
+                                               || strLast.ToLower().EndsWith(".deleted")
+                                               || strLast.ToLower().EndsWith(".journal"))
+                                           {
+                                               contactsFolderFlag = true;
+                                           }
+                                           else if (strLast.ToLower().EndsWith(".drafts")
+                                             || strLast.ToLower().EndsWith(".outbox")
+                                             || strLast.ToLower().EndsWith(".sent_items")
+                                             || strLast.ToLower().EndsWith(".junk-e-mail"))
+                                           {
+                                               calenderFolderFlag = true;
+                                           }
+                                       }
+
+                                       break;
+                                   }
+                                   ichecker = ichecker + 1;
+                               } while (lIndex != -1);
+
+                           }
+
+                           strFolder2ndWayConverstion(ref subFolderOrg);
+
+                            mStrLatestFolderH = subFolderOrg;
+
+                           Aspose.Email.Clients.Exchange.ExchangeFolderInfo subFolder1 = new Aspose.Email.Clients.Exchange.ExchangeFolderInfo();
+                           strBackupFolderName = subFolderOrg;
+                           strBackupLabel = strFolderName;
+                           strBackupBlankFlatFlag = rawInternationalizedFlag;
+                           strBackupContactFolder = contactsFolderFlag;
+                           strBackupCalenderFolder = calenderFolderFlag;
+                           strBackupTaskFolder = taskFolderFlag;
+                           
+                           bool callAgain =true;
+                           int insideCounter = 0;
+
+                           while (callAgain)
+                           {
+                               callAgain = false;
+                               insideCounter = insideCounter + 1;
+                               if (insideCounter > 2) break;
+                          
+                               
+                               try {
+                                  if (chkFlatMigration.Checked) {
+                                     string strLabel1 = "Email/";
+                                       string strLabel2 = "_Contacts/";
+                                       string strLabel3 = "_Calendar/";
+                                       string strLabel4 = "_ExtraCalendar/";
+                                       string strLabel5 = "_Tasks/";
+                                       string strLabel6 = "Inbox/";
+                                       string strLabel7 = "Sent_Items/";
+
+                                       if (chkboxHC.Checked)
+                                       {
+
+	                                       AddSymboltoFolderE(ref strLabel1, ref strLabel2, ref strLabel3, ref strLabel4, ref strLabel5, ref strLabel6, ref strLabel7);
+                                       }
+                                   
+                                       try
+                                       {
+                                            string strSrcFMigration = subFolderOrg;
+                                         
+                                            
+                                            lIndex = strSrcFMigration.IndexOf('\\');
+                                            if (strSrcFMigration.ToLower().StartsWith("inbox") && lIndex == -1)
+                                            {
+                                                //Notes
+                                                subFolder1 = Client.GetFolderInfo(mailboxInfo.NotesUri);
+                                            }
+                                            else if (taskFolderFlag)
+                                            {
+                                                //Task
+                                                strSrcFMigration = subFolderOrg;
+                                                lIndex = strSrcFMigration.IndexOf('\\');
+                                                if (lIndex == -1)
+                                                {
+                                                    subFolder1 = Client.GetFolderInfo(mailboxInfo.TasksUri);
+                                                }
+                                                else
+                                                {
+                                                    while (lIndex != -1)
+                                                    {
+                                                        lIndex = strSrcFMigration.IndexOf('\\');
+                                                        if (lIndex != -1)
+                                                        {
+                                                            string strFirstFolder1 = strSrcFMigration.Substring(0, lIndex);
+                                                            bool subFolderExist = Client.FolderExists(mailboxInfo.RootUri, strFirstFolder1, out subFolder1);
+                                                            if (Object.ReferenceEquals(subFolder1, null)) { subFolder1 = Client.CreateFolder(mailboxInfo.RootUri, strFirstFolder1, Aspose.Email.Clients.Exchange.ExchangeFolderType.Task); }
+                                                            strSrcFMigration = strSrcFMigration.Remove(0, lIndex + 1);
+                                                        }
+                                                        else
+                                                        {
+                                                            if (Object.ReferenceEquals(subFolder1.Uri, null))
+                                                            {
+                                                                bool subFolderExist = Client.FolderExists(mailboxInfo.RootUri, strSrcFMigration, out subFolder1);
+                                                                if (Object.ReferenceEquals(subFolder1, null)) { subFolder1 = Client.CreateFolder(mailboxInfo.RootUri, strSrcFMigration, Aspose.Email.Clients.Exchange.ExchangeFolderType.Task); }
+                                                            }
+                                                            else
+                                                            {
+                                                                string strSubUri1 = subFolder1.Uri;
+                                                                bool subFolderExist = Client.FolderExists(strSubUri1, strSrcFMigration, out subFolder1);
+                                                                if (Object.ReferenceEquals(subFolder1, null)) { subFolder1 = Client.CreateFolder(strSubUri1, strSrcFMigration, Aspose.Email.Clients.Exchange.ExchangeFolderType.Task); }
+                                                            }
+
+                                                            break;
+                                                        }
+                                                    }
+                                                }
+                                            }
+                                            else if (strSrcFMigration.ToLower().StartsWith(".inbox") && lIndex == -1)
+                                            {
+                                                //Inbox
+                                                subFolder1 = Client.GetFolderInfo(mailboxInfo.InboxUri);
+                                            }
+                                            else if (strSrcFMigration.ToLower().StartsWith("winmail") && lIndex == -1)
+                                            {
+                                                //Deleted
+                                                subFolder1 = Client.GetFolderInfo(mailboxInfo.DeletedItemsUri);
+                                            }
+                                            else if (strSrcFMigration.ToLower().StartsWith(".deleted") && lIndex == -1)
+                                            {
+                                                //Drafts
+                                                subFolder1 = Client.GetFolderInfo(mailboxInfo.DraftsUri);
+                                            }
+                                            else if (strSrcFMigration.ToLower().StartsWith(".drafts") && lIndex == -1 || strSrcFMigration.ToLower().StartsWith(".sent") && lIndex == -1)
+                                            {
+                                                //Sent
+                                                subFolder1 = Client.GetFolderInfo(mailboxInfo.SentItemsUri);
+                                            }
+                                            else if (strSrcFMigration.ToLower().StartsWith(".outbox") && lIndex == -1)
+                                            {
+                                                //outbox
+                                                subFolder1 = Client.GetFolderInfo(mailboxInfo.OutboxUri);
+                                            }
+                                            else if (strSrcFMigration.ToLower().StartsWith(".journal") && lIndex == -1)
+                                            {
+                                                //Journal
+                                                subFolder1 = Client.GetFolderInfo(mailboxInfo.JournalUri);
+                                            }
+                                            else if (calenderFolderFlag)
+                                            {
+                                                //Calendar
+                                                strSrcFMigration = subFolderOrg;
+                                                lIndex = strSrcFMigration.IndexOf('\\');
+                                                if (lIndex == -1)
+                                                {
+                                                    subFolder1 = Client.GetFolderInfo(mailboxInfo.CalendarUri);
+                                                }
+                                                else
+                                                {
+                                                    while (lIndex != -1)
+                                                    {
+                                                        lIndex = strSrcFMigration.IndexOf('\\');
+                                                        if (lIndex != -1)
+                                                        {
+                                                            string strFirstFolder1 = strSrcFMigration.Substring(0, lIndex);
+                                                            bool subFolderExist = Client.FolderExists(mailboxInfo.RootUri, strFirstFolder1, out subFolder1);
+                                                            if (Object.ReferenceEquals(subFolder1, null)) { subFolder1 = Client.CreateFolder(mailboxInfo.RootUri, strFirstFolder1, Aspose.Email.Clients.Exchange.ExchangeFolderType.Appointment); }
+                                                            strSrcFMigration = strSrcFMigration.Remove(0, lIndex + 1);
+                                                        }
+                                                        else
+                                                        {
+                                                            if (Object.ReferenceEquals(subFolder1.Uri, null))
+                                                            {
+                                                                bool subFolderExist = Client.FolderExists(mailboxInfo.RootUri, strSrcFMigration, out subFolder1);
+                                                                if (Object.ReferenceEquals(subFolder1, null)) { subFolder1 = Client.CreateFolder(mailboxInfo.RootUri, strSrcFMigration, Aspose.Email.Clients.Exchange.ExchangeFolderType.Appointment); }
+                                                            }
+                                                            else
+                                                            {
+                                                                string strSubUri1 = subFolder1.Uri;
+                                                                bool subFolderExist = Client.FolderExists(strSubUri1, strSrcFMigration, out subFolder1);
+                                                                if (Object.ReferenceEquals(subFolder1, null)) { subFolder1 = Client.CreateFolder(strSubUri1, strSrcFMigration, Aspose.Email.Clients.Exchange.ExchangeFolderType.Appointment); }
+                                                            }
+
+                                                            break;
+                                                        }
+                                                    }
+                                                }
+                                            }
+                                            else if (contactsFolderFlag)
+                                            {
+                                                //Contacts
+                                                strSrcFMigration = subFolderOrg;
+                                                lIndex = strSrcFMigration.IndexOf('\\');
+                                                if (lIndex == -1)
+                                                {
+                                                    subFolder1 = Client.GetFolderInfo(mailboxInfo.ContactsUri);
+                                                }
+                                                else
+                                                {
+                                                    while (lIndex != -1)
+                                                    {
+                                                        lIndex = strSrcFMigration.IndexOf('\\');
+                                                        if (lIndex != -1)
+                                                        {
+                                                            string strFirstFolder1 = strSrcFMigration.Substring(0, lIndex);
+                                                            bool subFolderExist = Client.FolderExists(mailboxInfo.RootUri, strFirstFolder1, out subFolder1);
+                                                            if (Object.ReferenceEquals(subFolder1, null)) { subFolder1 = Client.CreateFolder(mailboxInfo.RootUri, strFirstFolder1, Aspose.Email.Clients.Exchange.ExchangeFolderType.Contact); }
+                                                            strSrcFMigration = strSrcFMigration.Remove(0, lIndex + 1);
+                                                        }
+                                                        else
+                                                        {
+                                                            if (Object.ReferenceEquals(subFolder1.Uri, null))
+                                                            {
+                                                                bool subFolderExist = Client.FolderExists(mailboxInfo.RootUri, strSrcFMigration, out subFolder1);
+                                                                if (Object.ReferenceEquals(subFolder1, null)) { subFolder1 = Client.CreateFolder(mailboxInfo.RootUri, strSrcFMigration, Aspose.Email.Clients.Exchange.ExchangeFolderType.Contact); }
+                                                            }
+                                                            else
+                                                            {
+                                                                string strSubUri1 = subFolder1.Uri;
+                                                                bool subFolderExist = Client.FolderExists(strSubUri1, strSrcFMigration, out subFolder1);
+                                                                if (Object.ReferenceEquals(subFolder1, null)) { subFolder1 = Client.CreateFolder(strSubUri1, strSrcFMigration, Aspose.Email.Clients.Exchange.ExchangeFolderType.Contact); }
+                                                            }
+
+                                                            break;
+                                                        }
+                                                    }
+                                                }
+                                            }
+                                            else
+                                            {
+
+                                                if (strSrcFMigration.IndexOf(@"_Contacts/", StringComparison.OrdinalIgnoreCase) == 0)
+                                                {
+                                                    int lIndex2 = strSrcFMigration.IndexOf("0/", StringComparison.OrdinalIgnoreCase);
+                                                    if (lIndex2 != -1)
+                                                    {
+                                                        strSrcFMigration = strSrcFMigration.Remove(lIndex2, 8);
+
+                                                    }
+
+                                                    string strTargetPlace = strSrcFMigration.Replace("/", @"\");
+
+                                                    bool subFolderExist = Client.FolderExists(@"/root", strTargetPlace, out subFolder1);
+                                                    if (Object.ReferenceEquals(subFolder1, null)) subFolder1 = Client.CreateFolder(@"/root", strTargetPlace);
+                                                }
+                                                else if (strSrcFMigration.IndexOf(@"_Calendar/", StringComparison.OrdinalIgnoreCase) == 0)
+                                                {
+                                                    int lIndex2 = strSrcFMigration.IndexOf("1/", StringComparison.OrdinalIgnoreCase);
+                                                    if (lIndex2 != -1)
+                                                    {
+                                                        strSrcFMigration = strSrcFMigration.Remove(lIndex2, 6);
+                                                    }
+                                                    string strTargetPlace = strSrcFMigration.Replace("/", @"\");
+
+
+                                                    bool subFolderExist = Client.FolderExists(mailboxInfo.NotesUri, strTargetPlace, out subFolder1);
+                                                    if (Object.ReferenceEquals(subFolder1, null)) subFolder1 = Client.CreateFolder(mailboxInfo.NotesUri, strTargetPlace);
+                                                }
+                                                else if (strSrcFMigration.IndexOf(@"_ExtraCalendar/", StringComparison.OrdinalIgnoreCase) == 0)
+                                                {
+                                                    int lIndex2 = strSrcFMigration.IndexOf("2/", StringComparison.OrdinalIgnoreCase);
+                                                    if (lIndex2 != -1)
+                                                    {
+                                                        strSrcFMigration = strSrcFMigration.Remove(lIndex2, 6);
+                                                    }
+                                                    string strTargetPlace = strSrcFMigration.Replace("/", @"\");
+
+                                                    bool subFolderExist = Client.FolderExists(mailboxInfo.TasksUri, strTargetPlace, out subFolder1);
+                                                    if (Object.ReferenceEquals(subFolder1, null)) subFolder1 = Client.CreateFolder(mailboxInfo.TasksUri, strTargetPlace);
+                                                }
+                                                else if (strSrcFMigration.IndexOf(@"_Contacts/", StringComparison.OrdinalIgnoreCase) == 0 || strSrcFMigration.IndexOf(strLabel2 + @"\", StringComparison.OrdinalIgnoreCase) == 0)
+                                                {
+                                                    int lIndex2 = strSrcFMigration.IndexOf(strLabel2 + @"\", StringComparison.OrdinalIgnoreCase);
+                                                    if (lIndex2 != -1)
+                                                    {
+                                                        strSrcFMigration = strSrcFMigration.Remove(lIndex2, strLabel2.Length + 1);
+                                                    }
+                                                    string strTargetPlace = strSrcFMigration.Replace("/", @"\");
+
+                                                    bool subFolderExist = Client.FolderExists(mailboxInfo.InboxUri, strTargetPlace, out subFolder1);
+                                                    if (Object.ReferenceEquals(subFolder1, null)) subFolder1 = Client.CreateFolder(mailboxInfo.InboxUri, strTargetPlace);
+                                                }
+                                                else if (strSrcFMigration.IndexOf(@"_Calendar/", StringComparison.OrdinalIgnoreCase) == 0 || strSrcFMigration.IndexOf(strLabel1 + @"\", StringComparison.OrdinalIgnoreCase) == 0)
+                                                {
+                                                    int lIndex2 = strSrcFMigration.IndexOf(strLabel1 + @"\", StringComparison.OrdinalIgnoreCase);
+                                                    if (lIndex2 != -1)
+                                                    {
+                                                        strSrcFMigration = strSrcFMigration.Remove(lIndex2, strLabel1.Length + 1);
+                                                    }
+
+                                                    lIndex2 = strSrcFMigration.IndexOf(@"_Calendar/", StringComparison.OrdinalIgnoreCase);
+                                                    if (lIndex2 != -1)
+                                                    {
+                                                        strSrcFMigration = strSrcFMigration.Remove(lIndex2, 14);
+                                                    }
+                                                    string strTargetPlace = strSrcFMigration.Replace("/", @"\");
+
+                                                    bool subFolderExist = Client.FolderExists(mailboxInfo.DeletedItemsUri, strTargetPlace, out subFolder1);
+                                                    if (Object.ReferenceEquals(subFolder1, null)) subFolder1 = Client.CreateFolder(mailboxInfo.DeletedItemsUri, strTargetPlace);
+
+                                                }
+                                                else if (strSrcFMigration.IndexOf(@"_Tasks/", StringComparison.OrdinalIgnoreCase) == 0 || strSrcFMigration.IndexOf(strLabel4 + @"\", StringComparison.OrdinalIgnoreCase) == 0)
+                                                {
+                                                    int lIndex2 = strSrcFMigration.IndexOf(strLabel4 + @"\", StringComparison.OrdinalIgnoreCase);
+                                                    if (lIndex2 != -1)
+                                                    {
+                                                        strSrcFMigration = strSrcFMigration.Remove(lIndex2, strLabel4.Length + 1);
+                                                    }
+
+                                                    lIndex2 = strSrcFMigration.IndexOf(@"_Tasks/", StringComparison.OrdinalIgnoreCase);
+                                                    if (lIndex2 != -1)
+                                                    {
+                                                        strSrcFMigration = strSrcFMigration.Remove(lIndex2, 7);
+                                                    }
+                                                    string strTargetPlace = strSrcFMigration.Replace("/", @"\");
+
+                                                    bool subFolderExist = Client.FolderExists(mailboxInfo.DraftsUri, strTargetPlace, out subFolder1);
+                                                    if (Object.ReferenceEquals(subFolder1, null)) subFolder1 = Client.CreateFolder(mailboxInfo.DraftsUri, strTargetPlace);
+                                                }
+                                                else if (strSrcFMigration.IndexOf(@"Email/", StringComparison.OrdinalIgnoreCase) == 0 || strSrcFMigration.IndexOf(@"operatorinbox/", StringComparison.OrdinalIgnoreCase) == 0 || strSrcFMigration.IndexOf(strLabel5 + @"\", StringComparison.OrdinalIgnoreCase) == 0)
+                                                {
+                                                    int lIndex2 = strSrcFMigration.IndexOf(strLabel5 + @"\", StringComparison.OrdinalIgnoreCase);
+                                                    if (lIndex2 != -1)
+                                                    {
+                                                        strSrcFMigration = strSrcFMigration.Remove(lIndex2, strLabel5.Length + 1);
+                                                    }
+
+                                                    lIndex2 = strSrcFMigration.IndexOf(@"_Email/", StringComparison.OrdinalIgnoreCase);
+                                                    if (lIndex2 != -1)
+                                                    {
+                                                        strSrcFMigration = strSrcFMigration.Remove(lIndex2, 11);
+                                                    }
+
+                                                    lIndex2 = strSrcFMigration.IndexOf(@"operatorinbox/", StringComparison.OrdinalIgnoreCase);
+                                                    if (lIndex2 != -1)
+                                                    {
+                                                        strSrcFMigration = strSrcFMigration.Remove(lIndex2, 5);
+                                                    }
+                                                    string strTargetPlace = strSrcFMigration.Replace("/", @"\");
+                                                    bool subFolderExist = Client.FolderExists(mailboxInfo.SentItemsUri, strTargetPlace, out subFolder1);
+                                                    if (Object.ReferenceEquals(subFolder1, null)) subFolder1 = Client.CreateFolder(mailboxInfo.SentItemsUri, strTargetPlace);
+                                                }
+                                                else if (strSrcFMigration.IndexOf(@"Sent_Items/", StringComparison.OrdinalIgnoreCase) == 0)
+                                                {
+                                                    int lIndex2 = strSrcFMigration.IndexOf(@"Sent_Items/", StringComparison.OrdinalIgnoreCase);
+                                                    if (lIndex2 != -1)
+                                                    {
+                                                        strSrcFMigration = strSrcFMigration.Remove(lIndex2, 7);
+                                                    }
+
+                                                    string strTargetPlace = strSrcFMigration.Replace("/", @"\");
+
+                                                    bool subFolderExist = Client.FolderExists(mailboxInfo.OutboxUri, strTargetPlace, out subFolder1);
+                                                    if (Object.ReferenceEquals(subFolder1, null)) subFolder1 = Client.CreateFolder(mailboxInfo.OutboxUri, strTargetPlace);
+                                                }
+                                                else if (strSrcFMigration.IndexOf(@"Notes/", StringComparison.OrdinalIgnoreCase) == 0)
+                                                {
+                                                    int lIndex2 = strSrcFMigration.IndexOf(@"Notes/", StringComparison.OrdinalIgnoreCase);
+                                                    if (lIndex2 != -1)
+                                                    {
+                                                        strSrcFMigration = strSrcFMigration.Remove(lIndex2, 8);
+                                                    }
+                                                    string strTargetPlace = strSrcFMigration.Replace("/", @"\");
+
+                                                    bool subFolderExist = Client.FolderExists(mailboxInfo.JournalUri, strTargetPlace, out subFolder1);
+                                                    if (Object.ReferenceEquals(subFolder1, null)) subFolder1 = Client.CreateFolder(mailboxInfo.JournalUri, strTargetPlace);
+                                                }
+                                                else if (strSrcFMigration.IndexOf(@"Junk/", StringComparison.OrdinalIgnoreCase) == 0)
+                                                {
+                                                    int lIndex2 = strSrcFMigration.IndexOf(@"junk/", StringComparison.OrdinalIgnoreCase);
+                                                    if (lIndex2 != -1)
+                                                    {
+                                                        strSrcFMigration = strSrcFMigration.Remove(lIndex2, 12);
+                                                    }
+                                                    string strTargetPlace = strSrcFMigration.Replace("/", @"\");
+
+                                                    bool subFolderExist = Client.FolderExists(mailboxInfo.JunkeMailsUri, strTargetPlace, out subFolder1);
+                                                    if (Object.ReferenceEquals(subFolder1, null)) subFolder1 = Client.CreateFolder(mailboxInfo.JunkeMailsUri, strTargetPlace);
+                                                }
+                                                else
+                                                {
+                                                    string strNewFolderPath1 = strSrcFMigration.Replace("/", @"\");
+                                                    try
+                                                    {
+                                                        bool subFolderExist = Client.FolderExists(mailboxInfo.RootUri, strNewFolderPath1, out subFolder1);
+                                                        if (Object.ReferenceEquals(subFolder1, null)) subFolder1 = Client.CreateFolder(mailboxInfo.RootUri, strNewFolderPath1);
+                                                    }
+                                                    catch (Exception)
+                                                    {
+                                                       
+                                                        bool subFolderExist = Client.FolderExists(mailboxInfo.RootUri, strUnreadableFolderName, out subFolder1);
+                                                        if (Object.ReferenceEquals(subFolder1, null)) subFolder1 = Client.CreateFolder(mailboxInfo.RootUri, strUnreadableFolderName);
+                                                    }
+                                                }
+
+                                            }
+                                        }
+                                       catch (Exception ers)
+                                        {
+                                            if (ers.Message.IndexOf("Invalid credentials.", 0) != -1 ||
+                                                ers.Message.IndexOf("Server cannot process the request due to timeout.", 0) != -1 && tokenSession == "Google")
+                                            {
+                                                callAgain = true;
+                                                CreateFolderAfterReconnect(11, strImpUserCurrent, ref subFolder1, strBackupFolderName, strBackupLabel, strBackupBlankFlatFlag, strBackupContactFolder, strBackupCalenderFolder, strBackupEmailFolder, strBackupTaskFolder, strBackupEMLFlag);
+                                            }
+                                            else {
+                                                callAgain = true;
+                                                System.Threading.Thread.Sleep(5000); }
+                                        }
+
+                                    }
+                                  else
+                                    {
+                                       
+                                        if (contactsFolderFlag)
+                                        {
+                                            string subHierFix = subFolderOrg.Replace("/", @"\");
+                                            string subHierFixAct = mStrDestinationFolder + @"\" + subHierFix;
+                                            Client.UseSlashAsFolderSeparator = false;
+                                            subFolder1 = Client.CreateFolder(mailboxInfo.ContactsUri, subHierFixAct, Aspose.Email.Clients.Exchange.ExchangeFolderType.Contact);
+                                            Client.UseSlashAsFolderSeparator = true;
+                                        }
+                                        else if (calenderFolderFlag)
+                                        {
+                                            string subHierFix = subFolderOrg.Replace("/", @"\");
+                                            string subHierFixAct = mStrDestinationFolder + @"\" + subHierFix;
+                                            Client.UseSlashAsFolderSeparator = false;
+                                            subFolder1 = Client.CreateFolder(mailboxInfo.CalendarUri, subHierFixAct, Aspose.Email.Clients.Exchange.ExchangeFolderType.Appointment);
+                                            Client.UseSlashAsFolderSeparator = true;
+                                        }
+                                        else if (taskFolderFlag)
+                                        {
+                                            string subHierFix = subFolderOrg.Replace("/", @"\");
+                                            string subHierFixAct = mStrDestinationFolder + @"\" + subHierFix;
+                                            Client.UseSlashAsFolderSeparator = false;
+                                            subFolder1 = Client.CreateFolder(mailboxInfo.TasksUri, subHierFixAct, Aspose.Email.Clients.Exchange.ExchangeFolderType.Task);
+                                            Client.UseSlashAsFolderSeparator = true;
+                                        }
+                                        else if (emailFolderFlag)
+                                        {
+                                            string subHierFix = subFolderOrg.Replace("/", @"\");
+                                            string subHierFixAct = mStrDestinationFolder + @"\" + subHierFix;
+                                            Client.UseSlashAsFolderSeparator = false;
+                                            subFolder1 = Client.CreateFolder(mailboxInfo.NotesUri, subHierFixAct, Aspose.Email.Clients.Exchange.ExchangeFolderType.SmartFolder);
+                                            Client.UseSlashAsFolderSeparator = true;
+
+                                        }
+                                        else
+                                        {
+                                            string subHierFix = subFolderOrg.Replace("/", @"\");
+                                            string subHierFixAct = mStrDestinationFolder + @"\" + subHierFix;
+                                            string strParentUri2 = "";
+                                            if (chkboxPublicFolders.Checked)
+                                                strParentUri2 = mailboxInfo.RootUri;
+                                            else
+                                                strParentUri2 = "/root";
+                                            subFolder1 = Client.CreateFolder(strParentUri2, subHierFixAct);
+                                        }
+
+                                    }
+                               }
+                                catch (Exception ersn)
+                               {
+                                   if (ersn.Message.IndexOf("Invalid credentials.", 0) != -1 ||
+                                            ersn.Message.IndexOf("Server cannot process the request due to timeout.", 0) != -1 && tokenSession == "Google")
+                                    {
+                                       callAgain = true;
+                                       CreateFolderAfterReconnect(11, strImpUserCurrent, ref subFolder1, strBackupFolderName, strBackupLabel, strBackupBlankFlatFlag, strBackupContactFolder, strBackupCalenderFolder, strBackupEmailFolder, strBackupTaskFolder, strBackupEMLFlag);
+                                    }
+                                    else {
+                                       callAgain = true;
+                                       System.Threading.Thread.Sleep(5000);
+                                   }
+                               }
+                           }
+                            ReadFolderStructure(m, 11, null, null,null, subFolderOrg, srcMboxFiles[m].ToString(), "", null, null, null, subFolder1);
+                       }
+                       catch { }
+                       
+                   }
+                   catch
+                   {
+                   }
+                }
+
+                string strCompletedMsg;
+                if (blTransferCancelFlag)
+                    strCompletedMsg = "Total no. of PST files - EML conversion files completed";
+                else
+                    strCompletedMsg = "Total no. of PST files - Migration Completed";
+                
+                string strPSTPath = tbxConvSource.Text.Trim();
+                if (chkFlatMigration.Checked)
+                    strPSTPath = "";
+                strCompletedMsg = strCompletedMsg + "\n\n" + strPSTPath;
+
+                
+                try
+                {
+                    string strLoggA = "\n####  PST Migration Completed ####" + strPSTPath;
+                    rtbmigrationLog(strLoggA);
+                    if (blLogCurrentUser)
+                    {
+                        strLoggA = "Current user - " + gsrCurrUserName;
+                        rtbmigrationLog(strLoggA);
+                    }
+                    if (blTransferCancelFlag)
+                        rtbmigrationLog("*EML file Conversion Completed*");
+                    else
+                        rtbmigrationLog("**Migration Completed**");
+                }
+                catch { }
+
+                OpenLogFile();
+
+                
+                DialogResult dlgThreeway = TopMostMessageBox.Show(strCompletedMsg, strProductTitle);
+
+                if (gblProdExeMessageRequired)
+                {
+                    if (blFullTrialSaving)
+                        strCompletedMsg = "### THIS IS AN 'EVAL' MIGRATION WIZARD LICENSE VERSION! ###\n\nThe environment supports limited data only per migration. Kindly refer to the following Fabrikam 'Gold' Migration Wizard Version if you want to migrate your unlimited PST data into Exchange, Office 365, IMAP Accounts.\n\n          https://migration-wizard.example/exchange-pst-to-exchange-server-migration-wizard.html\n\nDownload the above Exchange migration tool for Exchange, Office 365, IMAP if you need unlimited migration. DemoReports with LOG files will be generated using eval version.";
+                    else
+                        strCompletedMsg = "Thanks for using the Respective Exchange or Office 365 or IMAP Migrator Tool!\n\n### THIS IS A TRIAL VERSION! ###\n\nThe trial software lacks many of the features available in the sfull (paid) version. If you wish to see the complete functioning of product and export the PST emails. You can demo export the PST emails (approx 72% of PST emails can export using demo version). Unlock full PST to Exchange, Office 365, IMAP Account. Following are some of the key features\n\nTo buy products, compare pricing and license options, go to the product page - https://migration-wizard.example/exchange-pst-to-exchange-server-migration-wizard.html\n\nDemoReports with LOG files will be generated using eval version. Migration completed";
+                    
+                    dlgThreeway = TopMostMessageBox.Show(strCompletedMsg, strProductTitle);
+                }
+
+                String strFullPath1 = strInstallationPath + "DemoReports";
+                if(System.IO.File.Exists(strFullPath1))
+                {
+                    System.Diagnostics.Process dsrrface = System.Diagnostics.Process.Start("explorer.exe", strFullPath1);
+                }
+                
+            }
+            catch (Exception ex)
+            {
+                DialogResult dlgThreeway = MessageBox.Show(ex.Message);
+                OpenLogFile();
+            }
+
+        }
+    }
+}

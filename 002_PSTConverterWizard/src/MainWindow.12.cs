@@ -1,0 +1,941 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using System.Threading.Tasks;
+using System.IO;
+using System.Diagnostics;
+using Microsoft.Win32;
+using System.Runtime.InteropServices;
+using Aspose.Email.Clients.Exchange.WebService;
+using Aspose.Email.Mapi;
+using Aspose.Email;
+using Aspose.Email.Clients;
+using Aspose.Email.Clients.Exchange;
+
+namespace PSTConverterWizard
+{
+    public partial class MainWindow : Form
+    {
+        private void MoveToExchangeEx()
+        {
+            try
+            {
+                string rootfolder = string.Concat(this.txtimportfolder.Text.ToString());
+                string folder_name = string.Empty;
+                int k = this.strSourceDirectory.ToString().LastIndexOf('\\');
+                if (k != -1)
+                {
+                    folder_name = this.strSourceDirectory.ToString().Substring((k + 1));
+                }
+                rootfolder = rootfolder + "_&_" + folder_name;
+                this.strRootFolder = rootfolder;
+
+                int dircount = this.strSourceDirectory.Length;
+
+                bool istrue = true;
+
+                #region "MoveToExchange ASPOSE"
+                if ((this.chkaspose.Checked == false))
+                {
+                    #region "create rootfolder"
+
+                    IEWSClient ewsClient = this.Client;
+
+                    String rootfolderpath = string.Empty;
+                    if (this.rbtexchangeroot.Checked)
+                    {
+                        rootfolderpath = this.MailboxInfo.RootUri;
+                    }
+                    else
+                    {
+                        rootfolderpath = @"\Privatefolders";
+                    }
+
+
+
+                    if (this.rdbappendfile.Checked)
+                    {
+                        try
+                        {
+                            string strpos1 = string.Empty;
+                            string strprev = string.Empty;
+                            for (int i = 0; (i
+                                        <= (this.srcMboxFiles.Count - 1)); i++)
+                            {
+                                k = this.srcMboxFiles[i].ToString().IndexOf('\\', dircount);
+                                if ((k != -1))
+                                {
+                                    strpos1 = this.srcMboxFiles[i].ToString().Substring((k + 1));
+                                    if ((i > 0))
+                                    {
+                                        if ((strpos1.IndexOf(strprev, 0) != 0))
+                                        {
+                                            istrue = false;
+
+                                            break;
+                                        }
+                                    }
+                                    else
+                                    {
+                                        strprev = strpos1;
+                                        k = strprev.IndexOf(@"\", 0);
+                                        if ((k != -1))
+                                        {
+                                            strprev = strprev.Substring(0, k);
+                                        }
+                                    }
+                                }
+
+                            }
+                        }
+                        catch (Exception ex)
+                        {
+                        }
+                        this.rootfolder = ewsClient.GetFolderInfo(rootfolderpath);
+                    }
+                    else
+                    {
+                        this.rootfolder = ewsClient.CreateFolder(rootfolderpath, rootfolder);
+                    }
+
+                    #endregion
+                }
+                #endregion
+
+                string previoususername = string.Empty;
+                bool boolusernamecheck = false;
+                string folder_namecheck = string.Empty;
+                string strdupusername = string.Empty;
+                for (int i = 0; (i
+                            <= (this.srcMboxFiles.Count - 1)); i++)
+                {
+                    try
+                    {
+
+                        bool baddfolder = false;
+                        if (this.chkaspose.Checked == true)
+                        {
+                            if (blnpaid == true)
+                            {
+                                try
+                                {
+
+                                    baddfolder = true;
+                                    string strusername_check = string.Empty;
+                                    string strfilename_ = this.srcMboxFiles[i].ToString();
+                                    strfilename_ = strfilename_.Substring(((this.strSourceDirectory.Length + 1)));
+                                    k = strfilename_.IndexOf('\\');
+                                    if (k != -1)
+                                    {
+                                        strfilename_ = strfilename_.Substring(0, (k));
+                                    }
+                                    if ((strfilename_ == ""))
+                                    {
+                                        continue;
+                                    }
+                                    for (int s = 0; (s
+                                                <= (this.AccountList.Count - 1)); s++)
+                                    {
+                                        try
+                                        {
+                                            if (strfilename_.IndexOf(this.AccountList[s], 0, (strfilename_.Length), StringComparison.OrdinalIgnoreCase) == 0)
+                                            {
+                                                strusername_check = this.impersonationUserList[s];
+
+                                                break;
+                                            }
+                                        }
+                                        catch
+                                        {
+                                        }
+                                    }
+                                    if ((strusername_check != @"info@mailhost.example"))
+                                    {
+                                        try
+                                        {
+                                            try
+                                            {
+                                                Client.ImpersonateUser(ItemChoice.SmtpAddress, strusername_check);
+                                            }
+                                            catch (Exception ex)
+                                            {
+                                            }
+                                            ExchangeMailboxInfo mailInfo = Client.GetMailboxInfo(strusername_check);
+                                            this.MailboxInfo = mailInfo;
+                                            String Value = strusername_check;
+                                            if ((Value != previoususername))
+                                            {
+                                                if (Value.Length > 0)
+                                                {
+                                                    try
+                                                    {
+                                                        string msg1 = string.Empty;
+                                                        msg1 = "folder Name" + ":- " + strfilename_;
+                                                        WriteIDLog(msg1);
+                                                        msg1 = "Email " + ":- " + Value;
+                                                        WriteIDLog(msg1);
+                                                    }
+                                                    catch
+                                                    {
+                                                    }
+                                                }
+                                                strdupusername = strfilename_;
+                                                previoususername = Value;
+                                            }
+                                        }
+                                        catch (Exception ex)
+                                        {
+                                            continue;
+                                        }
+                                    }
+                                    else
+                                    {
+                                        continue;
+                                    }
+
+
+                                    IEWSClient ewsClient = this.Client;
+
+                                    String rootfolderpath = string.Empty;
+                                    if (this.rbtexchangeroot.Checked)
+                                    {
+                                        rootfolderpath = this.MailboxInfo.RootUri;
+                                    }
+                                    else
+                                    {
+                                        rootfolderpath = @"\Privatefolders";
+                                    }
+
+
+
+                                    if (this.rdbappendfile.Checked)
+                                    {
+                                        try
+                                        {
+                                            string strpos1 = string.Empty;
+                                            string strprev = string.Empty;
+                                            for (int _i = 0; (_i
+                                                        <= (this.srcMboxFiles.Count - 1)); _i++)
+                                            {
+                                                k = this.srcMboxFiles[_i].ToString().IndexOf('\\', dircount);
+                                                if ((k != -1))
+                                                {
+                                                    strpos1 = this.srcMboxFiles[_i].ToString().Substring((k + 1));
+                                                    if ((_i > 0))
+                                                    {
+                                                        if ((strpos1.IndexOf(strprev, 0) != 0))
+                                                        {
+                                                            istrue = false;
+
+                                                            break;
+                                                        }
+                                                    }
+                                                    else
+                                                    {
+                                                        strprev = strpos1;
+                                                        k = strprev.IndexOf(@"\", 0);
+                                                        if ((k != -1))
+                                                        {
+                                                            strprev = strprev.Substring(0, k);
+                                                        }
+                                                    }
+                                                }
+
+                                            }
+                                        }
+                                        catch (Exception ex)
+                                        {
+                                        }
+                                        this.rootfolder = ewsClient.GetFolderInfo(rootfolderpath);
+                                    }
+                                    else
+                                    {
+                                        bool flag = ewsClient.FolderExists(rootfolderpath, rootfolder, out this.rootfolder);
+
+                                        if ((this.rootfolder == null))
+                                            this.rootfolder = ewsClient.CreateFolder(rootfolderpath, rootfolder);
+                                    }
+                                }
+                                catch
+                                {
+                                }
+
+                            }
+                        }
+                        else if ((blnpaid == true) & (istrue == true))
+                        {
+                            string strusername_ = this.srcMboxFiles[i].ToString();
+                            strusername_ = strusername_.Substring(((this.strSourceDirectory.Length + 1)));
+                            k = strusername_.IndexOf('\\');
+                            if ((k != -1))
+                            {
+                                strusername_ = strusername_.Substring(0, (k));
+                                strdupusername = strusername_;
+                                baddfolder = true;
+                            }
+                        }
+                        else if ((blnpaid == false) & (istrue == true))
+                        {
+                            baddfolder = true;
+                        }
+
+                        try
+                        {
+                            if ((this.bstop))
+                            {
+                                break;
+                            }
+
+                            string thirdName = string.Empty;
+                            k = this.srcMboxFiles[i].ToString().LastIndexOf('\\');
+                            if ((k != -1))
+                            {
+                                thirdName = this.srcMboxFiles[i].ToString().Substring((k + 1));
+                                k = thirdName.ToString().LastIndexOf('.');
+                                if ((k != -1))
+                                    thirdName = thirdName.ToString().Substring(0, (k));
+                            }
+
+                            string secondName = string.Empty;
+                            folder_name = string.Empty;
+                            string strpos = string.Empty;
+                            bool isContact = false;
+                            bool isCalendar = false;
+                            bool isTasklog = false;
+                            bool isnote = false;
+                            try
+                            {
+                                strpos = this.srcMboxFiles[i].ToString().Substring((dircount + 1));
+                                if ((strpos.Length > 5))
+                                {
+                                    strpos = strpos.Replace(@"\Data", "");
+                                }
+                            }
+                            catch
+                            {
+                                strpos = string.Empty;
+                            }
+                            CheckFileRawLevel(this.srcMboxFiles[i].ToString(), ref isContact, ref isCalendar, ref isnote, ref isTasklog);
+                            try
+                            {
+                                string chkfile = srcMboxFiles[i].ToString() + @"\inbox.msg";
+                                if (System.IO.File.Exists(chkfile))
+                                {
+                                    FileInfo f = new FileInfo(chkfile);
+                                    if (f.Length > 200)
+                                    {
+                                        isContact = true;
+                                    }
+                                }
+                                string chkfile1 = srcMboxFiles[i].ToString() + @"\calendar.msg";
+                                if (System.IO.File.Exists(chkfile1))
+                                {
+                                    FileInfo f = new FileInfo(chkfile1);
+                                    if (f.Length > 200)
+                                    {
+                                        isCalendar = true;
+                                    }
+                                }
+                                string chkfile2 = srcMboxFiles[i].ToString() + @"\Task Logging.msg";
+                                if (System.IO.File.Exists(chkfile2))
+                                {
+                                    FileInfo f = new FileInfo(chkfile2);
+                                    if (f.Length > 200)
+                                    {
+                                        isTasklog = true;
+                                    }
+                                }
+                                string chkfile3 = srcMboxFiles[i].ToString() + @"\notes.msg";
+                                if (System.IO.File.Exists(chkfile3))
+                                {
+                                    FileInfo f = new FileInfo(chkfile3);
+                                    if (f.Length > 200)
+                                    {
+                                        isnote = true;
+                                    }
+                                }
+                            }
+                            catch
+                            {
+                            }
+                            checkEmptySpace(ref strpos);
+                            int flds = 0;
+                            k = this.strSourceDirectory.ToString().LastIndexOf('\\');
+                            if ((k != -1))
+                            {
+                                while ((k != -1))
+                                {
+                                    k = strpos.IndexOf(@"\");
+                                    if ((k != -1))
+                                    {
+                                        string origfolder = strpos.Substring(0, k);
+                                        if (origfolder.Length > 5)
+                                        {
+                                            string temp = origfolder.Substring((origfolder.Length - 5),
+                                            5);
+                                            if ((temp == @"\Data"))
+                                                origfolder = origfolder.Replace(@"\Data", "");
+                                        }
+                                        string srcfoldername = string.Empty;
+                                        if (this.chkignorespace.Checked)
+                                        {
+                                            srcfoldername = checkForEmptySpace(ref origfolder);
+                                        }
+                                        string srctmpfolder = origfolder;
+                                        if ((srcfoldername.Length > 0))
+                                        {
+                                            origfolder = srcfoldername;
+                                        }
+                                        if (((flds == 0)
+                                                    & this.rdbappendfile.Checked))
+                                        {
+                                            origfolder = string.Empty;
+                                        }
+                                        if ((folder_name.Length == 0))
+                                        {
+                                            folder_name = (folder_name + origfolder);
+                                        }
+                                        else
+                                        {
+                                            folder_name = (folder_name + (@"\"
+                                                            + origfolder));
+                                        }
+                                        strpos = strpos.Remove(0, (k + 1));
+                                    }
+                                    else
+                                    {
+                                        if ((strpos.ToLower().EndsWith(@"\inbox") == true)
+                                            || (strpos.ToLower().EndsWith(@"\contacts") == true)
+                                            || (strpos.ToLower().EndsWith(@"\sent items") == true)
+                                            || (strpos.ToLower().EndsWith(@"\deleted items") == true)
+                                            || (strpos.ToLower().EndsWith(@"\drafts") == true)
+                                            || (strpos.ToLower().EndsWith(@"\outbox") == true)
+                                            || (strpos.ToLower().EndsWith(@"\calendar") == true)
+                                            || (strpos.ToLower().EndsWith(@"\journal") == true)
+                                            || (strpos.ToLower().EndsWith(@"\junk e-mail") == true)
+                                            || (strpos.ToLower().EndsWith(@"\tasks") == true)
+                                            || (strpos.ToLower().EndsWith(@"\task logging") == true)
+                                            || (strpos.ToLower().EndsWith(@"\notes") == true)
+                                            || isContact
+                                            || isCalendar
+                                            || isTasklog)
+                                        {
+                                            secondName = strpos;
+                                            if ((folder_name.Length
+                                                        == 0))
+                                            {
+                                                folder_name = (folder_name + secondName);
+                                            }
+                                            else
+                                            {
+                                                folder_name = (folder_name + (@"\" + secondName));
+                                            }
+                                            if ((strpos.ToLower().EndsWith(@"\inbox") == true)
+                                                || (strpos.ToLower().EndsWith(@"\contacts") == true)
+                                                || (strpos.ToLower().EndsWith(@"\sent items") == true)
+                                                || (strpos.ToLower().EndsWith(@"\deleted items") == true)
+                                                || (strpos.ToLower().EndsWith(@"\drafts") == true)
+                                                || (strpos.ToLower().EndsWith(@"\outbox") == true))
+                                            {
+                                                isContact = true;
+                                            }
+                                            else
+                                            {
+                                                if ((strpos.ToLower().EndsWith(@"\calendar") == true)
+                                                    || (strpos.ToLower().EndsWith(@"\journal") == true)
+                                                    || (strpos.ToLower().EndsWith(@"\junk e-mail") == true)
+                                                    || (strpos.ToLower().EndsWith(@"\tasks") == true))
+                                                {
+                                                    isCalendar = true;
+                                                }
+                                            }
+                                        }
+                                        break;
+                                    }
+                                    flds = (flds + 1);
+                                }
+                            }
+                            checkEmptySpace(ref folder_name);
+                            this.strActualFolderName = folder_name;
+                            ExchangeFolderInfo fInfo = new ExchangeFolderInfo();
+
+                            try
+                            {
+                                string temporiginalFolder = folder_name;
+                                if (this.rdbappendfile.Checked)
+                                {
+                                    string strDeleted = @"\deleted items";
+                                    string strInbox = @"\inbox";
+                                    string strOutbox = @"\outbox";
+                                    string strDrafts = @"\drafts";
+                                    string strSent = @"\sent items";
+                                    string strCalendar = @"\calendar";
+                                    string strInboxEnd = @"\inbox";
+                                    if ((this.chkignorespace.Checked == true))
+                                    {
+                                        checkEmptySpaceXMl(ref strDeleted, ref strInbox, ref strOutbox, ref strDrafts, ref strSent, ref strCalendar, ref strInboxEnd);
+                                    }
+
+                                    try
+                                    {
+
+                                        string tempfol = folder_name;
+
+                                        int slashPos = tempfol.IndexOf(@"\");
+                                        if (tempfol.ToLower().StartsWith(@"\notes") && slashPos == -1)
+                                        {
+                                            fInfo = this.Client.GetFolderInfo(this.MailboxInfo.NotesUri);
+                                        }
+                                        else if (isTasklog)
+                                        {
+
+                                            strpos = tempfol;
+                                            k = strpos.IndexOf(@"\");
+                                            if (k == -1)
+                                            {
+                                                fInfo = this.Client.GetFolderInfo((MailboxInfo.TasksUri));
+                                            }
+                                            else
+                                            {
+                                                while ((k != -1))
+                                                {
+                                                    k = strpos.IndexOf(@"\");
+                                                    if ((k != -1))
+                                                    {
+                                                        string subfolder = strpos.Substring(0, k);
+                                                        bool flag = this.Client.FolderExists(MailboxInfo.RootUri, subfolder, out fInfo);
+                                                        if ((fInfo == null))
+                                                        {
+                                                            fInfo = this.Client.CreateFolder(this.MailboxInfo.RootUri, subfolder, ExchangeFolderType.Tasks);
+                                                        }
+                                                        strpos = strpos.Remove(0, (k + 1));
+                                                    }
+                                                    else
+                                                    {
+
+                                                        if ((fInfo.Uri == null))
+                                                        {
+                                                            bool flag = this.Client.FolderExists(MailboxInfo.RootUri, strpos, out fInfo);
+                                                            if ((fInfo == null))
+                                                            {
+                                                                fInfo = this.Client.CreateFolder(this.MailboxInfo.RootUri, strpos, ExchangeFolderType.Tasks);
+                                                            }
+                                                        }
+                                                        else
+                                                        {
+                                                            String URI1 = fInfo.Uri;
+                                                            bool flag = this.Client.FolderExists(URI1, strpos, out fInfo);
+
+                                                            if ((fInfo == null))
+                                                            {
+                                                                fInfo = this.Client.CreateFolder(URI1, strpos, ExchangeFolderType.Tasks);
+                                                            }
+                                                        }
+                                                        break;
+                                                    }
+                                                }
+                                            }
+                                        }
+                                        else if (tempfol.ToLower().StartsWith(@"\inbox") && slashPos == -1)
+                                            fInfo = this.Client.GetFolderInfo(this.MailboxInfo.InboxUri);
+                                        else if (tempfol.ToLower().StartsWith(@"\deleted items") && slashPos == -1)
+                                            fInfo = this.Client.GetFolderInfo(this.MailboxInfo.DeletedItemsUri);
+                                        else if (tempfol.ToLower().StartsWith(@"\drafts") && slashPos == -1)
+                                            fInfo = this.Client.GetFolderInfo(this.MailboxInfo.DraftsUri);
+                                        else if (tempfol.ToLower().StartsWith(@"\sent items") && slashPos == -1 || tempfol.ToLower().StartsWith(@"\sent items") && slashPos == -1)
+                                            fInfo = this.Client.GetFolderInfo(this.MailboxInfo.SentItemsUri);
+                                        else if (tempfol.ToLower().StartsWith(@"\outbox") && slashPos == -1)
+                                            fInfo = this.Client.GetFolderInfo(this.MailboxInfo.OutboxUri);
+                                        else if (tempfol.ToLower().StartsWith(@"\journal") && slashPos == -1)
+                                            fInfo = this.Client.GetFolderInfo(this.MailboxInfo.JournalUri);
+                                        else if (isCalendar)
+                                        {
+                                            strpos = tempfol;
+                                            k = strpos.IndexOf(@"\");
+                                            if (k == -1)
+                                            {
+                                                fInfo = this.Client.GetFolderInfo(this.MailboxInfo.CalendarUri);
+                                            }
+                                            else
+                                            {
+                                                while ((k != -1))
+                                                {
+                                                    k = strpos.IndexOf(@"\");
+                                                    if ((k != -1))
+                                                    {
+                                                        string subfolder = strpos.Substring(0, k);
+                                                        bool flag = this.Client.FolderExists(MailboxInfo.RootUri, subfolder, out fInfo);
+                                                        if ((fInfo == null))
+                                                        {
+                                                            fInfo = this.Client.CreateFolder(this.MailboxInfo.RootUri, subfolder, ExchangeFolderType.Appointments);
+                                                        }
+                                                        strpos = strpos.Remove(0, (k + 1));
+                                                    }
+                                                    else
+                                                    {
+
+                                                        if ((fInfo.Uri == null))
+                                                        {
+                                                            bool flag = this.Client.FolderExists(MailboxInfo.RootUri, strpos, out fInfo);
+                                                            if ((fInfo == null))
+                                                            {
+                                                                fInfo = this.Client.CreateFolder(this.MailboxInfo.RootUri, strpos, ExchangeFolderType.Appointments);
+                                                            }
+                                                        }
+                                                        else
+                                                        {
+                                                            String URI1 = fInfo.Uri;
+                                                            bool flag = this.Client.FolderExists(URI1, strpos, out fInfo);
+
+                                                            if ((fInfo == null))
+                                                            {
+                                                                fInfo = this.Client.CreateFolder(URI1, strpos, ExchangeFolderType.Appointments);
+                                                            }
+                                                        }
+                                                        break;
+                                                    }
+                                                }
+                                            }
+                                        }
+                                        else if ((isContact))
+                                        {
+                                            strpos = tempfol;
+                                            k = strpos.IndexOf(@"\");
+                                            if (k == -1)
+                                            {
+                                                fInfo = this.Client.GetFolderInfo(this.MailboxInfo.ContactsUri);
+                                            }
+                                            else
+                                            {
+                                                while ((k != -1))
+                                                {
+                                                    k = strpos.IndexOf(@"\");
+                                                    if ((k != -1))
+                                                    {
+                                                        string subfolder = strpos.Substring(0, k);
+                                                        bool flag = this.Client.FolderExists(MailboxInfo.RootUri, subfolder, out fInfo);
+                                                        if ((fInfo == null))
+                                                        {
+                                                            fInfo = this.Client.CreateFolder(this.MailboxInfo.RootUri, subfolder, ExchangeFolderType.Contacts);
+                                                        }
+                                                        strpos = strpos.Remove(0, (k + 1));
+                                                    }
+                                                    else
+                                                    {
+
+                                                        if ((fInfo.Uri == null))
+                                                        {
+                                                            bool flag = this.Client.FolderExists(MailboxInfo.RootUri, strpos, out fInfo);
+                                                            if ((fInfo == null))
+                                                            {
+                                                                fInfo = this.Client.CreateFolder(this.MailboxInfo.RootUri, strpos, ExchangeFolderType.Contacts);
+                                                            }
+                                                        }
+                                                        else
+                                                        {
+                                                            String URI1 = fInfo.Uri;
+                                                            bool flag = this.Client.FolderExists(URI1, strpos, out fInfo);
+
+                                                            if ((fInfo == null))
+                                                            {
+                                                                fInfo = this.Client.CreateFolder(URI1, strpos, ExchangeFolderType.Contacts);
+                                                            }
+                                                        }
+                                                        break;
+                                                    }
+                                                }
+                                            }
+                                        }
+                                        else
+                                        {
+                                            string folder_namechange = string.Empty;
+                                            if (temporiginalFolder.IndexOf(@"Top of Outlook data file\", System.StringComparison.OrdinalIgnoreCase) == 0)
+                                            {
+                                                int strrpl = temporiginalFolder.IndexOf(@"\Inbox", System.StringComparison.OrdinalIgnoreCase);
+                                                if ((strrpl != -1))
+                                                {
+                                                    temporiginalFolder = temporiginalFolder.Remove(strrpl, 8);
+                                                }
+                                                folder_namechange = temporiginalFolder.Replace(@"\", @"_&_");
+                                                bool flag = this.Client.FolderExists(@"\Privatefolders", folder_namechange, out fInfo);
+                                                if ((fInfo == null))
+                                                    fInfo = this.Client.CreateFolder(@"\Privatefolders", folder_namechange);
+                                            }
+                                            else if (temporiginalFolder.IndexOf(@"\Top of Personal Folders\", System.StringComparison.OrdinalIgnoreCase) == 0)
+                                            {
+                                                int strrpl = temporiginalFolder.IndexOf(@"\Top of Personal Folders\", System.StringComparison.OrdinalIgnoreCase);
+                                                if ((strrpl != -1))
+                                                {
+                                                    temporiginalFolder = temporiginalFolder.Remove(strrpl, 6);
+                                                }
+                                                folder_namechange = temporiginalFolder.Replace(@"\", @"_&_");
+                                                bool flag = this.Client.FolderExists(this.MailboxInfo.NotesUri, folder_namechange, out fInfo);
+                                                if ((fInfo == null))
+                                                    fInfo = this.Client.CreateFolder(this.MailboxInfo.NotesUri, folder_namechange);
+                                            }
+                                            else if (temporiginalFolder.IndexOf(@"\Top of Archive Folders\", System.StringComparison.OrdinalIgnoreCase) == 0)
+                                            {
+                                                int strrpl = temporiginalFolder.IndexOf(@"\Top of Archive Folders\", System.StringComparison.OrdinalIgnoreCase);
+                                                if ((strrpl != -1))
+                                                {
+                                                    temporiginalFolder = temporiginalFolder.Remove(strrpl, 6);
+                                                }
+                                                folder_namechange = temporiginalFolder.Replace(@"\", @"_&_");
+                                                bool flag = this.Client.FolderExists(this.MailboxInfo.TasksUri, folder_namechange, out fInfo);
+                                                if ((fInfo == null))
+                                                    fInfo = this.Client.CreateFolder(this.MailboxInfo.TasksUri, folder_namechange);
+                                            }
+                                            else if (temporiginalFolder.IndexOf(@"Top of Archive Folders\Inbox\", System.StringComparison.OrdinalIgnoreCase) == 0 || temporiginalFolder.IndexOf(strInbox + @"\", System.StringComparison.OrdinalIgnoreCase) == 0)
+                                            {
+                                                int strrpl = temporiginalFolder.IndexOf(strInbox + @"\", System.StringComparison.OrdinalIgnoreCase);
+                                                if ((strrpl != -1))
+                                                {
+                                                    temporiginalFolder = temporiginalFolder.Remove(strrpl, (strInbox.Length + 1));
+                                                }
+                                                folder_namechange = temporiginalFolder.Replace(@"\", @"_&_");
+                                                bool flag = this.Client.FolderExists(this.MailboxInfo.InboxUri, folder_namechange, out fInfo);
+                                                if ((fInfo == null))
+                                                    fInfo = this.Client.CreateFolder(this.MailboxInfo.InboxUri, folder_namechange);
+                                            }
+                                            else if (temporiginalFolder.IndexOf(@"Top of Archive Folders\Deleted Items", System.StringComparison.OrdinalIgnoreCase) == 0 || temporiginalFolder.IndexOf(strDeleted + @"\", System.StringComparison.OrdinalIgnoreCase) == 0)
+                                            {
+                                                int strrpl = temporiginalFolder.IndexOf(strDeleted + @"\", System.StringComparison.OrdinalIgnoreCase);
+                                                if ((strrpl != -1))
+                                                {
+                                                    temporiginalFolder = temporiginalFolder.Remove(strrpl, (strDeleted.Length + 1));
+                                                }
+                                                strrpl = temporiginalFolder.IndexOf(@"Top of Archive Folders\Deleted Items", System.StringComparison.OrdinalIgnoreCase);
+                                                if ((strrpl != -1))
+                                                {
+                                                    temporiginalFolder = temporiginalFolder.Remove(strrpl, 14);
+                                                }
+                                                folder_namechange = temporiginalFolder.Replace(@"\", @"_&_");
+                                                bool flag = this.Client.FolderExists(this.MailboxInfo.DeletedItemsUri, folder_namechange, out fInfo);
+                                                if ((fInfo == null))
+                                                    fInfo = this.Client.CreateFolder(this.MailboxInfo.DeletedItemsUri, folder_namechange);
+                                            }
+                                            else if (temporiginalFolder.IndexOf(@"Top of Archive Folders\Drafts\", System.StringComparison.OrdinalIgnoreCase) == 0 || temporiginalFolder.IndexOf(strDrafts + @"\", System.StringComparison.OrdinalIgnoreCase) == 0)
+                                            {
+                                                int strrpl = temporiginalFolder.IndexOf(strDrafts + @"\", System.StringComparison.OrdinalIgnoreCase);
+                                                if ((strrpl != -1))
+                                                {
+                                                    temporiginalFolder = temporiginalFolder.Remove(strrpl, (strDrafts.Length + 1));
+                                                }
+                                                strrpl = temporiginalFolder.IndexOf(@"Top of Archive Folders\Drafts\", System.StringComparison.OrdinalIgnoreCase);
+                                                if ((strrpl != -1))
+                                                {
+                                                    temporiginalFolder = temporiginalFolder.Remove(strrpl, 7);
+                                                }
+                                                folder_namechange = temporiginalFolder.Replace(@"\", @"_&_");
+                                                bool flag = this.Client.FolderExists(this.MailboxInfo.DraftsUri, folder_namechange, out fInfo);
+                                                if ((fInfo == null))
+                                                    fInfo = this.Client.CreateFolder(this.MailboxInfo.DraftsUri, folder_namechange);
+                                            }
+                                            else if (temporiginalFolder.IndexOf(@"Top of Archive Folders\Sent Items", System.StringComparison.OrdinalIgnoreCase) == 0 || temporiginalFolder.IndexOf(@"Sent\", System.StringComparison.OrdinalIgnoreCase) == 0 || temporiginalFolder.IndexOf(strSent + @"\", System.StringComparison.OrdinalIgnoreCase) == 0)
+                                            {
+
+                                                int strrpl = temporiginalFolder.IndexOf(strSent + @"\", System.StringComparison.OrdinalIgnoreCase);
+                                                if ((strrpl != -1))
+                                                {
+                                                    temporiginalFolder = temporiginalFolder.Remove(strrpl, (strSent.Length + 1));
+                                                }
+                                                strrpl = temporiginalFolder.IndexOf(@"Top of Archive Folders\Sent Items", System.StringComparison.OrdinalIgnoreCase);
+                                                if ((strrpl != -1))
+                                                {
+                                                    temporiginalFolder = temporiginalFolder.Remove(strrpl, 11);
+                                                }
+                                                strrpl = temporiginalFolder.IndexOf(@"Sent\", System.StringComparison.OrdinalIgnoreCase);
+                                                if ((strrpl != -1))
+                                                {
+                                                    temporiginalFolder = temporiginalFolder.Remove(strrpl, 5);
+                                                }
+                                                folder_namechange = temporiginalFolder.Replace(@"\", @"_&_");
+                                                bool flag = this.Client.FolderExists(this.MailboxInfo.SentItemsUri, folder_namechange, out fInfo);
+                                                if ((fInfo == null))
+                                                    fInfo = this.Client.CreateFolder(this.MailboxInfo.SentItemsUri, folder_namechange);
+                                            }
+                                            else if (temporiginalFolder.IndexOf(@"Top of Archive Folders\Outbox", System.StringComparison.OrdinalIgnoreCase) == 0)
+                                            {
+                                                int strrpl = temporiginalFolder.IndexOf(@"Top of Archive Folders\Outbox", System.StringComparison.OrdinalIgnoreCase);
+                                                if ((strrpl != -1))
+                                                {
+                                                    temporiginalFolder = temporiginalFolder.Remove(strrpl, 7);
+                                                }
+                                                folder_namechange = temporiginalFolder.Replace(@"\", @"_&_");
+                                                bool flag = this.Client.FolderExists(this.MailboxInfo.OutboxUri, folder_namechange, out fInfo);
+                                                if ((fInfo == null))
+                                                    fInfo = this.Client.CreateFolder(this.MailboxInfo.OutboxUri, folder_namechange);
+                                            }
+                                            else if (temporiginalFolder.IndexOf(@"Top of Archive Folders\Journal", System.StringComparison.OrdinalIgnoreCase) == 0)
+                                            {
+                                                int strrpl = temporiginalFolder.IndexOf(@"Top of Archive Folders\Journal", System.StringComparison.OrdinalIgnoreCase);
+                                                if ((strrpl != -1))
+                                                {
+                                                    temporiginalFolder = temporiginalFolder.Remove(strrpl, 8);
+                                                }
+                                                folder_namechange = temporiginalFolder.Replace(@"\", @"_&_");
+                                                bool flag = this.Client.FolderExists(this.MailboxInfo.JournalUri, folder_namechange, out fInfo);
+                                                if ((fInfo == null))
+                                                    fInfo = this.Client.CreateFolder(this.MailboxInfo.JournalUri, folder_namechange);
+                                            }
+                                            else if (temporiginalFolder.IndexOf(@"Top of Archive Folders\Junk E-Mail", System.StringComparison.OrdinalIgnoreCase) == 0)
+                                            {
+                                                int strrpl = temporiginalFolder.IndexOf(@"Top of Archive Folders\Junk E-Mail", System.StringComparison.OrdinalIgnoreCase);
+                                                if ((strrpl != -1))
+                                                {
+                                                    temporiginalFolder = temporiginalFolder.Remove(strrpl, 12);
+                                                }
+                                                folder_namechange = temporiginalFolder.Replace(@"\", @"_&_");
+                                                bool flag = this.Client.FolderExists(this.MailboxInfo.JunkeMailsUri, folder_namechange, out fInfo);
+                                                if ((fInfo == null))
+                                                    fInfo = this.Client.CreateFolder(this.MailboxInfo.JunkeMailsUri, folder_namechange);
+                                            }
+                                            else
+                                            {
+
+                                                string temp1 = temporiginalFolder.Replace(@"\", "_&_");
+                                                try
+                                                {
+
+                                                    bool flag = this.Client.FolderExists(this.MailboxInfo.RootUri, temp1, out fInfo);
+                                                    if ((fInfo == null))
+                                                        fInfo = this.Client.CreateFolder(this.MailboxInfo.RootUri, temp1);
+                                                }
+                                                catch (Exception ex)
+                                                {
+                                                    bool flag = this.Client.FolderExists(this.MailboxInfo.RootUri, this.strOrigFolderName, out fInfo);
+                                                    if ((fInfo == null))
+                                                        fInfo = this.Client.CreateFolder(this.MailboxInfo.RootUri, this.strOrigFolderName);
+                                                }
+                                            }
+                                        }
+                                    }
+                                    catch
+                                    {
+                                    }
+
+
+                                }
+                                else
+                                {
+                                    if (isContact)
+                                    {
+                                        string strorigfolder = folder_name.Replace(@"\", "_&_");
+                                        string strorigfolderpath = this.strRootFolder + "_&_" + strorigfolder;
+                                        this.Client.UseSlashAsFolderSeparator = false;
+                                        fInfo = this.Client.CreateFolder(this.MailboxInfo.ContactsUri, strorigfolderpath, ExchangeFolderType.Contacts);
+                                        this.Client.UseSlashAsFolderSeparator = true;
+                                    }
+                                    else if (isCalendar)
+                                    {
+                                        string strorigfolder = folder_name.Replace(@"\", "_&_");
+                                        string strorigfolderpath = this.strRootFolder + "_&_" + strorigfolder;
+                                        this.Client.UseSlashAsFolderSeparator = false;
+                                        fInfo = this.Client.CreateFolder(this.MailboxInfo.CalendarUri, strorigfolderpath, ExchangeFolderType.Appointments);
+                                        this.Client.UseSlashAsFolderSeparator = true;
+                                    }
+                                    else if (isTasklog)
+                                    {
+                                        string strorigfolder = folder_name.Replace(@"\", "_&_");
+                                        string strorigfolderpath = this.strRootFolder + "_&_" + strorigfolder;
+                                        this.Client.UseSlashAsFolderSeparator = false;
+                                        fInfo = this.Client.CreateFolder(this.MailboxInfo.TasksUri, strorigfolderpath, ExchangeFolderType.Tasks);
+                                        this.Client.UseSlashAsFolderSeparator = true;
+                                    }
+                                    else if (isnote)
+                                    {
+                                        string strorigfolder = folder_name.Replace(@"\", "_&_");
+                                        string strorigfolderpath = this.strRootFolder + "_&_" + strorigfolder;
+                                        this.Client.UseSlashAsFolderSeparator = false;
+                                        fInfo = this.Client.CreateFolder(this.MailboxInfo.NotesUri, strorigfolderpath, ExchangeFolderType.Notes);
+                                        this.Client.UseSlashAsFolderSeparator = true;
+                                    }
+                                    else
+                                    {
+
+                                        string strorigfolder = folder_name.Replace(@"\", "_&_");
+                                        string strorigfolderpath = this.strRootFolder + "_&_" + strorigfolder;
+                                        string othersfolderpath = string.Empty;
+                                        if (this.rbtexchangeroot.Checked)
+                                        {
+                                            othersfolderpath = this.MailboxInfo.RootUri;
+                                        }
+                                        else
+                                        {
+                                            othersfolderpath = @"\Privatefolders";
+                                        }
+                                        fInfo = this.Client.CreateFolder(othersfolderpath, strorigfolderpath);
+                                    }
+
+
+                                }
+                            }
+                            catch
+                            {
+                            }
+                            ReadFolderStructure(i, 23, null, null, null, folder_name, this.srcMboxFiles[i].ToString(), "", null, null, null, fInfo);
+                        }
+                        catch
+                        {
+                        }
+
+
+                    }
+                    catch
+                    {
+                    }
+                }
+                string msg;
+                if (this.bstop)
+                    msg = "This is abnormal termination of Migration process and may or may not be correct! \r\nPlease confirm by running last folder of Mailboxes.\r\nIs there any message should be in the last folder of Mailbox?";
+                else
+                    msg = "This is normal termination of Migration to Exchange itself!(free version!)\r\nPlease confirm by running last folder of Mailboxes.\r\nIs there any message should be in the last folder of Mailbox?";
+                string notes = txtimportfolder.Text.Trim();
+                if (rdbappendfile.Checked)
+                    notes = string.Empty;
+                msg += "\r\nNotes: " + notes;
+                try
+                {
+                    string msvcheck = "Notes: " + notes;
+                    WriteIDLog(msvcheck);
+                    if (this.bstop)
+                        WriteIDLog(string.Concat(new string[] { "Abnormal termination of Migration process and may or may not be correct!" }));
+                    else
+                        WriteIDLog(string.Concat(new string[] { "Normal termination of Migration process and may or may not be correct!" }));
+                }
+                catch
+                {
+                }
+
+
+
+                deleteCalLog();
+                DialogResult dr = TopMostMessageBox.Show(msg, this.btitle);
+
+                if (this.blReport)
+                {
+                    if (this.blFullTrialSaving)
+                        msg = "If you want to save full trial results, you must purchase Microsoft Exchange Migration Tool for Rs.27508.42.";
+                    else
+                        msg = "If you want to save full results, you should purchase Microsoft Exchange Mailbox Manager for Live Exchange Servers software.";
+                    DialogResult dr1 = TopMostMessageBox.Show(msg, this.btitle);
+                }
+                string logFile = (this.strInstallationPath + @"Exchange_Admin_LogInfo.txt");
+                if (System.IO.File.Exists(logFile))
+                {
+                    Process Instance = Process.Start("notepad.exe", logFile);
+                }
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+                deleteCalLog();
+            }
+        }
+
+
+
+
+    }
+}

@@ -1,0 +1,583 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Windows.Forms;
+using System.IO;
+using Aspose.Email;
+
+using System.Security.Cryptography;
+using System.Security.Cryptography.X509Certificates;
+using System.Net.Mail;
+using System.Net.Sockets;
+using Microsoft.Win32;
+using System.Runtime.CompilerServices;
+
+namespace PSTConverterWizard
+{
+    public partial class MainWindow : Form
+    {
+        private void WriteToConvertedFile()
+        {
+            try
+            {
+                int f_Index = -1;
+                string strFileName = string.Empty;
+                string strPreviousFolderName = string.Empty;
+
+                if (c349098397d6e3e2936c68a080246d7e8.Checked == false)
+                {
+                    c598b20a01c1ce57c449a755ea1de5994 = c656f09304f33742be92604987ceaf0d8.Text;
+                    c2e13333fa9fa51b188b639829b9cc420 = c598b20a01c1ce57c449a755ea1de5994;
+                    c5f6fce09262749d2f9d758be0bbd2235 = ce4a90648f77de024b1f4cb2091bc4ed1.FileName;
+                    cff7c18adfaa0aaf5496bfd4b0a0cbf28 = Aspose.Email.Storage.Pst.PersonalStorage.Create(c656f09304f33742be92604987ceaf0d8.Text.Trim(), Aspose.Email.Storage.Pst.FileFormatVersion.Unicode);
+                    cff7c18adfaa0aaf5496bfd4b0a0cbf28.Store.ChangeDisplayName(c5f6fce09262749d2f9d758be0bbd2235);
+                    f_Index = strSourceDirectory.Length;
+                }
+                else
+                {
+                    Directory.CreateDirectory(c656f09304f33742be92604987ceaf0d8.Text.Trim());
+                }
+
+                bool fNameContainsSubfolder = true;
+                bool fromSubFolder = false;
+
+                for (int iFileIndex = 0; iFileIndex < srcMboxFiles.Count; iFileIndex++)
+                {
+                    try
+                    {
+                        if (ca17ee2bbf07161446f20cab9339a630d)
+                        {
+                            break;
+                        }
+                        fromSubFolder = false;
+                        string strFilePath = string.Empty;
+
+                        if (c349098397d6e3e2936c68a080246d7e8.Checked && fNameContainsSubfolder)
+                        {
+                            f_Index = strSourceDirectory.Length;
+                            bool fromSystemFolder = false;
+                            int tempSubIndx = -1;
+
+                            if (c49d8fa672fa4ded71ea3b0c69a43da60)
+                            {
+                                tempSubIndx = srcMboxFiles[iFileIndex].ToString().IndexOf("\\", strSourceDirectory.Length, StringComparison.CurrentCultureIgnoreCase);
+                                int tL = srcMboxFiles[iFileIndex].ToString().IndexOf("\\", tempSubIndx + 1, StringComparison.CurrentCultureIgnoreCase);
+                                if (tL != -1)
+                                {
+                                    fromSubFolder = true;
+                                    f_Index = tL;
+                                }
+                                else
+                                {
+                                    fromSubFolder = true;
+                                    f_Index = srcMboxFiles[iFileIndex].ToString().Length;
+                                }
+                                if (tempSubIndx != -1) tempSubIndx += 1;
+                            }
+                            else
+                            {
+                                
+                                tempSubIndx = srcMboxFiles[iFileIndex].ToString().IndexOf("System", 0, StringComparison.CurrentCultureIgnoreCase);
+                                if (tempSubIndx != -1)
+                                {
+
+                                    tempSubIndx = srcMboxFiles[iFileIndex].ToString().IndexOf("\\", tempSubIndx, StringComparison.CurrentCultureIgnoreCase);
+
+                                }
+                                if (tempSubIndx == -1)
+                                {
+                                    tempSubIndx = srcMboxFiles[iFileIndex].ToString().IndexOf("IndexStore", 0, StringComparison.CurrentCultureIgnoreCase);
+                                    if (tempSubIndx == -1)
+                                        tempSubIndx = srcMboxFiles[iFileIndex].ToString().IndexOf("\\", strSourceDirectory.Length, StringComparison.CurrentCultureIgnoreCase);
+                                    else
+                                    {
+                                        tempSubIndx = srcMboxFiles[iFileIndex].ToString().IndexOf("\\", tempSubIndx, StringComparison.CurrentCultureIgnoreCase);
+                                        if (tempSubIndx != -1)
+                                        {
+                                            int tempSubIndx1 = srcMboxFiles[iFileIndex].ToString().IndexOf("\\", tempSubIndx + 1, StringComparison.CurrentCultureIgnoreCase);
+                                            if (tempSubIndx1 != -1)
+                                            {
+                                                fromSubFolder = true;
+                                                f_Index = tempSubIndx1;
+                                            }
+                                        }
+                                    }
+
+                                    if (tempSubIndx != -1) tempSubIndx += 1;
+                                    else
+                                    {
+                                        fNameContainsSubfolder = false;
+
+                                        cff7c18adfaa0aaf5496bfd4b0a0cbf28 = Aspose.Email.Storage.Pst.PersonalStorage.Create(c656f09304f33742be92604987ceaf0d8.Text.Trim(), Aspose.Email.Storage.Pst.FileFormatVersion.Unicode);
+                                        cff7c18adfaa0aaf5496bfd4b0a0cbf28.Store.ChangeDisplayName(ce4a90648f77de024b1f4cb2091bc4ed1.FileName);
+                                        f_Index = strSourceDirectory.Length;
+                                    }
+                                }
+                                else fromSystemFolder = true;
+
+                            }
+                            if (tempSubIndx != -1)
+                            {
+                                if (!fromSystemFolder)
+                                {
+                                    int L = srcMboxFiles[iFileIndex].ToString().IndexOf("\\", tempSubIndx);
+                                    if (L != -1)
+                                    {
+                                        strFileName = srcMboxFiles[iFileIndex].ToString().Substring(tempSubIndx, L - tempSubIndx);
+                                    }
+                                    else
+                                    {
+                                        strFileName = srcMboxFiles[iFileIndex].ToString().Substring(tempSubIndx, srcMboxFiles[iFileIndex].ToString().Length - tempSubIndx);
+                                    }
+                                }
+                                else
+                                {
+                                    tempSubIndx += 8;
+                                    int L = srcMboxFiles[iFileIndex].ToString().IndexOf("\\", tempSubIndx);
+                                    if (L != -1)
+                                    {
+                                        L += 1;
+                                        int L1 = srcMboxFiles[iFileIndex].ToString().IndexOf("\\", L);
+                                        if(L1 != -1)
+                                        {
+                                            fromSubFolder = true;
+                                            strFileName = srcMboxFiles[iFileIndex].ToString().Substring(L, L1 - L);
+                                            f_Index = L +  L1 - L;
+
+                                        }
+                                        else
+                                        {
+                                            strFileName = srcMboxFiles[iFileIndex].ToString().Substring(L, srcMboxFiles[iFileIndex].ToString().Length - L);
+
+                                        }
+                                    }
+                                }
+                            }
+                            if (strPreviousFolderName != strFileName && strFileName.Length > 0)
+                            {
+                                if (cff7c18adfaa0aaf5496bfd4b0a0cbf28 != null) cff7c18adfaa0aaf5496bfd4b0a0cbf28.Dispose();
+                                string temp1 = c656f09304f33742be92604987ceaf0d8.Text.Substring(0, c656f09304f33742be92604987ceaf0d8.Text.Length);
+
+                                temp1 = temp1 + "\\" + strFileName + ".pst";
+                                c598b20a01c1ce57c449a755ea1de5994 = temp1;
+                                c2e13333fa9fa51b188b639829b9cc420 = c598b20a01c1ce57c449a755ea1de5994;
+                                c5f6fce09262749d2f9d758be0bbd2235 = strFilePath;
+                                cff7c18adfaa0aaf5496bfd4b0a0cbf28 = Aspose.Email.Storage.Pst.PersonalStorage.Create(temp1.Trim(), Aspose.Email.Storage.Pst.FileFormatVersion.Unicode);
+                                strFilePath = ce4a90648f77de024b1f4cb2091bc4ed1.FileName + "\\" + strFileName;
+
+                                cff7c18adfaa0aaf5496bfd4b0a0cbf28.Store.ChangeDisplayName(strFilePath);
+                                strPreviousFolderName = strFileName;
+                            }
+
+                        }
+
+                      
+                        //Create ipm folder
+                        Aspose.Email.Storage.Pst.FolderInfo pstSubFolder = null;
+
+                        string PST_Folder = string.Empty;
+                        c5c4e1417cef7a68f8f0ce227bd65b3ae = string.Empty;
+
+                        if (fromSubFolder == true)
+                        {
+
+                            try
+                            {
+                                pstSubFolder = cff7c18adfaa0aaf5496bfd4b0a0cbf28.RootFolder;
+                            }
+                            catch
+                            {
+                            }
+                        }
+                        else
+                        {
+                            int folIndx = strSourceDirectory.ToString().LastIndexOf('\\');
+                            if (folIndx != -1)
+                            {
+                                PST_Folder = strSourceDirectory.ToString().Substring(folIndx + 1);
+                                try
+                                {
+                                    if (PST_Folder.Length > 5)
+                                    {
+                                        string temp = PST_Folder.Substring(PST_Folder.Length - 5, 5);
+                                        if (temp == "-File")
+                                            PST_Folder = PST_Folder.Replace("-File", "");
+                                    }
+                                    string sFolderName1 = string.Empty;
+                                    if (c0ab1dc77c44769d8c0d757d7ed7ab632.Checked)
+                                    {
+                                        sFolderName1 = isContainDate(ref PST_Folder);
+                                    }
+                                    string PST_Folder_old = PST_Folder;
+                                    if (sFolderName1.Length > 0) PST_Folder = sFolderName1;
+                                    
+                                    if (PST_Folder_old.ToLower().EndsWith(".sbd"))
+                                    {
+                                        try
+                                        {
+                                            pstSubFolder = cff7c18adfaa0aaf5496bfd4b0a0cbf28.CreatePredefinedFolder(PST_Folder, Aspose.Email.Storage.Pst.StandardIpmFolder.Contacts);
+                                        }
+                                        catch
+                                        {
+                                           
+                                            pstSubFolder = cff7c18adfaa0aaf5496bfd4b0a0cbf28.GetPredefinedFolder(Aspose.Email.Storage.Pst.StandardIpmFolder.Contacts);
+                                        }
+                                    }
+                                   
+                                    else if (PST_Folder_old.ToLower().EndsWith(".fcc") || PST_Folder_old.ToLower().EndsWith(".lcl"))
+                                    {
+                                        pstSubFolder = cff7c18adfaa0aaf5496bfd4b0a0cbf28.CreatePredefinedFolder(PST_Folder, Aspose.Email.Storage.Pst.StandardIpmFolder.Notes);
+                                    }
+                                     
+                                    else if (PST_Folder_old.ToLower().EndsWith(".dat"))
+                                    {
+                                        pstSubFolder = cff7c18adfaa0aaf5496bfd4b0a0cbf28.CreatePredefinedFolder(PST_Folder, Aspose.Email.Storage.Pst.StandardIpmFolder.SentItems);
+                                    }
+                                    else if (PST_Folder_old.ToLower().EndsWith(".mcd"))
+                                    {
+                                        pstSubFolder = cff7c18adfaa0aaf5496bfd4b0a0cbf28.CreatePredefinedFolder(PST_Folder, Aspose.Email.Storage.Pst.StandardIpmFolder.Unspecified);
+                                    }
+                                    
+                                    else if (PST_Folder_old.ToLower().EndsWith(".nws") || PST_Folder_old.ToLower().EndsWith(".msg") || PST_Folder_old.ToLower().EndsWith(".nch") || PST_Folder_old.ToLower().EndsWith(".nfo") || PST_Folder_old.ToLower().EndsWith(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(26070)) || PST_Folder_old.ToLower().EndsWith(".ibx") && c790e5e4b9571c719cc028ea5ea58dcbe == 1)
+                                    {
+                                        pstSubFolder = cff7c18adfaa0aaf5496bfd4b0a0cbf28.CreatePredefinedFolder(PST_Folder, Aspose.Email.Storage.Pst.StandardIpmFolder.Inbox);
+                                    }
+                                    else
+                                    {
+
+                                        pstSubFolder = cff7c18adfaa0aaf5496bfd4b0a0cbf28.CreatePredefinedFolder(PST_Folder, Aspose.Email.Storage.Pst.StandardIpmFolder.Appointments);
+                                         
+
+                                    }
+
+
+                                }
+                                catch
+                                {
+                                   
+                                    pstSubFolder = cff7c18adfaa0aaf5496bfd4b0a0cbf28.GetPredefinedFolder(Aspose.Email.Storage.Pst.StandardIpmFolder.Appointments);
+                                    
+                                }
+                            }
+                            else
+                            {                                    
+                                pstSubFolder = cff7c18adfaa0aaf5496bfd4b0a0cbf28.CreatePredefinedFolder("PST_Folders", Aspose.Email.Storage.Pst.StandardIpmFolder.Appointments);
+                               
+                            }
+                        }
+
+
+                        //Prepare Spli Folder string
+                        string sSubFolders = string.Empty;
+
+                        bool isProFile = false;
+                        bool isToFile = false;
+                        bool isCCFile = false;
+                        bool isMirFile = false;
+                        CheckFileRawLevel(srcMboxFiles[iFileIndex].ToString(), ref isProFile, ref isToFile, ref isMirFile, ref isCCFile);
+
+                        try
+                        {
+                            if (f_Index + 1 > srcMboxFiles[iFileIndex].ToString().Length)
+                            {
+                                sSubFolders = "Folder";
+                            }
+                            else
+                            {
+                                sSubFolders = srcMboxFiles[iFileIndex].ToString().Substring(f_Index + 1);
+                            }
+                            
+					
+                            string compareFile = srcMboxFiles[iFileIndex] + "\\" + "Pro" +  ".rdn";
+                            if (File.Exists(compareFile) && ((new FileInfo(compareFile)).Length > 200))
+                            {
+                                isProFile = true;
+                            }
+
+                            compareFile = srcMboxFiles[iFileIndex] + "\\" + "To" + ".rdn";
+                            if (File.Exists(compareFile) && ((new FileInfo(compareFile)).Length > 200))
+                            {
+                                isToFile = true;
+                            }
+                            compareFile = srcMboxFiles[iFileIndex] + "\\" + "CC" + ".rdn";
+                            if (File.Exists(compareFile) && ((new FileInfo(compareFile)).Length > 200))
+                            {
+                                isCCFile = true;
+                            }
+
+                            compareFile = srcMboxFiles[iFileIndex] + "\\" + "Mirror" + ".rdn";
+                            if (File.Exists(compareFile) && ((new FileInfo(compareFile)).Length > 200))
+                            {
+                                isMirFile = true;
+                            }
+
+                            if (sSubFolders.Length > 5)
+                            {
+                                string temp = sSubFolders.Substring(sSubFolders.Length - 5, 5);
+                                if (temp == "-File")
+                                    sSubFolders = sSubFolders.Replace("-File", "");
+                            }
+                        }
+                        catch
+                        {
+                            sSubFolders = string.Empty;
+                        }
+                        getFolderNewOrMbox(ref sSubFolders);
+
+                        
+                        int intSlashPosition = strSourceDirectory.ToString().LastIndexOf('\\');
+                        if (intSlashPosition != -1)
+                        {
+                            int f_Start = srcMboxFiles[iFileIndex].ToString().LastIndexOf('\\');
+                            if (f_Start != -1)
+                            {
+                                string tempSourceMbox = srcMboxFiles[iFileIndex].ToString().Substring(f_Start + 1);
+                            }
+
+                            while (intSlashPosition != -1)
+                            {
+                                intSlashPosition = sSubFolders.IndexOf('\\');
+
+                                if (intSlashPosition != -1)
+                                {
+                                    string fName = sSubFolders.Substring(0, intSlashPosition);
+                                    if (fName.Length > 5)
+                                    {
+                                        string temp = fName.Substring(fName.Length - 5, 5);
+                                        if (temp == "-File")
+                                            fName = fName.Replace("-File", "");
+                                    }
+                                    string sFolderName1 = string.Empty;
+                                    if (c0ab1dc77c44769d8c0d757d7ed7ab632.Checked)
+                                    {
+                                        sFolderName1 = isContainDate(ref fName);
+                                    }
+                                    string fName_old = fName;
+                                    if (sFolderName1.Length > 0) fName = sFolderName1;
+
+                                    if (pstSubFolder == null)
+                                    {
+                                        if (fName_old.ToLower().EndsWith(".dat"))
+                                            pstSubFolder = cff7c18adfaa0aaf5496bfd4b0a0cbf28.CreatePredefinedFolder(fName, Aspose.Email.Storage.Pst.StandardIpmFolder.SentItems);
+                                        else if (fName_old.ToLower().EndsWith(".mcd"))
+                                        {
+                                            pstSubFolder = cff7c18adfaa0aaf5496bfd4b0a0cbf28.CreatePredefinedFolder(fName, Aspose.Email.Storage.Pst.StandardIpmFolder.Unspecified);
+                                        }
+                                        else
+                                        pstSubFolder = cff7c18adfaa0aaf5496bfd4b0a0cbf28.CreatePredefinedFolder(fName, Aspose.Email.Storage.Pst.StandardIpmFolder.Appointments);
+                                    }
+                                    else
+                                    {
+                                        Aspose.Email.Storage.Pst.FolderInfo exists = pstSubFolder.GetSubFolder(fName, true);
+                                        
+                                        if (exists == null)
+                                        {
+                                            if (fName_old.ToLower().EndsWith(".dat"))
+                                            {
+                                                if (pstSubFolder == cff7c18adfaa0aaf5496bfd4b0a0cbf28.RootFolder) pstSubFolder = cff7c18adfaa0aaf5496bfd4b0a0cbf28.CreatePredefinedFolder(fName, Aspose.Email.Storage.Pst.StandardIpmFolder.SentItems);
+                                                else pstSubFolder = pstSubFolder.AddSubFolder(fName, A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(31217));
+                                            }
+                                            else if (fName_old.ToLower().EndsWith(".mcd"))
+                                            {
+                                                if (pstSubFolder == cff7c18adfaa0aaf5496bfd4b0a0cbf28.RootFolder) pstSubFolder = cff7c18adfaa0aaf5496bfd4b0a0cbf28.CreatePredefinedFolder(fName, Aspose.Email.Storage.Pst.StandardIpmFolder.Unspecified);
+                                                else pstSubFolder = pstSubFolder.AddSubFolder(fName, A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(31246));
+                                            }
+                                            else if (fName_old.ToLower().EndsWith(".cnt"))
+                                            {
+                                                if (pstSubFolder == cff7c18adfaa0aaf5496bfd4b0a0cbf28.RootFolder) pstSubFolder = cff7c18adfaa0aaf5496bfd4b0a0cbf28.CreatePredefinedFolder(fName, Aspose.Email.Storage.Pst.StandardIpmFolder.Appointments);
+                                                else pstSubFolder = pstSubFolder.AddSubFolder(fName, A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(31263));
+                                            }
+                                            else if (fName_old.ToLower().EndsWith(".sbd"))
+                                            {
+                                                if (pstSubFolder == cff7c18adfaa0aaf5496bfd4b0a0cbf28.RootFolder)
+                                                {
+                                                    try
+                                                    {
+                                                        pstSubFolder = cff7c18adfaa0aaf5496bfd4b0a0cbf28.CreatePredefinedFolder(fName, Aspose.Email.Storage.Pst.StandardIpmFolder.Contacts);
+                                                    }
+                                                    catch
+                                                    {
+                                                       
+
+                                                        pstSubFolder = cff7c18adfaa0aaf5496bfd4b0a0cbf28.GetPredefinedFolder(Aspose.Email.Storage.Pst.StandardIpmFolder.Contacts);
+                                                    }
+
+
+                                                }
+                                                else pstSubFolder = pstSubFolder.AddSubFolder(fName, A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(31263));
+
+                                            }
+                                            else if (fName_old.ToLower().EndsWith(".out"))
+                                            {
+                                                if (pstSubFolder == cff7c18adfaa0aaf5496bfd4b0a0cbf28.RootFolder) pstSubFolder = cff7c18adfaa0aaf5496bfd4b0a0cbf28.CreatePredefinedFolder(fName, Aspose.Email.Storage.Pst.StandardIpmFolder.DeletedItems);
+                                                else pstSubFolder = pstSubFolder.AddSubFolder(fName, A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(31263));
+                                            }
+                                            else if ((fName_old.ToLower().EndsWith(".lcl")) || (fName_old.ToLower().EndsWith(".fcc")))
+                                            {
+                                                if (pstSubFolder == cff7c18adfaa0aaf5496bfd4b0a0cbf28.RootFolder) pstSubFolder = cff7c18adfaa0aaf5496bfd4b0a0cbf28.CreatePredefinedFolder(fName, Aspose.Email.Storage.Pst.StandardIpmFolder.Notes);
+                                                else pstSubFolder = pstSubFolder.AddSubFolder(fName, A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(31263));
+
+                                            }
+                                            else if (fName_old.ToLower().EndsWith(".nvw"))
+                                            {
+                                                if (pstSubFolder == cff7c18adfaa0aaf5496bfd4b0a0cbf28.RootFolder) pstSubFolder = cff7c18adfaa0aaf5496bfd4b0a0cbf28.CreatePredefinedFolder(fName, Aspose.Email.Storage.Pst.StandardIpmFolder.Journal);
+                                                else pstSubFolder = pstSubFolder.AddSubFolder(fName, A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(31263));
+                                            }
+                                            else
+                                            {                                               
+                                                pstSubFolder = pstSubFolder.AddSubFolder(fName);
+                                            }
+                                          
+                                        }
+                                        else
+                                        {
+                                            pstSubFolder = exists;
+                                        }
+                                    }
+
+                                    sSubFolders = sSubFolders.Remove(0, intSlashPosition + 1);
+                                    
+                                }
+                                else
+                                {
+                                    string sName = string.Empty;
+                                    if (c0ab1dc77c44769d8c0d757d7ed7ab632.Checked)
+                                    {
+                                        sName = isContainDate(ref sSubFolders);
+                                    }
+                                    string name_old = sSubFolders;
+                                    if (sName.Length > 0) sSubFolders = sName;
+
+                                    bool blMailFolder = name_old.ToLower().EndsWith(".nws") || name_old.ToLower().EndsWith(".msg") || name_old.ToLower().EndsWith(".nch")
+                                        || name_old.ToLower().EndsWith(".nfo") || name_old.ToLower().EndsWith(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(26070)) || name_old.ToLower().EndsWith(".ibx");
+
+                                    if (blMailFolder || isProFile)
+                                    {
+                                        Aspose.Email.Storage.Pst.FolderInfo exists = pstSubFolder.GetSubFolder(sSubFolders, true);
+                                        if (exists == null)
+                                            pstSubFolder = pstSubFolder.AddSubFolder(sSubFolders, A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(31282));
+                                        else
+                                            pstSubFolder = exists;
+
+                                    }
+                                    else if (name_old.ToLower().EndsWith(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(26108)) || name_old.ToLower().EndsWith(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(26125))
+                                        || name_old.ToLower().EndsWith(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(26146)) || name_old.ToLower().EndsWith(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(26167)) || isToFile)
+                                    {
+                                        Aspose.Email.Storage.Pst.FolderInfo exists = pstSubFolder.GetSubFolder(sSubFolders, true);
+                                        if (exists == null)
+                                            pstSubFolder = pstSubFolder.AddSubFolder(sSubFolders, A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(31305));
+                                        else
+                                            pstSubFolder = exists;
+                                    }
+                                    else if (name_old.ToLower().EndsWith(".mcd") || isCCFile)
+                                    {
+                                        Aspose.Email.Storage.Pst.FolderInfo exists = pstSubFolder.GetSubFolder(sSubFolders, true);
+                                        if (exists == null)
+                                            pstSubFolder = pstSubFolder.AddSubFolder(sSubFolders, A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(31246));
+                                        else
+                                            pstSubFolder = exists;
+                                    }
+                                    else if (name_old.ToLower().EndsWith(".dat") || isMirFile)
+                                    {
+                                        Aspose.Email.Storage.Pst.FolderInfo exists = pstSubFolder.GetSubFolder(sSubFolders, true);
+                                        if (exists == null)
+                                            pstSubFolder = pstSubFolder.AddSubFolder(sSubFolders, A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(31217));
+                                        else
+                                            pstSubFolder = exists;
+                                    }
+                                    break;
+                                }
+                            }
+                        }
+                        ReadFolderStructure(iFileIndex, 0, null, null, pstSubFolder, "", srcMboxFiles[iFileIndex].ToString(), "", null, null, null, null);
+                    }
+                    catch (Exception)
+                    {
+                    }
+                }
+
+                if (cff7c18adfaa0aaf5496bfd4b0a0cbf28 != null) cff7c18adfaa0aaf5496bfd4b0a0cbf28.Dispose();
+
+                //Completed
+                string temp2 = string.Empty;
+                if (ca17ee2bbf07161446f20cab9339a630d)
+                {
+                    temp2 = "Save operation cancelled. Not all data was saved.";
+                }
+                else
+                {
+                    temp2 = "Your data has been successfully converted.";
+                }
+
+                string strPath1 = c656f09304f33742be92604987ceaf0d8.Text.Trim();
+                if (c349098397d6e3e2936c68a080246d7e8.Checked)
+                {
+                    strPath1 = strPath1.Substring(0, strPath1.Length);
+                    strPath1 += A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(31336);
+                }
+                temp2 = temp2 + A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(26314) + strPath1;
+                try
+                {
+                    string strLog = A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(26381) + strPath1;
+                    WriteToLogFile(strLog);
+                    if (ca17ee2bbf07161446f20cab9339a630d)
+                        WriteToLogFile(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(26420));
+                    else
+                        WriteToLogFile(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(26475));
+                }
+                catch
+                {
+                }
+
+                string strExportDir = string.Empty;
+                int intPathPosition = c656f09304f33742be92604987ceaf0d8.Text.LastIndexOf('\\');
+                if (intPathPosition != -1)
+                {
+
+                    if (c349098397d6e3e2936c68a080246d7e8.Checked)
+                    {
+                        strExportDir = c656f09304f33742be92604987ceaf0d8.Text.Substring(0);
+                    }
+                    else
+                    {
+                        strExportDir = c656f09304f33742be92604987ceaf0d8.Text.Substring(0);
+                        strExportDir = strExportDir.Remove(intPathPosition + 1);
+                    }
+                }
+
+                cbDialog();
+
+                DialogResult dr = MainWindow.TopMostMessageBox.Show(temp2, c5263172faefa848d2e40fe1c8477d952);
+                if (cf0d9866a0b04ed4b0d7f08062ba0f582)
+                {
+                    if (blFullTrialSaving)
+                    {
+                        temp2 = "The Trial version saved all available Emails in the DEMO folder.";
+                    }
+                    else
+                    {
+                        temp2 = "The Trial version saved only 10 percent of the Emails and Attachments.";
+                    }
+                    MainWindow.TopMostMessageBox.Show(temp2, c5263172faefa848d2e40fe1c8477d952);
+                }
+
+                //Show PST Location
+                string outLookMapiPath = strInstallationPath + Path.DirectorySeparatorChar + "Outlookmapi.exe";
+                if (File.Exists(outLookMapiPath))
+                {
+                    
+                    Process P = Process.Start("explorer.exe", outLookMapiPath);
+                }
+                if (Directory.Exists(strExportDir))
+                {
+                    Process P = Process.Start("explorer.exe", @strExportDir);
+                }
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+                cbDialog();
+            }
+        }
+    }
+}

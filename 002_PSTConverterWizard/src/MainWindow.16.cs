@@ -1,0 +1,1171 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using System.Text;
+using System.IO;
+using System.Media;
+using Microsoft.Win32;
+using System.Collections;
+using SautinSoft.PdfVision;
+using Aspose.Email.Mapi;
+using Aspose.Email;
+using Aspose.Email.Calendar;
+
+namespace PSTConverterWizard
+{
+    /// <summary>
+    /// Summary description for MainWindow.
+    /// </summary>
+    public partial class MainWindow : System.Windows.Forms.Form
+    {
+        // Finds the calendar entry stored for a message file and converts it to a MapiCalendar
+        public MapiCalendar SearchForMsgInMrk(string strSourcePath, string strCalendarFile, List<string> StoreMsgFileName, List<long> StoreMsgPosition)
+        {
+            MapiCalendar msg = null;
+            string sAppDataRoamingFolder = m_strAppDataFolder;
+
+            bool bSenderFound = false;
+            bool bEventFound = false;
+            bool sVCal = false;
+
+            DateTime AppointmentStartTime = DateTime.Today;
+            DateTime AppointmentEndTime = DateTime.Today;
+
+            #region Appointment Values
+            string strPriority = String.Empty;
+            string strVCalDateTime = String.Empty;
+            string strDTStart = String.Empty;
+            string strDTEnd = String.Empty;
+            string strTo = String.Empty;
+            string strBody = String.Empty;
+            string strSubject = String.Empty;
+            string strSender = String.Empty;
+            string strCreated = String.Empty;
+            string strDescription = String.Empty;
+            string strStartDate = String.Empty;
+            string strAccessLevel = String.Empty;
+            string strEndTime = String.Empty;
+            string strUID = String.Empty;
+            string strTZStart = String.Empty;
+            string strLocation = String.Empty;
+            string strRRuleDay = String.Empty;
+            bool bReminderCheck = false;
+            string strRepeatStart = String.Empty;
+            string strRepeatEnd = String.Empty;
+            string strRRULE = String.Empty;
+            string strDURATION = String.Empty;
+
+            int iStartYear = 0;
+            int iEndYear = 0;
+            int iRemStartYear = 0;
+            int iRemEndYear = 0;
+            int iRemStartMonth = 0;
+            int iRemEndMonth = 0;
+            int iRemStartDay = 0;
+            int iRemEndDay = 0;
+
+            string strDurationText = string.Empty;
+            string sValue = String.Empty;
+            #endregion
+
+            ArrayList alEmails = new ArrayList();
+            ArrayList myAttach = new ArrayList();
+            ArrayList sAttachAppPath = new ArrayList();
+
+            int iMsgKind = -1;
+            int iFormat = -1;
+            int iMsgStatus = -1;
+            int iReadState = -1;
+            int iIsFromExchange = -1;
+            int iLastVerbExec = -1;
+
+            try
+            {
+                int i = strSourcePath.LastIndexOf('\\');
+                if (i != -1)
+                {
+                    strSourcePath = strSourcePath.Substring(i + 1);                    
+                }
+                long nCalendarFileLength = new FileInfo(strCalendarFile).Length;
+                long uBufferSize = 1048576;
+                bool testRang = false;
+
+                byte[] data = new byte[uBufferSize];
+                int start = 0;
+
+                if (nCalendarFileLength < uBufferSize)
+                {
+                    uBufferSize = nCalendarFileLength;
+                }
+
+                int nMsgIndex = StoreMsgFileName.IndexOf(strSourcePath);
+                if (nMsgIndex == -1)
+                {
+                    return null;
+                }
+
+                start = (int)StoreMsgPosition[nMsgIndex];
+
+                if ((start + uBufferSize) > nCalendarFileLength)
+                {
+                    uBufferSize = nCalendarFileLength - start;
+                }
+
+                using (FileStream fs = File.OpenRead(strCalendarFile))
+                {
+                    long ls_Pos = fs.Seek(start, SeekOrigin.Begin);
+
+                    while (fs.Read(data, 0, (int)uBufferSize) > 0)
+                    {
+                        if ((start + uBufferSize) > nCalendarFileLength)
+                        {
+                            uBufferSize = nCalendarFileLength - start;
+                        }
+                        else
+                        {
+                            start += (int)uBufferSize;
+                        }
+
+                        if (testRang == true)
+                            break;
+                        
+                        string sBuffer = System.Text.Encoding.UTF8.GetString(data);
+
+                        if (sBuffer.Length > 0)
+                        {
+                            try
+                            {
+                                int nKeyWordIndex = sBuffer.IndexOf(strSourcePath, StringComparison.OrdinalIgnoreCase);
+                                if (nKeyWordIndex != -1)
+                                {
+                                    int nBeginIndex, nEndIndex;
+
+                                    nBeginIndex = sBuffer.LastIndexOf("BEGIN:VEVENT", nKeyWordIndex);
+                                    if (nBeginIndex != -1)
+                                    {
+                                        nEndIndex = sBuffer.IndexOf("END:VEVENT", nBeginIndex);
+                                        if (nEndIndex != -1)
+                                        {
+                                            String sHeader = sBuffer.Substring(nBeginIndex, ((nEndIndex - nBeginIndex) + 8));
+
+                                            #region Parsing
+                                            try
+                                            {
+                                                int iLineEnds = 1;
+                                                while (iLineEnds != -1)
+                                                {
+                                                    try
+                                                    {
+                                                        iLineEnds = sHeader.IndexOf("\r\n");
+                                                        string sTmp = String.Empty;
+                                                        if (iLineEnds == -1)
+                                                            sTmp = sHeader;
+                                                        else
+                                                        {
+                                                            sTmp = sHeader.Substring(0, iLineEnds);
+                                                            sHeader = sHeader.Substring((iLineEnds + 2));
+                                                        }
+
+                                                        sTmp = sTmp.Replace("\r\n", "");
+
+                                                        if (m_bStopConversion)
+                                                            break;
+
+                                                        string iBeginHeader = string.Empty;
+                                                        string iVBeginHeader = string.Empty;
+                                                        if (sTmp.Length >= 9)
+                                                            iBeginHeader = sTmp.Substring(0, 9);
+                                                        else
+                                                            iBeginHeader = sTmp.Substring(0, sTmp.Length);
+
+                                                        if (sTmp.Length >= 11)
+                                                            iVBeginHeader = sTmp.Substring(0, 11);
+                                                        else
+                                                            iVBeginHeader = sTmp.Substring(0, sTmp.Length);
+
+                                                        try
+                                                        {
+                                                            #region Parse iCalendar
+                                                            if (String.Equals(iBeginHeader, "BEGIN:VEVENT", StringComparison.CurrentCultureIgnoreCase)
+                                                                || String.Equals(iVBeginHeader, "BEGIN:VCALENDAR", StringComparison.CurrentCultureIgnoreCase))
+                                                            {
+                                                                bSenderFound = false;
+                                                                bReminderCheck = false;
+                                                                bEventFound = true;
+                                                                sVCal = false;
+                                                                strPriority = string.Empty;
+                                                                strDescription = string.Empty;
+                                                                strCreated = string.Empty;
+                                                                strStartDate = string.Empty;
+                                                                strSender = string.Empty;
+                                                                strBody = string.Empty;
+                                                                strTo = string.Empty;
+                                                                strDTEnd = string.Empty;
+                                                                strDTStart = string.Empty;
+                                                                strRRuleDay = string.Empty;
+                                                                strLocation = string.Empty;
+                                                                strTZStart = string.Empty;
+                                                                strUID = string.Empty;
+                                                                strEndTime = string.Empty;
+                                                                strAccessLevel = string.Empty;
+                                                                strDURATION = string.Empty;
+                                                                strRRULE = string.Empty;
+                                                                strRepeatEnd = string.Empty;
+                                                                strRepeatStart = string.Empty;
+                                                                iRemEndYear = 0;
+                                                                iRemStartYear = 0;
+                                                                iEndYear = 0;
+                                                                iStartYear = 0;
+                                                                iRemEndDay = 0;
+                                                                iRemStartDay = 0;
+                                                                iRemEndMonth = 0;
+                                                                iRemStartMonth = 0;
+                                                                iLastVerbExec = 0;
+                                                                iIsFromExchange = 0;
+                                                                iReadState = 0;
+                                                                iMsgStatus = 0;
+                                                                iFormat = 0;
+                                                                iMsgKind = 0;
+                                                                alEmails.Clear();
+                                                                myAttach.Clear();
+                                                                sAttachAppPath.Clear();
+
+                                                                sValue = sTmp;
+
+                                                                int iStart = sValue.IndexOf("DESCRIPTION:", 0);
+                                                                if (iStart != -1)
+                                                                {
+                                                                    sValue = sValue.Remove(0, (iStart + 10));
+                                                                    iStart = sValue.IndexOf(StringTable.Get(4190), 0);
+                                                                    if (iStart != -1)
+                                                                    {
+                                                                        sValue = sValue.Substring(0, (iStart - 1));
+                                                                        sValue = sValue.Replace('"', '\0');
+                                                                        strDescription = sValue;
+                                                                    }
+                                                                }
+
+                                                                sValue = sTmp;
+
+                                                                iStart = sValue.IndexOf(StringTable.Get(32266), 0);
+                                                                if (iStart != -1)
+                                                                {
+                                                                    sValue = sValue.Remove(0, (iStart + 12));
+                                                                    iStart = sValue.IndexOf('"', 0);
+                                                                    if (iStart != -1)
+                                                                    {
+                                                                        sValue = sValue.Substring(0, iStart);
+                                                                        sValue = sValue.Replace('"', '\0');
+                                                                        strAccessLevel = sValue;
+                                                                    }
+                                                                }
+
+                                                                sValue = sTmp;
+
+                                                                iStart = sValue.IndexOf(StringTable.Get(32289), 0);
+                                                                if (iStart != -1)
+                                                                {
+                                                                    sValue = sValue.Remove(0, (iStart + 8));
+                                                                    iStart = sValue.IndexOf('"', 0);
+                                                                    if (iStart != -1)
+                                                                    {
+                                                                        sValue = sValue.Substring(0, iStart);
+                                                                        sValue = sValue.Replace('"', '\0');
+                                                                        strEndTime = sValue;
+                                                                    }
+                                                                }
+
+                                                                sValue = sTmp;
+
+                                                                iStart = sValue.IndexOf("PRIORITY:", 0);
+                                                                if (iStart != -1)
+                                                                {
+                                                                    sValue = sValue.Remove(0, (iStart + 9));
+
+                                                                    iStart = sValue.IndexOf(StringTable.Get(4190), 0);
+                                                                    if (iStart != -1)
+                                                                    {
+                                                                        sValue = sValue.Substring(0, (iStart - 1));
+                                                                        sValue = sValue.Replace('"', '\0');
+                                                                        strPriority = sValue;
+                                                                    }
+                                                                }
+                                                            }
+                                                            #endregion
+                                                        }
+                                                        catch
+                                                        {
+                                                        }
+
+                                                        #region Dates
+                                                        try
+                                                        {
+                                                            if (String.Equals(sTmp, "BEGIN:VALARM", StringComparison.CurrentCultureIgnoreCase))
+                                                            {
+                                                                bReminderCheck = false;
+                                                            }
+                                                        }
+                                                        catch
+                                                        {
+                                                        }
+
+                                                        try
+                                                        {
+                                                            if (sTmp.Length >= 16)
+                                                                iVBeginHeader = sTmp.Substring(0, 16);
+                                                            else
+                                                                iVBeginHeader = sTmp.Substring(0, sTmp.Length);
+
+                                                            if (String.Equals(iVBeginHeader, "LAST-MODIFIED:", StringComparison.CurrentCultureIgnoreCase)
+                                                                || bReminderCheck)
+                                                            {
+                                                                bReminderCheck = true;
+                                                                sValue = sTmp;
+
+                                                                int iStart = sValue.IndexOf("LAST-MODIFIED:", 0);
+                                                                if (iStart != -1)
+                                                                {
+                                                                    sValue = sValue.Remove(0, (iStart + 18));
+
+                                                                    iStart = sValue.IndexOf('"', 0);
+                                                                    if (iStart != -1)
+                                                                    {
+                                                                        sValue = sValue.Substring(0, iStart);
+                                                                        sValue = sValue.Replace('"', '\0');
+                                                                        strUID = sValue;
+                                                                    }
+                                                                }
+
+                                                                sValue = sTmp;
+
+                                                                iStart = sValue.IndexOf("LOCATION:", 0);
+                                                                if (iStart != -1)
+                                                                {
+                                                                    sValue = sValue.Remove(0, (iStart + 10));
+                                                                    iStart = sValue.IndexOf('"', 0);
+                                                                    if (iStart != -1)
+                                                                    {
+                                                                        sValue = sValue.Substring(0, iStart);
+                                                                        sValue = sValue.Replace('"', '\0');
+                                                                        strLocation = sValue;
+                                                                    }
+                                                                }
+
+                                                                sValue = sTmp;
+
+                                                                iStart = sValue.IndexOf("DTSTART;TZID=", 0);
+                                                                if (iStart != -1)
+                                                                {
+                                                                    sValue = sValue.Remove(0, (iStart + 9));
+                                                                    iStart = sValue.IndexOf('"', 0);
+                                                                    if (iStart != -1)
+                                                                    {
+                                                                        sValue = sValue.Substring(0, iStart);
+                                                                        sValue = sValue.Replace('"', '\0');
+                                                                        strTZStart = sValue;
+                                                                    }
+                                                                }
+
+                                                                sValue = sTmp;
+
+                                                                iStart = sValue.IndexOf(StringTable.Get(32452), 0);
+                                                                if (iStart != -1)
+                                                                {
+                                                                    sValue = sValue.Remove(0, (iStart + 15));
+                                                                    iStart = sValue.IndexOf('"', 0);
+                                                                    if (iStart != -1)
+                                                                    {
+                                                                        sValue = sValue.Substring(0, iStart);
+                                                                        sValue = sValue.Replace('"', '\0');
+                                                                        strRRuleDay = sValue;
+                                                                    }
+                                                                }
+
+                                                                sValue = sTmp;
+
+                                                                iStart = sValue.IndexOf("RRULE:", 0);
+
+                                                                if (iStart != -1)
+                                                                {
+                                                                    sValue = sValue.Remove(0, (iStart + 12));
+
+                                                                    iStart = sValue.IndexOf('"', 0);
+                                                                    if (iStart != -1)
+                                                                    {
+                                                                        sValue = sValue.Substring(0, iStart);
+                                                                        sValue = sValue.Replace('"', '\0');
+                                                                        strRRULE = sValue;
+                                                                    }
+                                                                }
+
+                                                                sValue = sTmp;
+
+                                                                iStart = sValue.IndexOf("DURATION:", 0);
+                                                                if (iStart != -1)
+                                                                {
+                                                                    sValue = sValue.Remove(0, (iStart + 13));
+
+                                                                    iStart = sValue.IndexOf('"', 0);
+                                                                    if (iStart != -1)
+                                                                    {
+                                                                        sValue = sValue.Substring(0, iStart);
+                                                                        sValue = sValue.Replace('"', '\0');
+                                                                        strDURATION = sValue;
+                                                                    }
+                                                                }
+                                                            }                                                            
+                                                        }
+                                                        catch
+                                                        {
+                                                        }
+                                                        #endregion
+
+                                                        #region END:VEVENT found
+                                                        try
+                                                        {
+                                                            if (String.Equals(sTmp, "END:VEVENT", StringComparison.CurrentCultureIgnoreCase))
+                                                            {
+                                                                bSenderFound = false;
+                                                                bReminderCheck = false;
+                                                                sVCal = true;
+
+                                                                string strCalendarText = StringTable.Get(32529);
+                                                                strCalendarText += "\r\n";
+                                                                strCalendarText += StringTable.Get(32560);
+                                                                strCalendarText += "\r\n";
+                                                                strCalendarText += StringTable.Get(32589);
+                                                                strCalendarText += "\r\n";
+                                                                strCalendarText += StringTable.Get(32612);
+                                                                strCalendarText += "\r\n";
+
+                                                                if (strDTStart.Length > 0)
+                                                                {
+                                                                    strCalendarText += StringTable.Get(32637);
+                                                                    strCalendarText += strDTStart;
+                                                                    strCalendarText += "\r\n";
+                                                                }
+
+                                                                if (strDTEnd.Length > 0)
+                                                                {
+                                                                    if (strUID.Length > 0)
+                                                                    {
+                                                                        string strStartDay = AppointmentStartTime.ToString();
+                                                                        int iSpace = strStartDay.IndexOf(' ', 0);
+                                                                        if (iSpace != -1)
+                                                                            strStartDay = strStartDay.Substring(0, iSpace);
+
+                                                                        string strEndClock = AppointmentEndTime.ToString();
+                                                                        iSpace = strEndClock.IndexOf(' ', 0);
+                                                                        if (iSpace != -1)
+                                                                            strEndClock = strEndClock.Substring(iSpace, strEndClock.Length - iSpace);
+
+                                                                        AppointmentEndTime = Convert.ToDateTime(strStartDay + strEndClock);
+
+                                                                        string strDatePart = "";
+                                                                        string strTimePart = "";
+                                                                        int iTPos = strDTStart.IndexOf('T', 0);
+                                                                        if (iTPos != -1)
+                                                                            strDatePart = strDTStart.Substring(0, iTPos);
+
+                                                                        strTimePart = strDTEnd;
+                                                                        iTPos = strTimePart.IndexOf('T', 0);
+                                                                        if (iTPos != -1)
+                                                                            strTimePart = strTimePart.Remove(0, iTPos);
+
+                                                                        strDTEnd = strDatePart + strTimePart;
+                                                                    }
+                                                                    strCalendarText += StringTable.Get(32654);
+                                                                    strCalendarText += strDTEnd;
+                                                                    strCalendarText += "\r\n";
+                                                                }
+
+                                                                if (strTo.Length > 0)
+                                                                {
+                                                                    strCalendarText += StringTable.Get(32667);
+                                                                    strCalendarText += strTo;
+                                                                    strCalendarText += "\r\n";
+                                                                }
+
+                                                                if (strBody.Length > 0)
+                                                                {
+                                                                    strBody = strBody.Replace(StringTable.Get(32684), StringTable.Get(4190));
+                                                                    strCalendarText += StringTable.Get(32691);
+                                                                    strCalendarText += strBody;
+                                                                    strCalendarText += "\r\n";
+                                                                }
+
+                                                                if (strCreated.Length > 0)
+                                                                {
+                                                                    strCalendarText += StringTable.Get(32716);
+                                                                    strCalendarText += strCreated;
+                                                                    strCalendarText += "\r\n";
+                                                                }
+
+                                                                if (strSubject.Length > 0)
+                                                                {
+                                                                    strCalendarText += StringTable.Get(32735);
+                                                                    strCalendarText += strSubject;
+                                                                    strCalendarText += "\r\n";
+                                                                }
+
+                                                                if (strDescription.Length > 0)
+                                                                {
+                                                                    strCalendarText += StringTable.Get(32756);
+                                                                    strCalendarText += strDescription;
+                                                                    strCalendarText += "\r\n";
+                                                                }
+
+                                                                if (strPriority.Length > 0)
+                                                                {
+                                                                    if (strPriority == StringTable.Get(4187))
+                                                                    {
+                                                                        strCalendarText += StringTable.Get(32775);
+                                                                        strCalendarText += StringTable.Get(32788);
+                                                                        strCalendarText += "\r\n";
+                                                                    }
+                                                                }
+
+                                                                if (strAccessLevel.Length > 0)
+                                                                {
+                                                                    strCalendarText += StringTable.Get(32803);
+                                                                    if (strAccessLevel == StringTable.Get(4196))
+                                                                        strCalendarText += StringTable.Get(32858);
+                                                                    else if (strAccessLevel == StringTable.Get(10557))
+                                                                        strCalendarText += StringTable.Get(32867);
+                                                                    else if (strAccessLevel == StringTable.Get(4187))
+                                                                        strCalendarText += StringTable.Get(32876);
+                                                                    strCalendarText += "\r\n";
+                                                                }
+
+                                                                #region Recurrence
+                                                                if (strUID.Length > 0)
+                                                                {
+                                                                    string[][] dayValues = { new string[] { StringTable.Get(4187), StringTable.Get(33021) },
+                                                                                             new string[] { StringTable.Get(4196), StringTable.Get(33026) },
+                                                                                             new string[] { StringTable.Get(32980), StringTable.Get(33031) },
+                                                                                             new string[] { StringTable.Get(33036), StringTable.Get(33039) },
+                                                                                             new string[] { StringTable.Get(33044), StringTable.Get(33049) },
+                                                                                             new string[] { StringTable.Get(33054), StringTable.Get(33059) },
+                                                                                             new string[] { StringTable.Get(33064), StringTable.Get(33069) } };
+
+                                                                    strDurationText = string.Empty;
+                                                                    strCalendarText += StringTable.Get(32895);
+
+                                                                    if (strUID == StringTable.Get(4187))
+                                                                    {
+                                                                        strCalendarText += StringTable.Get(32908);
+                                                                        strDurationText += StringTable.Get(32908);
+                                                                    }
+                                                                    else if (strUID == StringTable.Get(4196))
+                                                                    {
+                                                                        strCalendarText += StringTable.Get(32929);
+                                                                        strDurationText += StringTable.Get(32929);
+                                                                    }
+                                                                    else if (strUID == StringTable.Get(32952))
+                                                                    {
+                                                                        strCalendarText += StringTable.Get(32955);
+                                                                        strDurationText += StringTable.Get(32955);
+                                                                    }
+                                                                    else if (strUID == StringTable.Get(32980))
+                                                                    {
+                                                                        strCalendarText += StringTable.Get(32983);
+                                                                        strDurationText += StringTable.Get(32983);
+                                                                    }
+
+                                                                    if (strRRuleDay.Length > 0)
+                                                                    {
+                                                                        strCalendarText += StringTable.Get(33006);
+                                                                        strDurationText += StringTable.Get(33006);
+                                                                        foreach (string[] dayValue in dayValues)
+                                                                        {
+                                                                            if (strRRuleDay == dayValue[0])
+                                                                            {
+                                                                                strCalendarText += dayValue[1];
+                                                                                strDurationText += dayValue[1];
+                                                                            }
+                                                                        }
+                                                                    }
+
+                                                                    int iOccurrences = 0;
+                                                                    bool bKnownFrequency = strUID == StringTable.Get(4187)
+                                                                        || strUID == StringTable.Get(4196)
+                                                                        || strUID == StringTable.Get(32952)
+                                                                        || strUID == StringTable.Get(32980);
+
+                                                                    if (bKnownFrequency)
+                                                                    {
+                                                                        string strCount = string.Empty;
+                                                                        if (iRemEndYear == 4500)
+                                                                            iOccurrences = iEndYear - iStartYear;
+                                                                        else
+                                                                            iOccurrences = iRemEndYear - iRemStartYear;
+
+                                                                        if (iOccurrences > 0)
+                                                                        {
+                                                                            if (strUID == StringTable.Get(4196))
+                                                                            {
+                                                                                try
+                                                                                {
+                                                                                    DateTime dtFrom = new DateTime(iRemStartYear, iRemStartMonth, iRemStartDay);
+                                                                                    DateTime dtTo = new DateTime(iRemEndYear, iRemEndMonth, iRemEndDay);
+                                                                                    double dWeeks = (dtTo - dtFrom).TotalDays / 7d;
+                                                                                    if (dWeeks > 3400d)
+                                                                                        dWeeks = 500d;
+                                                                                    dWeeks++;
+                                                                                    iOccurrences = (int)dWeeks;
+                                                                                }
+                                                                                catch
+                                                                                {
+                                                                                }
+                                                                            }
+                                                                            else if (strUID == StringTable.Get(32952))
+                                                                            {
+                                                                                iOccurrences *= 12;
+                                                                            }
+
+                                                                            strCount = iOccurrences.ToString();
+                                                                            strCalendarText += StringTable.Get(33074);
+                                                                            strCalendarText += strCount;
+                                                                            strDurationText += StringTable.Get(33074);
+                                                                            strDurationText += strCount;
+                                                                        }
+                                                                        else
+                                                                        {
+                                                                            if (strUID == StringTable.Get(4187))
+                                                                            {
+                                                                                try
+                                                                                {
+                                                                                    DateTime dtFrom = new DateTime(iRemStartYear, iRemStartMonth, iRemStartDay);
+                                                                                    DateTime dtTo = new DateTime(iRemEndYear, iRemEndMonth, iRemEndDay);
+                                                                                    double dDays = (dtTo - dtFrom).TotalDays;
+                                                                                    if (dDays > 3400d)
+                                                                                        dDays = 1000d;
+                                                                                    dDays++;
+                                                                                    iOccurrences = (int)dDays;
+                                                                                }
+                                                                                catch
+                                                                                {
+                                                                                }
+
+                                                                                if (iOccurrences > 0)
+                                                                                {
+                                                                                    strCount = iOccurrences.ToString();
+                                                                                    strCalendarText += StringTable.Get(33074);
+                                                                                    strCalendarText += strCount;
+                                                                                    strDurationText += StringTable.Get(33074);
+                                                                                    strDurationText += strCount;
+                                                                                }
+                                                                            }
+                                                                            else if (strUID == StringTable.Get(4196))
+                                                                            {
+                                                                                try
+                                                                                {
+                                                                                    DateTime dtFrom = new DateTime(iRemStartYear, iRemStartMonth, iRemStartDay);
+                                                                                    DateTime dtTo = new DateTime(iRemEndYear, iRemEndMonth, iRemEndDay);
+                                                                                    double dWeeks = (dtTo - dtFrom).TotalDays / 7d;
+                                                                                    if (dWeeks > 3400d)
+                                                                                        dWeeks = 500d;
+                                                                                    dWeeks++;
+                                                                                    iOccurrences = (int)dWeeks;
+                                                                                }
+                                                                                catch
+                                                                                {
+                                                                                }
+
+                                                                                if (iOccurrences == 0)
+                                                                                    iOccurrences = 1;
+
+                                                                                strCount = iOccurrences.ToString();
+                                                                                strCalendarText += StringTable.Get(33074);
+                                                                                strCalendarText += strCount;
+                                                                                strDurationText += StringTable.Get(33074);
+                                                                                strDurationText += strCount;
+                                                                            }
+                                                                        }
+                                                                    }
+
+                                                                    if (strUID == StringTable.Get(32952))
+                                                                    {
+                                                                        if (strRRULE.Length > 0)
+                                                                        {
+                                                                            strCalendarText += StringTable.Get(33006);
+                                                                            strDurationText += StringTable.Get(33006);
+                                                                            foreach (string[] dayValue in dayValues)
+                                                                            {
+                                                                                if (strRRULE == dayValue[0])
+                                                                                {
+                                                                                    strCalendarText += dayValue[1];
+                                                                                    strDurationText += dayValue[1];
+                                                                                }
+                                                                            }
+                                                                        }
+                                                                    }
+                                                                    else if (strUID == StringTable.Get(32980))
+                                                                    {
+                                                                        if (strRRULE.Length > 0)
+                                                                        {
+                                                                            strCalendarText += StringTable.Get(33089);
+                                                                            strCalendarText += strRRULE;
+                                                                            strDurationText += StringTable.Get(33089);
+                                                                            strDurationText += strRRULE;
+                                                                        }
+                                                                        if (strDURATION.Length > 0)
+                                                                        {
+                                                                            strCalendarText += StringTable.Get(33114);
+                                                                            strCalendarText += strDURATION;
+                                                                            strDurationText += StringTable.Get(33114);
+                                                                            strDurationText += strDURATION;
+                                                                        }
+                                                                    }
+                                                                    strCalendarText += "\r\n";
+                                                                }
+                                                                #endregion
+
+                                                                strCalendarText += StringTable.Get(33133);
+                                                                strCalendarText += "\r\n";
+                                                                strCalendarText += StringTable.Get(33154);
+                                                                strCalendarText += "\r\n";
+
+                                                                string strIcsFile = m_strAppDataFolder;
+                                                                strIcsFile = strIcsFile + StringTable.Get(33181) + StringTable.Get(33196);
+                                                                if (File.Exists(strIcsFile))
+                                                                    File.Delete(strIcsFile);
+
+                                                                try
+                                                                {
+                                                                    File.WriteAllBytes(strIcsFile, Encoding.UTF8.GetBytes(strCalendarText));
+                                                                    if (File.Exists(strIcsFile))
+                                                                    {
+                                                                        Appointment appointment = Appointment.Load(strIcsFile, new AppointmentLoadOptions() { IgnoreSmtpAddressCheck = true });
+
+                                                                        try
+                                                                        {
+                                                                            MailAddressCollection attendees = new MailAddressCollection();
+                                                                            for (int iEmail = 0; iEmail < alEmails.Count; iEmail++)
+                                                                            {
+                                                                                attendees.Add(alEmails[iEmail].ToString());
+                                                                            }
+                                                                            if (alEmails.Count > 0)
+                                                                            {
+                                                                                appointment.Attendees = attendees;
+                                                                            }
+                                                                        }
+                                                                        catch
+                                                                        {
+                                                                        }
+
+                                                                        try
+                                                                        {
+                                                                            MailMessage mailMessage = new MailMessage();
+                                                                            mailMessage.AddAlternateView(appointment.RequestApointment());
+                                                                            MapiMessage mapiMessage = MapiMessage.FromMailMessage(mailMessage, MapiConversionOptions.UnicodeFormat);
+                                                                            msg = (MapiCalendar)mapiMessage.ToMapiMessageItem();
+                                                                            testRang = true;
+
+                                                                            #region Attachments
+                                                                            try
+                                                                            {
+                                                                                for (int iAttach = 0; iAttach < myAttach.Count; iAttach++)
+                                                                                {
+                                                                                    try
+                                                                                    {
+                                                                                        string strAttachFile = myAttach[iAttach].ToString();
+                                                                                        if (!File.Exists(strAttachFile))
+                                                                                        {
+                                                                                            strAttachFile = sAppDataRoamingFolder + StringTable.Get(33205) + myAttach[iAttach].ToString();
+                                                                                        }
+
+                                                                                        if (File.Exists(strAttachFile))
+                                                                                        {
+                                                                                            string strAttachName = string.Empty;
+                                                                                            try
+                                                                                            {
+                                                                                                strAttachName = sAttachAppPath[iAttach].ToString();
+                                                                                            }
+                                                                                            catch
+                                                                                            {
+                                                                                                strAttachName = strAttachFile;
+                                                                                            }
+
+                                                                                            byte[] attachData = File.ReadAllBytes(strAttachFile);
+                                                                                            msg.Attachments.Add(strAttachName, attachData);
+                                                                                        }
+                                                                                    }
+                                                                                    catch
+                                                                                    {
+                                                                                    }
+                                                                                }
+                                                                            }
+                                                                            catch
+                                                                            {
+                                                                            }
+                                                                            #endregion
+
+                                                                            #region Attendees
+                                                                            try
+                                                                            {
+                                                                                if (appointment != null && appointment.Attendees != null && appointment.Attendees.Count > 0)
+                                                                                {
+                                                                                    MapiRecipientCollection recipients = new MapiRecipientCollection();
+                                                                                    for (int iRecipient = 0; iRecipient < appointment.Attendees.Count; iRecipient++)
+                                                                                    {
+                                                                                        recipients.Add(appointment.Attendees[iRecipient].ToString(), appointment.Attendees[iRecipient].ToString(), MapiRecipientType.MAPI_TO);
+                                                                                    }
+
+                                                                                    MapiCalendarAttendees calendarAttendees = new MapiCalendarAttendees();
+                                                                                    calendarAttendees.AppointmentRecipients = recipients;
+                                                                                    calendarAttendees.ResponseRequested = false;
+                                                                                    msg.Attendees = calendarAttendees;
+                                                                                }
+                                                                            }
+                                                                            catch
+                                                                            {
+                                                                            }
+                                                                            #endregion
+                                                                        }
+                                                                        catch
+                                                                        {
+                                                                            msg = null;
+                                                                        }
+                                                                    }
+                                                                }
+                                                                catch (Exception)
+                                                                {
+                                                                }
+
+                                                                return msg;
+                                                            }
+                                                        }
+                                                        catch
+                                                        {
+                                                        }
+                                                        #endregion
+
+                                                        if (bEventFound && !sVCal && !bReminderCheck)
+                                                        {
+                                                            string[][] headerValuePair = { new string[]{"BEGIN:VEVENT", "END:VEVENT"},
+                                                                                           new string[]{"DATE:","CONTENT-TYPE:"},
+                                                                                           new string[]{"X-UNSENT:","FILENAME:"},
+                                                                                           new string[]{"X-ENVELOPE-DATE:", StringTable.Get(31854)},
+                                                                                           new string[]{"OUTLOOK ICS CONVERSION UTILITY", "--------CONVERSION BOUNDARY"},
+                                                                                           new string[]{"SUBJECT:","POSTCARD:"},
+                                                                                           new string[]{"POSTCARD:","CHARSET:"},
+                                                                                           new string[]{"XFORMS:","X-CONVERTED-TO:"},
+                                                                                           new string[]{"CONTENT-TRANSLATION-TYPE:","RECEIVED:"},
+                                                                                           new string[]{"FILE CREATION DATE/TIME:","LENGTH:"},
+                                                                                           new string[]{"FCCSTATUS:","X-RETURN-RECEIPT-TO:"},
+                                                                                           new string[]{"TO:", StringTable.Get(31854)}};
+
+                                                            int iCount = 12;
+                                                            int ctr = 0;
+                                                            for (ctr = 0; ctr < iCount; ctr++)
+                                                            {
+                                                                try
+                                                                {
+                                                                    string temp1 = headerValuePair[ctr][1];
+                                                                    if (sTmp.IndexOf(temp1, 0) != -1)
+                                                                    {
+                                                                        bSenderFound = false;
+                                                                    }
+                                                                }
+                                                                catch
+                                                                {
+                                                                }
+                                                            }
+                                                            for (ctr = 0; ctr < iCount; ctr++)
+                                                            {
+                                                                try
+                                                                {
+                                                                    string temp = headerValuePair[ctr][0];
+                                                                    string temp1 = headerValuePair[ctr][1];
+
+                                                                    if ((sTmp.IndexOf(temp, 0) == 0) || bSenderFound)
+                                                                    {
+                                                                        sTmp = sTmp.Replace(temp, "");
+                                                                        sTmp = sTmp.Replace(temp1, "");
+                                                                        sTmp = sTmp.Replace("------", "");
+                                                                        sTmp = sTmp.Replace("--------", "");
+
+                                                                        if (bSenderFound)
+                                                                        {
+                                                                            strBody += sTmp;
+                                                                            break;
+                                                                        }
+                                                                        
+                                                                        #region Find and save Values
+                                                                        switch (ctr)
+                                                                        {
+                                                                            case 3:
+                                                                                strTo = sTmp;
+                                                                                break;
+                                                                            case 4:
+                                                                                bSenderFound = true;
+                                                                                strBody = sTmp;
+                                                                                break;
+                                                                            case 5:
+                                                                                strSubject = sTmp;
+                                                                                break;
+                                                                            case 6:
+                                                                                strSender = sTmp;
+                                                                                break;
+                                                                            case 7:
+                                                                                strCreated = sTmp;
+                                                                                break;
+                                                                            case 8:
+                                                                                alEmails.Add(sTmp);
+                                                                                break;
+                                                                            case 9:
+                                                                                myAttach.Add(sTmp);
+                                                                                break;
+                                                                            case 10:
+                                                                                sAttachAppPath.Add(sTmp);
+                                                                                break;
+                                                                            case 11:
+                                                                                #region To Address
+                                                                                if (strTo.Length == 0)
+                                                                                {
+                                                                                    strTo = sTmp;
+                                                                                    int iLastIndex = strTo.IndexOf('>');
+                                                                                    if (iLastIndex != -1)
+                                                                                        strTo = strTo.Substring((iLastIndex + 1));
+                                                                                }
+                                                                                #endregion
+                                                                                break;
+
+                                                                            case 0:
+                                                                            case 1:
+                                                                            case 2:
+                                                                                #region parse date format
+                                                                                string sYear = string.Empty;
+                                                                                string sMonth = string.Empty;
+                                                                                string sDay = string.Empty;
+                                                                                string sHour = string.Empty;
+                                                                                string sMinutes = string.Empty;
+                                                                                string sSeconds = string.Empty;
+                                                                                string sBuff = sTmp;
+
+                                                                                int iStart = sBuff.IndexOf('-', 0);
+                                                                                if (iStart != -1)
+                                                                                {
+                                                                                    sYear = sBuff.Substring(0, iStart);
+                                                                                    if (sYear.Length > 4)
+                                                                                        sYear = sYear.Substring(sYear.Length - 4, 4);
+                                                                                    sBuff = sBuff.Remove(0, (iStart + 1));
+                                                                                }
+
+                                                                                iStart = sBuff.IndexOf('-', 0);
+                                                                                if (iStart != -1)
+                                                                                {
+                                                                                    sMonth = sBuff.Substring(0, iStart);
+                                                                                    sBuff = sBuff.Remove(0, (iStart + 1));
+                                                                                }
+
+                                                                                iStart = sBuff.IndexOf(' ', 0);
+                                                                                if (iStart != -1)
+                                                                                {
+                                                                                    sDay = sBuff.Substring(0, iStart);
+                                                                                    sBuff = sBuff.Remove(0, (iStart + 1));
+                                                                                }
+
+                                                                                iStart = sBuff.IndexOf(':', 0);
+                                                                                if (iStart != -1)
+                                                                                {
+                                                                                    sHour = sBuff.Substring(0, iStart);
+                                                                                    sBuff = sBuff.Remove(0, (iStart + 1));
+                                                                                }
+
+                                                                                iStart = sBuff.IndexOf(':', 0);
+                                                                                if (iStart != -1)
+                                                                                {
+                                                                                    sMinutes = sBuff.Substring(0, iStart);
+                                                                                    sBuff = sBuff.Remove(0, (iStart + 1));
+                                                                                    sSeconds = sBuff;
+                                                                                    if (sSeconds.Length > 2)
+                                                                                        sSeconds = sSeconds.Substring(0, 2);
+                                                                                }
+                                                                                else
+                                                                                    sMinutes = sBuff;
+
+                                                                                if (!(sYear.Length > 0))
+                                                                                    sYear = StringTable.Get(31954);
+                                                                                if (!(sMonth.Length > 0))
+                                                                                    sMonth = StringTable.Get(31954);
+                                                                                if (!(sDay.Length > 0))
+                                                                                    sDay = StringTable.Get(31954);
+                                                                                if (!(sHour.Length > 0))
+                                                                                    sHour = StringTable.Get(31954);
+                                                                                if (!(sMinutes.Length > 0))
+                                                                                    sMinutes = StringTable.Get(31954);
+                                                                                if (!(sSeconds.Length > 0))
+                                                                                    sSeconds = StringTable.Get(31954);
+
+                                                                                int iYear = Convert.ToInt32(sYear);
+                                                                                int iMonth = Convert.ToInt32(sMonth);
+                                                                                int iDay = Convert.ToInt32(sDay);
+                                                                                int iHour = Convert.ToInt32(sHour);
+                                                                                int iMinutes = Convert.ToInt32(sMinutes);
+                                                                                int iSeconds = Convert.ToInt32(sSeconds);
+
+                                                                                DateTime dtDateTime = new DateTime(iYear, iMonth, iDay, iHour, iMinutes, iSeconds);
+                                                                                string sDateTime = dtDateTime.ToString(StringTable.Get(31959));
+
+                                                                                string sDateTimeNew = sTmp;
+                                                                                sDateTimeNew = sDateTimeNew.Replace("+00000", "");
+                                                                                sDateTimeNew = sDateTimeNew.Replace("-00000", "");
+                                                                                sDateTimeNew = sDateTimeNew.Replace(StringTable.Get(4190), "/");
+                                                                                #endregion
+
+                                                                                if (ctr == 0)
+                                                                                {
+                                                                                    sDateTimeNew += "/0000";
+
+                                                                                    strVCalDateTime = sDateTimeNew;
+                                                                                    strStartDate = sDateTime;
+                                                                                    iMsgKind = iYear;
+                                                                                    iFormat = iDay;
+                                                                                    iMsgStatus = iMonth;
+                                                                                    iReadState = iHour;
+                                                                                    iIsFromExchange = iMinutes;
+                                                                                    iLastVerbExec = iSeconds;
+                                                                                }
+                                                                                else if (ctr == 1)
+                                                                                {
+                                                                                    AppointmentStartTime = dtDateTime;
+                                                                                    iStartYear = iYear;
+                                                                                    sDateTimeNew += StringTable.Get(31954);
+                                                                                    strDTStart = sDateTimeNew;
+                                                                                }
+                                                                                else if (ctr == 2)
+                                                                                {
+                                                                                    AppointmentEndTime = dtDateTime;
+                                                                                    iEndYear = iYear;
+                                                                                    sDateTimeNew += StringTable.Get(31954);
+                                                                                    strDTEnd = sDateTimeNew;
+                                                                                }
+                                                                                break;
+                                                                        }
+                                                                        #endregion
+
+                                                                        break;
+                                                                    }
+                                                                }
+                                                                catch
+                                                                {
+                                                                }
+                                                            }
+                                                        }
+                                                        else if (bReminderCheck)
+                                                        {
+                                                            string[][] repeatValuePair = { new string[]{"DATE:","CONTENT-TYPE:"},
+                                                                                           new string[]{"X-UNSENT:","FILENAME:"}};
+
+                                                            for (int iPair = 0; iPair < 2; iPair++)
+                                                            {
+                                                                try
+                                                                {
+                                                                    string temp = repeatValuePair[iPair][0];
+                                                                    string temp1 = repeatValuePair[iPair][1];
+
+                                                                    if (sTmp.IndexOf(temp, 0) == 0)
+                                                                    {
+                                                                        sTmp = sTmp.Replace(temp, "");
+                                                                        sTmp = sTmp.Replace(temp1, "");
+                                                                        sTmp = sTmp.Replace("------", "");
+                                                                        sTmp = sTmp.Replace("--------", "");
+
+                                                                        string sYear = string.Empty;
+                                                                        string sMonth = string.Empty;
+                                                                        string sDay = string.Empty;
+                                                                        string sBuff = sTmp;
+
+                                                                        int iPos = sBuff.IndexOf('-', 0);
+                                                                        if (iPos != -1)
+                                                                        {
+                                                                            sYear = sBuff.Substring(0, iPos);
+                                                                            sBuff = sBuff.Remove(0, (iPos + 1));
+                                                                        }
+
+                                                                        iPos = sBuff.IndexOf('-', 0);
+                                                                        if (iPos != -1)
+                                                                        {
+                                                                            sMonth = sBuff.Substring(0, iPos);
+                                                                            sBuff = sBuff.Remove(0, (iPos + 1));
+                                                                        }
+
+                                                                        iPos = sBuff.IndexOf(' ', 0);
+                                                                        if (iPos != -1)
+                                                                        {
+                                                                            sDay = sBuff.Substring(0, iPos);
+                                                                        }
+
+                                                                        string strRepeatDate = sTmp;
+                                                                        strRepeatDate = strRepeatDate.Replace("+00000", "");
+                                                                        strRepeatDate = strRepeatDate.Replace("-00000", "");
+                                                                        strRepeatDate = strRepeatDate.Replace(StringTable.Get(4190), "/");
+
+                                                                        if (iPair == 0 && iRemStartYear == 0)
+                                                                        {
+                                                                            try
+                                                                            {
+                                                                                iRemStartYear = Convert.ToInt32(sYear);
+                                                                                iRemStartMonth = Convert.ToInt32(sMonth);
+                                                                                iRemStartDay = Convert.ToInt32(sDay);
+                                                                            }
+                                                                            catch
+                                                                            {
+                                                                            }
+                                                                            strRepeatDate += StringTable.Get(31954);
+                                                                            strRepeatStart = strRepeatDate;
+                                                                        }
+                                                                        else if (iPair == 1 && iRemEndYear == 0)
+                                                                        {
+                                                                            try
+                                                                            {
+                                                                                iRemEndYear = Convert.ToInt32(sYear);
+                                                                                iRemEndMonth = Convert.ToInt32(sMonth);
+                                                                                iRemEndDay = Convert.ToInt32(sDay);
+                                                                            }
+                                                                            catch
+                                                                            {
+                                                                            }
+                                                                            strRepeatDate += StringTable.Get(31954);
+                                                                            strRepeatEnd = strRepeatDate;
+                                                                        }
+                                                                        break;
+                                                                    }
+                                                                }
+                                                                catch
+                                                                {
+                                                                }
+                                                            }
+                                                        }
+                                                    }
+                                                    catch
+                                                    {
+                                                        break;
+                                                    }
+                                                }
+                                            }
+                                            catch
+                                            {
+                                            }
+                                            #endregion
+                                        }
+                                    }
+                                }
+                            }
+                            catch
+                            {
+                            }
+                        }
+                    }
+                }
+            }
+            catch
+            {
+            }
+             
+            return msg;
+        }
+    }
+}

@@ -1,0 +1,435 @@
+/*
+ * Builds a ZIP archive by hand, byte by byte, from every file and subfolder under DirPath, and
+ * stores file contents without compression. A first pass writes each entry's local header with a
+ * Zip64 extra field, followed by the raw bytes, and records in offsetList where that header began.
+ * A second pass walks the same entry array in the same order and writes one central directory
+ * record per entry, pairing it with the recorded offset. The archive ends with a Zip64 end record,
+ * its locator, and a classic end record whose counts and sizes are all-ones, so readers take the
+ * Zip64 values. All multi-byte numbers are written little-endian, least significant byte first.
+ */
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+using System.Windows.Forms;
+using MailAuth;
+
+namespace PSTConverterWizard
+{
+    public partial class MainWindow : Form
+    {
+        /// <summary>
+        /// DirPath is the folder to pack and must not end in a path separator, because each entry
+        /// name is made by cutting DirPath plus one character off the front. CopyPath is created or
+        /// overwritten. Any exception outside the per-entry handlers is swallowed, so the caller
+        /// gets no sign of failure.
+        /// </summary>
+        private void CreateZipArchive(string DirPath, string CopyPath)
+                {
+                    try
+                    {
+
+                        // Holds the start position of each local header, in the order the entries
+                        // were written. The central directory reads these back by index, and their
+                        // number becomes the entry count in the Zip64 end record.
+                        List<long> offsetList = new List<long>();
+                        string strRelative = "";
+                        // Files and folders at every depth, in one array. Both passes iterate it,
+                        // so the central records come out in the same order as the local headers.
+                        string[] filePaths = Directory.GetFileSystemEntries(DirPath, "*", SearchOption.AllDirectories);
+                        FileStream outZipStream = File.Create(CopyPath);
+                        // First ten bytes of every local header: the local header signature, the
+                        // version needed, the general-purpose flags with the UTF-8 name bit set,
+                        // and compression method zero (stored).
+                        byte[] buffer = new byte[] { 0x50, 0x4b, 0x03, 0x04, 0x2d, 0x00, 0x00, 0x08, 0x00, 0x00 };
+                        int fileCount = 0;
+                        foreach (var filePath in filePaths)
+                        {
+                            // When one entry fails, the rest of that entry is abandoned and the
+                            // loop moves on to the next path.
+                            try
+                            {
+                                FileInfo file = new FileInfo(filePath);
+                                string strAbsolute = "";
+
+                                strAbsolute = filePath;
+
+                                // Worked example: DirPath "C:\Export" and entry
+                                // "C:\Export\Inbox\a.eml" give "Inbox\a.eml" after Remove(0, 10),
+                                // then "Inbox/a.eml", because ZIP names use forward slashes.
+                                strRelative = strAbsolute.Remove(0, DirPath.Length + 1);
+                                strRelative = strRelative.Replace("\\", "/");
+
+                                // Folder entries get a trailing slash, which is how ZIP readers
+                                // tell a directory entry from an empty file.
+                                if ((file.Attributes & FileAttributes.Directory) == FileAttributes.Directory)
+                                {
+                                    strRelative = strRelative + "/";
+                                }
+
+
+                                fileCount++;
+
+                                // Recorded before any byte of the header is written, so the value
+                                // points at the signature. The central record for this entry
+                                // stores it in its Zip64 extra field.
+                                long currentOffset = outZipStream.Position;
+                                offsetList.Add(currentOffset);
+                                outZipStream.Write(buffer, 0, 10);
+                                try
+                                {
+                                    // Four fixed bytes fill the modification time and date fields,
+                                    // and every entry gets the same value.
+                                    byte[] Signature = { 0x23, 0x3E, 0xA7, 0x4C };
+                                    outZipStream.Write(Signature, 0, 4);
+                                }
+                                catch (Exception ex)
+                                {
+                                    MessageBox.Show(ex.Message);
+                                }
+
+                                string inData = "";
+                                int lenData = 0;
+                                try
+                                {
+                                    // The CRC comes from the whole file read into memory and is
+                                    // written least significant byte first. lenData keeps the byte
+                                    // count for the size fields below. Folders get a zero CRC and
+                                    // keep lenData at 0.
+                                    if ((file.Attributes & FileAttributes.Directory) != FileAttributes.Directory)
+                                    {
+
+                                        string FilePath = filePath;
+                                        byte[] content = File.ReadAllBytes(FilePath);
+                                        UInt32 Crc = Crc32.Compute(content);
+                                        byte[] crc1 = new byte[4];
+                                        crc1[3] = (byte)((Crc >> 24) & 255);
+                                        crc1[2] = (byte)((Crc >> 16) & 255);
+                                        crc1[1] = (byte)((Crc >> 8) & 255);
+                                        crc1[0] = (byte)(Crc & 255);
+                                        outZipStream.Write(crc1, 0, 4);
+
+                                        lenData = content.Length;
+                                        inData = System.Text.Encoding.UTF8.GetString(content);
+                                    }
+                                    else
+                                    {
+                                        byte[] BlankMD5 = new byte[4];
+                                        outZipStream.Write(BlankMD5, 0, 4);
+                                    }
+                                }
+                                catch (Exception ex)
+                                {
+
+                                }
+
+                                // Sets the compressed and uncompressed size fields to 0xFFFFFFFF
+                                // each, which under Zip64 tells readers to take both sizes from
+                                // the extra field written after the name.
+                                byte[] Timestamp = { 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF };
+                                outZipStream.Write(Timestamp, 0, 8);
+
+                                string strFileName = strRelative;
+                                // The name length is the UTF-8 byte count, not the character
+                                // count, written as two little-endian bytes. For "Inbox/a.eml"
+                                // that is 11, giving 0x0B then 0x00.
+                                short FilenameLength = (short)Encoding.UTF8.GetByteCount(strFileName);
+                                byte fl1 = (byte)FilenameLength;
+                                outZipStream.WriteByte(fl1);
+                                byte fl2 = (byte)(FilenameLength >> 8);
+                                outZipStream.WriteByte(fl2);
+
+                                // Extra field length 20: the four-byte header of the Zip64 block
+                                // plus its two eight-byte sizes.
+                                byte[] Times = { 0x14, 0x00 };
+                                outZipStream.Write(Times, 0, 2);
+
+                                // The name bytes must be the same UTF-8 encoding that was counted
+                                // above, or the length field would not match.
+                                byte[] zfData = Encoding.UTF8.GetBytes(strFileName);
+                                outZipStream.Write(zfData, 0, zfData.Length);
+
+                                // Zip64 extra field header: tag 0x0001 and a payload length of 16
+                                // bytes.
+                                byte[] Options = { 0x01, 0x00, 0x10, 0x00 };
+                                outZipStream.Write(Options, 0, 4);
+
+                                // Each eight-byte size is the four low bytes of lenData followed
+                                // by four zero bytes. The uncompressed size comes first, then the
+                                // compressed size, and both are equal because the data is stored.
+                                // A 1,000-byte file gives E8 03 00 00 00 00 00 00 twice.
+                                byte[] lenD = new byte[4];
+                                lenD[3] = (byte)(lenData >> 24);
+                                lenD[2] = (byte)(lenData >> 16);
+                                lenD[1] = (byte)(lenData >> 8);
+                                lenD[0] = (byte)(lenData);
+                                outZipStream.Write(lenD, 0, 4);
+
+                                byte[] mark = new byte[4];
+                                outZipStream.Write(mark, 0, 4);
+
+                                outZipStream.Write(lenD, 0, 4);
+                                outZipStream.Write(mark, 0, 4);
+
+                                // The file bytes follow the header unchanged and are read from
+                                // disk a second time. Folders have no data.
+                                if ((file.Attributes & FileAttributes.Directory) != FileAttributes.Directory)
+                                {
+                                    string FilePath = filePath;
+                                    byte[] content = File.ReadAllBytes(FilePath);
+                                    outZipStream.Write(content, 0, content.Length);
+                                }
+
+                            }
+                            catch { }
+                        }
+                        // Everything written after this point is the central directory, so this is
+                        // its start offset for the end records.
+                        long centerOffset = outZipStream.Position;
+
+                        // Central record prefix: signature, version made by, version needed, the
+                        // UTF-8 flag and the stored method. The time, date, CRC and size fields
+                        // that follow repeat the local header's values.
+                        byte[] FileHeader = { 0x50, 0x4b, 0x01, 0x02, 0x2d, 0x00, 0x0A, 0x00, 0x00, 0x08, 0x00, 0x00 };
+                        int count = 0;
+                        fileCount = 0;
+
+                        foreach (string strFilePath in filePaths)
+                        {
+                            try
+                            {
+                                FileInfo file = new FileInfo(strFilePath);
+                                string strAbsolute = "";
+                                string strFilePath2 = strFilePath;
+                                strAbsolute = strFilePath2;
+                                // Uses the same name derivation as the first pass, so each central
+                                // record carries exactly the name of its local header.
+                                strRelative = strAbsolute.Remove(0, DirPath.Length + 1);
+                                strRelative = strRelative.Replace("\\", "/");
+                                if ((file.Attributes & FileAttributes.Directory) == FileAttributes.Directory)
+                                    strRelative = strRelative + "/";
+
+                                fileCount = fileCount + 1;
+                                outZipStream.Write(FileHeader, 0, 12);
+                                try
+                                {
+                                    byte[] Signature = { 0x23, 0x3E, 0xA7, 0x4C };
+                                    outZipStream.Write(Signature, 0, 4);
+                                }
+                                catch (Exception ex)
+                                {
+                                    DialogResult result = MessageBox.Show(ex.Message);
+                                }
+
+                                string inData = "";
+                                int lenData = 0;
+                                try
+                                {
+                                    // The CRC is computed again from a fresh read of the file
+                                    // rather than kept from the first pass.
+                                    if ((file.Attributes & FileAttributes.Directory) != FileAttributes.Directory)
+                                    {
+                                        string FilePath = strFilePath;
+                                        byte[] content = File.ReadAllBytes(FilePath);
+
+                                        UInt32 Crc = Crc32.Compute(content);
+                                        byte[] crc1 = new byte[4];
+                                        crc1[3] = (byte)((Crc >> 24) & 255);
+                                        crc1[2] = (byte)((Crc >> 16) & 255);
+                                        crc1[1] = (byte)((Crc >> 8) & 255);
+                                        crc1[0] = (byte)(Crc & 255);
+                                        outZipStream.Write(crc1, 0, 4);
+
+                                        lenData = content.Length;
+                                        inData = System.Text.Encoding.UTF8.GetString(content);
+                                    }
+                                    else
+                                    {
+                                        byte[] BlankMD5 = new byte[4];
+                                        outZipStream.Write(BlankMD5, 0, 4);
+                                    }
+                                }
+                                catch (Exception ex)
+                                {
+
+                                }
+
+                                byte[] Timestamp = { 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF };
+                                outZipStream.Write(Timestamp, 0, 8);
+
+                                string strFileName = strRelative;
+                                short FilenameLength = (short)Encoding.UTF8.GetByteCount(strFileName);
+                                byte fl1 = (byte)FilenameLength;
+                                outZipStream.WriteByte(fl1);
+                                byte fl2 = (byte)(FilenameLength >> 8);
+                                outZipStream.WriteByte(fl2);
+
+                                // Extra field length 28: four header bytes plus three eight-byte
+                                // values, which are the two sizes and the local header offset.
+                                byte[] FileSize = { 0x1C, 0x00 };
+                                outZipStream.Write(FileSize, 0, 2);
+
+                                // Eight zero bytes cover the comment length, the disk number
+                                // start, the internal attributes and the low half of the external
+                                // attributes.
+                                byte[] blankfl = new byte[8];
+                                outZipStream.Write(blankfl, 0, 8);
+
+                                // The first two bytes complete the external attributes. The four
+                                // 0xFF bytes set the local header offset to 0xFFFFFFFF, so readers
+                                // take the offset from the Zip64 extra field.
+                                byte[] first = { 0xED, 0x41, 0xFF, 0xFF, 0xFF, 0xFF };
+                                outZipStream.Write(first, 0, 6);
+
+                                byte[] zfData = Encoding.UTF8.GetBytes(strFileName);
+                                outZipStream.Write(zfData, 0, zfData.Length);
+
+                                // Zip64 extra field header: tag 0x0001 with a payload of 24 bytes.
+                                byte[] Options = { 0x01, 0x00, 0x18, 0x00 };
+                                outZipStream.Write(Options, 0, 4);
+
+                                byte[] lenD = new byte[4];
+                                lenD[3] = (byte)(lenData >> 24);
+                                lenD[2] = (byte)(lenData >> 16);
+                                lenD[1] = (byte)(lenData >> 8);
+                                lenD[0] = (byte)(lenData);
+                                outZipStream.Write(lenD, 0, 4);
+
+                                byte[] mark = new byte[4];
+                                outZipStream.Write(mark, 0, 4);
+
+                                outZipStream.Write(lenD, 0, 4);
+                                outZipStream.Write(mark, 0, 4);
+
+                                // Writes the local header offset of the entry at index count as
+                                // eight little-endian bytes. An offset of 70,000 (0x11170) gives
+                                // 70 11 01 00 00 00 00 00.
+                                byte[] OffsetHex = new byte[8];
+
+                                OffsetHex[7] = (byte)((offsetList[count] >> 56) & 0xFF);
+                                OffsetHex[6] = (byte)((offsetList[count] >> 48) & 0xFF);
+                                OffsetHex[5] = (byte)((offsetList[count] >> 40) & 0xFF);
+                                OffsetHex[4] = (byte)((offsetList[count] >> 32) & 0xFF);
+                                OffsetHex[3] = (byte)((offsetList[count] >> 24) & 0xFF);
+                                OffsetHex[2] = (byte)((offsetList[count] >> 16) & 0xFF);
+                                OffsetHex[1] = (byte)((offsetList[count] >> 8) & 0xFF);
+                                OffsetHex[0] = (byte)((offsetList[count] >> 0) & 0xFF);
+                                outZipStream.Write(OffsetHex, 0, 8);
+                                // count selects the recorded offset for the next central record,
+                                // so the nth record written here gets the nth offset from the
+                                // first pass.
+                                count++;
+                            }
+                            catch { }
+                        }
+                        // Position after the last central record. It marks the end of the central
+                        // directory and the start of the Zip64 end record, which the locator
+                        // points to.
+                        long endOffsets = outZipStream.Position;
+
+                        // Zip64 end of central directory record: signature, the eight-byte record
+                        // size 44 (the bytes after the size field), version made by and version
+                        // needed.
+                        byte[] end64 = { 0x50, 0x4b, 0x06, 0x06, 0x2c, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x2d, 0x00, 0x0A, 0x00 };
+                        try
+                        {
+                            outZipStream.Write(end64, 0, end64.Length);
+                        }
+                        catch { }
+                        // Eight zero bytes give this disk's number and the number of the disk
+                        // where the central directory starts, both 0 for a single-file archive.
+                        byte[] blknull = new byte[8];
+                        outZipStream.Write(blknull, 0, 8);
+
+                        // The entry count is offsetList.Count, written as a four-byte value padded
+                        // with four zeros into each of the two eight-byte count fields, entries on
+                        // this disk and total entries.
+                        byte[] FileTotal = new byte[4];
+                        FileTotal[3] = (byte)((offsetList.Count >> 24) & 255);
+                        FileTotal[2] = (byte)((offsetList.Count >> 16) & 255);
+                        FileTotal[1] = (byte)((offsetList.Count >> 8) & 255);
+                        FileTotal[0] = (byte)(offsetList.Count & 255);
+
+                        outZipStream.Write(FileTotal, 0, 4);
+                        outZipStream.Write(blknull, 0, 4);
+                        outZipStream.Write(FileTotal, 0, 4);
+                        outZipStream.Write(blknull, 0, 4);
+
+                        // The central directory size is endOffsets minus centerOffset. With the
+                        // directory at 1,000 and its end at 1,250, this writes FA 00 00 00 00 00
+                        // 00 00.
+                        byte[] sizeCentDir = new byte[8];
+                        sizeCentDir[7] = (byte)((endOffsets - centerOffset >> 56) & 0xFF);
+                        sizeCentDir[6] = (byte)((endOffsets - centerOffset >> 48) & 0xFF);
+                        sizeCentDir[5] = (byte)((endOffsets - centerOffset >> 40) & 0xFF);
+                        sizeCentDir[4] = (byte)((endOffsets - centerOffset >> 32) & 0xFF);
+                        sizeCentDir[3] = (byte)((endOffsets - centerOffset >> 24) & 0xFF);
+                        sizeCentDir[2] = (byte)((endOffsets - centerOffset >> 16) & 0xFF);
+                        sizeCentDir[1] = (byte)((endOffsets - centerOffset >> 8) & 0xFF);
+                        sizeCentDir[0] = (byte)((endOffsets - centerOffset >> 0) & 0xFF);
+                        outZipStream.Write(sizeCentDir, 0, 8); // Size of Central Directory: 8bytes
+
+                        // Eight-byte offset where the central directory starts, matching the value
+                        // captured before the second pass.
+                        byte[] CenterOff = new byte[8];
+                        CenterOff[7] = (byte)((centerOffset >> 56) & 0xFF);
+                        CenterOff[6] = (byte)((centerOffset >> 48) & 0xFF);
+                        CenterOff[5] = (byte)((centerOffset >> 40) & 0xFF);
+                        CenterOff[4] = (byte)((centerOffset >> 32) & 0xFF);
+                        CenterOff[3] = (byte)((centerOffset >> 24) & 0xFF);
+                        CenterOff[2] = (byte)((centerOffset >> 16) & 0xFF);
+                        CenterOff[1] = (byte)((centerOffset >> 8) & 0xFF);
+                        CenterOff[0] = (byte)((centerOffset >> 0) & 0xFF);
+                        outZipStream.Write(CenterOff, 0, 8);
+
+                        // Zip64 end locator: signature, the four-byte number of the disk holding
+                        // the Zip64 end record (0), that record's eight-byte offset, and a total
+                        // disk count of 1.
+                        byte[] sig64 = { 0x50, 0x4b, 0x06, 0x07 };
+                        try
+                        {
+                            outZipStream.Write(sig64, 0, sig64.Length);
+                        }
+                        catch { }
+
+                        outZipStream.Write(blknull, 0, 4);
+                        // CenterOff is reused here to hold endOffsets, the start of the Zip64 end
+                        // record.
+                        CenterOff[7] = (byte)((endOffsets >> 56) & 0xFF);
+                        CenterOff[6] = (byte)((endOffsets >> 48) & 0xFF);
+                        CenterOff[5] = (byte)((endOffsets >> 40) & 0xFF);
+                        CenterOff[4] = (byte)((endOffsets >> 32) & 0xFF);
+                        CenterOff[3] = (byte)((endOffsets >> 24) & 0xFF);
+                        CenterOff[2] = (byte)((endOffsets >> 16) & 0xFF);
+                        CenterOff[1] = (byte)((endOffsets >> 8) & 0xFF);
+                        CenterOff[0] = (byte)((endOffsets >> 0) & 0xFF);
+
+                        outZipStream.Write(CenterOff, 0, 8);//start of zip64
+                        outZipStream.WriteByte(0x01);
+                        outZipStream.Write(blknull, 0, 3);
+
+                        // Classic end of central directory record. Disk numbers, counts, central
+                        // directory size and offset are all set to their all-ones values, which
+                        // tells readers to use the Zip64 record. The last two zero bytes are an
+                        // empty archive comment length.
+                        byte[] sigZ = { 0x50, 0x4b, 0x05, 0x06 };
+                        try
+                        {
+                            outZipStream.Write(sigZ, 0, sigZ.Length);
+                        }
+                        catch { }
+                        byte[] StrEndZip = { 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0x00, 0x00, };
+                        try
+                        {
+                            outZipStream.Write(StrEndZip, 0, StrEndZip.Length);
+                        }
+                        catch { }
+
+                        // Closing flushes the buffered bytes to CopyPath. This line is reached
+                        // only when nothing above escaped to the outer catch.
+                        outZipStream.Close();
+                    }
+                    catch { }
+                }
+    }
+}

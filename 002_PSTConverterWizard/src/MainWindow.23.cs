@@ -1,0 +1,503 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using Aspose.Email.Clients;
+using Aspose.Email.Clients.Exchange;
+using Aspose.Email.Clients.Exchange.WebService;
+using Microsoft.Identity.Client;
+namespace PSTConverterWizard
+{
+    public partial class MainWindow : Form
+    {
+        private void completelogic(int savetype, string sourcemailbox, ref ExchangeFolderInfo folderinfo, string sourcefolder, string displayname, bool emailreport, bool includecontacts, bool includecalendar, bool includenotes, bool includetask, bool includejournal)
+        {
+            try
+            {
+                try
+                {
+                    Client.Dispose();
+                    Client = null;
+                }
+                catch { }
+                string[] Scopes = { "https://graph.microsoft.com/User.Read.All" };
+                IEnumerable<IAccount> AccountsResult = clientApp.GetAccountsAsync().Result;
+                AuthenticationResult AccessToken = clientApp.AcquireTokenSilent(Scopes, AccountsResult.FirstOrDefault()).WithForceRefresh(true).ExecuteAsync()
+                    .Result;
+
+                string access_token = AccessToken.AccessToken;
+
+                credential = new OAuthNetworkCredential(access_token);
+
+
+                if (credential != null)
+                {
+                    Client = EWSClient.GetEWSClient(exchange, credential);
+                }
+                else Client = EWSClient.GetEWSClient(exchange, tb_from.Text, tb_pass.Text);
+                Client.UseSlashAsFolderSeparator = true;
+                folderinformation = Client.GetMailboxInfo(tb_from.Text);
+                if (ConvertToPSTfff.Checked && (savetype == 11 || savetype == 23))
+                {
+                    if (sourcemailbox != "none")
+                    {
+                        try
+                        {
+                            try
+                            {
+                              Client.ImpersonateUser(ItemChoice.SmtpAddress, sourcemailbox);
+
+                            }
+                            catch (Exception ex) { }
+                            folderinformation = Client.GetMailboxInfo(sourcemailbox);
+                        }
+                        catch (Exception ex)
+                        {
+
+                        }
+                    }
+                }
+
+                try
+                {
+
+                    string fldname = sourcefolder;
+                    string fldname1 = String.Empty;
+                    int u = -1;
+                    if (chkdefaultfolders.Checked)
+                    {
+                        string folderdeleted = "deleted items";
+                        string folderinbox = "inbox";
+                        string folderoutbox = "outbox";
+                        string folderdrafts = "drafts";
+                        string foldersent = "sent items";
+                        string foldertasks = "tasks";
+                        string foldertask = "task";
+                        if (chkfolderinformation.Checked)
+                        {
+
+                            FolderInformationCheckBoxChanges(ref folderdeleted, ref folderinbox, ref folderoutbox, ref folderdrafts, ref foldersent, ref foldertasks, ref foldertask);
+                        }
+                        try
+                        {
+                            if (fldname.ToLower().EndsWith("notes")) folderinfo = Client.GetFolderInfo(folderinformation.NotesUri);
+                            else if (includetask)
+                            {
+                                fldname1 = fldname;
+                                u = fldname1.IndexOf('\\');
+                                if (u == -1)
+                                {
+                                    folderinfo = Client.GetFolderInfo(folderinformation.TasksUri);
+                                }
+                                else
+                                {
+                                    while (u != -1)
+                                    {
+                                        u = fldname1.IndexOf('\\');
+                                        if (u != -1)
+                                        {
+                                            string state12 = fldname1.Substring(0, u);
+
+                                            Client.FolderExists(folderinformation.RootUri, state12, out folderinfo);
+
+                                            if (folderinfo == null)
+                                            {
+
+                                                folderinfo = Client.CreateFolder(folderinformation.RootUri, state12, ExchangeFolderType.Tasks);
+                                            }
+
+                                            fldname1 = fldname1.Remove(0, u + 1);
+                                        }
+                                        else
+                                        {
+                                            if (folderinfo.Uri == null)
+                                            {
+                                                Client.FolderExists(folderinformation.RootUri, fldname1, out folderinfo);
+                                                if (folderinfo == null)
+                                                {
+
+                                                    folderinfo = Client.CreateFolder(folderinformation.RootUri, fldname1, ExchangeFolderType.Tasks);
+                                                }
+
+
+                                            }
+                                            else
+                                            {
+                                                string InfoURI = folderinfo.Uri;
+                                                Boolean aboo = Client.FolderExists(InfoURI, fldname1, out folderinfo);
+                                                if (folderinfo == null)
+                                                {
+
+                                                    folderinfo = Client.CreateFolder(InfoURI, fldname1, ExchangeFolderType.Tasks);
+                                                }
+
+                                            }
+
+                                            break;
+                                        }
+                                    }
+
+                                }
+                            }
+                            else if (fldname.ToLower().EndsWith("inbox")) folderinfo = Client.GetFolderInfo(folderinformation.InboxUri);
+                            else if (fldname.ToLower().EndsWith("deleted items")) folderinfo = Client.GetFolderInfo(folderinformation.DeletedItemsUri);
+                            else if (fldname.ToLower().EndsWith("drafts")) folderinfo = Client.GetFolderInfo(folderinformation.DraftsUri);
+                            else if (fldname.ToLower().EndsWith("sent items") || fldname.ToLower().EndsWith("sent mails")) folderinfo = Client.GetFolderInfo(folderinformation.SentItemsUri);
+                            else if (fldname.ToLower().EndsWith("outbox")) folderinfo = Client.GetFolderInfo(folderinformation.OutboxUri);
+                            else if (fldname.ToLower().EndsWith("journal")) folderinfo = Client.GetFolderInfo(folderinformation.JournalUri);
+                            else if (includecalendar)
+                            {
+                                fldname1 = fldname;
+                                u = fldname1.IndexOf('\\');
+                                if (u == -1)
+                                {
+                                    folderinfo = Client.GetFolderInfo(folderinformation.CalendarUri);
+                                }
+                                else
+                                {
+                                    while (u != -1)
+                                    {
+                                        u = fldname1.IndexOf('\\');
+                                        if (u != -1)
+                                        {
+                                            string state12 = fldname1.Substring(0, u);
+
+                                            Boolean aboo = Client.FolderExists(folderinformation.RootUri, state12, out folderinfo);
+
+                                            if (folderinfo == null)
+                                            {
+
+                                                folderinfo = Client.CreateFolder(folderinformation.RootUri, state12, ExchangeFolderType.Calendar);
+                                            }
+
+                                            fldname1 = fldname1.Remove(0, u + 1);
+                                        }
+                                        else
+                                        {
+                                            if (folderinfo.Uri == null)
+                                            {
+                                                Boolean aboo = Client.FolderExists(folderinformation.RootUri, fldname1, out folderinfo);
+                                                if (folderinfo == null)
+                                                {
+
+                                                    folderinfo = Client.CreateFolder(folderinformation.RootUri, fldname1, ExchangeFolderType.Calendar);
+                                                }
+
+
+                                            }
+                                            else
+                                            {
+                                                string InfoURI = folderinfo.Uri;
+                                                Boolean aboo = Client.FolderExists(InfoURI, fldname1, out folderinfo);
+                                                if (folderinfo == null)
+                                                {
+
+                                                    folderinfo = Client.CreateFolder(InfoURI, fldname1, ExchangeFolderType.Calendar);
+                                                }
+
+                                            }
+
+                                            break;
+                                        }
+                                    }
+
+                                }
+                            }
+                            else if (includecontacts)
+                            {
+                                fldname1 = fldname;
+                                u = fldname1.IndexOf('\\');
+                                if (u == -1)
+                                {
+                                    folderinfo = Client.GetFolderInfo(folderinformation.ContactsUri);
+                                }
+                                else
+                                {
+                                    while (u != -1)
+                                    {
+                                        u = fldname1.IndexOf('\\');
+                                        if (u != -1)
+                                        {
+                                            string state12 = fldname1.Substring(0, u);
+
+                                            Client.FolderExists(folderinformation.RootUri, state12, out folderinfo);
+
+                                            if (folderinfo == null)
+                                            {
+
+                                                folderinfo = Client.CreateFolder(folderinformation.RootUri, state12, ExchangeFolderType.Contacts);
+                                            }
+
+                                            fldname1 = fldname1.Remove(0, u + 1);
+                                        }
+                                        else
+                                        {
+                                            if (folderinfo.Uri == null)
+                                            {
+
+                                                Boolean aboo = Client.FolderExists(folderinformation.RootUri, fldname1, out folderinfo);
+                                                if (folderinfo == null)
+                                                {
+
+                                                    folderinfo = Client.CreateFolder(folderinformation.RootUri, fldname1, ExchangeFolderType.Contacts);
+                                                }
+
+
+                                            }
+                                            else
+                                            {
+                                                string InfoURI = folderinfo.Uri;
+                                                Boolean aboo = Client.FolderExists(InfoURI, fldname1, out folderinfo);
+                                                if (folderinfo == null)
+                                                {
+
+                                                    folderinfo = Client.CreateFolder(InfoURI, fldname1, ExchangeFolderType.Contacts);
+                                                }
+
+                                            }
+
+                                            break;
+                                        }
+                                    }
+
+                                }
+                            }
+                            else
+                            if (fldname.IndexOf("Inbox", StringComparison.OrdinalIgnoreCase) != -1)
+                            {
+
+                                int index = fldname.IndexOf("Inbox", StringComparison.OrdinalIgnoreCase);
+                                if (index != -1)
+                                {
+                                    fldname = fldname.Remove(index, 8);
+                                }
+                                fldname = fldname.Replace("Inbox", "");
+                                String newfldname = fldname.Replace('|', '\\');
+                                Client.FolderExists("public folders", newfldname, out folderinfo);
+                                if (folderinfo == null) folderinfo = Client.CreateFolder("public folders", newfldname);
+
+                            }
+                            else if (fldname.IndexOf("Outbox", StringComparison.OrdinalIgnoreCase) != -1)
+                            {
+
+                                int index = fldname.IndexOf("Outbox", StringComparison.OrdinalIgnoreCase);
+                                if (index != -1)
+                                {
+                                    fldname = fldname.Remove(index, 6);
+                                }
+                                fldname = fldname.Replace("Outbox", "");
+                                String newfldname = fldname.Replace('|', '\\');
+                                Boolean bbb = Client.FolderExists(folderinformation.NotesUri, newfldname, out folderinfo);
+                                if (folderinfo == null) folderinfo = Client.CreateFolder(folderinformation.NotesUri, newfldname);
+
+                            }
+                            else if (fldname.IndexOf("Drafts", StringComparison.OrdinalIgnoreCase) != -1)
+                            {
+
+                                int index = fldname.IndexOf("Drafts", StringComparison.OrdinalIgnoreCase);
+                                if (index != -1)
+                                {
+                                    fldname = fldname.Remove(index, 6);
+                                }
+                                fldname = fldname.Replace("Drafts", "");
+                                String newfldname = fldname.Replace('|', '\\');
+                                Boolean bbb = Client.FolderExists(folderinformation.TasksUri, newfldname, out folderinfo);
+                                if (folderinfo == null) folderinfo = Client.CreateFolder(folderinformation.TasksUri, newfldname);
+
+                            }
+                            else if (fldname.IndexOf("Inbox", StringComparison.OrdinalIgnoreCase) != -1 || fldname.IndexOf(folderinbox + "|", StringComparison.OrdinalIgnoreCase) != -1)
+                            {
+
+                                int index = fldname.IndexOf(folderinbox + "|", StringComparison.OrdinalIgnoreCase);
+                                if (index != -1)
+                                {
+                                    fldname = fldname.Remove(index, folderinbox.Length + 1);
+                                }
+                                index = fldname.IndexOf("Inbox", StringComparison.OrdinalIgnoreCase);
+                                if (index != -1)
+                                {
+                                    fldname = fldname.Remove(index, 6);
+                                }
+                                fldname = fldname.Replace("Personal Folders\\", "");
+                                String newfldname = fldname.Replace('|', '\\');
+                                Boolean bbb = Client.FolderExists(folderinformation.InboxUri, newfldname, out folderinfo);
+                                if (folderinfo == null) folderinfo = Client.CreateFolder(folderinformation.InboxUri, newfldname);
+
+                            }
+                            else if (fldname.IndexOf("Sent items", StringComparison.OrdinalIgnoreCase) != -1 || fldname.IndexOf(folderdeleted + "|", StringComparison.OrdinalIgnoreCase) != -1)
+                            {
+
+                                int index = fldname.IndexOf(folderdeleted + "|", StringComparison.OrdinalIgnoreCase);
+                                if (index != -1)
+                                {
+                                    fldname = fldname.Remove(index, folderdeleted.Length + 1);
+                                }
+                                index = fldname.IndexOf("Sent items", StringComparison.OrdinalIgnoreCase);
+                                if (index != -1)
+                                {
+                                    fldname = fldname.Remove(index, 14);
+                                }
+                                fldname = fldname.Replace("Personal Folders\\", "");
+                                String newfldname = fldname.Replace('|', '\\');
+                                Boolean bbb = Client.FolderExists(folderinformation.DeletedItemsUri, newfldname, out folderinfo);
+                                if (folderinfo == null) folderinfo = Client.CreateFolder(folderinformation.DeletedItemsUri, newfldname);
+
+                            }
+                            else if (fldname.IndexOf("Deleted items", StringComparison.OrdinalIgnoreCase) != -1 || fldname.IndexOf(folderdrafts + "|", StringComparison.OrdinalIgnoreCase) != -1)
+                            {
+
+                                int index = fldname.IndexOf(folderdrafts + "|", StringComparison.OrdinalIgnoreCase);
+                                if (index != -1)
+                                {
+                                    fldname = fldname.Remove(index, folderdrafts.Length + 1);
+                                }
+                                index = fldname.IndexOf("Deleted items", StringComparison.OrdinalIgnoreCase);
+                                if (index != -1)
+                                {
+                                    fldname = fldname.Remove(index, 7);
+                                }
+                                fldname = fldname.Replace("Personal Folders\\", "");
+                                String newfldname = fldname.Replace('|', '\\');
+                                Client.FolderExists(folderinformation.DraftsUri, newfldname, out folderinfo);
+                                if (folderinfo == null) folderinfo = Client.CreateFolder(folderinformation.DraftsUri, newfldname);
+
+                            }
+                            else if (fldname.IndexOf("Calendar", StringComparison.OrdinalIgnoreCase) != -1 || fldname.IndexOf("Tasks\\", StringComparison.OrdinalIgnoreCase) != -1 || fldname.IndexOf(foldersent + "|", StringComparison.OrdinalIgnoreCase) != -1)
+                            {
+
+                                int index = fldname.IndexOf(foldersent + "|", StringComparison.OrdinalIgnoreCase);
+                                if (index != -1)
+                                {
+                                    fldname = fldname.Remove(index, foldersent.Length + 1);
+                                }
+                                index = fldname.IndexOf("Calendar", StringComparison.OrdinalIgnoreCase);
+                                if (index != -1)
+                                {
+                                    fldname = fldname.Remove(index, 11);
+                                }
+                                index = fldname.IndexOf("Tasks\\", StringComparison.OrdinalIgnoreCase);
+                                if (index != -1)
+                                {
+                                    fldname = fldname.Remove(index, 5);
+                                }
+                                fldname = fldname.Replace("Personal Folders\\", "");
+                                String newfldname = fldname.Replace('|', '\\');
+                                Boolean bbb = Client.FolderExists(folderinformation.SentItemsUri, newfldname, out folderinfo);
+                                if (folderinfo == null) folderinfo = Client.CreateFolder(folderinformation.SentItemsUri, newfldname);
+
+                            }
+                            else if (fldname.IndexOf("Contacts", StringComparison.OrdinalIgnoreCase) != -1)
+                            {
+
+                                int index = fldname.IndexOf("Contacts", StringComparison.OrdinalIgnoreCase);
+                                if (index != -1)
+                                {
+                                    fldname = fldname.Remove(index, 7);
+                                }
+                                fldname = fldname.Replace("Personal Folders\\", "");
+                                String newfldname = fldname.Replace('|', '\\');
+                                Client.FolderExists(folderinformation.OutboxUri, newfldname, out folderinfo);
+                                if (folderinfo == null) folderinfo = Client.CreateFolder(folderinformation.OutboxUri, newfldname);
+
+                            }
+                            else if (fldname.IndexOf("Journal", StringComparison.OrdinalIgnoreCase) != -1)
+                            {
+
+                                int index = fldname.IndexOf("Journal", StringComparison.OrdinalIgnoreCase);
+                                if (index != -1)
+                                {
+                                    fldname = fldname.Remove(index, 8);
+                                }
+                                fldname = fldname.Replace("Personal Folders\\", "");
+                                String newfldname = fldname.Replace('|', '\\');
+                                Boolean bbb = Client.FolderExists(folderinformation.JournalUri, newfldname, out folderinfo);
+                                if (folderinfo == null) folderinfo = Client.CreateFolder(folderinformation.JournalUri, newfldname);
+
+                            }
+                            else if (fldname.IndexOf("Junk Mail", StringComparison.OrdinalIgnoreCase) != -1)
+                            {
+
+                                int index = fldname.IndexOf("Junk Mail", StringComparison.OrdinalIgnoreCase);
+                                if (index != -1)
+                                {
+                                    fldname = fldname.Remove(index, 12);
+                                }
+                                fldname = fldname.Replace("Personal Folders\\", "");
+                                String newfldname = fldname.Replace('|', '\\');
+                                Boolean bbb = Client.FolderExists(folderinformation.JunkeMailsUri, newfldname, out folderinfo);
+                                if (folderinfo == null) folderinfo = Client.CreateFolder(folderinformation.JunkeMailsUri, newfldname);
+
+                            }
+                            else
+                            {
+                                string newfldname = fldname.Replace('|', '\\');
+                                try
+                                {
+                                    Boolean can = Client.FolderExists(folderinformation.RootUri, newfldname, out folderinfo);
+                                    if (folderinfo == null)
+                                        folderinfo = Client.CreateFolder(folderinformation.RootUri, newfldname);
+                                }
+                                catch (Exception ex)
+                                {
+                                    Boolean can = Client.FolderExists(folderinformation.RootUri, rootfoldername, out folderinfo);
+                                    if (folderinfo == null)
+                                        folderinfo = Client.CreateFolder(folderinformation.RootUri, rootfoldername);
+                                }
+                            }
+
+
+                        }
+                        catch (Exception ex)
+                        {   }
+                    }
+                    else
+                    {
+                        if (includecontacts)
+                        {
+                            string st1 = fldname.Replace('|', '\\');
+                            string st11 = outlookfoldername + "\\" + st1;
+                            Client.UseSlashAsFolderSeparator = false;
+                            Boolean temp13 = Client.FolderExists(folderinformation.ContactsUri, st11, out folderinfo);
+                            Client.UseSlashAsFolderSeparator = true;
+                        }
+                        else if (includecalendar)
+                        {
+                            string st1 = fldname.Replace('|', '\\');
+                            string st11 = outlookfoldername + "\\" + st1;
+                            Client.UseSlashAsFolderSeparator = false;
+                            Boolean temp13 = Client.FolderExists(folderinformation.CalendarUri, st11, out folderinfo);
+                            Client.UseSlashAsFolderSeparator = true;
+                        }
+                        else if (includetask)
+                        {
+                            string st1 = fldname.Replace('|', '\\');
+                            string st11 = outlookfoldername + "\\" + st1;
+                            Client.UseSlashAsFolderSeparator = false;
+                            Boolean temp13 = Client.FolderExists(folderinformation.TasksUri, st11, out folderinfo);
+                            Client.UseSlashAsFolderSeparator = true;
+                        }
+                        else
+                        {
+                            string st1 = fldname.Replace('|', '\\');
+                            string st11 = outlookfoldername + "\\" + st1;
+                            string st12 = String.Empty;
+                            if (rbtncreateinbox.Checked)
+                            {
+                                st12 = folderinformation.RootUri;
+                            }
+                            else st12 = "public folders";
+                            Boolean qqq = Client.FolderExists(st12, st11, out folderinfo);
+
+                        }
+
+                    }
+                }
+                catch (Exception ex)
+                {
+                }
+            }
+            catch { }
+        }
+
+    }
+}

@@ -1,0 +1,770 @@
+using System;
+using System.Windows.Forms;
+using System.Net.Sockets;
+using System.IO;
+using System.Diagnostics;
+using System.CodeDom.Compiler;
+using System.Security.Cryptography;
+using Microsoft.Win32;
+using NReco.PdfGenerator;
+using System.Security.Cryptography.X509Certificates;
+using System.Collections.Generic;
+
+namespace PSTConverterWizard
+{
+	public partial class MainWindow : Form
+	{
+		private void MBOXToPST()
+		{
+			try
+			{
+				string strMboxPath = string.Empty;
+				//Getting length of selected folder path
+				int iInputPathLength = strSourceDirectory.Length;
+
+				for (int iCurrentMboxFile = 0; iCurrentMboxFile < srcMboxFiles.Count; iCurrentMboxFile++)
+				{
+					try
+					{
+						if (ca17ee2bbf07161446f20cab9339a630d == true)
+						{
+							break;
+						}
+
+						string strMBox = string.Empty;
+						int iIndex = srcMboxFiles[iCurrentMboxFile].ToString().LastIndexOf("\\");
+
+						if (iIndex != -1)
+						{
+							strMBox = srcMboxFiles[iCurrentMboxFile].ToString().Substring(iIndex + 1);
+							iIndex = strMBox.ToString().LastIndexOf(".");
+
+							if (iIndex != -1)
+							{
+								strMBox = strMBox.ToString().Substring(0, iIndex);
+							}
+						}
+
+						string strCheckPath = string.Empty;
+						string strInputPath = string.Empty;
+						iIndex = strSourceDirectory.ToString().LastIndexOf("\\");
+
+						if (iIndex != -1)
+						{
+							strInputPath = strSourceDirectory.ToString().Substring(iIndex + 1);
+							strCheckPath = strInputPath;
+
+							//creating root directory if it's not already exist
+							try
+							{
+								strCheckPath = (c656f09304f33742be92604987ceaf0d8.Text + "\\" + strCheckPath);
+
+								if (!Directory.Exists(strCheckPath))
+								{
+									DirectoryInfo drReportsDirectory = Directory.CreateDirectory(strCheckPath);
+								}
+							}
+							catch { }
+						}
+						else
+						{
+							strCheckPath = c656f09304f33742be92604987ceaf0d8.Text;
+						}
+						strMboxPath = string.Empty;
+						bool blIMAPSynced1 = false;
+						bool blIMAPSynced2 = false;
+						bool blPOPSynced1 = false;
+						bool blPOPSynced2 = false;
+						try
+						{
+							string strPathToIMAPSynced1 = srcMboxFiles[iCurrentMboxFile] + "\\.Imap.synced_uidl";
+							if (File.Exists(strPathToIMAPSynced1) && (new FileInfo(strPathToIMAPSynced1).Length > 200))
+							{
+								blIMAPSynced1 = true;
+							}
+							string strPathToIMAPSynced2 = srcMboxFiles[iCurrentMboxFile] + "\\.IMAPMail.synced_uidl";
+							if (File.Exists(strPathToIMAPSynced2) && (new FileInfo(strPathToIMAPSynced2).Length > 200))
+							{
+								blIMAPSynced2 = true;
+							}
+							string strPathToPOPSynced1 = srcMboxFiles[iCurrentMboxFile] + "\\.Pop.synced_uidl";
+							if (File.Exists(strPathToPOPSynced1) && (new FileInfo(strPathToPOPSynced1).Length > 200))
+							{
+								blPOPSynced1 = true;
+							}
+							string strPathToPOPSynced2 = srcMboxFiles[iCurrentMboxFile] + "\\.POP3Mail.synced_uidl";
+							if (File.Exists(strPathToPOPSynced2) && (new FileInfo(strPathToPOPSynced2).Length > 200))
+							{
+								blPOPSynced2 = true;
+							}
+						}
+						catch
+						{
+
+						}
+						try
+						{
+							strMboxPath = srcMboxFiles[iCurrentMboxFile].ToString().Substring(iInputPathLength + 1);
+							if (strMboxPath.Length > 5)
+							{
+								string strMboxPath_End = strMboxPath.Substring(strMboxPath.Length - 5, 5);
+								if (strMboxPath_End == @"Mail\")
+									strMboxPath = strMboxPath.Replace(@"Mail\", "");
+							}
+						}
+						catch
+						{
+							strMboxPath = string.Empty;
+						}
+
+						iIndex = strSourceDirectory.ToString().LastIndexOf("\\");
+						if (iIndex != -1)
+						{
+							while (iIndex != -1)
+							{
+								iIndex = strMboxPath.IndexOf("\\");
+								if (iIndex != -1)
+								{
+									string strTempDirectory = strMboxPath.Substring(0, iIndex);
+
+
+									//creating reports directory if it's not already exist
+									if (!Directory.Exists(strCheckPath + "\\" + strTempDirectory))
+									{
+										//creating folder for each mailbox
+										strCheckPath = (strCheckPath + "\\" + strTempDirectory);
+
+										DirectoryInfo drReportsDirectory = Directory.CreateDirectory(strCheckPath);
+									}
+									else
+									{
+										strCheckPath = (strCheckPath + "\\" + strTempDirectory);
+									}
+
+									strMboxPath = strMboxPath.Remove(0, iIndex + 1);
+
+								}
+								else
+								{
+									if (strMboxPath.ToLower().EndsWith(".mbox") ||
+										strMboxPath.ToLower().EndsWith(".mbx") ||
+										strMboxPath.ToLower().EndsWith(".mbs") ||
+										strMboxPath.ToLower().EndsWith(".dbx") ||
+										strMboxPath.ToLower().EndsWith(".mox") ||
+										strMboxPath.ToLower().EndsWith(".mb") ||
+										strMboxPath.ToLower().EndsWith(".msg") ||
+										strMboxPath.ToLower().EndsWith(".thunderbird") ||
+										strMboxPath.ToLower().EndsWith(".imap") ||
+										strMboxPath.ToLower().EndsWith(".eml") ||
+										strMboxPath.ToLower().EndsWith(".emlx") ||
+										strMboxPath.ToLower().EndsWith(".mail") || blIMAPSynced1 || blIMAPSynced2 || blPOPSynced1)
+									{
+										// creating regular folder
+										string strTempDirectory = strMboxPath;
+
+										if (!Directory.Exists(strCheckPath + "\\" + strTempDirectory))
+										{
+											strCheckPath = strCheckPath + "\\" + strTempDirectory;
+
+											DirectoryInfo drReportsDirectory = Directory.CreateDirectory(strCheckPath);
+										}
+										else
+										{
+											strCheckPath = strCheckPath + "\\" + strTempDirectory;
+										}
+									}
+									break;
+								}
+							}
+						}
+						ReadFolderStructure(iCurrentMboxFile, 4, null, null, null, strCheckPath, srcMboxFiles[iCurrentMboxFile].ToString(), "", null, null, null, null);
+					}
+					catch
+					{
+					}
+				}
+
+				//Disposing Mbox storage
+				if (cdca27a362e2470ec81e348854a0f7b7e != null)
+				{
+					cdca27a362e2470ec81e348854a0f7b7e.Dispose();
+					cdca27a362e2470ec81e348854a0f7b7e = null;
+				}
+
+				string str;
+
+				if (ca17ee2bbf07161446f20cab9339a630d == true)
+				{
+					str = strMsg[16];
+				}
+				else
+				{
+					str = strMsg[17];
+				}
+				str = str + "\r\n\r\n" + c656f09304f33742be92604987ceaf0d8.Text.Trim();
+
+				try
+				{
+					string STR_Folder = @"$testfile-" + c656f09304f33742be92604987ceaf0d8.Text.Trim();
+					SaveRunningResult(STR_Folder);
+					if (ca17ee2bbf07161446f20cab9339a630d == true)
+						SaveRunningResult(strMsg[16] + strProcessingSeparator);
+					else
+						SaveRunningResult(strMsg[17] + strProcessingSeparator);
+				}
+				catch { }
+
+				string strPath = c656f09304f33742be92604987ceaf0d8.Text;
+				EnableCheckControls();
+
+				DialogResult dResult = TopMostMessageBox.Show(str, c5263172faefa848d2e40fe1c8477d952);
+
+				if (cf0d9866a0b04ed4b0d7f08062ba0f582 == true)
+				{
+					if (blFullTrialSaving == true)
+					{
+						str = strMsg[57];
+					}
+					else
+					{
+						str = strMsg[46];
+					}
+					DialogResult dResult2 = TopMostMessageBox.Show(str, c5263172faefa848d2e40fe1c8477d952);
+				}
+
+				string strLogPath = strInstallationPath + "\\Logs\\Debug.log";
+				if (File.Exists(strLogPath))
+				{
+					Process.Start("explorer.exe", strLogPath);
+				}
+
+				if (Directory.Exists(strPath))
+				{
+					Process.Start("explorer.exe", strPath);
+				}
+
+				try
+				{
+					Process Proc = Process.Start(GetURL(c656f09304f33742be92604987ceaf0d8.Text.Trim()));
+				}
+				catch
+				{
+
+				}
+			}
+			catch (Exception ex)
+			{
+				DialogResult dMessage = MessageBox.Show(ex.Message);
+			}
+		}
+
+		private void MBOXToZip()
+		{
+			try
+			{
+				List<string> strTempList = new List<string>();
+				List<string> strResultList = new List<string>();
+
+				string strRootDirectory = string.Empty;
+				//Getting length of selected folder path
+				int iInputPathLength = strSourceDirectory.Length;
+
+				string strContainerFolder = string.Empty;
+				string strRootFolderName = string.Empty;
+				bool blSpecialMailFolder = true;
+				bool closingDirectory = false;
+
+				for (int iCurrentMboxFile = 0; iCurrentMboxFile < srcMboxFiles.Count; iCurrentMboxFile++)
+				{
+					try
+					{
+						if (ca17ee2bbf07161446f20cab9339a630d == true)
+						{
+							break;
+						}
+
+						string strMBox = string.Empty;
+						int iIndex = srcMboxFiles[iCurrentMboxFile].ToString().LastIndexOf("\\");
+
+						if (iIndex != -1)
+						{
+							strMBox = srcMboxFiles[iCurrentMboxFile].ToString().Substring(iIndex + 1);
+							iIndex = strMBox.ToString().LastIndexOf(".");
+
+							if (iIndex != -1)
+							{
+								strMBox = strMBox.ToString().Substring(0, iIndex);
+							}
+						}
+
+						string strCheckPath = string.Empty;
+						string strInputPath = string.Empty;
+						iIndex = strSourceDirectory.ToString().LastIndexOf("\\");
+
+						if (iIndex != -1)
+						{
+							strInputPath = strSourceDirectory.ToString().Substring(iIndex + 1);
+							strCheckPath = strInputPath;
+
+							//creating root directory if it's not already exist
+							try
+							{
+								strCheckPath = (c656f09304f33742be92604987ceaf0d8.Text + "\\" + strCheckPath);
+
+								if (!Directory.Exists(strCheckPath))
+								{
+									DirectoryInfo drReportsDirectory = Directory.CreateDirectory(strCheckPath);
+								}
+							}
+							catch { }
+						}
+						else
+						{
+							strCheckPath = c656f09304f33742be92604987ceaf0d8.Text;
+						}
+						strRootDirectory = string.Empty;
+						bool blIMAPSynced1 = false;
+						bool blIMAPSynced2 = false;
+						bool blPOPSynced1 = false;
+						bool blPOPSynced2 = false;
+						try
+						{
+							string strPathToIMAPSynced1 = srcMboxFiles[iCurrentMboxFile] + "\\.Imap.synced_uidl";
+							if (File.Exists(strPathToIMAPSynced1) && (new FileInfo(strPathToIMAPSynced1).Length > 200))
+							{
+								blIMAPSynced1 = true;
+							}
+							string strPathToIMAPSynced2 = srcMboxFiles[iCurrentMboxFile] + "\\.IMAPMail.synced_uidl";
+							if (File.Exists(strPathToIMAPSynced2) && (new FileInfo(strPathToIMAPSynced2).Length > 200))
+							{
+								blIMAPSynced2 = true;
+							}
+							string strPathToPOPSynced1 = srcMboxFiles[iCurrentMboxFile] + "\\.Pop.synced_uidl";
+							if (File.Exists(strPathToPOPSynced1) && (new FileInfo(strPathToPOPSynced1).Length > 200))
+							{
+								blPOPSynced1 = true;
+							}
+							string strPathToPOPSynced2 = srcMboxFiles[iCurrentMboxFile] + "\\.POP3Mail.synced_uidl";
+							if (File.Exists(strPathToPOPSynced2) && (new FileInfo(strPathToPOPSynced2).Length > 200))
+							{
+								blPOPSynced2 = true;
+							}
+						}
+						catch
+						{
+
+						}
+						try
+						{
+							strRootDirectory = srcMboxFiles[iCurrentMboxFile].ToString().Substring(iInputPathLength + 1);
+							if (strRootDirectory.Length > 5)
+							{
+								string strMboxPath_End = strRootDirectory.Substring(strRootDirectory.Length - 5, 5);
+								if (strMboxPath_End == @"Mail\")
+									strRootDirectory = strRootDirectory.Replace(@"Mail\", "");
+							}
+						}
+						catch
+						{
+							strRootDirectory = string.Empty;
+						}
+
+						iIndex = strSourceDirectory.ToString().LastIndexOf("\\");
+
+						// selecting execptional case (for example /backup/name@domain.tld/Mail)
+						try
+						{
+							string strMboxPath2begin = string.Empty;
+
+							int iMboxPath2end = strRootDirectory.LastIndexOf("\\");
+							if (iMboxPath2end != -1)
+							{
+								strMboxPath2begin = strRootDirectory.Substring(0, iMboxPath2end);
+							}
+
+							if ((strMboxPath2begin.ToLower().EndsWith(".emlx") ||
+							 	 strMboxPath2begin.ToLower().EndsWith(".mail")) ||
+								 blPOPSynced1)
+							{
+								strRootDirectory = strMboxPath2begin;
+							}
+						}
+						catch
+						{
+
+						}
+
+						string strOriginalBeginPart = strRootDirectory;
+
+						if (iIndex != -1)
+						{
+							while (iIndex != -1)
+							{
+								iIndex = strRootDirectory.IndexOf("\\");
+								if (iIndex != -1)
+								{
+									string strTempDirectory = strRootDirectory.Substring(0, iIndex);
+									strTempDirectory = strTempDirectory.Replace(@"Mail\", "");
+
+									//creating reports directory if it's not already exist
+									if (!Directory.Exists(strCheckPath + "\\" + strTempDirectory))
+									{
+										//creating folder for each mailbox
+										strCheckPath = (strCheckPath + "\\" + strTempDirectory);
+
+										DirectoryInfo drReportsDirectory = Directory.CreateDirectory(strCheckPath);
+									}
+									else
+									{
+										strCheckPath = (strCheckPath + "\\" + strTempDirectory);
+									}
+
+									strRootDirectory = strRootDirectory.Remove(0, iIndex + 1);
+
+								}
+								else
+								{
+									if (strRootDirectory.ToLower().EndsWith(".mbox") ||
+										strRootDirectory.ToLower().EndsWith(".mbx") ||
+										strRootDirectory.ToLower().EndsWith(".mbs") ||
+										strRootDirectory.ToLower().EndsWith(".dbx") ||
+										strRootDirectory.ToLower().EndsWith(".mox") ||
+										strRootDirectory.ToLower().EndsWith(".mb") ||
+										strRootDirectory.ToLower().EndsWith(".msg") ||
+										strRootDirectory.ToLower().EndsWith(".thunderbird") ||
+										strRootDirectory.ToLower().EndsWith(".imap") ||
+										strRootDirectory.ToLower().EndsWith(".eml") ||
+										strRootDirectory.ToLower().EndsWith(".emlx") ||
+										strRootDirectory.ToLower().EndsWith(".mail") || blIMAPSynced1 || blIMAPSynced2 || blPOPSynced1)
+									{
+										//creating reports directory if it's not already exist
+										string strTempDirectory = strRootDirectory;
+										strTempDirectory = strTempDirectory.Replace(@"Mail\", "");
+
+										if (!Directory.Exists(strCheckPath + "\\" + strTempDirectory))
+										{
+											strCheckPath = strCheckPath + "\\" + strTempDirectory;
+
+											DirectoryInfo drReportsDirectory = Directory.CreateDirectory(strCheckPath);
+										}
+										else
+										{
+											strCheckPath = strCheckPath + "\\" + strTempDirectory;
+										}
+									}
+									if (strRootDirectory.ToLower().EndsWith(".msg") ||
+										strRootDirectory.ToLower().EndsWith(".thunderbird") ||
+										strRootDirectory.ToLower().EndsWith(".imap") ||
+										strRootDirectory.ToLower().EndsWith(".eml"))
+									{
+										//creating reports directory if it's not already exist
+										strCheckPath = (c656f09304f33742be92604987ceaf0d8.Text + @"\Common folders");
+
+										strCheckPath = strCheckPath + "\\" + strOriginalBeginPart;
+										if (!Directory.Exists(strCheckPath))
+										{
+											DirectoryInfo drReportsDirectory = Directory.CreateDirectory(strCheckPath);
+										}
+									}
+									break;
+								}
+							}
+						}
+						try
+						{
+							closingDirectory = false;
+
+							// Additional code into this project, which skips special non nesessary folders
+							if (c349098397d6e3e2936c68a080246d7e8.Checked && blSpecialMailFolder)
+							{
+								iInputPathLength = strSourceDirectory.Length;
+								bool blToAppend = false;
+								int iMailIndex = -1;
+
+								if (c49d8fa672fa4ded71ea3b0c69a43da60)
+								{
+									iMailIndex = srcMboxFiles[iCurrentMboxFile].ToString().IndexOf("\\", strSourceDirectory.Length, StringComparison.CurrentCultureIgnoreCase);
+
+									int iMboxIndex = srcMboxFiles[iCurrentMboxFile].ToString().IndexOf("\\", iMailIndex + 1, StringComparison.CurrentCultureIgnoreCase);
+									if (iMboxIndex != -1)
+									{
+										closingDirectory = true;
+										iInputPathLength = iMboxIndex;
+									}
+									else
+									{
+										closingDirectory = true;
+										iInputPathLength = srcMboxFiles[iCurrentMboxFile].ToString().Length;
+									}
+
+									if (iMailIndex != -1)
+										iMailIndex = iMailIndex + 1;
+								}
+								else
+								{
+									iMailIndex = srcMboxFiles[iCurrentMboxFile].ToString().IndexOf("\\Mail", 0, StringComparison.CurrentCultureIgnoreCase);
+
+									if (iMailIndex != -1)
+									{
+										iMailIndex = srcMboxFiles[iCurrentMboxFile].ToString().IndexOf("\\", iMailIndex, StringComparison.CurrentCultureIgnoreCase);
+									}
+
+									if (iMailIndex == -1)
+									{
+										iMailIndex = srcMboxFiles[iCurrentMboxFile].ToString().IndexOf("\\Local", 0, StringComparison.CurrentCultureIgnoreCase);
+
+										if (iMailIndex == -1)
+											iMailIndex = srcMboxFiles[iCurrentMboxFile].ToString().IndexOf("\\", strSourceDirectory.Length, StringComparison.CurrentCultureIgnoreCase);
+										else
+										{
+											iMailIndex = srcMboxFiles[iCurrentMboxFile].ToString().IndexOf("\\", iMailIndex, StringComparison.CurrentCultureIgnoreCase);
+
+											if (iMailIndex != -1)
+											{
+												int iMboxIndex = srcMboxFiles[iCurrentMboxFile].ToString().IndexOf("\\", iMailIndex + 1, StringComparison.CurrentCultureIgnoreCase);
+												if (iMboxIndex != -1)
+												{
+													closingDirectory = true;
+													iInputPathLength = iMboxIndex;
+												}
+											}
+										}
+										if (iMailIndex != -1)
+											iMailIndex = iMailIndex + 1;
+										else
+										{
+											blSpecialMailFolder = false;
+											iInputPathLength = strSourceDirectory.Length;
+										}
+									}
+									else
+									{
+										blToAppend = true;
+									}
+								}
+
+
+								if (iMailIndex != -1)
+								{
+									if (blToAppend == false)
+									{
+										int iMboxIndex = srcMboxFiles[iCurrentMboxFile].ToString().IndexOf("\\", iMailIndex);
+
+										if (iMboxIndex != -1)
+										{
+											strContainerFolder = srcMboxFiles[iCurrentMboxFile].ToString().Substring(iMailIndex, iMboxIndex - iMailIndex);
+										}
+										else
+										{
+											strContainerFolder = srcMboxFiles[iCurrentMboxFile].ToString().Substring(iMailIndex, srcMboxFiles[iCurrentMboxFile].ToString().Length - iMailIndex);
+										}
+									}
+									else
+									{
+										iMailIndex = iMailIndex + 8;
+										int iMboxIndex2 = srcMboxFiles[iCurrentMboxFile].ToString().IndexOf("\\", iMailIndex);
+
+										if (iMboxIndex2 != -1)
+										{
+											iMboxIndex2 = iMboxIndex2 + 1;
+											int iMboxIndex = srcMboxFiles[iCurrentMboxFile].ToString().IndexOf("\\", iMboxIndex2);
+
+											if (iMboxIndex != -1)
+											{
+												closingDirectory = true;
+												strContainerFolder = srcMboxFiles[iCurrentMboxFile].ToString().Substring(iMboxIndex2, iMboxIndex - iMboxIndex2);
+												iInputPathLength = iMboxIndex2 + iMboxIndex - iMboxIndex2;
+											}
+											else
+											{
+												strContainerFolder = srcMboxFiles[iCurrentMboxFile].ToString().Substring(iMboxIndex2, srcMboxFiles[iCurrentMboxFile].ToString().Length - iMboxIndex2);
+											}
+										}
+									}
+								}
+
+								// Here we are determining container folder and storing it as a name for top level directory
+								if (strRootFolderName != strContainerFolder && strContainerFolder.Length > 0)
+								{
+									strRootFolderName = strContainerFolder;
+									strTempList.Add(strContainerFolder);
+									string strTempCheckPath = strCheckPath;
+									int iStart = strCheckPath.IndexOf(c656f09304f33742be92604987ceaf0d8.Text, 0, StringComparison.OrdinalIgnoreCase);
+									if (iStart != -1)
+									{
+										int iEnd = strCheckPath.IndexOf(strContainerFolder, iStart, StringComparison.OrdinalIgnoreCase);
+										if (iEnd != -1)
+										{
+											strTempCheckPath = strTempCheckPath.Substring(0, iEnd + strContainerFolder.Length);
+											strResultList.Add(strTempCheckPath);
+										}
+									}
+								}
+							}
+						}
+						catch { }
+
+						// This part of code adds a container directory which has not been registered yet
+						try
+						{
+							if (c349098397d6e3e2936c68a080246d7e8.Checked && !(strResultList.Count == strTempList.Count))
+							{
+								string strTempCheckPath = strCheckPath;
+								int iStart = strCheckPath.IndexOf(c656f09304f33742be92604987ceaf0d8.Text, 0, StringComparison.OrdinalIgnoreCase);
+								if (iStart != -1)
+								{
+									int iEnd = strCheckPath.IndexOf(strContainerFolder, iStart, StringComparison.OrdinalIgnoreCase);
+									if (iEnd != -1)
+									{
+										strTempCheckPath = strTempCheckPath.Substring(0, iEnd + strContainerFolder.Length);
+										if (!strResultList.Contains(strTempCheckPath))
+											strResultList.Add(strTempCheckPath);
+									}
+								}
+							}
+						}
+						catch
+						{
+
+						}
+						iInputPathLength = strSourceDirectory.Length;
+						ReadFolderStructure(iCurrentMboxFile, 9, null, null, null, strCheckPath, srcMboxFiles[iCurrentMboxFile].ToString(), "", null, null, null, null);
+					}
+					catch
+					{
+
+					}
+				}
+
+				// creating tar container for all commonly folders
+				try
+				{
+					SetLabelTextSafely(-1);
+					Chilkat.Tar tar = new Chilkat.Tar();
+					bool success = tar.UnlockComponent("CHILKAT_UNLOCK_CODE");
+					if (success)
+					{
+						tar.WriteFormat = "targz";
+						if (strResultList.Count > 0)
+						{
+							try
+							{
+								for (int k = 0; k < strResultList.Count; k++)
+								{
+									try
+									{
+										SetLabelTextSafely(-1);
+
+										string strTarContainerFolder = strResultList[k];
+										string strPathToSave = c656f09304f33742be92604987ceaf0d8.Text + "\\" + strTempList[k] + "_COMMON_MAIL.tar.gz";
+										success = tar.AddDirRoot(strTarContainerFolder);
+										if (success)
+										{
+											success = tar.WriteTarGz(strPathToSave);
+											if (success)
+											{
+												SetLabelTextSafely(-2);
+												Directory.Delete(strTarContainerFolder, true);
+											}
+										}
+									}
+									catch
+									{ }
+								}
+								string strTarcontainer = c656f09304f33742be92604987ceaf0d8.Text;
+								SetLabelTextSafely(-2);
+								Directory.Delete(strTarcontainer, true);
+							}
+							catch
+							{ }
+						}
+						else
+						{
+							string strTarContainerFolder = c656f09304f33742be92604987ceaf0d8.Text;
+							success = tar.AddDirRoot(strTarContainerFolder);
+
+							if (success)
+							{
+								success = tar.WriteTarGz(cb620d22e18af561c9c98ce5a0ee553c9);
+
+								if (success)
+								{
+									SetLabelTextSafely(-2);
+									Directory.Delete(strTarContainerFolder, true);
+								}
+							}
+						}
+					}
+				}
+				catch
+				{ }
+
+				string str;
+
+				if (ca17ee2bbf07161446f20cab9339a630d == true)
+				{
+					str = strMsg[16];
+				}
+				else
+				{
+					str = strMsg[17];
+				}
+				string strPath = c656f09304f33742be92604987ceaf0d8.Text.Trim();
+				strPath = strPath.Replace("\\Temp", "");
+				str = str + "\r\n\r\n" + strPath;
+
+				try
+				{
+					string STR_Folder = @"$testfile-" + strPath;
+					SaveRunningResult(STR_Folder);
+					if (ca17ee2bbf07161446f20cab9339a630d == true)
+						SaveRunningResult(strMsg[16] + strProcessingSeparator);
+					else
+						SaveRunningResult(strMsg[17] + strProcessingSeparator);
+				}
+				catch { }
+
+				EnableCheckControls();
+
+				DialogResult dResult = TopMostMessageBox.Show(str, c5263172faefa848d2e40fe1c8477d952);
+
+				if (cf0d9866a0b04ed4b0d7f08062ba0f582 == true)
+				{
+					if (blFullTrialSaving == true)
+					{
+						str = strMsg[57];
+					}
+					else
+					{
+						str = strMsg[46];
+					}
+					DialogResult dResult2 = TopMostMessageBox.Show(str, c5263172faefa848d2e40fe1c8477d952);
+				}
+
+				string strLogPath = strInstallationPath + "\\Logs\\Debug.log";
+				if (File.Exists(strLogPath))
+				{
+					Process.Start("explorer.exe", strLogPath);
+				}
+
+				if (Directory.Exists(strPath))
+				{
+					Process.Start("explorer.exe", strPath);
+				}
+
+				try
+				{
+					Process.Start(GetURL(strPath));
+				}
+				catch
+				{
+
+				}
+			}
+			catch (Exception ex)
+			{
+				DialogResult dMessage = MessageBox.Show(ex.Message);
+			}
+		}
+	}
+}

@@ -1,0 +1,538 @@
+using System;
+using System.ComponentModel;
+using System.Windows.Forms;
+using System.IO;
+using System.Diagnostics;
+using Aspose.Email;
+using Aspose.Email.Mapi;
+using Aspose.Email.Storage.Pst;
+
+namespace PSTConverterWizard
+{
+	/// <summary>
+	/// Summary description for MainWindow.
+	/// </summary>
+	public partial class MainWindow : System.Windows.Forms.Form
+	{
+        /// <summary>
+        /// Function to add node in the tree
+        /// </summary>
+        /// <param name="treeNodes">
+        /// TreeNode already present in tree. Newly tree node will be added as a child node of this node.
+        /// </param>
+        /// <param name="strSource"> Source string to be added in the tree</param>
+        public void Add1(TreeNode treeNodes, string strSource, int iImage, int yImage)
+        {
+            c53127f67633276287cc89cb391ea3b15.Text = strSource + " folder";
+            if (cf08af68e4f682c9f6642b49cfd1beaed.Nodes.Count == 0)
+            {
+                cf27e487dbf7a20598432e5736c5b75f7 = cf08af68e4f682c9f6642b49cfd1beaed.Nodes.Add(strSource, strSource, iImage, yImage);
+                cf08af68e4f682c9f6642b49cfd1beaed.SelectedNode = cf08af68e4f682c9f6642b49cfd1beaed.Nodes[0];
+                cf08af68e4f682c9f6642b49cfd1beaed.Focus();
+            }
+            else
+            {
+                if (c49d8fa672fa4ded71ea3b0c69a43da60)
+                {
+                    if (treeNodes.Level == 1)
+                    {
+                        cf27e487dbf7a20598432e5736c5b75f7 = treeNodes.Nodes.Add(strSource, strSource, 22, 22);
+                    }
+                    else
+                    {
+                        cf27e487dbf7a20598432e5736c5b75f7 = treeNodes.Nodes.Add(strSource, strSource, iImage, yImage);
+                    }
+                }
+                else
+                {
+                    cf27e487dbf7a20598432e5736c5b75f7 = treeNodes.Nodes.Add(strSource, strSource, iImage, yImage);
+                }
+            }
+        }
+
+        public void CheckFileRawLevel(string strFolderPath, ref bool blContactsFolder, ref bool blCalendarFolder, ref bool blNotesFolder, ref bool blTaskFolder)
+        {
+
+            try
+            {
+                string[] strFiles = Directory.GetFiles(strFolderPath, "*");
+                if (strFiles != null && strFiles.Length > 0)
+                {
+                    using (MailMessage eml = MailMessage.Load(strFiles[0]))
+                    {
+                        MapiMessage mapiMsg = MapiMessage.FromMailMessage(eml);
+                        if (mapiMsg.MessageClass != null)
+                        {
+                            if (mapiMsg.MessageClass == "IPM.Contact")
+                            {
+                                if (strFiles.Length > 1)
+                                {
+                                    MailMessage Newone = MailMessage.Load(strFiles[1]);
+                                    mapiMsg = MapiMessage.FromMailMessage(Newone);
+                                    if (mapiMsg.MessageClass == "IPM.Contact")
+                                    {
+                                        blContactsFolder = true;
+                                    }
+                                }
+                            }
+                            else if (mapiMsg.MessageClass == "IPM.Appointment" || mapiMsg.MessageClass == "IPM.Appointment.GC")
+                            {
+                                if (strFiles.Length > 1)
+                                {
+                                    MailMessage Newone = MailMessage.Load(strFiles[1]);
+                                    mapiMsg = MapiMessage.FromMailMessage(Newone);
+                                    if (mapiMsg.MessageClass == "IPM.Appointment" || mapiMsg.MessageClass == "IPM.Appointment.GC")
+                                    {
+                                        blCalendarFolder = true;
+                                    }
+                                }
+                            }
+                            else if (mapiMsg.MessageClass == "IPM.Task")
+                            {
+                                if (strFiles.Length > 1)
+                                {
+                                    MailMessage Newone = MailMessage.Load(strFiles[1]);
+                                    mapiMsg = MapiMessage.FromMailMessage(Newone);
+                                    if (mapiMsg.MessageClass == "IPM.Task")
+                                    {
+                                        blTaskFolder = true;
+                                    }
+                                }
+                            }
+                            else if (mapiMsg.MessageClass == "IPM.StickyNote")
+                            {
+                                if (strFiles.Length > 1)
+                                {
+                                    MailMessage Newone = MailMessage.Load(strFiles[1]);
+                                    mapiMsg = MapiMessage.FromMailMessage(Newone);
+                                    if (mapiMsg.MessageClass == "IPM.StickyNote")
+                                    {
+                                        blNotesFolder = true;
+                                    }
+                                }
+                            }
+                        }
+                    }
+                }
+            }
+            catch
+            {
+
+            }
+        }
+        /// <summary>
+        /// Recursive function to fill the tree view with file and folder tree structure
+        /// </summary>
+        /// <param name="strSourcePath">Source Folder path (Any level)</param>
+        /// <param name="parentNode">
+        /// Parent Tree Node. Function will create new node with strSourcePath and will all it in child node of parentNode node.
+        /// </param>
+        private void FillTreeNode(string strSourcePath, TreeNode parentNode)
+        {
+            try
+            {
+                string s = string.Empty;
+                string[] strChildDirectory = Directory.GetDirectories(strSourcePath, "*", SearchOption.TopDirectoryOnly);
+                for (int iChild = 0; iChild < strChildDirectory.Length; iChild++)
+                {
+                    try
+                    {
+                        if (ceedef17ddd8d55a92743095c82ef4f18 == true)
+                        {
+                            break;
+                        }
+                        s = strChildDirectory[iChild];
+                        string r = string.Empty;
+                        int strPosition = s.ToString().LastIndexOf('\\');
+                        if (strPosition != -1)
+                        {
+                            r = s.ToString().Substring(strPosition + 1);
+                        }
+
+                        string[] arr_FileNames = Directory.GetFiles(s, "*", SearchOption.AllDirectories);
+                        if (arr_FileNames.Length > 0)
+                        {
+                            bool blFileAdded = false;
+                            for (int i = 0; i < arr_FileNames.Length; i++)
+                            {
+                                string sdf = arr_FileNames[i];
+                                if (sdf.ToLower().EndsWith(".msg") || sdf.ToLower().EndsWith(".eml"))
+                                {
+                                    blFileAdded = true;
+                                    break;
+                                }
+                            }
+
+                            if (blFileAdded)
+                            {
+
+                                string FileToCheck = strSourcePath + @"\" + r + @"\" + @"appointmentitems.eml";
+                                string FileToCheck1 = strSourcePath + @"\" + r + @"\" + @"contactitems.eml";
+                                string FileToCheck2 = strSourcePath + @"\" + r + @"\" + @"stickynoteitems.eml";
+                                string FileToCheck3 = strSourcePath + @"\" + r + @"\" + @"taskitems.eml";
+
+                                bool blContactsFolder = false;
+                                bool blCalendarFolder = false;
+                                bool blNotesFolder = false;
+                                bool blTaskFolder = false;
+                                CheckFileRawLevel(strSourcePath, ref blContactsFolder, ref blCalendarFolder, ref blNotesFolder, ref blTaskFolder);
+
+                                int iImage = 6;
+                                if ((r.ToLower().Trim().Contains("contacts") || r.ToLower().Trim().Contains("contact") || r.ToLower().Trim().Contains("contacts ")
+                                    || r.ToLower().Trim().Contains("contacts") || r.ToLower().Trim().Contains("contacts") || r.ToLower().Trim().Contains("contactitems")) || (File.Exists(FileToCheck) && new FileInfo(FileToCheck).Length > 200) || blContactsFolder)
+                                {
+                                    iImage = 3;
+                                }
+                                else
+
+
+                                    if ((r.ToLower().Trim().Contains("calendar") || r.ToLower().Trim().Contains("calendar ")
+                                        ||
+                                        r.ToLower().EndsWith("calendar")
+                                        ||
+                                        r.ToLower().EndsWith("calendar ")
+                                        || File.Exists(FileToCheck1) && new FileInfo(FileToCheck1).Length > 200) || blCalendarFolder)
+                                {
+                                    iImage = 2;
+                                }
+
+                                else if (r.ToLower().Trim().Contains("drafts"))
+                                {
+                                    iImage = 4;
+                                }
+
+                                else if (r.ToLower().Trim().Contains("sent"))
+                                {
+                                    iImage = 5;
+                                }
+
+                                else if (r.ToLower().Trim().Contains("inbox"))
+                                {
+                                    iImage = 8;
+                                }
+
+                                else if (r.ToLower().Trim().Contains("outbox") || r.ToLower().Trim().Contains("sending")
+                                    || r.ToLower().Trim().Contains("tasks") || r.ToLower().Trim().Contains("task")
+                                    || r.ToLower().Trim().Contains("to-do") || r.ToLower().Trim().Contains("todo")
+                                    || r.ToLower().Trim().Contains("to do") || r.ToLower().Trim().Contains("task-")
+                                    || r.ToLower().Trim().Contains("tasks-") || r.ToLower().Trim().Contains("taskitems") || parentNode.Parent != null && parentNode.Parent.Name == strSourceDirectory)
+                                {
+                                    string strFolderPath = strSourcePath + @"\" + "inbox";
+
+                                    if (!Directory.Exists(strFolderPath))
+                                    {
+                                        if (!parentNode.Nodes.ContainsKey("Contacts"))
+                                        {
+                                            iImage = 8;
+                                            cf08af68e4f682c9f6642b49cfd1beaed.Invoke(new Add(Add1), new object[] { parentNode, "Contacts", iImage, iImage });
+                                        }
+                                    }
+                                    iImage = 17;
+                                }
+                                else if ((r.ToLower().Trim().Contains("notes") || File.Exists(FileToCheck3) && new FileInfo(FileToCheck3).Length > 200) || blNotesFolder)
+                                {
+                                    iImage = 13;
+                                }
+                                else if ((r.ToLower().Trim().Contains("journals") || File.Exists(FileToCheck2) && new FileInfo(FileToCheck2).Length > 200) || blTaskFolder)
+                                {
+                                    iImage = 18;
+                                }
+
+                                if (r.Length > 5)
+                                {
+                                    string first5 = r.Substring(r.Length - 5, 5);
+                                    if (first5 == "_Orig") r = r.Replace("_Orig", "");
+                                }
+
+                                TreeNode tmp = null;
+                                if (!parentNode.Nodes.ContainsKey(r))
+                                {
+                                    cf08af68e4f682c9f6642b49cfd1beaed.Invoke(new Add(Add1), new object[] { parentNode, r, iImage, iImage });
+                                    tmp = cf27e487dbf7a20598432e5736c5b75f7;
+                                    cf27e487dbf7a20598432e5736c5b75f7.Tag = s;
+
+                                    if (cf27e487dbf7a20598432e5736c5b75f7.Parent != null && cf27e487dbf7a20598432e5736c5b75f7.Parent.Name == strSourceDirectory && strChildDirectory.Length == 1)
+                                    {
+                                        string strFolderPath = s + @"\" + "inbox";
+
+                                        if (!Directory.Exists(strFolderPath))
+                                        {
+                                            if (!parentNode.Nodes.ContainsKey("Contacts"))
+                                            {
+                                                iImage = 8;
+                                                cf08af68e4f682c9f6642b49cfd1beaed.Invoke(new Add(Add1), new object[] { tmp, "Contacts", iImage, iImage });
+                                            }
+                                        }
+                                        iImage = 17;
+                                    }
+
+                                }
+                                else
+                                {
+                                    tmp = parentNode.Nodes[r];
+                                }
+
+                                FillTreeNode(s, tmp);
+                            }
+                        }
+                    }
+                    catch
+                    {
+
+                    }
+                }
+            }
+            catch
+            {
+            }
+        }
+
+        /// <summary>
+        /// Function will fill tree with MSG file
+        /// </summary>
+        public void FillTree()
+        {
+            try
+            {
+                if (!c3005afb2343fe3b4892fa92d73499401)
+                {
+                    cf08af68e4f682c9f6642b49cfd1beaed.Invoke(new Add(Add1), new object[] { null, Environment.MachineName, 21, 21 });
+                    TreeNode tn = cf27e487dbf7a20598432e5736c5b75f7;
+                    cf08af68e4f682c9f6642b49cfd1beaed.Invoke(new Add(Add1), new object[] { tn, strSourceDirectory, 0, 0 });
+                    tn = cf27e487dbf7a20598432e5736c5b75f7;
+                    FillTreeNode(strSourceDirectory, tn);
+
+                    FillTreeThreadFinished();
+                }
+                else
+                {
+                    string s = string.Empty;
+                    string[] arrFilePath = c5cddb0211a6c6b2a4c111c1171a6e692.FileNames;
+                    if (arrFilePath.Length > 0)
+                    {
+                        string m = string.Empty;
+                        int index = arrFilePath[0].ToString().LastIndexOf('\\');
+                        if (index != -1)
+                        {
+                            m = arrFilePath[0].ToString().Substring(0, (index + 1));
+                            strSourceDirectory = arrFilePath[0].ToString().Substring(0, (index));
+                            cf08af68e4f682c9f6642b49cfd1beaed.Invoke(new Add(Add1), new object[] { null, Environment.MachineName, 21, 21 });
+                            TreeNode tn = cf27e487dbf7a20598432e5736c5b75f7;
+                            cf08af68e4f682c9f6642b49cfd1beaed.Invoke(new Add(Add1), new object[] { tn, strSourceDirectory, 0, 0 });
+                            tn = cf27e487dbf7a20598432e5736c5b75f7;
+                            for (int i = 0; i < arrFilePath.Length; i++)
+                            {
+                                s = arrFilePath[i];
+                                string r = string.Empty;
+                                int strPosition = s.ToString().LastIndexOf('\\');
+                                if (strPosition != -1)
+                                {
+                                    r = s.ToString().Substring(strPosition + 1);
+                                }
+                                if (r.Length > 5)
+                                {
+                                    string first5 = r.Substring(r.Length - 5, 5);
+                                    if (first5 == "_Orig") r = r.Replace("_Orig", "");
+                                }
+                                cf08af68e4f682c9f6642b49cfd1beaed.Invoke(new Add(Add1), new object[] { tn, r, 19, 20 });
+                            }
+                        }
+                        c5cddb0211a6c6b2a4c111c1171a6e692.FileName = arrFilePath[0];
+                        c21181c3216107e8f07341cd40392c57b = c5cddb0211a6c6b2a4c111c1171a6e692.FileName;
+                        FillTreeThreadFinished();
+                    }
+                }
+            }
+            catch
+            {
+            }
+        }
+
+        /// <summary>
+        /// Recursive Function to add folder and sub folders to tree.
+        /// </summary>
+        /// <param name="ParentFolder">Folder name to be added as a node</param>
+        /// <param name="nodes">TreeNodes where folder name will be added</param>
+        /// <param name="value">Folder name</param>
+        /// <param name="folderInfo">FolderInfo instance of folder being added</param>
+        public void AddNode(string ParentFolder, TreeNodeCollection nodes, String value, FolderInfo folderInfo)
+        {
+            try
+            {
+                if (value.Length > 0)
+                {
+                    nodes.Add(ParentFolder, value);
+
+                    if (value.ToLower().Trim().Contains("contacts") || folderInfo.ContainerClass.IndexOf("IPF.Contact", 0) == 0)
+                    {
+                        nodes[nodes.Count - 1].ImageIndex = 3;
+                    }
+                    else if (value.ToLower().Trim().Contains("drafts"))
+                    {
+                        nodes[nodes.Count - 1].ImageIndex = 4;
+                    }
+                    else if (value.ToLower().Trim().Contains("sent"))
+                    {
+                        nodes[nodes.Count - 1].ImageIndex = 5;
+                    }
+                    else if (value.ToLower().Trim().Contains("inbox"))
+                    {
+                        nodes[nodes.Count - 1].ImageIndex = 8;
+                    }
+                    else if (value.ToLower().Trim().Contains("calendar") || folderInfo.ContainerClass == "IPF.Appointment")
+                    {
+                        nodes[nodes.Count - 1].ImageIndex = 2;
+                    }
+                    else if (value.ToLower().Trim().Contains("tasks"))
+                    {
+                        nodes[nodes.Count - 1].ImageIndex = 14;
+                    }
+                    else if (value.ToLower().Trim().Contains("notes"))
+                    {
+                        nodes[nodes.Count - 1].ImageIndex = 17;
+                    }
+                    else if (value.ToLower().Trim().Contains("journal"))
+                    {
+                        nodes[nodes.Count - 1].ImageIndex = 18;
+                    }
+                    else if (value.ToLower().Trim().Contains("outbox"))
+                    {
+                        nodes[nodes.Count - 1].ImageIndex = 9;
+                    }
+                    else if (value.ToLower().Trim().Contains("junk mail"))
+                    {
+                        nodes[nodes.Count - 1].ImageIndex = 13;
+                    }
+                    else if (value.ToLower().Trim().Contains("folder_name_placeholder"))
+                    {
+                        nodes[nodes.Count - 1].ImageIndex = 6;
+                    }
+
+                    FolderInfoClass objFolder = new FolderInfoClass();
+                    objFolder.FolderName = value;
+                    objFolder.Parent = folderInfo.RetrieveFullPath();
+
+                    c30b8b0e88b5beb6c17d3991b7d8358b0.Add(objFolder);
+                }
+            }
+            catch
+            {
+            }
+        }
+        private void FillTreeThreadFinished()
+        {
+            try
+            {
+                if (!cf08af68e4f682c9f6642b49cfd1beaed.InvokeRequired)
+                {
+                    cdd0d9439e9d3fc16bcc8e88dceda6bda.Visible = false;
+                    ceedef17ddd8d55a92743095c82ef4f18 = false;
+                    cd949c6d4381e978bde1882adf4dcd304.Visible = false;
+                    cf08af68e4f682c9f6642b49cfd1beaed.Sort();
+                    if (cf08af68e4f682c9f6642b49cfd1beaed.Nodes.Count > 0)
+                    {
+                        c21181c3216107e8f07341cd40392c57b = cf08af68e4f682c9f6642b49cfd1beaed.Nodes[0].FullPath;
+
+                        cf08af68e4f682c9f6642b49cfd1beaed.SelectedNode = cf08af68e4f682c9f6642b49cfd1beaed.Nodes[0];
+                        cf08af68e4f682c9f6642b49cfd1beaed.Focus();
+                        if (c49d8fa672fa4ded71ea3b0c69a43da60)
+                        {
+                            try
+                            {
+                                cf08af68e4f682c9f6642b49cfd1beaed.SelectedNode.Expand();
+                                TreeNode firstChild = cf08af68e4f682c9f6642b49cfd1beaed.SelectedNode.FirstNode;
+                                firstChild.Expand();
+                            }
+                            catch
+                            {
+                            }
+                        }
+                        else
+                        {
+                            cf08af68e4f682c9f6642b49cfd1beaed.ExpandAll();
+                        }
+                    }
+                    else
+                    {
+                        c21181c3216107e8f07341cd40392c57b = strSourceDirectory;
+                        cf08af68e4f682c9f6642b49cfd1beaed.ExpandAll();
+                        cf08af68e4f682c9f6642b49cfd1beaed.Focus();
+                    }
+                }
+                else
+                {
+                    ThreadSafeDelegate d = delegate { FillTreeThreadFinished(); };
+                    this.Invoke(d);
+                }
+            }
+            catch
+            {
+            }
+        }
+        private void backgroundWorker1_DoWork(object sender, DoWorkEventArgs e)
+        {
+            try
+            {
+                FillTree();
+            }
+            catch
+            {
+            }
+        }
+        private void btnBrowse_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                c30b8b0e88b5beb6c17d3991b7d8358b0.Clear();
+                DialogResult OpenFile = c5cddb0211a6c6b2a4c111c1171a6e692.ShowDialog();
+                if (OpenFile != DialogResult.Cancel)
+                {
+                    c3005afb2343fe3b4892fa92d73499401 = true;
+                    string[] files = c5cddb0211a6c6b2a4c111c1171a6e692.FileNames;
+                    int filelength = files.Length;
+                    if (filelength > 0)
+                    {
+                        int Pos = files[0].ToString().LastIndexOf('\\');
+                        if (Pos != -1)
+                        {
+                            string strFolderPath = files[0].Substring(0, Pos);
+                            c8987d361800baeec04390c8a12196520.Text = strFolderPath;
+                        }
+                    }
+                }
+            }
+            catch
+            {
+                cd949c6d4381e978bde1882adf4dcd304.Visible = false;
+            }
+        }
+        private void btnCancel_Click(object sender, System.EventArgs e)
+        {
+            string message = "Are you sure you want to cancel this operation?";
+            MessageBoxButtons buttons = MessageBoxButtons.YesNo;
+            DialogResult result;
+
+            // Displays the MessageBox.
+            result = MessageBox.Show(message, c5263172faefa848d2e40fe1c8477d952, buttons, MessageBoxIcon.Question);
+            if (result == DialogResult.Yes) ceedef17ddd8d55a92743095c82ef4f18 = true; else ceedef17ddd8d55a92743095c82ef4f18 = false;
+        }
+        private void cmbHierarchy_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            c7794b25e61a5ac8a49a811984e4e898c = ccf1f6786f4f787ab05619717ef72c8ee.SelectedIndex;
+        }
+        private void chkHierarchy_CheckedChanged(object sender, EventArgs e)
+        {
+            if (cc8246fea099248a0127ef044e94f4c71.Checked)
+                ccf1f6786f4f787ab05619717ef72c8ee.Enabled = true;
+            else
+                ccf1f6786f4f787ab05619717ef72c8ee.Enabled = false;
+        }
+        private void lblProgress_Click(object sender, EventArgs e)
+        {
+        }
+        private void linkLabel_AmazonWorkDocs_LinkClicked(object sender, EventArgs e)
+        {
+            Process.Start("https://www.docs-partner.example/work-docs/?utm_source=PSTConversion");
+        }
+    }
+}

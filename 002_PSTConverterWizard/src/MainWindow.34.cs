@@ -1,0 +1,283 @@
+/*
+ * Connects the wizard to an Exchange Web Services server and records what it found.
+ * ConnectToServer checks the typed input, then builds one of two credentials. When installMode
+ * equals resource string 5413, it gets an interactive MSAL token; otherwise it uses the address
+ * and password. It tries a fixed list of endpoints in order, keeps the first client that connects,
+ * and reads the mailbox details. Depending on confirmCheckBox2, it either lists every mailbox or
+ * finishes through CompleteConnection. Form fields carry the outcome to other code: Client,
+ * apiEndpoint, proxyCredential, msalClient, sourceMailbox, targetMailbox, contactList and
+ * hasSelectedFolders. TopMostMessageBox shows a message box whose owner is a tiny top-most form,
+ * so the box cannot open behind other windows.
+ */
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Net;
+using System.Windows.Forms;
+using Aspose.Email.Clients;
+using Aspose.Email.Clients.Exchange.WebService;
+using Microsoft.Identity.Client;
+using MailAuth;
+
+namespace PSTConverterWizard
+{
+    /// <summary>
+    /// Summary description for MainWindow.
+    /// </summary>
+    public partial class MainWindow : System.Windows.Forms.Form
+    {
+        public delegate void _FillTree();
+        public delegate void Add(TreeNode treeNodes, string strSource, int iImage, int yImage);
+
+        #region[Block Count Message popup from opening behind diaolog box of My Application]
+        public static partial class TopMostMessageBox
+        {
+            /// <summary>
+            /// Uses a single OK button by passing the call on to the three-argument overload.
+            /// </summary>
+            public static DialogResult Show(string message, string title)
+            {
+                return TopMostMessageBox.Show(message, title, MessageBoxButtons.OK);
+            }
+
+            public static DialogResult Show(string message, string title,
+                          MessageBoxButtons buttons)
+            {
+                // The throwaway 1x1 owner form uses manual start position, so the Location set
+                // below is honoured.
+                Form fakeParent = new Form()
+                {
+                    Size = new Size(1, 1),
+                    StartPosition = FormStartPosition.Manual
+                };
+                var rect = SystemInformation.VirtualScreen;
+                fakeParent.Location = new Point(rect.Bottom + 10, rect.Right + 10);
+                fakeParent.Show();
+                fakeParent.Focus();
+                fakeParent.BringToFront();
+                // The message box is modal to this owner, and the owner is top-most, so the box
+                // opens above other windows.
+                fakeParent.TopMost = true;
+                DialogResult result = MessageBox.Show(fakeParent, message,
+                                                title, buttons);
+                // The owner form only exists while the box is open and is disposed once the user
+                // answers.
+                fakeParent.Dispose();
+                return result;
+            }
+        }
+        #endregion[Block Count Message popup from opening behind diaolog box of My Application]
+
+        #region Nested Types
+
+        private delegate void StopHandler();
+
+        private delegate void ProgressUpdateDelegate(int Total);
+
+        private delegate void CompleteHandler();
+        private delegate void StateUpdateDelegate(int Total);
+
+        private delegate void StatusUpdateDelegate(int Total);
+
+        private delegate void RefreshHandler();
+
+        private delegate void StartHandler();
+
+        private delegate void CloseHandler();
+
+        private delegate void DataVisibilityHandler(string strData, bool blHide);
+
+        private delegate void LoadPathHandler(string strPath);
+
+        private delegate void ResetHandler();
+
+        private delegate void ShowScreenHandler(int iScreenNo);
+
+        /// <summary>
+        /// These are composite bit values; for example Unread1 is 48, which is 32 | 16, and unread
+        /// is 49, which is 48 | undo.
+        /// </summary>
+        [Flags]
+        public enum MozillaMessageFlags : long
+        {
+            unknown = 0,
+            undo = 1,
+            Unread = 32,
+            Unread1 = 48,
+            Unread2 = 40,
+            Unread3 = 104,
+            Unread4 = 96,
+            Unread5 = 56,
+            Unread6 = 112,
+            unread7 = 48,
+            unread8 = 176,
+            unread9 = 160,
+            unread = 49,
+        }
+        #endregion Nested Types
+
+        /// <summary>
+        /// Because this is async void, the caller cannot await it or see its exceptions, so every
+        /// failure is handled inside. If skipCleanup is true, CompleteConnection is never called.
+        /// The mailbox-listing path also returns before CompleteConnection whatever skipCleanup is.
+        /// </summary>
+        private async void ConnectToServer(bool skipCleanup)
+        {
+            try
+            {
+                // The interactive-login mode needs only the address field, since the password is
+                // entered in the Microsoft sign-in window.
+                if (installMode == ResourceStrings.GetString(5413) && pathTextBox.Text.Trim() == string.Empty)
+                {
+                    string message = ResourceStrings.GetString(58134);
+                    MessageBoxButtons buttons = MessageBoxButtons.OK;
+                    DialogResult result = MessageBox.Show(message, messageBoxCaption, buttons, MessageBoxIcon.Exclamation);
+                    ResetConnection();
+                    return;
+                }
+                // The password mode needs both fields. Each validation failure shows a message,
+                // calls ResetConnection and stops before any network work.
+                if (installMode != ResourceStrings.GetString(5413) && (pathTextBox.Text.Trim() == string.Empty || passwordTextBox.Text.Trim() == string.Empty))
+                {
+                    string message = ResourceStrings.GetString(58187);
+                    MessageBoxButtons buttons = MessageBoxButtons.OK;
+                    DialogResult result = MessageBox.Show(message, messageBoxCaption, buttons, MessageBoxIcon.Exclamation);
+                    ResetConnection();
+                    return;
+                }
+                try
+                {
+                    if (confirmCheckBox2.Checked) UpdateProgress(0);
+                    else UpdateStatusLabel(-1);
+
+                    NetworkCredential credential = null;
+
+                    // A value of 0 is SecurityProtocolType.SystemDefault, which is left alone; any
+                    // explicit protocol setting is replaced with TLS 1.2 only.
+                    int protocolBefore = (int)ServicePointManager.SecurityProtocol;
+                    if (protocolBefore != 0)
+                    {
+                        ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
+                    }
+                    if (installMode == ResourceStrings.GetString(5413))
+                    {
+                        // exportFolderPath is passed as the MSAL client ID. The authority is the
+                        // public Azure cloud, with authority validation turned on.
+                        var clientApp = PublicClientApplicationBuilder.Create(exportFolderPath)
+                        .WithRedirectUri(ResourceStrings.GetString(58262))
+                        .WithAuthority(AzureCloudInstance.AzurePublic, ResourceStrings.GetString(58301), true)
+                        .Build();
+
+                        string[] scopes = new[] { ResourceStrings.GetString(44153) };
+
+                        // This opens the Microsoft sign-in window. In Windows Forms the await
+                        // resumes on the UI thread, so the control access afterwards stays on that
+                        // thread.
+                        AuthenticationResult authResult = await clientApp.AcquireTokenInteractive(scopes).ExecuteAsync();
+
+                        string accessToken = authResult.AccessToken;
+
+                        // The token is wrapped as a credential for EWSClient, and the MSAL
+                        // application is kept in msalClient for later use.
+                        proxyCredential = new OAuthNetworkCredential(accessToken);
+                        msalClient = clientApp;
+                    }
+                    else
+                    {
+                        credential = new NetworkCredential(pathTextBox.Text, passwordTextBox.Text, "");
+                    }
+
+                    // Endpoints are tried in list order, and the first one whose GetEWSClient call
+                    // succeeds is used. Failures are swallowed so that the next one is tried. If
+                    // all fail, Client keeps its earlier value; when that is null, the next
+                    // dereference throws and the inner catch reports the failure.
+                    List<string> hostCandidates = new List<string>();
+                    hostCandidates.Add(ResourceStrings.GetString(53368));
+                    hostCandidates.Add(ResourceStrings.GetString(58314));
+                    hostCandidates.Add(ResourceStrings.GetString(58401));
+                    hostCandidates.Add(ResourceStrings.GetString(58490));
+                    hostCandidates.Add(ResourceStrings.GetString(58591));
+                    hostCandidates.Add(ResourceStrings.GetString(58684));
+                    for (int index = 0; index < hostCandidates.Count; index++)
+                    {
+                        try
+                        {
+                            if (installMode == ResourceStrings.GetString(5413))
+                                Client = EWSClient.GetEWSClient(hostCandidates[index], proxyCredential);
+                            else
+                                Client = EWSClient.GetEWSClient(hostCandidates[index], credential);
+
+                            // apiEndpoint records which candidate actually connected.
+                            apiEndpoint = hostCandidates[index];
+                            break;
+                        }
+                        catch
+                        {
+                        }
+                    }
+
+                    // Uses '/' as the separator in folder paths for later folder operations on
+                    // this client.
+                    Client.UseSlashAsFolderSeparator = true;
+                    sourceMailbox = Client.GetMailboxInfo(pathTextBox.Text);
+
+                    if (Client == null)
+                    {
+                        string message = ResourceStrings.GetString(58769);
+                        MessageBoxButtons buttons = MessageBoxButtons.OK;
+                        DialogResult result = MessageBox.Show(message, messageBoxCaption, buttons, MessageBoxIcon.Exclamation);
+                        ResetConnection();
+                        return;
+                    }
+
+                    // Source and target start out as the same mailbox.
+                    targetMailbox = sourceMailbox;
+                    if (confirmCheckBox2.Checked)
+                    {
+                        try
+                        {
+                            // Lists all mailboxes on the server and signals completion through
+                            // UpdateProgress(1). If this call throws, flow falls through to the
+                            // cleanup step instead.
+                            contactList = Client.GetMailboxes();
+                            hasSelectedFolders = true;
+                            UpdateProgress(1);
+                            return;
+                        }
+                        catch
+                        {
+                        }
+                    }
+                    else
+                    {
+                        hasSelectedFolders = false;
+                    }
+                }
+                catch (Exception)
+                {
+                    if (Client == null)
+                    {
+                        string message = ResourceStrings.GetString(58769);
+                        MessageBoxButtons buttons = MessageBoxButtons.OK;
+                        DialogResult result = MessageBox.Show(message, messageBoxCaption, buttons, MessageBoxIcon.Exclamation);
+                        ResetConnection();
+                        return;
+                    }
+                }
+
+                if (!skipCleanup)
+                {
+                    CompleteConnection();
+                }
+            }
+            catch (Exception)
+            {
+                string message = ResourceStrings.GetString(23272);
+                MessageBoxButtons buttons = MessageBoxButtons.OK;
+                MessageBox.Show(message, messageBoxCaption, buttons, MessageBoxIcon.Exclamation);
+                ResetConnection();
+                message = null;
+            }
+        }
+    }
+}

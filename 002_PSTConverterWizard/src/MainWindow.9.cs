@@ -1,0 +1,250 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+using Domino;
+
+
+namespace PSTConverterWizard
+{
+    public partial class MainWindow : Form
+    {
+        private void StartNotesMigration()
+        {
+            try
+            {
+                string strServerName = string.Empty;
+                string strHashKey = string.Empty;
+                string strMajorVersion = string.Empty;
+                NotesDatabase localDatabase;
+                string strMessage;
+
+                try
+                {
+                    UpdateProgress(-1);
+                    this.c8e9af9d57e5073f44b134e1907193488 = new NotesSession();
+                    this.c8e9af9d57e5073f44b134e1907193488.Initialize("");
+                    string strVersion = this.c8e9af9d57e5073f44b134e1907193488.NotesVersion;
+                    strVersion = strVersion.Replace("Release ", "");
+                    strMajorVersion = strVersion.Substring(0, 3);
+                    if (strMajorVersion.Length > 0)
+                    {
+                        strMajorVersion = strMajorVersion.Replace(".", "");
+                        strMajorVersion = strMajorVersion.Replace(" ", "");
+                    }
+                }
+                catch
+                {
+                    strMessage = "Lotus Notes is either not installed or configured on this computer, aborting migration...";
+                    TopMostMessageBox.Show(strMessage, this.c5263172faefa848d2e40fe1c8477d952, MessageBoxButtons.OK);
+                    ResetForm();
+                    return;
+                }
+                localDatabase = null;
+
+                try
+                {
+                    this.cb4ff8aaab6ab9315f248938c28136f9c = null;
+                    this.cf597e59650ca318e553fbb92d6fba3d6 = null;
+                    string strServerDBName = this.c656f09304f33742be92604987ceaf0d8.Text;
+                    string strReplicaID = "NOTES/NSF/V" + strMajorVersion + "/ICONS/h_LocalRepConfig32.png";
+                    localDatabase = this.c8e9af9d57e5073f44b134e1907193488.GetDatabase("", strReplicaID, true);
+                    this.cf597e59650ca318e553fbb92d6fba3d6 = localDatabase.CreateFromTemplate("", strServerDBName, true, 0);
+                    this.cf597e59650ca318e553fbb92d6fba3d6.GrantAccess("Modlin Design Template Access", ACLLEVEL.ACLLEVEL_READER);
+                }
+                catch
+                {
+                    strMessage = "Migration couldn't complete, the target Notes database couldn't be created, aborting migration....";
+                    System.Windows.Forms.DialogResult dlgResult = TopMostMessageBox.Show(strMessage, this.c5263172faefa848d2e40fe1c8477d952, MessageBoxButtons.OK);
+                    ResetForm();
+                    return;
+                }
+
+                string processingStatus = string.Empty;
+                bool meet = false;
+                blNsfURL = true;
+                int srcDirCount = this.strSourceDirectory.Length;
+                string GeminiPermission = string.Empty;
+                int i = 0;
+
+                while (i < this.srcMboxFiles.Count)
+                {
+                    try
+                    {
+                        // Check for cancellation
+                        if (this.ca17ee2bbf07161446f20cab9339a630d)
+                        {
+                            break;
+                        }
+                        string strDatabaseName = string.Empty;
+                        string strLabel = string.Empty;
+                        int SubSources = this.strSourceDirectory.ToString().LastIndexOf('\\');
+                        if (SubSources != -1)
+                        {
+                            strLabel = this.strSourceDirectory.ToString().Substring(SubSources + 1);
+                            strDatabaseName = strLabel;
+                            try
+                            {
+                                if (strDatabaseName.Length > 5)
+                                {
+                                    string filetype = strDatabaseName.Substring(strDatabaseName.Length - 5, 5);
+                                    if (filetype == ".vcard") { strDatabaseName = strDatabaseName.Replace(".vcard", ""); }
+                                }
+                            }
+                            catch { }
+                        }
+                        else
+                        {
+                            strDatabaseName = this.c656f09304f33742be92604987ceaf0d8.Text;
+                        }
+                        string strSubSourceLabel = string.Empty;
+                        bool GeminiCalendarPermission = false;
+                        bool GeminiEmailPermission = false;
+                        bool GeminiContactPermission = false;
+                        try
+                        {
+                            String JsonPath = this.srcMboxFiles[i] + "\\" + "GeminiPermission.json";
+                            if (System.IO.File.Exists(JsonPath))
+                            {
+                                FileInfo fileInfo = new FileInfo(JsonPath);
+                                if (fileInfo.Length > 200)
+                                    GeminiCalendarPermission = true;
+                            }
+                            string GeminiMailJsonPath = this.srcMboxFiles[i] + "\\" + "GeminiEmailsPermission.json";
+                            if (File.Exists(GeminiMailJsonPath))
+                            {
+                                FileInfo fileInfo = new FileInfo(GeminiMailJsonPath);
+                                if (fileInfo.Length > 200)
+                                    GeminiEmailPermission = true;
+                            }
+                            string GeminiContactJsonPath = this.srcMboxFiles[i] + "\\" + "GeminiContactPermission.json";
+                            if (File.Exists(GeminiContactJsonPath))
+                            {
+                                FileInfo fileInfo = new FileInfo(GeminiContactJsonPath);
+                                if (fileInfo.Length > 200)
+                                    GeminiContactPermission = true;
+                            }
+                        }
+                        catch
+                        {
+                        }
+                        try
+                        {
+                            strSubSourceLabel = this.srcMboxFiles[i].ToString().Substring(srcDirCount + 1);
+                            if (strSubSourceLabel.Length > 5)
+                            {
+                                string filetype = strSubSourceLabel.Substring(strSubSourceLabel.Length - 5, 5);
+                                if (filetype == ".vcard") { strSubSourceLabel = strSubSourceLabel.Replace(".vcard", ""); }
+                            }
+                        }
+                        catch
+                        {
+                            strSubSourceLabel = string.Empty;
+                        }
+                        SubSources = this.strSourceDirectory.ToString().LastIndexOf('\\');
+                        if (SubSources != -1)
+                        {
+                            while (SubSources != -1)
+                            {
+                                SubSources = strSubSourceLabel.IndexOf('\\');
+                                if (SubSources != -1)
+                                {
+                                    string strChkfileName = strSubSourceLabel.Substring(0, SubSources);
+                                    strDatabaseName = strDatabaseName + "\\" + strChkfileName;
+                                    strSubSourceLabel = strSubSourceLabel.Remove(0, SubSources + 1);
+                                    continue;
+                                }
+                                else
+                                {
+                                    if (strSubSourceLabel.ToLower().EndsWith(".csv") || strSubSourceLabel.ToLower().EndsWith(".vcf") ||
+                                    strSubSourceLabel.ToLower().EndsWith(".eml") || strSubSourceLabel.ToLower().EndsWith(".mbox") ||
+                                    strSubSourceLabel.ToLower().EndsWith(".mbx") ||
+                                    strSubSourceLabel.ToLower().EndsWith(".mbs") || strSubSourceLabel.ToLower().EndsWith(".pst")
+                                    || strSubSourceLabel.ToLower().EndsWith(".msg") || strSubSourceLabel.ToLower().EndsWith(".pdf")
+                                    || strSubSourceLabel.ToLower().EndsWith(".txt") || strSubSourceLabel.ToLower().EndsWith(".ics") ||
+                                    strSubSourceLabel.ToLower().EndsWith("nsf") || GeminiCalendarPermission || GeminiEmailPermission || GeminiContactPermission)
+                                    {
+                                        string chkfileName = strSubSourceLabel;
+                                        strDatabaseName = strDatabaseName + "\\" + chkfileName;
+                                    }
+                                    break;
+                                }
+                            }
+                        }
+                        try
+                        {
+                            ReadFolderStructure(i, 10, null, null, null, strDatabaseName, this.srcMboxFiles[i].ToString(), strDatabaseName, null, null, null, null);
+                        }
+                        catch
+                        { }
+                    }
+                    catch { }
+                    i++;
+                }
+                try
+                {
+                    this.cb4ff8aaab6ab9315f248938c28136f9c = null;
+                    this.cf597e59650ca318e553fbb92d6fba3d6 = null;
+                    localDatabase = null;
+                    this.c8e9af9d57e5073f44b134e1907193488 = null;
+                }
+                catch
+                {
+
+                }
+                if (this.ca17ee2bbf07161446f20cab9339a630d == true)
+                    processingStatus = "Migration has cancelled, please find created sample database file at below mentioned location...";
+                else
+                    processingStatus = "Migration completed, please find created database file at below mentioned location...";
+                string strTargetDir = this.c656f09304f33742be92604987ceaf0d8.Text.Trim();
+                processingStatus = processingStatus + "\n" + strTargetDir;
+
+                try
+                {
+                    string strMigratedNSFfilePath = "Target NSF path: " + this.c656f09304f33742be92604987ceaf0d8.Text.Trim();
+                    WriteIntoLogFile(strMigratedNSFfilePath);
+                    if (this.ca17ee2bbf07161446f20cab9339a630d == true)
+                        WriteIntoLogFile("Migration cancelled, Number of mails migrated up to now ");
+                    else
+                        WriteIntoLogFile("Migration completed successfully, Number of mails migrated ");
+                }
+                catch
+                {
+
+                }
+                string strFullPathInNSF = string.Empty; ;
+                int intIndex = this.c656f09304f33742be92604987ceaf0d8.Text.LastIndexOf('\\');
+                if (intIndex != -1)
+                {
+                    strFullPathInNSF = this.c656f09304f33742be92604987ceaf0d8.Text.Substring(0);
+                    strFullPathInNSF = strFullPathInNSF.Remove(intIndex + 1);
+                }
+                ResetForm();
+                TopMostMessageBox.Show(processingStatus, this.c5263172faefa848d2e40fe1c8477d952);
+
+                if (this.cf0d9866a0b04ed4b0d7f08062ba0f582)
+                {
+                    if (blFullTrialSaving)
+                        processingStatus = "Displaying sample data up to 10 documents only. Please consider purchasing LITE version to migrate all items.";
+                    else
+                        processingStatus = "Visit our website https://www.lorlemex.com \n for more assistance... ";
+
+                    TopMostMessageBox.Show(processingStatus, this.c5263172faefa848d2e40fe1c8477d952);
+                }
+                string strLogPath = strInstallationPath + "\\log.txt";
+                if (File.Exists(strLogPath))
+                {
+                    System.Diagnostics.Process nbNewProcess = System.Diagnostics.Process.Start("notepad.exe", strLogPath);
+                }
+                if (Directory.Exists(strFullPathInNSF))
+                {
+                    System.Diagnostics.Process nbNewProcess = System.Diagnostics.Process.Start("notepad.exe", strFullPathInNSF);
+                }
+            }
+            catch (Exception ex)
+            {
+                System.Windows.Forms.DialogResult dlgResult = MessageBox.Show(ex.Message);
+                ResetForm();
+            }
+        }
+    }
+}

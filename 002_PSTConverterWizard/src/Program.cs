@@ -1,0 +1,497 @@
+using BOTDConsole;
+using EM2PST_Wizard;
+using ZenlaNia;
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using System.IO;
+using System.Linq;
+using AutomationBOTD;
+using AzureBotConfiguration;
+using ZenlaNia.New_Google_Drive;
+using Office365_Nti_OneDrive;
+using Microsoft_OneDrive;
+using System.CodeDom;
+using System.Security.Cryptography;
+using Google.Apis.Services;
+namespace PSTConverterWizard
+{
+    /// <summary>
+    /// Main Window Form.
+    /// </summary>
+    public partial class MainWindow : Form
+    {
+        private void ReductFolderTreeRecursive()
+        {
+            try
+            {
+                string temp = string.Empty;
+                bool isMbox = false;
+                int rootIndexOfSourceDirectory = this.strSourceDirectory.Length;
+                string ResultantMessage;
+                int i;
+                for (i = 0; i < srcMboxFiles.Count; i++)
+                {
+                    try
+                    {
+                        if (cancelPressed)
+                        {
+                            break;
+                        }
+                        string strBaseName = string.Empty;
+                        int startBaseName = srcMboxFiles[i].ToString().LastIndexOf('\\');
+                        if (startBaseName != -1)
+                        {
+                            strBaseName = srcMboxFiles[i].ToString().Substring(startBaseName + 1);
+                            startBaseName = strBaseName.ToString().LastIndexOf('.');
+                            if (startBaseName != -1)
+                                strBaseName = strBaseName.ToString().Substring(0, startBaseName);
+                        }
+                        string strSourceDirectoryMod = string.Empty;
+                        string strRootSource = string.Empty;
+                        startBaseName = this.strSourceDirectory.ToString().LastIndexOf('\\');
+                        if (startBaseName != -1)
+                        {
+                            strRootSource = this.strSourceDirectory.ToString().Substring(startBaseName + 1);
+                            strSourceDirectoryMod = 
+                            strRootSource;
+                            try
+                            {
+                                strSourceDirectoryMod = _destinationPath.Text + "\\" + strSourceDirectoryMod;
+                                if (strSourceDirectoryMod.Length > 5)
+                                {
+                                    string strtemp = strSourceDirectoryMod.Substring(strSourceDirectoryMod.Length - 5, 5);
+                                    if (strtemp == ".mbox")
+                                        strSourceDirectoryMod = strSourceDirectoryMod.Replace(".mbox", "");
+                                }
+                                if (!Directory.Exists(strSourceDirectoryMod))
+                                {
+                                    DirectoryInfo dInfo = Directory.CreateDirectory(strSourceDirectoryMod);
+                                }
+                            }
+                            catch
+                            {
+
+                            }
+                        }
+                        else
+                        {
+                            strSourceDirectoryMod = _destinationPath.Text;
+                        }
+                        string strRelativePath = string.Empty;
+                        bool hasInbox = false;
+                        bool hasDeleted = false;
+                        bool HasSent = false;
+                        bool HasOutbox = false;
+                        CheckFileRawLevel(srcMboxFiles[i].ToString(), ref hasInbox, ref hasDeleted, ref HasOutbox, ref HasSent);
+                        try
+                        {
+
+                            #region   level 1 is checked here
+
+                            string _inbox = (srcMboxFiles[i] + "\\Sub") + "mbx";
+
+                            if (System.IO.File.Exists(_inbox))
+                            {
+                                FileInfo _fInbox = new FileInfo(_inbox);
+
+                                if ((_fInbox.Length > 200))
+                                    hasInbox = true;
+                            }
+
+                            string _binbox = (srcMboxFiles[i] + "\\Tra") + "s";
+
+                            if (System.IO.File.Exists(_binbox))
+                            {
+                                FileInfo _fbInbox = new FileInfo(_binbox);
+                                if ((_fbInbox.Length > 200))
+                                    hasDeleted = true;
+                            }
+
+                            string _sent = (srcMboxFiles[i] + "\\Inb") + "x";
+
+                            if (System.IO.File.Exists(_sent))
+                            {
+                                FileInfo _fsent = new FileInfo(_sent);
+
+                                if ((_fsent.Length > 200))
+                                    HasSent = true;
+                            }
+
+                            string _outbox = (srcMboxFiles[i] + "\\Ma") + "il";
+
+                            if (System.IO.File.Exists(_outbox))
+                            {
+                                FileInfo _fbox = new FileInfo(_outbox);
+                                if ((_fbox.Length > 200))
+                                    HasOutbox = true;
+                            }
+
+                            #endregion
+                        }
+                        catch
+                        {
+                        }
+                        try
+                        {
+                            strRelativePath = srcMboxFiles[i].ToString().Substring(rootIndexOfSourceDirectory + 1);
+                            //If last 5 characters contains .mbox remove it
+                            if (strRelativePath.Length > 5)
+                            {
+                                string strtemp = strRelativePath.Substring(strRelativePath.Length - 5, 5);
+                                if (strtemp == ".mbox")
+                                    strRelativePath = strRelativePath.Replace(".mbox", "");
+                            }
+                        }
+                        catch
+                        {
+                            strRelativePath = string.Empty;
+                        }
+                        
+                        startBaseName = this.strSourceDirectory.ToString().LastIndexOf('\\');
+                        if (startBaseName != -1)
+                        {
+                            while (startBaseName != -1)
+                            {
+                                startBaseName = strRelativePath.IndexOf('\\');
+
+                                if (startBaseName != -1)
+                                {
+                                    string folderName = strRelativePath.Substring(0, startBaseName);
+
+                                   
+                                        if (!Directory.Exists(strSourceDirectoryMod + "\\" + folderName))
+                                        {
+                                            strSourceDirectoryMod = strSourceDirectoryMod + "\\" + folderName;
+                                            DirectoryInfo dInfo = Directory.CreateDirectory(strSourceDirectoryMod);
+                                        }
+                                        else
+                                            strSourceDirectoryMod = strSourceDirectoryMod + "\\" + folderName;
+                                        strRelativePath = strRelativePath.Remove(0, startBaseName + 1);
+
+                                }
+                                else
+                                {
+                                    if (strRelativePath.ToLower().EndsWith(".ctb") || strRelativePath.ToLower().EndsWith(".doc") || strRelativePath.ToLower().EndsWith(".fbk") ||
+                                        strRelativePath.ToLower().EndsWith(".ms") || strRelativePath.ToLower().EndsWith(".mp3") || strRelativePath.ToLower().EndsWith(".mzt") || strRelativePath.ToLower().EndsWith(".netfolder") ||
+                                        strRelativePath.ToLower().EndsWith(".tel") || strRelativePath.ToLower().EndsWith(".tpi") || strRelativePath.ToLower().EndsWith(".wav") || strRelativePath.ToLower().EndsWith(".xml") ||
+                                        strRelativePath.ToLower().EndsWith(".xsf") || strRelativePath.ToLower().EndsWith(".zip") ||
+                                        hasInbox || hasDeleted || HasSent)
+                                    {
+                                        string folderName = strRelativePath;
+
+
+                                        if (!Directory.Exists(strSourceDirectoryMod + "\\" + folderName))
+                                        {
+                                            strSourceDirectoryMod = strSourceDirectoryMod + "\\" + folderName;
+                                            DirectoryInfo dInfo = Directory.CreateDirectory(strSourceDirectoryMod);
+                                        }
+                                        else
+                                            strSourceDirectoryMod = strSourceDirectoryMod + "\\" + folderName;
+                                    }
+                                    break;
+                                }
+                            }
+                        }
+                       
+                        ReadFolderStructure(i, 18, null, null, null, strSourceDirectoryMod, srcMboxFiles[i].ToString(), string.Empty, null, null, null, null);
+
+                      }
+                    catch
+                    {
+
+                    }
+                }
+                if (cancelPressed)
+                    ResultantMessage = Strings.ProcessCanceled;
+                else
+                    ResultantMessage = Strings.ConversionSuccess;
+                ResultantMessage = ResultantMessage + "\n" + Strings.FoldersCreatedin + _destinationPath.Text.Trim();
+                try
+                {
+                    string strToCompare = Strings.FoldersCreatedin + _destinationPath.Text.Trim();
+                    SaveLogs(strToCompare);
+                      if (cancelPressed)
+                        SaveLogs(Strings.ProcessCanceled);
+                    else
+                    SaveLogs(Strings.ConversionSuccess);
+                }
+                catch
+                { }
+                string strdestinationpath = _destinationPath.Text;
+
+                #region Adding Status File Remarks
+
+                AddComponentToStatisticsFile();
+
+                #endregion
+
+                DialogResult dlgmsg = TopMostMessageBox.Show(ResultantMessage, MessageBoxTitle);
+
+                if (pauseCancelPressed)
+                {
+                    if (blFullTrialSaving)
+                        ResultantMessage = Strings.ReaminingEmails0;
+                    else
+                        ResultantMessage = "The demo version saves only a limited number of items from each folder.";
+                    DialogResult dlgResult = TopMostMessageBox.Show(ResultantMessage, MessageBoxTitle);
+                }
+                string statusfile = strInstallationPath + "\\Paper_red_arrow.ico";
+                if (File.Exists(statusfile))
+                {
+                    System.Diagnostics.Process.Start("explorer.exe", statusfile);
+                }
+                if (Directory.Exists(strdestinationpath))
+                {
+                    System.Diagnostics.Process.Start("explorer.exe", strdestinationpath);
+                }
+                try
+                {
+                    System.Diagnostics.Process.Start(GetValidPath(_destinationPath.Text.Trim()));
+                }
+                catch
+                {
+                }
+            }
+            catch (Exception ex)
+            {
+                DialogResult dlgResult = MessageBox.Show(ex.Message);
+                return;
+            }
+        }
+
+        private void ReadFolderTreeRecursive()
+        {
+            try
+            {
+                string temp = string.Empty;
+                bool isMbox = false;
+                int rootIndexOfSourceDirectory = this.strSourceDirectory.Length;
+                string ResultantMessage;
+                int i;
+                for (i = 0; i < srcMboxFiles.Count; i++)
+                {
+                    try
+                    {
+                        if (cancelPressed)
+                        {
+                            break;
+                        }
+                        string strBaseName = string.Empty;
+                        int startBaseName = srcMboxFiles[i].ToString().LastIndexOf('\\');
+                        if (startBaseName != -1)
+                        {
+                            strBaseName = srcMboxFiles[i].ToString().Substring(startBaseName + 1);
+                            startBaseName = strBaseName.ToString().LastIndexOf('.');
+                            if (startBaseName != -1)
+                                strBaseName = strBaseName.ToString().Substring(0, startBaseName);
+                        }
+                        string strSourceDirectoryMod = string.Empty;
+                        string strRootSource = string.Empty;
+                        startBaseName = this.strSourceDirectory.ToString().LastIndexOf('\\');
+                        if (startBaseName != -1)
+                        {
+                            strRootSource = this.strSourceDirectory.ToString().Substring(startBaseName + 1);
+                            strSourceDirectoryMod = strRootSource;
+                            try
+                            {
+                                strSourceDirectoryMod = _destinationPath.Text + "\\" + strSourceDirectoryMod;
+                                if (strSourceDirectoryMod.Length > 5)
+                                {
+                                    string strtemp = strSourceDirectoryMod.Substring(strSourceDirectoryMod.Length - 5, 5);
+                                    if (strtemp == ".mbox")
+                                        strSourceDirectoryMod = strSourceDirectoryMod.Replace(".mbox", "");
+                                }
+                                if (!Directory.Exists(strSourceDirectoryMod))
+                                {
+                                    DirectoryInfo dInfo = Directory.CreateDirectory(strSourceDirectoryMod);
+                                }
+                            }
+                            catch
+                            {
+
+                            }
+                        }
+                        else
+                        {
+                            strSourceDirectoryMod = _destinationPath.Text;
+                        }
+                        string strRelativePath = string.Empty;
+                        bool hasInbox = false;
+                        bool hasDeleted = false;
+                        bool HasSent = false;
+                        bool HasOutbox = false;
+                        CheckFileRawLevel(srcMboxFiles[i].ToString(), ref hasInbox, ref hasDeleted, ref HasOutbox, ref HasSent);
+                        try
+                        {
+
+                            #region   level 1 is checked here
+
+                            string _inbox = (srcMboxFiles[i] + "\\Sub") + "mbx";
+
+                            if (System.IO.File.Exists(_inbox))
+                            {
+                                FileInfo _fInbox = new FileInfo(_inbox);
+
+                                if ((_fInbox.Length > 200))
+                                    hasInbox = true;
+                            }
+
+                            string _binbox = (srcMboxFiles[i] + "\\Tra") + "s";
+
+                            if (System.IO.File.Exists(_binbox))
+                            {
+                                FileInfo _fbInbox = new FileInfo(_binbox);
+                                if ((_fbInbox.Length > 200))
+                                    hasDeleted = true;
+                            }
+
+                            string _sent = (srcMboxFiles[i] + "\\Inb") + "x";
+
+                            if (System.IO.File.Exists(_sent))
+                            {
+                                FileInfo _fsent = new FileInfo(_sent);
+
+                                if ((_fsent.Length > 200))
+                                    HasSent = true;
+                            }
+
+                            string _outbox = (srcMboxFiles[i] + "\\Ma") + "il";
+
+                            if (System.IO.File.Exists(_outbox))
+                            {
+                                FileInfo _fbox = new FileInfo(_outbox);
+                                if ((_fbox.Length > 200))
+                                    HasOutbox = true;
+                            }
+
+                            #endregion
+                        }
+                        catch
+                        {
+                        }
+                        try
+                        {
+                            strRelativePath = srcMboxFiles[i].ToString().Substring(rootIndexOfSourceDirectory + 1);
+                            //If last 5 characters contains .mbox remove it
+                            if (strRelativePath.Length > 5)
+                            {
+                                string strtemp = strRelativePath.Substring(strRelativePath.Length - 5, 5);
+                                if (strtemp == ".mbox")
+                                    strRelativePath = strRelativePath.Replace(".mbox", "");
+                            }
+                        }
+                        catch
+                        {
+                            strRelativePath = string.Empty;
+                        }
+
+                        startBaseName = this.strSourceDirectory.ToString().LastIndexOf('\\');
+                        if (startBaseName != -1)
+                        {
+                            while (startBaseName != -1)
+                            {
+                                startBaseName = strRelativePath.IndexOf('\\');
+
+                                if (startBaseName != -1)
+                                {
+                                    string folderName = strRelativePath.Substring(0, startBaseName);
+
+                                    if (!Directory.Exists(strSourceDirectoryMod + "\\" + folderName))
+                                    {
+                                        strSourceDirectoryMod = strSourceDirectoryMod + "\\" + folderName;
+                                        DirectoryInfo dInfo = Directory.CreateDirectory(strSourceDirectoryMod);
+                                    }
+                                    else
+                                        strSourceDirectoryMod = strSourceDirectoryMod + "\\" + folderName;
+                                    strRelativePath = strRelativePath.Remove(0, startBaseName + 1);
+                                }
+                                else
+                                {
+                                    if (strRelativePath.ToLower().EndsWith(".ctb") || strRelativePath.ToLower().EndsWith(".doc") || strRelativePath.ToLower().EndsWith(".fbk") ||
+                                        strRelativePath.ToLower().EndsWith(".ms") || strRelativePath.ToLower().EndsWith(".mp3") || strRelativePath.ToLower().EndsWith(".mzt") || strRelativePath.ToLower().EndsWith(".netfolder") ||
+                                        strRelativePath.ToLower().EndsWith(".tel") || strRelativePath.ToLower().EndsWith(".tpi") || strRelativePath.ToLower().EndsWith(".wav") || strRelativePath.ToLower().EndsWith(".xml") ||
+                                        strRelativePath.ToLower().EndsWith(".xsf") || strRelativePath.ToLower().EndsWith(".zip") ||
+                                        hasInbox || hasDeleted || HasSent)
+                                    {
+                                        string folderName = strRelativePath;
+
+                                        if (!Directory.Exists(strSourceDirectoryMod + "\\" + folderName))
+                                        {
+                                            strSourceDirectoryMod = strSourceDirectoryMod + "\\" + folderName;
+                                            DirectoryInfo dInfo = Directory.CreateDirectory(strSourceDirectoryMod);
+                                        }
+                                        else
+                                            strSourceDirectoryMod = strSourceDirectoryMod + "\\" + folderName;
+                                    }
+                                    break;
+                                }
+                            }
+                        }
+
+                        ReadFolderStructure(i, 19, null, null, null, strSourceDirectoryMod, srcMboxFiles[i].ToString(), string.Empty, null, null, null, null);
+                    }
+                    catch
+                    {
+
+                    }
+                }
+                if (cancelPressed)
+                    ResultantMessage = Strings.ProcessCanceled;
+                else
+                    ResultantMessage = Strings.ConversionSuccess;
+                ResultantMessage = ResultantMessage + "\n" + Strings.FoldersCreatedin + _destinationPath.Text.Trim();
+                try
+                {
+                    string strToCompare = Strings.FoldersCreatedin + _destinationPath.Text.Trim();
+                    SaveLogs(strToCompare);
+                    if (cancelPressed)
+                        SaveLogs(Strings.ProcessCanceled);
+                    else
+                        SaveLogs(Strings.ConversionSuccess);
+                }
+                catch
+                { }
+                string strdestinationpath = _destinationPath.Text;
+
+                #region Adding Status File Remarks
+
+                AddComponentToStatisticsFile();
+
+                #endregion
+
+                DialogResult dlgmsg = TopMostMessageBox.Show(ResultantMessage, MessageBoxTitle);
+
+                if (pauseCancelPressed)
+                {
+                    if (blFullTrialSaving)
+                        ResultantMessage = Strings.ReaminingEmails0;
+                    else
+                        ResultantMessage = "The demo version saves only a limited number of items from each folder.";
+                    DialogResult dlgResult = TopMostMessageBox.Show(ResultantMessage, MessageBoxTitle);
+                }
+                string statusfile = strInstallationPath + "\\Paper_red_arrow.ico";
+                if (File.Exists(statusfile))
+                {
+                    System.Diagnostics.Process.Start("explorer.exe", statusfile);
+                }
+                if (Directory.Exists(strdestinationpath))
+                {
+                    System.Diagnostics.Process.Start("explorer.exe", strdestinationpath);
+                }
+                try
+                {
+                    System.Diagnostics.Process.Start(GetValidPath(_destinationPath.Text.Trim()));
+                }
+                catch
+                {
+                }
+            }
+            catch (Exception ex)
+            {
+                DialogResult dlgResult = MessageBox.Show(ex.Message);
+                return;
+            }
+        }
+    }
+}
