@@ -31,9 +31,9 @@ namespace PSTConverterWizard
                 bool success = true;
 
                 bool bl = false;
-                if (this.c20f346c7bb6224197c031ff8360e6825.Checked)
+                if (this.logErrorsCheckBox.Checked)
                 {
-                    if (!this.c20f346c7bb6224197c031ff8360e6825.Visible)
+                    if (!this.logErrorsCheckBox.Visible)
                     bl = true;
                 }
                 else
@@ -42,7 +42,7 @@ namespace PSTConverterWizard
                 if (bl == true)
                 {
                     bool isConnected = false;
-                    if (((this.c501abb9f2c824b1b887a30e83f60fe36 == "imap4migration") || (this.c501abb9f2c824b1b887a30e83f60fe36 == "gmailmigration")) && this.c5eb129f5f558e30d7d366085a1d642e0.Checked)
+                    if (((this.installMode == "imap4migration") || (this.installMode == "gmailmigration")) && this.chk_Gmail.Checked)
                     {
 
                     }
@@ -58,23 +58,23 @@ namespace PSTConverterWizard
                             catch(Exception ex1)
                             {
                                 MessageBoxButtons MessageBoxButton1 = MessageBoxButtons.OK;
-                                DialogResult dialogresult2 = MessageBox.Show("Error In Registring chilkat Library. Please Contact Support", this.c5263172faefa848d2e40fe1c8477d952, MessageBoxButton1, MessageBoxIcon.Hand);
+                                DialogResult dialogresult2 = MessageBox.Show("Error In Registring chilkat Library. Please Contact Support", this.messageBoxCaption, MessageBoxButton1, MessageBoxIcon.Hand);
                                 return;
                             }
 
                             nimap.Ssl = true;
-                            nimap.Port = this.c62ef0aa7b634b402154a14038bdde9c4;
-                            isConnected = nimap.Connect(this.c280e824d27c99ac23a2bcc8d31defd7c);
+                            nimap.Port = this.imapPort;
+                            isConnected = nimap.Connect(this.imapHostName);
                             if (isConnected)
                             {
-                                success = nimap.Login(c04d60d72cac85de8dac0302cda23dc5c, cc60d00a04257137607bc858bb7aaa27f);
+                                success = nimap.Login(strUsername, strPassword);
                                 if (success == true)
                                 {
                                     try
                                     {
-                                        if (this.cf2a422de1612a31d9060c58bbf9ee738.Checked)
+                                        if (this.chkFlatMigration.Checked)
                                         {
-                                            bool blind = nimap.DeleteMailbox(this.c656f09304f33742be92604987ceaf0d8.Text.ToString());
+                                            bool blind = nimap.DeleteMailbox(this.mailTextBox.Text.ToString());
                                         }
                                     }
                                     catch { }
@@ -83,13 +83,13 @@ namespace PSTConverterWizard
                         }
                         else
                         {
-                            client = new ImapClient(this.c280e824d27c99ac23a2bcc8d31defd7c, this.c62ef0aa7b634b402154a14038bdde9c4, c04d60d72cac85de8dac0302cda23dc5c, cc60d00a04257137607bc858bb7aaa27f);
+                            client = new ImapClient(this.imapHostName, this.imapPort, strUsername, strPassword);
                             client.Timeout = 400000;
                             try
                             {
-                                if (this.cf2a422de1612a31d9060c58bbf9ee738.Checked)
+                                if (this.chkFlatMigration.Checked)
                                 {
-                                    client.DeleteFolder(this.c656f09304f33742be92604987ceaf0d8.Text.ToString());
+                                    client.DeleteFolder(this.mailTextBox.Text.ToString());
                                 }
                             }
                             catch { }
@@ -105,9 +105,9 @@ namespace PSTConverterWizard
                 string strSaveLogMsg = string.Empty;
                 for (int i = 0; i < srcMboxFiles.Count; i++)
                 {
-                    if (this.c20f346c7bb6224197c031ff8360e6825.Checked && this.c20f346c7bb6224197c031ff8360e6825.Visible)
+                    if (this.logErrorsCheckBox.Checked && this.logErrorsCheckBox.Visible)
                     {
-                        RefreshProgress(-1);
+                        UpdateStatusLabel(-1);
                         if (this.c49d8fa672fa4ded71ea3b0c69a43da60)
                         {
                             try
@@ -122,14 +122,14 @@ namespace PSTConverterWizard
                                 }
                                 if (strFolder == "")
                                     continue;
-                                for (int intFolder = 0; intFolder < this.c7fa73ff7b7f95c5ae44e3529d059ac63.Count; intFolder++)
+                                for (int intFolder = 0; intFolder < this.contactNames.Count; intFolder++)
                                 {
                                     try
                                     {
-                                        string strMappedFolder = this.c7fa73ff7b7f95c5ae44e3529d059ac63[intFolder];
+                                        string strMappedFolder = this.contactNames[intFolder];
                                         if (strFolder.ToLower().Equals(strMappedFolder.ToLower()))
                                         {
-                                            strAccount = this.c31174e19b578ebaf9839587a7b16df6d[intFolder];
+                                            strAccount = this.accountEntries[intFolder];
                                             break;
                                         }
                                     }
@@ -140,13 +140,13 @@ namespace PSTConverterWizard
                                 try
                                 {
                                     bool blAccountFound = false;
-                                    for (int intAccount = 0; intAccount < this.c51f52c3a9589bcd3ee0b62bde7304c52.Count; intAccount++)
+                                    for (int intAccount = 0; intAccount < this.failedFileNames.Count; intAccount++)
                                     {
-                                        if (strAccount == this.c51f52c3a9589bcd3ee0b62bde7304c52[intAccount])
+                                        if (strAccount == this.failedFileNames[intAccount])
                                         {
                                             blAccountFound = true;
-                                            c04d60d72cac85de8dac0302cda23dc5c = this.c51f52c3a9589bcd3ee0b62bde7304c52[intAccount];
-                                            cc60d00a04257137607bc858bb7aaa27f = this.cb3b3c252c10ad7a6a8b3c68abbd77316[intAccount];
+                                            strUsername = this.failedFileNames[intAccount];
+                                            strPassword = this.warningMessages[intAccount];
                                             break;
                                         }
                                     }
@@ -161,9 +161,9 @@ namespace PSTConverterWizard
                                             {
                                                 string strLog = string.Empty;
                                                 strLog = "Source Folder" + " : " + strFolder;
-                                                CreateFolderTree(strLog);
+                                                AppendLogLine(strLog);
                                                 strLog = "Destination Account" + " : " + strAccountName;
-                                                CreateFolderTree(strLog);
+                                                AppendLogLine(strLog);
                                             }
                                             catch { }
                                         }
@@ -195,22 +195,22 @@ namespace PSTConverterWizard
                                             catch
                                             {
                                                 MessageBoxButtons MessageBoxButton2 = MessageBoxButtons.OK;
-                                                DialogResult dialogresult3 = MessageBox.Show("Error In Registring chilkat Library. Please Contact Support", this.c5263172faefa848d2e40fe1c8477d952, MessageBoxButton2, MessageBoxIcon.Hand);
+                                                DialogResult dialogresult3 = MessageBox.Show("Error In Registring chilkat Library. Please Contact Support", this.messageBoxCaption, MessageBoxButton2, MessageBoxIcon.Hand);
                                                 return;
                                             }
                                             nimap.Ssl = true;
-                                            nimap.Port = this.c62ef0aa7b634b402154a14038bdde9c4;
-                                            isReconnected = nimap.Connect(this.c280e824d27c99ac23a2bcc8d31defd7c);
+                                            nimap.Port = this.imapPort;
+                                            isReconnected = nimap.Connect(this.imapHostName);
                                             if (isReconnected)
                                             {
-                                                success = nimap.Login(c04d60d72cac85de8dac0302cda23dc5c, cc60d00a04257137607bc858bb7aaa27f);
+                                                success = nimap.Login(strUsername, strPassword);
                                                 if (success == true)
                                                 {
                                                     try
                                                     {
-                                                        if (this.cf2a422de1612a31d9060c58bbf9ee738.Checked)
+                                                        if (this.chkFlatMigration.Checked)
                                                         {
-                                                            bool blDeleted = nimap.DeleteMailbox(this.c656f09304f33742be92604987ceaf0d8.Text.ToString());
+                                                            bool blDeleted = nimap.DeleteMailbox(this.mailTextBox.Text.ToString());
                                                         }
                                                     }
                                                     catch { }
@@ -219,13 +219,13 @@ namespace PSTConverterWizard
                                         }
                                         else
                                         {
-                                            client = new ImapClient(this.c280e824d27c99ac23a2bcc8d31defd7c, this.c62ef0aa7b634b402154a14038bdde9c4, c04d60d72cac85de8dac0302cda23dc5c, cc60d00a04257137607bc858bb7aaa27f);
+                                            client = new ImapClient(this.imapHostName, this.imapPort, strUsername, strPassword);
                                             client.Timeout = 400000;
                                             try
                                             {
-                                                if (this.cf2a422de1612a31d9060c58bbf9ee738.Checked)
+                                                if (this.chkFlatMigration.Checked)
                                                 {
-                                                    client.DeleteFolder(this.c656f09304f33742be92604987ceaf0d8.Text.ToString());
+                                                    client.DeleteFolder(this.mailTextBox.Text.ToString());
                                                 }
                                             }
                                             catch { }
@@ -241,21 +241,21 @@ namespace PSTConverterWizard
                     {
                         string foldersdirectory = string.Empty;
                         int intcheckesc = -1;
-                        if (this.cf2a422de1612a31d9060c58bbf9ee738.Checked)
+                        if (this.chkFlatMigration.Checked)
                         {
                             foldersdirectory = string.Empty;
                         }
                         else
                         {
                             string currentDirec = string.Empty;
-                            intcheckesc = strSourceDirectory.ToString().LastIndexOf('\\');
+                            intcheckesc = strSourceDirectory.ToString().LastIndexOfAny(new[] { '\\', '/' });
                             if (intcheckesc != -1)
                             {
                                 currentDirec = strSourceDirectory.ToString().Substring(intcheckesc + 1);
                                 foldersdirectory = currentDirec;
                                 try
                                 {
-                                    foldersdirectory = c656f09304f33742be92604987ceaf0d8.Text + @"\" + foldersdirectory;
+                                    foldersdirectory = mailTextBox.Text + @"\" + foldersdirectory;
                                     if (foldersdirectory.Length > 5)
                                     {
                                         string strverify = foldersdirectory.Substring(foldersdirectory.Length - 5, 5);
@@ -267,7 +267,7 @@ namespace PSTConverterWizard
                             }
                             else
                             {
-                                foldersdirectory = c656f09304f33742be92604987ceaf0d8.Text;
+                                foldersdirectory = mailTextBox.Text;
                             }
                         }
                         string getnamessss = string.Empty;
@@ -276,9 +276,9 @@ namespace PSTConverterWizard
                         try
                         {
                             getnamessss = srcMboxFiles[i].ToString().Substring(intLengthOfsourcedir + 1);
-                            if (this.cf2a422de1612a31d9060c58bbf9ee738.Checked)
+                            if (this.chkFlatMigration.Checked)
                             {
-                                intcheckesc = getnamessss.IndexOf('\\');
+                                intcheckesc = getnamessss.IndexOfAny(new[] { '\\', '/' });
                                 if (intcheckesc != -1)
                                 {
                                     getnamessss = getnamessss.Substring(intcheckesc + 1);
@@ -301,12 +301,12 @@ namespace PSTConverterWizard
                         }
                         catch { getnamessss = string.Empty; }
                         bool blfound = false;
-                        intcheckesc = strSourceDirectory.ToString().LastIndexOf('\\');
+                        intcheckesc = strSourceDirectory.ToString().LastIndexOfAny(new[] { '\\', '/' });
                         if (intcheckesc != -1)
                         {
                             while (intcheckesc != -1)
                             {
-                                intcheckesc = getnamessss.IndexOf('\\');
+                                intcheckesc = getnamessss.IndexOfAny(new[] { '\\', '/' });
                                 if (intcheckesc != -1)
                                 {
                                     string strorg = getnamessss.Substring(0, intcheckesc);
@@ -325,8 +325,8 @@ namespace PSTConverterWizard
                                 }
                             }
                         }
-                        if (this.ca17ee2bbf07161446f20cab9339a630d) { break; }
-                        if (((this.c501abb9f2c824b1b887a30e83f60fe36 == "imap4migration") || (this.c501abb9f2c824b1b887a30e83f60fe36 == "gmailmigration")) && this.c5eb129f5f558e30d7d366085a1d642e0.Checked)
+                        if (this.isCancelled) { break; }
+                        if (((this.installMode == "imap4migration") || (this.installMode == "gmailmigration")) && this.chk_Gmail.Checked)
                         {
                             foldersdirectory = foldersdirectory.Replace("(DIR)", "");
                             ReadFolderStructure(i, 21, null, null, null, foldersdirectory, srcMboxFiles[i].ToString(), "", null, null, nimap, null);
@@ -335,10 +335,10 @@ namespace PSTConverterWizard
                         {
                             if (success)
                             {
-                                if (this.ca17ee2bbf07161446f20cab9339a630d) { break; }
+                                if (this.isCancelled) { break; }
                                 if (success == true)
                                 {
-                                    this.c407da836379dd3afacdccdc1069e8794 = nimap;
+                                    this.chilkatImap = nimap;
 
                                     foldersdirectory = foldersdirectory.Replace("(DIR)", "");
                                     ReadFolderStructure(i, 21, null, null, null, foldersdirectory, srcMboxFiles[i].ToString(), "", null, null, nimap, null);
@@ -347,23 +347,23 @@ namespace PSTConverterWizard
                         }
                         else
                         {
-                            if (this.ca17ee2bbf07161446f20cab9339a630d) { break; }
+                            if (this.isCancelled) { break; }
                             try
                             {
                                 {
-                                    if (!this.cf2a422de1612a31d9060c58bbf9ee738.Checked)
+                                    if (!this.chkFlatMigration.Checked)
                                     {
                                         
                                         {
-                                            if (!client.ExistFolder(this.c656f09304f33742be92604987ceaf0d8.Text.ToString()))
-                                            { client.CreateFolder(this.c656f09304f33742be92604987ceaf0d8.Text.ToString()); }
+                                            if (!client.ExistFolder(this.mailTextBox.Text.ToString()))
+                                            { client.CreateFolder(this.mailTextBox.Text.ToString()); }
 
                                         }
                                     }
                                 }
                             }
                             catch { }
-                            this.cafe3d0b0881d15cc1b73d5d8b864262f = client; this.cde7d0ad06008fc62d8a38358da46a522 = srcMboxFiles[i].ToString();
+                            this.asposeImapClient = client; this.currentFilePath = srcMboxFiles[i].ToString();
 
                             foldersdirectory = foldersdirectory.Replace("(DIR)", "");
                             ReadFolderStructure(i, 21, null, null, null, foldersdirectory, srcMboxFiles[i].ToString(), "", this.c1744745246524b217ab93fffe1be7241, client, null, null);
@@ -373,7 +373,7 @@ namespace PSTConverterWizard
                     catch (Exception ex)
                     {
                         DialogResult diares = MessageBox.Show(ex.Message);
-                        ConversionStartorStop();
+                        ResetControls();
                         return;
                     }
                 }
@@ -395,7 +395,7 @@ namespace PSTConverterWizard
 
                 }
 
-                if (this.ca17ee2bbf07161446f20cab9339a630d)
+                if (this.isCancelled)
                 {
                     strSaveLogMsg = "The Conversion was cancelled early. \n\nNumber of Mails Converted: ";
                 }
@@ -403,57 +403,57 @@ namespace PSTConverterWizard
                 {
                     strSaveLogMsg = "The Conversion was successful. \n\nNumber of Mails Converted: ";
                 }
-                string strDestPath = this.c656f09304f33742be92604987ceaf0d8.Text.Trim();
-                if (this.cf2a422de1612a31d9060c58bbf9ee738.Checked)
+                string strDestPath = this.mailTextBox.Text.Trim();
+                if (this.chkFlatMigration.Checked)
                 {
                     strDestPath = "Source Account folders";
-                    if (this.c501abb9f2c824b1b887a30e83f60fe36 == "imap4migration")
+                    if (this.installMode == "imap4migration")
                         strSaveLogMsg = strSaveLogMsg + "\n\nDestinaiton IMAP server:" + strDestPath;
-                    else if (this.c501abb9f2c824b1b887a30e83f60fe36 == "gmailmigration")
+                    else if (this.installMode == "gmailmigration")
                         strSaveLogMsg = strSaveLogMsg + "\n\nDestinaiton Gmail Account::" + strDestPath;
-                    else if (this.c501abb9f2c824b1b887a30e83f60fe36 == "officemigration")
+                    else if (this.installMode == "officemigration")
                         strSaveLogMsg = strSaveLogMsg + "\n\nDestinaiton Office365 Account:" + strDestPath;
-                    else if (this.c501abb9f2c824b1b887a30e83f60fe36 == "mailboxmigration"|| this.c501abb9f2c824b1b887a30e83f60fe36 == "imaptoimap")
+                    else if (this.installMode == "mailboxmigration"|| this.installMode == "imaptoimap")
                         strSaveLogMsg = strSaveLogMsg + "\n\nDestinaiton Mailbox:" + strDestPath;
                 }
                 else
                 {
-                    if (this.c501abb9f2c824b1b887a30e83f60fe36 == "imap4migration")
+                    if (this.installMode == "imap4migration")
                         strSaveLogMsg = strSaveLogMsg + "\n\nDestinaiton IMAP folder/server:" + strDestPath;
-                    else if (this.c501abb9f2c824b1b887a30e83f60fe36 == "gmailmigration")
+                    else if (this.installMode == "gmailmigration")
                         strSaveLogMsg = strSaveLogMsg + "\n\nDestinaiton Gmail Lable:" + strDestPath;
-                    else if (this.c501abb9f2c824b1b887a30e83f60fe36 == "officemigration")
+                    else if (this.installMode == "officemigration")
                         strSaveLogMsg = strSaveLogMsg + "\n\nDestinaiton Office365 folder:" + strDestPath;
-                    else if (this.c501abb9f2c824b1b887a30e83f60fe36 == "mailboxmigration"|| this.c501abb9f2c824b1b887a30e83f60fe36 == "imaptoimap")
+                    else if (this.installMode == "mailboxmigration"|| this.installMode == "imaptoimap")
                         strSaveLogMsg = strSaveLogMsg + "\n\nDestinaiton Mailbox:" + strDestPath;
                 }
                 try
                 {
                     string strFinalMsg = string.Empty;
-                    if (this.c501abb9f2c824b1b887a30e83f60fe36 == "imap4migration")
+                    if (this.installMode == "imap4migration")
                         strFinalMsg = "Thank you for purchasing Mail Processing IMAP NORROLOR Software." + "\n Name: " + strDestPath;
-                    else if (this.c501abb9f2c824b1b887a30e83f60fe36 == "gmailmigration")
+                    else if (this.installMode == "gmailmigration")
                         strFinalMsg = "Thank you for purchasing Mail Processing Gmail NORROLOR Software." + "\n Name: " + strDestPath;
-                    else if (this.c501abb9f2c824b1b887a30e83f60fe36 == "officemigration")
+                    else if (this.installMode == "officemigration")
                         strFinalMsg = "Thank you for purchasing Mail Processing Office365 NORROLOR Software." + "\n Name: " + strDestPath;
-                    else if (this.c501abb9f2c824b1b887a30e83f60fe36 == "mailboxmigration" || this.c501abb9f2c824b1b887a30e83f60fe36 == "imaptoimap")
+                    else if (this.installMode == "mailboxmigration" || this.installMode == "imaptoimap")
                         strFinalMsg = "Thank you for purchasing Mail Processing Mailbox NORROLOR Software." + "\n Name: " + strDestPath;
-                    CreateFolderTree(strFinalMsg);
-                    if (this.ca17ee2bbf07161446f20cab9339a630d)
-                        CreateFolderTree("Cancelled");
+                    AppendLogLine(strFinalMsg);
+                    if (this.isCancelled)
+                        AppendLogLine("Cancelled");
                     else
-                        CreateFolderTree("Conversion Completed");
+                        AppendLogLine("Conversion Completed");
                 }
                 catch { }
-                ConversionStartorStop();
-                DialogResult t1 = TopMostMessageBox.Show(strSaveLogMsg, this.c5263172faefa848d2e40fe1c8477d952);
-                if (this.cf0d9866a0b04ed4b0d7f08062ba0f582)
+                ResetControls();
+                DialogResult t1 = TopMostMessageBox.Show(strSaveLogMsg, this.messageBoxCaption);
+                if (this.hasSourceFolder)
                 {
                     if (this.blFullTrialSaving)
                         strSaveLogMsg = "NORROLOR.IMAP Trial products can be upgraded to full versions , The conversion process will start on Full mode of Products." + "\n" + "Please visit www.SydeTor.com , Purchase and download full versions";
                     else
                         strSaveLogMsg = "NORROLOR.IMAP Trial Edition products can limit to to other products, Please uninstall Trial and donwload and install full versions by purchaing or continue with Trial producsts";
-                    DialogResult t2 = TopMostMessageBox.Show(strSaveLogMsg, this.c5263172faefa848d2e40fe1c8477d952);
+                    DialogResult t2 = TopMostMessageBox.Show(strSaveLogMsg, this.messageBoxCaption);
                 }
                 string batFilePath = strInstallationPath + @"\OpenLog.bat";
                 if (System.IO.File.Exists(batFilePath))
@@ -464,7 +464,7 @@ namespace PSTConverterWizard
             catch (Exception ex)
             {
                 DialogResult dialogresult1 = MessageBox.Show(ex.Message);
-                ConversionStartorStop();
+                ResetControls();
             }
         }
         #endregion

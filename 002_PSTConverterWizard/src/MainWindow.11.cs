@@ -7,9 +7,9 @@ namespace PSTConverterWizard {
         {
             try
             {
-                string subFolder = "" + this.tbxConvSource.Text.ToString();
+                string subFolder = "" + this.mailTextBox.Text.ToString();
                 string  baseFolder1 = "";
-                int lIndex = strSourceDirectory.ToString().LastIndexOf('\\');
+                int lIndex = strSourceDirectory.ToString().LastIndexOfAny(new[] { '\\', '/' });
                 if (lIndex != -1) {baseFolder1 = strSourceDirectory.ToString().Substring(lIndex+1);}
                 subFolder = subFolder + @"/" + baseFolder1;
                 mStrDestinationFolder = subFolder;
@@ -18,12 +18,12 @@ namespace PSTConverterWizard {
                 
                 bool blFlatBoxFlag = true;
 
-                if (!rbn_ImpersonateUserByStoreSOAP.Checked)
+                if (!confirmCheckBox2.Checked)
                 {
                     Aspose.Email.Clients.Exchange.WebService.IEWSClient ews = this.Client;
                     string strParentUri = "";
                     if(chkboxPublicFolders.Checked)
-                        strParentUri = mailboxInfo.RootUri;
+                        strParentUri = sourceMailbox.RootUri;
                     else
                         strParentUri = "/root";
                     
@@ -39,7 +39,7 @@ namespace PSTConverterWizard {
 
                             {
                                 
-                                lIndex = srcMboxFiles[mi].ToString().IndexOf('\\', baseLen);
+                                lIndex = srcMboxFiles[mi].ToString().IndexOfAny(new[] { '\\', '/' }, baseLen);
                                 if (lIndex != -1) { 
                                     strLoopFoldername = srcMboxFiles[mi].ToString().Substring(lIndex + 1);
                                    
@@ -53,7 +53,7 @@ namespace PSTConverterWizard {
                                     }
                                     else {
                                         strPrevFoldername = strLoopFoldername;
-                                        lIndex = strPrevFoldername.IndexOf(@"\", 0);
+                                        lIndex = strPrevFoldername.IndexOfAny(new[] { '\\', '/' }, 0);
                                         if (lIndex != -1)
                                         {
                                             strPrevFoldername = strPrevFoldername.Substring(0, lIndex);
@@ -64,10 +64,10 @@ namespace PSTConverterWizard {
                             }
                         }
                         catch { }
-                        parentFolder = ews.GetFolderInfo(strParentUri);
+                        exchangeFolder = ews.GetFolderInfo(strParentUri);
                     }
                     else {
-                      parentFolder = ews.CreateFolder(strParentUri, subFolder);
+                      exchangeFolder = ews.CreateFolder(strParentUri, subFolder);
                     }         
                 }
 
@@ -79,10 +79,10 @@ namespace PSTConverterWizard {
                    try
                     {
                        bool rawInternationalizedFlag = false;
-                       if (rbn_ImpersonateUserByStoreSOAP.Checked)
+                       if (confirmCheckBox2.Checked)
                        {
                            #region "SOAP-ImpersonateUserByStore"
-                           if (blImpersonateByStoreFlag)
+                           if (hasSelectedFolders)
                            {
                                try
                                {
@@ -91,7 +91,7 @@ namespace PSTConverterWizard {
                                    string subFolder2 = srcMboxFiles[m].ToString();
 
                                    subFolder2 = subFolder2.Substring(strSourceDirectory.Length + 1);
-                                   lIndex = subFolder2.IndexOf('\\');
+                                   lIndex = subFolder2.IndexOfAny(new[] { '\\', '/' });
                                    if (lIndex != -1)
                                    {
                                        subFolder2 = subFolder2.Substring(0, lIndex);
@@ -100,13 +100,13 @@ namespace PSTConverterWizard {
 
                                    if (subFolder2 != "")
                                    {
-                                       for (int mj = 0; mj < ivrDisplayName.Count; mj++)
+                                       for (int mj = 0; mj < contactNames.Count; mj++)
                                        {
                                            try
                                            {
-                                               if (subFolder2.IndexOf(ivrDisplayName[mj], 0, subFolder2.Length, System.StringComparison.OrdinalIgnoreCase) == 0)
+                                               if (subFolder2.IndexOf(contactNames[mj], 0, subFolder2.Length, System.StringComparison.OrdinalIgnoreCase) == 0)
                                                {
-                                                   strImpUser = ivrIdentifier[mj];
+                                                   strImpUser = accountEntries[mj];
                                                    break;
                                                }
                                            }
@@ -134,7 +134,7 @@ namespace PSTConverterWizard {
                                                    if (imex.Message.IndexOf("Invalid credentials.", 0) != -1 ||
                                                        imex.Message.IndexOf("Server cannot process the request due to timeout.", 0) != -1 && tokenSession == "Google")
                                                    {
-                                                       accessToken();
+                                                       RefreshEwsConnection();
                                                    }
                                                    else {
                                                        System.Threading.Thread.Sleep(5000);
@@ -145,7 +145,7 @@ namespace PSTConverterWizard {
                                                }
 
                                                mailboxInfo2 = Client.GetMailboxInfo(strImpUser);
-                                               mailboxInfo = mailboxInfo2;
+                                               sourceMailbox = mailboxInfo2;
 
                                                strImpUserActual = strImpUser;
 
@@ -157,9 +157,9 @@ namespace PSTConverterWizard {
                                                        {
                                                            string strLogging = "";
                                                            strLogging = "Current user - " + "Before [ImpersonateUser] " + subFolder2;
-                                                           rtbmigrationLog(strLogging);
+                                                           AppendLogLine(strLogging);
                                                            strLogging = "Current user - " + "After - [ImpersonateUser]  " + strImpUserActual;
-                                                           rtbmigrationLog(strLogging);
+                                                           AppendLogLine(strLogging);
                                                        }
                                                        catch { }
                                                    }
@@ -182,7 +182,7 @@ namespace PSTConverterWizard {
                                        Aspose.Email.Clients.Exchange.WebService.IEWSClient ews2 = this.Client;
                                        String strParentUri2 = "";
                                        if (chkboxPublicFolders.Checked)
-                                           strParentUri2 = mailboxInfo.RootUri;
+                                           strParentUri2 = sourceMailbox.RootUri;
                                        else
                                            strParentUri2 = "/root";
 
@@ -195,7 +195,7 @@ namespace PSTConverterWizard {
                                                String strPrevFoldername2 = "";
                                                for (int mj = 0; mj < srcMboxFiles.Count; mj++)
                                                {
-                                                   lIndex = srcMboxFiles[mj].ToString().IndexOf('\\', baseLen);
+                                                   lIndex = srcMboxFiles[mj].ToString().IndexOfAny(new[] { '\\', '/' }, baseLen);
                                                    if (lIndex != -1)
                                                    {
                                                        strLoopFoldername2 = srcMboxFiles[mj].ToString().Substring(lIndex + 1);
@@ -210,7 +210,7 @@ namespace PSTConverterWizard {
                                                        else
                                                        {
                                                            strPrevFoldername2 = strLoopFoldername2;
-                                                           lIndex = strPrevFoldername2.IndexOf(@"\", 0);
+                                                           lIndex = strPrevFoldername2.IndexOfAny(new[] { '\\', '/' }, 0);
                                                            if (lIndex != -1)
                                                            {
                                                                strPrevFoldername2 = strPrevFoldername2.Substring(0, lIndex);
@@ -221,14 +221,14 @@ namespace PSTConverterWizard {
 
                                            }
                                            catch { }
-                                           parentFolder = ews2.GetFolderInfo(strParentUri2);
+                                           exchangeFolder = ews2.GetFolderInfo(strParentUri2);
 
                                        }
                                        else
                                        {
-                                          ews2.FolderExists(strParentUri2, subFolder,  out parentFolder);
-                                          if(Object.ReferenceEquals(parentFolder,null))
-                                             parentFolder = ews2.CreateFolder(strParentUri2, subFolder);
+                                          ews2.FolderExists(strParentUri2, subFolder,  out exchangeFolder);
+                                          if(Object.ReferenceEquals(exchangeFolder,null))
+                                             exchangeFolder = ews2.CreateFolder(strParentUri2, subFolder);
 
                                        }
                                    }
@@ -247,11 +247,11 @@ namespace PSTConverterWizard {
 
                            #region "SOAP - ImpersonateUserByBatch / Google Tenant"
                        }
-                       else if (blImpersonateByStoreFlag & blFlatBoxFlag)
+                       else if (hasSelectedFolders & blFlatBoxFlag)
                    {
                        string subFolder2 = srcMboxFiles[m].ToString();
                        subFolder2 = subFolder2.Substring(strSourceDirectory.Length + 1);
-                       lIndex = subFolder2.IndexOf('\\');
+                       lIndex = subFolder2.IndexOfAny(new[] { '\\', '/' });
                        if (lIndex != -1)
                        {
                            subFolder2 = subFolder2.Substring(0, lIndex);
@@ -259,7 +259,7 @@ namespace PSTConverterWizard {
                            rawInternationalizedFlag = true;
                        }
 
-                   } else if (!blImpersonateByStoreFlag & blFlatBoxFlag)
+                   } else if (!hasSelectedFolders & blFlatBoxFlag)
                         {
                            rawInternationalizedFlag = true;
                        }
@@ -267,7 +267,7 @@ namespace PSTConverterWizard {
 
                     try
                        {
-                           if (this.blTransferCancelFlag == true) { break; }
+                           if (this.isCancelled == true) { break; }
                            
                            string  subFolderOrg = "";
                            string  strFolderPath = "";
@@ -333,15 +333,15 @@ namespace PSTConverterWizard {
                            {
                            }
                            
-                           strFolder2ndWayConverstion(ref strFolderPath);
+                           checkEmptySpace(ref strFolderPath);
 
                            int ichecker = 0;
-                           lIndex = strSourceDirectory.ToString().LastIndexOf('\\');
+                           lIndex = strSourceDirectory.ToString().LastIndexOfAny(new[] { '\\', '/' });
                            if (lIndex != -1)
                            {
                                do
                                {
-                                   lIndex = strFolderPath.IndexOf('\\');
+                                   lIndex = strFolderPath.IndexOfAny(new[] { '\\', '/' });
                                    if (lIndex != -1)
                                    {
                                        string labelcheckrevert = strFolderPath.Substring(0, lIndex);
@@ -352,9 +352,9 @@ namespace PSTConverterWizard {
                                                labelcheckrevert = labelcheckrevert.Replace(@"\winmail", "");
                                        }
                                        string strBackup = "";
-                                       if (chkboxHC.Checked)
+                                       if (chkignorespace.Checked)
                                        {
-	                                       strBackup = AddSymboltoFolder(ref labelcheckrevert);
+	                                       strBackup = checkForEmptySpace(ref labelcheckrevert);
                                        }
                                        if(strBackup.Length > 0) labelcheckrevert = strBackup;
 
@@ -422,9 +422,9 @@ namespace PSTConverterWizard {
 
                            }
 
-                           strFolder2ndWayConverstion(ref subFolderOrg);
+                           checkEmptySpace(ref subFolderOrg);
 
-                            mStrLatestFolderH = subFolderOrg;
+                            strActualFolderName = subFolderOrg;
 
                            Aspose.Email.Clients.Exchange.ExchangeFolderInfo subFolder1 = new Aspose.Email.Clients.Exchange.ExchangeFolderInfo();
                            strBackupFolderName = subFolderOrg;
@@ -454,10 +454,10 @@ namespace PSTConverterWizard {
                                        string strLabel6 = "Inbox/";
                                        string strLabel7 = "Sent_Items/";
 
-                                       if (chkboxHC.Checked)
+                                       if (chkignorespace.Checked)
                                        {
 
-	                                       AddSymboltoFolderE(ref strLabel1, ref strLabel2, ref strLabel3, ref strLabel4, ref strLabel5, ref strLabel6, ref strLabel7);
+	                                       checkEmptySpaceXMl(ref strLabel1, ref strLabel2, ref strLabel3, ref strLabel4, ref strLabel5, ref strLabel6, ref strLabel7);
                                        }
                                    
                                        try
@@ -469,7 +469,7 @@ namespace PSTConverterWizard {
                                             if (strSrcFMigration.ToLower().StartsWith("inbox") && lIndex == -1)
                                             {
                                                 //Notes
-                                                subFolder1 = Client.GetFolderInfo(mailboxInfo.NotesUri);
+                                                subFolder1 = Client.GetFolderInfo(sourceMailbox.NotesUri);
                                             }
                                             else if (taskFolderFlag)
                                             {
@@ -478,7 +478,7 @@ namespace PSTConverterWizard {
                                                 lIndex = strSrcFMigration.IndexOf('\\');
                                                 if (lIndex == -1)
                                                 {
-                                                    subFolder1 = Client.GetFolderInfo(mailboxInfo.TasksUri);
+                                                    subFolder1 = Client.GetFolderInfo(sourceMailbox.TasksUri);
                                                 }
                                                 else
                                                 {
@@ -488,16 +488,16 @@ namespace PSTConverterWizard {
                                                         if (lIndex != -1)
                                                         {
                                                             string strFirstFolder1 = strSrcFMigration.Substring(0, lIndex);
-                                                            bool subFolderExist = Client.FolderExists(mailboxInfo.RootUri, strFirstFolder1, out subFolder1);
-                                                            if (Object.ReferenceEquals(subFolder1, null)) { subFolder1 = Client.CreateFolder(mailboxInfo.RootUri, strFirstFolder1, Aspose.Email.Clients.Exchange.ExchangeFolderType.Task); }
+                                                            bool subFolderExist = Client.FolderExists(sourceMailbox.RootUri, strFirstFolder1, out subFolder1);
+                                                            if (Object.ReferenceEquals(subFolder1, null)) { subFolder1 = Client.CreateFolder(sourceMailbox.RootUri, strFirstFolder1, Aspose.Email.Clients.Exchange.ExchangeFolderType.Task); }
                                                             strSrcFMigration = strSrcFMigration.Remove(0, lIndex + 1);
                                                         }
                                                         else
                                                         {
                                                             if (Object.ReferenceEquals(subFolder1.Uri, null))
                                                             {
-                                                                bool subFolderExist = Client.FolderExists(mailboxInfo.RootUri, strSrcFMigration, out subFolder1);
-                                                                if (Object.ReferenceEquals(subFolder1, null)) { subFolder1 = Client.CreateFolder(mailboxInfo.RootUri, strSrcFMigration, Aspose.Email.Clients.Exchange.ExchangeFolderType.Task); }
+                                                                bool subFolderExist = Client.FolderExists(sourceMailbox.RootUri, strSrcFMigration, out subFolder1);
+                                                                if (Object.ReferenceEquals(subFolder1, null)) { subFolder1 = Client.CreateFolder(sourceMailbox.RootUri, strSrcFMigration, Aspose.Email.Clients.Exchange.ExchangeFolderType.Task); }
                                                             }
                                                             else
                                                             {
@@ -514,32 +514,32 @@ namespace PSTConverterWizard {
                                             else if (strSrcFMigration.ToLower().StartsWith(".inbox") && lIndex == -1)
                                             {
                                                 //Inbox
-                                                subFolder1 = Client.GetFolderInfo(mailboxInfo.InboxUri);
+                                                subFolder1 = Client.GetFolderInfo(sourceMailbox.InboxUri);
                                             }
                                             else if (strSrcFMigration.ToLower().StartsWith("winmail") && lIndex == -1)
                                             {
                                                 //Deleted
-                                                subFolder1 = Client.GetFolderInfo(mailboxInfo.DeletedItemsUri);
+                                                subFolder1 = Client.GetFolderInfo(sourceMailbox.DeletedItemsUri);
                                             }
                                             else if (strSrcFMigration.ToLower().StartsWith(".deleted") && lIndex == -1)
                                             {
                                                 //Drafts
-                                                subFolder1 = Client.GetFolderInfo(mailboxInfo.DraftsUri);
+                                                subFolder1 = Client.GetFolderInfo(sourceMailbox.DraftsUri);
                                             }
                                             else if (strSrcFMigration.ToLower().StartsWith(".drafts") && lIndex == -1 || strSrcFMigration.ToLower().StartsWith(".sent") && lIndex == -1)
                                             {
                                                 //Sent
-                                                subFolder1 = Client.GetFolderInfo(mailboxInfo.SentItemsUri);
+                                                subFolder1 = Client.GetFolderInfo(sourceMailbox.SentItemsUri);
                                             }
                                             else if (strSrcFMigration.ToLower().StartsWith(".outbox") && lIndex == -1)
                                             {
                                                 //outbox
-                                                subFolder1 = Client.GetFolderInfo(mailboxInfo.OutboxUri);
+                                                subFolder1 = Client.GetFolderInfo(sourceMailbox.OutboxUri);
                                             }
                                             else if (strSrcFMigration.ToLower().StartsWith(".journal") && lIndex == -1)
                                             {
                                                 //Journal
-                                                subFolder1 = Client.GetFolderInfo(mailboxInfo.JournalUri);
+                                                subFolder1 = Client.GetFolderInfo(sourceMailbox.JournalUri);
                                             }
                                             else if (calenderFolderFlag)
                                             {
@@ -548,7 +548,7 @@ namespace PSTConverterWizard {
                                                 lIndex = strSrcFMigration.IndexOf('\\');
                                                 if (lIndex == -1)
                                                 {
-                                                    subFolder1 = Client.GetFolderInfo(mailboxInfo.CalendarUri);
+                                                    subFolder1 = Client.GetFolderInfo(sourceMailbox.CalendarUri);
                                                 }
                                                 else
                                                 {
@@ -558,16 +558,16 @@ namespace PSTConverterWizard {
                                                         if (lIndex != -1)
                                                         {
                                                             string strFirstFolder1 = strSrcFMigration.Substring(0, lIndex);
-                                                            bool subFolderExist = Client.FolderExists(mailboxInfo.RootUri, strFirstFolder1, out subFolder1);
-                                                            if (Object.ReferenceEquals(subFolder1, null)) { subFolder1 = Client.CreateFolder(mailboxInfo.RootUri, strFirstFolder1, Aspose.Email.Clients.Exchange.ExchangeFolderType.Appointment); }
+                                                            bool subFolderExist = Client.FolderExists(sourceMailbox.RootUri, strFirstFolder1, out subFolder1);
+                                                            if (Object.ReferenceEquals(subFolder1, null)) { subFolder1 = Client.CreateFolder(sourceMailbox.RootUri, strFirstFolder1, Aspose.Email.Clients.Exchange.ExchangeFolderType.Appointment); }
                                                             strSrcFMigration = strSrcFMigration.Remove(0, lIndex + 1);
                                                         }
                                                         else
                                                         {
                                                             if (Object.ReferenceEquals(subFolder1.Uri, null))
                                                             {
-                                                                bool subFolderExist = Client.FolderExists(mailboxInfo.RootUri, strSrcFMigration, out subFolder1);
-                                                                if (Object.ReferenceEquals(subFolder1, null)) { subFolder1 = Client.CreateFolder(mailboxInfo.RootUri, strSrcFMigration, Aspose.Email.Clients.Exchange.ExchangeFolderType.Appointment); }
+                                                                bool subFolderExist = Client.FolderExists(sourceMailbox.RootUri, strSrcFMigration, out subFolder1);
+                                                                if (Object.ReferenceEquals(subFolder1, null)) { subFolder1 = Client.CreateFolder(sourceMailbox.RootUri, strSrcFMigration, Aspose.Email.Clients.Exchange.ExchangeFolderType.Appointment); }
                                                             }
                                                             else
                                                             {
@@ -588,7 +588,7 @@ namespace PSTConverterWizard {
                                                 lIndex = strSrcFMigration.IndexOf('\\');
                                                 if (lIndex == -1)
                                                 {
-                                                    subFolder1 = Client.GetFolderInfo(mailboxInfo.ContactsUri);
+                                                    subFolder1 = Client.GetFolderInfo(sourceMailbox.ContactsUri);
                                                 }
                                                 else
                                                 {
@@ -598,16 +598,16 @@ namespace PSTConverterWizard {
                                                         if (lIndex != -1)
                                                         {
                                                             string strFirstFolder1 = strSrcFMigration.Substring(0, lIndex);
-                                                            bool subFolderExist = Client.FolderExists(mailboxInfo.RootUri, strFirstFolder1, out subFolder1);
-                                                            if (Object.ReferenceEquals(subFolder1, null)) { subFolder1 = Client.CreateFolder(mailboxInfo.RootUri, strFirstFolder1, Aspose.Email.Clients.Exchange.ExchangeFolderType.Contact); }
+                                                            bool subFolderExist = Client.FolderExists(sourceMailbox.RootUri, strFirstFolder1, out subFolder1);
+                                                            if (Object.ReferenceEquals(subFolder1, null)) { subFolder1 = Client.CreateFolder(sourceMailbox.RootUri, strFirstFolder1, Aspose.Email.Clients.Exchange.ExchangeFolderType.Contact); }
                                                             strSrcFMigration = strSrcFMigration.Remove(0, lIndex + 1);
                                                         }
                                                         else
                                                         {
                                                             if (Object.ReferenceEquals(subFolder1.Uri, null))
                                                             {
-                                                                bool subFolderExist = Client.FolderExists(mailboxInfo.RootUri, strSrcFMigration, out subFolder1);
-                                                                if (Object.ReferenceEquals(subFolder1, null)) { subFolder1 = Client.CreateFolder(mailboxInfo.RootUri, strSrcFMigration, Aspose.Email.Clients.Exchange.ExchangeFolderType.Contact); }
+                                                                bool subFolderExist = Client.FolderExists(sourceMailbox.RootUri, strSrcFMigration, out subFolder1);
+                                                                if (Object.ReferenceEquals(subFolder1, null)) { subFolder1 = Client.CreateFolder(sourceMailbox.RootUri, strSrcFMigration, Aspose.Email.Clients.Exchange.ExchangeFolderType.Contact); }
                                                             }
                                                             else
                                                             {
@@ -648,8 +648,8 @@ namespace PSTConverterWizard {
                                                     string strTargetPlace = strSrcFMigration.Replace("/", @"\");
 
 
-                                                    bool subFolderExist = Client.FolderExists(mailboxInfo.NotesUri, strTargetPlace, out subFolder1);
-                                                    if (Object.ReferenceEquals(subFolder1, null)) subFolder1 = Client.CreateFolder(mailboxInfo.NotesUri, strTargetPlace);
+                                                    bool subFolderExist = Client.FolderExists(sourceMailbox.NotesUri, strTargetPlace, out subFolder1);
+                                                    if (Object.ReferenceEquals(subFolder1, null)) subFolder1 = Client.CreateFolder(sourceMailbox.NotesUri, strTargetPlace);
                                                 }
                                                 else if (strSrcFMigration.IndexOf(@"_ExtraCalendar/", StringComparison.OrdinalIgnoreCase) == 0)
                                                 {
@@ -660,8 +660,8 @@ namespace PSTConverterWizard {
                                                     }
                                                     string strTargetPlace = strSrcFMigration.Replace("/", @"\");
 
-                                                    bool subFolderExist = Client.FolderExists(mailboxInfo.TasksUri, strTargetPlace, out subFolder1);
-                                                    if (Object.ReferenceEquals(subFolder1, null)) subFolder1 = Client.CreateFolder(mailboxInfo.TasksUri, strTargetPlace);
+                                                    bool subFolderExist = Client.FolderExists(sourceMailbox.TasksUri, strTargetPlace, out subFolder1);
+                                                    if (Object.ReferenceEquals(subFolder1, null)) subFolder1 = Client.CreateFolder(sourceMailbox.TasksUri, strTargetPlace);
                                                 }
                                                 else if (strSrcFMigration.IndexOf(@"_Contacts/", StringComparison.OrdinalIgnoreCase) == 0 || strSrcFMigration.IndexOf(strLabel2 + @"\", StringComparison.OrdinalIgnoreCase) == 0)
                                                 {
@@ -672,8 +672,8 @@ namespace PSTConverterWizard {
                                                     }
                                                     string strTargetPlace = strSrcFMigration.Replace("/", @"\");
 
-                                                    bool subFolderExist = Client.FolderExists(mailboxInfo.InboxUri, strTargetPlace, out subFolder1);
-                                                    if (Object.ReferenceEquals(subFolder1, null)) subFolder1 = Client.CreateFolder(mailboxInfo.InboxUri, strTargetPlace);
+                                                    bool subFolderExist = Client.FolderExists(sourceMailbox.InboxUri, strTargetPlace, out subFolder1);
+                                                    if (Object.ReferenceEquals(subFolder1, null)) subFolder1 = Client.CreateFolder(sourceMailbox.InboxUri, strTargetPlace);
                                                 }
                                                 else if (strSrcFMigration.IndexOf(@"_Calendar/", StringComparison.OrdinalIgnoreCase) == 0 || strSrcFMigration.IndexOf(strLabel1 + @"\", StringComparison.OrdinalIgnoreCase) == 0)
                                                 {
@@ -690,8 +690,8 @@ namespace PSTConverterWizard {
                                                     }
                                                     string strTargetPlace = strSrcFMigration.Replace("/", @"\");
 
-                                                    bool subFolderExist = Client.FolderExists(mailboxInfo.DeletedItemsUri, strTargetPlace, out subFolder1);
-                                                    if (Object.ReferenceEquals(subFolder1, null)) subFolder1 = Client.CreateFolder(mailboxInfo.DeletedItemsUri, strTargetPlace);
+                                                    bool subFolderExist = Client.FolderExists(sourceMailbox.DeletedItemsUri, strTargetPlace, out subFolder1);
+                                                    if (Object.ReferenceEquals(subFolder1, null)) subFolder1 = Client.CreateFolder(sourceMailbox.DeletedItemsUri, strTargetPlace);
 
                                                 }
                                                 else if (strSrcFMigration.IndexOf(@"_Tasks/", StringComparison.OrdinalIgnoreCase) == 0 || strSrcFMigration.IndexOf(strLabel4 + @"\", StringComparison.OrdinalIgnoreCase) == 0)
@@ -709,8 +709,8 @@ namespace PSTConverterWizard {
                                                     }
                                                     string strTargetPlace = strSrcFMigration.Replace("/", @"\");
 
-                                                    bool subFolderExist = Client.FolderExists(mailboxInfo.DraftsUri, strTargetPlace, out subFolder1);
-                                                    if (Object.ReferenceEquals(subFolder1, null)) subFolder1 = Client.CreateFolder(mailboxInfo.DraftsUri, strTargetPlace);
+                                                    bool subFolderExist = Client.FolderExists(sourceMailbox.DraftsUri, strTargetPlace, out subFolder1);
+                                                    if (Object.ReferenceEquals(subFolder1, null)) subFolder1 = Client.CreateFolder(sourceMailbox.DraftsUri, strTargetPlace);
                                                 }
                                                 else if (strSrcFMigration.IndexOf(@"Email/", StringComparison.OrdinalIgnoreCase) == 0 || strSrcFMigration.IndexOf(@"operatorinbox/", StringComparison.OrdinalIgnoreCase) == 0 || strSrcFMigration.IndexOf(strLabel5 + @"\", StringComparison.OrdinalIgnoreCase) == 0)
                                                 {
@@ -732,8 +732,8 @@ namespace PSTConverterWizard {
                                                         strSrcFMigration = strSrcFMigration.Remove(lIndex2, 5);
                                                     }
                                                     string strTargetPlace = strSrcFMigration.Replace("/", @"\");
-                                                    bool subFolderExist = Client.FolderExists(mailboxInfo.SentItemsUri, strTargetPlace, out subFolder1);
-                                                    if (Object.ReferenceEquals(subFolder1, null)) subFolder1 = Client.CreateFolder(mailboxInfo.SentItemsUri, strTargetPlace);
+                                                    bool subFolderExist = Client.FolderExists(sourceMailbox.SentItemsUri, strTargetPlace, out subFolder1);
+                                                    if (Object.ReferenceEquals(subFolder1, null)) subFolder1 = Client.CreateFolder(sourceMailbox.SentItemsUri, strTargetPlace);
                                                 }
                                                 else if (strSrcFMigration.IndexOf(@"Sent_Items/", StringComparison.OrdinalIgnoreCase) == 0)
                                                 {
@@ -745,8 +745,8 @@ namespace PSTConverterWizard {
 
                                                     string strTargetPlace = strSrcFMigration.Replace("/", @"\");
 
-                                                    bool subFolderExist = Client.FolderExists(mailboxInfo.OutboxUri, strTargetPlace, out subFolder1);
-                                                    if (Object.ReferenceEquals(subFolder1, null)) subFolder1 = Client.CreateFolder(mailboxInfo.OutboxUri, strTargetPlace);
+                                                    bool subFolderExist = Client.FolderExists(sourceMailbox.OutboxUri, strTargetPlace, out subFolder1);
+                                                    if (Object.ReferenceEquals(subFolder1, null)) subFolder1 = Client.CreateFolder(sourceMailbox.OutboxUri, strTargetPlace);
                                                 }
                                                 else if (strSrcFMigration.IndexOf(@"Notes/", StringComparison.OrdinalIgnoreCase) == 0)
                                                 {
@@ -757,8 +757,8 @@ namespace PSTConverterWizard {
                                                     }
                                                     string strTargetPlace = strSrcFMigration.Replace("/", @"\");
 
-                                                    bool subFolderExist = Client.FolderExists(mailboxInfo.JournalUri, strTargetPlace, out subFolder1);
-                                                    if (Object.ReferenceEquals(subFolder1, null)) subFolder1 = Client.CreateFolder(mailboxInfo.JournalUri, strTargetPlace);
+                                                    bool subFolderExist = Client.FolderExists(sourceMailbox.JournalUri, strTargetPlace, out subFolder1);
+                                                    if (Object.ReferenceEquals(subFolder1, null)) subFolder1 = Client.CreateFolder(sourceMailbox.JournalUri, strTargetPlace);
                                                 }
                                                 else if (strSrcFMigration.IndexOf(@"Junk/", StringComparison.OrdinalIgnoreCase) == 0)
                                                 {
@@ -769,22 +769,22 @@ namespace PSTConverterWizard {
                                                     }
                                                     string strTargetPlace = strSrcFMigration.Replace("/", @"\");
 
-                                                    bool subFolderExist = Client.FolderExists(mailboxInfo.JunkeMailsUri, strTargetPlace, out subFolder1);
-                                                    if (Object.ReferenceEquals(subFolder1, null)) subFolder1 = Client.CreateFolder(mailboxInfo.JunkeMailsUri, strTargetPlace);
+                                                    bool subFolderExist = Client.FolderExists(sourceMailbox.JunkeMailsUri, strTargetPlace, out subFolder1);
+                                                    if (Object.ReferenceEquals(subFolder1, null)) subFolder1 = Client.CreateFolder(sourceMailbox.JunkeMailsUri, strTargetPlace);
                                                 }
                                                 else
                                                 {
                                                     string strNewFolderPath1 = strSrcFMigration.Replace("/", @"\");
                                                     try
                                                     {
-                                                        bool subFolderExist = Client.FolderExists(mailboxInfo.RootUri, strNewFolderPath1, out subFolder1);
-                                                        if (Object.ReferenceEquals(subFolder1, null)) subFolder1 = Client.CreateFolder(mailboxInfo.RootUri, strNewFolderPath1);
+                                                        bool subFolderExist = Client.FolderExists(sourceMailbox.RootUri, strNewFolderPath1, out subFolder1);
+                                                        if (Object.ReferenceEquals(subFolder1, null)) subFolder1 = Client.CreateFolder(sourceMailbox.RootUri, strNewFolderPath1);
                                                     }
                                                     catch (Exception)
                                                     {
                                                        
-                                                        bool subFolderExist = Client.FolderExists(mailboxInfo.RootUri, strUnreadableFolderName, out subFolder1);
-                                                        if (Object.ReferenceEquals(subFolder1, null)) subFolder1 = Client.CreateFolder(mailboxInfo.RootUri, strUnreadableFolderName);
+                                                        bool subFolderExist = Client.FolderExists(sourceMailbox.RootUri, strOrigFolderName, out subFolder1);
+                                                        if (Object.ReferenceEquals(subFolder1, null)) subFolder1 = Client.CreateFolder(sourceMailbox.RootUri, strOrigFolderName);
                                                     }
                                                 }
 
@@ -796,7 +796,7 @@ namespace PSTConverterWizard {
                                                 ers.Message.IndexOf("Server cannot process the request due to timeout.", 0) != -1 && tokenSession == "Google")
                                             {
                                                 callAgain = true;
-                                                CreateFolderAfterReconnect(11, strImpUserCurrent, ref subFolder1, strBackupFolderName, strBackupLabel, strBackupBlankFlatFlag, strBackupContactFolder, strBackupCalenderFolder, strBackupEmailFolder, strBackupTaskFolder, strBackupEMLFlag);
+                                                completelogic(11, strImpUserCurrent, ref subFolder1, strBackupFolderName, strBackupLabel, strBackupBlankFlatFlag, strBackupContactFolder, strBackupCalenderFolder, strBackupEmailFolder, strBackupTaskFolder, strBackupEMLFlag);
                                             }
                                             else {
                                                 callAgain = true;
@@ -812,7 +812,7 @@ namespace PSTConverterWizard {
                                             string subHierFix = subFolderOrg.Replace("/", @"\");
                                             string subHierFixAct = mStrDestinationFolder + @"\" + subHierFix;
                                             Client.UseSlashAsFolderSeparator = false;
-                                            subFolder1 = Client.CreateFolder(mailboxInfo.ContactsUri, subHierFixAct, Aspose.Email.Clients.Exchange.ExchangeFolderType.Contact);
+                                            subFolder1 = Client.CreateFolder(sourceMailbox.ContactsUri, subHierFixAct, Aspose.Email.Clients.Exchange.ExchangeFolderType.Contact);
                                             Client.UseSlashAsFolderSeparator = true;
                                         }
                                         else if (calenderFolderFlag)
@@ -820,7 +820,7 @@ namespace PSTConverterWizard {
                                             string subHierFix = subFolderOrg.Replace("/", @"\");
                                             string subHierFixAct = mStrDestinationFolder + @"\" + subHierFix;
                                             Client.UseSlashAsFolderSeparator = false;
-                                            subFolder1 = Client.CreateFolder(mailboxInfo.CalendarUri, subHierFixAct, Aspose.Email.Clients.Exchange.ExchangeFolderType.Appointment);
+                                            subFolder1 = Client.CreateFolder(sourceMailbox.CalendarUri, subHierFixAct, Aspose.Email.Clients.Exchange.ExchangeFolderType.Appointment);
                                             Client.UseSlashAsFolderSeparator = true;
                                         }
                                         else if (taskFolderFlag)
@@ -828,7 +828,7 @@ namespace PSTConverterWizard {
                                             string subHierFix = subFolderOrg.Replace("/", @"\");
                                             string subHierFixAct = mStrDestinationFolder + @"\" + subHierFix;
                                             Client.UseSlashAsFolderSeparator = false;
-                                            subFolder1 = Client.CreateFolder(mailboxInfo.TasksUri, subHierFixAct, Aspose.Email.Clients.Exchange.ExchangeFolderType.Task);
+                                            subFolder1 = Client.CreateFolder(sourceMailbox.TasksUri, subHierFixAct, Aspose.Email.Clients.Exchange.ExchangeFolderType.Task);
                                             Client.UseSlashAsFolderSeparator = true;
                                         }
                                         else if (emailFolderFlag)
@@ -836,7 +836,7 @@ namespace PSTConverterWizard {
                                             string subHierFix = subFolderOrg.Replace("/", @"\");
                                             string subHierFixAct = mStrDestinationFolder + @"\" + subHierFix;
                                             Client.UseSlashAsFolderSeparator = false;
-                                            subFolder1 = Client.CreateFolder(mailboxInfo.NotesUri, subHierFixAct, Aspose.Email.Clients.Exchange.ExchangeFolderType.SmartFolder);
+                                            subFolder1 = Client.CreateFolder(sourceMailbox.NotesUri, subHierFixAct, Aspose.Email.Clients.Exchange.ExchangeFolderType.SmartFolder);
                                             Client.UseSlashAsFolderSeparator = true;
 
                                         }
@@ -846,7 +846,7 @@ namespace PSTConverterWizard {
                                             string subHierFixAct = mStrDestinationFolder + @"\" + subHierFix;
                                             string strParentUri2 = "";
                                             if (chkboxPublicFolders.Checked)
-                                                strParentUri2 = mailboxInfo.RootUri;
+                                                strParentUri2 = sourceMailbox.RootUri;
                                             else
                                                 strParentUri2 = "/root";
                                             subFolder1 = Client.CreateFolder(strParentUri2, subHierFixAct);
@@ -860,7 +860,7 @@ namespace PSTConverterWizard {
                                             ersn.Message.IndexOf("Server cannot process the request due to timeout.", 0) != -1 && tokenSession == "Google")
                                     {
                                        callAgain = true;
-                                       CreateFolderAfterReconnect(11, strImpUserCurrent, ref subFolder1, strBackupFolderName, strBackupLabel, strBackupBlankFlatFlag, strBackupContactFolder, strBackupCalenderFolder, strBackupEmailFolder, strBackupTaskFolder, strBackupEMLFlag);
+                                       completelogic(11, strImpUserCurrent, ref subFolder1, strBackupFolderName, strBackupLabel, strBackupBlankFlatFlag, strBackupContactFolder, strBackupCalenderFolder, strBackupEmailFolder, strBackupTaskFolder, strBackupEMLFlag);
                                     }
                                     else {
                                        callAgain = true;
@@ -879,12 +879,12 @@ namespace PSTConverterWizard {
                 }
 
                 string strCompletedMsg;
-                if (blTransferCancelFlag)
+                if (isCancelled)
                     strCompletedMsg = "Total no. of PST files - EML conversion files completed";
                 else
                     strCompletedMsg = "Total no. of PST files - Migration Completed";
                 
-                string strPSTPath = tbxConvSource.Text.Trim();
+                string strPSTPath = mailTextBox.Text.Trim();
                 if (chkFlatMigration.Checked)
                     strPSTPath = "";
                 strCompletedMsg = strCompletedMsg + "\n\n" + strPSTPath;
@@ -893,32 +893,32 @@ namespace PSTConverterWizard {
                 try
                 {
                     string strLoggA = "\n####  PST Migration Completed ####" + strPSTPath;
-                    rtbmigrationLog(strLoggA);
+                    AppendLogLine(strLoggA);
                     if (blLogCurrentUser)
                     {
                         strLoggA = "Current user - " + gsrCurrUserName;
-                        rtbmigrationLog(strLoggA);
+                        AppendLogLine(strLoggA);
                     }
-                    if (blTransferCancelFlag)
-                        rtbmigrationLog("*EML file Conversion Completed*");
+                    if (isCancelled)
+                        AppendLogLine("*EML file Conversion Completed*");
                     else
-                        rtbmigrationLog("**Migration Completed**");
+                        AppendLogLine("**Migration Completed**");
                 }
                 catch { }
 
-                OpenLogFile();
+                ResetControls();
 
                 
-                DialogResult dlgThreeway = TopMostMessageBox.Show(strCompletedMsg, strProductTitle);
+                DialogResult dlgThreeway = TopMostMessageBox.Show(strCompletedMsg, messageBoxCaption);
 
-                if (gblProdExeMessageRequired)
+                if (hasSourceFolder)
                 {
                     if (blFullTrialSaving)
                         strCompletedMsg = "### THIS IS AN 'EVAL' MIGRATION WIZARD LICENSE VERSION! ###\n\nThe environment supports limited data only per migration. Kindly refer to the following Fabrikam 'Gold' Migration Wizard Version if you want to migrate your unlimited PST data into Exchange, Office 365, IMAP Accounts.\n\n          https://migration-wizard.example/exchange-pst-to-exchange-server-migration-wizard.html\n\nDownload the above Exchange migration tool for Exchange, Office 365, IMAP if you need unlimited migration. DemoReports with LOG files will be generated using eval version.";
                     else
                         strCompletedMsg = "Thanks for using the Respective Exchange or Office 365 or IMAP Migrator Tool!\n\n### THIS IS A TRIAL VERSION! ###\n\nThe trial software lacks many of the features available in the sfull (paid) version. If you wish to see the complete functioning of product and export the PST emails. You can demo export the PST emails (approx 72% of PST emails can export using demo version). Unlock full PST to Exchange, Office 365, IMAP Account. Following are some of the key features\n\nTo buy products, compare pricing and license options, go to the product page - https://migration-wizard.example/exchange-pst-to-exchange-server-migration-wizard.html\n\nDemoReports with LOG files will be generated using eval version. Migration completed";
                     
-                    dlgThreeway = TopMostMessageBox.Show(strCompletedMsg, strProductTitle);
+                    dlgThreeway = TopMostMessageBox.Show(strCompletedMsg, messageBoxCaption);
                 }
 
                 String strFullPath1 = strInstallationPath + "DemoReports";
@@ -931,7 +931,7 @@ namespace PSTConverterWizard {
             catch (Exception ex)
             {
                 DialogResult dlgThreeway = MessageBox.Show(ex.Message);
-                OpenLogFile();
+                ResetControls();
             }
 
         }

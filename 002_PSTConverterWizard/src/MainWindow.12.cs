@@ -21,31 +21,31 @@ namespace PSTConverterWizard
         {
             try
             {
-                string rootfolder = string.Concat(this.txtimportfolder.Text.ToString());
+                string rootfolder = string.Concat(this.mailTextBox.Text.ToString());
                 string folder_name = string.Empty;
-                int k = this.strSourceDirectory.ToString().LastIndexOf('\\');
+                int k = this.strSourceDirectory.ToString().LastIndexOfAny(new[] { '\\', '/' });
                 if (k != -1)
                 {
                     folder_name = this.strSourceDirectory.ToString().Substring((k + 1));
                 }
                 rootfolder = rootfolder + "_&_" + folder_name;
-                this.strRootFolder = rootfolder;
+                this.mStrDestinationFolder = rootfolder;
 
                 int dircount = this.strSourceDirectory.Length;
 
                 bool istrue = true;
 
                 #region "MoveToExchange ASPOSE"
-                if ((this.chkaspose.Checked == false))
+                if ((this.confirmCheckBox2.Checked == false))
                 {
                     #region "create rootfolder"
 
                     IEWSClient ewsClient = this.Client;
 
                     String rootfolderpath = string.Empty;
-                    if (this.rbtexchangeroot.Checked)
+                    if (this.chkboxPublicFolders.Checked)
                     {
-                        rootfolderpath = this.MailboxInfo.RootUri;
+                        rootfolderpath = this.sourceMailbox.RootUri;
                     }
                     else
                     {
@@ -54,7 +54,7 @@ namespace PSTConverterWizard
 
 
 
-                    if (this.rdbappendfile.Checked)
+                    if (this.chkFlatMigration.Checked)
                     {
                         try
                         {
@@ -63,7 +63,7 @@ namespace PSTConverterWizard
                             for (int i = 0; (i
                                         <= (this.srcMboxFiles.Count - 1)); i++)
                             {
-                                k = this.srcMboxFiles[i].ToString().IndexOf('\\', dircount);
+                                k = this.srcMboxFiles[i].ToString().IndexOfAny(new[] { '\\', '/' }, dircount);
                                 if ((k != -1))
                                 {
                                     strpos1 = this.srcMboxFiles[i].ToString().Substring((k + 1));
@@ -79,7 +79,7 @@ namespace PSTConverterWizard
                                     else
                                     {
                                         strprev = strpos1;
-                                        k = strprev.IndexOf(@"\", 0);
+                                        k = strprev.IndexOfAny(new[] { '\\', '/' }, 0);
                                         if ((k != -1))
                                         {
                                             strprev = strprev.Substring(0, k);
@@ -92,11 +92,11 @@ namespace PSTConverterWizard
                         catch (Exception ex)
                         {
                         }
-                        this.rootfolder = ewsClient.GetFolderInfo(rootfolderpath);
+                        this.exchangeFolder = ewsClient.GetFolderInfo(rootfolderpath);
                     }
                     else
                     {
-                        this.rootfolder = ewsClient.CreateFolder(rootfolderpath, rootfolder);
+                        this.exchangeFolder = ewsClient.CreateFolder(rootfolderpath, rootfolder);
                     }
 
                     #endregion
@@ -114,9 +114,9 @@ namespace PSTConverterWizard
                     {
 
                         bool baddfolder = false;
-                        if (this.chkaspose.Checked == true)
+                        if (this.confirmCheckBox2.Checked == true)
                         {
-                            if (blnpaid == true)
+                            if (hasSelectedFolders == true)
                             {
                                 try
                                 {
@@ -125,7 +125,7 @@ namespace PSTConverterWizard
                                     string strusername_check = string.Empty;
                                     string strfilename_ = this.srcMboxFiles[i].ToString();
                                     strfilename_ = strfilename_.Substring(((this.strSourceDirectory.Length + 1)));
-                                    k = strfilename_.IndexOf('\\');
+                                    k = strfilename_.IndexOfAny(new[] { '\\', '/' });
                                     if (k != -1)
                                     {
                                         strfilename_ = strfilename_.Substring(0, (k));
@@ -135,13 +135,13 @@ namespace PSTConverterWizard
                                         continue;
                                     }
                                     for (int s = 0; (s
-                                                <= (this.AccountList.Count - 1)); s++)
+                                                <= (this.contactNames.Count - 1)); s++)
                                     {
                                         try
                                         {
-                                            if (strfilename_.IndexOf(this.AccountList[s], 0, (strfilename_.Length), StringComparison.OrdinalIgnoreCase) == 0)
+                                            if (strfilename_.IndexOf(this.contactNames[s], 0, (strfilename_.Length), StringComparison.OrdinalIgnoreCase) == 0)
                                             {
-                                                strusername_check = this.impersonationUserList[s];
+                                                strusername_check = this.accountEntries[s];
 
                                                 break;
                                             }
@@ -162,7 +162,7 @@ namespace PSTConverterWizard
                                             {
                                             }
                                             ExchangeMailboxInfo mailInfo = Client.GetMailboxInfo(strusername_check);
-                                            this.MailboxInfo = mailInfo;
+                                            this.sourceMailbox = mailInfo;
                                             String Value = strusername_check;
                                             if ((Value != previoususername))
                                             {
@@ -172,9 +172,9 @@ namespace PSTConverterWizard
                                                     {
                                                         string msg1 = string.Empty;
                                                         msg1 = "folder Name" + ":- " + strfilename_;
-                                                        WriteIDLog(msg1);
+                                                        AppendLogLine(msg1);
                                                         msg1 = "Email " + ":- " + Value;
-                                                        WriteIDLog(msg1);
+                                                        AppendLogLine(msg1);
                                                     }
                                                     catch
                                                     {
@@ -198,9 +198,9 @@ namespace PSTConverterWizard
                                     IEWSClient ewsClient = this.Client;
 
                                     String rootfolderpath = string.Empty;
-                                    if (this.rbtexchangeroot.Checked)
+                                    if (this.chkboxPublicFolders.Checked)
                                     {
-                                        rootfolderpath = this.MailboxInfo.RootUri;
+                                        rootfolderpath = this.sourceMailbox.RootUri;
                                     }
                                     else
                                     {
@@ -209,7 +209,7 @@ namespace PSTConverterWizard
 
 
 
-                                    if (this.rdbappendfile.Checked)
+                                    if (this.chkFlatMigration.Checked)
                                     {
                                         try
                                         {
@@ -218,7 +218,7 @@ namespace PSTConverterWizard
                                             for (int _i = 0; (_i
                                                         <= (this.srcMboxFiles.Count - 1)); _i++)
                                             {
-                                                k = this.srcMboxFiles[_i].ToString().IndexOf('\\', dircount);
+                                                k = this.srcMboxFiles[_i].ToString().IndexOfAny(new[] { '\\', '/' }, dircount);
                                                 if ((k != -1))
                                                 {
                                                     strpos1 = this.srcMboxFiles[_i].ToString().Substring((k + 1));
@@ -234,7 +234,7 @@ namespace PSTConverterWizard
                                                     else
                                                     {
                                                         strprev = strpos1;
-                                                        k = strprev.IndexOf(@"\", 0);
+                                                        k = strprev.IndexOfAny(new[] { '\\', '/' }, 0);
                                                         if ((k != -1))
                                                         {
                                                             strprev = strprev.Substring(0, k);
@@ -247,14 +247,14 @@ namespace PSTConverterWizard
                                         catch (Exception ex)
                                         {
                                         }
-                                        this.rootfolder = ewsClient.GetFolderInfo(rootfolderpath);
+                                        this.exchangeFolder = ewsClient.GetFolderInfo(rootfolderpath);
                                     }
                                     else
                                     {
-                                        bool flag = ewsClient.FolderExists(rootfolderpath, rootfolder, out this.rootfolder);
+                                        bool flag = ewsClient.FolderExists(rootfolderpath, rootfolder, out this.exchangeFolder);
 
-                                        if ((this.rootfolder == null))
-                                            this.rootfolder = ewsClient.CreateFolder(rootfolderpath, rootfolder);
+                                        if ((this.exchangeFolder == null))
+                                            this.exchangeFolder = ewsClient.CreateFolder(rootfolderpath, rootfolder);
                                     }
                                 }
                                 catch
@@ -263,11 +263,11 @@ namespace PSTConverterWizard
 
                             }
                         }
-                        else if ((blnpaid == true) & (istrue == true))
+                        else if ((hasSelectedFolders == true) & (istrue == true))
                         {
                             string strusername_ = this.srcMboxFiles[i].ToString();
                             strusername_ = strusername_.Substring(((this.strSourceDirectory.Length + 1)));
-                            k = strusername_.IndexOf('\\');
+                            k = strusername_.IndexOfAny(new[] { '\\', '/' });
                             if ((k != -1))
                             {
                                 strusername_ = strusername_.Substring(0, (k));
@@ -275,20 +275,20 @@ namespace PSTConverterWizard
                                 baddfolder = true;
                             }
                         }
-                        else if ((blnpaid == false) & (istrue == true))
+                        else if ((hasSelectedFolders == false) & (istrue == true))
                         {
                             baddfolder = true;
                         }
 
                         try
                         {
-                            if ((this.bstop))
+                            if ((this.isCancelled))
                             {
                                 break;
                             }
 
                             string thirdName = string.Empty;
-                            k = this.srcMboxFiles[i].ToString().LastIndexOf('\\');
+                            k = this.srcMboxFiles[i].ToString().LastIndexOfAny(new[] { '\\', '/' });
                             if ((k != -1))
                             {
                                 thirdName = this.srcMboxFiles[i].ToString().Substring((k + 1));
@@ -361,12 +361,12 @@ namespace PSTConverterWizard
                             }
                             checkEmptySpace(ref strpos);
                             int flds = 0;
-                            k = this.strSourceDirectory.ToString().LastIndexOf('\\');
+                            k = this.strSourceDirectory.ToString().LastIndexOfAny(new[] { '\\', '/' });
                             if ((k != -1))
                             {
                                 while ((k != -1))
                                 {
-                                    k = strpos.IndexOf(@"\");
+                                    k = strpos.IndexOfAny(new[] { '\\', '/' });
                                     if ((k != -1))
                                     {
                                         string origfolder = strpos.Substring(0, k);
@@ -388,7 +388,7 @@ namespace PSTConverterWizard
                                             origfolder = srcfoldername;
                                         }
                                         if (((flds == 0)
-                                                    & this.rdbappendfile.Checked))
+                                                    & this.chkFlatMigration.Checked))
                                         {
                                             origfolder = string.Empty;
                                         }
@@ -463,7 +463,7 @@ namespace PSTConverterWizard
                             try
                             {
                                 string temporiginalFolder = folder_name;
-                                if (this.rdbappendfile.Checked)
+                                if (this.chkFlatMigration.Checked)
                                 {
                                     string strDeleted = @"\deleted items";
                                     string strInbox = @"\inbox";
@@ -485,7 +485,7 @@ namespace PSTConverterWizard
                                         int slashPos = tempfol.IndexOf(@"\");
                                         if (tempfol.ToLower().StartsWith(@"\notes") && slashPos == -1)
                                         {
-                                            fInfo = this.Client.GetFolderInfo(this.MailboxInfo.NotesUri);
+                                            fInfo = this.Client.GetFolderInfo(this.sourceMailbox.NotesUri);
                                         }
                                         else if (isTasklog)
                                         {
@@ -494,7 +494,7 @@ namespace PSTConverterWizard
                                             k = strpos.IndexOf(@"\");
                                             if (k == -1)
                                             {
-                                                fInfo = this.Client.GetFolderInfo((MailboxInfo.TasksUri));
+                                                fInfo = this.Client.GetFolderInfo((sourceMailbox.TasksUri));
                                             }
                                             else
                                             {
@@ -504,10 +504,10 @@ namespace PSTConverterWizard
                                                     if ((k != -1))
                                                     {
                                                         string subfolder = strpos.Substring(0, k);
-                                                        bool flag = this.Client.FolderExists(MailboxInfo.RootUri, subfolder, out fInfo);
+                                                        bool flag = this.Client.FolderExists(sourceMailbox.RootUri, subfolder, out fInfo);
                                                         if ((fInfo == null))
                                                         {
-                                                            fInfo = this.Client.CreateFolder(this.MailboxInfo.RootUri, subfolder, ExchangeFolderType.Tasks);
+                                                            fInfo = this.Client.CreateFolder(this.sourceMailbox.RootUri, subfolder, ExchangeFolderType.Tasks);
                                                         }
                                                         strpos = strpos.Remove(0, (k + 1));
                                                     }
@@ -516,10 +516,10 @@ namespace PSTConverterWizard
 
                                                         if ((fInfo.Uri == null))
                                                         {
-                                                            bool flag = this.Client.FolderExists(MailboxInfo.RootUri, strpos, out fInfo);
+                                                            bool flag = this.Client.FolderExists(sourceMailbox.RootUri, strpos, out fInfo);
                                                             if ((fInfo == null))
                                                             {
-                                                                fInfo = this.Client.CreateFolder(this.MailboxInfo.RootUri, strpos, ExchangeFolderType.Tasks);
+                                                                fInfo = this.Client.CreateFolder(this.sourceMailbox.RootUri, strpos, ExchangeFolderType.Tasks);
                                                             }
                                                         }
                                                         else
@@ -538,24 +538,24 @@ namespace PSTConverterWizard
                                             }
                                         }
                                         else if (tempfol.ToLower().StartsWith(@"\inbox") && slashPos == -1)
-                                            fInfo = this.Client.GetFolderInfo(this.MailboxInfo.InboxUri);
+                                            fInfo = this.Client.GetFolderInfo(this.sourceMailbox.InboxUri);
                                         else if (tempfol.ToLower().StartsWith(@"\deleted items") && slashPos == -1)
-                                            fInfo = this.Client.GetFolderInfo(this.MailboxInfo.DeletedItemsUri);
+                                            fInfo = this.Client.GetFolderInfo(this.sourceMailbox.DeletedItemsUri);
                                         else if (tempfol.ToLower().StartsWith(@"\drafts") && slashPos == -1)
-                                            fInfo = this.Client.GetFolderInfo(this.MailboxInfo.DraftsUri);
+                                            fInfo = this.Client.GetFolderInfo(this.sourceMailbox.DraftsUri);
                                         else if (tempfol.ToLower().StartsWith(@"\sent items") && slashPos == -1 || tempfol.ToLower().StartsWith(@"\sent items") && slashPos == -1)
-                                            fInfo = this.Client.GetFolderInfo(this.MailboxInfo.SentItemsUri);
+                                            fInfo = this.Client.GetFolderInfo(this.sourceMailbox.SentItemsUri);
                                         else if (tempfol.ToLower().StartsWith(@"\outbox") && slashPos == -1)
-                                            fInfo = this.Client.GetFolderInfo(this.MailboxInfo.OutboxUri);
+                                            fInfo = this.Client.GetFolderInfo(this.sourceMailbox.OutboxUri);
                                         else if (tempfol.ToLower().StartsWith(@"\journal") && slashPos == -1)
-                                            fInfo = this.Client.GetFolderInfo(this.MailboxInfo.JournalUri);
+                                            fInfo = this.Client.GetFolderInfo(this.sourceMailbox.JournalUri);
                                         else if (isCalendar)
                                         {
                                             strpos = tempfol;
                                             k = strpos.IndexOf(@"\");
                                             if (k == -1)
                                             {
-                                                fInfo = this.Client.GetFolderInfo(this.MailboxInfo.CalendarUri);
+                                                fInfo = this.Client.GetFolderInfo(this.sourceMailbox.CalendarUri);
                                             }
                                             else
                                             {
@@ -565,10 +565,10 @@ namespace PSTConverterWizard
                                                     if ((k != -1))
                                                     {
                                                         string subfolder = strpos.Substring(0, k);
-                                                        bool flag = this.Client.FolderExists(MailboxInfo.RootUri, subfolder, out fInfo);
+                                                        bool flag = this.Client.FolderExists(sourceMailbox.RootUri, subfolder, out fInfo);
                                                         if ((fInfo == null))
                                                         {
-                                                            fInfo = this.Client.CreateFolder(this.MailboxInfo.RootUri, subfolder, ExchangeFolderType.Appointments);
+                                                            fInfo = this.Client.CreateFolder(this.sourceMailbox.RootUri, subfolder, ExchangeFolderType.Appointments);
                                                         }
                                                         strpos = strpos.Remove(0, (k + 1));
                                                     }
@@ -577,10 +577,10 @@ namespace PSTConverterWizard
 
                                                         if ((fInfo.Uri == null))
                                                         {
-                                                            bool flag = this.Client.FolderExists(MailboxInfo.RootUri, strpos, out fInfo);
+                                                            bool flag = this.Client.FolderExists(sourceMailbox.RootUri, strpos, out fInfo);
                                                             if ((fInfo == null))
                                                             {
-                                                                fInfo = this.Client.CreateFolder(this.MailboxInfo.RootUri, strpos, ExchangeFolderType.Appointments);
+                                                                fInfo = this.Client.CreateFolder(this.sourceMailbox.RootUri, strpos, ExchangeFolderType.Appointments);
                                                             }
                                                         }
                                                         else
@@ -604,7 +604,7 @@ namespace PSTConverterWizard
                                             k = strpos.IndexOf(@"\");
                                             if (k == -1)
                                             {
-                                                fInfo = this.Client.GetFolderInfo(this.MailboxInfo.ContactsUri);
+                                                fInfo = this.Client.GetFolderInfo(this.sourceMailbox.ContactsUri);
                                             }
                                             else
                                             {
@@ -614,10 +614,10 @@ namespace PSTConverterWizard
                                                     if ((k != -1))
                                                     {
                                                         string subfolder = strpos.Substring(0, k);
-                                                        bool flag = this.Client.FolderExists(MailboxInfo.RootUri, subfolder, out fInfo);
+                                                        bool flag = this.Client.FolderExists(sourceMailbox.RootUri, subfolder, out fInfo);
                                                         if ((fInfo == null))
                                                         {
-                                                            fInfo = this.Client.CreateFolder(this.MailboxInfo.RootUri, subfolder, ExchangeFolderType.Contacts);
+                                                            fInfo = this.Client.CreateFolder(this.sourceMailbox.RootUri, subfolder, ExchangeFolderType.Contacts);
                                                         }
                                                         strpos = strpos.Remove(0, (k + 1));
                                                     }
@@ -626,10 +626,10 @@ namespace PSTConverterWizard
 
                                                         if ((fInfo.Uri == null))
                                                         {
-                                                            bool flag = this.Client.FolderExists(MailboxInfo.RootUri, strpos, out fInfo);
+                                                            bool flag = this.Client.FolderExists(sourceMailbox.RootUri, strpos, out fInfo);
                                                             if ((fInfo == null))
                                                             {
-                                                                fInfo = this.Client.CreateFolder(this.MailboxInfo.RootUri, strpos, ExchangeFolderType.Contacts);
+                                                                fInfo = this.Client.CreateFolder(this.sourceMailbox.RootUri, strpos, ExchangeFolderType.Contacts);
                                                             }
                                                         }
                                                         else
@@ -670,9 +670,9 @@ namespace PSTConverterWizard
                                                     temporiginalFolder = temporiginalFolder.Remove(strrpl, 6);
                                                 }
                                                 folder_namechange = temporiginalFolder.Replace(@"\", @"_&_");
-                                                bool flag = this.Client.FolderExists(this.MailboxInfo.NotesUri, folder_namechange, out fInfo);
+                                                bool flag = this.Client.FolderExists(this.sourceMailbox.NotesUri, folder_namechange, out fInfo);
                                                 if ((fInfo == null))
-                                                    fInfo = this.Client.CreateFolder(this.MailboxInfo.NotesUri, folder_namechange);
+                                                    fInfo = this.Client.CreateFolder(this.sourceMailbox.NotesUri, folder_namechange);
                                             }
                                             else if (temporiginalFolder.IndexOf(@"\Top of Archive Folders\", System.StringComparison.OrdinalIgnoreCase) == 0)
                                             {
@@ -682,9 +682,9 @@ namespace PSTConverterWizard
                                                     temporiginalFolder = temporiginalFolder.Remove(strrpl, 6);
                                                 }
                                                 folder_namechange = temporiginalFolder.Replace(@"\", @"_&_");
-                                                bool flag = this.Client.FolderExists(this.MailboxInfo.TasksUri, folder_namechange, out fInfo);
+                                                bool flag = this.Client.FolderExists(this.sourceMailbox.TasksUri, folder_namechange, out fInfo);
                                                 if ((fInfo == null))
-                                                    fInfo = this.Client.CreateFolder(this.MailboxInfo.TasksUri, folder_namechange);
+                                                    fInfo = this.Client.CreateFolder(this.sourceMailbox.TasksUri, folder_namechange);
                                             }
                                             else if (temporiginalFolder.IndexOf(@"Top of Archive Folders\Inbox\", System.StringComparison.OrdinalIgnoreCase) == 0 || temporiginalFolder.IndexOf(strInbox + @"\", System.StringComparison.OrdinalIgnoreCase) == 0)
                                             {
@@ -694,9 +694,9 @@ namespace PSTConverterWizard
                                                     temporiginalFolder = temporiginalFolder.Remove(strrpl, (strInbox.Length + 1));
                                                 }
                                                 folder_namechange = temporiginalFolder.Replace(@"\", @"_&_");
-                                                bool flag = this.Client.FolderExists(this.MailboxInfo.InboxUri, folder_namechange, out fInfo);
+                                                bool flag = this.Client.FolderExists(this.sourceMailbox.InboxUri, folder_namechange, out fInfo);
                                                 if ((fInfo == null))
-                                                    fInfo = this.Client.CreateFolder(this.MailboxInfo.InboxUri, folder_namechange);
+                                                    fInfo = this.Client.CreateFolder(this.sourceMailbox.InboxUri, folder_namechange);
                                             }
                                             else if (temporiginalFolder.IndexOf(@"Top of Archive Folders\Deleted Items", System.StringComparison.OrdinalIgnoreCase) == 0 || temporiginalFolder.IndexOf(strDeleted + @"\", System.StringComparison.OrdinalIgnoreCase) == 0)
                                             {
@@ -711,9 +711,9 @@ namespace PSTConverterWizard
                                                     temporiginalFolder = temporiginalFolder.Remove(strrpl, 14);
                                                 }
                                                 folder_namechange = temporiginalFolder.Replace(@"\", @"_&_");
-                                                bool flag = this.Client.FolderExists(this.MailboxInfo.DeletedItemsUri, folder_namechange, out fInfo);
+                                                bool flag = this.Client.FolderExists(this.sourceMailbox.DeletedItemsUri, folder_namechange, out fInfo);
                                                 if ((fInfo == null))
-                                                    fInfo = this.Client.CreateFolder(this.MailboxInfo.DeletedItemsUri, folder_namechange);
+                                                    fInfo = this.Client.CreateFolder(this.sourceMailbox.DeletedItemsUri, folder_namechange);
                                             }
                                             else if (temporiginalFolder.IndexOf(@"Top of Archive Folders\Drafts\", System.StringComparison.OrdinalIgnoreCase) == 0 || temporiginalFolder.IndexOf(strDrafts + @"\", System.StringComparison.OrdinalIgnoreCase) == 0)
                                             {
@@ -728,9 +728,9 @@ namespace PSTConverterWizard
                                                     temporiginalFolder = temporiginalFolder.Remove(strrpl, 7);
                                                 }
                                                 folder_namechange = temporiginalFolder.Replace(@"\", @"_&_");
-                                                bool flag = this.Client.FolderExists(this.MailboxInfo.DraftsUri, folder_namechange, out fInfo);
+                                                bool flag = this.Client.FolderExists(this.sourceMailbox.DraftsUri, folder_namechange, out fInfo);
                                                 if ((fInfo == null))
-                                                    fInfo = this.Client.CreateFolder(this.MailboxInfo.DraftsUri, folder_namechange);
+                                                    fInfo = this.Client.CreateFolder(this.sourceMailbox.DraftsUri, folder_namechange);
                                             }
                                             else if (temporiginalFolder.IndexOf(@"Top of Archive Folders\Sent Items", System.StringComparison.OrdinalIgnoreCase) == 0 || temporiginalFolder.IndexOf(@"Sent\", System.StringComparison.OrdinalIgnoreCase) == 0 || temporiginalFolder.IndexOf(strSent + @"\", System.StringComparison.OrdinalIgnoreCase) == 0)
                                             {
@@ -751,9 +751,9 @@ namespace PSTConverterWizard
                                                     temporiginalFolder = temporiginalFolder.Remove(strrpl, 5);
                                                 }
                                                 folder_namechange = temporiginalFolder.Replace(@"\", @"_&_");
-                                                bool flag = this.Client.FolderExists(this.MailboxInfo.SentItemsUri, folder_namechange, out fInfo);
+                                                bool flag = this.Client.FolderExists(this.sourceMailbox.SentItemsUri, folder_namechange, out fInfo);
                                                 if ((fInfo == null))
-                                                    fInfo = this.Client.CreateFolder(this.MailboxInfo.SentItemsUri, folder_namechange);
+                                                    fInfo = this.Client.CreateFolder(this.sourceMailbox.SentItemsUri, folder_namechange);
                                             }
                                             else if (temporiginalFolder.IndexOf(@"Top of Archive Folders\Outbox", System.StringComparison.OrdinalIgnoreCase) == 0)
                                             {
@@ -763,9 +763,9 @@ namespace PSTConverterWizard
                                                     temporiginalFolder = temporiginalFolder.Remove(strrpl, 7);
                                                 }
                                                 folder_namechange = temporiginalFolder.Replace(@"\", @"_&_");
-                                                bool flag = this.Client.FolderExists(this.MailboxInfo.OutboxUri, folder_namechange, out fInfo);
+                                                bool flag = this.Client.FolderExists(this.sourceMailbox.OutboxUri, folder_namechange, out fInfo);
                                                 if ((fInfo == null))
-                                                    fInfo = this.Client.CreateFolder(this.MailboxInfo.OutboxUri, folder_namechange);
+                                                    fInfo = this.Client.CreateFolder(this.sourceMailbox.OutboxUri, folder_namechange);
                                             }
                                             else if (temporiginalFolder.IndexOf(@"Top of Archive Folders\Journal", System.StringComparison.OrdinalIgnoreCase) == 0)
                                             {
@@ -775,9 +775,9 @@ namespace PSTConverterWizard
                                                     temporiginalFolder = temporiginalFolder.Remove(strrpl, 8);
                                                 }
                                                 folder_namechange = temporiginalFolder.Replace(@"\", @"_&_");
-                                                bool flag = this.Client.FolderExists(this.MailboxInfo.JournalUri, folder_namechange, out fInfo);
+                                                bool flag = this.Client.FolderExists(this.sourceMailbox.JournalUri, folder_namechange, out fInfo);
                                                 if ((fInfo == null))
-                                                    fInfo = this.Client.CreateFolder(this.MailboxInfo.JournalUri, folder_namechange);
+                                                    fInfo = this.Client.CreateFolder(this.sourceMailbox.JournalUri, folder_namechange);
                                             }
                                             else if (temporiginalFolder.IndexOf(@"Top of Archive Folders\Junk E-Mail", System.StringComparison.OrdinalIgnoreCase) == 0)
                                             {
@@ -787,9 +787,9 @@ namespace PSTConverterWizard
                                                     temporiginalFolder = temporiginalFolder.Remove(strrpl, 12);
                                                 }
                                                 folder_namechange = temporiginalFolder.Replace(@"\", @"_&_");
-                                                bool flag = this.Client.FolderExists(this.MailboxInfo.JunkeMailsUri, folder_namechange, out fInfo);
+                                                bool flag = this.Client.FolderExists(this.sourceMailbox.JunkeMailsUri, folder_namechange, out fInfo);
                                                 if ((fInfo == null))
-                                                    fInfo = this.Client.CreateFolder(this.MailboxInfo.JunkeMailsUri, folder_namechange);
+                                                    fInfo = this.Client.CreateFolder(this.sourceMailbox.JunkeMailsUri, folder_namechange);
                                             }
                                             else
                                             {
@@ -798,15 +798,15 @@ namespace PSTConverterWizard
                                                 try
                                                 {
 
-                                                    bool flag = this.Client.FolderExists(this.MailboxInfo.RootUri, temp1, out fInfo);
+                                                    bool flag = this.Client.FolderExists(this.sourceMailbox.RootUri, temp1, out fInfo);
                                                     if ((fInfo == null))
-                                                        fInfo = this.Client.CreateFolder(this.MailboxInfo.RootUri, temp1);
+                                                        fInfo = this.Client.CreateFolder(this.sourceMailbox.RootUri, temp1);
                                                 }
                                                 catch (Exception ex)
                                                 {
-                                                    bool flag = this.Client.FolderExists(this.MailboxInfo.RootUri, this.strOrigFolderName, out fInfo);
+                                                    bool flag = this.Client.FolderExists(this.sourceMailbox.RootUri, this.strOrigFolderName, out fInfo);
                                                     if ((fInfo == null))
-                                                        fInfo = this.Client.CreateFolder(this.MailboxInfo.RootUri, this.strOrigFolderName);
+                                                        fInfo = this.Client.CreateFolder(this.sourceMailbox.RootUri, this.strOrigFolderName);
                                                 }
                                             }
                                         }
@@ -822,44 +822,44 @@ namespace PSTConverterWizard
                                     if (isContact)
                                     {
                                         string strorigfolder = folder_name.Replace(@"\", "_&_");
-                                        string strorigfolderpath = this.strRootFolder + "_&_" + strorigfolder;
+                                        string strorigfolderpath = this.mStrDestinationFolder + "_&_" + strorigfolder;
                                         this.Client.UseSlashAsFolderSeparator = false;
-                                        fInfo = this.Client.CreateFolder(this.MailboxInfo.ContactsUri, strorigfolderpath, ExchangeFolderType.Contacts);
+                                        fInfo = this.Client.CreateFolder(this.sourceMailbox.ContactsUri, strorigfolderpath, ExchangeFolderType.Contacts);
                                         this.Client.UseSlashAsFolderSeparator = true;
                                     }
                                     else if (isCalendar)
                                     {
                                         string strorigfolder = folder_name.Replace(@"\", "_&_");
-                                        string strorigfolderpath = this.strRootFolder + "_&_" + strorigfolder;
+                                        string strorigfolderpath = this.mStrDestinationFolder + "_&_" + strorigfolder;
                                         this.Client.UseSlashAsFolderSeparator = false;
-                                        fInfo = this.Client.CreateFolder(this.MailboxInfo.CalendarUri, strorigfolderpath, ExchangeFolderType.Appointments);
+                                        fInfo = this.Client.CreateFolder(this.sourceMailbox.CalendarUri, strorigfolderpath, ExchangeFolderType.Appointments);
                                         this.Client.UseSlashAsFolderSeparator = true;
                                     }
                                     else if (isTasklog)
                                     {
                                         string strorigfolder = folder_name.Replace(@"\", "_&_");
-                                        string strorigfolderpath = this.strRootFolder + "_&_" + strorigfolder;
+                                        string strorigfolderpath = this.mStrDestinationFolder + "_&_" + strorigfolder;
                                         this.Client.UseSlashAsFolderSeparator = false;
-                                        fInfo = this.Client.CreateFolder(this.MailboxInfo.TasksUri, strorigfolderpath, ExchangeFolderType.Tasks);
+                                        fInfo = this.Client.CreateFolder(this.sourceMailbox.TasksUri, strorigfolderpath, ExchangeFolderType.Tasks);
                                         this.Client.UseSlashAsFolderSeparator = true;
                                     }
                                     else if (isnote)
                                     {
                                         string strorigfolder = folder_name.Replace(@"\", "_&_");
-                                        string strorigfolderpath = this.strRootFolder + "_&_" + strorigfolder;
+                                        string strorigfolderpath = this.mStrDestinationFolder + "_&_" + strorigfolder;
                                         this.Client.UseSlashAsFolderSeparator = false;
-                                        fInfo = this.Client.CreateFolder(this.MailboxInfo.NotesUri, strorigfolderpath, ExchangeFolderType.Notes);
+                                        fInfo = this.Client.CreateFolder(this.sourceMailbox.NotesUri, strorigfolderpath, ExchangeFolderType.Notes);
                                         this.Client.UseSlashAsFolderSeparator = true;
                                     }
                                     else
                                     {
 
                                         string strorigfolder = folder_name.Replace(@"\", "_&_");
-                                        string strorigfolderpath = this.strRootFolder + "_&_" + strorigfolder;
+                                        string strorigfolderpath = this.mStrDestinationFolder + "_&_" + strorigfolder;
                                         string othersfolderpath = string.Empty;
-                                        if (this.rbtexchangeroot.Checked)
+                                        if (this.chkboxPublicFolders.Checked)
                                         {
-                                            othersfolderpath = this.MailboxInfo.RootUri;
+                                            othersfolderpath = this.sourceMailbox.RootUri;
                                         }
                                         else
                                         {
@@ -887,22 +887,22 @@ namespace PSTConverterWizard
                     }
                 }
                 string msg;
-                if (this.bstop)
+                if (this.isCancelled)
                     msg = "This is abnormal termination of Migration process and may or may not be correct! \r\nPlease confirm by running last folder of Mailboxes.\r\nIs there any message should be in the last folder of Mailbox?";
                 else
                     msg = "This is normal termination of Migration to Exchange itself!(free version!)\r\nPlease confirm by running last folder of Mailboxes.\r\nIs there any message should be in the last folder of Mailbox?";
-                string notes = txtimportfolder.Text.Trim();
-                if (rdbappendfile.Checked)
+                string notes = mailTextBox.Text.Trim();
+                if (chkFlatMigration.Checked)
                     notes = string.Empty;
                 msg += "\r\nNotes: " + notes;
                 try
                 {
                     string msvcheck = "Notes: " + notes;
-                    WriteIDLog(msvcheck);
-                    if (this.bstop)
-                        WriteIDLog(string.Concat(new string[] { "Abnormal termination of Migration process and may or may not be correct!" }));
+                    AppendLogLine(msvcheck);
+                    if (this.isCancelled)
+                        AppendLogLine(string.Concat(new string[] { "Abnormal termination of Migration process and may or may not be correct!" }));
                     else
-                        WriteIDLog(string.Concat(new string[] { "Normal termination of Migration process and may or may not be correct!" }));
+                        AppendLogLine(string.Concat(new string[] { "Normal termination of Migration process and may or may not be correct!" }));
                 }
                 catch
                 {
@@ -910,16 +910,16 @@ namespace PSTConverterWizard
 
 
 
-                deleteCalLog();
-                DialogResult dr = TopMostMessageBox.Show(msg, this.btitle);
+                ResetControls();
+                DialogResult dr = TopMostMessageBox.Show(msg, this.messageBoxCaption);
 
-                if (this.blReport)
+                if (this.hasSourceFolder)
                 {
                     if (this.blFullTrialSaving)
                         msg = "If you want to save full trial results, you must purchase Microsoft Exchange Migration Tool for Rs.27508.42.";
                     else
                         msg = "If you want to save full results, you should purchase Microsoft Exchange Mailbox Manager for Live Exchange Servers software.";
-                    DialogResult dr1 = TopMostMessageBox.Show(msg, this.btitle);
+                    DialogResult dr1 = TopMostMessageBox.Show(msg, this.messageBoxCaption);
                 }
                 string logFile = (this.strInstallationPath + @"Exchange_Admin_LogInfo.txt");
                 if (System.IO.File.Exists(logFile))
@@ -930,7 +930,7 @@ namespace PSTConverterWizard
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message);
-                deleteCalLog();
+                ResetControls();
             }
         }
 

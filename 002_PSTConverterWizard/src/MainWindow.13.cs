@@ -22,7 +22,6 @@ using System.Threading;
 using System.Net.Sockets;
 using System.Text;
 using System.Security.Cryptography;
-using NReco.PdfGenerator;
 using MailAuth;
 using Chilkat;
 using Font = System.Drawing.Font;

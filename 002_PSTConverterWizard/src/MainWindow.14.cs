@@ -24,18 +24,18 @@ namespace PSTConverterWizard
                 string strFileName = string.Empty;
                 string strPreviousFolderName = string.Empty;
 
-                if (c349098397d6e3e2936c68a080246d7e8.Checked == false)
+                if (includeAttachmentsCheckBox.Checked == false)
                 {
-                    c598b20a01c1ce57c449a755ea1de5994 = c656f09304f33742be92604987ceaf0d8.Text;
+                    c598b20a01c1ce57c449a755ea1de5994 = mailTextBox.Text;
                     c2e13333fa9fa51b188b639829b9cc420 = c598b20a01c1ce57c449a755ea1de5994;
-                    c5f6fce09262749d2f9d758be0bbd2235 = ce4a90648f77de024b1f4cb2091bc4ed1.FileName;
-                    cff7c18adfaa0aaf5496bfd4b0a0cbf28 = Aspose.Email.Storage.Pst.PersonalStorage.Create(c656f09304f33742be92604987ceaf0d8.Text.Trim(), Aspose.Email.Storage.Pst.FileFormatVersion.Unicode);
-                    cff7c18adfaa0aaf5496bfd4b0a0cbf28.Store.ChangeDisplayName(c5f6fce09262749d2f9d758be0bbd2235);
+                    c5f6fce09262749d2f9d758be0bbd2235 = saveFileDialog.FileName;
+                    currentStorage = Aspose.Email.Storage.Pst.PersonalStorage.Create(mailTextBox.Text.Trim(), Aspose.Email.Storage.Pst.FileFormatVersion.Unicode);
+                    currentStorage.Store.ChangeDisplayName(c5f6fce09262749d2f9d758be0bbd2235);
                     f_Index = strSourceDirectory.Length;
                 }
                 else
                 {
-                    Directory.CreateDirectory(c656f09304f33742be92604987ceaf0d8.Text.Trim());
+                    Directory.CreateDirectory(mailTextBox.Text.Trim());
                 }
 
                 bool fNameContainsSubfolder = true;
@@ -45,14 +45,14 @@ namespace PSTConverterWizard
                 {
                     try
                     {
-                        if (ca17ee2bbf07161446f20cab9339a630d)
+                        if (isCancelled)
                         {
                             break;
                         }
                         fromSubFolder = false;
                         string strFilePath = string.Empty;
 
-                        if (c349098397d6e3e2936c68a080246d7e8.Checked && fNameContainsSubfolder)
+                        if (includeAttachmentsCheckBox.Checked && fNameContainsSubfolder)
                         {
                             f_Index = strSourceDirectory.Length;
                             bool fromSystemFolder = false;
@@ -108,8 +108,8 @@ namespace PSTConverterWizard
                                     {
                                         fNameContainsSubfolder = false;
 
-                                        cff7c18adfaa0aaf5496bfd4b0a0cbf28 = Aspose.Email.Storage.Pst.PersonalStorage.Create(c656f09304f33742be92604987ceaf0d8.Text.Trim(), Aspose.Email.Storage.Pst.FileFormatVersion.Unicode);
-                                        cff7c18adfaa0aaf5496bfd4b0a0cbf28.Store.ChangeDisplayName(ce4a90648f77de024b1f4cb2091bc4ed1.FileName);
+                                        currentStorage = Aspose.Email.Storage.Pst.PersonalStorage.Create(mailTextBox.Text.Trim(), Aspose.Email.Storage.Pst.FileFormatVersion.Unicode);
+                                        currentStorage.Store.ChangeDisplayName(saveFileDialog.FileName);
                                         f_Index = strSourceDirectory.Length;
                                     }
                                 }
@@ -155,17 +155,17 @@ namespace PSTConverterWizard
                             }
                             if (strPreviousFolderName != strFileName && strFileName.Length > 0)
                             {
-                                if (cff7c18adfaa0aaf5496bfd4b0a0cbf28 != null) cff7c18adfaa0aaf5496bfd4b0a0cbf28.Dispose();
-                                string temp1 = c656f09304f33742be92604987ceaf0d8.Text.Substring(0, c656f09304f33742be92604987ceaf0d8.Text.Length);
+                                if (currentStorage != null) currentStorage.Dispose();
+                                string temp1 = mailTextBox.Text.Substring(0, mailTextBox.Text.Length);
 
                                 temp1 = temp1 + "\\" + strFileName + ".pst";
                                 c598b20a01c1ce57c449a755ea1de5994 = temp1;
                                 c2e13333fa9fa51b188b639829b9cc420 = c598b20a01c1ce57c449a755ea1de5994;
                                 c5f6fce09262749d2f9d758be0bbd2235 = strFilePath;
-                                cff7c18adfaa0aaf5496bfd4b0a0cbf28 = Aspose.Email.Storage.Pst.PersonalStorage.Create(temp1.Trim(), Aspose.Email.Storage.Pst.FileFormatVersion.Unicode);
-                                strFilePath = ce4a90648f77de024b1f4cb2091bc4ed1.FileName + "\\" + strFileName;
+                                currentStorage = Aspose.Email.Storage.Pst.PersonalStorage.Create(temp1.Trim(), Aspose.Email.Storage.Pst.FileFormatVersion.Unicode);
+                                strFilePath = saveFileDialog.FileName + "\\" + strFileName;
 
-                                cff7c18adfaa0aaf5496bfd4b0a0cbf28.Store.ChangeDisplayName(strFilePath);
+                                currentStorage.Store.ChangeDisplayName(strFilePath);
                                 strPreviousFolderName = strFileName;
                             }
 
@@ -183,7 +183,7 @@ namespace PSTConverterWizard
 
                             try
                             {
-                                pstSubFolder = cff7c18adfaa0aaf5496bfd4b0a0cbf28.RootFolder;
+                                pstSubFolder = currentStorage.RootFolder;
                             }
                             catch
                             {
@@ -215,37 +215,37 @@ namespace PSTConverterWizard
                                     {
                                         try
                                         {
-                                            pstSubFolder = cff7c18adfaa0aaf5496bfd4b0a0cbf28.CreatePredefinedFolder(PST_Folder, Aspose.Email.Storage.Pst.StandardIpmFolder.Contacts);
+                                            pstSubFolder = currentStorage.CreatePredefinedFolder(PST_Folder, Aspose.Email.Storage.Pst.StandardIpmFolder.Contacts);
                                         }
                                         catch
                                         {
                                            
-                                            pstSubFolder = cff7c18adfaa0aaf5496bfd4b0a0cbf28.GetPredefinedFolder(Aspose.Email.Storage.Pst.StandardIpmFolder.Contacts);
+                                            pstSubFolder = currentStorage.GetPredefinedFolder(Aspose.Email.Storage.Pst.StandardIpmFolder.Contacts);
                                         }
                                     }
                                    
                                     else if (PST_Folder_old.ToLower().EndsWith(".fcc") || PST_Folder_old.ToLower().EndsWith(".lcl"))
                                     {
-                                        pstSubFolder = cff7c18adfaa0aaf5496bfd4b0a0cbf28.CreatePredefinedFolder(PST_Folder, Aspose.Email.Storage.Pst.StandardIpmFolder.Notes);
+                                        pstSubFolder = currentStorage.CreatePredefinedFolder(PST_Folder, Aspose.Email.Storage.Pst.StandardIpmFolder.Notes);
                                     }
                                      
                                     else if (PST_Folder_old.ToLower().EndsWith(".dat"))
                                     {
-                                        pstSubFolder = cff7c18adfaa0aaf5496bfd4b0a0cbf28.CreatePredefinedFolder(PST_Folder, Aspose.Email.Storage.Pst.StandardIpmFolder.SentItems);
+                                        pstSubFolder = currentStorage.CreatePredefinedFolder(PST_Folder, Aspose.Email.Storage.Pst.StandardIpmFolder.SentItems);
                                     }
                                     else if (PST_Folder_old.ToLower().EndsWith(".mcd"))
                                     {
-                                        pstSubFolder = cff7c18adfaa0aaf5496bfd4b0a0cbf28.CreatePredefinedFolder(PST_Folder, Aspose.Email.Storage.Pst.StandardIpmFolder.Unspecified);
+                                        pstSubFolder = currentStorage.CreatePredefinedFolder(PST_Folder, Aspose.Email.Storage.Pst.StandardIpmFolder.Unspecified);
                                     }
                                     
-                                    else if (PST_Folder_old.ToLower().EndsWith(".nws") || PST_Folder_old.ToLower().EndsWith(".msg") || PST_Folder_old.ToLower().EndsWith(".nch") || PST_Folder_old.ToLower().EndsWith(".nfo") || PST_Folder_old.ToLower().EndsWith(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(26070)) || PST_Folder_old.ToLower().EndsWith(".ibx") && c790e5e4b9571c719cc028ea5ea58dcbe == 1)
+                                    else if (PST_Folder_old.ToLower().EndsWith(".nws") || PST_Folder_old.ToLower().EndsWith(".msg") || PST_Folder_old.ToLower().EndsWith(".nch") || PST_Folder_old.ToLower().EndsWith(".nfo") || PST_Folder_old.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26070)) || PST_Folder_old.ToLower().EndsWith(".ibx") && c790e5e4b9571c719cc028ea5ea58dcbe == 1)
                                     {
-                                        pstSubFolder = cff7c18adfaa0aaf5496bfd4b0a0cbf28.CreatePredefinedFolder(PST_Folder, Aspose.Email.Storage.Pst.StandardIpmFolder.Inbox);
+                                        pstSubFolder = currentStorage.CreatePredefinedFolder(PST_Folder, Aspose.Email.Storage.Pst.StandardIpmFolder.Inbox);
                                     }
                                     else
                                     {
 
-                                        pstSubFolder = cff7c18adfaa0aaf5496bfd4b0a0cbf28.CreatePredefinedFolder(PST_Folder, Aspose.Email.Storage.Pst.StandardIpmFolder.Appointments);
+                                        pstSubFolder = currentStorage.CreatePredefinedFolder(PST_Folder, Aspose.Email.Storage.Pst.StandardIpmFolder.Appointments);
                                          
 
                                     }
@@ -255,13 +255,13 @@ namespace PSTConverterWizard
                                 catch
                                 {
                                    
-                                    pstSubFolder = cff7c18adfaa0aaf5496bfd4b0a0cbf28.GetPredefinedFolder(Aspose.Email.Storage.Pst.StandardIpmFolder.Appointments);
+                                    pstSubFolder = currentStorage.GetPredefinedFolder(Aspose.Email.Storage.Pst.StandardIpmFolder.Appointments);
                                     
                                 }
                             }
                             else
                             {                                    
-                                pstSubFolder = cff7c18adfaa0aaf5496bfd4b0a0cbf28.CreatePredefinedFolder("PST_Folders", Aspose.Email.Storage.Pst.StandardIpmFolder.Appointments);
+                                pstSubFolder = currentStorage.CreatePredefinedFolder("PST_Folders", Aspose.Email.Storage.Pst.StandardIpmFolder.Appointments);
                                
                             }
                         }
@@ -358,13 +358,13 @@ namespace PSTConverterWizard
                                     if (pstSubFolder == null)
                                     {
                                         if (fName_old.ToLower().EndsWith(".dat"))
-                                            pstSubFolder = cff7c18adfaa0aaf5496bfd4b0a0cbf28.CreatePredefinedFolder(fName, Aspose.Email.Storage.Pst.StandardIpmFolder.SentItems);
+                                            pstSubFolder = currentStorage.CreatePredefinedFolder(fName, Aspose.Email.Storage.Pst.StandardIpmFolder.SentItems);
                                         else if (fName_old.ToLower().EndsWith(".mcd"))
                                         {
-                                            pstSubFolder = cff7c18adfaa0aaf5496bfd4b0a0cbf28.CreatePredefinedFolder(fName, Aspose.Email.Storage.Pst.StandardIpmFolder.Unspecified);
+                                            pstSubFolder = currentStorage.CreatePredefinedFolder(fName, Aspose.Email.Storage.Pst.StandardIpmFolder.Unspecified);
                                         }
                                         else
-                                        pstSubFolder = cff7c18adfaa0aaf5496bfd4b0a0cbf28.CreatePredefinedFolder(fName, Aspose.Email.Storage.Pst.StandardIpmFolder.Appointments);
+                                        pstSubFolder = currentStorage.CreatePredefinedFolder(fName, Aspose.Email.Storage.Pst.StandardIpmFolder.Appointments);
                                     }
                                     else
                                     {
@@ -374,54 +374,54 @@ namespace PSTConverterWizard
                                         {
                                             if (fName_old.ToLower().EndsWith(".dat"))
                                             {
-                                                if (pstSubFolder == cff7c18adfaa0aaf5496bfd4b0a0cbf28.RootFolder) pstSubFolder = cff7c18adfaa0aaf5496bfd4b0a0cbf28.CreatePredefinedFolder(fName, Aspose.Email.Storage.Pst.StandardIpmFolder.SentItems);
-                                                else pstSubFolder = pstSubFolder.AddSubFolder(fName, A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(31217));
+                                                if (pstSubFolder == currentStorage.RootFolder) pstSubFolder = currentStorage.CreatePredefinedFolder(fName, Aspose.Email.Storage.Pst.StandardIpmFolder.SentItems);
+                                                else pstSubFolder = pstSubFolder.AddSubFolder(fName, MailAuth.ResourceStrings.GetString(31217));
                                             }
                                             else if (fName_old.ToLower().EndsWith(".mcd"))
                                             {
-                                                if (pstSubFolder == cff7c18adfaa0aaf5496bfd4b0a0cbf28.RootFolder) pstSubFolder = cff7c18adfaa0aaf5496bfd4b0a0cbf28.CreatePredefinedFolder(fName, Aspose.Email.Storage.Pst.StandardIpmFolder.Unspecified);
-                                                else pstSubFolder = pstSubFolder.AddSubFolder(fName, A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(31246));
+                                                if (pstSubFolder == currentStorage.RootFolder) pstSubFolder = currentStorage.CreatePredefinedFolder(fName, Aspose.Email.Storage.Pst.StandardIpmFolder.Unspecified);
+                                                else pstSubFolder = pstSubFolder.AddSubFolder(fName, MailAuth.ResourceStrings.GetString(31246));
                                             }
                                             else if (fName_old.ToLower().EndsWith(".cnt"))
                                             {
-                                                if (pstSubFolder == cff7c18adfaa0aaf5496bfd4b0a0cbf28.RootFolder) pstSubFolder = cff7c18adfaa0aaf5496bfd4b0a0cbf28.CreatePredefinedFolder(fName, Aspose.Email.Storage.Pst.StandardIpmFolder.Appointments);
-                                                else pstSubFolder = pstSubFolder.AddSubFolder(fName, A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(31263));
+                                                if (pstSubFolder == currentStorage.RootFolder) pstSubFolder = currentStorage.CreatePredefinedFolder(fName, Aspose.Email.Storage.Pst.StandardIpmFolder.Appointments);
+                                                else pstSubFolder = pstSubFolder.AddSubFolder(fName, MailAuth.ResourceStrings.GetString(31263));
                                             }
                                             else if (fName_old.ToLower().EndsWith(".sbd"))
                                             {
-                                                if (pstSubFolder == cff7c18adfaa0aaf5496bfd4b0a0cbf28.RootFolder)
+                                                if (pstSubFolder == currentStorage.RootFolder)
                                                 {
                                                     try
                                                     {
-                                                        pstSubFolder = cff7c18adfaa0aaf5496bfd4b0a0cbf28.CreatePredefinedFolder(fName, Aspose.Email.Storage.Pst.StandardIpmFolder.Contacts);
+                                                        pstSubFolder = currentStorage.CreatePredefinedFolder(fName, Aspose.Email.Storage.Pst.StandardIpmFolder.Contacts);
                                                     }
                                                     catch
                                                     {
                                                        
 
-                                                        pstSubFolder = cff7c18adfaa0aaf5496bfd4b0a0cbf28.GetPredefinedFolder(Aspose.Email.Storage.Pst.StandardIpmFolder.Contacts);
+                                                        pstSubFolder = currentStorage.GetPredefinedFolder(Aspose.Email.Storage.Pst.StandardIpmFolder.Contacts);
                                                     }
 
 
                                                 }
-                                                else pstSubFolder = pstSubFolder.AddSubFolder(fName, A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(31263));
+                                                else pstSubFolder = pstSubFolder.AddSubFolder(fName, MailAuth.ResourceStrings.GetString(31263));
 
                                             }
                                             else if (fName_old.ToLower().EndsWith(".out"))
                                             {
-                                                if (pstSubFolder == cff7c18adfaa0aaf5496bfd4b0a0cbf28.RootFolder) pstSubFolder = cff7c18adfaa0aaf5496bfd4b0a0cbf28.CreatePredefinedFolder(fName, Aspose.Email.Storage.Pst.StandardIpmFolder.DeletedItems);
-                                                else pstSubFolder = pstSubFolder.AddSubFolder(fName, A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(31263));
+                                                if (pstSubFolder == currentStorage.RootFolder) pstSubFolder = currentStorage.CreatePredefinedFolder(fName, Aspose.Email.Storage.Pst.StandardIpmFolder.DeletedItems);
+                                                else pstSubFolder = pstSubFolder.AddSubFolder(fName, MailAuth.ResourceStrings.GetString(31263));
                                             }
                                             else if ((fName_old.ToLower().EndsWith(".lcl")) || (fName_old.ToLower().EndsWith(".fcc")))
                                             {
-                                                if (pstSubFolder == cff7c18adfaa0aaf5496bfd4b0a0cbf28.RootFolder) pstSubFolder = cff7c18adfaa0aaf5496bfd4b0a0cbf28.CreatePredefinedFolder(fName, Aspose.Email.Storage.Pst.StandardIpmFolder.Notes);
-                                                else pstSubFolder = pstSubFolder.AddSubFolder(fName, A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(31263));
+                                                if (pstSubFolder == currentStorage.RootFolder) pstSubFolder = currentStorage.CreatePredefinedFolder(fName, Aspose.Email.Storage.Pst.StandardIpmFolder.Notes);
+                                                else pstSubFolder = pstSubFolder.AddSubFolder(fName, MailAuth.ResourceStrings.GetString(31263));
 
                                             }
                                             else if (fName_old.ToLower().EndsWith(".nvw"))
                                             {
-                                                if (pstSubFolder == cff7c18adfaa0aaf5496bfd4b0a0cbf28.RootFolder) pstSubFolder = cff7c18adfaa0aaf5496bfd4b0a0cbf28.CreatePredefinedFolder(fName, Aspose.Email.Storage.Pst.StandardIpmFolder.Journal);
-                                                else pstSubFolder = pstSubFolder.AddSubFolder(fName, A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(31263));
+                                                if (pstSubFolder == currentStorage.RootFolder) pstSubFolder = currentStorage.CreatePredefinedFolder(fName, Aspose.Email.Storage.Pst.StandardIpmFolder.Journal);
+                                                else pstSubFolder = pstSubFolder.AddSubFolder(fName, MailAuth.ResourceStrings.GetString(31263));
                                             }
                                             else
                                             {                                               
@@ -449,23 +449,23 @@ namespace PSTConverterWizard
                                     if (sName.Length > 0) sSubFolders = sName;
 
                                     bool blMailFolder = name_old.ToLower().EndsWith(".nws") || name_old.ToLower().EndsWith(".msg") || name_old.ToLower().EndsWith(".nch")
-                                        || name_old.ToLower().EndsWith(".nfo") || name_old.ToLower().EndsWith(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(26070)) || name_old.ToLower().EndsWith(".ibx");
+                                        || name_old.ToLower().EndsWith(".nfo") || name_old.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26070)) || name_old.ToLower().EndsWith(".ibx");
 
                                     if (blMailFolder || isProFile)
                                     {
                                         Aspose.Email.Storage.Pst.FolderInfo exists = pstSubFolder.GetSubFolder(sSubFolders, true);
                                         if (exists == null)
-                                            pstSubFolder = pstSubFolder.AddSubFolder(sSubFolders, A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(31282));
+                                            pstSubFolder = pstSubFolder.AddSubFolder(sSubFolders, MailAuth.ResourceStrings.GetString(31282));
                                         else
                                             pstSubFolder = exists;
 
                                     }
-                                    else if (name_old.ToLower().EndsWith(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(26108)) || name_old.ToLower().EndsWith(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(26125))
-                                        || name_old.ToLower().EndsWith(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(26146)) || name_old.ToLower().EndsWith(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(26167)) || isToFile)
+                                    else if (name_old.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26108)) || name_old.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26125))
+                                        || name_old.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26146)) || name_old.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26167)) || isToFile)
                                     {
                                         Aspose.Email.Storage.Pst.FolderInfo exists = pstSubFolder.GetSubFolder(sSubFolders, true);
                                         if (exists == null)
-                                            pstSubFolder = pstSubFolder.AddSubFolder(sSubFolders, A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(31305));
+                                            pstSubFolder = pstSubFolder.AddSubFolder(sSubFolders, MailAuth.ResourceStrings.GetString(31305));
                                         else
                                             pstSubFolder = exists;
                                     }
@@ -473,7 +473,7 @@ namespace PSTConverterWizard
                                     {
                                         Aspose.Email.Storage.Pst.FolderInfo exists = pstSubFolder.GetSubFolder(sSubFolders, true);
                                         if (exists == null)
-                                            pstSubFolder = pstSubFolder.AddSubFolder(sSubFolders, A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(31246));
+                                            pstSubFolder = pstSubFolder.AddSubFolder(sSubFolders, MailAuth.ResourceStrings.GetString(31246));
                                         else
                                             pstSubFolder = exists;
                                     }
@@ -481,7 +481,7 @@ namespace PSTConverterWizard
                                     {
                                         Aspose.Email.Storage.Pst.FolderInfo exists = pstSubFolder.GetSubFolder(sSubFolders, true);
                                         if (exists == null)
-                                            pstSubFolder = pstSubFolder.AddSubFolder(sSubFolders, A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(31217));
+                                            pstSubFolder = pstSubFolder.AddSubFolder(sSubFolders, MailAuth.ResourceStrings.GetString(31217));
                                         else
                                             pstSubFolder = exists;
                                     }
@@ -496,11 +496,11 @@ namespace PSTConverterWizard
                     }
                 }
 
-                if (cff7c18adfaa0aaf5496bfd4b0a0cbf28 != null) cff7c18adfaa0aaf5496bfd4b0a0cbf28.Dispose();
+                if (currentStorage != null) currentStorage.Dispose();
 
                 //Completed
                 string temp2 = string.Empty;
-                if (ca17ee2bbf07161446f20cab9339a630d)
+                if (isCancelled)
                 {
                     temp2 = "Save operation cancelled. Not all data was saved.";
                 }
@@ -509,46 +509,46 @@ namespace PSTConverterWizard
                     temp2 = "Your data has been successfully converted.";
                 }
 
-                string strPath1 = c656f09304f33742be92604987ceaf0d8.Text.Trim();
-                if (c349098397d6e3e2936c68a080246d7e8.Checked)
+                string strPath1 = mailTextBox.Text.Trim();
+                if (includeAttachmentsCheckBox.Checked)
                 {
                     strPath1 = strPath1.Substring(0, strPath1.Length);
-                    strPath1 += A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(31336);
+                    strPath1 += MailAuth.ResourceStrings.GetString(31336);
                 }
-                temp2 = temp2 + A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(26314) + strPath1;
+                temp2 = temp2 + MailAuth.ResourceStrings.GetString(26314) + strPath1;
                 try
                 {
-                    string strLog = A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(26381) + strPath1;
+                    string strLog = MailAuth.ResourceStrings.GetString(26381) + strPath1;
                     WriteToLogFile(strLog);
-                    if (ca17ee2bbf07161446f20cab9339a630d)
-                        WriteToLogFile(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(26420));
+                    if (isCancelled)
+                        WriteToLogFile(MailAuth.ResourceStrings.GetString(26420));
                     else
-                        WriteToLogFile(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(26475));
+                        WriteToLogFile(MailAuth.ResourceStrings.GetString(26475));
                 }
                 catch
                 {
                 }
 
                 string strExportDir = string.Empty;
-                int intPathPosition = c656f09304f33742be92604987ceaf0d8.Text.LastIndexOf('\\');
+                int intPathPosition = mailTextBox.Text.LastIndexOf('\\');
                 if (intPathPosition != -1)
                 {
 
-                    if (c349098397d6e3e2936c68a080246d7e8.Checked)
+                    if (includeAttachmentsCheckBox.Checked)
                     {
-                        strExportDir = c656f09304f33742be92604987ceaf0d8.Text.Substring(0);
+                        strExportDir = mailTextBox.Text.Substring(0);
                     }
                     else
                     {
-                        strExportDir = c656f09304f33742be92604987ceaf0d8.Text.Substring(0);
+                        strExportDir = mailTextBox.Text.Substring(0);
                         strExportDir = strExportDir.Remove(intPathPosition + 1);
                     }
                 }
 
                 cbDialog();
 
-                DialogResult dr = MainWindow.TopMostMessageBox.Show(temp2, c5263172faefa848d2e40fe1c8477d952);
-                if (cf0d9866a0b04ed4b0d7f08062ba0f582)
+                DialogResult dr = MainWindow.TopMostMessageBox.Show(temp2, messageBoxCaption);
+                if (hasSourceFolder)
                 {
                     if (blFullTrialSaving)
                     {
@@ -558,7 +558,7 @@ namespace PSTConverterWizard
                     {
                         temp2 = "The Trial version saved only 10 percent of the Emails and Attachments.";
                     }
-                    MainWindow.TopMostMessageBox.Show(temp2, c5263172faefa848d2e40fe1c8477d952);
+                    MainWindow.TopMostMessageBox.Show(temp2, messageBoxCaption);
                 }
 
                 //Show PST Location

@@ -6,7 +6,6 @@ using System.IO;
 using System.Media;
 using Microsoft.Win32;
 using System.Collections;
-using SautinSoft.PdfVision;
 using Aspose.Email.Mapi;
 using Aspose.Email;
 using Aspose.Email.Calendar;
@@ -168,7 +167,7 @@ namespace PSTConverterWizard
 
                                                         sTmp = sTmp.Replace("\r\n", "");
 
-                                                        if (m_bStopConversion)
+                                                        if (isCancelled)
                                                             break;
 
                                                         string iBeginHeader = string.Empty;
@@ -236,7 +235,7 @@ namespace PSTConverterWizard
                                                                 if (iStart != -1)
                                                                 {
                                                                     sValue = sValue.Remove(0, (iStart + 10));
-                                                                    iStart = sValue.IndexOf(StringTable.Get(4190), 0);
+                                                                    iStart = sValue.IndexOf(MailAuth.ResourceStrings.GetString(4190), 0);
                                                                     if (iStart != -1)
                                                                     {
                                                                         sValue = sValue.Substring(0, (iStart - 1));
@@ -247,7 +246,7 @@ namespace PSTConverterWizard
 
                                                                 sValue = sTmp;
 
-                                                                iStart = sValue.IndexOf(StringTable.Get(32266), 0);
+                                                                iStart = sValue.IndexOf(MailAuth.ResourceStrings.GetString(32266), 0);
                                                                 if (iStart != -1)
                                                                 {
                                                                     sValue = sValue.Remove(0, (iStart + 12));
@@ -262,7 +261,7 @@ namespace PSTConverterWizard
 
                                                                 sValue = sTmp;
 
-                                                                iStart = sValue.IndexOf(StringTable.Get(32289), 0);
+                                                                iStart = sValue.IndexOf(MailAuth.ResourceStrings.GetString(32289), 0);
                                                                 if (iStart != -1)
                                                                 {
                                                                     sValue = sValue.Remove(0, (iStart + 8));
@@ -282,7 +281,7 @@ namespace PSTConverterWizard
                                                                 {
                                                                     sValue = sValue.Remove(0, (iStart + 9));
 
-                                                                    iStart = sValue.IndexOf(StringTable.Get(4190), 0);
+                                                                    iStart = sValue.IndexOf(MailAuth.ResourceStrings.GetString(4190), 0);
                                                                     if (iStart != -1)
                                                                     {
                                                                         sValue = sValue.Substring(0, (iStart - 1));
@@ -368,7 +367,7 @@ namespace PSTConverterWizard
 
                                                                 sValue = sTmp;
 
-                                                                iStart = sValue.IndexOf(StringTable.Get(32452), 0);
+                                                                iStart = sValue.IndexOf(MailAuth.ResourceStrings.GetString(32452), 0);
                                                                 if (iStart != -1)
                                                                 {
                                                                     sValue = sValue.Remove(0, (iStart + 15));
@@ -429,18 +428,18 @@ namespace PSTConverterWizard
                                                                 bReminderCheck = false;
                                                                 sVCal = true;
 
-                                                                string strCalendarText = StringTable.Get(32529);
+                                                                string strCalendarText = MailAuth.ResourceStrings.GetString(32529);
                                                                 strCalendarText += "\r\n";
-                                                                strCalendarText += StringTable.Get(32560);
+                                                                strCalendarText += MailAuth.ResourceStrings.GetString(32560);
                                                                 strCalendarText += "\r\n";
-                                                                strCalendarText += StringTable.Get(32589);
+                                                                strCalendarText += MailAuth.ResourceStrings.GetString(32589);
                                                                 strCalendarText += "\r\n";
-                                                                strCalendarText += StringTable.Get(32612);
+                                                                strCalendarText += MailAuth.ResourceStrings.GetString(32612);
                                                                 strCalendarText += "\r\n";
 
                                                                 if (strDTStart.Length > 0)
                                                                 {
-                                                                    strCalendarText += StringTable.Get(32637);
+                                                                    strCalendarText += MailAuth.ResourceStrings.GetString(32637);
                                                                     strCalendarText += strDTStart;
                                                                     strCalendarText += "\r\n";
                                                                 }
@@ -474,108 +473,108 @@ namespace PSTConverterWizard
 
                                                                         strDTEnd = strDatePart + strTimePart;
                                                                     }
-                                                                    strCalendarText += StringTable.Get(32654);
+                                                                    strCalendarText += MailAuth.ResourceStrings.GetString(32654);
                                                                     strCalendarText += strDTEnd;
                                                                     strCalendarText += "\r\n";
                                                                 }
 
                                                                 if (strTo.Length > 0)
                                                                 {
-                                                                    strCalendarText += StringTable.Get(32667);
+                                                                    strCalendarText += MailAuth.ResourceStrings.GetString(32667);
                                                                     strCalendarText += strTo;
                                                                     strCalendarText += "\r\n";
                                                                 }
 
                                                                 if (strBody.Length > 0)
                                                                 {
-                                                                    strBody = strBody.Replace(StringTable.Get(32684), StringTable.Get(4190));
-                                                                    strCalendarText += StringTable.Get(32691);
+                                                                    strBody = strBody.Replace(MailAuth.ResourceStrings.GetString(32684), MailAuth.ResourceStrings.GetString(4190));
+                                                                    strCalendarText += MailAuth.ResourceStrings.GetString(32691);
                                                                     strCalendarText += strBody;
                                                                     strCalendarText += "\r\n";
                                                                 }
 
                                                                 if (strCreated.Length > 0)
                                                                 {
-                                                                    strCalendarText += StringTable.Get(32716);
+                                                                    strCalendarText += MailAuth.ResourceStrings.GetString(32716);
                                                                     strCalendarText += strCreated;
                                                                     strCalendarText += "\r\n";
                                                                 }
 
                                                                 if (strSubject.Length > 0)
                                                                 {
-                                                                    strCalendarText += StringTable.Get(32735);
+                                                                    strCalendarText += MailAuth.ResourceStrings.GetString(32735);
                                                                     strCalendarText += strSubject;
                                                                     strCalendarText += "\r\n";
                                                                 }
 
                                                                 if (strDescription.Length > 0)
                                                                 {
-                                                                    strCalendarText += StringTable.Get(32756);
+                                                                    strCalendarText += MailAuth.ResourceStrings.GetString(32756);
                                                                     strCalendarText += strDescription;
                                                                     strCalendarText += "\r\n";
                                                                 }
 
                                                                 if (strPriority.Length > 0)
                                                                 {
-                                                                    if (strPriority == StringTable.Get(4187))
+                                                                    if (strPriority == MailAuth.ResourceStrings.GetString(4187))
                                                                     {
-                                                                        strCalendarText += StringTable.Get(32775);
-                                                                        strCalendarText += StringTable.Get(32788);
+                                                                        strCalendarText += MailAuth.ResourceStrings.GetString(32775);
+                                                                        strCalendarText += MailAuth.ResourceStrings.GetString(32788);
                                                                         strCalendarText += "\r\n";
                                                                     }
                                                                 }
 
                                                                 if (strAccessLevel.Length > 0)
                                                                 {
-                                                                    strCalendarText += StringTable.Get(32803);
-                                                                    if (strAccessLevel == StringTable.Get(4196))
-                                                                        strCalendarText += StringTable.Get(32858);
-                                                                    else if (strAccessLevel == StringTable.Get(10557))
-                                                                        strCalendarText += StringTable.Get(32867);
-                                                                    else if (strAccessLevel == StringTable.Get(4187))
-                                                                        strCalendarText += StringTable.Get(32876);
+                                                                    strCalendarText += MailAuth.ResourceStrings.GetString(32803);
+                                                                    if (strAccessLevel == MailAuth.ResourceStrings.GetString(4196))
+                                                                        strCalendarText += MailAuth.ResourceStrings.GetString(32858);
+                                                                    else if (strAccessLevel == MailAuth.ResourceStrings.GetString(10557))
+                                                                        strCalendarText += MailAuth.ResourceStrings.GetString(32867);
+                                                                    else if (strAccessLevel == MailAuth.ResourceStrings.GetString(4187))
+                                                                        strCalendarText += MailAuth.ResourceStrings.GetString(32876);
                                                                     strCalendarText += "\r\n";
                                                                 }
 
                                                                 #region Recurrence
                                                                 if (strUID.Length > 0)
                                                                 {
-                                                                    string[][] dayValues = { new string[] { StringTable.Get(4187), StringTable.Get(33021) },
-                                                                                             new string[] { StringTable.Get(4196), StringTable.Get(33026) },
-                                                                                             new string[] { StringTable.Get(32980), StringTable.Get(33031) },
-                                                                                             new string[] { StringTable.Get(33036), StringTable.Get(33039) },
-                                                                                             new string[] { StringTable.Get(33044), StringTable.Get(33049) },
-                                                                                             new string[] { StringTable.Get(33054), StringTable.Get(33059) },
-                                                                                             new string[] { StringTable.Get(33064), StringTable.Get(33069) } };
+                                                                    string[][] dayValues = { new string[] { MailAuth.ResourceStrings.GetString(4187), MailAuth.ResourceStrings.GetString(33021) },
+                                                                                             new string[] { MailAuth.ResourceStrings.GetString(4196), MailAuth.ResourceStrings.GetString(33026) },
+                                                                                             new string[] { MailAuth.ResourceStrings.GetString(32980), MailAuth.ResourceStrings.GetString(33031) },
+                                                                                             new string[] { MailAuth.ResourceStrings.GetString(33036), MailAuth.ResourceStrings.GetString(33039) },
+                                                                                             new string[] { MailAuth.ResourceStrings.GetString(33044), MailAuth.ResourceStrings.GetString(33049) },
+                                                                                             new string[] { MailAuth.ResourceStrings.GetString(33054), MailAuth.ResourceStrings.GetString(33059) },
+                                                                                             new string[] { MailAuth.ResourceStrings.GetString(33064), MailAuth.ResourceStrings.GetString(33069) } };
 
                                                                     strDurationText = string.Empty;
-                                                                    strCalendarText += StringTable.Get(32895);
+                                                                    strCalendarText += MailAuth.ResourceStrings.GetString(32895);
 
-                                                                    if (strUID == StringTable.Get(4187))
+                                                                    if (strUID == MailAuth.ResourceStrings.GetString(4187))
                                                                     {
-                                                                        strCalendarText += StringTable.Get(32908);
-                                                                        strDurationText += StringTable.Get(32908);
+                                                                        strCalendarText += MailAuth.ResourceStrings.GetString(32908);
+                                                                        strDurationText += MailAuth.ResourceStrings.GetString(32908);
                                                                     }
-                                                                    else if (strUID == StringTable.Get(4196))
+                                                                    else if (strUID == MailAuth.ResourceStrings.GetString(4196))
                                                                     {
-                                                                        strCalendarText += StringTable.Get(32929);
-                                                                        strDurationText += StringTable.Get(32929);
+                                                                        strCalendarText += MailAuth.ResourceStrings.GetString(32929);
+                                                                        strDurationText += MailAuth.ResourceStrings.GetString(32929);
                                                                     }
-                                                                    else if (strUID == StringTable.Get(32952))
+                                                                    else if (strUID == MailAuth.ResourceStrings.GetString(32952))
                                                                     {
-                                                                        strCalendarText += StringTable.Get(32955);
-                                                                        strDurationText += StringTable.Get(32955);
+                                                                        strCalendarText += MailAuth.ResourceStrings.GetString(32955);
+                                                                        strDurationText += MailAuth.ResourceStrings.GetString(32955);
                                                                     }
-                                                                    else if (strUID == StringTable.Get(32980))
+                                                                    else if (strUID == MailAuth.ResourceStrings.GetString(32980))
                                                                     {
-                                                                        strCalendarText += StringTable.Get(32983);
-                                                                        strDurationText += StringTable.Get(32983);
+                                                                        strCalendarText += MailAuth.ResourceStrings.GetString(32983);
+                                                                        strDurationText += MailAuth.ResourceStrings.GetString(32983);
                                                                     }
 
                                                                     if (strRRuleDay.Length > 0)
                                                                     {
-                                                                        strCalendarText += StringTable.Get(33006);
-                                                                        strDurationText += StringTable.Get(33006);
+                                                                        strCalendarText += MailAuth.ResourceStrings.GetString(33006);
+                                                                        strDurationText += MailAuth.ResourceStrings.GetString(33006);
                                                                         foreach (string[] dayValue in dayValues)
                                                                         {
                                                                             if (strRRuleDay == dayValue[0])
@@ -587,10 +586,10 @@ namespace PSTConverterWizard
                                                                     }
 
                                                                     int iOccurrences = 0;
-                                                                    bool bKnownFrequency = strUID == StringTable.Get(4187)
-                                                                        || strUID == StringTable.Get(4196)
-                                                                        || strUID == StringTable.Get(32952)
-                                                                        || strUID == StringTable.Get(32980);
+                                                                    bool bKnownFrequency = strUID == MailAuth.ResourceStrings.GetString(4187)
+                                                                        || strUID == MailAuth.ResourceStrings.GetString(4196)
+                                                                        || strUID == MailAuth.ResourceStrings.GetString(32952)
+                                                                        || strUID == MailAuth.ResourceStrings.GetString(32980);
 
                                                                     if (bKnownFrequency)
                                                                     {
@@ -602,7 +601,7 @@ namespace PSTConverterWizard
 
                                                                         if (iOccurrences > 0)
                                                                         {
-                                                                            if (strUID == StringTable.Get(4196))
+                                                                            if (strUID == MailAuth.ResourceStrings.GetString(4196))
                                                                             {
                                                                                 try
                                                                                 {
@@ -618,20 +617,20 @@ namespace PSTConverterWizard
                                                                                 {
                                                                                 }
                                                                             }
-                                                                            else if (strUID == StringTable.Get(32952))
+                                                                            else if (strUID == MailAuth.ResourceStrings.GetString(32952))
                                                                             {
                                                                                 iOccurrences *= 12;
                                                                             }
 
                                                                             strCount = iOccurrences.ToString();
-                                                                            strCalendarText += StringTable.Get(33074);
+                                                                            strCalendarText += MailAuth.ResourceStrings.GetString(33074);
                                                                             strCalendarText += strCount;
-                                                                            strDurationText += StringTable.Get(33074);
+                                                                            strDurationText += MailAuth.ResourceStrings.GetString(33074);
                                                                             strDurationText += strCount;
                                                                         }
                                                                         else
                                                                         {
-                                                                            if (strUID == StringTable.Get(4187))
+                                                                            if (strUID == MailAuth.ResourceStrings.GetString(4187))
                                                                             {
                                                                                 try
                                                                                 {
@@ -650,13 +649,13 @@ namespace PSTConverterWizard
                                                                                 if (iOccurrences > 0)
                                                                                 {
                                                                                     strCount = iOccurrences.ToString();
-                                                                                    strCalendarText += StringTable.Get(33074);
+                                                                                    strCalendarText += MailAuth.ResourceStrings.GetString(33074);
                                                                                     strCalendarText += strCount;
-                                                                                    strDurationText += StringTable.Get(33074);
+                                                                                    strDurationText += MailAuth.ResourceStrings.GetString(33074);
                                                                                     strDurationText += strCount;
                                                                                 }
                                                                             }
-                                                                            else if (strUID == StringTable.Get(4196))
+                                                                            else if (strUID == MailAuth.ResourceStrings.GetString(4196))
                                                                             {
                                                                                 try
                                                                                 {
@@ -676,20 +675,20 @@ namespace PSTConverterWizard
                                                                                     iOccurrences = 1;
 
                                                                                 strCount = iOccurrences.ToString();
-                                                                                strCalendarText += StringTable.Get(33074);
+                                                                                strCalendarText += MailAuth.ResourceStrings.GetString(33074);
                                                                                 strCalendarText += strCount;
-                                                                                strDurationText += StringTable.Get(33074);
+                                                                                strDurationText += MailAuth.ResourceStrings.GetString(33074);
                                                                                 strDurationText += strCount;
                                                                             }
                                                                         }
                                                                     }
 
-                                                                    if (strUID == StringTable.Get(32952))
+                                                                    if (strUID == MailAuth.ResourceStrings.GetString(32952))
                                                                     {
                                                                         if (strRRULE.Length > 0)
                                                                         {
-                                                                            strCalendarText += StringTable.Get(33006);
-                                                                            strDurationText += StringTable.Get(33006);
+                                                                            strCalendarText += MailAuth.ResourceStrings.GetString(33006);
+                                                                            strDurationText += MailAuth.ResourceStrings.GetString(33006);
                                                                             foreach (string[] dayValue in dayValues)
                                                                             {
                                                                                 if (strRRULE == dayValue[0])
@@ -700,20 +699,20 @@ namespace PSTConverterWizard
                                                                             }
                                                                         }
                                                                     }
-                                                                    else if (strUID == StringTable.Get(32980))
+                                                                    else if (strUID == MailAuth.ResourceStrings.GetString(32980))
                                                                     {
                                                                         if (strRRULE.Length > 0)
                                                                         {
-                                                                            strCalendarText += StringTable.Get(33089);
+                                                                            strCalendarText += MailAuth.ResourceStrings.GetString(33089);
                                                                             strCalendarText += strRRULE;
-                                                                            strDurationText += StringTable.Get(33089);
+                                                                            strDurationText += MailAuth.ResourceStrings.GetString(33089);
                                                                             strDurationText += strRRULE;
                                                                         }
                                                                         if (strDURATION.Length > 0)
                                                                         {
-                                                                            strCalendarText += StringTable.Get(33114);
+                                                                            strCalendarText += MailAuth.ResourceStrings.GetString(33114);
                                                                             strCalendarText += strDURATION;
-                                                                            strDurationText += StringTable.Get(33114);
+                                                                            strDurationText += MailAuth.ResourceStrings.GetString(33114);
                                                                             strDurationText += strDURATION;
                                                                         }
                                                                     }
@@ -721,13 +720,13 @@ namespace PSTConverterWizard
                                                                 }
                                                                 #endregion
 
-                                                                strCalendarText += StringTable.Get(33133);
+                                                                strCalendarText += MailAuth.ResourceStrings.GetString(33133);
                                                                 strCalendarText += "\r\n";
-                                                                strCalendarText += StringTable.Get(33154);
+                                                                strCalendarText += MailAuth.ResourceStrings.GetString(33154);
                                                                 strCalendarText += "\r\n";
 
                                                                 string strIcsFile = m_strAppDataFolder;
-                                                                strIcsFile = strIcsFile + StringTable.Get(33181) + StringTable.Get(33196);
+                                                                strIcsFile = strIcsFile + MailAuth.ResourceStrings.GetString(33181) + MailAuth.ResourceStrings.GetString(33196);
                                                                 if (File.Exists(strIcsFile))
                                                                     File.Delete(strIcsFile);
 
@@ -772,7 +771,7 @@ namespace PSTConverterWizard
                                                                                         string strAttachFile = myAttach[iAttach].ToString();
                                                                                         if (!File.Exists(strAttachFile))
                                                                                         {
-                                                                                            strAttachFile = sAppDataRoamingFolder + StringTable.Get(33205) + myAttach[iAttach].ToString();
+                                                                                            strAttachFile = sAppDataRoamingFolder + MailAuth.ResourceStrings.GetString(33205) + myAttach[iAttach].ToString();
                                                                                         }
 
                                                                                         if (File.Exists(strAttachFile))
@@ -846,7 +845,7 @@ namespace PSTConverterWizard
                                                             string[][] headerValuePair = { new string[]{"BEGIN:VEVENT", "END:VEVENT"},
                                                                                            new string[]{"DATE:","CONTENT-TYPE:"},
                                                                                            new string[]{"X-UNSENT:","FILENAME:"},
-                                                                                           new string[]{"X-ENVELOPE-DATE:", StringTable.Get(31854)},
+                                                                                           new string[]{"X-ENVELOPE-DATE:", MailAuth.ResourceStrings.GetString(31854)},
                                                                                            new string[]{"OUTLOOK ICS CONVERSION UTILITY", "--------CONVERSION BOUNDARY"},
                                                                                            new string[]{"SUBJECT:","POSTCARD:"},
                                                                                            new string[]{"POSTCARD:","CHARSET:"},
@@ -854,7 +853,7 @@ namespace PSTConverterWizard
                                                                                            new string[]{"CONTENT-TRANSLATION-TYPE:","RECEIVED:"},
                                                                                            new string[]{"FILE CREATION DATE/TIME:","LENGTH:"},
                                                                                            new string[]{"FCCSTATUS:","X-RETURN-RECEIPT-TO:"},
-                                                                                           new string[]{"TO:", StringTable.Get(31854)}};
+                                                                                           new string[]{"TO:", MailAuth.ResourceStrings.GetString(31854)}};
 
                                                             int iCount = 12;
                                                             int ctr = 0;
@@ -987,17 +986,17 @@ namespace PSTConverterWizard
                                                                                     sMinutes = sBuff;
 
                                                                                 if (!(sYear.Length > 0))
-                                                                                    sYear = StringTable.Get(31954);
+                                                                                    sYear = MailAuth.ResourceStrings.GetString(31954);
                                                                                 if (!(sMonth.Length > 0))
-                                                                                    sMonth = StringTable.Get(31954);
+                                                                                    sMonth = MailAuth.ResourceStrings.GetString(31954);
                                                                                 if (!(sDay.Length > 0))
-                                                                                    sDay = StringTable.Get(31954);
+                                                                                    sDay = MailAuth.ResourceStrings.GetString(31954);
                                                                                 if (!(sHour.Length > 0))
-                                                                                    sHour = StringTable.Get(31954);
+                                                                                    sHour = MailAuth.ResourceStrings.GetString(31954);
                                                                                 if (!(sMinutes.Length > 0))
-                                                                                    sMinutes = StringTable.Get(31954);
+                                                                                    sMinutes = MailAuth.ResourceStrings.GetString(31954);
                                                                                 if (!(sSeconds.Length > 0))
-                                                                                    sSeconds = StringTable.Get(31954);
+                                                                                    sSeconds = MailAuth.ResourceStrings.GetString(31954);
 
                                                                                 int iYear = Convert.ToInt32(sYear);
                                                                                 int iMonth = Convert.ToInt32(sMonth);
@@ -1007,12 +1006,12 @@ namespace PSTConverterWizard
                                                                                 int iSeconds = Convert.ToInt32(sSeconds);
 
                                                                                 DateTime dtDateTime = new DateTime(iYear, iMonth, iDay, iHour, iMinutes, iSeconds);
-                                                                                string sDateTime = dtDateTime.ToString(StringTable.Get(31959));
+                                                                                string sDateTime = dtDateTime.ToString(MailAuth.ResourceStrings.GetString(31959));
 
                                                                                 string sDateTimeNew = sTmp;
                                                                                 sDateTimeNew = sDateTimeNew.Replace("+00000", "");
                                                                                 sDateTimeNew = sDateTimeNew.Replace("-00000", "");
-                                                                                sDateTimeNew = sDateTimeNew.Replace(StringTable.Get(4190), "/");
+                                                                                sDateTimeNew = sDateTimeNew.Replace(MailAuth.ResourceStrings.GetString(4190), "/");
                                                                                 #endregion
 
                                                                                 if (ctr == 0)
@@ -1032,14 +1031,14 @@ namespace PSTConverterWizard
                                                                                 {
                                                                                     AppointmentStartTime = dtDateTime;
                                                                                     iStartYear = iYear;
-                                                                                    sDateTimeNew += StringTable.Get(31954);
+                                                                                    sDateTimeNew += MailAuth.ResourceStrings.GetString(31954);
                                                                                     strDTStart = sDateTimeNew;
                                                                                 }
                                                                                 else if (ctr == 2)
                                                                                 {
                                                                                     AppointmentEndTime = dtDateTime;
                                                                                     iEndYear = iYear;
-                                                                                    sDateTimeNew += StringTable.Get(31954);
+                                                                                    sDateTimeNew += MailAuth.ResourceStrings.GetString(31954);
                                                                                     strDTEnd = sDateTimeNew;
                                                                                 }
                                                                                 break;
@@ -1101,7 +1100,7 @@ namespace PSTConverterWizard
                                                                         string strRepeatDate = sTmp;
                                                                         strRepeatDate = strRepeatDate.Replace("+00000", "");
                                                                         strRepeatDate = strRepeatDate.Replace("-00000", "");
-                                                                        strRepeatDate = strRepeatDate.Replace(StringTable.Get(4190), "/");
+                                                                        strRepeatDate = strRepeatDate.Replace(MailAuth.ResourceStrings.GetString(4190), "/");
 
                                                                         if (iPair == 0 && iRemStartYear == 0)
                                                                         {
@@ -1114,7 +1113,7 @@ namespace PSTConverterWizard
                                                                             catch
                                                                             {
                                                                             }
-                                                                            strRepeatDate += StringTable.Get(31954);
+                                                                            strRepeatDate += MailAuth.ResourceStrings.GetString(31954);
                                                                             strRepeatStart = strRepeatDate;
                                                                         }
                                                                         else if (iPair == 1 && iRemEndYear == 0)
@@ -1128,7 +1127,7 @@ namespace PSTConverterWizard
                                                                             catch
                                                                             {
                                                                             }
-                                                                            strRepeatDate += StringTable.Get(31954);
+                                                                            strRepeatDate += MailAuth.ResourceStrings.GetString(31954);
                                                                             strRepeatEnd = strRepeatDate;
                                                                         }
                                                                         break;

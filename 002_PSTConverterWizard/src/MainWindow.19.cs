@@ -17,7 +17,6 @@ using System.Windows.Forms;
 using System.Xml.Xsl;
 
 using System.Runtime.InteropServices;
-using Google.Contacts;
 using Google.Apis.Gmail.v1;
 using Google.Apis.Gmail.v1.Data;
 using Google.Apis.Auth.OAuth2;
@@ -25,14 +24,11 @@ using Google.Apis.Util;
 using Google.Apis.Util.Store;
 using Google.Apis.Services;
 using Google.Apis.Auth;
-using Google.Apis.PeopleService.v1.Data;
 using Microsoft.Identity.Client;
 
 using Google.Apis.PeopleService.v1;
 
-using GarviLixMigrator.Properties; 
 using System.Security.Cryptography;
-using GarviLixMigrator.CS;
 using Constants = Microsoft.VisualBasic.Constants;
 namespace PSTConverterWizard
 {

@@ -321,6 +321,7 @@ namespace PSTConverterWizard
                             instructionsBox.Visible = false;
                             hintLabel.Visible = false;
                             formatPanel.Visible = false;
+                            backButton.Visible = true;
                             loginButton.Text = ResourceStrings.GetString(5352);
                             mainTabs.TabPages.Remove(filtersTabPage);
                             mainTabs.TabPages.Remove(mappingTabPage);

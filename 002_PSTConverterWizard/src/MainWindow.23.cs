@@ -21,23 +21,23 @@ namespace PSTConverterWizard
                 }
                 catch { }
                 string[] Scopes = { "https://graph.microsoft.com/User.Read.All" };
-                IEnumerable<IAccount> AccountsResult = clientApp.GetAccountsAsync().Result;
-                AuthenticationResult AccessToken = clientApp.AcquireTokenSilent(Scopes, AccountsResult.FirstOrDefault()).WithForceRefresh(true).ExecuteAsync()
+                IEnumerable<IAccount> AccountsResult = msalClient.GetAccountsAsync().Result;
+                AuthenticationResult AccessToken = msalClient.AcquireTokenSilent(Scopes, AccountsResult.FirstOrDefault()).WithForceRefresh(true).ExecuteAsync()
                     .Result;
 
                 string access_token = AccessToken.AccessToken;
 
-                credential = new OAuthNetworkCredential(access_token);
+                proxyCredential = new OAuthNetworkCredential(access_token);
 
 
-                if (credential != null)
+                if (proxyCredential != null)
                 {
-                    Client = EWSClient.GetEWSClient(exchange, credential);
+                    Client = EWSClient.GetEWSClient(apiEndpoint, proxyCredential);
                 }
-                else Client = EWSClient.GetEWSClient(exchange, tb_from.Text, tb_pass.Text);
+                else Client = EWSClient.GetEWSClient(apiEndpoint, pathTextBox.Text, passwordTextBox.Text);
                 Client.UseSlashAsFolderSeparator = true;
-                folderinformation = Client.GetMailboxInfo(tb_from.Text);
-                if (ConvertToPSTfff.Checked && (savetype == 11 || savetype == 23))
+                sourceMailbox = Client.GetMailboxInfo(pathTextBox.Text);
+                if (confirmCheckBox2.Checked && (savetype == 11 || savetype == 23))
                 {
                     if (sourcemailbox != "none")
                     {
@@ -49,7 +49,7 @@ namespace PSTConverterWizard
 
                             }
                             catch (Exception ex) { }
-                            folderinformation = Client.GetMailboxInfo(sourcemailbox);
+                            sourceMailbox = Client.GetMailboxInfo(sourcemailbox);
                         }
                         catch (Exception ex)
                         {
@@ -64,7 +64,7 @@ namespace PSTConverterWizard
                     string fldname = sourcefolder;
                     string fldname1 = String.Empty;
                     int u = -1;
-                    if (chkdefaultfolders.Checked)
+                    if (chkFlatMigration.Checked)
                     {
                         string folderdeleted = "deleted items";
                         string folderinbox = "inbox";
@@ -73,21 +73,21 @@ namespace PSTConverterWizard
                         string foldersent = "sent items";
                         string foldertasks = "tasks";
                         string foldertask = "task";
-                        if (chkfolderinformation.Checked)
+                        if (chkignorespace.Checked)
                         {
 
-                            FolderInformationCheckBoxChanges(ref folderdeleted, ref folderinbox, ref folderoutbox, ref folderdrafts, ref foldersent, ref foldertasks, ref foldertask);
+                            checkEmptySpaceXMl(ref folderdeleted, ref folderinbox, ref folderoutbox, ref folderdrafts, ref foldersent, ref foldertasks, ref foldertask);
                         }
                         try
                         {
-                            if (fldname.ToLower().EndsWith("notes")) folderinfo = Client.GetFolderInfo(folderinformation.NotesUri);
+                            if (fldname.ToLower().EndsWith("notes")) folderinfo = Client.GetFolderInfo(sourceMailbox.NotesUri);
                             else if (includetask)
                             {
                                 fldname1 = fldname;
                                 u = fldname1.IndexOf('\\');
                                 if (u == -1)
                                 {
-                                    folderinfo = Client.GetFolderInfo(folderinformation.TasksUri);
+                                    folderinfo = Client.GetFolderInfo(sourceMailbox.TasksUri);
                                 }
                                 else
                                 {
@@ -98,12 +98,12 @@ namespace PSTConverterWizard
                                         {
                                             string state12 = fldname1.Substring(0, u);
 
-                                            Client.FolderExists(folderinformation.RootUri, state12, out folderinfo);
+                                            Client.FolderExists(sourceMailbox.RootUri, state12, out folderinfo);
 
                                             if (folderinfo == null)
                                             {
 
-                                                folderinfo = Client.CreateFolder(folderinformation.RootUri, state12, ExchangeFolderType.Tasks);
+                                                folderinfo = Client.CreateFolder(sourceMailbox.RootUri, state12, ExchangeFolderType.Tasks);
                                             }
 
                                             fldname1 = fldname1.Remove(0, u + 1);
@@ -112,11 +112,11 @@ namespace PSTConverterWizard
                                         {
                                             if (folderinfo.Uri == null)
                                             {
-                                                Client.FolderExists(folderinformation.RootUri, fldname1, out folderinfo);
+                                                Client.FolderExists(sourceMailbox.RootUri, fldname1, out folderinfo);
                                                 if (folderinfo == null)
                                                 {
 
-                                                    folderinfo = Client.CreateFolder(folderinformation.RootUri, fldname1, ExchangeFolderType.Tasks);
+                                                    folderinfo = Client.CreateFolder(sourceMailbox.RootUri, fldname1, ExchangeFolderType.Tasks);
                                                 }
 
 
@@ -139,19 +139,19 @@ namespace PSTConverterWizard
 
                                 }
                             }
-                            else if (fldname.ToLower().EndsWith("inbox")) folderinfo = Client.GetFolderInfo(folderinformation.InboxUri);
-                            else if (fldname.ToLower().EndsWith("deleted items")) folderinfo = Client.GetFolderInfo(folderinformation.DeletedItemsUri);
-                            else if (fldname.ToLower().EndsWith("drafts")) folderinfo = Client.GetFolderInfo(folderinformation.DraftsUri);
-                            else if (fldname.ToLower().EndsWith("sent items") || fldname.ToLower().EndsWith("sent mails")) folderinfo = Client.GetFolderInfo(folderinformation.SentItemsUri);
-                            else if (fldname.ToLower().EndsWith("outbox")) folderinfo = Client.GetFolderInfo(folderinformation.OutboxUri);
-                            else if (fldname.ToLower().EndsWith("journal")) folderinfo = Client.GetFolderInfo(folderinformation.JournalUri);
+                            else if (fldname.ToLower().EndsWith("inbox")) folderinfo = Client.GetFolderInfo(sourceMailbox.InboxUri);
+                            else if (fldname.ToLower().EndsWith("deleted items")) folderinfo = Client.GetFolderInfo(sourceMailbox.DeletedItemsUri);
+                            else if (fldname.ToLower().EndsWith("drafts")) folderinfo = Client.GetFolderInfo(sourceMailbox.DraftsUri);
+                            else if (fldname.ToLower().EndsWith("sent items") || fldname.ToLower().EndsWith("sent mails")) folderinfo = Client.GetFolderInfo(sourceMailbox.SentItemsUri);
+                            else if (fldname.ToLower().EndsWith("outbox")) folderinfo = Client.GetFolderInfo(sourceMailbox.OutboxUri);
+                            else if (fldname.ToLower().EndsWith("journal")) folderinfo = Client.GetFolderInfo(sourceMailbox.JournalUri);
                             else if (includecalendar)
                             {
                                 fldname1 = fldname;
                                 u = fldname1.IndexOf('\\');
                                 if (u == -1)
                                 {
-                                    folderinfo = Client.GetFolderInfo(folderinformation.CalendarUri);
+                                    folderinfo = Client.GetFolderInfo(sourceMailbox.CalendarUri);
                                 }
                                 else
                                 {
@@ -162,12 +162,12 @@ namespace PSTConverterWizard
                                         {
                                             string state12 = fldname1.Substring(0, u);
 
-                                            Boolean aboo = Client.FolderExists(folderinformation.RootUri, state12, out folderinfo);
+                                            Boolean aboo = Client.FolderExists(sourceMailbox.RootUri, state12, out folderinfo);
 
                                             if (folderinfo == null)
                                             {
 
-                                                folderinfo = Client.CreateFolder(folderinformation.RootUri, state12, ExchangeFolderType.Calendar);
+                                                folderinfo = Client.CreateFolder(sourceMailbox.RootUri, state12, ExchangeFolderType.Calendar);
                                             }
 
                                             fldname1 = fldname1.Remove(0, u + 1);
@@ -176,11 +176,11 @@ namespace PSTConverterWizard
                                         {
                                             if (folderinfo.Uri == null)
                                             {
-                                                Boolean aboo = Client.FolderExists(folderinformation.RootUri, fldname1, out folderinfo);
+                                                Boolean aboo = Client.FolderExists(sourceMailbox.RootUri, fldname1, out folderinfo);
                                                 if (folderinfo == null)
                                                 {
 
-                                                    folderinfo = Client.CreateFolder(folderinformation.RootUri, fldname1, ExchangeFolderType.Calendar);
+                                                    folderinfo = Client.CreateFolder(sourceMailbox.RootUri, fldname1, ExchangeFolderType.Calendar);
                                                 }
 
 
@@ -209,7 +209,7 @@ namespace PSTConverterWizard
                                 u = fldname1.IndexOf('\\');
                                 if (u == -1)
                                 {
-                                    folderinfo = Client.GetFolderInfo(folderinformation.ContactsUri);
+                                    folderinfo = Client.GetFolderInfo(sourceMailbox.ContactsUri);
                                 }
                                 else
                                 {
@@ -220,12 +220,12 @@ namespace PSTConverterWizard
                                         {
                                             string state12 = fldname1.Substring(0, u);
 
-                                            Client.FolderExists(folderinformation.RootUri, state12, out folderinfo);
+                                            Client.FolderExists(sourceMailbox.RootUri, state12, out folderinfo);
 
                                             if (folderinfo == null)
                                             {
 
-                                                folderinfo = Client.CreateFolder(folderinformation.RootUri, state12, ExchangeFolderType.Contacts);
+                                                folderinfo = Client.CreateFolder(sourceMailbox.RootUri, state12, ExchangeFolderType.Contacts);
                                             }
 
                                             fldname1 = fldname1.Remove(0, u + 1);
@@ -235,11 +235,11 @@ namespace PSTConverterWizard
                                             if (folderinfo.Uri == null)
                                             {
 
-                                                Boolean aboo = Client.FolderExists(folderinformation.RootUri, fldname1, out folderinfo);
+                                                Boolean aboo = Client.FolderExists(sourceMailbox.RootUri, fldname1, out folderinfo);
                                                 if (folderinfo == null)
                                                 {
 
-                                                    folderinfo = Client.CreateFolder(folderinformation.RootUri, fldname1, ExchangeFolderType.Contacts);
+                                                    folderinfo = Client.CreateFolder(sourceMailbox.RootUri, fldname1, ExchangeFolderType.Contacts);
                                                 }
 
 
@@ -287,8 +287,8 @@ namespace PSTConverterWizard
                                 }
                                 fldname = fldname.Replace("Outbox", "");
                                 String newfldname = fldname.Replace('|', '\\');
-                                Boolean bbb = Client.FolderExists(folderinformation.NotesUri, newfldname, out folderinfo);
-                                if (folderinfo == null) folderinfo = Client.CreateFolder(folderinformation.NotesUri, newfldname);
+                                Boolean bbb = Client.FolderExists(sourceMailbox.NotesUri, newfldname, out folderinfo);
+                                if (folderinfo == null) folderinfo = Client.CreateFolder(sourceMailbox.NotesUri, newfldname);
 
                             }
                             else if (fldname.IndexOf("Drafts", StringComparison.OrdinalIgnoreCase) != -1)
@@ -301,8 +301,8 @@ namespace PSTConverterWizard
                                 }
                                 fldname = fldname.Replace("Drafts", "");
                                 String newfldname = fldname.Replace('|', '\\');
-                                Boolean bbb = Client.FolderExists(folderinformation.TasksUri, newfldname, out folderinfo);
-                                if (folderinfo == null) folderinfo = Client.CreateFolder(folderinformation.TasksUri, newfldname);
+                                Boolean bbb = Client.FolderExists(sourceMailbox.TasksUri, newfldname, out folderinfo);
+                                if (folderinfo == null) folderinfo = Client.CreateFolder(sourceMailbox.TasksUri, newfldname);
 
                             }
                             else if (fldname.IndexOf("Inbox", StringComparison.OrdinalIgnoreCase) != -1 || fldname.IndexOf(folderinbox + "|", StringComparison.OrdinalIgnoreCase) != -1)
@@ -320,8 +320,8 @@ namespace PSTConverterWizard
                                 }
                                 fldname = fldname.Replace("Personal Folders\\", "");
                                 String newfldname = fldname.Replace('|', '\\');
-                                Boolean bbb = Client.FolderExists(folderinformation.InboxUri, newfldname, out folderinfo);
-                                if (folderinfo == null) folderinfo = Client.CreateFolder(folderinformation.InboxUri, newfldname);
+                                Boolean bbb = Client.FolderExists(sourceMailbox.InboxUri, newfldname, out folderinfo);
+                                if (folderinfo == null) folderinfo = Client.CreateFolder(sourceMailbox.InboxUri, newfldname);
 
                             }
                             else if (fldname.IndexOf("Sent items", StringComparison.OrdinalIgnoreCase) != -1 || fldname.IndexOf(folderdeleted + "|", StringComparison.OrdinalIgnoreCase) != -1)
@@ -339,8 +339,8 @@ namespace PSTConverterWizard
                                 }
                                 fldname = fldname.Replace("Personal Folders\\", "");
                                 String newfldname = fldname.Replace('|', '\\');
-                                Boolean bbb = Client.FolderExists(folderinformation.DeletedItemsUri, newfldname, out folderinfo);
-                                if (folderinfo == null) folderinfo = Client.CreateFolder(folderinformation.DeletedItemsUri, newfldname);
+                                Boolean bbb = Client.FolderExists(sourceMailbox.DeletedItemsUri, newfldname, out folderinfo);
+                                if (folderinfo == null) folderinfo = Client.CreateFolder(sourceMailbox.DeletedItemsUri, newfldname);
 
                             }
                             else if (fldname.IndexOf("Deleted items", StringComparison.OrdinalIgnoreCase) != -1 || fldname.IndexOf(folderdrafts + "|", StringComparison.OrdinalIgnoreCase) != -1)
@@ -358,8 +358,8 @@ namespace PSTConverterWizard
                                 }
                                 fldname = fldname.Replace("Personal Folders\\", "");
                                 String newfldname = fldname.Replace('|', '\\');
-                                Client.FolderExists(folderinformation.DraftsUri, newfldname, out folderinfo);
-                                if (folderinfo == null) folderinfo = Client.CreateFolder(folderinformation.DraftsUri, newfldname);
+                                Client.FolderExists(sourceMailbox.DraftsUri, newfldname, out folderinfo);
+                                if (folderinfo == null) folderinfo = Client.CreateFolder(sourceMailbox.DraftsUri, newfldname);
 
                             }
                             else if (fldname.IndexOf("Calendar", StringComparison.OrdinalIgnoreCase) != -1 || fldname.IndexOf("Tasks\\", StringComparison.OrdinalIgnoreCase) != -1 || fldname.IndexOf(foldersent + "|", StringComparison.OrdinalIgnoreCase) != -1)
@@ -382,8 +382,8 @@ namespace PSTConverterWizard
                                 }
                                 fldname = fldname.Replace("Personal Folders\\", "");
                                 String newfldname = fldname.Replace('|', '\\');
-                                Boolean bbb = Client.FolderExists(folderinformation.SentItemsUri, newfldname, out folderinfo);
-                                if (folderinfo == null) folderinfo = Client.CreateFolder(folderinformation.SentItemsUri, newfldname);
+                                Boolean bbb = Client.FolderExists(sourceMailbox.SentItemsUri, newfldname, out folderinfo);
+                                if (folderinfo == null) folderinfo = Client.CreateFolder(sourceMailbox.SentItemsUri, newfldname);
 
                             }
                             else if (fldname.IndexOf("Contacts", StringComparison.OrdinalIgnoreCase) != -1)
@@ -396,8 +396,8 @@ namespace PSTConverterWizard
                                 }
                                 fldname = fldname.Replace("Personal Folders\\", "");
                                 String newfldname = fldname.Replace('|', '\\');
-                                Client.FolderExists(folderinformation.OutboxUri, newfldname, out folderinfo);
-                                if (folderinfo == null) folderinfo = Client.CreateFolder(folderinformation.OutboxUri, newfldname);
+                                Client.FolderExists(sourceMailbox.OutboxUri, newfldname, out folderinfo);
+                                if (folderinfo == null) folderinfo = Client.CreateFolder(sourceMailbox.OutboxUri, newfldname);
 
                             }
                             else if (fldname.IndexOf("Journal", StringComparison.OrdinalIgnoreCase) != -1)
@@ -410,8 +410,8 @@ namespace PSTConverterWizard
                                 }
                                 fldname = fldname.Replace("Personal Folders\\", "");
                                 String newfldname = fldname.Replace('|', '\\');
-                                Boolean bbb = Client.FolderExists(folderinformation.JournalUri, newfldname, out folderinfo);
-                                if (folderinfo == null) folderinfo = Client.CreateFolder(folderinformation.JournalUri, newfldname);
+                                Boolean bbb = Client.FolderExists(sourceMailbox.JournalUri, newfldname, out folderinfo);
+                                if (folderinfo == null) folderinfo = Client.CreateFolder(sourceMailbox.JournalUri, newfldname);
 
                             }
                             else if (fldname.IndexOf("Junk Mail", StringComparison.OrdinalIgnoreCase) != -1)
@@ -424,8 +424,8 @@ namespace PSTConverterWizard
                                 }
                                 fldname = fldname.Replace("Personal Folders\\", "");
                                 String newfldname = fldname.Replace('|', '\\');
-                                Boolean bbb = Client.FolderExists(folderinformation.JunkeMailsUri, newfldname, out folderinfo);
-                                if (folderinfo == null) folderinfo = Client.CreateFolder(folderinformation.JunkeMailsUri, newfldname);
+                                Boolean bbb = Client.FolderExists(sourceMailbox.JunkeMailsUri, newfldname, out folderinfo);
+                                if (folderinfo == null) folderinfo = Client.CreateFolder(sourceMailbox.JunkeMailsUri, newfldname);
 
                             }
                             else
@@ -433,15 +433,15 @@ namespace PSTConverterWizard
                                 string newfldname = fldname.Replace('|', '\\');
                                 try
                                 {
-                                    Boolean can = Client.FolderExists(folderinformation.RootUri, newfldname, out folderinfo);
+                                    Boolean can = Client.FolderExists(sourceMailbox.RootUri, newfldname, out folderinfo);
                                     if (folderinfo == null)
-                                        folderinfo = Client.CreateFolder(folderinformation.RootUri, newfldname);
+                                        folderinfo = Client.CreateFolder(sourceMailbox.RootUri, newfldname);
                                 }
                                 catch (Exception ex)
                                 {
-                                    Boolean can = Client.FolderExists(folderinformation.RootUri, rootfoldername, out folderinfo);
+                                    Boolean can = Client.FolderExists(sourceMailbox.RootUri, strOrigFolderName, out folderinfo);
                                     if (folderinfo == null)
-                                        folderinfo = Client.CreateFolder(folderinformation.RootUri, rootfoldername);
+                                        folderinfo = Client.CreateFolder(sourceMailbox.RootUri, strOrigFolderName);
                                 }
                             }
 
@@ -455,35 +455,35 @@ namespace PSTConverterWizard
                         if (includecontacts)
                         {
                             string st1 = fldname.Replace('|', '\\');
-                            string st11 = outlookfoldername + "\\" + st1;
+                            string st11 = mStrDestinationFolder + "\\" + st1;
                             Client.UseSlashAsFolderSeparator = false;
-                            Boolean temp13 = Client.FolderExists(folderinformation.ContactsUri, st11, out folderinfo);
+                            Boolean temp13 = Client.FolderExists(sourceMailbox.ContactsUri, st11, out folderinfo);
                             Client.UseSlashAsFolderSeparator = true;
                         }
                         else if (includecalendar)
                         {
                             string st1 = fldname.Replace('|', '\\');
-                            string st11 = outlookfoldername + "\\" + st1;
+                            string st11 = mStrDestinationFolder + "\\" + st1;
                             Client.UseSlashAsFolderSeparator = false;
-                            Boolean temp13 = Client.FolderExists(folderinformation.CalendarUri, st11, out folderinfo);
+                            Boolean temp13 = Client.FolderExists(sourceMailbox.CalendarUri, st11, out folderinfo);
                             Client.UseSlashAsFolderSeparator = true;
                         }
                         else if (includetask)
                         {
                             string st1 = fldname.Replace('|', '\\');
-                            string st11 = outlookfoldername + "\\" + st1;
+                            string st11 = mStrDestinationFolder + "\\" + st1;
                             Client.UseSlashAsFolderSeparator = false;
-                            Boolean temp13 = Client.FolderExists(folderinformation.TasksUri, st11, out folderinfo);
+                            Boolean temp13 = Client.FolderExists(sourceMailbox.TasksUri, st11, out folderinfo);
                             Client.UseSlashAsFolderSeparator = true;
                         }
                         else
                         {
                             string st1 = fldname.Replace('|', '\\');
-                            string st11 = outlookfoldername + "\\" + st1;
+                            string st11 = mStrDestinationFolder + "\\" + st1;
                             string st12 = String.Empty;
-                            if (rbtncreateinbox.Checked)
+                            if (chkboxPublicFolders.Checked)
                             {
-                                st12 = folderinformation.RootUri;
+                                st12 = sourceMailbox.RootUri;
                             }
                             else st12 = "public folders";
                             Boolean qqq = Client.FolderExists(st12, st11, out folderinfo);

@@ -8,16 +8,11 @@ using Google.Apis.Services;
 using Google.Apis.Auth.OAuth2.Responses;
 using Google.Apis.Util.Store;
 using Microsoft.Identity.Client;
-using Aspose.Email.Zip;
 using Aspose.Email.Mapi;
-using Aspose.Email.Outlook;
 using Aspose.Email;
 using System.Collections.Generic;
-using Aspose.Email.Outlook.Pst;
 using Chilkat;
 using SautinSoft;
-using Interop.Domino;
-using UseOffice;
 
 namespace PSTConverterWizard
 {
@@ -34,7 +29,7 @@ namespace PSTConverterWizard
                 {
                     try
                     {
-                        if (ca17ee2bbf07161446f20cab9339a630d == true)
+                        if (isCancelled == true)
                             break; // exit the loop
 
                         // Get the current filename and convert it to readable format
@@ -62,12 +57,12 @@ namespace PSTConverterWizard
                             try
                             {
                                 // Create the destination folder 
-                                strDestPath = this.c656f09304f33742be92604987ceaf0d8.Text + A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(4151) + strDestPath;
+                                strDestPath = this.mailTextBox.Text + MailAuth.ResourceStrings.GetString(4151) + strDestPath;
                                 if (strDestPath.Length > 5)
                                 {
                                     string last5 = strDestPath.Substring(strDestPath.Length - 5, 5);
-                                    if (last5 == A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(8607))
-                                        strDestPath = strDestPath.Replace(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(8607), "");
+                                    if (last5 == MailAuth.ResourceStrings.GetString(8607))
+                                        strDestPath = strDestPath.Replace(MailAuth.ResourceStrings.GetString(8607), "");
                                 }
                                 if (!Directory.Exists(strDestPath))
                                 {
@@ -79,7 +74,7 @@ namespace PSTConverterWizard
                         }
                         else
                         {
-                            strDestPath = this.c656f09304f33742be92604987ceaf0d8.Text;
+                            strDestPath = this.mailTextBox.Text;
                         }
 
 
@@ -91,22 +86,22 @@ namespace PSTConverterWizard
                         bool ae_flag = false;
                         try
                         {
-                            string strCheckFile1 = srcMboxFiles[i] + A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(4151) + A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(9053);
+                            string strCheckFile1 = srcMboxFiles[i] + MailAuth.ResourceStrings.GetString(4151) + MailAuth.ResourceStrings.GetString(9053);
                             if (System.IO.File.Exists(strCheckFile1) && new FileInfo(strCheckFile1).Length > 200)
                             {
                                 ab_flag = true;
                             }
-                            string strCheckFile2 = srcMboxFiles[i] + A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(4151) + A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(9078);
+                            string strCheckFile2 = srcMboxFiles[i] + MailAuth.ResourceStrings.GetString(4151) + MailAuth.ResourceStrings.GetString(9078);
                             if (System.IO.File.Exists(strCheckFile2) && new FileInfo(strCheckFile2).Length > 200)
                             {
                                 ac_flag = true;
                             }
-                            string strCheckFile3 = srcMboxFiles[i] + A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(4151) + A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(9103);
+                            string strCheckFile3 = srcMboxFiles[i] + MailAuth.ResourceStrings.GetString(4151) + MailAuth.ResourceStrings.GetString(9103);
                             if (System.IO.File.Exists(strCheckFile3) && new FileInfo(strCheckFile3).Length > 200)
                             {
                                 ad_flag = true;
                             }
-                            string strCheckFile4 = srcMboxFiles[i] + A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(4151) + A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(9128);
+                            string strCheckFile4 = srcMboxFiles[i] + MailAuth.ResourceStrings.GetString(4151) + MailAuth.ResourceStrings.GetString(9128);
                             if (System.IO.File.Exists(strCheckFile4) && new FileInfo(strCheckFile4).Length > 200)
                             {
                                 ae_flag = true;
@@ -120,8 +115,8 @@ namespace PSTConverterWizard
                             if (strDestFilePath.Length > 5)
                             {
                                 string last5 = strDestFilePath.Substring(strDestFilePath.Length - 5, 5);
-                                if (last5 == A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(8607))
-                                    strDestFilePath = strDestFilePath.Replace(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(8607), "");
+                                if (last5 == MailAuth.ResourceStrings.GetString(8607))
+                                    strDestFilePath = strDestFilePath.Replace(MailAuth.ResourceStrings.GetString(8607), "");
                             }
                         }
                         catch { strDestFilePath = string.Empty; }
@@ -136,38 +131,38 @@ namespace PSTConverterWizard
                                 if (p != -1)
                                 {
                                     string stitem = strDestFilePath.Substring(0, p);
-                                    if (!Directory.Exists(strDestPath + A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(4151) + stitem))
+                                    if (!Directory.Exists(strDestPath + MailAuth.ResourceStrings.GetString(4151) + stitem))
                                     {
-                                        strDestPath = strDestPath + A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(4151) + stitem;
+                                        strDestPath = strDestPath + MailAuth.ResourceStrings.GetString(4151) + stitem;
                                         DirectoryInfo di1 = Directory.CreateDirectory(strDestPath);
                                     }
                                     else
-                                        strDestPath = strDestPath + A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(4151) + stitem;
+                                        strDestPath = strDestPath + MailAuth.ResourceStrings.GetString(4151) + stitem;
                                     strDestFilePath = strDestFilePath.Remove(0, p + 1);
                                 }
                                 else
                                 {
-                                    if (strDestFilePath.ToLower().EndsWith(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(25954)) ||
-                                        strDestFilePath.ToLower().EndsWith(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(25971)) ||
-                                        strDestFilePath.ToLower().EndsWith(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(25990)) ||
-                                        strDestFilePath.ToLower().EndsWith(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(26029)) ||
-                                        strDestFilePath.ToLower().EndsWith(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(26070)) ||
-                                        strDestFilePath.ToLower().EndsWith(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(26089)) ||
-                                        strDestFilePath.ToLower().EndsWith(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(26108)) ||
-                                        strDestFilePath.ToLower().EndsWith(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(26125)) ||
-                                        strDestFilePath.ToLower().EndsWith(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(26146)) ||
-                                        strDestFilePath.ToLower().EndsWith(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(26167)) ||
-                                        strDestFilePath.ToLower().EndsWith(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(26184)) ||
-                                        strDestFilePath.ToLower().EndsWith(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(26195)) || ab_flag || ac_flag || ad_flag)
+                                    if (strDestFilePath.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(25954)) ||
+                                        strDestFilePath.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(25971)) ||
+                                        strDestFilePath.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(25990)) ||
+                                        strDestFilePath.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26029)) ||
+                                        strDestFilePath.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26070)) ||
+                                        strDestFilePath.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26089)) ||
+                                        strDestFilePath.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26108)) ||
+                                        strDestFilePath.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26125)) ||
+                                        strDestFilePath.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26146)) ||
+                                        strDestFilePath.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26167)) ||
+                                        strDestFilePath.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26184)) ||
+                                        strDestFilePath.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26195)) || ab_flag || ac_flag || ad_flag)
                                     {
                                         string stitem = strDestFilePath;
-                                        if (!Directory.Exists(strDestPath + A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(4151) + stitem))
+                                        if (!Directory.Exists(strDestPath + MailAuth.ResourceStrings.GetString(4151) + stitem))
                                         {
-                                            strDestPath = strDestPath + A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(4151) + stitem;
+                                            strDestPath = strDestPath + MailAuth.ResourceStrings.GetString(4151) + stitem;
                                             DirectoryInfo di1 = Directory.CreateDirectory(strDestPath);
                                         }
                                         else
-                                            strDestPath = strDestPath + A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(4151) + stitem;
+                                            strDestPath = strDestPath + MailAuth.ResourceStrings.GetString(4151) + stitem;
                                     }
                                     break;
                                 }
@@ -181,57 +176,57 @@ namespace PSTConverterWizard
                 }
 
 
-                if (ca17ee2bbf07161446f20cab9339a630d)
-                    strMessage = A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(26206);
+                if (isCancelled)
+                    strMessage = MailAuth.ResourceStrings.GetString(26206);
                 else
-                    strMessage = A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(26245);
+                    strMessage = MailAuth.ResourceStrings.GetString(26245);
 
-                strMessage += A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(26314) + c656f09304f33742be92604987ceaf0d8.Text.Trim();
+                strMessage += MailAuth.ResourceStrings.GetString(26314) + mailTextBox.Text.Trim();
 
                 try
                 {
-                    string fileName = A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(26381) + c656f09304f33742be92604987ceaf0d8.Text.Trim();
-                    c4d7c43b42590a31d146a90b4c46b1f90(fileName);
-                    if (ca17ee2bbf07161446f20cab9339a630d)
-                        c4d7c43b42590a31d146a90b4c46b1f90(string.Concat(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(26420)));
+                    string fileName = MailAuth.ResourceStrings.GetString(26381) + mailTextBox.Text.Trim();
+                    AppendLogLine(fileName);
+                    if (isCancelled)
+                        AppendLogLine(string.Concat(MailAuth.ResourceStrings.GetString(26420)));
                     else
-                        c4d7c43b42590a31d146a90b4c46b1f90(string.Concat(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(26475)));
+                        AppendLogLine(string.Concat(MailAuth.ResourceStrings.GetString(26475)));
                 }
                 catch { }
 
-                strOutputFolder = c656f09304f33742be92604987ceaf0d8.Text;
+                strOutputFolder = mailTextBox.Text;
 
-                cb921c309202f6ff57c9b20df74cdc26b();
+                ResetControls();
 
-                DialogResult drResult = MainWindow.TopMostMessageBox.Show(strMessage, c5263172faefa848d2e40fe1c8477d952);
+                DialogResult drResult = MainWindow.TopMostMessageBox.Show(strMessage, messageBoxCaption);
 
-                if (cf0d9866a0b04ed4b0d7f08062ba0f582)
+                if (hasSourceFolder)
                 {
                     if (blFullTrialSaving)
-                        strMessage = A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(26560);
+                        strMessage = MailAuth.ResourceStrings.GetString(26560);
                     else
-                        strMessage = A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(26820);
+                        strMessage = MailAuth.ResourceStrings.GetString(26820);
 
 
-                    DialogResult drNotice = MainWindow.TopMostMessageBox.Show(strMessage, c5263172faefa848d2e40fe1c8477d952);
+                    DialogResult drNotice = MainWindow.TopMostMessageBox.Show(strMessage, messageBoxCaption);
 
                 }
 
-                strReportFile = strInstallationPath + A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(5250);
+                strReportFile = strInstallationPath + MailAuth.ResourceStrings.GetString(5250);
 
                 if (System.IO.File.Exists(strReportFile))
                 {
-                    Process procReport = System.Diagnostics.Process.Start(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(27126), strReportFile);
+                    Process procReport = System.Diagnostics.Process.Start(MailAuth.ResourceStrings.GetString(27126), strReportFile);
 
                 }
 
                 if (Directory.Exists(strOutputFolder))
-                    System.Diagnostics.Process.Start(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(27126), strOutputFolder);
+                    System.Diagnostics.Process.Start(MailAuth.ResourceStrings.GetString(27126), strOutputFolder);
 
                 try
                 {
 
-                    Process proc3 = System.Diagnostics.Process.Start(c036e5adacbf1fc2510dca58c59ebf07f(c656f09304f33742be92604987ceaf0d8.Text.Trim()));
+                    Process proc3 = System.Diagnostics.Process.Start(removeFileName(mailTextBox.Text.Trim()));
                 }
                 catch { }
 
@@ -253,7 +248,7 @@ namespace PSTConverterWizard
                 {
                     try
                     {
-                        if (ca17ee2bbf07161446f20cab9339a630d == true)
+                        if (isCancelled == true)
                             break; // exit the loop
 
                         // Get the current filename and convert it to readable format
@@ -281,12 +276,12 @@ namespace PSTConverterWizard
                             try
                             {
                                 // Create the destination folder 
-                                strDestPath = this.c656f09304f33742be92604987ceaf0d8.Text + A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(4151) + strDestPath;
+                                strDestPath = this.mailTextBox.Text + MailAuth.ResourceStrings.GetString(4151) + strDestPath;
                                 if (strDestPath.Length > 5)
                                 {
                                     string last5 = strDestPath.Substring(strDestPath.Length - 5, 5);
-                                    if (last5 == A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(8607))
-                                        strDestPath = strDestPath.Replace(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(8607), "");
+                                    if (last5 == MailAuth.ResourceStrings.GetString(8607))
+                                        strDestPath = strDestPath.Replace(MailAuth.ResourceStrings.GetString(8607), "");
                                 }
                                 if (!Directory.Exists(strDestPath))
                                 {
@@ -298,7 +293,7 @@ namespace PSTConverterWizard
                         }
                         else
                         {
-                            strDestPath = this.c656f09304f33742be92604987ceaf0d8.Text;
+                            strDestPath = this.mailTextBox.Text;
                         }
 
 
@@ -311,22 +306,22 @@ namespace PSTConverterWizard
                         CheckFileRawLevel(srcMboxFiles[i].ToString(), ref ab_flag, ref ac_flag, ref ae_flag, ref ad_flag);
                         try
                         {
-                            string strCheckFile1 = srcMboxFiles[i] + A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(4151) + A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(9053);
+                            string strCheckFile1 = srcMboxFiles[i] + MailAuth.ResourceStrings.GetString(4151) + MailAuth.ResourceStrings.GetString(9053);
                             if (System.IO.File.Exists(strCheckFile1) && new FileInfo(strCheckFile1).Length > 200)
                             {
                                 ab_flag = true;
                             }
-                            string strCheckFile2 = srcMboxFiles[i] + A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(4151) + A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(9078);
+                            string strCheckFile2 = srcMboxFiles[i] + MailAuth.ResourceStrings.GetString(4151) + MailAuth.ResourceStrings.GetString(9078);
                             if (System.IO.File.Exists(strCheckFile2) && new FileInfo(strCheckFile2).Length > 200)
                             {
                                 ac_flag = true;
                             }
-                            string strCheckFile3 = srcMboxFiles[i] + A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(4151) + A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(9103);
+                            string strCheckFile3 = srcMboxFiles[i] + MailAuth.ResourceStrings.GetString(4151) + MailAuth.ResourceStrings.GetString(9103);
                             if (System.IO.File.Exists(strCheckFile3) && new FileInfo(strCheckFile3).Length > 200)
                             {
                                 ad_flag = true;
                             }
-                            string strCheckFile4 = srcMboxFiles[i] + A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(4151) + A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(9128);
+                            string strCheckFile4 = srcMboxFiles[i] + MailAuth.ResourceStrings.GetString(4151) + MailAuth.ResourceStrings.GetString(9128);
                             if (System.IO.File.Exists(strCheckFile4) && new FileInfo(strCheckFile4).Length > 200)
                             {
                                 ae_flag = true;
@@ -340,8 +335,8 @@ namespace PSTConverterWizard
                             if (strDestFilePath.Length > 5)
                             {
                                 string last5 = strDestFilePath.Substring(strDestFilePath.Length - 5, 5);
-                                if (last5 == A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(8607))
-                                    strDestFilePath = strDestFilePath.Replace(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(8607), "");
+                                if (last5 == MailAuth.ResourceStrings.GetString(8607))
+                                    strDestFilePath = strDestFilePath.Replace(MailAuth.ResourceStrings.GetString(8607), "");
                             }
                         }
                         catch { strDestFilePath = string.Empty; }
@@ -356,38 +351,38 @@ namespace PSTConverterWizard
                                 if (p != -1)
                                 {
                                     string stitem = strDestFilePath.Substring(0, p);
-                                    if (!Directory.Exists(strDestPath + A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(4151) + stitem))
+                                    if (!Directory.Exists(strDestPath + MailAuth.ResourceStrings.GetString(4151) + stitem))
                                     {
-                                        strDestPath = strDestPath + A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(4151) + stitem;
+                                        strDestPath = strDestPath + MailAuth.ResourceStrings.GetString(4151) + stitem;
                                         DirectoryInfo di1 = Directory.CreateDirectory(strDestPath);
                                     }
                                     else
-                                        strDestPath = strDestPath + A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(4151) + stitem;
+                                        strDestPath = strDestPath + MailAuth.ResourceStrings.GetString(4151) + stitem;
                                     strDestFilePath = strDestFilePath.Remove(0, p + 1);
                                 }
                                 else
                                 {
-                                    if (strDestFilePath.ToLower().EndsWith(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(25954)) ||
-                                        strDestFilePath.ToLower().EndsWith(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(25971)) ||
-                                        strDestFilePath.ToLower().EndsWith(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(25990)) ||
-                                        strDestFilePath.ToLower().EndsWith(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(26029)) ||
-                                        strDestFilePath.ToLower().EndsWith(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(26070)) ||
-                                        strDestFilePath.ToLower().EndsWith(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(26089)) ||
-                                        strDestFilePath.ToLower().EndsWith(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(26108)) ||
-                                        strDestFilePath.ToLower().EndsWith(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(26125)) ||
-                                        strDestFilePath.ToLower().EndsWith(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(26146)) ||
-                                        strDestFilePath.ToLower().EndsWith(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(26167)) ||
-                                        strDestFilePath.ToLower().EndsWith(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(26184)) ||
-                                        strDestFilePath.ToLower().EndsWith(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(26195)) || ab_flag || ac_flag || ad_flag)
+                                    if (strDestFilePath.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(25954)) ||
+                                        strDestFilePath.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(25971)) ||
+                                        strDestFilePath.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(25990)) ||
+                                        strDestFilePath.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26029)) ||
+                                        strDestFilePath.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26070)) ||
+                                        strDestFilePath.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26089)) ||
+                                        strDestFilePath.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26108)) ||
+                                        strDestFilePath.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26125)) ||
+                                        strDestFilePath.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26146)) ||
+                                        strDestFilePath.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26167)) ||
+                                        strDestFilePath.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26184)) ||
+                                        strDestFilePath.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26195)) || ab_flag || ac_flag || ad_flag)
                                     {
                                         string stitem = strDestFilePath;
-                                        if (!Directory.Exists(strDestPath + A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(4151) + stitem))
+                                        if (!Directory.Exists(strDestPath + MailAuth.ResourceStrings.GetString(4151) + stitem))
                                         {
-                                            strDestPath = strDestPath + A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(4151) + stitem;
+                                            strDestPath = strDestPath + MailAuth.ResourceStrings.GetString(4151) + stitem;
                                             DirectoryInfo di1 = Directory.CreateDirectory(strDestPath);
                                         }
                                         else
-                                            strDestPath = strDestPath + A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(4151) + stitem;
+                                            strDestPath = strDestPath + MailAuth.ResourceStrings.GetString(4151) + stitem;
                                     }
                                     break;
                                 }
@@ -401,60 +396,60 @@ namespace PSTConverterWizard
                 }
 
 
-                if (ca17ee2bbf07161446f20cab9339a630d)
-                    strMessage = A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(26206);
+                if (isCancelled)
+                    strMessage = MailAuth.ResourceStrings.GetString(26206);
                 else
-                    strMessage = A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(26245);
+                    strMessage = MailAuth.ResourceStrings.GetString(26245);
 
-                strMessage += A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(26314) + c656f09304f33742be92604987ceaf0d8.Text.Trim();
+                strMessage += MailAuth.ResourceStrings.GetString(26314) + mailTextBox.Text.Trim();
 
                 try
                 {
-                    string fileName = A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(26381) + c656f09304f33742be92604987ceaf0d8.Text.Trim();
-                    c4d7c43b42590a31d146a90b4c46b1f90(fileName);
-                    if (ca17ee2bbf07161446f20cab9339a630d)
-                        c4d7c43b42590a31d146a90b4c46b1f90(string.Concat(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(26420)));
+                    string fileName = MailAuth.ResourceStrings.GetString(26381) + mailTextBox.Text.Trim();
+                    AppendLogLine(fileName);
+                    if (isCancelled)
+                        AppendLogLine(string.Concat(MailAuth.ResourceStrings.GetString(26420)));
                     else
-                        c4d7c43b42590a31d146a90b4c46b1f90(string.Concat(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(26475)));
+                        AppendLogLine(string.Concat(MailAuth.ResourceStrings.GetString(26475)));
                 }
                 catch { }
 
-                strOutputFolder = c656f09304f33742be92604987ceaf0d8.Text;
+                strOutputFolder = mailTextBox.Text;
 
-                cb921c309202f6ff57c9b20df74cdc26b();
-
-
-                DialogResult drResult = MainWindow.TopMostMessageBox.Show(strMessage, c5263172faefa848d2e40fe1c8477d952);
+                ResetControls();
 
 
-                if (cf0d9866a0b04ed4b0d7f08062ba0f582)
+                DialogResult drResult = MainWindow.TopMostMessageBox.Show(strMessage, messageBoxCaption);
+
+
+                if (hasSourceFolder)
                 {
                     if (blFullTrialSaving)
-                        strMessage = A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(26560);
+                        strMessage = MailAuth.ResourceStrings.GetString(26560);
                     else
-                        strMessage = A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(26820);
+                        strMessage = MailAuth.ResourceStrings.GetString(26820);
 
 
-                    DialogResult drNotice = MainWindow.TopMostMessageBox.Show(strMessage, c5263172faefa848d2e40fe1c8477d952);
+                    DialogResult drNotice = MainWindow.TopMostMessageBox.Show(strMessage, messageBoxCaption);
 
                 }
 
-                strReportFile = strInstallationPath + A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(5250);
+                strReportFile = strInstallationPath + MailAuth.ResourceStrings.GetString(5250);
 
                 if (System.IO.File.Exists(strReportFile))
                 {
-                    Process procReport = System.Diagnostics.Process.Start(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(27126), strReportFile);
+                    Process procReport = System.Diagnostics.Process.Start(MailAuth.ResourceStrings.GetString(27126), strReportFile);
                 }
 
                 if (Directory.Exists(strOutputFolder))
                 {
-                    Process procFolder = System.Diagnostics.Process.Start(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(27126), strOutputFolder);
+                    Process procFolder = System.Diagnostics.Process.Start(MailAuth.ResourceStrings.GetString(27126), strOutputFolder);
                 }
 
                 try
                 {
 
-                    Process proc3 = System.Diagnostics.Process.Start(c036e5adacbf1fc2510dca58c59ebf07f(c656f09304f33742be92604987ceaf0d8.Text.Trim()));
+                    Process proc3 = System.Diagnostics.Process.Start(removeFileName(mailTextBox.Text.Trim()));
                 }
                 catch { }
 

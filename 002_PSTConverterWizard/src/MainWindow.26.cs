@@ -20,7 +20,7 @@ namespace PSTConverterWizard
 				{
 					try
 					{
-						if (this.ca17ee2bbf07161446f20cab9339a630d)
+						if (this.isCancelled)
 						{
 							break;
 						}
@@ -62,7 +62,7 @@ namespace PSTConverterWizard
 							{
 								if (flag2)
 								{
-									text3 = this.c656f09304f33742be92604987ceaf0d8.Text + "\\Outlook ACT to CSV Converter";
+									text3 = this.mailTextBox.Text + "\\Outlook ACT to CSV Converter";
 									if (!Directory.Exists(text3))
 									{
 										Directory.CreateDirectory(text3);
@@ -101,7 +101,7 @@ namespace PSTConverterWizard
 									{
 									}
 									text3s = text4;
-									text3 = this.c656f09304f33742be92604987ceaf0d8.Text + "\\Output";
+									text3 = this.mailTextBox.Text + "\\Output";
 									text3 = text3 + "\\" + text3s;
 									if (!Directory.Exists(text3))
 									{
@@ -110,7 +110,7 @@ namespace PSTConverterWizard
 								}
 								else
 								{
-									text3 = this.c656f09304f33742be92604987ceaf0d8.Text + "\\Output\\" + text3;
+									text3 = this.mailTextBox.Text + "\\Output\\" + text3;
 									if (!Directory.Exists(text3))
 									{
 										Directory.CreateDirectory(text3);
@@ -123,7 +123,7 @@ namespace PSTConverterWizard
 						}
 						else
 						{
-							text3 = this.c656f09304f33742be92604987ceaf0d8.Text;
+							text3 = this.mailTextBox.Text;
 						}
 						if (!flag2 && !flag3)
 						{
@@ -194,8 +194,8 @@ namespace PSTConverterWizard
 				try
 				{
 					this.del_duplicate_email_id(-3);
-					string sourceFileName = this.c656f09304f33742be92604987ceaf0d8.Text + "\\_emails_database";
-					string destFileName = this.c656f09304f33742be92604987ceaf0d8.Text + "\\_emails_database_source";
+					string sourceFileName = this.mailTextBox.Text + "\\_emails_database";
+					string destFileName = this.mailTextBox.Text + "\\_emails_database_source";
 					this.FMove(sourceFileName, destFileName);
 				}
 				catch
@@ -206,22 +206,22 @@ namespace PSTConverterWizard
 					DateTime now = DateTime.Now;
 					string text12 = now.ToString("dd_MM_yyyy_hh_mm_ss");
 					string text13 = "recoveredfiles_" + text12 + "\\";
-					string profilePath = this.c656f09304f33742be92604987ceaf0d8.Text.ToString() + "\\" + text13;
-					this.MoveFiles2Other(this.c656f09304f33742be92604987ceaf0d8.Text.ToString(), profilePath);
+					string profilePath = this.mailTextBox.Text.ToString() + "\\" + text13;
+					this.MoveFiles2Other(this.mailTextBox.Text.ToString(), profilePath);
 				}
 				catch
 				{
 				}
 				try
 				{
-					string path = this.c656f09304f33742be92604987ceaf0d8.Text.ToString() + "\\" + "_emails_database_source";
+					string path = this.mailTextBox.Text.ToString() + "\\" + "_emails_database_source";
 					this.del_duplicate_email_id(-2);
 					Directory.Delete(path, true);
 				}
 				catch
 				{
 				}
-				if (this.ca17ee2bbf07161446f20cab9339a630d)
+				if (this.isCancelled)
 				{
 					text14 = "\tConversion Stopped Successfully.";
 				}
@@ -229,12 +229,12 @@ namespace PSTConverterWizard
 				{
 					text14 = "\tConversion Done Successfully.";
 				}
-				text14 = text14 + "\n\nYour data has been saved at:\n\n" + this.c656f09304f33742be92604987ceaf0d8.Text.Trim();
+				text14 = text14 + "\n\nYour data has been saved at:\n\n" + this.mailTextBox.Text.Trim();
 				try
 				{
-					string csvFileNamef = "\tNote: Please click below-mentioned Output Folder Path to check converted CSV files. The CSV files will only appear in the Output Folder Directory.\n \n" + this.c656f09304f33742be92604987ceaf0d8.Text.Trim();
+					string csvFileNamef = "\tNote: Please click below-mentioned Output Folder Path to check converted CSV files. The CSV files will only appear in the Output Folder Directory.\n \n" + this.mailTextBox.Text.Trim();
 					this.sendFileName(csvFileNamef);
-					if (this.ca17ee2bbf07161446f20cab9339a630d)
+					if (this.isCancelled)
 					{
 						this.sendFileName("\tConversion Stopped Successfully.\n\n");
 					}
@@ -246,10 +246,10 @@ namespace PSTConverterWizard
 				catch
 				{
 				}
-				folderpath = this.c656f09304f33742be92604987ceaf0d8.Text;
+				folderpath = this.mailTextBox.Text;
 				this.adddomino();
-				MainWindow.TopMostMessageBox.Show(text14, this.c5263172faefa848d2e40fe1c8477d952);
-				if (this.cf0d9866a0b04ed4b0d7f08062ba0f582)
+				MainWindow.TopMostMessageBox.Show(text14, this.messageBoxCaption);
+				if (this.hasSourceFolder)
 				{
 					if (this.blFullTrialSaving)
 					{
@@ -259,7 +259,7 @@ namespace PSTConverterWizard
 					{
 						text14 = "\tThe converter is currently running the DEMO version, which contains several limitations.\n\t-- Only 50 emails will be converted per folder/label.\n\t-- Only 3 folders/labels will be exported.\n\t-- Attachments will not be exported.\n\nIn addition, we apologize for any inconvenience this might cause. Please contact sales@vendor.example if you want to purchase a full version license.\n\nRegards,\nSoftware Admin";
 					}
-					MainWindow.TopMostMessageBox.Show(text14, this.c5263172faefa848d2e40fe1c8477d952);
+					MainWindow.TopMostMessageBox.Show(text14, this.messageBoxCaption);
 				}
 				str = this.strInstallationPath + "\\Converter_Report.txt";
 				if (File.Exists(str))
@@ -272,7 +272,7 @@ namespace PSTConverterWizard
 				}
 				try
 				{
-					Process.Start(this.chkfile(this.c656f09304f33742be92604987ceaf0d8.Text.Trim()));
+					Process.Start(this.chkfile(this.mailTextBox.Text.Trim()));
 				}
 				catch
 				{
@@ -297,7 +297,7 @@ namespace PSTConverterWizard
 				{
 					try
 					{
-						if (this.ca17ee2bbf07161446f20cab9339a630d)
+						if (this.isCancelled)
 						{
 							break;
 						}
@@ -310,7 +310,7 @@ namespace PSTConverterWizard
 							text3 = text3s;
 							try
 							{
-								text3 = this.c656f09304f33742be92604987ceaf0d8.Text + "\\" + text3;
+								text3 = this.mailTextBox.Text + "\\" + text3;
 								if (text3.Length > 5)
 								{
 									string value = text3.Substring(text3.Length - 5, 5);
@@ -330,7 +330,7 @@ namespace PSTConverterWizard
 						}
 						else
 						{
-							text3 = this.c656f09304f33742be92604987ceaf0d8.Text;
+							text3 = this.mailTextBox.Text;
 						}
 						string str = string.Empty;
 						bool flag = false;
@@ -419,7 +419,7 @@ namespace PSTConverterWizard
 					}
 					i++;
 				}
-				if (this.ca17ee2bbf07161446f20cab9339a630d)
+				if (this.isCancelled)
 				{
 					text8 = "\tConversion Stopped Successfully.";
 				}
@@ -427,12 +427,12 @@ namespace PSTConverterWizard
 				{
 					text8 = "\tConversion Done Successfully.";
 				}
-				text8 = text8 + "\n\nYour data has been saved at:\n\n" + this.c656f09304f33742be92604987ceaf0d8.Text.Trim();
+				text8 = text8 + "\n\nYour data has been saved at:\n\n" + this.mailTextBox.Text.Trim();
 				try
 				{
-					string csvFileNamef = "\tNote: Please click below-mentioned Output Folder Path to check converted CSV files. The CSV files will only appear in the Output Folder Directory.\n \n" + this.c656f09304f33742be92604987ceaf0d8.Text.Trim();
+					string csvFileNamef = "\tNote: Please click below-mentioned Output Folder Path to check converted CSV files. The CSV files will only appear in the Output Folder Directory.\n \n" + this.mailTextBox.Text.Trim();
 					this.sendFileName(csvFileNamef);
-					if (this.ca17ee2bbf07161446f20cab9339a630d)
+					if (this.isCancelled)
 					{
 						this.sendFileName("\tConversion Stopped Successfully.\n\n");
 					}
@@ -444,10 +444,10 @@ namespace PSTConverterWizard
 				catch
 				{
 				}
-				folderpath = this.c656f09304f33742be92604987ceaf0d8.Text;
+				folderpath = this.mailTextBox.Text;
 				this.adddomino();
-				MainWindow.TopMostMessageBox.Show(text8, this.c5263172faefa848d2e40fe1c8477d952);
-				if (this.cf0d9866a0b04ed4b0d7f08062ba0f582)
+				MainWindow.TopMostMessageBox.Show(text8, this.messageBoxCaption);
+				if (this.hasSourceFolder)
 				{
 					if (this.blFullTrialSaving)
 					{
@@ -457,7 +457,7 @@ namespace PSTConverterWizard
 					{
 						text8 = "\tThe converter is currently running the DEMO version, which contains several limitations.\n\t-- Only 50 emails will be converted per folder/label.\n\t-- Only 3 folders/labels will be exported.\n\t-- Attachments will not be exported.\n\nIn addition, we apologize for any inconvenience this might cause. Please contact sales@vendor.example if you want to purchase a full version license.\n\nRegards,\nSoftware Admin";
 					}
-					MainWindow.TopMostMessageBox.Show(text8, this.c5263172faefa848d2e40fe1c8477d952);
+					MainWindow.TopMostMessageBox.Show(text8, this.messageBoxCaption);
 				}
 				path2 = this.strInstallationPath + "\\Converter_Report.txt";
 				if (File.Exists(path2))
@@ -470,7 +470,7 @@ namespace PSTConverterWizard
 				}
 				try
 				{
-					Process.Start(this.chkfile(this.c656f09304f33742be92604987ceaf0d8.Text.Trim()));
+					Process.Start(this.chkfile(this.mailTextBox.Text.Trim()));
 				}
 				catch
 				{

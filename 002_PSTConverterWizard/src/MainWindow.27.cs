@@ -23,7 +23,7 @@ namespace PSTConverterWizard
                 {
                     try
                     {
-                        if (this.ca17ee2bbf07161446f20cab9339a630d)
+                        if (this.isCancelled)
                         {
                             break;
                         }
@@ -36,13 +36,13 @@ namespace PSTConverterWizard
                             destinationDirectory = text4;
                             try
                             {
-                                destinationDirectory = this.c656f09304f33742be92604987ceaf0d8.Text + A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(0x1037) + destinationDirectory;
+                                destinationDirectory = this.mailTextBox.Text + MailAuth.ResourceStrings.GetString(0x1037) + destinationDirectory;
                                 if (destinationDirectory.Length > 5)
                                 {
                                     string str9 = destinationDirectory.Substring(destinationDirectory.Length - 5, 5);
-                                    if (str9 == A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(0x219F))
+                                    if (str9 == MailAuth.ResourceStrings.GetString(0x219F))
                                     {
-                                        destinationDirectory = destinationDirectory.Replace(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(0x219F), "");
+                                        destinationDirectory = destinationDirectory.Replace(MailAuth.ResourceStrings.GetString(0x219F), "");
                                     }
                                 }
                                 if (!Directory.Exists(destinationDirectory))
@@ -56,7 +56,7 @@ namespace PSTConverterWizard
                         }
                         else
                         {
-                            destinationDirectory = this.c656f09304f33742be92604987ceaf0d8.Text;
+                            destinationDirectory = this.mailTextBox.Text;
                         }
                         text4 = string.Empty;
                         bool flag2 = false;
@@ -64,17 +64,17 @@ namespace PSTConverterWizard
                         bool flag4 = false;
                         try
                         {
-                            string markerFile1 = this.srcMboxFiles[num3] + A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(0x1037) + A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(0x235D);
+                            string markerFile1 = this.srcMboxFiles[num3] + MailAuth.ResourceStrings.GetString(0x1037) + MailAuth.ResourceStrings.GetString(0x235D);
                             if (File.Exists(markerFile1) && (new FileInfo(markerFile1).Length > 200L))
                             {
                                 flag2 = true;
                             }
-                            string markerFile2 = this.srcMboxFiles[num3] + A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(0x1037) + A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(0x2376);
+                            string markerFile2 = this.srcMboxFiles[num3] + MailAuth.ResourceStrings.GetString(0x1037) + MailAuth.ResourceStrings.GetString(0x2376);
                             if (File.Exists(markerFile2) && (new FileInfo(markerFile2).Length > 200L))
                             {
                                 flag3 = true;
                             }
-                            string markerFile3 = this.srcMboxFiles[num3] + A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(0x1037) + A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(0x238F);
+                            string markerFile3 = this.srcMboxFiles[num3] + MailAuth.ResourceStrings.GetString(0x1037) + MailAuth.ResourceStrings.GetString(0x238F);
                             if (File.Exists(markerFile3) && (new FileInfo(markerFile3).Length > 200L))
                             {
                                 flag4 = true;
@@ -89,9 +89,9 @@ namespace PSTConverterWizard
                             if (text4.Length > 5)
                             {
                                 string str10 = text4.Substring(text4.Length - 5, 5);
-                                if (str10 == A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(0x219F))
+                                if (str10 == MailAuth.ResourceStrings.GetString(0x219F))
                                 {
-                                    text4 = text4.Replace(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(0x219F), "");
+                                    text4 = text4.Replace(MailAuth.ResourceStrings.GetString(0x219F), "");
                                 }
                             }
                         }
@@ -108,41 +108,41 @@ namespace PSTConverterWizard
                                 if (stringPosition != -1)
                                 {
                                     string subFolder = text4.Substring(0, stringPosition);
-                                    if (!Directory.Exists(destinationDirectory + A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(0x1037) + subFolder))
+                                    if (!Directory.Exists(destinationDirectory + MailAuth.ResourceStrings.GetString(0x1037) + subFolder))
                                     {
-                                        destinationDirectory = destinationDirectory + A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(0x1037) + subFolder;
+                                        destinationDirectory = destinationDirectory + MailAuth.ResourceStrings.GetString(0x1037) + subFolder;
                                         DirectoryInfo di = Directory.CreateDirectory(destinationDirectory);
                                     }
                                     else
                                     {
-                                        destinationDirectory = destinationDirectory + A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(0x1037) + subFolder;
+                                        destinationDirectory = destinationDirectory + MailAuth.ResourceStrings.GetString(0x1037) + subFolder;
                                     }
                                     text4 = text4.Remove(0, stringPosition + 1);
                                     continue;
                                 }
-                                bool knownExtension = text4.ToLower().EndsWith(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(0x6562))
-                                    || text4.ToLower().EndsWith(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(0x6573))
-                                    || text4.ToLower().EndsWith(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(0x6586))
-                                    || text4.ToLower().EndsWith(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(0x65AD))
-                                    || text4.ToLower().EndsWith(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(0x65D6))
-                                    || text4.ToLower().EndsWith(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(0x65E9))
-                                    || text4.ToLower().EndsWith(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(0x65FC))
-                                    || text4.ToLower().EndsWith(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(0x660D))
-                                    || text4.ToLower().EndsWith(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(0x6622))
-                                    || text4.ToLower().EndsWith(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(0x6637))
-                                    || text4.ToLower().EndsWith(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(0x6648))
-                                    || text4.ToLower().EndsWith(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(0x6653));
+                                bool knownExtension = text4.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(0x6562))
+                                    || text4.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(0x6573))
+                                    || text4.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(0x6586))
+                                    || text4.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(0x65AD))
+                                    || text4.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(0x65D6))
+                                    || text4.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(0x65E9))
+                                    || text4.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(0x65FC))
+                                    || text4.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(0x660D))
+                                    || text4.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(0x6622))
+                                    || text4.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(0x6637))
+                                    || text4.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(0x6648))
+                                    || text4.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(0x6653));
                                 if (knownExtension || flag2 || flag3 || flag4)
                                 {
                                     string folderName = text4;
-                                    if (!Directory.Exists(destinationDirectory + A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(0x1037) + folderName))
+                                    if (!Directory.Exists(destinationDirectory + MailAuth.ResourceStrings.GetString(0x1037) + folderName))
                                     {
-                                        destinationDirectory = destinationDirectory + A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(0x1037) + folderName;
+                                        destinationDirectory = destinationDirectory + MailAuth.ResourceStrings.GetString(0x1037) + folderName;
                                         DirectoryInfo di = Directory.CreateDirectory(destinationDirectory);
                                     }
                                     else
                                     {
-                                        destinationDirectory = destinationDirectory + A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(0x1037) + folderName;
+                                        destinationDirectory = destinationDirectory + MailAuth.ResourceStrings.GetString(0x1037) + folderName;
                                     }
                                 }
                                 break;
@@ -155,58 +155,58 @@ namespace PSTConverterWizard
                     }
                     num3++;
                 }
-                if (this.ca17ee2bbf07161446f20cab9339a630d)
+                if (this.isCancelled)
                 {
-                    message = A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(0x665E);
+                    message = MailAuth.ResourceStrings.GetString(0x665E);
                 }
                 else
                 {
-                    message = A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(0x6685);
+                    message = MailAuth.ResourceStrings.GetString(0x6685);
                 }
-                message = message + A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(0x66CA) + this.c656f09304f33742be92604987ceaf0d8.Text.Trim();
+                message = message + MailAuth.ResourceStrings.GetString(0x66CA) + this.mailTextBox.Text.Trim();
                 try
                 {
-                    string str3 = A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(0x670D) + this.c656f09304f33742be92604987ceaf0d8.Text.Trim();
-                    this.c4d7c43b42590a31d146a90b4c46b1f90(str3);
-                    if (this.ca17ee2bbf07161446f20cab9339a630d)
+                    string str3 = MailAuth.ResourceStrings.GetString(0x670D) + this.mailTextBox.Text.Trim();
+                    this.AppendLogLine(str3);
+                    if (this.isCancelled)
                     {
-                        this.c4d7c43b42590a31d146a90b4c46b1f90(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(0x6734));
+                        this.AppendLogLine(MailAuth.ResourceStrings.GetString(0x6734));
                     }
                     else
                     {
-                        this.c4d7c43b42590a31d146a90b4c46b1f90(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(0x676B));
+                        this.AppendLogLine(MailAuth.ResourceStrings.GetString(0x676B));
                     }
                 }
                 catch
                 {
                 }
-                arg = this.c656f09304f33742be92604987ceaf0d8.Text;
-                this.cb921c309202f6ff57c9b20df74cdc26b();
-                DialogResult result = TopMostMessageBox.Show(message, this.c5263172faefa848d2e40fe1c8477d952);
-                if (this.cf0d9866a0b04ed4b0d7f08062ba0f582)
+                arg = this.mailTextBox.Text;
+                this.ResetControls();
+                DialogResult result = TopMostMessageBox.Show(message, this.messageBoxCaption);
+                if (this.hasSourceFolder)
                 {
                     if (this.blFullTrialSaving)
                     {
-                        message = A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(0x67C0);
+                        message = MailAuth.ResourceStrings.GetString(0x67C0);
                     }
                     else
                     {
-                        message = A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(0x68C4);
+                        message = MailAuth.ResourceStrings.GetString(0x68C4);
                     }
-                    DialogResult result2 = TopMostMessageBox.Show(message, this.c5263172faefa848d2e40fe1c8477d952);
+                    DialogResult result2 = TopMostMessageBox.Show(message, this.messageBoxCaption);
                 }
-                str6 = this.strInstallationPath + A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(0x1482);
+                str6 = this.strInstallationPath + MailAuth.ResourceStrings.GetString(0x1482);
                 if (File.Exists(str6))
                 {
-                    Process.Start(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(0x69F6), str6);
+                    Process.Start(MailAuth.ResourceStrings.GetString(0x69F6), str6);
                 }
                 if (Directory.Exists(arg))
                 {
-                    Process.Start(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(0x69F6), arg);
+                    Process.Start(MailAuth.ResourceStrings.GetString(0x69F6), arg);
                 }
                 try
                 {
-                    Process process3 = Process.Start(this.c036e5adacbf1fc2510dca58c59ebf07f(this.c656f09304f33742be92604987ceaf0d8.Text.Trim()));
+                    Process process3 = Process.Start(this.removeFileName(this.mailTextBox.Text.Trim()));
                 }
                 catch
                 {
@@ -232,7 +232,7 @@ namespace PSTConverterWizard
                 {
                     try
                     {
-                        if (this.ca17ee2bbf07161446f20cab9339a630d)
+                        if (this.isCancelled)
                         {
                             break;
                         }
@@ -245,13 +245,13 @@ namespace PSTConverterWizard
                             destinationDirectory = text4;
                             try
                             {
-                                destinationDirectory = this.c656f09304f33742be92604987ceaf0d8.Text + A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(0x1037) + destinationDirectory;
+                                destinationDirectory = this.mailTextBox.Text + MailAuth.ResourceStrings.GetString(0x1037) + destinationDirectory;
                                 if (destinationDirectory.Length > 5)
                                 {
                                     string str9 = destinationDirectory.Substring(destinationDirectory.Length - 5, 5);
-                                    if (str9 == A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(0x219F))
+                                    if (str9 == MailAuth.ResourceStrings.GetString(0x219F))
                                     {
-                                        destinationDirectory = destinationDirectory.Replace(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(0x219F), "");
+                                        destinationDirectory = destinationDirectory.Replace(MailAuth.ResourceStrings.GetString(0x219F), "");
                                     }
                                 }
                                 if (!Directory.Exists(destinationDirectory))
@@ -265,7 +265,7 @@ namespace PSTConverterWizard
                         }
                         else
                         {
-                            destinationDirectory = this.c656f09304f33742be92604987ceaf0d8.Text;
+                            destinationDirectory = this.mailTextBox.Text;
                         }
                         text4 = string.Empty;
                         bool fileFound = false;
@@ -273,17 +273,17 @@ namespace PSTConverterWizard
                         bool flag4 = false;
                         try
                         {
-                            string markerFile1 = this.srcMboxFiles[num2] + A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(0x1037) + A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(0x235D);
+                            string markerFile1 = this.srcMboxFiles[num2] + MailAuth.ResourceStrings.GetString(0x1037) + MailAuth.ResourceStrings.GetString(0x235D);
                             if (File.Exists(markerFile1) && (new FileInfo(markerFile1).Length > 200L))
                             {
                                 fileFound = true;
                             }
-                            string markerFile2 = this.srcMboxFiles[num2] + A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(0x1037) + A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(0x2376);
+                            string markerFile2 = this.srcMboxFiles[num2] + MailAuth.ResourceStrings.GetString(0x1037) + MailAuth.ResourceStrings.GetString(0x2376);
                             if (File.Exists(markerFile2) && (new FileInfo(markerFile2).Length > 200L))
                             {
                                 flag3 = true;
                             }
-                            string markerFile3 = this.srcMboxFiles[num2] + A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(0x1037) + A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(0x238F);
+                            string markerFile3 = this.srcMboxFiles[num2] + MailAuth.ResourceStrings.GetString(0x1037) + MailAuth.ResourceStrings.GetString(0x238F);
                             if (File.Exists(markerFile3) && (new FileInfo(markerFile3).Length > 200L))
                             {
                                 flag4 = true;
@@ -298,9 +298,9 @@ namespace PSTConverterWizard
                             if (text4.Length > 5)
                             {
                                 string str10 = text4.Substring(text4.Length - 5, 5);
-                                if (str10 == A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(0x219F))
+                                if (str10 == MailAuth.ResourceStrings.GetString(0x219F))
                                 {
-                                    text4 = text4.Replace(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(0x219F), "");
+                                    text4 = text4.Replace(MailAuth.ResourceStrings.GetString(0x219F), "");
                                 }
                             }
                         }
@@ -317,41 +317,41 @@ namespace PSTConverterWizard
                                 if (stringPosition != -1)
                                 {
                                     string subFolder = text4.Substring(0, stringPosition);
-                                    if (!Directory.Exists(destinationDirectory + A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(0x1037) + subFolder))
+                                    if (!Directory.Exists(destinationDirectory + MailAuth.ResourceStrings.GetString(0x1037) + subFolder))
                                     {
-                                        destinationDirectory = destinationDirectory + A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(0x1037) + subFolder;
+                                        destinationDirectory = destinationDirectory + MailAuth.ResourceStrings.GetString(0x1037) + subFolder;
                                         DirectoryInfo di = Directory.CreateDirectory(destinationDirectory);
                                     }
                                     else
                                     {
-                                        destinationDirectory = destinationDirectory + A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(0x1037) + subFolder;
+                                        destinationDirectory = destinationDirectory + MailAuth.ResourceStrings.GetString(0x1037) + subFolder;
                                     }
                                     text4 = text4.Remove(0, stringPosition + 1);
                                     continue;
                                 }
-                                bool knownExtension = text4.ToLower().EndsWith(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(0x6562))
-                                    || text4.ToLower().EndsWith(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(0x6573))
-                                    || text4.ToLower().EndsWith(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(0x6586))
-                                    || text4.ToLower().EndsWith(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(0x65AD))
-                                    || text4.ToLower().EndsWith(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(0x65D6))
-                                    || text4.ToLower().EndsWith(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(0x65E9))
-                                    || text4.ToLower().EndsWith(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(0x65FC))
-                                    || text4.ToLower().EndsWith(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(0x660D))
-                                    || text4.ToLower().EndsWith(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(0x6622))
-                                    || text4.ToLower().EndsWith(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(0x6637))
-                                    || text4.ToLower().EndsWith(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(0x6648))
-                                    || text4.ToLower().EndsWith(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(0x6653));
+                                bool knownExtension = text4.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(0x6562))
+                                    || text4.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(0x6573))
+                                    || text4.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(0x6586))
+                                    || text4.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(0x65AD))
+                                    || text4.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(0x65D6))
+                                    || text4.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(0x65E9))
+                                    || text4.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(0x65FC))
+                                    || text4.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(0x660D))
+                                    || text4.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(0x6622))
+                                    || text4.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(0x6637))
+                                    || text4.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(0x6648))
+                                    || text4.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(0x6653));
                                 if (knownExtension || fileFound || flag3 || flag4)
                                 {
                                     string folderName = text4;
-                                    if (!Directory.Exists(destinationDirectory + A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(0x1037) + folderName))
+                                    if (!Directory.Exists(destinationDirectory + MailAuth.ResourceStrings.GetString(0x1037) + folderName))
                                     {
-                                        destinationDirectory = destinationDirectory + A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(0x1037) + folderName;
+                                        destinationDirectory = destinationDirectory + MailAuth.ResourceStrings.GetString(0x1037) + folderName;
                                         DirectoryInfo di = Directory.CreateDirectory(destinationDirectory);
                                     }
                                     else
                                     {
-                                        destinationDirectory = destinationDirectory + A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(0x1037) + folderName;
+                                        destinationDirectory = destinationDirectory + MailAuth.ResourceStrings.GetString(0x1037) + folderName;
                                     }
                                 }
                                 break;
@@ -364,58 +364,58 @@ namespace PSTConverterWizard
                     }
                     num2++;
                 }
-                if (this.ca17ee2bbf07161446f20cab9339a630d)
+                if (this.isCancelled)
                 {
-                    message = A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(0x665E);
+                    message = MailAuth.ResourceStrings.GetString(0x665E);
                 }
                 else
                 {
-                    message = A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(0x6685);
+                    message = MailAuth.ResourceStrings.GetString(0x6685);
                 }
-                message = message + A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(0x66CA) + this.c656f09304f33742be92604987ceaf0d8.Text.Trim();
+                message = message + MailAuth.ResourceStrings.GetString(0x66CA) + this.mailTextBox.Text.Trim();
                 try
                 {
-                    string str3 = A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(0x670D) + this.c656f09304f33742be92604987ceaf0d8.Text.Trim();
-                    this.c4d7c43b42590a31d146a90b4c46b1f90(str3);
-                    if (this.ca17ee2bbf07161446f20cab9339a630d)
+                    string str3 = MailAuth.ResourceStrings.GetString(0x670D) + this.mailTextBox.Text.Trim();
+                    this.AppendLogLine(str3);
+                    if (this.isCancelled)
                     {
-                        this.c4d7c43b42590a31d146a90b4c46b1f90(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(0x6734));
+                        this.AppendLogLine(MailAuth.ResourceStrings.GetString(0x6734));
                     }
                     else
                     {
-                        this.c4d7c43b42590a31d146a90b4c46b1f90(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(0x676B));
+                        this.AppendLogLine(MailAuth.ResourceStrings.GetString(0x676B));
                     }
                 }
                 catch
                 {
                 }
-                arg = this.c656f09304f33742be92604987ceaf0d8.Text;
-                this.cb921c309202f6ff57c9b20df74cdc26b();
-                DialogResult result = TopMostMessageBox.Show(message, this.c5263172faefa848d2e40fe1c8477d952);
-                if (this.cf0d9866a0b04ed4b0d7f08062ba0f582)
+                arg = this.mailTextBox.Text;
+                this.ResetControls();
+                DialogResult result = TopMostMessageBox.Show(message, this.messageBoxCaption);
+                if (this.hasSourceFolder)
                 {
                     if (this.blFullTrialSaving)
                     {
-                        message = A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(0x67C0);
+                        message = MailAuth.ResourceStrings.GetString(0x67C0);
                     }
                     else
                     {
-                        message = A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(0x68C4);
+                        message = MailAuth.ResourceStrings.GetString(0x68C4);
                     }
-                    DialogResult result2 = TopMostMessageBox.Show(message, this.c5263172faefa848d2e40fe1c8477d952);
+                    DialogResult result2 = TopMostMessageBox.Show(message, this.messageBoxCaption);
                 }
-                str6 = this.strInstallationPath + A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(0x1482);
+                str6 = this.strInstallationPath + MailAuth.ResourceStrings.GetString(0x1482);
                 if (File.Exists(str6))
                 {
-                    Process process1 = Process.Start(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(0x69F6), str6);
+                    Process process1 = Process.Start(MailAuth.ResourceStrings.GetString(0x69F6), str6);
                 }
                 if (Directory.Exists(arg))
                 {
-                    Process process2 = Process.Start(A.c822020dd33dae7dcc8db4100c4625382.c6941774c2f727eb2d177e640deeff61e(0x69F6), arg);
+                    Process process2 = Process.Start(MailAuth.ResourceStrings.GetString(0x69F6), arg);
                 }
                 try
                 {
-                    Process process3 = Process.Start(this.c036e5adacbf1fc2510dca58c59ebf07f(this.c656f09304f33742be92604987ceaf0d8.Text.Trim()));
+                    Process process3 = Process.Start(this.removeFileName(this.mailTextBox.Text.Trim()));
                 }
                 catch
                 {

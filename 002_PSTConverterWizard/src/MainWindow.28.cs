@@ -28,7 +28,7 @@ namespace PSTConverterWizard
                 {
                     try
                     {
-                        if (ca17ee2bbf07161446f20cab9339a630d == true)
+                        if (isCancelled == true)
                         {
                             break;
                         }
@@ -59,7 +59,7 @@ namespace PSTConverterWizard
                             try
                             {
 
-                                strFolderForCurrentUser = c656f09304f33742be92604987ceaf0d8.Text + "\\" + strFolderForCurrentUser;
+                                strFolderForCurrentUser = mailTextBox.Text + "\\" + strFolderForCurrentUser;
 
                                 if ((strFolderForCurrentUser.Length > 5))
                                 {
@@ -82,7 +82,7 @@ namespace PSTConverterWizard
                         }
                         else
                         {
-                            strFolderForCurrentUser = c656f09304f33742be92604987ceaf0d8.Text;
+                            strFolderForCurrentUser = mailTextBox.Text;
                         }
 
 
@@ -233,7 +233,7 @@ namespace PSTConverterWizard
 
 
                 String strFinalMessageForMboxImport;
-                if (ca17ee2bbf07161446f20cab9339a630d == true)
+                if (isCancelled == true)
                 {
                     strFinalMessageForMboxImport = "Total Save Records = 50.";
                 }
@@ -243,29 +243,29 @@ namespace PSTConverterWizard
                 }
 
                 
-                strFinalMessageForMboxImport = strFinalMessageForMboxImport + "\n\nMailbox exported to " + c656f09304f33742be92604987ceaf0d8.Text.Trim();
+                strFinalMessageForMboxImport = strFinalMessageForMboxImport + "\n\nMailbox exported to " + mailTextBox.Text.Trim();
 
                 try
                 {
-                    string strExportLog = "Export Location: " + c656f09304f33742be92604987ceaf0d8.Text.Trim();
-                    DoExportLogs(strExportLog);
-                    if (ca17ee2bbf07161446f20cab9339a630d == true)
+                    string strExportLog = "Export Location: " + mailTextBox.Text.Trim();
+                    AppendLogLine(strExportLog);
+                    if (isCancelled == true)
                     {
-                        DoExportLogs("Live Export");
+                        AppendLogLine("Live Export");
                     }
                     else
                     {
-                        DoExportLogs("Trial Export");
+                        AppendLogLine("Trial Export");
                     }
                 }
                 catch { }
 
 
-                string m_strLastDirectoryUsedForDataExport = c656f09304f33742be92604987ceaf0d8.Text;
+                string m_strLastDirectoryUsedForDataExport = mailTextBox.Text;
 
-                OnExportFinished();
+                ResetControls();
 
-                MainWindow.TopMostMessageBox.Show(strFinalMessageForMboxImport, c5263172faefa848d2e40fe1c8477d952);
+                MainWindow.TopMostMessageBox.Show(strFinalMessageForMboxImport, messageBoxCaption);
 
                 /////////////// One time Record Showing
 
@@ -280,9 +280,9 @@ namespace PSTConverterWizard
                         "an unexpected format.\nSo, it might display LESS data than what was supposed to be saved.\n\n";
                 }
 
-                if (cf0d9866a0b04ed4b0d7f08062ba0f582 == true)
+                if (hasSourceFolder == true)
                 {
-                    DialogResult iResult = MainWindow.TopMostMessageBox.Show(strCommonValue, c5263172faefa848d2e40fe1c8477d952);
+                    DialogResult iResult = MainWindow.TopMostMessageBox.Show(strCommonValue, messageBoxCaption);
                 }
 
 
@@ -297,7 +297,7 @@ namespace PSTConverterWizard
 
                 try
                 {
-                    Process oProcess = System.Diagnostics.Process.Start(QuickSupportUrlForEmail(c656f09304f33742be92604987ceaf0d8.Text.Trim()));
+                    Process oProcess = System.Diagnostics.Process.Start(removeFileName(mailTextBox.Text.Trim()));
                 }
                 catch { }
             }
@@ -316,9 +316,9 @@ namespace PSTConverterWizard
             {
                 try
                 {
-                    cef9375b43884b5bcb817728b49c9b85c = new UseOffice();
+                    officeConverter = new UseOffice();
 
-                    cef9375b43884b5bcb817728b49c9b85c.Serial = @"YOUR-USEOFFICE-SERIAL";
+                    officeConverter.Serial = @"YOUR-USEOFFICE-SERIAL";
                 }
                 catch
                 {
@@ -327,12 +327,12 @@ namespace PSTConverterWizard
                 // Initializes MS Word for further operations.
                 try
                 {
-                    int res = cef9375b43884b5bcb817728b49c9b85c.InitWord();
+                    int res = officeConverter.InitWord();
                     if (res == 4)
                     {
                         //- Error: for license holders who use this class without a serial number.
                         string message = "You are using UseOffice.Net without a serial number. To remove this limitation - please purchase the license!";
-                        MainWindow.TopMostMessageBox.Show(message, c5263172faefa848d2e40fe1c8477d952);
+                        MainWindow.TopMostMessageBox.Show(message, messageBoxCaption);
                         return;
                     }
                 }
@@ -348,7 +348,7 @@ namespace PSTConverterWizard
                 {
                     try
                     {
-                        if (ca17ee2bbf07161446f20cab9339a630d == true)
+                        if (isCancelled == true)
                         {
                             break;
                         }
@@ -379,7 +379,7 @@ namespace PSTConverterWizard
                             try
                             {
 
-                                strFolderForCurrentUser = c656f09304f33742be92604987ceaf0d8.Text + "\\" + strFolderForCurrentUser;
+                                strFolderForCurrentUser = mailTextBox.Text + "\\" + strFolderForCurrentUser;
 
                                 if ((strFolderForCurrentUser.Length > 5))
                                 {
@@ -402,7 +402,7 @@ namespace PSTConverterWizard
                         }
                         else
                         {
-                            strFolderForCurrentUser = c656f09304f33742be92604987ceaf0d8.Text;
+                            strFolderForCurrentUser = mailTextBox.Text;
                         }
 
 
@@ -554,14 +554,14 @@ namespace PSTConverterWizard
 
                 try
                 {
-                    cef9375b43884b5bcb817728b49c9b85c.CloseWord();
+                    officeConverter.CloseWord();
                 }
                 catch
                 {
                 }
 
                 String strFinalMessageForMboxImport;
-                if (ca17ee2bbf07161446f20cab9339a630d == true)
+                if (isCancelled == true)
                 {
                     strFinalMessageForMboxImport = "Total Save Records = 50.";
                 }
@@ -571,29 +571,29 @@ namespace PSTConverterWizard
                 }
 
                 
-                strFinalMessageForMboxImport = strFinalMessageForMboxImport + "\n\nMailbox exported to " + c656f09304f33742be92604987ceaf0d8.Text.Trim();
+                strFinalMessageForMboxImport = strFinalMessageForMboxImport + "\n\nMailbox exported to " + mailTextBox.Text.Trim();
 
                 try
                 {
-                    string strExportLog = "Export Location: " + c656f09304f33742be92604987ceaf0d8.Text.Trim();
-                    DoExportLogs(strExportLog);
+                    string strExportLog = "Export Location: " + mailTextBox.Text.Trim();
+                    AppendLogLine(strExportLog);
 
-                    if (ca17ee2bbf07161446f20cab9339a630d == true)
+                    if (isCancelled == true)
                     {
-                        DoExportLogs("Live Export");
+                        AppendLogLine("Live Export");
                     }
                     else
                     {
-                        DoExportLogs("Trial Export");
+                        AppendLogLine("Trial Export");
                     }
                 }
                 catch { }
 
-                string m_strLastDirectoryUsedForDataExport = c656f09304f33742be92604987ceaf0d8.Text;
+                string m_strLastDirectoryUsedForDataExport = mailTextBox.Text;
 
-                OnExportFinished();
+                ResetControls();
 
-                DialogResult iFinalResult = MainWindow.TopMostMessageBox.Show(strFinalMessageForMboxImport, c5263172faefa848d2e40fe1c8477d952);
+                DialogResult iFinalResult = MainWindow.TopMostMessageBox.Show(strFinalMessageForMboxImport, messageBoxCaption);
 
                 /////////////// One time Record Showing
 
@@ -608,9 +608,9 @@ namespace PSTConverterWizard
                         "an unexpected format.\nSo, it might display LESS data than what was supposed to be saved.\n\n";
                 }
 
-                if (cf0d9866a0b04ed4b0d7f08062ba0f582 == true)
+                if (hasSourceFolder == true)
                 {
-                    DialogResult iResult = MainWindow.TopMostMessageBox.Show(strCommonValue, c5263172faefa848d2e40fe1c8477d952);
+                    DialogResult iResult = MainWindow.TopMostMessageBox.Show(strCommonValue, messageBoxCaption);
                 }
 
 
@@ -627,7 +627,7 @@ namespace PSTConverterWizard
 
                 try
                 {
-                    Process oProcess = System.Diagnostics.Process.Start(QuickSupportUrlForEmail(c656f09304f33742be92604987ceaf0d8.Text.Trim()));
+                    Process oProcess = System.Diagnostics.Process.Start(removeFileName(mailTextBox.Text.Trim()));
                 }
                 catch
                 {

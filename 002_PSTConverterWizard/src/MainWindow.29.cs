@@ -13,17 +13,17 @@ namespace PSTConverterWizard
             {
                 try
                 {
-                    cef9375b43884b5bcb817728b49c9b85c = new SautinSoft.UseOffice();
-                    cef9375b43884b5bcb817728b49c9b85c.Serial = StringDecryptor.Get(51732);
+                    officeConverter = new SautinSoft.UseOffice();
+                    officeConverter.Serial = MailAuth.ResourceStrings.GetString(51732);
                 }
                 catch { }
                 try
                 {
-                    int intWordInitRes = cef9375b43884b5bcb817728b49c9b85c.InitWord();
+                    int intWordInitRes = officeConverter.InitWord();
                     if (intWordInitRes == 4)
                     {
-                        string strWrdMsg = StringDecryptor.Get(51755);
-                        MainWindow.TopMostMessageBox.Show(strWrdMsg, c5263172faefa848d2e40fe1c8477d952);
+                        string strWrdMsg = MailAuth.ResourceStrings.GetString(51755);
+                        MainWindow.TopMostMessageBox.Show(strWrdMsg, messageBoxCaption);
                         return;
                     }
                 }
@@ -36,7 +36,7 @@ namespace PSTConverterWizard
                     try
                     {
 
-                        if (this.ca17ee2bbf07161446f20cab9339a630d)
+                        if (this.isCancelled)
                         {
                             break;
                         }
@@ -58,12 +58,12 @@ namespace PSTConverterWizard
                             strgirdir = strgirdir1;
                             try
                             {
-                                strgirdir = this.c656f09304f33742be92604987ceaf0d8.Text + StringDecryptor.Get(4151) + strgirdir;
+                                strgirdir = this.mailTextBox.Text + MailAuth.ResourceStrings.GetString(4151) + strgirdir;
                                 if (strgirdir.Length > 5)
                                 {
                                     string strFldr = strgirdir.Substring((strgirdir.Length - 5), 5);
-                                    if (strFldr == StringDecryptor.Get(8607))
-                                        strgirdir = strgirdir.Replace(StringDecryptor.Get(8607), "");
+                                    if (strFldr == MailAuth.ResourceStrings.GetString(8607))
+                                        strgirdir = strgirdir.Replace(MailAuth.ResourceStrings.GetString(8607), "");
                                 }
                                 if (!Directory.Exists(strgirdir))
                                 {
@@ -74,7 +74,7 @@ namespace PSTConverterWizard
                         }
                         else
                         {
-                            strgirdir = this.c656f09304f33742be92604987ceaf0d8.Text;
+                            strgirdir = this.mailTextBox.Text;
                         }
                         string strNewstr = string.Empty;
                         bool blMbox = false;
@@ -83,7 +83,7 @@ namespace PSTConverterWizard
                         bool blHash = false;
                         try
                         {
-                            string strFileMbox = this.srcMboxFiles[i] + StringDecryptor.Get(4151) + StringDecryptor.Get(9053);
+                            string strFileMbox = this.srcMboxFiles[i] + MailAuth.ResourceStrings.GetString(4151) + MailAuth.ResourceStrings.GetString(9053);
                             if (System.IO.File.Exists(strFileMbox))
                             {
                                 FileInfo fileinfo = new FileInfo(strFileMbox);
@@ -92,7 +92,7 @@ namespace PSTConverterWizard
                                     blMbox = true;
                                 }
                             }
-                            string strFileTia = this.srcMboxFiles[i] + StringDecryptor.Get(4151) + StringDecryptor.Get(9078);
+                            string strFileTia = this.srcMboxFiles[i] + MailAuth.ResourceStrings.GetString(4151) + MailAuth.ResourceStrings.GetString(9078);
                             if (System.IO.File.Exists(strFileTia))
                             {
                                 FileInfo fileinfo = new FileInfo(strFileTia);
@@ -101,7 +101,7 @@ namespace PSTConverterWizard
                                     blTia = true;
                                 }
                             }
-                            string strFileImap = this.srcMboxFiles[i] + StringDecryptor.Get(4151) + StringDecryptor.Get(9103);
+                            string strFileImap = this.srcMboxFiles[i] + MailAuth.ResourceStrings.GetString(4151) + MailAuth.ResourceStrings.GetString(9103);
                             if (System.IO.File.Exists(strFileImap))
                             {
                                 FileInfo fileinfo = new FileInfo(strFileImap);
@@ -110,7 +110,7 @@ namespace PSTConverterWizard
                                     blImap = true;
                                 }
                             }
-                            string strFileHash = this.srcMboxFiles[i] + StringDecryptor.Get(4151) + StringDecryptor.Get(9128);
+                            string strFileHash = this.srcMboxFiles[i] + MailAuth.ResourceStrings.GetString(4151) + MailAuth.ResourceStrings.GetString(9128);
                             if (System.IO.File.Exists(strFileHash))
                             {
                                 FileInfo fileinfo = new FileInfo(strFileHash);
@@ -127,8 +127,8 @@ namespace PSTConverterWizard
                             if (strNewstr.Length > 5)
                             {
                                 string strFldr = strNewstr.Substring((strNewstr.Length - 5), 5);
-                                if (strFldr == StringDecryptor.Get(8607))
-                                    strNewstr = strNewstr.Replace(StringDecryptor.Get(8607), "");
+                                if (strFldr == MailAuth.ResourceStrings.GetString(8607))
+                                    strNewstr = strNewstr.Replace(MailAuth.ResourceStrings.GetString(8607), "");
                             }
                         }
                         catch
@@ -144,41 +144,41 @@ namespace PSTConverterWizard
                                 if (tmpindex != -1)
                                 {
                                     string strNewFolder = strNewstr.Substring(0, tmpindex);
-                                    if (!System.IO.Directory.Exists(strgirdir + StringDecryptor.Get(4151) + strNewFolder))
+                                    if (!System.IO.Directory.Exists(strgirdir + MailAuth.ResourceStrings.GetString(4151) + strNewFolder))
                                     {
-                                        strgirdir = strgirdir + StringDecryptor.Get(4151) + strNewFolder;
+                                        strgirdir = strgirdir + MailAuth.ResourceStrings.GetString(4151) + strNewFolder;
                                         DirectoryInfo dir = Directory.CreateDirectory(strgirdir);
                                     }
                                     else
-                                        strgirdir = strgirdir + StringDecryptor.Get(4151) + strNewFolder;
+                                        strgirdir = strgirdir + MailAuth.ResourceStrings.GetString(4151) + strNewFolder;
                                     strNewstr = strNewstr.Remove(0, tmpindex + 1);
                                 }
                                 else
                                 {
-                                    if (strNewstr.ToLower().EndsWith(StringDecryptor.Get(25954)) ||
-                                        strNewstr.ToLower().EndsWith(StringDecryptor.Get(25971)) ||
-                                        strNewstr.ToLower().EndsWith(StringDecryptor.Get(25990)) ||
-                                        strNewstr.ToLower().EndsWith(StringDecryptor.Get(26029)) ||
-                                        strNewstr.ToLower().EndsWith(StringDecryptor.Get(26070)) ||
-                                        strNewstr.ToLower().EndsWith(StringDecryptor.Get(26089)) ||
-                                        strNewstr.ToLower().EndsWith(StringDecryptor.Get(26108)) ||
-                                        strNewstr.ToLower().EndsWith(StringDecryptor.Get(26125)) ||
-                                        strNewstr.ToLower().EndsWith(StringDecryptor.Get(26146)) ||
-                                        strNewstr.ToLower().EndsWith(StringDecryptor.Get(26167)) ||
-                                        strNewstr.ToLower().EndsWith(StringDecryptor.Get(26184)) ||
-                                        strNewstr.ToLower().EndsWith(StringDecryptor.Get(26195)) ||
+                                    if (strNewstr.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(25954)) ||
+                                        strNewstr.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(25971)) ||
+                                        strNewstr.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(25990)) ||
+                                        strNewstr.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26029)) ||
+                                        strNewstr.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26070)) ||
+                                        strNewstr.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26089)) ||
+                                        strNewstr.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26108)) ||
+                                        strNewstr.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26125)) ||
+                                        strNewstr.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26146)) ||
+                                        strNewstr.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26167)) ||
+                                        strNewstr.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26184)) ||
+                                        strNewstr.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26195)) ||
                                         blMbox ||
                                         blTia ||
                                         blImap)
                                     {
                                         string strNewFolder = strNewstr;
-                                        if (!System.IO.Directory.Exists(strgirdir + StringDecryptor.Get(4151) + strNewFolder))
+                                        if (!System.IO.Directory.Exists(strgirdir + MailAuth.ResourceStrings.GetString(4151) + strNewFolder))
                                         {
-                                            strgirdir = strgirdir + StringDecryptor.Get(4151) + strNewFolder;
+                                            strgirdir = strgirdir + MailAuth.ResourceStrings.GetString(4151) + strNewFolder;
                                             DirectoryInfo dir = Directory.CreateDirectory(strgirdir);
                                         }
                                         else
-                                            strgirdir = strgirdir + StringDecryptor.Get(4151) + strNewFolder;
+                                            strgirdir = strgirdir + MailAuth.ResourceStrings.GetString(4151) + strNewFolder;
                                     }
                                     break;
                                 }
@@ -192,49 +192,49 @@ namespace PSTConverterWizard
                 }
                 try
                 {
-                    cef9375b43884b5bcb817728b49c9b85c.CloseWord();
+                    officeConverter.CloseWord();
                 }
                 catch { }
                 string strMsg = string.Empty;
-                if (this.ca17ee2bbf07161446f20cab9339a630d)
-                    strMsg = StringDecryptor.Get(26206);
+                if (this.isCancelled)
+                    strMsg = MailAuth.ResourceStrings.GetString(26206);
                 else
-                    strMsg = StringDecryptor.Get(26245);
-                strMsg = strMsg + StringDecryptor.Get(26314) + this.c656f09304f33742be92604987ceaf0d8.Text.Trim();
+                    strMsg = MailAuth.ResourceStrings.GetString(26245);
+                strMsg = strMsg + MailAuth.ResourceStrings.GetString(26314) + this.mailTextBox.Text.Trim();
 
                 try
                 {
-                    string myPath = StringDecryptor.Get(26381) + this.c656f09304f33742be92604987ceaf0d8.Text.Trim();
-                    this.WriteLog(myPath);
-                    if (this.ca17ee2bbf07161446f20cab9339a630d)
-                        this.WriteLog(StringDecryptor.Get(26420));
+                    string myPath = MailAuth.ResourceStrings.GetString(26381) + this.mailTextBox.Text.Trim();
+                    this.AppendLogLine(myPath);
+                    if (this.isCancelled)
+                        this.AppendLogLine(MailAuth.ResourceStrings.GetString(26420));
                     else
-                        this.WriteLog(StringDecryptor.Get(26475));
+                        this.AppendLogLine(MailAuth.ResourceStrings.GetString(26475));
                 }
                 catch
                 {
                 }
-                string tmpstr = this.c656f09304f33742be92604987ceaf0d8.Text;
-                ResetOptions();
+                string tmpstr = this.mailTextBox.Text;
+                ResetControls();
 
-                MainWindow.TopMostMessageBox.Show(strMsg, c5263172faefa848d2e40fe1c8477d952);
-                if (cf0d9866a0b04ed4b0d7f08062ba0f582)
+                MainWindow.TopMostMessageBox.Show(strMsg, messageBoxCaption);
+                if (hasSourceFolder)
                 {
                     if (this.blFullTrialSaving)
-                        strMsg = StringDecryptor.Get(26560);
+                        strMsg = MailAuth.ResourceStrings.GetString(26560);
                     else
-                        strMsg = StringDecryptor.Get(26820);
-                    DialogResult dio = MainWindow.TopMostMessageBox.Show(strMsg, c5263172faefa848d2e40fe1c8477d952);
+                        strMsg = MailAuth.ResourceStrings.GetString(26820);
+                    DialogResult dio = MainWindow.TopMostMessageBox.Show(strMsg, messageBoxCaption);
                 }
-                string strapplock = strInstallationPath + StringDecryptor.Get(5250);
+                string strapplock = strInstallationPath + MailAuth.ResourceStrings.GetString(5250);
                 if (File.Exists(strapplock))
-                    System.Diagnostics.Process.Start(StringDecryptor.Get(27126), strapplock);
+                    System.Diagnostics.Process.Start(MailAuth.ResourceStrings.GetString(27126), strapplock);
                 if (Directory.Exists(tmpstr))
-                    System.Diagnostics.Process.Start(StringDecryptor.Get(27126), tmpstr);
+                    System.Diagnostics.Process.Start(MailAuth.ResourceStrings.GetString(27126), tmpstr);
 
                 try
                 {
-                    System.Diagnostics.Process p = System.Diagnostics.Process.Start(this.ProfileLocPSTLogFile(this.c656f09304f33742be92604987ceaf0d8.Text.Trim()));
+                    System.Diagnostics.Process p = System.Diagnostics.Process.Start(this.removeFileName(this.mailTextBox.Text.Trim()));
                 }
                 catch
                 {
@@ -253,18 +253,18 @@ namespace PSTConverterWizard
 
                 try
                 {
-                    cef9375b43884b5bcb817728b49c9b85c = new SautinSoft.UseOffice();
-                    cef9375b43884b5bcb817728b49c9b85c.Serial = StringDecryptor.Get(51732);
+                    officeConverter = new SautinSoft.UseOffice();
+                    officeConverter.Serial = MailAuth.ResourceStrings.GetString(51732);
                 }
                 catch { }
 
                 try
                 {
-                    int intWordInitRes = cef9375b43884b5bcb817728b49c9b85c.InitWord();
+                    int intWordInitRes = officeConverter.InitWord();
                     if (intWordInitRes == 4)
                     {
-                        string strWrdMsg = StringDecryptor.Get(51755);
-                        MainWindow.TopMostMessageBox.Show(strWrdMsg, c5263172faefa848d2e40fe1c8477d952);
+                        string strWrdMsg = MailAuth.ResourceStrings.GetString(51755);
+                        MainWindow.TopMostMessageBox.Show(strWrdMsg, messageBoxCaption);
                         return;
                     }
                 }
@@ -276,7 +276,7 @@ namespace PSTConverterWizard
                 {
                     try
                     {
-                        if (this.ca17ee2bbf07161446f20cab9339a630d)
+                        if (this.isCancelled)
                         {
                             break;
                         }
@@ -298,12 +298,12 @@ namespace PSTConverterWizard
                             strgirdir = strgirdir1;
                             try
                             {
-                                strgirdir = this.c656f09304f33742be92604987ceaf0d8.Text + StringDecryptor.Get(4151) + strgirdir;
+                                strgirdir = this.mailTextBox.Text + MailAuth.ResourceStrings.GetString(4151) + strgirdir;
                                 if (strgirdir.Length > 5)
                                 {
                                     string strFldr = strgirdir.Substring((strgirdir.Length - 5), 5);
-                                    if (strFldr == StringDecryptor.Get(8607))
-                                        strgirdir = strgirdir.Replace(StringDecryptor.Get(8607), "");
+                                    if (strFldr == MailAuth.ResourceStrings.GetString(8607))
+                                        strgirdir = strgirdir.Replace(MailAuth.ResourceStrings.GetString(8607), "");
                                 }
                                 if (!Directory.Exists(strgirdir))
                                 {
@@ -314,7 +314,7 @@ namespace PSTConverterWizard
                         }
                         else
                         {
-                            strgirdir = this.c656f09304f33742be92604987ceaf0d8.Text;
+                            strgirdir = this.mailTextBox.Text;
                         }
                         string strNewstr = string.Empty;
                         bool blMbox = false;
@@ -323,7 +323,7 @@ namespace PSTConverterWizard
                         bool blHash = false;
                         try
                         {
-                            string strFileMbox = this.srcMboxFiles[i] + StringDecryptor.Get(4151) + StringDecryptor.Get(9053);
+                            string strFileMbox = this.srcMboxFiles[i] + MailAuth.ResourceStrings.GetString(4151) + MailAuth.ResourceStrings.GetString(9053);
                             if (System.IO.File.Exists(strFileMbox))
                             {
                                 FileInfo fileinfo = new FileInfo(strFileMbox);
@@ -332,7 +332,7 @@ namespace PSTConverterWizard
                                     blMbox = true;
                                 }
                             }
-                            string strFileTia = this.srcMboxFiles[i] + StringDecryptor.Get(4151) + StringDecryptor.Get(9078);
+                            string strFileTia = this.srcMboxFiles[i] + MailAuth.ResourceStrings.GetString(4151) + MailAuth.ResourceStrings.GetString(9078);
                             if (System.IO.File.Exists(strFileTia))
                             {
                                 FileInfo fileinfo = new FileInfo(strFileTia);
@@ -341,7 +341,7 @@ namespace PSTConverterWizard
                                     blTia = true;
                                 }
                             }
-                            string strFileImap = this.srcMboxFiles[i] + StringDecryptor.Get(4151) + StringDecryptor.Get(9103);
+                            string strFileImap = this.srcMboxFiles[i] + MailAuth.ResourceStrings.GetString(4151) + MailAuth.ResourceStrings.GetString(9103);
                             if (System.IO.File.Exists(strFileImap))
                             {
                                 FileInfo fileinfo = new FileInfo(strFileImap);
@@ -350,7 +350,7 @@ namespace PSTConverterWizard
                                     blImap = true;
                                 }
                             }
-                            string strFileHash = this.srcMboxFiles[i] + StringDecryptor.Get(4151) + StringDecryptor.Get(9128);
+                            string strFileHash = this.srcMboxFiles[i] + MailAuth.ResourceStrings.GetString(4151) + MailAuth.ResourceStrings.GetString(9128);
                             if (System.IO.File.Exists(strFileHash))
                             {
                                 FileInfo fileinfo = new FileInfo(strFileHash);
@@ -367,8 +367,8 @@ namespace PSTConverterWizard
                             if (strNewstr.Length > 5)
                             {
                                 string strFldr = strNewstr.Substring((strNewstr.Length - 5), 5);
-                                if (strFldr == StringDecryptor.Get(8607))
-                                    strNewstr = strNewstr.Replace(StringDecryptor.Get(8607), "");
+                                if (strFldr == MailAuth.ResourceStrings.GetString(8607))
+                                    strNewstr = strNewstr.Replace(MailAuth.ResourceStrings.GetString(8607), "");
                             }
                         }
                         catch
@@ -384,41 +384,41 @@ namespace PSTConverterWizard
                                 if (tmpindex != -1)
                                 {
                                     string strNewFolder = strNewstr.Substring(0, tmpindex);
-                                    if (!System.IO.Directory.Exists(strgirdir + StringDecryptor.Get(4151) + strNewFolder))
+                                    if (!System.IO.Directory.Exists(strgirdir + MailAuth.ResourceStrings.GetString(4151) + strNewFolder))
                                     {
-                                        strgirdir = strgirdir + StringDecryptor.Get(4151) + strNewFolder;
+                                        strgirdir = strgirdir + MailAuth.ResourceStrings.GetString(4151) + strNewFolder;
                                         DirectoryInfo dir = Directory.CreateDirectory(strgirdir);
                                     }
                                     else
-                                        strgirdir = strgirdir + StringDecryptor.Get(4151) + strNewFolder;
+                                        strgirdir = strgirdir + MailAuth.ResourceStrings.GetString(4151) + strNewFolder;
                                     strNewstr = strNewstr.Remove(0, tmpindex + 1);
                                 }
                                 else
                                 {
-                                    if (strNewstr.ToLower().EndsWith(StringDecryptor.Get(25954)) ||
-                                        strNewstr.ToLower().EndsWith(StringDecryptor.Get(25971)) ||
-                                        strNewstr.ToLower().EndsWith(StringDecryptor.Get(25990)) ||
-                                        strNewstr.ToLower().EndsWith(StringDecryptor.Get(26029)) ||
-                                        strNewstr.ToLower().EndsWith(StringDecryptor.Get(26070)) ||
-                                        strNewstr.ToLower().EndsWith(StringDecryptor.Get(26089)) ||
-                                        strNewstr.ToLower().EndsWith(StringDecryptor.Get(26108)) ||
-                                        strNewstr.ToLower().EndsWith(StringDecryptor.Get(26125)) ||
-                                        strNewstr.ToLower().EndsWith(StringDecryptor.Get(26146)) ||
-                                        strNewstr.ToLower().EndsWith(StringDecryptor.Get(26167)) ||
-                                        strNewstr.ToLower().EndsWith(StringDecryptor.Get(26184)) ||
-                                        strNewstr.ToLower().EndsWith(StringDecryptor.Get(26195)) ||
+                                    if (strNewstr.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(25954)) ||
+                                        strNewstr.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(25971)) ||
+                                        strNewstr.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(25990)) ||
+                                        strNewstr.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26029)) ||
+                                        strNewstr.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26070)) ||
+                                        strNewstr.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26089)) ||
+                                        strNewstr.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26108)) ||
+                                        strNewstr.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26125)) ||
+                                        strNewstr.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26146)) ||
+                                        strNewstr.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26167)) ||
+                                        strNewstr.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26184)) ||
+                                        strNewstr.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26195)) ||
                                         blMbox ||
                                         blTia ||
                                         blImap)
                                     {
                                         string strNewFolder = strNewstr;
-                                        if (!System.IO.Directory.Exists(strgirdir + StringDecryptor.Get(4151) + strNewFolder))
+                                        if (!System.IO.Directory.Exists(strgirdir + MailAuth.ResourceStrings.GetString(4151) + strNewFolder))
                                         {
-                                            strgirdir = strgirdir + StringDecryptor.Get(4151) + strNewFolder;
+                                            strgirdir = strgirdir + MailAuth.ResourceStrings.GetString(4151) + strNewFolder;
                                             DirectoryInfo dir = Directory.CreateDirectory(strgirdir);
                                         }
                                         else
-                                            strgirdir = strgirdir + StringDecryptor.Get(4151) + strNewFolder;
+                                            strgirdir = strgirdir + MailAuth.ResourceStrings.GetString(4151) + strNewFolder;
                                     }
                                     break;
                                 }
@@ -433,52 +433,52 @@ namespace PSTConverterWizard
                 }
                 try
                 {
-                    cef9375b43884b5bcb817728b49c9b85c.CloseWord();
+                    officeConverter.CloseWord();
                 }
                 catch { }
                 string strMsg = string.Empty;
-                if (this.ca17ee2bbf07161446f20cab9339a630d)
-                    strMsg = StringDecryptor.Get(26206);
+                if (this.isCancelled)
+                    strMsg = MailAuth.ResourceStrings.GetString(26206);
                 else
-                    strMsg = StringDecryptor.Get(26245);
-                strMsg = strMsg + StringDecryptor.Get(26314) + this.c656f09304f33742be92604987ceaf0d8.Text.Trim();
+                    strMsg = MailAuth.ResourceStrings.GetString(26245);
+                strMsg = strMsg + MailAuth.ResourceStrings.GetString(26314) + this.mailTextBox.Text.Trim();
 
                 try
                 {
-                    string myPath = StringDecryptor.Get(26381) + this.c656f09304f33742be92604987ceaf0d8.Text.Trim();
-                    this.WriteLog(myPath);
-                    if (this.ca17ee2bbf07161446f20cab9339a630d)
-                        this.WriteLog(StringDecryptor.Get(26420));
+                    string myPath = MailAuth.ResourceStrings.GetString(26381) + this.mailTextBox.Text.Trim();
+                    this.AppendLogLine(myPath);
+                    if (this.isCancelled)
+                        this.AppendLogLine(MailAuth.ResourceStrings.GetString(26420));
                     else
-                        this.WriteLog(StringDecryptor.Get(26475));
+                        this.AppendLogLine(MailAuth.ResourceStrings.GetString(26475));
                 }
                 catch
                 {
                 }
-                string tmpstr = this.c656f09304f33742be92604987ceaf0d8.Text;
-                ResetOptions();
+                string tmpstr = this.mailTextBox.Text;
+                ResetControls();
 
-                MainWindow.TopMostMessageBox.Show(strMsg, c5263172faefa848d2e40fe1c8477d952);
-                if (cf0d9866a0b04ed4b0d7f08062ba0f582)
+                MainWindow.TopMostMessageBox.Show(strMsg, messageBoxCaption);
+                if (hasSourceFolder)
                 {
                     if (this.blFullTrialSaving)
-                        strMsg = StringDecryptor.Get(26560);
+                        strMsg = MailAuth.ResourceStrings.GetString(26560);
                     else
-                        strMsg = StringDecryptor.Get(26820);
-                    DialogResult dio = MainWindow.TopMostMessageBox.Show(strMsg, c5263172faefa848d2e40fe1c8477d952);
+                        strMsg = MailAuth.ResourceStrings.GetString(26820);
+                    DialogResult dio = MainWindow.TopMostMessageBox.Show(strMsg, messageBoxCaption);
                 }
-                string strapplock = strInstallationPath + StringDecryptor.Get(5250);
+                string strapplock = strInstallationPath + MailAuth.ResourceStrings.GetString(5250);
                 if (File.Exists(strapplock))
                 {
-                    System.Diagnostics.Process p = System.Diagnostics.Process.Start(StringDecryptor.Get(27126), strapplock);
+                    System.Diagnostics.Process p = System.Diagnostics.Process.Start(MailAuth.ResourceStrings.GetString(27126), strapplock);
                 }
                 if (Directory.Exists(tmpstr))
                 {
-                    System.Diagnostics.Process p = System.Diagnostics.Process.Start(StringDecryptor.Get(27126), tmpstr);
+                    System.Diagnostics.Process p = System.Diagnostics.Process.Start(MailAuth.ResourceStrings.GetString(27126), tmpstr);
                 }
                 try
                 {
-                    System.Diagnostics.Process p = System.Diagnostics.Process.Start(this.ProfileLocPSTLogFile(this.c656f09304f33742be92604987ceaf0d8.Text.Trim()));
+                    System.Diagnostics.Process p = System.Diagnostics.Process.Start(this.removeFileName(this.mailTextBox.Text.Trim()));
                 }
                 catch
                 {

@@ -8,30 +8,30 @@ namespace PSTConverterWizard
         {
             {
 
-                if (m_iter_CurIndex + 1 == 3 && m_txtSourcePath.Text.Length == 0)
+                if (currentStage + 1 == 3 && pathTextBox2.Text.Length == 0)
                 {
-                    m_wizardTab.SelectedTab.Text = Strings.SourcePathTabText;
+                    mainTabs.SelectedTab.Text = Strings.SourcePathTabText;
                     string szMessage = Strings.EmptySourcePath;
                     System.Windows.Forms.MessageBoxButtons Buttons = System.Windows.Forms.MessageBoxButtons.OK;
-                    System.Windows.Forms.DialogResult Result = System.Windows.Forms.MessageBox.Show(szMessage, m_szTitle, Buttons, System.Windows.Forms.MessageBoxIcon.Warning);
+                    System.Windows.Forms.DialogResult Result = System.Windows.Forms.MessageBox.Show(szMessage, messageBoxCaption, Buttons, System.Windows.Forms.MessageBoxIcon.Warning);
                     return;
                 }
-                else if (m_iter_CurIndex + 1 == 4)
+                else if (currentStage + 1 == 4)
                 {
                     m_lstMailFolders.Clear();
-                    System.Collections.Generic.List<string> ListFolderPath = GetCheckedFolderPaths(m_treeFolders.Nodes);
+                    System.Collections.Generic.List<string> ListFolderPath = GetCheckedFolderPaths(componentTree.Nodes);
                     if (ListFolderPath.Count == 0)
                     {
                         string szMessage = Strings.EmptySearchDir;
                         System.Windows.Forms.MessageBoxButtons Buttons = System.Windows.Forms.MessageBoxButtons.OK;
-                        System.Windows.Forms.MessageBox.Show(szMessage, m_szTitle, Buttons, System.Windows.Forms.MessageBoxIcon.Warning);
+                        System.Windows.Forms.MessageBox.Show(szMessage, messageBoxCaption, Buttons, System.Windows.Forms.MessageBoxIcon.Warning);
                         return;
                     }
                     m_lstMajorFolder.Clear();
                     srcMboxFiles.Clear();
-                    strSourceDirectory = m_txtSourcePath.Text;
+                    strSourceDirectory = pathTextBox2.Text;
                     ListSelectedPath = ListFolderPath;
-                    m_iTotalNodeCount = m_treeFolders.GetNodeCount(true);
+                    m_iTotalNodeCount = componentTree.GetNodeCount(true);
 
                     for (int i = 0; i < ListFolderPath.Count; i++)
                     {
@@ -79,63 +79,63 @@ namespace PSTConverterWizard
                         }
                     }
                 }
-                else if (m_iter_CurIndex + 1 >= 5)
+                else if (currentStage + 1 >= 5)
                 {
                     try
                     {
-                        if (m_txtStart.Text == Strings.Stop)
+                        if (loginButton.Text == Strings.Stop)
                         {
-                            if (m_thr != null) m_thr.Suspend();
+                            if (workerThread != null) workerThread.Suspend();
 
                             string szMessage = Strings.AreYouSureYouWantToStopTheOperation;
                             System.Windows.Forms.MessageBoxButtons Buttons = System.Windows.Forms.MessageBoxButtons.YesNo;
-                            System.Windows.Forms.DialogResult dr = System.Windows.Forms.MessageBox.Show(szMessage, m_szTitle, Buttons, System.Windows.Forms.MessageBoxIcon.Question);
-                            if (dr == System.Windows.Forms.DialogResult.Yes) StopFlag = true; else StopFlag = false;
+                            System.Windows.Forms.DialogResult dr = System.Windows.Forms.MessageBox.Show(szMessage, messageBoxCaption, Buttons, System.Windows.Forms.MessageBoxIcon.Question);
+                            if (dr == System.Windows.Forms.DialogResult.Yes) isCancelled = true; else isCancelled = false;
 
-                            if (m_thr != null) m_thr.Resume();
+                            if (workerThread != null) workerThread.Resume();
                         }
                         else
                         {
                             strSearchPath = strSourceDirectory;
-                            m_prgFiles.Maximum = srcMboxFiles.Count;
+                            mainProgressBar.Maximum = srcMboxFiles.Count;
 
                             if (srcMboxFiles.Count == 0)
                             {
                                 string szMessage = Strings.NoMailFilesFound;
                                 System.Windows.Forms.MessageBoxButtons Buttons = System.Windows.Forms.MessageBoxButtons.OK;
-                                System.Windows.Forms.DialogResult Result = System.Windows.Forms.MessageBox.Show(szMessage, m_szTitle, Buttons, System.Windows.Forms.MessageBoxIcon.Warning);
+                                System.Windows.Forms.DialogResult Result = System.Windows.Forms.MessageBox.Show(szMessage, messageBoxCaption, Buttons, System.Windows.Forms.MessageBoxIcon.Warning);
                                 return;
                             }
 
-                            if (m_rdCustomRule.Checked)
+                            if (keepFlagsCheckBox.Checked)
                             {
-                                if (m_rdSubject.Checked)
+                                if (chkSubjectFilter.Checked)
                                 {
-                                    if (m_txtSubject.Text.Length == 0)
+                                    if (sizeLimitTextBox.Text.Length == 0)
                                     {
                                         string szMessage = Strings.InputSubject;
                                         System.Windows.Forms.MessageBoxButtons Buttons = System.Windows.Forms.MessageBoxButtons.OK;
-                                        System.Windows.Forms.MessageBox.Show(szMessage, m_szTitle, Buttons, System.Windows.Forms.MessageBoxIcon.Warning);
+                                        System.Windows.Forms.MessageBox.Show(szMessage, messageBoxCaption, Buttons, System.Windows.Forms.MessageBoxIcon.Warning);
                                         return;
                                     }
                                 }
-                                if (m_rdFrom.Checked)
+                                if (chkSenderFilter.Checked)
                                 {
-                                    if (m_txtFrom.Text.Length == 0)
+                                    if (startDateTextBox.Text.Length == 0)
                                     {
                                         string szMessage = Strings.InputFrom;
                                         System.Windows.Forms.MessageBoxButtons Buttons = System.Windows.Forms.MessageBoxButtons.OK;
-                                        System.Windows.Forms.DialogResult Result = System.Windows.Forms.MessageBox.Show(szMessage, m_szTitle, Buttons, System.Windows.Forms.MessageBoxIcon.Warning);
+                                        System.Windows.Forms.DialogResult Result = System.Windows.Forms.MessageBox.Show(szMessage, messageBoxCaption, Buttons, System.Windows.Forms.MessageBoxIcon.Warning);
                                         return;
                                     }
                                 }
-                                if (m_rdBetweenDate.Checked)
+                                if (chkDateFilter.Checked)
                                 {
-                                    if (m_dateFrom.Text.Length == 0)
+                                    if (dtpDateFrom.Text.Length == 0)
                                     {
                                         string szMessage = Strings.InputCorrectMessage;
                                         System.Windows.Forms.MessageBoxButtons Buttons = System.Windows.Forms.MessageBoxButtons.OK;
-                                        System.Windows.Forms.MessageBox.Show(szMessage, m_szTitle, Buttons, System.Windows.Forms.MessageBoxIcon.Warning);
+                                        System.Windows.Forms.MessageBox.Show(szMessage, messageBoxCaption, Buttons, System.Windows.Forms.MessageBoxIcon.Warning);
                                         return;
                                     }
                                 }
@@ -145,7 +145,7 @@ namespace PSTConverterWizard
                                     {
                                         string szMessage = Strings.InputAttachmentType;
                                         System.Windows.Forms.MessageBoxButtons Buttons = System.Windows.Forms.MessageBoxButtons.OK;
-                                        System.Windows.Forms.DialogResult Result = System.Windows.Forms.MessageBox.Show(szMessage, m_szTitle, Buttons, System.Windows.Forms.MessageBoxIcon.Warning);
+                                        System.Windows.Forms.DialogResult Result = System.Windows.Forms.MessageBox.Show(szMessage, messageBoxCaption, Buttons, System.Windows.Forms.MessageBoxIcon.Warning);
                                         return;
                                     }
                                 }
@@ -158,41 +158,41 @@ namespace PSTConverterWizard
                                 szFilePath = strInstallationPath + Strings.MapiMessage;
                                 if (System.IO.File.Exists(szFilePath))
                                 {
-                                    AppendMessage("");
-                                    AppendMessage("");
+                                    AppendLogLine("");
+                                    AppendLogLine("");
                                 }
 
                                 strCurTime = System.DateTime.Now.ToString(Strings.CurrentTimeFormat);
 
                                 string szLogMessagePath = Strings.LogFilePath + strCurTime;
-                                AppendMessage(Strings.MessageStart);
-                                AppendMessage(szLogMessagePath);
-                                AppendMessage(Strings.MessageStart);
-                                if (m_szSavingFormatForAll == Strings.PDFFormat) AppendMessage(Strings.SavingAllMessages); else if (m_szSavingFormatForAll == Strings.EMLFormat) AppendMessage(Strings.EMLSavingAllMessages); else if (m_szSavingFormatForAll == Strings.MBOXFormat) AppendMessage(Strings.MBOXConValueTime); else if (m_szSavingFormatForAll == Strings.OLMFormat) AppendMessage(Strings.OLMConValueTime); else if (m_szSavingFormatForAll == Strings.PSTFormat) AppendMessage(Strings.PSTConValueTime); else if (m_szSavingFormatForAll == Strings.DOCFormat) AppendMessage(Strings.DOCConValueTime); else if (m_szSavingFormatForAll == Strings.HTMFormat) AppendMessage(Strings.HTMConValueTime); else if (m_szSavingFormatForAll == Strings.RTFFormat) AppendMessage(Strings.RTFConValueTime); else if (m_szSavingFormatForAll == Strings.TextFormat) AppendMessage(Strings.TextConValueTime); else if (m_szSavingFormatForAll == Strings.MsgFormat) AppendMessage(Strings.MsgConValueTime); else if (m_szSavingFormatForAll == Strings.XPSFormat) AppendMessage(Strings.XPSConValueTime);
-                                else if (m_szSavingFormatForAll == Strings.GMailFormat) AppendMessage(Strings.GmailConValueTime);
-                                else if (m_szSavingFormatForAll == Strings.GoogleDriveFormat) AppendMessage(Strings.GDriveConValueTime);
-                                else if (m_szSavingFormatForAll == Strings.O365Format) AppendMessage(Strings.O365ConValueTime);
-                                else if (m_szSavingFormatForAll == Strings.OutlookFormat) AppendMessage(Strings.OutlookConValueTime);
-                                else if (m_szSavingFormatForAll == Strings.ExchangeFormat) AppendMessage(Strings.ExchangeConValueTime);
-                                else if (m_szSavingFormatForAll == Strings.NSFSourceFormat) AppendMessage(Strings.NSFToPSTValueTime);
-                                else if (m_szSavingFormatForAll == Strings.DirectoryValueTime) AppendMessage(Strings.DirSavingAllMessages);
-                                else if (m_szSavingFormatForAll == Strings.HostTime) AppendMessage(Strings.DovecotSavingAllMessages);
-                                else if (m_szSavingFormatForAll == Strings.OFFListTime) AppendMessage(Strings.BackupSavingAllMessages);
-                                else if (m_szSavingFormatForAll == Strings.OFFConTime) AppendMessage(Strings.OFFSavingAllMessages);
-                                else if (m_szSavingFormatForAll == Strings.ICSFormat) AppendMessage(Strings.ICSSavingAllMessages);
-                                else if (m_szSavingFormatForAll == Strings.VCFFormat) AppendMessage(Strings.VCFSavingAllMessages);
-                                else if (m_szSavingFormatForAll == Strings.NTHConGUID) AppendMessage(Strings.NTHSavingAllMessages);
-                                else if (m_szSavingFormatForAll == Strings.NotesTime) AppendMessage(Strings.NotesSavingAllMessages);
-                                else if (m_szSavingFormatForAll == Strings.PersonalTime) AppendMessage(Strings.PersonalSavingAllMessages);
-                                else if (m_szSavingFormatForAll == Strings.ONSFormat) AppendMessage(Strings.MultipleNotessToOneFile);
-                                else if (m_szSavingFormatForAll == Strings.HTMLOBEFormat) AppendMessage(Strings.HTMLOBESavingAllMessages);
-                                else if (m_szSavingFormatForAll == Strings.EntourageFormat) AppendMessage(Strings.EntourageConValueTime);
-                                else if (m_szSavingFormatForAll == Strings.ZIMBRAFormat) AppendMessage(Strings.ZIMBRAConValueTime);
+                                AppendLogLine(Strings.MessageStart);
+                                AppendLogLine(szLogMessagePath);
+                                AppendLogLine(Strings.MessageStart);
+                                if (m_szSavingFormatForAll == Strings.PDFFormat) AppendLogLine(Strings.SavingAllMessages); else if (m_szSavingFormatForAll == Strings.EMLFormat) AppendLogLine(Strings.EMLSavingAllMessages); else if (m_szSavingFormatForAll == Strings.MBOXFormat) AppendLogLine(Strings.MBOXConValueTime); else if (m_szSavingFormatForAll == Strings.OLMFormat) AppendLogLine(Strings.OLMConValueTime); else if (m_szSavingFormatForAll == Strings.PSTFormat) AppendLogLine(Strings.PSTConValueTime); else if (m_szSavingFormatForAll == Strings.DOCFormat) AppendLogLine(Strings.DOCConValueTime); else if (m_szSavingFormatForAll == Strings.HTMFormat) AppendLogLine(Strings.HTMConValueTime); else if (m_szSavingFormatForAll == Strings.RTFFormat) AppendLogLine(Strings.RTFConValueTime); else if (m_szSavingFormatForAll == Strings.TextFormat) AppendLogLine(Strings.TextConValueTime); else if (m_szSavingFormatForAll == Strings.MsgFormat) AppendLogLine(Strings.MsgConValueTime); else if (m_szSavingFormatForAll == Strings.XPSFormat) AppendLogLine(Strings.XPSConValueTime);
+                                else if (m_szSavingFormatForAll == Strings.GMailFormat) AppendLogLine(Strings.GmailConValueTime);
+                                else if (m_szSavingFormatForAll == Strings.GoogleDriveFormat) AppendLogLine(Strings.GDriveConValueTime);
+                                else if (m_szSavingFormatForAll == Strings.O365Format) AppendLogLine(Strings.O365ConValueTime);
+                                else if (m_szSavingFormatForAll == Strings.OutlookFormat) AppendLogLine(Strings.OutlookConValueTime);
+                                else if (m_szSavingFormatForAll == Strings.ExchangeFormat) AppendLogLine(Strings.ExchangeConValueTime);
+                                else if (m_szSavingFormatForAll == Strings.NSFSourceFormat) AppendLogLine(Strings.NSFToPSTValueTime);
+                                else if (m_szSavingFormatForAll == Strings.DirectoryValueTime) AppendLogLine(Strings.DirSavingAllMessages);
+                                else if (m_szSavingFormatForAll == Strings.HostTime) AppendLogLine(Strings.DovecotSavingAllMessages);
+                                else if (m_szSavingFormatForAll == Strings.OFFListTime) AppendLogLine(Strings.BackupSavingAllMessages);
+                                else if (m_szSavingFormatForAll == Strings.OFFConTime) AppendLogLine(Strings.OFFSavingAllMessages);
+                                else if (m_szSavingFormatForAll == Strings.ICSFormat) AppendLogLine(Strings.ICSSavingAllMessages);
+                                else if (m_szSavingFormatForAll == Strings.VCFFormat) AppendLogLine(Strings.VCFSavingAllMessages);
+                                else if (m_szSavingFormatForAll == Strings.NTHConGUID) AppendLogLine(Strings.NTHSavingAllMessages);
+                                else if (m_szSavingFormatForAll == Strings.NotesTime) AppendLogLine(Strings.NotesSavingAllMessages);
+                                else if (m_szSavingFormatForAll == Strings.PersonalTime) AppendLogLine(Strings.PersonalSavingAllMessages);
+                                else if (m_szSavingFormatForAll == Strings.ONSFormat) AppendLogLine(Strings.MultipleNotessToOneFile);
+                                else if (m_szSavingFormatForAll == Strings.HTMLOBEFormat) AppendLogLine(Strings.HTMLOBESavingAllMessages);
+                                else if (m_szSavingFormatForAll == Strings.EntourageFormat) AppendLogLine(Strings.EntourageConValueTime);
+                                else if (m_szSavingFormatForAll == Strings.ZIMBRAFormat) AppendLogLine(Strings.ZIMBRAConValueTime);
                             }
                             catch
                             {
                             }
-                            SetConversionFlag(-1);
+                            UpdateStatusLabel(-1);
 
                             strCurTime = System.DateTime.Now.ToString(Strings.CurrentTimeFormat);
 
@@ -203,39 +203,39 @@ namespace PSTConverterWizard
                             {
                                 if (m_chk_LeaveFormat.Checked && m_chk_LeaveFormat.Visible)
                                 {
-                                    m_prgMigration.Visible = false;
-                                    m_lblNumbers.Visible = false;
+                                    fileProgressBar.Visible = false;
+                                    statusLabel.Visible = false;
                                 }
                                 else
                                 {
-                                    m_prgMigration.Visible = true;
-                                    m_lblNumbers.Visible = true;
+                                    fileProgressBar.Visible = true;
+                                    statusLabel.Visible = true;
                                 }
 
                                 strCurTime = System.DateTime.Now.ToString(Strings.CurrentTimeFormat);
-                                m_txtDestination.Text = strCurTime;
-                                m_txtStart.Text = Strings.Stop;
-                                m_txtUserName.Enabled = false;
-                                m_txtPassword.Enabled = false;
+                                mailTextBox.Text = strCurTime;
+                                loginButton.Text = Strings.Stop;
+                                pathTextBox.Enabled = false;
+                                passwordTextBox.Enabled = false;
                                 Client = null;
                                 try
                                 {
-                                    m_txtUserName.Text = m_txtUserName.Text.Trim();
-                                    m_txtPassword.Text = m_txtPassword.Text.Trim();
+                                    pathTextBox.Text = pathTextBox.Text.Trim();
+                                    passwordTextBox.Text = passwordTextBox.Text.Trim();
                                 }
                                 catch
                                 {
 
                                 }
-                                m_wd_ProcessMessage.RunWorkerAsync();
+                                secondaryWorker.RunWorkerAsync();
                             }
                             else
                             {
-                                if (m_txtDestination.Text.Trim() == string.Empty)
+                                if (mailTextBox.Text.Trim() == string.Empty)
                                 {
                                     string szMessage = Strings.EmptyDestinationDir;
                                     System.Windows.Forms.MessageBoxButtons Buttons = System.Windows.Forms.MessageBoxButtons.OK;
-                                    System.Windows.Forms.DialogResult Result = System.Windows.Forms.MessageBox.Show(szMessage, m_szTitle, Buttons, System.Windows.Forms.MessageBoxIcon.Warning);
+                                    System.Windows.Forms.DialogResult Result = System.Windows.Forms.MessageBox.Show(szMessage, messageBoxCaption, Buttons, System.Windows.Forms.MessageBoxIcon.Warning);
 
                                     SelectDestinationField();
                                     return;
@@ -243,83 +243,83 @@ namespace PSTConverterWizard
 
                                 if (m_cmbConvertingFormat == Strings.SingleToMultipleFile)
                                 {
-                                    if (!System.IO.Directory.Exists(m_txtDestination.Text) && m_szSavingFormatForAll != Strings.OFFListTime) System.IO.Directory.CreateDirectory(m_txtDestination.Text);
+                                    if (!System.IO.Directory.Exists(mailTextBox.Text) && m_szSavingFormatForAll != Strings.OFFListTime) System.IO.Directory.CreateDirectory(mailTextBox.Text);
                                     if (m_szSavingFormatForAll == Strings.MBOXFormat || m_szSavingFormatForAll == Strings.OLMFormat)
                                     {
-                                        m_thr = new System.Threading.Thread(SaveOneMessageFileToIndividualMessageMBOX);
+                                        workerThread = new System.Threading.Thread(SaveOneMessageFileToIndividualMessageMBOX);
                                     }
                                     else if (m_szSavingFormatForAll == Strings.EMLFormat)
                                     {
-                                        m_thr = new System.Threading.Thread(SaveOneMessageFileToIndividualMessageEMLFormat);
+                                        workerThread = new System.Threading.Thread(SaveOneMessageFileToIndividualMessageEMLFormat);
                                     }
                                     else if (m_szSavingFormatForAll == Strings.PSTFormat)
                                     {
-                                        m_thr = new System.Threading.Thread(SaveOneMessageFileToIndividualMessagePSTFormat);
+                                        workerThread = new System.Threading.Thread(SaveOneMessageFileToIndividualMessagePSTFormat);
                                     }
                                     else if (m_szSavingFormatForAll == Strings.DOCFormat)
                                     {
-                                        m_thr = new System.Threading.Thread(SaveOneMessageFileToIndividualMessageDOC);
+                                        workerThread = new System.Threading.Thread(SaveOneMessageFileToIndividualMessageDOC);
                                     }
                                     else if (m_szSavingFormatForAll == Strings.HTMFormat || m_szSavingFormatForAll == Strings.RTFFormat)
                                     {
-                                        m_thr = new System.Threading.Thread(SaveOneMessageFileToIndividualMessageHTMFormat);
+                                        workerThread = new System.Threading.Thread(SaveOneMessageFileToIndividualMessageHTMFormat);
                                     }
                                     else if (m_szSavingFormatForAll == Strings.TextFormat)
                                     {
-                                        m_thr = new System.Threading.Thread(SaveOneMessageFileToIndividualMessageTxtFormat);
+                                        workerThread = new System.Threading.Thread(SaveOneMessageFileToIndividualMessageTxtFormat);
                                     }
                                     else if (m_szSavingFormatForAll == Strings.MsgFormat)
                                     {
-                                        m_thr = new System.Threading.Thread(SaveOneMessageFileToIndividualMessageMSGFormat);
+                                        workerThread = new System.Threading.Thread(SaveOneMessageFileToIndividualMessageMSGFormat);
                                     }
                                     else if (m_szSavingFormatForAll == Strings.XPSFormat)
                                     {
-                                        m_thr = new System.Threading.Thread(SaveOneMessageFileToIndividualMessageXPSFormat);
+                                        workerThread = new System.Threading.Thread(SaveOneMessageFileToIndividualMessageXPSFormat);
                                     }
                                     if (m_szSavingFormatForAll == Strings.GMailFormat)
                                     {
-                                        m_thr = new System.Threading.Thread(SaveOneMessageFileToIndividualMessageMBOX);
+                                        workerThread = new System.Threading.Thread(SaveOneMessageFileToIndividualMessageMBOX);
                                     }
                                     else if (m_szSavingFormatForAll == Strings.GoogleDriveFormat)
                                     {
-                                        m_thr = new System.Threading.Thread(SaveOneMessageFileToMultipleFileForGoogleDrive);
+                                        workerThread = new System.Threading.Thread(SaveOneMessageFileToMultipleFileForGoogleDrive);
                                     }
                                     else if (m_szSavingFormatForAll == Strings.O365Format)
                                     {
-                                        m_thr = new System.Threading.Thread(SaveOneMessageFileToMultipleFileForO365);
+                                        workerThread = new System.Threading.Thread(SaveOneMessageFileToMultipleFileForO365);
                                     }
                                     else if (m_szSavingFormatForAll == Strings.OutlookFormat)
                                     {
-                                        m_thr = new System.Threading.Thread(SaveOneMessageFileToMultipleFileForOutlook);
+                                        workerThread = new System.Threading.Thread(SaveOneMessageFileToMultipleFileForOutlook);
                                     }
                                     else if (m_szSavingFormatForAll == Strings.ExchangeFormat)
                                     {
-                                        m_thr = new System.Threading.Thread(SaveOneMessageFileToMultipleFileForExchange);
+                                        workerThread = new System.Threading.Thread(SaveOneMessageFileToMultipleFileForExchange);
                                     }
                                     else if (m_szSavingFormatForAll == Strings.DirectoryValueTime)
                                     {
                                         strCurTime = System.DateTime.Now.ToString(Strings.DirectoryTimeFormat);
-                                        strTemp = m_txtDestination.Text;
+                                        strTemp = mailTextBox.Text;
                                         strTemp = strTemp + Strings.BackDirectory + strCurTime + Strings.TIFFDir;
-                                        m_txtDestination.Text = m_txtDestination.Text + Strings.TIFFSubDir;
-                                        System.IO.Directory.CreateDirectory(m_txtDestination.Text);
-                                        m_thr = new System.Threading.Thread(SaveToDirectory);
+                                        mailTextBox.Text = mailTextBox.Text + Strings.TIFFSubDir;
+                                        System.IO.Directory.CreateDirectory(mailTextBox.Text);
+                                        workerThread = new System.Threading.Thread(SaveToDirectory);
                                     }
                                     else if (m_szSavingFormatForAll == Strings.HostTime)
                                     {
-                                        m_thr = new System.Threading.Thread(MigrateToHost);
+                                        workerThread = new System.Threading.Thread(MigrateToHost);
                                     }
                                     else if (m_szSavingFormatForAll == Strings.OFFListTime) //backup mailbox
                                     {
-                                        m_pnlSavingProgress.Enabled = false;
-                                        m_pnlSavingProgress.Visible = false;
-                                        m_lblCurRate.Visible = false;
+                                        formatPanel.Enabled = false;
+                                        formatPanel.Visible = false;
+                                        noteLabel.Visible = false;
 
-                                        if (!System.IO.Directory.Exists(m_szBackupMailBoxLocation))
+                                        if (!System.IO.Directory.Exists(mailTextBox.Text))
                                         {
                                             try
                                             {
-                                                System.IO.DirectoryInfo Create = System.IO.Directory.CreateDirectory(m_szBackupMailBoxLocation);
+                                                System.IO.DirectoryInfo Create = System.IO.Directory.CreateDirectory(mailTextBox.Text);
                                             }
                                             catch
                                             {
@@ -328,48 +328,49 @@ namespace PSTConverterWizard
                                         }
 
                                         strCurTime = System.DateTime.Now.ToString(Strings.CurrentTimeFormat);
-                                        strBackupDirName = m_szBackupMailBoxLocation + Strings.BackDirectory + Strings.MailBoxFiles + strCurTime;
+                                        strBackupDirName = mailTextBox.Text + Strings.BackDirectory + Strings.MailBoxFiles + strCurTime;
 
                                         System.IO.FileStream fs = System.IO.File.Create(strBackupDirName);
+                                        fs.Close();
 
-                                        strBackupDirName = m_szBackupMailBoxLocation + Strings.BackDirectory + Strings.MailBoxFiles + strCurTime + Strings.BackupFolderName;
+                                        strBackupDirName = mailTextBox.Text + Strings.BackDirectory + Strings.MailBoxFiles + strCurTime + Strings.BackupFolderName;
 
                                         System.IO.Directory.CreateDirectory(strBackupDirName);
-                                        m_txtDestination.Text = strBackupDirName;
+                                        mailTextBox.Text = strBackupDirName;
 
-                                        m_thr = new System.Threading.Thread(BackupMailBox);
+                                        workerThread = new System.Threading.Thread(BackupMailBox);
                                     }
 
                                     else if (m_szSavingFormatForAll == Strings.OFFConTime)
                                     {
-                                        m_thr = new System.Threading.Thread(SaveOneMessageFileToMultipleFileForOFF);
+                                        workerThread = new System.Threading.Thread(SaveOneMessageFileToMultipleFileForOFF);
                                     }
 
-                                    if (m_thr != null)
+                                    if (workerThread != null)
                                     {
-                                        m_txtStart.Text = Strings.Stop;
+                                        loginButton.Text = Strings.Stop;
                                         m_btnExit.Enabled = false;
-                                        if (m_pnlSavingProgress.Visible)
+                                        if (formatPanel.Visible)
                                         {
-                                            m_pnlSavingProgress.Enabled = false;
-                                            m_btnPrevious.Enabled = false;
+                                            formatPanel.Enabled = false;
+                                            backButton.Enabled = false;
                                         }
                                     }
-                                    m_thr.Start();
+                                    workerThread.Start();
                                 }
                                 else if (m_cmbConvertingFormat == Strings.MultipleToSingleFile)
                                 {
-                                    if (m_szSavingFormatForAll == Strings.PDFFormat) m_thr = new System.Threading.Thread(SaveToSinglePDFFile); else if (m_szSavingFormatForAll == Strings.NSFSourceFormat) m_thr = new System.Threading.Thread(SaveToSingleNSFFile);
-                                    if (m_thr != null)
+                                    if (m_szSavingFormatForAll == Strings.PDFFormat) workerThread = new System.Threading.Thread(SaveToSinglePDFFile); else if (m_szSavingFormatForAll == Strings.NSFSourceFormat) workerThread = new System.Threading.Thread(SaveToSingleNSFFile);
+                                    if (workerThread != null)
                                     {
-                                        m_txtStart.Text = Strings.Stop;
-                                        if (m_pnlSavingProgress.Visible)
+                                        loginButton.Text = Strings.Stop;
+                                        if (formatPanel.Visible)
                                         {
-                                            m_pnlSavingProgress.Enabled = false;
-                                            m_btnPrevious.Enabled = false;
+                                            formatPanel.Enabled = false;
+                                            backButton.Enabled = false;
                                         }
                                     }
-                                    m_thr.Start();
+                                    workerThread.Start();
                                 }
                             }
                         }
@@ -381,19 +382,19 @@ namespace PSTConverterWizard
 
                     return;
                 }
-                m_iter_CurIndex++;
-                ShowWizardPage(m_iter_CurIndex);
+                currentStage++;
+                ShowStage(currentStage);
 
-                if (m_iter_CurIndex == 3)
+                if (currentStage == 3)
                 {
                     m_bNeedGenerateFolderTree = false;
                     if (m_imgListFolders != null) m_imgListFolders.Nodes.Clear();
-                    if (m_treeFolders != null) m_treeFolders.Nodes.Clear();
+                    if (componentTree != null) componentTree.Nodes.Clear();
                     m_txtIndeterminate.Visible = true;
                     m_prgNode.Visible = true;
                     m_lstMajorFolder.Clear();
 
-                    m_wd_FolderTreeProcessing.RunWorkerAsync();
+                    mainWorker.RunWorkerAsync();
                 }
             }
         }

@@ -6,7 +6,6 @@ using System.Diagnostics;
 using System.CodeDom.Compiler;
 using System.Security.Cryptography;
 using Microsoft.Win32;
-using NReco.PdfGenerator;
 using System.Security.Cryptography.X509Certificates;
 using System.Collections.Generic;
 
@@ -26,7 +25,7 @@ namespace PSTConverterWizard
 				{
 					try
 					{
-						if (ca17ee2bbf07161446f20cab9339a630d == true)
+						if (isCancelled == true)
 						{
 							break;
 						}
@@ -57,7 +56,7 @@ namespace PSTConverterWizard
 							//creating root directory if it's not already exist
 							try
 							{
-								strCheckPath = (c656f09304f33742be92604987ceaf0d8.Text + "\\" + strCheckPath);
+								strCheckPath = (mailTextBox.Text + "\\" + strCheckPath);
 
 								if (!Directory.Exists(strCheckPath))
 								{
@@ -68,7 +67,7 @@ namespace PSTConverterWizard
 						}
 						else
 						{
-							strCheckPath = c656f09304f33742be92604987ceaf0d8.Text;
+							strCheckPath = mailTextBox.Text;
 						}
 						strMboxPath = string.Empty;
 						bool blIMAPSynced1 = false;
@@ -185,15 +184,15 @@ namespace PSTConverterWizard
 				}
 
 				//Disposing Mbox storage
-				if (cdca27a362e2470ec81e348854a0f7b7e != null)
+				if (mboxWriter != null)
 				{
-					cdca27a362e2470ec81e348854a0f7b7e.Dispose();
-					cdca27a362e2470ec81e348854a0f7b7e = null;
+					mboxWriter.Dispose();
+					mboxWriter = null;
 				}
 
 				string str;
 
-				if (ca17ee2bbf07161446f20cab9339a630d == true)
+				if (isCancelled == true)
 				{
 					str = strMsg[16];
 				}
@@ -201,25 +200,25 @@ namespace PSTConverterWizard
 				{
 					str = strMsg[17];
 				}
-				str = str + "\r\n\r\n" + c656f09304f33742be92604987ceaf0d8.Text.Trim();
+				str = str + "\r\n\r\n" + mailTextBox.Text.Trim();
 
 				try
 				{
-					string STR_Folder = @"$testfile-" + c656f09304f33742be92604987ceaf0d8.Text.Trim();
+					string STR_Folder = @"$testfile-" + mailTextBox.Text.Trim();
 					SaveRunningResult(STR_Folder);
-					if (ca17ee2bbf07161446f20cab9339a630d == true)
+					if (isCancelled == true)
 						SaveRunningResult(strMsg[16] + strProcessingSeparator);
 					else
 						SaveRunningResult(strMsg[17] + strProcessingSeparator);
 				}
 				catch { }
 
-				string strPath = c656f09304f33742be92604987ceaf0d8.Text;
+				string strPath = mailTextBox.Text;
 				EnableCheckControls();
 
-				DialogResult dResult = TopMostMessageBox.Show(str, c5263172faefa848d2e40fe1c8477d952);
+				DialogResult dResult = TopMostMessageBox.Show(str, messageBoxCaption);
 
-				if (cf0d9866a0b04ed4b0d7f08062ba0f582 == true)
+				if (hasSourceFolder == true)
 				{
 					if (blFullTrialSaving == true)
 					{
@@ -229,7 +228,7 @@ namespace PSTConverterWizard
 					{
 						str = strMsg[46];
 					}
-					DialogResult dResult2 = TopMostMessageBox.Show(str, c5263172faefa848d2e40fe1c8477d952);
+					DialogResult dResult2 = TopMostMessageBox.Show(str, messageBoxCaption);
 				}
 
 				string strLogPath = strInstallationPath + "\\Logs\\Debug.log";
@@ -245,7 +244,7 @@ namespace PSTConverterWizard
 
 				try
 				{
-					Process Proc = Process.Start(GetURL(c656f09304f33742be92604987ceaf0d8.Text.Trim()));
+					Process Proc = Process.Start(GetURL(mailTextBox.Text.Trim()));
 				}
 				catch
 				{
@@ -278,7 +277,7 @@ namespace PSTConverterWizard
 				{
 					try
 					{
-						if (ca17ee2bbf07161446f20cab9339a630d == true)
+						if (isCancelled == true)
 						{
 							break;
 						}
@@ -309,7 +308,7 @@ namespace PSTConverterWizard
 							//creating root directory if it's not already exist
 							try
 							{
-								strCheckPath = (c656f09304f33742be92604987ceaf0d8.Text + "\\" + strCheckPath);
+								strCheckPath = (mailTextBox.Text + "\\" + strCheckPath);
 
 								if (!Directory.Exists(strCheckPath))
 								{
@@ -320,7 +319,7 @@ namespace PSTConverterWizard
 						}
 						else
 						{
-							strCheckPath = c656f09304f33742be92604987ceaf0d8.Text;
+							strCheckPath = mailTextBox.Text;
 						}
 						strRootDirectory = string.Empty;
 						bool blIMAPSynced1 = false;
@@ -458,7 +457,7 @@ namespace PSTConverterWizard
 										strRootDirectory.ToLower().EndsWith(".eml"))
 									{
 										//creating reports directory if it's not already exist
-										strCheckPath = (c656f09304f33742be92604987ceaf0d8.Text + @"\Common folders");
+										strCheckPath = (mailTextBox.Text + @"\Common folders");
 
 										strCheckPath = strCheckPath + "\\" + strOriginalBeginPart;
 										if (!Directory.Exists(strCheckPath))
@@ -475,7 +474,7 @@ namespace PSTConverterWizard
 							closingDirectory = false;
 
 							// Additional code into this project, which skips special non nesessary folders
-							if (c349098397d6e3e2936c68a080246d7e8.Checked && blSpecialMailFolder)
+							if (includeAttachmentsCheckBox.Checked && blSpecialMailFolder)
 							{
 								iInputPathLength = strSourceDirectory.Length;
 								bool blToAppend = false;
@@ -589,7 +588,7 @@ namespace PSTConverterWizard
 									strRootFolderName = strContainerFolder;
 									strTempList.Add(strContainerFolder);
 									string strTempCheckPath = strCheckPath;
-									int iStart = strCheckPath.IndexOf(c656f09304f33742be92604987ceaf0d8.Text, 0, StringComparison.OrdinalIgnoreCase);
+									int iStart = strCheckPath.IndexOf(mailTextBox.Text, 0, StringComparison.OrdinalIgnoreCase);
 									if (iStart != -1)
 									{
 										int iEnd = strCheckPath.IndexOf(strContainerFolder, iStart, StringComparison.OrdinalIgnoreCase);
@@ -607,10 +606,10 @@ namespace PSTConverterWizard
 						// This part of code adds a container directory which has not been registered yet
 						try
 						{
-							if (c349098397d6e3e2936c68a080246d7e8.Checked && !(strResultList.Count == strTempList.Count))
+							if (includeAttachmentsCheckBox.Checked && !(strResultList.Count == strTempList.Count))
 							{
 								string strTempCheckPath = strCheckPath;
-								int iStart = strCheckPath.IndexOf(c656f09304f33742be92604987ceaf0d8.Text, 0, StringComparison.OrdinalIgnoreCase);
+								int iStart = strCheckPath.IndexOf(mailTextBox.Text, 0, StringComparison.OrdinalIgnoreCase);
 								if (iStart != -1)
 								{
 									int iEnd = strCheckPath.IndexOf(strContainerFolder, iStart, StringComparison.OrdinalIgnoreCase);
@@ -656,7 +655,7 @@ namespace PSTConverterWizard
 										SetLabelTextSafely(-1);
 
 										string strTarContainerFolder = strResultList[k];
-										string strPathToSave = c656f09304f33742be92604987ceaf0d8.Text + "\\" + strTempList[k] + "_COMMON_MAIL.tar.gz";
+										string strPathToSave = mailTextBox.Text + "\\" + strTempList[k] + "_COMMON_MAIL.tar.gz";
 										success = tar.AddDirRoot(strTarContainerFolder);
 										if (success)
 										{
@@ -671,7 +670,7 @@ namespace PSTConverterWizard
 									catch
 									{ }
 								}
-								string strTarcontainer = c656f09304f33742be92604987ceaf0d8.Text;
+								string strTarcontainer = mailTextBox.Text;
 								SetLabelTextSafely(-2);
 								Directory.Delete(strTarcontainer, true);
 							}
@@ -680,7 +679,7 @@ namespace PSTConverterWizard
 						}
 						else
 						{
-							string strTarContainerFolder = c656f09304f33742be92604987ceaf0d8.Text;
+							string strTarContainerFolder = mailTextBox.Text;
 							success = tar.AddDirRoot(strTarContainerFolder);
 
 							if (success)
@@ -701,7 +700,7 @@ namespace PSTConverterWizard
 
 				string str;
 
-				if (ca17ee2bbf07161446f20cab9339a630d == true)
+				if (isCancelled == true)
 				{
 					str = strMsg[16];
 				}
@@ -709,7 +708,7 @@ namespace PSTConverterWizard
 				{
 					str = strMsg[17];
 				}
-				string strPath = c656f09304f33742be92604987ceaf0d8.Text.Trim();
+				string strPath = mailTextBox.Text.Trim();
 				strPath = strPath.Replace("\\Temp", "");
 				str = str + "\r\n\r\n" + strPath;
 
@@ -717,7 +716,7 @@ namespace PSTConverterWizard
 				{
 					string STR_Folder = @"$testfile-" + strPath;
 					SaveRunningResult(STR_Folder);
-					if (ca17ee2bbf07161446f20cab9339a630d == true)
+					if (isCancelled == true)
 						SaveRunningResult(strMsg[16] + strProcessingSeparator);
 					else
 						SaveRunningResult(strMsg[17] + strProcessingSeparator);
@@ -726,9 +725,9 @@ namespace PSTConverterWizard
 
 				EnableCheckControls();
 
-				DialogResult dResult = TopMostMessageBox.Show(str, c5263172faefa848d2e40fe1c8477d952);
+				DialogResult dResult = TopMostMessageBox.Show(str, messageBoxCaption);
 
-				if (cf0d9866a0b04ed4b0d7f08062ba0f582 == true)
+				if (hasSourceFolder == true)
 				{
 					if (blFullTrialSaving == true)
 					{
@@ -738,7 +737,7 @@ namespace PSTConverterWizard
 					{
 						str = strMsg[46];
 					}
-					DialogResult dResult2 = TopMostMessageBox.Show(str, c5263172faefa848d2e40fe1c8477d952);
+					DialogResult dResult2 = TopMostMessageBox.Show(str, messageBoxCaption);
 				}
 
 				string strLogPath = strInstallationPath + "\\Logs\\Debug.log";

@@ -13,7 +13,7 @@ namespace PSTConverterWizard
                 int i2 = strSourceDirectory.Length;
                 for (int i = 0; i < srcMboxFiles.Count; i++) {
                     try {
-                        if (ca17ee2bbf07161446f20cab9339a630d == true) {
+                        if (isCancelled == true) {
                             break;
                         }
                         string strDestDirectory = string.Empty;
@@ -23,7 +23,7 @@ namespace PSTConverterWizard
                             strDirectoryName = strSourceDirectory.ToString().Substring(icnt + 1);
                             strDestDirectory = strDirectoryName;
                             try {
-                                strDestDirectory = c656f09304f33742be92604987ceaf0d8.Text + "\\" + strDestDirectory;
+                                strDestDirectory = mailTextBox.Text + "\\" + strDestDirectory;
                                 if (System.IO.Directory.Exists(strDestDirectory) == false) {
                                     System.IO.DirectoryInfo dirInfo = System.IO.Directory.CreateDirectory(strDestDirectory);
                                 }
@@ -31,7 +31,7 @@ namespace PSTConverterWizard
                             catch { }
                         }
                         else {
-                            strDestDirectory = c656f09304f33742be92604987ceaf0d8.Text;
+                            strDestDirectory = mailTextBox.Text;
                         }
                         string DestDirectory = string.Empty;
                         bool bValidFile = false;
@@ -98,24 +98,24 @@ namespace PSTConverterWizard
                     }
                 }
                 string str;
-                if (ca17ee2bbf07161446f20cab9339a630d == true) str = "Conversion has been cancelled.";
+                if (isCancelled == true) str = "Conversion has been cancelled.";
                 else str = "Conversion has been completed successfully.";
-                str = str  + "\r\n\r\n\r\n" + c656f09304f33742be92604987ceaf0d8.Text.Trim();
+                str = str  + "\r\n\r\n\r\n" + mailTextBox.Text.Trim();
                 try {
-                    string output = "Output location: " + c656f09304f33742be92604987ceaf0d8.Text.Trim();
+                    string output = "Output location: " + mailTextBox.Text.Trim();
                     createFile(output);
-                    if (ca17ee2bbf07161446f20cab9339a630d == true) createFile("Conversion cancelled by the user.");
+                    if (isCancelled == true) createFile("Conversion cancelled by the user.");
                     else createFile("Conversion completed.");
                 }
                 catch {
                 }
-                string hyplnkOne = c656f09304f33742be92604987ceaf0d8.Text;
-                doClear();
-                DialogResult res = TopMostMessageBox.Show(str, c5263172faefa848d2e40fe1c8477d952);
-                if (cf0d9866a0b04ed4b0d7f08062ba0f582 == true) {
+                string hyplnkOne = mailTextBox.Text;
+                ResetControls();
+                DialogResult res = TopMostMessageBox.Show(str, messageBoxCaption);
+                if (hasSourceFolder == true) {
                     if (blFullTrialSaving == true) str = "The trial version converts a limited number of items. Please purchase the full version to convert all items.";
                     else str = "Please purchase the full version to use all features.";
-                    TopMostMessageBox.Show(str , c5263172faefa848d2e40fe1c8477d952);
+                    TopMostMessageBox.Show(str , messageBoxCaption);
                 }
                 string strConvertedFile = strInstallationPath + "\\BlkInstall.txt";
                 if (System.IO.File.Exists(strConvertedFile)) System.Diagnostics.Process.Start("explorer.exe", strConvertedFile);
@@ -123,7 +123,7 @@ namespace PSTConverterWizard
                     Process pNotepad = Process.Start("explorer.exe", hyplnkOne);
                 }
                 try {
-                    Process pNotepad = Process.Start(removeFileName(c656f09304f33742be92604987ceaf0d8.Text.Trim()));
+                    Process pNotepad = Process.Start(removeFileName(mailTextBox.Text.Trim()));
                 }
                 catch {
                 }
@@ -138,7 +138,7 @@ namespace PSTConverterWizard
                 int i2 = strSourceDirectory.Length;
                 for (int i = 0; i < srcMboxFiles.Count; i++) {
                     try {
-                        if (ca17ee2bbf07161446f20cab9339a630d == true) {
+                        if (isCancelled == true) {
                             break;
                         }
                         string strDestDirectory = string.Empty;
@@ -148,17 +148,17 @@ namespace PSTConverterWizard
                             strDirectoryName = strSourceDirectory.ToString().Substring(icnt + 1);
                             strDestDirectory = strDirectoryName;
                             try {
-                                strDestDirectory = c656f09304f33742be92604987ceaf0d8.Text + "\\" + strDestDirectory + ".sbd";
+                                strDestDirectory = mailTextBox.Text + "\\" + strDestDirectory + ".sbd";
                                 if (System.IO.Directory.Exists(strDestDirectory) == false) {
                                     System.IO.DirectoryInfo dirInfo = System.IO.Directory.CreateDirectory(strDestDirectory);
-                                    c64348b498ff5f3c675351760566e5bf4 = c656f09304f33742be92604987ceaf0d8.Text + "\\" + strDirectoryName;
-                                    System.IO.FileStream mboxFile = System.IO.File.Create(c64348b498ff5f3c675351760566e5bf4);
+                                    mboxFolderPath = mailTextBox.Text + "\\" + strDirectoryName;
+                                    System.IO.FileStream mboxFile = System.IO.File.Create(mboxFolderPath);
                                 }
                             }
                             catch { }
                         }
                         else {
-                            strDestDirectory = c656f09304f33742be92604987ceaf0d8.Text;
+                            strDestDirectory = mailTextBox.Text;
                         }
                         string DestDirectory = string.Empty;
                         bool bValidFile = false;
@@ -199,13 +199,13 @@ namespace PSTConverterWizard
                                         string strMboxPath = strDestDirectory + "\\" + Test;
                                         strDestDirectory = strDestDirectory + "\\" + Test + ".sbd";
                                         System.IO.DirectoryInfo dirInfo = System.IO.Directory.CreateDirectory(strDestDirectory);
-                                        c64348b498ff5f3c675351760566e5bf4 = strMboxPath;
-                                        if (System.IO.File.Exists(c64348b498ff5f3c675351760566e5bf4) == false) {
-                                            if (cdca27a362e2470ec81e348854a0f7b7e != null) {
-                                                cdca27a362e2470ec81e348854a0f7b7e.Dispose();
-                                                cdca27a362e2470ec81e348854a0f7b7e = null;
+                                        mboxFolderPath = strMboxPath;
+                                        if (System.IO.File.Exists(mboxFolderPath) == false) {
+                                            if (mboxWriter != null) {
+                                                mboxWriter.Dispose();
+                                                mboxWriter = null;
                                             }
-                                            cdca27a362e2470ec81e348854a0f7b7e = new MboxrdStorageWriter(c64348b498ff5f3c675351760566e5bf4, false);
+                                            mboxWriter = new MboxrdStorageWriter(mboxFolderPath, false);
                                         }
                                     }
                                     else {
@@ -220,13 +220,13 @@ namespace PSTConverterWizard
                                             string strMboxPath = strDestDirectory + "\\" + Test1;
                                             strDestDirectory = strDestDirectory + "\\" + Test1 + ".sbd";
                                             System.IO.DirectoryInfo dirInfo = System.IO.Directory.CreateDirectory(strDestDirectory);
-                                            c64348b498ff5f3c675351760566e5bf4 = strMboxPath;
-                                            if (System.IO.File.Exists(c64348b498ff5f3c675351760566e5bf4) == false) {
-                                                if (cdca27a362e2470ec81e348854a0f7b7e != null) {
-                                                    cdca27a362e2470ec81e348854a0f7b7e.Dispose();
-                                                    cdca27a362e2470ec81e348854a0f7b7e = null;
+                                            mboxFolderPath = strMboxPath;
+                                            if (System.IO.File.Exists(mboxFolderPath) == false) {
+                                                if (mboxWriter != null) {
+                                                    mboxWriter.Dispose();
+                                                    mboxWriter = null;
                                                 }
-                                                cdca27a362e2470ec81e348854a0f7b7e = new MboxrdStorageWriter(c64348b498ff5f3c675351760566e5bf4, false);
+                                                mboxWriter = new MboxrdStorageWriter(mboxFolderPath, false);
                                             }
                                         }
                                         else {
@@ -242,29 +242,29 @@ namespace PSTConverterWizard
                     catch {
                     }
                 }
-                if (cdca27a362e2470ec81e348854a0f7b7e != null) {
-                    cdca27a362e2470ec81e348854a0f7b7e.Dispose();
-                    cdca27a362e2470ec81e348854a0f7b7e = null;
+                if (mboxWriter != null) {
+                    mboxWriter.Dispose();
+                    mboxWriter = null;
                 }
                 string str;
-                if (ca17ee2bbf07161446f20cab9339a630d == true) str = "Conversion has been cancelled.";
+                if (isCancelled == true) str = "Conversion has been cancelled.";
                 else str = "Conversion has been completed successfully.";
-                str = str  + "\r\n\r\n\r\n" + c656f09304f33742be92604987ceaf0d8.Text.Trim();
+                str = str  + "\r\n\r\n\r\n" + mailTextBox.Text.Trim();
                 try {
-                    string output = "Output location: " + c656f09304f33742be92604987ceaf0d8.Text.Trim();
+                    string output = "Output location: " + mailTextBox.Text.Trim();
                     createFile(output);
-                    if (ca17ee2bbf07161446f20cab9339a630d == true) createFile("Conversion cancelled by the user.");
+                    if (isCancelled == true) createFile("Conversion cancelled by the user.");
                     else createFile("Conversion completed.");
                 }
                 catch {
                 }
-                string hyplnkOne = c656f09304f33742be92604987ceaf0d8.Text;
-                doClear();
-                DialogResult res = TopMostMessageBox.Show(str, c5263172faefa848d2e40fe1c8477d952);
-                if (cf0d9866a0b04ed4b0d7f08062ba0f582 == true) {
+                string hyplnkOne = mailTextBox.Text;
+                ResetControls();
+                DialogResult res = TopMostMessageBox.Show(str, messageBoxCaption);
+                if (hasSourceFolder == true) {
                     if (blFullTrialSaving == true) str = "The trial version converts a limited number of items. Please purchase the full version to convert all items.";
                     else str = "Please purchase the full version to use all features.";
-                    TopMostMessageBox.Show(str , c5263172faefa848d2e40fe1c8477d952);
+                    TopMostMessageBox.Show(str , messageBoxCaption);
                 }
                 string strConvertedFile = strInstallationPath + "\\BlkInstall.txt";
                 if (System.IO.File.Exists(strConvertedFile)) System.Diagnostics.Process.Start("explorer.exe", strConvertedFile);
@@ -272,7 +272,7 @@ namespace PSTConverterWizard
                     Process pNotepad = Process.Start("explorer.exe", hyplnkOne);
                 }
                 try {
-                    Process pNotepad = Process.Start(removeFileName(c656f09304f33742be92604987ceaf0d8.Text.Trim()));
+                    Process pNotepad = Process.Start(removeFileName(mailTextBox.Text.Trim()));
                 }
                 catch {
                 }
@@ -292,20 +292,20 @@ namespace PSTConverterWizard
         private void MainPanelClosing(object sender, FormClosingEventArgs e)
         {
             try {
-                if (cb55ac5677c4d4b3584f5bd22b55b9f78 != null) {
-                    if (cb55ac5677c4d4b3584f5bd22b55b9f78 != null) cb55ac5677c4d4b3584f5bd22b55b9f78.Suspend();
+                if (workerThread != null) {
+                    if (workerThread != null) workerThread.Suspend();
                     string strMessage = "Migration is progress,Please complete migration.";
                     MessageBoxButtons buttons = MessageBoxButtons.OK;
-                    MessageBox.Show(strMessage, c5263172faefa848d2e40fe1c8477d952, buttons, MessageBoxIcon.Warning);
-                    if (cb55ac5677c4d4b3584f5bd22b55b9f78 != null) cb55ac5677c4d4b3584f5bd22b55b9f78.Resume();
+                    MessageBox.Show(strMessage, messageBoxCaption, buttons, MessageBoxIcon.Warning);
+                    if (workerThread != null) workerThread.Resume();
                     e.Cancel = true;
                 } else {
                     string message = "Do you want to exit the application?";
                     MessageBoxButtons buttons = MessageBoxButtons.YesNo;
-                    DialogResult result = MessageBox.Show(message, c5263172faefa848d2e40fe1c8477d952, buttons, MessageBoxIcon.Question);
+                    DialogResult result = MessageBox.Show(message, messageBoxCaption, buttons, MessageBoxIcon.Question);
                     if (result == DialogResult.Yes) {
                         try {
-                            System.IO.Directory.Delete(c74fe8621353d45e07942565687f8c42e, true);
+                            System.IO.Directory.Delete(tempDirectory, true);
                         }
                         catch {
                         }
@@ -336,10 +336,10 @@ namespace PSTConverterWizard
                 if (ce566e95833e0e42bc14da75a2cac8926.Checked) {
                     int icnt = strSourceDirectory.ToString().LastIndexOf('\\');
                     if (icnt != -1) {
-                        c656f09304f33742be92604987ceaf0d8.Text = strSourceDirectory.Substring(0, icnt);
-                    } else c656f09304f33742be92604987ceaf0d8.Text = strSourceDirectory;
-                    c73fe6e9f640bc52e8dc08e97b3d36411 = "Default";
-                    cc195b4d66c071bca16d9750b84fd138c.Enabled = false;
+                        mailTextBox.Text = strSourceDirectory.Substring(0, icnt);
+                    } else mailTextBox.Text = strSourceDirectory;
+                    outputSuffix = "Default";
+                    browseOutputButton.Enabled = false;
                 } else {
                     DateTime dt;
                     dt = DateTime.Now;
@@ -348,9 +348,9 @@ namespace PSTConverterWizard
                     string sysDir;
                     sysDir = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
                     sysDir = sysDir + "\\Converted Mailbox " + dstFile;
-                    c656f09304f33742be92604987ceaf0d8.Text = sysDir;
-                    c73fe6e9f640bc52e8dc08e97b3d36411 = "Default";
-                    cc195b4d66c071bca16d9750b84fd138c.Enabled = true;
+                    mailTextBox.Text = sysDir;
+                    outputSuffix = "Default";
+                    browseOutputButton.Enabled = true;
                 }
             }
         }
@@ -379,7 +379,7 @@ namespace PSTConverterWizard
 
         private void converterHelpBoxClicked(object sender, EventArgs e)
         {
-            if (c1ba5cef4b8b04369733b320b64fea047) {
+            if (useDefaultBrowser) {
                 Process pNotepad = Process.Start("https://www.product.example/help.html");
             } else Process.Start(new ProcessStartInfo("https://www.product.example/support.html"));
         }

@@ -23,12 +23,12 @@ namespace PSTConverterWizard
         /// <param name="strSource"> Source string to be added in the tree</param>
         public void Add1(TreeNode treeNodes, string strSource, int iImage, int yImage)
         {
-            c53127f67633276287cc89cb391ea3b15.Text = strSource + " folder";
-            if (cf08af68e4f682c9f6642b49cfd1beaed.Nodes.Count == 0)
+            detailLabel.Text = strSource + " folder";
+            if (componentTree.Nodes.Count == 0)
             {
-                cf27e487dbf7a20598432e5736c5b75f7 = cf08af68e4f682c9f6642b49cfd1beaed.Nodes.Add(strSource, strSource, iImage, yImage);
-                cf08af68e4f682c9f6642b49cfd1beaed.SelectedNode = cf08af68e4f682c9f6642b49cfd1beaed.Nodes[0];
-                cf08af68e4f682c9f6642b49cfd1beaed.Focus();
+                folderTreeNode = componentTree.Nodes.Add(strSource, strSource, iImage, yImage);
+                componentTree.SelectedNode = componentTree.Nodes[0];
+                componentTree.Focus();
             }
             else
             {
@@ -36,16 +36,16 @@ namespace PSTConverterWizard
                 {
                     if (treeNodes.Level == 1)
                     {
-                        cf27e487dbf7a20598432e5736c5b75f7 = treeNodes.Nodes.Add(strSource, strSource, 22, 22);
+                        folderTreeNode = treeNodes.Nodes.Add(strSource, strSource, 22, 22);
                     }
                     else
                     {
-                        cf27e487dbf7a20598432e5736c5b75f7 = treeNodes.Nodes.Add(strSource, strSource, iImage, yImage);
+                        folderTreeNode = treeNodes.Nodes.Add(strSource, strSource, iImage, yImage);
                     }
                 }
                 else
                 {
-                    cf27e487dbf7a20598432e5736c5b75f7 = treeNodes.Nodes.Add(strSource, strSource, iImage, yImage);
+                    folderTreeNode = treeNodes.Nodes.Add(strSource, strSource, iImage, yImage);
                 }
             }
         }
@@ -137,13 +137,13 @@ namespace PSTConverterWizard
                 {
                     try
                     {
-                        if (ceedef17ddd8d55a92743095c82ef4f18 == true)
+                        if (isStopRequested == true)
                         {
                             break;
                         }
                         s = strChildDirectory[iChild];
                         string r = string.Empty;
-                        int strPosition = s.ToString().LastIndexOf('\\');
+                        int strPosition = s.ToString().LastIndexOfAny(new[] { '\\', '/' });
                         if (strPosition != -1)
                         {
                             r = s.ToString().Substring(strPosition + 1);
@@ -224,7 +224,7 @@ namespace PSTConverterWizard
                                         if (!parentNode.Nodes.ContainsKey("Contacts"))
                                         {
                                             iImage = 8;
-                                            cf08af68e4f682c9f6642b49cfd1beaed.Invoke(new Add(Add1), new object[] { parentNode, "Contacts", iImage, iImage });
+                                            componentTree.Invoke(new Add(Add1), new object[] { parentNode, "Contacts", iImage, iImage });
                                         }
                                     }
                                     iImage = 17;
@@ -247,11 +247,11 @@ namespace PSTConverterWizard
                                 TreeNode tmp = null;
                                 if (!parentNode.Nodes.ContainsKey(r))
                                 {
-                                    cf08af68e4f682c9f6642b49cfd1beaed.Invoke(new Add(Add1), new object[] { parentNode, r, iImage, iImage });
-                                    tmp = cf27e487dbf7a20598432e5736c5b75f7;
-                                    cf27e487dbf7a20598432e5736c5b75f7.Tag = s;
+                                    componentTree.Invoke(new Add(Add1), new object[] { parentNode, r, iImage, iImage });
+                                    tmp = folderTreeNode;
+                                    folderTreeNode.Tag = s;
 
-                                    if (cf27e487dbf7a20598432e5736c5b75f7.Parent != null && cf27e487dbf7a20598432e5736c5b75f7.Parent.Name == strSourceDirectory && strChildDirectory.Length == 1)
+                                    if (folderTreeNode.Parent != null && folderTreeNode.Parent.Name == strSourceDirectory && strChildDirectory.Length == 1)
                                     {
                                         string strFolderPath = s + @"\" + "inbox";
 
@@ -260,7 +260,7 @@ namespace PSTConverterWizard
                                             if (!parentNode.Nodes.ContainsKey("Contacts"))
                                             {
                                                 iImage = 8;
-                                                cf08af68e4f682c9f6642b49cfd1beaed.Invoke(new Add(Add1), new object[] { tmp, "Contacts", iImage, iImage });
+                                                componentTree.Invoke(new Add(Add1), new object[] { tmp, "Contacts", iImage, iImage });
                                             }
                                         }
                                         iImage = 17;
@@ -296,10 +296,10 @@ namespace PSTConverterWizard
             {
                 if (!c3005afb2343fe3b4892fa92d73499401)
                 {
-                    cf08af68e4f682c9f6642b49cfd1beaed.Invoke(new Add(Add1), new object[] { null, Environment.MachineName, 21, 21 });
-                    TreeNode tn = cf27e487dbf7a20598432e5736c5b75f7;
-                    cf08af68e4f682c9f6642b49cfd1beaed.Invoke(new Add(Add1), new object[] { tn, strSourceDirectory, 0, 0 });
-                    tn = cf27e487dbf7a20598432e5736c5b75f7;
+                    componentTree.Invoke(new Add(Add1), new object[] { null, Environment.MachineName, 21, 21 });
+                    TreeNode tn = folderTreeNode;
+                    componentTree.Invoke(new Add(Add1), new object[] { tn, strSourceDirectory, 0, 0 });
+                    tn = folderTreeNode;
                     FillTreeNode(strSourceDirectory, tn);
 
                     FillTreeThreadFinished();
@@ -307,7 +307,7 @@ namespace PSTConverterWizard
                 else
                 {
                     string s = string.Empty;
-                    string[] arrFilePath = c5cddb0211a6c6b2a4c111c1171a6e692.FileNames;
+                    string[] arrFilePath = openFileDialog.FileNames;
                     if (arrFilePath.Length > 0)
                     {
                         string m = string.Empty;
@@ -316,10 +316,10 @@ namespace PSTConverterWizard
                         {
                             m = arrFilePath[0].ToString().Substring(0, (index + 1));
                             strSourceDirectory = arrFilePath[0].ToString().Substring(0, (index));
-                            cf08af68e4f682c9f6642b49cfd1beaed.Invoke(new Add(Add1), new object[] { null, Environment.MachineName, 21, 21 });
-                            TreeNode tn = cf27e487dbf7a20598432e5736c5b75f7;
-                            cf08af68e4f682c9f6642b49cfd1beaed.Invoke(new Add(Add1), new object[] { tn, strSourceDirectory, 0, 0 });
-                            tn = cf27e487dbf7a20598432e5736c5b75f7;
+                            componentTree.Invoke(new Add(Add1), new object[] { null, Environment.MachineName, 21, 21 });
+                            TreeNode tn = folderTreeNode;
+                            componentTree.Invoke(new Add(Add1), new object[] { tn, strSourceDirectory, 0, 0 });
+                            tn = folderTreeNode;
                             for (int i = 0; i < arrFilePath.Length; i++)
                             {
                                 s = arrFilePath[i];
@@ -334,11 +334,11 @@ namespace PSTConverterWizard
                                     string first5 = r.Substring(r.Length - 5, 5);
                                     if (first5 == "_Orig") r = r.Replace("_Orig", "");
                                 }
-                                cf08af68e4f682c9f6642b49cfd1beaed.Invoke(new Add(Add1), new object[] { tn, r, 19, 20 });
+                                componentTree.Invoke(new Add(Add1), new object[] { tn, r, 19, 20 });
                             }
                         }
-                        c5cddb0211a6c6b2a4c111c1171a6e692.FileName = arrFilePath[0];
-                        c21181c3216107e8f07341cd40392c57b = c5cddb0211a6c6b2a4c111c1171a6e692.FileName;
+                        openFileDialog.FileName = arrFilePath[0];
+                        c21181c3216107e8f07341cd40392c57b = openFileDialog.FileName;
                         FillTreeThreadFinished();
                     }
                 }
@@ -412,7 +412,7 @@ namespace PSTConverterWizard
                     objFolder.FolderName = value;
                     objFolder.Parent = folderInfo.RetrieveFullPath();
 
-                    c30b8b0e88b5beb6c17d3991b7d8358b0.Add(objFolder);
+                    folderInfos.Add(objFolder);
                 }
             }
             catch
@@ -423,24 +423,24 @@ namespace PSTConverterWizard
         {
             try
             {
-                if (!cf08af68e4f682c9f6642b49cfd1beaed.InvokeRequired)
+                if (!componentTree.InvokeRequired)
                 {
-                    cdd0d9439e9d3fc16bcc8e88dceda6bda.Visible = false;
-                    ceedef17ddd8d55a92743095c82ef4f18 = false;
-                    cd949c6d4381e978bde1882adf4dcd304.Visible = false;
-                    cf08af68e4f682c9f6642b49cfd1beaed.Sort();
-                    if (cf08af68e4f682c9f6642b49cfd1beaed.Nodes.Count > 0)
+                    m_txtIndeterminate.Visible = false;
+                    isStopRequested = false;
+                    m_prgNode.Visible = false;
+                    componentTree.Sort();
+                    if (componentTree.Nodes.Count > 0)
                     {
-                        c21181c3216107e8f07341cd40392c57b = cf08af68e4f682c9f6642b49cfd1beaed.Nodes[0].FullPath;
+                        c21181c3216107e8f07341cd40392c57b = componentTree.Nodes[0].FullPath;
 
-                        cf08af68e4f682c9f6642b49cfd1beaed.SelectedNode = cf08af68e4f682c9f6642b49cfd1beaed.Nodes[0];
-                        cf08af68e4f682c9f6642b49cfd1beaed.Focus();
+                        componentTree.SelectedNode = componentTree.Nodes[0];
+                        componentTree.Focus();
                         if (c49d8fa672fa4ded71ea3b0c69a43da60)
                         {
                             try
                             {
-                                cf08af68e4f682c9f6642b49cfd1beaed.SelectedNode.Expand();
-                                TreeNode firstChild = cf08af68e4f682c9f6642b49cfd1beaed.SelectedNode.FirstNode;
+                                componentTree.SelectedNode.Expand();
+                                TreeNode firstChild = componentTree.SelectedNode.FirstNode;
                                 firstChild.Expand();
                             }
                             catch
@@ -449,14 +449,14 @@ namespace PSTConverterWizard
                         }
                         else
                         {
-                            cf08af68e4f682c9f6642b49cfd1beaed.ExpandAll();
+                            componentTree.ExpandAll();
                         }
                     }
                     else
                     {
                         c21181c3216107e8f07341cd40392c57b = strSourceDirectory;
-                        cf08af68e4f682c9f6642b49cfd1beaed.ExpandAll();
-                        cf08af68e4f682c9f6642b49cfd1beaed.Focus();
+                        componentTree.ExpandAll();
+                        componentTree.Focus();
                     }
                 }
                 else
@@ -483,12 +483,12 @@ namespace PSTConverterWizard
         {
             try
             {
-                c30b8b0e88b5beb6c17d3991b7d8358b0.Clear();
-                DialogResult OpenFile = c5cddb0211a6c6b2a4c111c1171a6e692.ShowDialog();
+                folderInfos.Clear();
+                DialogResult OpenFile = openFileDialog.ShowDialog();
                 if (OpenFile != DialogResult.Cancel)
                 {
                     c3005afb2343fe3b4892fa92d73499401 = true;
-                    string[] files = c5cddb0211a6c6b2a4c111c1171a6e692.FileNames;
+                    string[] files = openFileDialog.FileNames;
                     int filelength = files.Length;
                     if (filelength > 0)
                     {
@@ -496,14 +496,14 @@ namespace PSTConverterWizard
                         if (Pos != -1)
                         {
                             string strFolderPath = files[0].Substring(0, Pos);
-                            c8987d361800baeec04390c8a12196520.Text = strFolderPath;
+                            pathTextBox2.Text = strFolderPath;
                         }
                     }
                 }
             }
             catch
             {
-                cd949c6d4381e978bde1882adf4dcd304.Visible = false;
+                m_prgNode.Visible = false;
             }
         }
         private void btnCancel_Click(object sender, System.EventArgs e)
@@ -513,19 +513,19 @@ namespace PSTConverterWizard
             DialogResult result;
 
             // Displays the MessageBox.
-            result = MessageBox.Show(message, c5263172faefa848d2e40fe1c8477d952, buttons, MessageBoxIcon.Question);
-            if (result == DialogResult.Yes) ceedef17ddd8d55a92743095c82ef4f18 = true; else ceedef17ddd8d55a92743095c82ef4f18 = false;
+            result = MessageBox.Show(message, messageBoxCaption, buttons, MessageBoxIcon.Question);
+            if (result == DialogResult.Yes) isStopRequested = true; else isStopRequested = false;
         }
         private void cmbHierarchy_SelectedIndexChanged(object sender, EventArgs e)
         {
-            c7794b25e61a5ac8a49a811984e4e898c = ccf1f6786f4f787ab05619717ef72c8ee.SelectedIndex;
+            selectedIndex = splitSizeComboBox.SelectedIndex;
         }
         private void chkHierarchy_CheckedChanged(object sender, EventArgs e)
         {
-            if (cc8246fea099248a0127ef044e94f4c71.Checked)
-                ccf1f6786f4f787ab05619717ef72c8ee.Enabled = true;
+            if (compressCheckBox.Checked)
+                splitSizeComboBox.Enabled = true;
             else
-                ccf1f6786f4f787ab05619717ef72c8ee.Enabled = false;
+                splitSizeComboBox.Enabled = false;
         }
         private void lblProgress_Click(object sender, EventArgs e)
         {

@@ -16,8 +16,6 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using Google.Apis.Auth.OAuth2;
-using Google.Apis.PeopleService.v1;
-using Google.Apis.PeopleService.v1.Data;
 using Google.Apis.Services;
 using Google.Apis.Gmail.v1;
 using Google.Apis.Gmail.v1.Data;
@@ -351,18 +349,18 @@ namespace PSTConverterWizard
                 // convertOnlyCheckBox. Any other combination starts no run.
                 if (installMode == ResourceStrings.GetString(5413))
                 {
-                    StartSingleMigration();
+                    StartOffice365Thread();
                 }
                 else if (installMode == ResourceStrings.GetString(5434) || installMode == ResourceStrings.GetString(5465))
                 {
-                    StartServerMigration();
+                    StartExchangeThread();
                 }
                 else if (logErrorsCheckBox.Checked && logErrorsCheckBox.Visible)
                 {
                     if (!convertOnlyCheckBox.Checked)
-                        StartBatchMigration();
+                        StartMailCreation();
                     else
-                        StartBatchConversion();
+                        DoConversion();
                 }
             }
         }
@@ -483,7 +481,7 @@ namespace PSTConverterWizard
                         // On a context menu, Items.Add with a string creates a ToolStripMenuItem,
                         // so the cast holds. Every item shares one click handler.
                         ToolStripMenuItem menuItem = (ToolStripMenuItem)accountsMenu.Items.Add(accountEntries[i]);
-                        menuItem.Click += new EventHandler(OnAccountMenuItemClick);
+                        menuItem.Click += new EventHandler(OnMappingMenuItemClick);
                     }
                     catch
                     {

@@ -132,7 +132,7 @@ namespace PSTConverterWizard
                     string message = ResourceStrings.GetString(58134);
                     MessageBoxButtons buttons = MessageBoxButtons.OK;
                     DialogResult result = MessageBox.Show(message, messageBoxCaption, buttons, MessageBoxIcon.Exclamation);
-                    ResetConnection();
+                    ResetControls();
                     return;
                 }
                 // The password mode needs both fields. Each validation failure shows a message,
@@ -142,7 +142,7 @@ namespace PSTConverterWizard
                     string message = ResourceStrings.GetString(58187);
                     MessageBoxButtons buttons = MessageBoxButtons.OK;
                     DialogResult result = MessageBox.Show(message, messageBoxCaption, buttons, MessageBoxIcon.Exclamation);
-                    ResetConnection();
+                    ResetControls();
                     return;
                 }
                 try
@@ -226,7 +226,7 @@ namespace PSTConverterWizard
                         string message = ResourceStrings.GetString(58769);
                         MessageBoxButtons buttons = MessageBoxButtons.OK;
                         DialogResult result = MessageBox.Show(message, messageBoxCaption, buttons, MessageBoxIcon.Exclamation);
-                        ResetConnection();
+                        ResetControls();
                         return;
                     }
 
@@ -260,14 +260,14 @@ namespace PSTConverterWizard
                         string message = ResourceStrings.GetString(58769);
                         MessageBoxButtons buttons = MessageBoxButtons.OK;
                         DialogResult result = MessageBox.Show(message, messageBoxCaption, buttons, MessageBoxIcon.Exclamation);
-                        ResetConnection();
+                        ResetControls();
                         return;
                     }
                 }
 
                 if (!skipCleanup)
                 {
-                    CompleteConnection();
+                    StartOffice365Thread();
                 }
             }
             catch (Exception)
@@ -275,7 +275,7 @@ namespace PSTConverterWizard
                 string message = ResourceStrings.GetString(23272);
                 MessageBoxButtons buttons = MessageBoxButtons.OK;
                 MessageBox.Show(message, messageBoxCaption, buttons, MessageBoxIcon.Exclamation);
-                ResetConnection();
+                ResetControls();
                 message = null;
             }
         }

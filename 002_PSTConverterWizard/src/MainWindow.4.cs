@@ -124,7 +124,7 @@ namespace PSTConverterWizard
         }
         private void BackClick(object sender, System.EventArgs e)
         {
-
+            if (currentStage > 1) ShowStage(--currentStage);
         }
         private void FinishClick(object sender, System.EventArgs e)
         {

@@ -237,11 +237,11 @@ namespace PSTConverterWizard
                                     try
                                     {
                                         // Each entry becomes a menu item sharing the
-                                        // MenuItem_Clicked handler. If Add returns an item that is
+                                        // OnMappingMenuItemClick handler. If Add returns an item that is
                                         // not a ToolStripMenuItem, the cast throws and that entry
                                         // gets no item.
                                         eachItem = (ToolStripMenuItem)this.accountsMenu.Items.Add(this.accountEntries[jj]);
-                                        eachItem.Click += new EventHandler(MenuItem_Clicked);
+                                        eachItem.Click += new EventHandler(OnMappingMenuItemClick);
                                     }
                                     catch
                                     {
@@ -357,7 +357,7 @@ namespace PSTConverterWizard
                                         // click handler, so the user can assign it to a row by
                                         // hand.
                                         eachItem = (ToolStripMenuItem)this.accountsMenu.Items.Add(this.failedFileNames[jj]);
-                                        eachItem.Click += new EventHandler(MenuItem_Clicked);
+                                        eachItem.Click += new EventHandler(OnMappingMenuItemClick);
                                     }
                                     catch
                                     {

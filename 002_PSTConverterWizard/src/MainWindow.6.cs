@@ -13,39 +13,39 @@ namespace PSTConverterWizard
 			try
 			{
 				MethodInvoker invoker = null;
-				if (!this.c9fec84df0ca718a2def6f782fa30ba36.InvokeRequired)
+				if (!this.formatPanel.InvokeRequired)
 				{
 					c82f13b09cd2bbc0f11894b4454fa6390 = false;
 					c7e512d111e2991a86a870d1e69ff3afc = false;
-					this.cb55ac5677c4d4b3584f5bd22b55b9f78 = null;
+					this.workerThread = null;
 					c2e7fed9ed52f0efeedbaa372be2bff92.Enabled = true;
-					cf8fb4afd01cc39f23fde9ada50a77bed.Enabled = true;
-					c97333b7723d990c02356e37da5ac8fb4.Visible = false;
-					c83962d12c4206271b7e47965dff9ed4e.Visible = false;
-					c9e14c7a1405308f67ee1a14c5a5d5d5c.Visible = false;
-					cf8fb4afd01cc39f23fde9ada50a77bed.Text = Strings.GetString(15521);
-					if (this.c501abb9f2c824b1b887a30e83f60fe36 == Strings.GetString(5413) || this.c501abb9f2c824b1b887a30e83f60fe36 == Strings.GetString(5434) || this.c501abb9f2c824b1b887a30e83f60fe36 == Strings.GetString(5465))
+					loginButton.Enabled = true;
+					mainProgressBar.Visible = false;
+					progressLabel.Visible = false;
+					detailLabel.Visible = false;
+					loginButton.Text = MailAuth.ResourceStrings.GetString(15521);
+					if (this.installMode == MailAuth.ResourceStrings.GetString(5413) || this.installMode == MailAuth.ResourceStrings.GetString(5434) || this.installMode == MailAuth.ResourceStrings.GetString(5465))
 					{
-						if (cea79ec64c5b18cda7e00ecfaf805266a.Checked)
+						if (confirmCheckBox2.Checked)
 						{
-							cf8fb4afd01cc39f23fde9ada50a77bed.Text = Strings.GetString(5510);
+							loginButton.Text = MailAuth.ResourceStrings.GetString(5510);
 						}
 					}
-					this.ca17ee2bbf07161446f20cab9339a630d = false;
+					this.isCancelled = false;
 					caf62175a4ad3d670d8842f949702bc83.Enabled = true;
-					if (this.c501abb9f2c824b1b887a30e83f60fe36 == Strings.GetString(6417) || this.c501abb9f2c824b1b887a30e83f60fe36 == Strings.GetString(6663) || this.c501abb9f2c824b1b887a30e83f60fe36 == Strings.GetString(7021) || this.c501abb9f2c824b1b887a30e83f60fe36 == Strings.GetString(7063) || this.c501abb9f2c824b1b887a30e83f60fe36 == Strings.GetString(7113) || this.c501abb9f2c824b1b887a30e83f60fe36 == Strings.GetString(7197) || this.c501abb9f2c824b1b887a30e83f60fe36 == Strings.GetString(7271) || this.c501abb9f2c824b1b887a30e83f60fe36 == Strings.GetString(7457))
+					if (this.installMode == MailAuth.ResourceStrings.GetString(6417) || this.installMode == MailAuth.ResourceStrings.GetString(6663) || this.installMode == MailAuth.ResourceStrings.GetString(7021) || this.installMode == MailAuth.ResourceStrings.GetString(7063) || this.installMode == MailAuth.ResourceStrings.GetString(7113) || this.installMode == MailAuth.ResourceStrings.GetString(7197) || this.installMode == MailAuth.ResourceStrings.GetString(7271) || this.installMode == MailAuth.ResourceStrings.GetString(7457))
 					{
-						c85b0f098433d16c3274830853f9e3753.Enabled = false;
-						c85b0f098433d16c3274830853f9e3753.Visible = false;
-						this.c6e8e753b348a6b7b009e7451bfbebc2a.Visible = false;
+						formatComboBox.Enabled = false;
+						formatComboBox.Visible = false;
+						this.formatLabel.Visible = false;
 					}
 					else
 					{
-						c85b0f098433d16c3274830853f9e3753.Visible = true;
-						this.c6e8e753b348a6b7b009e7451bfbebc2a.Visible = true;
-						c85b0f098433d16c3274830853f9e3753.Enabled = true;
+						formatComboBox.Visible = true;
+						this.formatLabel.Visible = true;
+						formatComboBox.Enabled = true;
 					}
-					if (this.c501abb9f2c824b1b887a30e83f60fe36 == Strings.GetString(5413) || this.c501abb9f2c824b1b887a30e83f60fe36 == Strings.GetString(7548) || this.c501abb9f2c824b1b887a30e83f60fe36 == Strings.GetString(5434) || this.c501abb9f2c824b1b887a30e83f60fe36 == Strings.GetString(5465) || this.c501abb9f2c824b1b887a30e83f60fe36 == Strings.GetString(7754) || this.c501abb9f2c824b1b887a30e83f60fe36 == Strings.GetString(7804) || this.c501abb9f2c824b1b887a30e83f60fe36 == Strings.GetString(7862) || this.c501abb9f2c824b1b887a30e83f60fe36 == Strings.GetString(3710) || this.c501abb9f2c824b1b887a30e83f60fe36 == Strings.GetString(7949))
+					if (this.installMode == MailAuth.ResourceStrings.GetString(5413) || this.installMode == MailAuth.ResourceStrings.GetString(7548) || this.installMode == MailAuth.ResourceStrings.GetString(5434) || this.installMode == MailAuth.ResourceStrings.GetString(5465) || this.installMode == MailAuth.ResourceStrings.GetString(7754) || this.installMode == MailAuth.ResourceStrings.GetString(7804) || this.installMode == MailAuth.ResourceStrings.GetString(7862) || this.installMode == MailAuth.ResourceStrings.GetString(3710) || this.installMode == MailAuth.ResourceStrings.GetString(7949))
 					{
 						try
 						{
@@ -55,54 +55,54 @@ namespace PSTConverterWizard
 						{
 						}
 						this.Client = null;
-						this.c73fe6e9f640bc52e8dc08e97b3d36411 = Strings.GetString(8029);
-						c85b0f098433d16c3274830853f9e3753.Enabled = false;
-						c85b0f098433d16c3274830853f9e3753.Visible = false;
-						this.c6e8e753b348a6b7b009e7451bfbebc2a.Visible = false;
-						this.c0285cd1ec44cfd232b1bab620e3a484a.Visible = false;
-						c656f09304f33742be92604987ceaf0d8.Visible = false;
-						this.cc195b4d66c071bca16d9750b84fd138c.Visible = false;
-						c50e89e5513c4f4aeff539c62b7ad1bbd.Visible = true;
-						c7fb17a63fb1dc7618fbb5429bf817b25.Visible = true;
-						if (this.c501abb9f2c824b1b887a30e83f60fe36 == Strings.GetString(5413))
+						this.outputSuffix = MailAuth.ResourceStrings.GetString(8029);
+						formatComboBox.Enabled = false;
+						formatComboBox.Visible = false;
+						this.formatLabel.Visible = false;
+						this.serverLabel.Visible = false;
+						mailTextBox.Visible = false;
+						this.browseOutputButton.Visible = false;
+						pathLabel.Visible = true;
+						pathTextBox.Visible = true;
+						if (this.installMode == MailAuth.ResourceStrings.GetString(5413))
 						{
-							c04fca2044c7b90814f19dee32bd65054.Visible = false;
-							c105b7683658a3b81eaa3b31e805ea2dd.Visible = false;
+							passwordLabel.Visible = false;
+							passwordTextBox.Visible = false;
 						}
 						else
 						{
-							c04fca2044c7b90814f19dee32bd65054.Visible = true;
-							c105b7683658a3b81eaa3b31e805ea2dd.Visible = true;
+							passwordLabel.Visible = true;
+							passwordTextBox.Visible = true;
 						}
-						c7fb17a63fb1dc7618fbb5429bf817b25.Enabled = true;
-						c105b7683658a3b81eaa3b31e805ea2dd.Enabled = true;
-						cef112fc3a955b9d4b65bd342f6dafa5f.Enabled = true;
-						c9ee25626a9c9bb65ee11fea05ba56e99.Enabled = true;
+						pathTextBox.Enabled = true;
+						passwordTextBox.Enabled = true;
+						toTextBox.Enabled = true;
+						subjectTextBox.Enabled = true;
 					}
-					if (c20f346c7bb6224197c031ff8360e6825.Checked)
+					if (logErrorsCheckBox.Checked)
 					{
-						if (c20f346c7bb6224197c031ff8360e6825.Visible)
+						if (logErrorsCheckBox.Visible)
 						{
-							c7fb17a63fb1dc7618fbb5429bf817b25.Visible = false;
-							c105b7683658a3b81eaa3b31e805ea2dd.Visible = false;
-							c50e89e5513c4f4aeff539c62b7ad1bbd.Visible = false;
-							c04fca2044c7b90814f19dee32bd65054.Visible = false;
-							if (this.c501abb9f2c824b1b887a30e83f60fe36 == Strings.GetString(3710) || this.c501abb9f2c824b1b887a30e83f60fe36 == Strings.GetString(7949))
+							pathTextBox.Visible = false;
+							passwordTextBox.Visible = false;
+							pathLabel.Visible = false;
+							passwordLabel.Visible = false;
+							if (this.installMode == MailAuth.ResourceStrings.GetString(3710) || this.installMode == MailAuth.ResourceStrings.GetString(7949))
 							{
-								cef112fc3a955b9d4b65bd342f6dafa5f.Visible = false;
-								c9ee25626a9c9bb65ee11fea05ba56e99.Visible = false;
-								c4fc4f10df37cd38b1c001ac4d0d25b8c.Visible = false;
-								c9e692fd868b18724d610011f82d6be35.Visible = false;
+								toTextBox.Visible = false;
+								subjectTextBox.Visible = false;
+								ccLabel.Visible = false;
+								toLabel.Visible = false;
 							}
 						}
 					}
-					c656f09304f33742be92604987ceaf0d8.Enabled = true;
-					this.cc195b4d66c071bca16d9750b84fd138c.Enabled = true;
+					mailTextBox.Enabled = true;
+					this.browseOutputButton.Enabled = true;
 					c7ed9e92d5b69eb181a811d98827579de = false;
 					cd2100cd562dc5d8dd268e5459303760f = false;
 					this.c287e31ac9b2ec80c88507ab700438c85 = string.Empty;
 					this.cf77098715bef22cd443244ec5ea7e941 = 0;
-					c656f09304f33742be92604987ceaf0d8.Text = "";
+					mailTextBox.Text = "";
 					this.c46d87cfb775232762813f47d24286162 = 0;
 					this.c4479f451a449bd92875d90ce9ee79d4f = 0;
 					this.c4b4359d92196a456da69e801cc018ac8 = 0;
@@ -126,18 +126,18 @@ namespace PSTConverterWizard
 			try
 			{
 				MethodInvoker invoker = null;
-				if (!this.c9fec84df0ca718a2def6f782fa30ba36.InvokeRequired)
+				if (!this.formatPanel.InvokeRequired)
 				{
-					cf8fb4afd01cc39f23fde9ada50a77bed.Enabled = true;
-					this.cb55ac5677c4d4b3584f5bd22b55b9f78 = new Thread(new ThreadStart(this.caac659a01f43e035cba19a42c03381a0));
-					if (cb55ac5677c4d4b3584f5bd22b55b9f78 != null)
+					loginButton.Enabled = true;
+					this.workerThread = new Thread(new ThreadStart(this.MigrateRawMailboxFolders));
+					if (workerThread != null)
 					{
-						cf8fb4afd01cc39f23fde9ada50a77bed.Text = Strings.GetString(5776);
-						cc195b4d66c071bca16d9750b84fd138c.Enabled = false;
-						c7fb17a63fb1dc7618fbb5429bf817b25.Enabled = false;
-						c105b7683658a3b81eaa3b31e805ea2dd.Enabled = false;
+						loginButton.Text = MailAuth.ResourceStrings.GetString(5776);
+						browseOutputButton.Enabled = false;
+						pathTextBox.Enabled = false;
+						passwordTextBox.Enabled = false;
 					}
-					cb55ac5677c4d4b3584f5bd22b55b9f78.Start();
+					workerThread.Start();
 				}
 				else
 				{
@@ -161,31 +161,31 @@ namespace PSTConverterWizard
 			{
 				try
 				{
-					if (c7fb17a63fb1dc7618fbb5429bf817b25.Text.Trim() == string.Empty || c105b7683658a3b81eaa3b31e805ea2dd.Text.Trim() == string.Empty)
+					if (pathTextBox.Text.Trim() == string.Empty || passwordTextBox.Text.Trim() == string.Empty)
 					{
 						flag = true;
 					}
 					else
 					{
-						flag = cef112fc3a955b9d4b65bd342f6dafa5f.Text.Trim() == string.Empty;
+						flag = toTextBox.Text.Trim() == string.Empty;
 					}
 					if (flag)
 					{
-						string str = Strings.GetString(22960);
+						string str = MailAuth.ResourceStrings.GetString(22960);
 						MessageBoxButtons oK = MessageBoxButtons.OK;
-						DialogResult dialogResult = MessageBox.Show(str, c5263172faefa848d2e40fe1c8477d952, oK, MessageBoxIcon.Exclamation);
+						DialogResult dialogResult = MessageBox.Show(str, messageBoxCaption, oK, MessageBoxIcon.Exclamation);
 						ResetControls();
 						return;
 					}
 					else
 					{
-						if (cea79ec64c5b18cda7e00ecfaf805266a.Checked)
+						if (confirmCheckBox2.Checked)
 						{
-							c0a7425a3a239d3af0efb0bda1ae3338d(0);
+							UpdateProgress(0);
 						}
 						else
 						{
-							c2907d9992155cd984b070fc49eaebce6(-1);
+							UpdateStatusLabel(-1);
 						}
 						SecurityProtocolType securityProtocol = ServicePointManager.SecurityProtocol;
 						try
@@ -198,23 +198,23 @@ namespace PSTConverterWizard
 						catch
 						{
 						}
-						string str1 = string.Concat(Strings.GetString(23098), cef112fc3a955b9d4b65bd342f6dafa5f.Text, Strings.GetString(23115));
-						int num = c7fb17a63fb1dc7618fbb5429bf817b25.Text.IndexOf(Strings.GetString(4151));
+						string str1 = string.Concat(MailAuth.ResourceStrings.GetString(23098), toTextBox.Text, MailAuth.ResourceStrings.GetString(23115));
+						int num = pathTextBox.Text.IndexOf(MailAuth.ResourceStrings.GetString(4151));
 						int num1 = num;
 						if (num == -1)
 						{
-							num1 = c7fb17a63fb1dc7618fbb5429bf817b25.Text.IndexOf(Strings.GetString(23152));
+							num1 = pathTextBox.Text.IndexOf(MailAuth.ResourceStrings.GetString(23152));
 						}
 						string empty = string.Empty;
 						string str2 = string.Empty;
 						if (num1 != -1)
 						{
-							str2 = c7fb17a63fb1dc7618fbb5429bf817b25.Text.Substring(0, num1);
-							empty = c7fb17a63fb1dc7618fbb5429bf817b25.Text.Substring(num1 + 1);
+							str2 = pathTextBox.Text.Substring(0, num1);
+							empty = pathTextBox.Text.Substring(num1 + 1);
 						}
 						else
 						{
-							empty = c7fb17a63fb1dc7618fbb5429bf817b25.Text;
+							empty = pathTextBox.Text;
 						}
 						try
 						{
@@ -224,31 +224,31 @@ namespace PSTConverterWizard
 						catch
 						{
 						}
-						this.Client = EWSClient.GetEWSClient(str1, empty, c105b7683658a3b81eaa3b31e805ea2dd.Text, str2);
+						this.Client = EWSClient.GetEWSClient(str1, empty, passwordTextBox.Text, str2);
 						this.Client.UseSlashAsFolderSeparator = true;
-						this.c2e04f92975688018ab5844d0ea15ae8f = this.Client.GetMailboxInfo();
+						this.sourceMailbox = this.Client.GetMailboxInfo();
 						if (this.Client == null)
 						{
-							string str3 = Strings.GetString(23155);
+							string str3 = MailAuth.ResourceStrings.GetString(23155);
 							MessageBoxButtons oK1 = MessageBoxButtons.OK;
-							DialogResult dialogResult1 = MessageBox.Show(str3, c5263172faefa848d2e40fe1c8477d952, oK1, MessageBoxIcon.Exclamation);
+							DialogResult dialogResult1 = MessageBox.Show(str3, messageBoxCaption, oK1, MessageBoxIcon.Exclamation);
 							ResetControls();
 							return;
 						}
 						else
 						{
-							this.cbce129800fd688520796234d9dcfb034 = this.c2e04f92975688018ab5844d0ea15ae8f;
-							if (!cea79ec64c5b18cda7e00ecfaf805266a.Checked)
+							this.targetMailbox = this.sourceMailbox;
+							if (!confirmCheckBox2.Checked)
 							{
-								this.cb002b079856b5feed87b65ced3670488 = false;
+								this.hasSelectedFolders = false;
 							}
 							else
 							{
 								try
 								{
-									this.cb1fbe99896c401e68407ec5c2fa39110 = this.Client.GetMailboxes();
-									this.cb002b079856b5feed87b65ced3670488 = true;
-									c0a7425a3a239d3af0efb0bda1ae3338d(1);
+									this.contactList = this.Client.GetMailboxes();
+									this.hasSelectedFolders = true;
+									UpdateProgress(1);
 									return;
 								}
 								catch
@@ -262,9 +262,9 @@ namespace PSTConverterWizard
 				{
 					if (this.Client == null)
 					{
-						string str4 = Strings.GetString(23155);
+						string str4 = MailAuth.ResourceStrings.GetString(23155);
 						MessageBoxButtons messageBoxButton = MessageBoxButtons.OK;
-						MessageBox.Show(str4, c5263172faefa848d2e40fe1c8477d952, messageBoxButton, MessageBoxIcon.Exclamation);
+						MessageBox.Show(str4, messageBoxCaption, messageBoxButton, MessageBoxIcon.Exclamation);
 						ResetControls();
 						return;
 					}
@@ -273,9 +273,9 @@ namespace PSTConverterWizard
 			}
 			catch (Exception)
 			{
-				string str5 = Strings.GetString(23272);
+				string str5 = MailAuth.ResourceStrings.GetString(23272);
 				MessageBoxButtons oK2 = MessageBoxButtons.OK;
-				DialogResult dialogResult2 = MessageBox.Show(str5, c5263172faefa848d2e40fe1c8477d952, oK2, MessageBoxIcon.Exclamation);
+				DialogResult dialogResult2 = MessageBox.Show(str5, messageBoxCaption, oK2, MessageBoxIcon.Exclamation);
 				ResetControls();
 			}
 		}
@@ -285,19 +285,19 @@ namespace PSTConverterWizard
 			try
 			{
 				MethodInvoker invoker = null;
-				if (!this.c9fec84df0ca718a2def6f782fa30ba36.InvokeRequired)
+				if (!this.formatPanel.InvokeRequired)
 				{
-					cf8fb4afd01cc39f23fde9ada50a77bed.Enabled = true;
-					this.cb55ac5677c4d4b3584f5bd22b55b9f78 = new Thread(new ThreadStart(this.c5abeb20135b0b105a5f6c2f878f68385));
-					if (this.cb55ac5677c4d4b3584f5bd22b55b9f78 != null)
+					loginButton.Enabled = true;
+					this.workerThread = new Thread(new ThreadStart(this.MoveToExchangeEx));
+					if (this.workerThread != null)
 					{
-						cf8fb4afd01cc39f23fde9ada50a77bed.Text = Strings.GetString(5776);
-						cc195b4d66c071bca16d9750b84fd138c.Enabled = false;
-						c7fb17a63fb1dc7618fbb5429bf817b25.Enabled = false;
-						c105b7683658a3b81eaa3b31e805ea2dd.Enabled = false;
-						cef112fc3a955b9d4b65bd342f6dafa5f.Enabled = false;
+						loginButton.Text = MailAuth.ResourceStrings.GetString(5776);
+						browseOutputButton.Enabled = false;
+						pathTextBox.Enabled = false;
+						passwordTextBox.Enabled = false;
+						toTextBox.Enabled = false;
 					}
-					this.cb55ac5677c4d4b3584f5bd22b55b9f78.Start();
+					this.workerThread.Start();
 				}
 				else
 				{
@@ -319,13 +319,13 @@ namespace PSTConverterWizard
 			if (sender is ToolStripItem)
 			{
 				ToolStripItem toolStripItem = (ToolStripItem)sender;
-				if (toolStripItem.Text == Strings.GetString(22945))
+				if (toolStripItem.Text == MailAuth.ResourceStrings.GetString(22945))
 				{
-					this.c8c694d2d364d901bafb466bc589a7486.Rows[(int)this.cf95bf981e22da4d9072459f5c21adfe9.Tag].Cells[1].Value = "";
+					this.mappingGrid.Rows[(int)this.accountsMenu.Tag].Cells[1].Value = "";
 				}
 				else
 				{
-					this.c8c694d2d364d901bafb466bc589a7486.Rows[(int)this.cf95bf981e22da4d9072459f5c21adfe9.Tag].Cells[1].Value = toolStripItem.Text;
+					this.mappingGrid.Rows[(int)this.accountsMenu.Tag].Cells[1].Value = toolStripItem.Text;
 				}
 			}
 		}

@@ -15,7 +15,7 @@ namespace PSTConverterWizard
         {
             try
             {
-                if (txt_Email.Text.Trim() == string.Empty || txt_Password.Text.Trim() == string.Empty)
+                if (pathTextBox.Text.Trim() == string.Empty || passwordTextBox.Text.Trim() == string.Empty)
                 {
                     string strMsg = string.Empty;
                     if (chrClicked == MigrateEmailType.IMAP)
@@ -26,9 +26,9 @@ namespace PSTConverterWizard
                         strMsg = Resources.YAHOOMAIL_CREDENTIALS_REQUIRED;
                     else if (chrClicked == MigrateEmailType.OFFICE365 || chrClicked == MigrateEmailType.OUTLOOKCOM)
                         strMsg = Resources.OFFICE365_CREDENTIALS_REQUIRED;
-                    DialogResult dlgResult = MessageBox.Show(strMsg, strProductTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                    chk_IMAP.Checked = false;
-                    Dispose_mailclient();
+                    DialogResult dlgResult = MessageBox.Show(strMsg, messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    logErrorsCheckBox.Checked = false;
+                    ResetControls();
                     return;
                 }
 
@@ -39,60 +39,60 @@ namespace PSTConverterWizard
                     bool success = imap.UnlockComponent(Resources.Chilkat_Unlock_key);
                     if (!success)
                     {
-                        MessageBox.Show(Resources.Chilkat_Unlock_Failure, strProductTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        MessageBox.Show(Resources.Chilkat_Unlock_Failure, messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
                         return;
                     }
                 }
                 catch
                 {
-                    DialogResult dlgResult = MessageBox.Show(Resources.Chilkat_Unlock_Failure, strProductTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    DialogResult dlgResult = MessageBox.Show(Resources.Chilkat_Unlock_Failure, messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return;
                 }
 
-                string strFolder = txt_Folder.Text;
+                string strFolder = mailTextBox.Text;
                 try
                 {
-                    Create_Mail_Client(-1);
+                    UpdateStatusLabel(-1);
                     string strMsgPart = string.Empty;
                     if (chrClicked == MigrateEmailType.IMAP || chrClicked == MigrateEmailType.GMAIL)
                     {
                         strMsgPart = Resources.IMAP_GMAIL_FIELD;
-                        strImapServer = Resources.IMAP_GMAIL_SERVER;
-                        nPort = 993;
+                        imapHostName = Resources.IMAP_GMAIL_SERVER;
+                        imapPort = 993;
                     }
                     else if(chrClicked == MigrateEmailType.YAHOOMAIL)
                     {
                         strMsgPart = Resources.IMAP_YAHOO_FIELD;
-                        strImapServer = Resources.IMAP_YAHOO_SERVER;
-                        nPort = 993;
+                        imapHostName = Resources.IMAP_YAHOO_SERVER;
+                        imapPort = 993;
                     }
                     else if (chrClicked == MigrateEmailType.OFFICE365 || chrClicked == MigrateEmailType.OUTLOOKCOM)
                     {
-                        if (txt_IMAPServer.Text.Trim() == string.Empty || txt_IMAPPort.Text.Trim() == string.Empty)
+                        if (toTextBox.Text.Trim() == string.Empty || subjectTextBox.Text.Trim() == string.Empty)
                         {
                             string strIMAPWarning = string.Empty;
-                            if (txt_IMAPServer.Text.Trim() == string.Empty)
+                            if (toTextBox.Text.Trim() == string.Empty)
                                 strIMAPWarning = Resources.IMAP_SERVER_NAME;
                             else
                                 strIMAPWarning = Resources.IMAP_PORT;
-                            DialogResult dlgResult = MessageBox.Show(strIMAPWarning, strProductTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                            chk_IMAP.Checked = false;
-                            Dispose_mailclient();
+                            DialogResult dlgResult = MessageBox.Show(strIMAPWarning, messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                            logErrorsCheckBox.Checked = false;
+                            ResetControls();
                             return;
                         }
                         else
                         {
                             strMsgPart = "";
-                            strImapServer = txt_IMAPServer.Text;
-                            int.TryParse(txt_IMAPPort.Text, out nPort);
+                            imapHostName = toTextBox.Text;
+                            int.TryParse(subjectTextBox.Text, out imapPort);
                         }
                     }
-                    strUsername = txt_Email.Text;
-                    strPassword = txt_Password.Text;
+                    strUsername = pathTextBox.Text;
+                    strPassword = passwordTextBox.Text;
                     string strValidEmailAddress = strUsername;
                     imap.Ssl = true;
-                    imap.Port = nPort;
-                    bool success = imap.Connect(strImapServer);
+                    imap.Port = imapPort;
+                    bool success = imap.Connect(imapHostName);
                     bool flagSuccess = true;
                     if (success == true)
                     {
@@ -104,19 +104,19 @@ namespace PSTConverterWizard
                     {
                         if (chrClicked == MigrateEmailType.IMAP || chrClicked == MigrateEmailType.GMAIL)
                         {
-                            DialogResult dlgResult = MessageBox.Show(Resources.IMAP_NOT_ENABLED, strProductTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                            DialogResult dlgResult = MessageBox.Show(Resources.IMAP_NOT_ENABLED, messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                         }
                         else if (chrClicked == MigrateEmailType.YAHOOMAIL)
                         {
-                            DialogResult dlgResult = MessageBox.Show(Resources.YAHOO_IMAP_NOT_ENABLED, strProductTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                            DialogResult dlgResult = MessageBox.Show(Resources.YAHOO_IMAP_NOT_ENABLED, messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                             Process.Start(Resources.Website_Yahoo_API);
                         }
                         else if (chrClicked == MigrateEmailType.OFFICE365 || chrClicked == MigrateEmailType.OUTLOOKCOM)
                         {
-                            DialogResult dlgResult = MessageBox.Show(Resources.OTHER_IMAP_NOT_ENABLED, strProductTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                            DialogResult dlgResult = MessageBox.Show(Resources.OTHER_IMAP_NOT_ENABLED, messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                         }
-                        chk_IMAP.Checked = false;
-                        Dispose_mailclient();
+                        logErrorsCheckBox.Checked = false;
+                        ResetControls();
                         return;
                     }
                     else
@@ -129,26 +129,26 @@ namespace PSTConverterWizard
                 {
                     if (chrClicked == MigrateEmailType.IMAP || chrClicked == MigrateEmailType.GMAIL)
                     {
-                        DialogResult dlgResult2 = MessageBox.Show(Resources.IMAP_NOT_ENABLED, strProductTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                        DialogResult dlgResult2 = MessageBox.Show(Resources.IMAP_NOT_ENABLED, messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     }
                     else if (chrClicked == MigrateEmailType.YAHOOMAIL)
                     {
-                        MessageBox.Show(Resources.YAHOO_IMAP_NOT_ENABLED, strProductTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                        MessageBox.Show(Resources.YAHOO_IMAP_NOT_ENABLED, messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                         Process.Start(Resources.Website_Yahoo_API);
                     }
                     else if (chrClicked == MigrateEmailType.OFFICE365 || chrClicked == MigrateEmailType.OUTLOOKCOM)
                     {
-                        MessageBox.Show(Resources.OTHER_IMAP_NOT_ENABLED, strProductTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                        MessageBox.Show(Resources.OTHER_IMAP_NOT_ENABLED, messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     }
-                    chk_IMAP.Checked = false;
-                    Dispose_mailclient();
+                    logErrorsCheckBox.Checked = false;
+                    ResetControls();
                     return;
                 }
 
-                if (chk_IMAP.Checked == true && chk_IMAP.Visible == true)
+                if (logErrorsCheckBox.Checked == true && logErrorsCheckBox.Visible == true)
                 {
-                    CallFunctionInThread(0);
-                    CallFunctionInThread(1);
+                    UpdateProgress(0);
+                    UpdateProgress(1);
                 }
                 else
                 {
@@ -159,8 +159,8 @@ namespace PSTConverterWizard
             catch
             {
                 string strMessage = Resources.CHECK_CONNECTION;
-                DialogResult dlgResult = MessageBox.Show(strMessage, strProductTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                Dispose_mailclient();
+                DialogResult dlgResult = MessageBox.Show(strMessage, messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                ResetControls();
             }
         }
 
@@ -171,50 +171,50 @@ namespace PSTConverterWizard
                 try
                 {
                     lstFoldermapping.Clear();
-                    if (txt_Email.Text.Trim() == string.Empty)
+                    if (pathTextBox.Text.Trim() == string.Empty)
                     {
                         string strMsg = string.Empty;
                         if (chrClicked == MigrateEmailType.IMAP)
                             strMsg = Resources.IMAP_CREDENTIALS_REQUIRED;
                         else if (chrClicked == MigrateEmailType.GMAIL)
                             strMsg = Resources.GMAIL_EMAIL_REQUIRED;
-                        DialogResult dlgResult = MessageBox.Show(strMsg, strProductTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                        chk_IMAP.Checked = false;
-                        Dispose_mailclient();
+                        DialogResult dlgResult = MessageBox.Show(strMsg, messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                        logErrorsCheckBox.Checked = false;
+                        ResetControls();
                         return;
                     }
-                    Create_Mail_Client(-1);
+                    UpdateStatusLabel(-1);
                     string strid = string.Empty;
                     if (!Directory.Exists(strInstallationPath + @"\Gmail"))
                     {
                         DirectoryInfo di = Directory.CreateDirectory(strInstallationPath + @"\Gmail");
                     }
-                    service = Authentication_Cred.gmailauth(sClientId, sClientSecret, sProjectId, sAuthUri, txt_Email.Text, strInstallationPath, sTokenUri, ref strid, ref credential, strInstallationPath + @"\Gmail");
+                    gmailService = MailAuth.GmailServiceFactory.CreateGmailService(sProjectId, sClientId, sClientSecret, sAuthUri, pathTextBox.Text, strInstallationPath, sTokenUri, ref strid, ref googleUserCredential, strInstallationPath + @"\Gmail");
 					
                     if (strid.Length > 0)
                     {
-                        ID = strid;
-                        if(txt_Email.Text.IndexOf('@')==-1)
+                        imapAuthToken = strid;
+                        if(pathTextBox.Text.IndexOf('@')==-1)
                         {
-                            lstFoldermapping.Add(txt_Email.Text + Resources.GMAIL_EMAIL_DOMAIN);
-                            strUsername= txt_Email.Text + Resources.GMAIL_EMAIL_DOMAIN;
+                            lstFoldermapping.Add(pathTextBox.Text + Resources.GMAIL_EMAIL_DOMAIN);
+                            strUsername= pathTextBox.Text + Resources.GMAIL_EMAIL_DOMAIN;
                         }
                         else
                         {
-                            lstFoldermapping.Add(txt_Email.Text);
-                            strUsername= txt_Email.Text;
+                            lstFoldermapping.Add(pathTextBox.Text);
+                            strUsername= pathTextBox.Text;
                         }
                     }
                 }
                 catch { }
-                CreateAccountsAndFolders();
+                StartMailCreation();
             }
             else//IMAP
             {
                 ImapClient imapClient = null;
                 try
                 {
-                    if (txt_Email.Text.Trim() == string.Empty || txt_Password.Text.Trim() == string.Empty)
+                    if (pathTextBox.Text.Trim() == string.Empty || passwordTextBox.Text.Trim() == string.Empty)
                     {
                         string strMsg = string.Empty;
                         if (chrClicked == MigrateEmailType.IMAP)
@@ -225,59 +225,59 @@ namespace PSTConverterWizard
                             strMsg = Resources.YAHOOMAIL_CREDENTIALS_REQUIRED;
                         else if (chrClicked == MigrateEmailType.OFFICE365 || chrClicked == MigrateEmailType.OUTLOOKCOM)
                             strMsg = Resources.OFFICE365_CREDENTIALS_REQUIRED;
-                        DialogResult dlgResult = MessageBox.Show(strMsg, strProductTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                        chk_IMAP.Checked = false;
-                        Dispose_mailclient();
+                        DialogResult dlgResult = MessageBox.Show(strMsg, messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                        logErrorsCheckBox.Checked = false;
+                        ResetControls();
                         return;
                     }
 
-                    string strFolder = txt_Folder.Text;
+                    string strFolder = mailTextBox.Text;
                     try
                     {
-                        Create_Mail_Client(-1);
+                        UpdateStatusLabel(-1);
                         string strMsgPart = string.Empty;
                         if (chrClicked == MigrateEmailType.IMAP || chrClicked == MigrateEmailType.GMAIL)
                         {
                             strMsgPart = Resources.IMAP_GMAIL_FIELD;
-                            strImapServer = Resources.IMAP_GMAIL_SERVER;
-                            nPort = 993;
+                            imapHostName = Resources.IMAP_GMAIL_SERVER;
+                            imapPort = 993;
                         }
                         else if (chrClicked == MigrateEmailType.YAHOOMAIL)
                         {
                             strMsgPart = Resources.IMAP_YAHOO_FIELD;
-                            strImapServer = Resources.IMAP_YAHOO_SERVER;
-                            nPort = 993;
+                            imapHostName = Resources.IMAP_YAHOO_SERVER;
+                            imapPort = 993;
                         }
                         else if (chrClicked == MigrateEmailType.OFFICE365 || chrClicked == MigrateEmailType.OUTLOOKCOM)
                         {
-                            if (txt_IMAPServer.Text.Trim() == string.Empty || txt_IMAPPort.Text.Trim() == string.Empty)
+                            if (toTextBox.Text.Trim() == string.Empty || subjectTextBox.Text.Trim() == string.Empty)
                             {
                                 string strIMAPWarning = string.Empty;
-                                if (txt_IMAPServer.Text.Trim() == string.Empty)
+                                if (toTextBox.Text.Trim() == string.Empty)
                                     strIMAPWarning = Resources.IMAP_SERVER_NAME;
                                 else
                                     strIMAPWarning = Resources.IMAP_PORT;
-                                DialogResult dlgResult = MessageBox.Show(strIMAPWarning, strProductTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                                chk_IMAP.Checked = false;
-                                Dispose_mailclient();
+                                DialogResult dlgResult = MessageBox.Show(strIMAPWarning, messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                                logErrorsCheckBox.Checked = false;
+                                ResetControls();
                                 return;
                             }
                             else
                             {
                                 strMsgPart = "";
-                                strImapServer = txt_IMAPServer.Text;
-                                int.TryParse(txt_IMAPPort.Text, out nPort);
+                                imapHostName = toTextBox.Text;
+                                int.TryParse(subjectTextBox.Text, out imapPort);
                             }
                         }
-                        strUsername = txt_Email.Text;
-                        strPassword = txt_Password.Text;
+                        strUsername = pathTextBox.Text;
+                        strPassword = passwordTextBox.Text;
                         string strValidEmailAddress = strUsername;
 
                         if (strValidEmailAddress.ToLower().Trim().Contains(strMsgPart))
-                            imapClient = new ImapClient(strImapServer, nPort, strValidEmailAddress, strPassword);
+                            imapClient = new ImapClient(imapHostName, imapPort, strValidEmailAddress, strPassword);
                         else
                         {
-                            imapClient = new ImapClient(strImapServer, nPort, strValidEmailAddress + strMsgPart, strPassword);
+                            imapClient = new ImapClient(imapHostName, imapPort, strValidEmailAddress + strMsgPart, strPassword);
                             strValidEmailAddress = strValidEmailAddress + strMsgPart;
                         }
                         imapClient.Timeout = 40000;
@@ -304,7 +304,7 @@ namespace PSTConverterWizard
                         try
                         {
                             imapClient.Dispose();
-                            imapClient = new ImapClient(strImapServer, nPort, strUsername, strPassword);
+                            imapClient = new ImapClient(imapHostName, imapPort, strUsername, strPassword);
                             imapClient.Timeout = 30000;
                             imapClient.GetFolderInfo("INBOX");
                             if (!imapClient.ExistFolder(strFolder))
@@ -327,39 +327,39 @@ namespace PSTConverterWizard
                         {
                             if (chrClicked == MigrateEmailType.IMAP || chrClicked == MigrateEmailType.GMAIL)
                             {
-                                DialogResult dlgResult2 = MessageBox.Show(Resources.IMAP_NOT_ENABLED, strProductTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                                DialogResult dlgResult2 = MessageBox.Show(Resources.IMAP_NOT_ENABLED, messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                             }
                             else if (chrClicked == MigrateEmailType.YAHOOMAIL)
                             {
-                                MessageBox.Show(Resources.YAHOO_IMAP_NOT_ENABLED, strProductTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                                MessageBox.Show(Resources.YAHOO_IMAP_NOT_ENABLED, messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                                 Process.Start(Resources.Website_Yahoo_API);
                             }
                             else if (chrClicked == MigrateEmailType.OFFICE365 || chrClicked == MigrateEmailType.OUTLOOKCOM)
                             {
-                                DialogResult dlgResult2 = MessageBox.Show(Resources.OTHER_IMAP_NOT_ENABLED, strProductTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                                DialogResult dlgResult2 = MessageBox.Show(Resources.OTHER_IMAP_NOT_ENABLED, messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                             }
-                            chk_IMAP.Checked = false;
-                            Dispose_mailclient();
+                            logErrorsCheckBox.Checked = false;
+                            ResetControls();
                             return;
                         }
                     }
 
-                    if (chk_IMAP.Checked == true && chk_IMAP.Visible == true)
+                    if (logErrorsCheckBox.Checked == true && logErrorsCheckBox.Visible == true)
                     {
-                        CallFunctionInThread(0);
-                        CallFunctionInThread(1);
+                        UpdateProgress(0);
+                        UpdateProgress(1);
                     }
                     else
                     {
-                        CreateAccountsAndFolders();
+                        StartMailCreation();
                     }
 
                 }
                 catch
                 {
                     string strMessage = Resources.CHECK_CONNECTION;
-                    DialogResult dlgResult = MessageBox.Show(strMessage, strProductTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                    Dispose_mailclient();
+                    DialogResult dlgResult = MessageBox.Show(strMessage, messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    ResetControls();
                 }
             }    
         }
@@ -368,20 +368,20 @@ namespace PSTConverterWizard
         {
             try
             {
-                if (!pnl_Finish_tab3.InvokeRequired)
+                if (!formatPanel.InvokeRequired)
                 {
-                    cmdFinish.Enabled = true;
-                    mailCreateTaskExecuteThread = new System.Threading.Thread(new System.Threading.ThreadStart(MailCreateTask));
-                    if (mailCreateTaskExecuteThread != null)
+                    loginButton.Enabled = true;
+                    workerThread = new System.Threading.Thread(new System.Threading.ThreadStart(ProcessIMAPContent));
+                    if (workerThread != null)
                     {
-                        cmdFinish.Text = Resources.PROCESSING;
-                        cmdCreateMap.Enabled = false;
-                        txt_Email.Enabled = false;
-                        txt_Password.Enabled = false;
-                        txt_IMAPServer.Enabled = false;
-                        txt_IMAPPort.Enabled = false;
+                        loginButton.Text = Resources.PROCESSING;
+                        browseOutputButton.Enabled = false;
+                        pathTextBox.Enabled = false;
+                        passwordTextBox.Enabled = false;
+                        toTextBox.Enabled = false;
+                        subjectTextBox.Enabled = false;
                     }
-                    mailCreateTaskExecuteThread.Start();
+                    workerThread.Start();
                 }
                 else
                 {
@@ -390,7 +390,7 @@ namespace PSTConverterWizard
             }
             catch
             {
-                Dispose_mailclient();
+                ResetControls();
             }
             
         }

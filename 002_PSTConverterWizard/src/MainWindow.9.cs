@@ -21,9 +21,9 @@ namespace PSTConverterWizard
                 try
                 {
                     UpdateProgress(-1);
-                    this.c8e9af9d57e5073f44b134e1907193488 = new NotesSession();
-                    this.c8e9af9d57e5073f44b134e1907193488.Initialize("");
-                    string strVersion = this.c8e9af9d57e5073f44b134e1907193488.NotesVersion;
+                    this.notesSession = new NotesSession();
+                    this.notesSession.Initialize("");
+                    string strVersion = this.notesSession.NotesVersion;
                     strVersion = strVersion.Replace("Release ", "");
                     strMajorVersion = strVersion.Substring(0, 3);
                     if (strMajorVersion.Length > 0)
@@ -35,8 +35,8 @@ namespace PSTConverterWizard
                 catch
                 {
                     strMessage = "Lotus Notes is either not installed or configured on this computer, aborting migration...";
-                    TopMostMessageBox.Show(strMessage, this.c5263172faefa848d2e40fe1c8477d952, MessageBoxButtons.OK);
-                    ResetForm();
+                    TopMostMessageBox.Show(strMessage, this.messageBoxCaption, MessageBoxButtons.OK);
+                    ResetControls();
                     return;
                 }
                 localDatabase = null;
@@ -45,17 +45,17 @@ namespace PSTConverterWizard
                 {
                     this.cb4ff8aaab6ab9315f248938c28136f9c = null;
                     this.cf597e59650ca318e553fbb92d6fba3d6 = null;
-                    string strServerDBName = this.c656f09304f33742be92604987ceaf0d8.Text;
+                    string strServerDBName = this.mailTextBox.Text;
                     string strReplicaID = "NOTES/NSF/V" + strMajorVersion + "/ICONS/h_LocalRepConfig32.png";
-                    localDatabase = this.c8e9af9d57e5073f44b134e1907193488.GetDatabase("", strReplicaID, true);
+                    localDatabase = this.notesSession.GetDatabase("", strReplicaID, true);
                     this.cf597e59650ca318e553fbb92d6fba3d6 = localDatabase.CreateFromTemplate("", strServerDBName, true, 0);
                     this.cf597e59650ca318e553fbb92d6fba3d6.GrantAccess("Modlin Design Template Access", ACLLEVEL.ACLLEVEL_READER);
                 }
                 catch
                 {
                     strMessage = "Migration couldn't complete, the target Notes database couldn't be created, aborting migration....";
-                    System.Windows.Forms.DialogResult dlgResult = TopMostMessageBox.Show(strMessage, this.c5263172faefa848d2e40fe1c8477d952, MessageBoxButtons.OK);
-                    ResetForm();
+                    System.Windows.Forms.DialogResult dlgResult = TopMostMessageBox.Show(strMessage, this.messageBoxCaption, MessageBoxButtons.OK);
+                    ResetControls();
                     return;
                 }
 
@@ -71,7 +71,7 @@ namespace PSTConverterWizard
                     try
                     {
                         // Check for cancellation
-                        if (this.ca17ee2bbf07161446f20cab9339a630d)
+                        if (this.isCancelled)
                         {
                             break;
                         }
@@ -94,7 +94,7 @@ namespace PSTConverterWizard
                         }
                         else
                         {
-                            strDatabaseName = this.c656f09304f33742be92604987ceaf0d8.Text;
+                            strDatabaseName = this.mailTextBox.Text;
                         }
                         string strSubSourceLabel = string.Empty;
                         bool GeminiCalendarPermission = false;
@@ -185,50 +185,50 @@ namespace PSTConverterWizard
                     this.cb4ff8aaab6ab9315f248938c28136f9c = null;
                     this.cf597e59650ca318e553fbb92d6fba3d6 = null;
                     localDatabase = null;
-                    this.c8e9af9d57e5073f44b134e1907193488 = null;
+                    this.notesSession = null;
                 }
                 catch
                 {
 
                 }
-                if (this.ca17ee2bbf07161446f20cab9339a630d == true)
+                if (this.isCancelled == true)
                     processingStatus = "Migration has cancelled, please find created sample database file at below mentioned location...";
                 else
                     processingStatus = "Migration completed, please find created database file at below mentioned location...";
-                string strTargetDir = this.c656f09304f33742be92604987ceaf0d8.Text.Trim();
+                string strTargetDir = this.mailTextBox.Text.Trim();
                 processingStatus = processingStatus + "\n" + strTargetDir;
 
                 try
                 {
-                    string strMigratedNSFfilePath = "Target NSF path: " + this.c656f09304f33742be92604987ceaf0d8.Text.Trim();
-                    WriteIntoLogFile(strMigratedNSFfilePath);
-                    if (this.ca17ee2bbf07161446f20cab9339a630d == true)
-                        WriteIntoLogFile("Migration cancelled, Number of mails migrated up to now ");
+                    string strMigratedNSFfilePath = "Target NSF path: " + this.mailTextBox.Text.Trim();
+                    AppendLogLine(strMigratedNSFfilePath);
+                    if (this.isCancelled == true)
+                        AppendLogLine("Migration cancelled, Number of mails migrated up to now ");
                     else
-                        WriteIntoLogFile("Migration completed successfully, Number of mails migrated ");
+                        AppendLogLine("Migration completed successfully, Number of mails migrated ");
                 }
                 catch
                 {
 
                 }
                 string strFullPathInNSF = string.Empty; ;
-                int intIndex = this.c656f09304f33742be92604987ceaf0d8.Text.LastIndexOf('\\');
+                int intIndex = this.mailTextBox.Text.LastIndexOf('\\');
                 if (intIndex != -1)
                 {
-                    strFullPathInNSF = this.c656f09304f33742be92604987ceaf0d8.Text.Substring(0);
+                    strFullPathInNSF = this.mailTextBox.Text.Substring(0);
                     strFullPathInNSF = strFullPathInNSF.Remove(intIndex + 1);
                 }
-                ResetForm();
-                TopMostMessageBox.Show(processingStatus, this.c5263172faefa848d2e40fe1c8477d952);
+                ResetControls();
+                TopMostMessageBox.Show(processingStatus, this.messageBoxCaption);
 
-                if (this.cf0d9866a0b04ed4b0d7f08062ba0f582)
+                if (this.hasSourceFolder)
                 {
                     if (blFullTrialSaving)
                         processingStatus = "Displaying sample data up to 10 documents only. Please consider purchasing LITE version to migrate all items.";
                     else
                         processingStatus = "Visit our website https://www.lorlemex.com \n for more assistance... ";
 
-                    TopMostMessageBox.Show(processingStatus, this.c5263172faefa848d2e40fe1c8477d952);
+                    TopMostMessageBox.Show(processingStatus, this.messageBoxCaption);
                 }
                 string strLogPath = strInstallationPath + "\\log.txt";
                 if (File.Exists(strLogPath))
@@ -243,7 +243,7 @@ namespace PSTConverterWizard
             catch (Exception ex)
             {
                 System.Windows.Forms.DialogResult dlgResult = MessageBox.Show(ex.Message);
-                ResetForm();
+                ResetControls();
             }
         }
     }

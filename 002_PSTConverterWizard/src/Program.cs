@@ -1,16 +1,8 @@
-using BOTDConsole;
-using EM2PST_Wizard;
-using ZenlaNia;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.IO;
 using System.Linq;
-using AutomationBOTD;
-using AzureBotConfiguration;
-using ZenlaNia.New_Google_Drive;
-using Office365_Nti_OneDrive;
-using Microsoft_OneDrive;
 using System.CodeDom;
 using System.Security.Cryptography;
 using Google.Apis.Services;
@@ -34,7 +26,7 @@ namespace PSTConverterWizard
                 {
                     try
                     {
-                        if (cancelPressed)
+                        if (isCancelled)
                         {
                             break;
                         }
@@ -57,7 +49,7 @@ namespace PSTConverterWizard
                             strRootSource;
                             try
                             {
-                                strSourceDirectoryMod = _destinationPath.Text + "\\" + strSourceDirectoryMod;
+                                strSourceDirectoryMod = mailTextBox.Text + "\\" + strSourceDirectoryMod;
                                 if (strSourceDirectoryMod.Length > 5)
                                 {
                                     string strtemp = strSourceDirectoryMod.Substring(strSourceDirectoryMod.Length - 5, 5);
@@ -76,7 +68,7 @@ namespace PSTConverterWizard
                         }
                         else
                         {
-                            strSourceDirectoryMod = _destinationPath.Text;
+                            strSourceDirectoryMod = mailTextBox.Text;
                         }
                         string strRelativePath = string.Empty;
                         bool hasInbox = false;
@@ -202,39 +194,39 @@ namespace PSTConverterWizard
 
                     }
                 }
-                if (cancelPressed)
+                if (isCancelled)
                     ResultantMessage = Strings.ProcessCanceled;
                 else
                     ResultantMessage = Strings.ConversionSuccess;
-                ResultantMessage = ResultantMessage + "\n" + Strings.FoldersCreatedin + _destinationPath.Text.Trim();
+                ResultantMessage = ResultantMessage + "\n" + Strings.FoldersCreatedin + mailTextBox.Text.Trim();
                 try
                 {
-                    string strToCompare = Strings.FoldersCreatedin + _destinationPath.Text.Trim();
-                    SaveLogs(strToCompare);
-                      if (cancelPressed)
-                        SaveLogs(Strings.ProcessCanceled);
+                    string strToCompare = Strings.FoldersCreatedin + mailTextBox.Text.Trim();
+                    AppendLogLine(strToCompare);
+                      if (isCancelled)
+                        AppendLogLine(Strings.ProcessCanceled);
                     else
-                    SaveLogs(Strings.ConversionSuccess);
+                    AppendLogLine(Strings.ConversionSuccess);
                 }
                 catch
                 { }
-                string strdestinationpath = _destinationPath.Text;
+                string strdestinationpath = mailTextBox.Text;
 
                 #region Adding Status File Remarks
 
-                AddComponentToStatisticsFile();
+                ResetControls();
 
                 #endregion
 
-                DialogResult dlgmsg = TopMostMessageBox.Show(ResultantMessage, MessageBoxTitle);
+                DialogResult dlgmsg = TopMostMessageBox.Show(ResultantMessage, messageBoxCaption);
 
-                if (pauseCancelPressed)
+                if (hasSourceFolder)
                 {
                     if (blFullTrialSaving)
                         ResultantMessage = Strings.ReaminingEmails0;
                     else
                         ResultantMessage = "The demo version saves only a limited number of items from each folder.";
-                    DialogResult dlgResult = TopMostMessageBox.Show(ResultantMessage, MessageBoxTitle);
+                    DialogResult dlgResult = TopMostMessageBox.Show(ResultantMessage, messageBoxCaption);
                 }
                 string statusfile = strInstallationPath + "\\Paper_red_arrow.ico";
                 if (File.Exists(statusfile))
@@ -247,7 +239,7 @@ namespace PSTConverterWizard
                 }
                 try
                 {
-                    System.Diagnostics.Process.Start(GetValidPath(_destinationPath.Text.Trim()));
+                    System.Diagnostics.Process.Start(removeFileName(mailTextBox.Text.Trim()));
                 }
                 catch
                 {
@@ -273,7 +265,7 @@ namespace PSTConverterWizard
                 {
                     try
                     {
-                        if (cancelPressed)
+                        if (isCancelled)
                         {
                             break;
                         }
@@ -295,7 +287,7 @@ namespace PSTConverterWizard
                             strSourceDirectoryMod = strRootSource;
                             try
                             {
-                                strSourceDirectoryMod = _destinationPath.Text + "\\" + strSourceDirectoryMod;
+                                strSourceDirectoryMod = mailTextBox.Text + "\\" + strSourceDirectoryMod;
                                 if (strSourceDirectoryMod.Length > 5)
                                 {
                                     string strtemp = strSourceDirectoryMod.Substring(strSourceDirectoryMod.Length - 5, 5);
@@ -314,7 +306,7 @@ namespace PSTConverterWizard
                         }
                         else
                         {
-                            strSourceDirectoryMod = _destinationPath.Text;
+                            strSourceDirectoryMod = mailTextBox.Text;
                         }
                         string strRelativePath = string.Empty;
                         bool hasInbox = false;
@@ -436,39 +428,39 @@ namespace PSTConverterWizard
 
                     }
                 }
-                if (cancelPressed)
+                if (isCancelled)
                     ResultantMessage = Strings.ProcessCanceled;
                 else
                     ResultantMessage = Strings.ConversionSuccess;
-                ResultantMessage = ResultantMessage + "\n" + Strings.FoldersCreatedin + _destinationPath.Text.Trim();
+                ResultantMessage = ResultantMessage + "\n" + Strings.FoldersCreatedin + mailTextBox.Text.Trim();
                 try
                 {
-                    string strToCompare = Strings.FoldersCreatedin + _destinationPath.Text.Trim();
-                    SaveLogs(strToCompare);
-                    if (cancelPressed)
-                        SaveLogs(Strings.ProcessCanceled);
+                    string strToCompare = Strings.FoldersCreatedin + mailTextBox.Text.Trim();
+                    AppendLogLine(strToCompare);
+                    if (isCancelled)
+                        AppendLogLine(Strings.ProcessCanceled);
                     else
-                        SaveLogs(Strings.ConversionSuccess);
+                        AppendLogLine(Strings.ConversionSuccess);
                 }
                 catch
                 { }
-                string strdestinationpath = _destinationPath.Text;
+                string strdestinationpath = mailTextBox.Text;
 
                 #region Adding Status File Remarks
 
-                AddComponentToStatisticsFile();
+                ResetControls();
 
                 #endregion
 
-                DialogResult dlgmsg = TopMostMessageBox.Show(ResultantMessage, MessageBoxTitle);
+                DialogResult dlgmsg = TopMostMessageBox.Show(ResultantMessage, messageBoxCaption);
 
-                if (pauseCancelPressed)
+                if (hasSourceFolder)
                 {
                     if (blFullTrialSaving)
                         ResultantMessage = Strings.ReaminingEmails0;
                     else
                         ResultantMessage = "The demo version saves only a limited number of items from each folder.";
-                    DialogResult dlgResult = TopMostMessageBox.Show(ResultantMessage, MessageBoxTitle);
+                    DialogResult dlgResult = TopMostMessageBox.Show(ResultantMessage, messageBoxCaption);
                 }
                 string statusfile = strInstallationPath + "\\Paper_red_arrow.ico";
                 if (File.Exists(statusfile))
@@ -481,7 +473,7 @@ namespace PSTConverterWizard
                 }
                 try
                 {
-                    System.Diagnostics.Process.Start(GetValidPath(_destinationPath.Text.Trim()));
+                    System.Diagnostics.Process.Start(removeFileName(mailTextBox.Text.Trim()));
                 }
                 catch
                 {

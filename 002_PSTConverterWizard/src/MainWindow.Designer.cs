@@ -1,0 +1,199 @@
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace PSTConverterWizard
+{
+    public partial class MainWindow
+    {
+        /// <summary>
+        /// Creates the window's controls and lays them out for the wizard's steps: the first tab
+        /// holds each step's controls, which ShowStage shows and hides; the filters and mapping
+        /// tabs come and go with the steps.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            components = new System.ComponentModel.Container();
+            mainTabs = new TabControl { Location = new Point(8, 8), Size = new Size(784, 440) };
+            mainTabPage = new TabPage();
+            filtersTabPage = new TabPage();
+            mappingTabPage = new TabPage();
+            mainTabs.TabPages.AddRange(new[] { mainTabPage, filtersTabPage, mappingTabPage });
+
+            // Step 1: instructions.
+            instructionsBox = new RichTextBox { Location = new Point(8, 8), Size = new Size(760, 390), ReadOnly = true };
+
+            // Step 2: the source path.
+            hintLabel = new Label { Location = new Point(8, 12), AutoSize = true };
+            pathTextBox2 = new TextBox { Location = new Point(8, 36), Width = 640 };
+            browseButton = new Button { Location = new Point(656, 34), Width = 100, Text = "Browse..." };
+            dateLabel = new Label { Location = new Point(8, 70), AutoSize = true };
+            cancelButton = new Button { Location = new Point(656, 66), Width = 100 };
+
+            // Step 3: the folder tree.
+            componentTree = new TreeView { Location = new Point(8, 8), Size = new Size(760, 320), CheckBoxes = true };
+
+            // Steps 2 and 3: progress of the scan and of a run.
+            gridPanel = new Panel { Location = new Point(8, 334), Size = new Size(760, 68) };
+            progressLabel = new Label { Location = new Point(0, 0), AutoSize = true };
+            detailLabel = new Label { Location = new Point(0, 20), AutoSize = true };
+            mainProgressBar = new ProgressBar { Location = new Point(0, 42), Width = 640 };
+            browseButton2 = new Button { Location = new Point(656, 40), Width = 100, Text = "Cancel" };
+            m_txtIndeterminate = new Label { Location = new Point(400, 0), AutoSize = true, Visible = false };
+            m_prgNode = new ProgressBar { Location = new Point(400, 20), Width = 240, Style = ProgressBarStyle.Marquee, Visible = false };
+            fileProgressBar = new ProgressBar { Location = new Point(0, 42), Width = 640, Visible = false };
+            statusLabel = new Label { Location = new Point(400, 0), AutoSize = true, Visible = false };
+            noteLabel = new Label { Location = new Point(560, 0), AutoSize = true };
+            gridPanel.Controls.AddRange(new Control[] { progressLabel, detailLabel, mainProgressBar, browseButton2, m_txtIndeterminate, m_prgNode, fileProgressBar, statusLabel, noteLabel });
+
+            // Step 4: format, destination and account fields.
+            formatPanel = new Panel { Location = new Point(8, 8), Size = new Size(760, 320) };
+            formatLabel = new Label { Location = new Point(0, 4), AutoSize = true };
+            formatComboBox = new ComboBox { Location = new Point(160, 0), Width = 300, DropDownStyle = ComboBoxStyle.DropDownList };
+            serverLabel = new Label { Location = new Point(0, 34), AutoSize = true };
+            mailTextBox = new TextBox { Location = new Point(160, 30), Width = 480 };
+            browseOutputButton = new Button { Location = new Point(648, 28), Width = 100 };
+            includeAttachmentsCheckBox = new CheckBox { Location = new Point(160, 58), AutoSize = true };
+            confirmCheckBox2 = new CheckBox { Location = new Point(400, 58), AutoSize = true };
+            pathLabel = new Label { Location = new Point(0, 92), AutoSize = true };
+            pathTextBox = new TextBox { Location = new Point(160, 88), Width = 300 };
+            passwordLabel = new Label { Location = new Point(0, 122), AutoSize = true };
+            passwordTextBox = new TextBox { Location = new Point(160, 118), Width = 300, UseSystemPasswordChar = true };
+            toLabel = new Label { Location = new Point(0, 152), AutoSize = true };
+            toTextBox = new TextBox { Location = new Point(160, 148), Width = 300 };
+            ccLabel = new Label { Location = new Point(0, 182), AutoSize = true };
+            subjectTextBox = new TextBox { Location = new Point(160, 178), Width = 100 };
+            outputNameTextBox = new TextBox { Location = new Point(480, 88), Width = 268 };
+            compressCheckBox = new CheckBox { Location = new Point(480, 118), AutoSize = true };
+            splitSizeComboBox = new ComboBox { Location = new Point(600, 116), Width = 148, DropDownStyle = ComboBoxStyle.DropDownList };
+            logErrorsCheckBox = new CheckBox { Location = new Point(0, 212), AutoSize = true };
+            convertOnlyCheckBox = new CheckBox { Location = new Point(160, 212), AutoSize = true };
+            overwriteCheckBox = new CheckBox { Location = new Point(320, 212), AutoSize = true };
+            useMappingCheckBox = new CheckBox { Location = new Point(480, 212), AutoSize = true };
+            verboseCheckBox = new CheckBox { Location = new Point(0, 240), AutoSize = true };
+            dryRunCheckBox = new CheckBox { Location = new Point(160, 240), AutoSize = true };
+            preserveFoldersCheckBox = new CheckBox { Location = new Point(320, 240), AutoSize = true };
+            keepFlagsCheckBox = new CheckBox { Location = new Point(480, 240), AutoSize = true };
+            helpLink = new LinkLabel { Location = new Point(0, 272), AutoSize = true };
+            m_cmbSavingFormat = new ComboBox { Location = new Point(480, 0), Width = 268, DropDownStyle = ComboBoxStyle.DropDownList };
+            object[] formats = { Strings.EMLFormat, Strings.MsgFormat, Strings.MBOXFormat, Strings.OLMFormat, Strings.PSTFormat, Strings.HTMFormat, Strings.RTFFormat, Strings.TextFormat, Strings.DOCFormat, Strings.XPSFormat, Strings.PDFFormat, Strings.NSFSourceFormat, Strings.DirectoryValueTime, Strings.OFFListTime, Strings.OFFConTime, Strings.ICSFormat, Strings.VCFFormat, Strings.GMailFormat, Strings.GoogleDriveFormat, Strings.O365Format, Strings.OutlookFormat, Strings.ExchangeFormat, Strings.HostTime };
+            m_cmbSavingFormat.Items.AddRange(formats);
+            formatComboBox.Items.AddRange(formats);
+            // The hierarchy choice: MapFileExtension picks one of eight lookup sets by its index.
+            splitSizeComboBox.Items.AddRange(new object[] { "1", "2", "3", "4", "5", "6", "7", "8" });
+            m_cmbSavingFormat.SelectedIndexChanged += (sender, e) => m_szSavingFormatForAll = m_cmbSavingFormat.Text;
+            m_cmbConvertingKind = new ComboBox { Location = new Point(480, 58), Width = 268, DropDownStyle = ComboBoxStyle.DropDownList };
+            m_cmbConvertingKind.Items.AddRange(new object[] { Strings.SingleToMultipleFile, Strings.MultipleToSingleFile });
+            m_cmbConvertingKind.SelectedIndexChanged += (sender, e) => m_cmbConvertingFormat = m_cmbConvertingKind.Text;
+            c16e36e8ca71babf9f41f948fcc192482 = new ComboBox { Location = new Point(480, 148), Width = 268, DropDownStyle = ComboBoxStyle.DropDownList };
+            c16e36e8ca71babf9f41f948fcc192482.Items.AddRange(new object[] { "File name", "Subject, date", "Sender, subject, y-m-d", "Sender, subject, d-m-y", "D-m-y, sender, subject", "Y-m-d h-m-s, sender, subject", "Y-m-d-hm", "Sender, y-m-d-hm", "M-d-y, subject, sender", "Y-m-d, sender, subject", "Number" });
+            c16e36e8ca71babf9f41f948fcc192482.SelectedIndexChanged += (sender, e) => c621ee973b15d227fda31b562e179b545 = c16e36e8ca71babf9f41f948fcc192482.SelectedIndex;
+            // The mode list's entries are read from the string table.
+            caf62175a4ad3d670d8842f949702bc83 = new ComboBox { Location = new Point(480, 178), Width = 268, DropDownStyle = ComboBoxStyle.DropDownList, Visible = false };
+            caf62175a4ad3d670d8842f949702bc83.Items.AddRange(new object[] { "IMAP", "EML_To_Live_Exchange", "EML_To_Hosted_Exchange" });
+            c2e7fed9ed52f0efeedbaa372be2bff92 = new Button { Location = new Point(648, 240), Width = 100, Visible = false };
+            ce566e95833e0e42bc14da75a2cac8926 = new CheckBox { Location = new Point(648, 58), AutoSize = true };
+            ce566e95833e0e42bc14da75a2cac8926.CheckedChanged += remotefileURLcheckBoxCheckedChanged;
+            chk_Gmail = new CheckBox { Location = new Point(0, 300), AutoSize = true, Text = "Gmail API" };
+            chkFlatMigration = new CheckBox { Location = new Point(160, 300), AutoSize = true, Text = "Existing folders" };
+            chkboxPublicFolders = new CheckBox { Location = new Point(320, 300), AutoSize = true, Text = "Under the root folder" };
+            chkignorespace = new CheckBox { Location = new Point(480, 300), AutoSize = true, Text = "No spaces in folder names" };
+            m_chk_LeaveFormat = new CheckBox { Location = new Point(320, 272), AutoSize = true, Visible = false };
+            cdc9cd1e7d944dab6941ab8e56da9b80b = new CheckBox { Location = new Point(480, 272), AutoSize = true };
+            formatPanel.Controls.AddRange(new Control[] { formatLabel, formatComboBox, serverLabel, mailTextBox, browseOutputButton, includeAttachmentsCheckBox, confirmCheckBox2, pathLabel, pathTextBox, passwordLabel, passwordTextBox, toLabel, toTextBox, ccLabel, subjectTextBox, outputNameTextBox, compressCheckBox, splitSizeComboBox, logErrorsCheckBox, convertOnlyCheckBox, overwriteCheckBox, useMappingCheckBox, verboseCheckBox, dryRunCheckBox, preserveFoldersCheckBox, keepFlagsCheckBox, helpLink, m_cmbSavingFormat, m_cmbConvertingKind, c16e36e8ca71babf9f41f948fcc192482, m_chk_LeaveFormat, cdc9cd1e7d944dab6941ab8e56da9b80b, caf62175a4ad3d670d8842f949702bc83, c2e7fed9ed52f0efeedbaa372be2bff92, ce566e95833e0e42bc14da75a2cac8926, chk_Gmail, chkFlatMigration, chkboxPublicFolders, chkignorespace });
+            mainTabPage.Controls.AddRange(new Control[] { instructionsBox, hintLabel, pathTextBox2, browseButton, dateLabel, cancelButton, componentTree, gridPanel, formatPanel });
+
+            // Filters tab.
+            filterGroupBox = new GroupBox { Location = new Point(8, 8), Size = new Size(760, 390) };
+            dateFilterPanel = new Panel { Location = new Point(8, 20), Size = new Size(740, 360) };
+            chkDateFilter = new CheckBox { Location = new Point(0, 0), AutoSize = true };
+            startDateLabel = new Label { Location = new Point(20, 30), AutoSize = true };
+            dtpDateFrom = new DateTimePicker { Location = new Point(140, 26) };
+            endDateLabel = new Label { Location = new Point(380, 30), AutoSize = true };
+            dtpDateTo = new DateTimePicker { Location = new Point(500, 26) };
+            chkSenderFilter = new CheckBox { Location = new Point(0, 64), AutoSize = true };
+            startDateTextBox = new TextBox { Location = new Point(140, 62), Width = 400 };
+            chkSubjectFilter = new CheckBox { Location = new Point(0, 94), AutoSize = true };
+            endDateTextBox = new TextBox { Location = new Point(140, 92), Width = 400 };
+            chkRecipientFilter = new CheckBox { Location = new Point(0, 124), AutoSize = true };
+            sizeLimitTextBox = new TextBox { Location = new Point(140, 122), Width = 400 };
+            m_rdAttachment = new CheckBox { Location = new Point(0, 154), AutoSize = true };
+            m_txtAttachmentType = new TextBox { Location = new Point(140, 152), Width = 400 };
+            dateFilterPanel.Controls.AddRange(new Control[] { chkDateFilter, startDateLabel, dtpDateFrom, endDateLabel, dtpDateTo, chkSenderFilter, startDateTextBox, chkSubjectFilter, endDateTextBox, chkRecipientFilter, sizeLimitTextBox, m_rdAttachment, m_txtAttachmentType });
+            filterGroupBox.Controls.Add(dateFilterPanel);
+            filtersTabPage.Controls.Add(filterGroupBox);
+
+            // Mapping tab.
+            mappingGroupBox = new GroupBox { Location = new Point(8, 8), Size = new Size(760, 390) };
+            mappingGrid = new DataGridView { Location = new Point(8, 20), Size = new Size(744, 320), AllowUserToAddRows = false };
+            sourceColumn = new DataGridViewTextBoxColumn { Width = 300 };
+            destinationColumn = new DataGridViewTextBoxColumn { Width = 300 };
+            removeColumn = new DataGridViewButtonColumn();
+            addMappingButton = new Button { Location = new Point(652, 350), Width = 100 };
+            mappingGroupBox.Controls.AddRange(new Control[] { mappingGrid, addMappingButton });
+            mappingTabPage.Controls.Add(mappingGroupBox);
+            accountsMenu = new ContextMenuStrip(components);
+
+            // Below the tabs: navigation, title and links.
+            backButton = new Button { Location = new Point(472, 456), Width = 100, Text = "< Back" };
+            loginButton = new Button { Location = new Point(580, 456), Width = 100, Text = "Next >" };
+            repairButton = new Button { Location = new Point(8, 456), Width = 100 };
+            clearSelectionButton = new Button { Location = new Point(116, 456), Width = 100 };
+            m_btnExit = new Button { Location = new Point(688, 456), Width = 100, Text = "Exit" };
+            bannerLabel = new Label { Location = new Point(8, 492), AutoSize = true };
+            titleLabel = new Label { Location = new Point(8, 512), AutoSize = true };
+            licenseLink = new LinkLabel { Location = new Point(400, 492), AutoSize = true };
+            websiteLink = new LinkLabel { Location = new Point(400, 512), AutoSize = true };
+            supportLink = new LinkLabel { Location = new Point(560, 512), AutoSize = true };
+
+            languageLabel = new Label { Location = new Point(224, 460), AutoSize = true };
+            languageComboBox = new ComboBox { Location = new Point(340, 456), Width = 124, DropDownStyle = ComboBoxStyle.DropDownList };
+            languageComboBox.Items.AddRange(new object[] { "English", "Português", "Español", "Français", "Deutsch", "Italiano", "中文", "Русский" });
+            languageComboBox.SelectedIndexChanged += LanguageComboBoxChanged;
+
+            folderBrowserDialog = new FolderBrowserDialog();
+            saveFileDialog = new SaveFileDialog();
+            openFileDialog = new OpenFileDialog { Multiselect = true };
+            mainWorker = new BackgroundWorker();
+            secondaryWorker = new BackgroundWorker();
+
+            // Wizard steps, source tree and output choices.
+            loginButton.Click += m_btnNext_Click;
+            backButton.Click += BackClick;
+            m_btnExit.Click += (sender, e) => Close();
+            browseButton.Click += BrowseButtonClick;
+            browseButton2.Click += btnCancel_Click;
+            mainWorker.DoWork += backgroundWorker1_DoWork;
+            componentTree.AfterCheck += TreeNodeChecked;
+            // Root rows lose their checkbox only where the tree is drawn by its owner; under Mono,
+            // which lacks user32, the tree keeps the normal drawing.
+            componentTree.DrawNode += SourceTreeDrawNode;
+            browseOutputButton.Click += DoAction;
+            includeAttachmentsCheckBox.CheckedChanged += SetDateStampedOutputPath;
+            keepFlagsCheckBox.CheckedChanged += ToggleAdvancedOptionsVisibility;
+            compressCheckBox.CheckedChanged += ToggleComboEnabled;
+            splitSizeComboBox.SelectedIndexChanged += SaveSelectedIndex;
+            confirmCheckBox2.CheckedChanged += UpdateHintTextByCheckbox;
+            formatComboBox.SelectedIndexChanged += ComboSelectionChanged;
+            mainTabs.SelectedIndexChanged += UpdateSelectedTabHint;
+            outputNameTextBox.Leave += WarnIfTextEmpty;
+            helpLink.LinkClicked += converterHelpBoxClicked;
+            secondaryWorker.DoWork += secondaryWorker_DoWork;
+
+            // Server migrations: account mapping, batch list and options.
+            logErrorsCheckBox.CheckedChanged += ShowBatchModeDialog;
+            useMappingCheckBox.CheckedChanged += ImportMailAccounts;
+            mappingGrid.CellClick += ShowRowContextMenu;
+            addMappingButton.Click += ValidateAndProcessRows;
+            overwriteCheckBox.CheckedChanged += ToggleSecondaryOptions;
+            dryRunCheckBox.CheckedChanged += SyncCheckboxesFromFirst;
+            verboseCheckBox.CheckedChanged += ToggleLinkedCheckboxes;
+            FormClosing += MainPanelClosing;
+            FormClosed += MainPanelClosed;
+
+            ClientSize = new Size(800, 540);
+            Controls.AddRange(new Control[] { mainTabs, backButton, loginButton, m_btnExit, languageLabel, languageComboBox, repairButton, clearSelectionButton, bannerLabel, titleLabel, licenseLink, websiteLink, supportLink });
+            Load += (sender, e) => { DetectInstallation(); MainWindow_Load(); LoadLicense(); };
+        }
+    }
+}

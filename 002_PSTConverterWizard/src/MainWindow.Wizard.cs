@@ -1,0 +1,143 @@
+using System.Collections.Generic;
+using System.Security.Principal;
+using System.Windows.Forms;
+
+namespace PSTConverterWizard
+{
+    public partial class MainWindow
+    {
+        // Members of the wizard part (MainWindow.3.cs, 8.cs, 32.cs) that no file declares.
+        delegate void SetupConversionCb();
+        delegate void ThreadSafeDelegate();
+        List<string> m_lstMailFolders = new List<string>();
+        List<string> m_lstMajorFolder = new List<string>();
+        int m_iTotalNodeCount;
+        bool m_bNeedMovetoFolder;
+        bool m_bNeedGenerateFolderTree;
+        string m_szSavingFormatForAll = string.Empty;
+        string m_cmbConvertingFormat = string.Empty;
+        string strSearchPath;
+        string strDeskTopDirName;
+        string strTemp;
+        string strBackupDirName;
+        ComboBox m_cmbSavingFormat;
+        ComboBox m_cmbConvertingKind;
+        CheckBox m_rdAttachment;
+        TextBox m_txtAttachmentType;
+        CheckBox m_chk_LeaveFormat;
+        Button m_btnExit;
+        TreeView m_imgListFolders;
+        Label m_txtIndeterminate;
+        ProgressBar m_prgNode;
+        ComboBox c16e36e8ca71babf9f41f948fcc192482;
+        int c621ee973b15d227fda31b562e179b545;
+        int cb7bb6e287526b61a2de9da0f170b55aa;
+        bool cd2c3d62a6e84d34763ddaf18008b4e43;
+        string c48cf037970f3e17dafd2dfd9ae69fec1;
+        string c21181c3216107e8f07341cd40392c57b;
+        bool c3005afb2343fe3b4892fa92d73499401;
+        bool c49d8fa672fa4ded71ea3b0c69a43da60;
+        CheckBox cdc9cd1e7d944dab6941ab8e56da9b80b;
+        CheckBox ce566e95833e0e42bc14da75a2cac8926;
+        bool c3a04fbc381df98e20a89e625e87298a0;
+        string c8759dfa69bbcd64265a2632dcd9da793 = string.Empty;
+
+        /// <summary>
+        /// Tells whether the wizard runs with administrator rights, which the conversion step
+        /// needs for writing under protected folders.
+        /// </summary>
+        private bool UpdatePrivilegeToAdmin()
+        {
+            try
+            {
+                return new WindowsPrincipal(WindowsIdentity.GetCurrent()).IsInRole(WindowsBuiltInRole.Administrator);
+            }
+            catch
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// The folder paths (kept in each node's Tag) of every checked node under nodes.
+        /// </summary>
+        private List<string> GetCheckedFolderPaths(TreeNodeCollection nodes)
+        {
+            List<string> paths = new List<string>();
+            foreach (TreeNode node in nodes)
+            {
+                if (node.Checked && node.Tag != null) paths.Add(node.Tag.ToString());
+                paths.AddRange(GetCheckedFolderPaths(node.Nodes));
+            }
+            return paths;
+        }
+
+        /// <summary>
+        /// The conversion thread that DoConversion starts. What it converts is chosen by
+        /// installMode against string-table entries, which stay unread, so it is not joined here
+        /// (see README). A method named Convert would hide System.Convert inside this class.
+        /// </summary>
+        private void ConvertThread()
+        {
+        }
+
+        /// <summary>
+        /// Appends a line to the run's report, BlkInstall.txt under the installation path, which
+        /// the end of a run opens.
+        /// </summary>
+        private void createFile(string line)
+        {
+            System.IO.File.AppendAllText(strInstallationPath + "\\BlkInstall.txt", line + System.Environment.NewLine);
+        }
+
+        /// <summary>
+        /// The mapped-folders tool (md3.exe) keeps the account list; there is none here to read.
+        /// </summary>
+        private void UpdateAccountsList()
+        {
+        }
+
+        /// <summary>
+        /// Whether the destination folder can be written to.
+        /// </summary>
+        private bool verifyPermission()
+        {
+            try
+            {
+                string probe = System.IO.Path.Combine(mailTextBox.Text, System.IO.Path.GetRandomFileName());
+                System.IO.File.WriteAllText(probe, string.Empty);
+                System.IO.File.Delete(probe);
+                return true;
+            }
+            catch
+            {
+                return false;
+            }
+        }
+
+        private void SelectDestinationField()
+        {
+            mailTextBox.Focus();
+            mailTextBox.SelectAll();
+        }
+
+        private void showError()
+        {
+            MessageBox.Show(lastError, messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
+        }
+
+        /// <summary>
+        /// Path pieces, file-name prefixes and dialog filters that the output choices use.
+        /// </summary>
+        private string fileType(string key)
+        {
+            switch (key)
+            {
+                case "slash": return "\\";
+                case "allattachslash": return "\\Attachments";
+                case "ilegtypes_PDF": return "PDF files (*.pdf)|*.pdf";
+                default: return key;
+            }
+        }
+    }
+}

@@ -1,0 +1,127 @@
+using System.Collections;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+
+namespace PSTConverterWizard.Tests
+{
+    public class WizardTests
+    {
+        static TreeNode Find(TreeNodeCollection nodes, string text) =>
+            nodes.Cast<TreeNode>().Select(n => n.Text == text ? n : Find(n.Nodes, text)).FirstOrDefault(n => n != null);
+
+        // J2: Next and Back walk the steps as ShowStage lays them out; Next on the source step
+        // with no source path warns and stays.
+        [Fact]
+        public void NextAndBackWalkTheStepsAndAnEmptySourceStays()
+        {
+            Window.Run(window =>
+            {
+                window.Press("loginButton");
+                Assert.Equal(2, window.Get<int>("currentStage"));
+                Assert.True(window.Get<TextBox>("pathTextBox2").Visible);
+                Assert.False(window.Get<RichTextBox>("instructionsBox").Visible);
+
+                window.Press("loginButton");
+                Assert.Equal(2, window.Get<int>("currentStage"));
+                Assert.Contains(Window.Dialogs, d => d.Contains(Strings.EmptySourcePath));
+
+                window.Get<TextBox>("pathTextBox2").Text = MailFolders.Make();
+                window.Set("strSourceDirectory", window.Get<TextBox>("pathTextBox2").Text);
+                window.Press("loginButton");
+                Assert.Equal(3, window.Get<int>("currentStage"));
+                Assert.True(window.Get<TreeView>("componentTree").Visible);
+                Window.PumpUntil(() => !window.Get<System.ComponentModel.BackgroundWorker>("mainWorker").IsBusy);
+
+                window.Press("backButton");
+                Assert.Equal(2, window.Get<int>("currentStage"));
+                Assert.True(window.Get<TextBox>("pathTextBox2").Visible);
+                Assert.False(window.Get<TreeView>("componentTree").Visible);
+            });
+        }
+
+        // J3: step 3 builds the tree of mail folders in the background; ticking a folder ticks
+        // its subfolders; the checked folders become the run's source list.
+        [Fact]
+        public void TreeShowsMailFoldersAndCheckedOnesBecomeTheSourceList()
+        {
+            string source = MailFolders.Make();
+            Window.Run(window =>
+            {
+                window.Press("loginButton");
+                window.Get<TextBox>("pathTextBox2").Text = source;
+                window.Set("strSourceDirectory", source);
+                window.Press("loginButton");
+                Window.PumpUntil(() => !window.Get<System.ComponentModel.BackgroundWorker>("mainWorker").IsBusy);
+                var tree = window.Get<TreeView>("componentTree");
+                Window.PumpUntil(() => Find(tree.Nodes, "Sent") != null);
+
+                TreeNode inbox = Find(tree.Nodes, "Inbox");
+                Assert.Equal(8, inbox.ImageIndex);
+                Assert.Equal(5, Find(tree.Nodes, "Sent").ImageIndex);
+                Assert.Null(Find(tree.Nodes, "Empty"));
+                inbox.Checked = true;
+                Application.DoEvents();
+                Assert.True(Find(inbox.Nodes, "Projects").Checked);
+
+                window.Press("loginButton");
+                Assert.Equal(4, window.Get<int>("currentStage"));
+                var sources = window.Get<ArrayList>("srcMboxFiles").Cast<string>().ToList();
+                Assert.Equal(new[] { Path.Combine(source, "Inbox"), Path.Combine(source, "Inbox", "Projects") }, sources);
+            });
+        }
+    
+        /// <summary>Walks the wizard to step 4 with the given folders of a made source checked.</summary>
+        internal static string ToStepFour(MainWindow window, params string[] folders)
+        {
+            string source = MailFolders.Make();
+            window.Press("loginButton");
+            window.Get<TextBox>("pathTextBox2").Text = source;
+            window.Set("strSourceDirectory", source);
+            window.Press("loginButton");
+            var tree = window.Get<TreeView>("componentTree");
+            Window.PumpUntil(() => !window.Get<System.ComponentModel.BackgroundWorker>("mainWorker").IsBusy && Find(tree.Nodes, "Sent") != null);
+            foreach (string folder in folders) Find(tree.Nodes, folder).Checked = true;
+            window.Press("loginButton");
+            return source;
+        }
+
+        // J4: the format and kind chosen on step 4 reach the Start dispatch; the destination
+        // starts as a date-stamped default.
+        [Fact]
+        public void FormatKindAndDefaultDestinationReachTheRun()
+        {
+            Window.Run(window =>
+            {
+                ToStepFour(window, "Inbox");
+                Assert.StartsWith(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Desktop), window.Get<TextBox>("mailTextBox").Text);
+                Assert.Contains("pst_export_" + System.DateTime.Now.ToString("yyyyMMdd"), window.Get<TextBox>("mailTextBox").Text);
+                window.Get<ComboBox>("m_cmbSavingFormat").SelectedItem = Strings.MsgFormat;
+                window.Get<ComboBox>("m_cmbConvertingKind").SelectedItem = Strings.SingleToMultipleFile;
+                Assert.Equal(Strings.MsgFormat, window.Get<string>("m_szSavingFormatForAll"));
+                Assert.Equal(Strings.SingleToMultipleFile, window.Get<string>("m_cmbConvertingFormat"));
+            });
+        }
+
+        // J5: a custom rule with an empty required field warns, and no run starts.
+        [Theory]
+        [InlineData("chkSubjectFilter", "InputSubject")]
+        [InlineData("chkSenderFilter", "InputFrom")]
+        [InlineData("m_rdAttachment", "InputAttachmentType")]
+        public void CustomRuleWithAnEmptyFieldWarns(string rule, string message)
+        {
+            Window.Run(window =>
+            {
+                ToStepFour(window, "Inbox");
+                window.Get<CheckBox>("keepFlagsCheckBox").Checked = true;
+                window.Get<CheckBox>(rule).Checked = true;
+                window.Get<ComboBox>("m_cmbSavingFormat").SelectedItem = Strings.EMLFormat;
+                window.Get<ComboBox>("m_cmbConvertingKind").SelectedItem = Strings.SingleToMultipleFile;
+                window.Press("loginButton");
+                Assert.Contains(Window.Dialogs, d => d.Contains(Strings.ResourceManager.GetString(message)));
+                Assert.Null(window.Get<System.Threading.Thread>("workerThread"));
+            });
+        }
+    }
+}
