@@ -247,6 +247,7 @@ namespace PSTConverterWizard
         /// </summary>
         private void SaveCheckedFolders(string strOutputPath, SaveMessageHandler saveMessage, bool blMailFilters)
         {
+            ShowSavingProgress();
             string strRootName = GetSourceRootName();
             int iMessageIndex = 0;
             for (int i = 0; i < srcMboxFiles.Count; i++)
@@ -603,6 +604,12 @@ namespace PSTConverterWizard
         /// </summary>
         private void FinishSaving(string strOutputPath)
         {
+            if (this.InvokeRequired)
+            {
+                // The messages belong to the window's thread.
+                this.Invoke(new LoadPathHandler(FinishSaving), strOutputPath);
+                return;
+            }
             string strStatus = isCancelled ? Strings.ProcessCanceled : Strings.ConversionSuccess;
             string strMessage = strStatus + "\n" + Strings.FoldersCreatedin + strOutputPath;
             AppendLogLine(Strings.FoldersCreatedin + strOutputPath);
@@ -648,17 +655,39 @@ namespace PSTConverterWizard
         }
 
         /// <summary>
+        /// Shows the progress panel (bar, folder and file labels) for the run; step 4 keeps it
+        /// hidden, and its Cancel button belongs to the folder scan.
+        /// </summary>
+        private void ShowSavingProgress()
+        {
+            if (this.InvokeRequired)
+            {
+                this.Invoke(new MethodInvoker(ShowSavingProgress));
+                return;
+            }
+            gridPanel.Visible = true;
+            browseButton2.Visible = false;
+            // The status methods (MainWindow.5.cs) ask these controls whether to hand the call over
+            // to this thread. A control without its window yet answers no, and the run's thread
+            // would then make the window, so they get theirs here.
+            IntPtr handle = progressLabel.Handle;
+            handle = detailLabel.Handle;
+            handle = mainProgressBar.Handle;
+        }
+
+        /// <summary>
         /// Undoes what the Start step changed for the run and lays step 4 out again.
         /// </summary>
         private void ResetSavingControls()
         {
-            if (formatPanel.InvokeRequired)
+            if (this.InvokeRequired)
             {
-                this.Invoke(new ResetHandler(ResetSavingControls));
+                this.Invoke(new MethodInvoker(ResetSavingControls));
                 return;
             }
             isCancelled = false;
             workerThread = null;
+            gridPanel.Visible = false;
             formatPanel.Visible = true;
             formatPanel.Enabled = true;
             backButton.Enabled = true;

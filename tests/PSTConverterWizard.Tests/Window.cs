@@ -74,8 +74,10 @@ namespace PSTConverterWizard.Tests
                 // A message box draws its text itself: read it from the form's string fields.
                 var texts = form.GetType().GetFields(Any).Where(f => f.FieldType == typeof(string)).Select(f => (string)f.GetValue(form)).Where(t => !string.IsNullOrEmpty(t));
                 Dialogs.Add(form.Text + "|" + string.Join("|", texts.Concat(AllTexts(form))));
-                form.DialogResult = Answer;
-                form.Close();
+                // The run threads show their messages from their own thread.
+                var answer = Answer;
+                Action close = () => { form.DialogResult = answer; form.Close(); };
+                if (form.InvokeRequired) form.BeginInvoke(close); else close();
             }
         }
 

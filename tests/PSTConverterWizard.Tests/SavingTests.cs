@@ -1,0 +1,98 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+namespace PSTConverterWizard.Tests
+{
+    public class SavingTests
+    {
+        /// <summary>Chooses format and kind on step 4, presses Start and waits for the run's end.</summary>
+        static string Run(MainWindow window, string format, string kind, string destination)
+        {
+            window.Get<ComboBox>("m_cmbSavingFormat").SelectedItem = format;
+            window.Get<ComboBox>("m_cmbConvertingKind").SelectedItem = kind;
+            window.Get<TextBox>("mailTextBox").Text = destination;
+            window.Press("loginButton");
+            Thread run = window.Get<Thread>("workerThread");
+            Window.PumpUntil(() => (run == null || !run.IsAlive) && !window.Get<System.ComponentModel.BackgroundWorker>("secondaryWorker").IsBusy, 60);
+            return destination;
+        }
+
+        static string[] Files(string folder) => Directory.Exists(folder) ? Directory.GetFiles(folder, "*", SearchOption.AllDirectories) : new string[0];
+
+        static string NewFolder() => Path.Combine(Path.GetTempPath(), "out-" + Guid.NewGuid().ToString("N"));
+
+        // J6: each local format writes its files under the destination, with the folder
+        // structure of the checked folders (Inbox ticks Inbox/Projects too), and says it is done.
+        [Theory]
+        [InlineData("EMLFormat", "SingleToMultipleFile", "Mailbox/Inbox/Projects", ".eml", 3)]
+        [InlineData("MsgFormat", "SingleToMultipleFile", "Mailbox/Inbox/Projects", ".msg", 3)]
+        [InlineData("MBOXFormat", "SingleToMultipleFile", "Mailbox/Inbox/Projects", ".mbox", 2)]
+        [InlineData("PSTFormat", "SingleToMultipleFile", "", ".pst", 1)]
+        [InlineData("HTMFormat", "SingleToMultipleFile", "Mailbox/Inbox/Projects", ".html", 3)]
+        [InlineData("RTFFormat", "SingleToMultipleFile", "Mailbox/Inbox/Projects", ".rtf", 3)]
+        [InlineData("TextFormat", "SingleToMultipleFile", "Mailbox/Inbox/Projects", ".txt", 3)]
+        [InlineData("DOCFormat", "SingleToMultipleFile", "Mailbox/Inbox/Projects", ".doc", 3)]
+        [InlineData("OFFConTime", "SingleToMultipleFile", "Mailbox/Inbox/Projects", ".eml", 3)]
+        [InlineData("DirectoryValueTime", "SingleToMultipleFile", "Directory/Mailbox/Inbox/Projects", ".eml", 3)]
+        [InlineData("PDFFormat", "MultipleToSingleFile", "", ".pdf", 1)]
+        [InlineData("NSFSourceFormat", "MultipleToSingleFile", "", ".nsf", 1)]
+        public void EachFormatWritesItsFiles(string format, string kind, string folder, string extension, int count)
+        {
+            Window.Run(window =>
+            {
+                WizardTests.ToStepFour(window, "Inbox");
+                string output = Run(window, Strings.ResourceManager.GetString(format), Strings.ResourceManager.GetString(kind), NewFolder());
+                Assert.True(Directory.Exists(Path.Combine(output, folder)), folder);
+                Assert.Equal(count, Files(output).Count(f => f.EndsWith(extension)));
+                Assert.Contains(Window.Dialogs, d => d.Contains(Strings.ConversionSuccess));
+            });
+        }
+
+        // J6 backup: the checked folders' files are copied and packed into the MailBox_ archive.
+        [Fact]
+        public void BackupCopiesAndPacksTheMailbox()
+        {
+            Window.Run(window =>
+            {
+                WizardTests.ToStepFour(window, "Sent");
+                string output = Run(window, Strings.OFFListTime, Strings.SingleToMultipleFile, NewFolder());
+                string archive = Directory.GetFiles(output, Strings.MailBoxFiles + "*").Single();
+                Assert.Equal("PK", File.ReadAllText(archive).Substring(0, 2));
+                Assert.Single(Files(archive + Strings.BackupFolderName).Where(f => f.EndsWith("four.eml")));
+            });
+        }
+
+        // J5 during a run: only the messages that match the custom rule are written.
+        [Fact]
+        public void CustomRuleKeepsOnlyMatchingMessages()
+        {
+            Window.Run(window =>
+            {
+                WizardTests.ToStepFour(window, "Inbox", "Sent");
+                window.Get<CheckBox>("keepFlagsCheckBox").Checked = true;
+                window.Get<CheckBox>("chkSubjectFilter").Checked = true;
+                window.Get<TextBox>("sizeLimitTextBox").Text = "quarterly";
+                string output = Run(window, Strings.EMLFormat, Strings.SingleToMultipleFile, NewFolder());
+                Assert.Equal(new[] { "Quarterly report", "Re: Quarterly report" }, Files(output).Select(f => File.ReadAllLines(f).First(l => l.StartsWith("Subject: ")).Substring(9)).OrderBy(s => s));
+            });
+        }
+
+        // The trial edition saves at most 50 items from a folder, and says so at the end.
+        [Fact]
+        public void TrialSavesFiftyItemsAFolder()
+        {
+            Window.Run(window =>
+            {
+                string source = WizardTests.ToStepFour(window, "Sent");
+                for (int i = 0; i < 55; i++) MailFolders.Eml(Path.Combine(source, "Sent", "extra" + i + ".eml"), "Extra " + i, "me@example.com", DateTime.Now);
+                string output = Run(window, Strings.EMLFormat, Strings.SingleToMultipleFile, NewFolder());
+                Assert.Equal(50, Files(output).Length);
+                Assert.Contains(Window.Dialogs, d => d.Contains("demo version"));
+            });
+        }
+    }
+}
