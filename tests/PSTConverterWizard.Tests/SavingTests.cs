@@ -94,5 +94,24 @@ namespace PSTConverterWizard.Tests
                 Assert.Contains(Window.Dialogs, d => d.Contains("demo version"));
             });
         }
+    
+        // J9: a run writes its log under the installation folder: the header from Start, then
+        // where the output went and how the run ended.
+        [Fact]
+        public void RunWritesItsLog()
+        {
+            Window.Run(window =>
+            {
+                string installation = NewFolder();
+                Directory.CreateDirectory(Path.Combine(installation, "Logs"));
+                window.Set("strInstallationPath", installation);
+                WizardTests.ToStepFour(window, "Sent");
+                string output = Run(window, Strings.TextFormat, Strings.SingleToMultipleFile, NewFolder());
+                string log = File.ReadAllText(Path.Combine(installation, "Logs", "Normal_Log.txt"));
+                Assert.Contains(Strings.TextConValueTime, log);
+                Assert.Contains(Strings.FoldersCreatedin + output, log);
+                Assert.Contains(Strings.ConversionSuccess, log);
+            });
+        }
     }
 }
