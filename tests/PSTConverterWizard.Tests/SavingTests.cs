@@ -113,5 +113,30 @@ namespace PSTConverterWizard.Tests
                 Assert.Contains(Strings.ConversionSuccess, log);
             });
         }
+    
+        // J6 Stop: pressing Start again during a run asks, and a yes stops the run.
+        [Fact]
+        public void StopAsksThenStopsTheRun()
+        {
+            Window.Run(window =>
+            {
+                WizardTests.ToStepFour(window, "Inbox");
+                window.Get<ComboBox>("m_cmbSavingFormat").SelectedItem = Strings.EMLFormat;
+                window.Get<ComboBox>("m_cmbConvertingKind").SelectedItem = Strings.SingleToMultipleFile;
+                string output = NewFolder();
+                window.Get<TextBox>("mailTextBox").Text = output;
+                window.Get<Button>("loginButton").PerformClick();
+                Thread run = window.Get<Thread>("workerThread");
+                Assert.Equal(Strings.Stop, window.Get<Button>("loginButton").Text);
+                // The run waits for this thread to show its progress, so it is still at the start.
+                Window.Answer = DialogResult.Yes;
+                window.Get<Button>("loginButton").PerformClick();
+                Window.Answer = DialogResult.OK;
+                Assert.Contains(Window.Dialogs, d => d.Contains(Strings.AreYouSureYouWantToStopTheOperation));
+                Window.PumpUntil(() => !run.IsAlive);
+                Assert.Empty(Files(output));
+                Assert.Contains(Window.Dialogs, d => d.Contains(Strings.ProcessCanceled));
+            });
+        }
     }
 }
