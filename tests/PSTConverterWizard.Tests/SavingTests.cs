@@ -138,5 +138,27 @@ namespace PSTConverterWizard.Tests
                 Assert.Contains(Window.Dialogs, d => d.Contains(Strings.ProcessCanceled));
             });
         }
+    
+        // J6 calendars and contacts: the worker writes an .ics for each calendar item and a .vcf
+        // for each contact into the dated folder it makes on the desktop; mail is left out.
+        [Theory]
+        [InlineData("ICSFormat", "calendar", "BEGIN:VCALENDAR\r\nVERSION:2.0\r\nBEGIN:VEVENT\r\nUID:1@example.com\r\nDTSTART:20240305T090000Z\r\nDTEND:20240305T100000Z\r\nSUMMARY:Planning\r\nEND:VEVENT\r\nEND:VCALENDAR", ".ics", "SUMMARY:Planning")]
+        [InlineData("VCFFormat", "vcard", "BEGIN:VCARD\r\nVERSION:3.0\r\nFN:Dana Reed\r\nN:Reed;Dana;;;\r\nEMAIL:dana@example.com\r\nEND:VCARD", ".vcf", "dana@example.com")]
+        public void CalendarsAndContactsGetTheirFiles(string format, string type, string item, string extension, string expected)
+        {
+            Window.Run(window =>
+            {
+                string source = WizardTests.ToStepFour(window, "Sent");
+                File.WriteAllText(Path.Combine(source, "Sent", "item.eml"), "From: me@example.com\r\nSubject: Item\r\nContent-Type: text/" + type + "; charset=utf-8\r\n\r\n" + item + "\r\n");
+                Run(window, Strings.ResourceManager.GetString(format), Strings.SingleToMultipleFile, NewFolder());
+                string output = window.Get<string>("strDeskTopDirName");
+                try
+                {
+                    Assert.Contains(expected, File.ReadAllText(Files(output).Single()));
+                    Assert.EndsWith(extension, Files(output).Single());
+                }
+                finally { Directory.Delete(output, true); }
+            });
+        }
     }
 }
