@@ -134,11 +134,13 @@ namespace PSTConverterWizard
         }
 
         /// <summary>
-        /// The host format of the Start dispatch: migration to an IMAP account.
+        /// The host format of the Start dispatch: migration to an account of the IMAP server typed
+        /// on step 4. The options sign in to a typed server only for the Office 365 and Outlook.com
+        /// kinds (the IMAP and Gmail kinds go to Gmail's server), so the host runs as one of them.
         /// </summary>
         private void MigrateToHost()
         {
-            chrClicked = MigrateEmailType.IMAP;
+            chrClicked = MigrateEmailType.OUTLOOKCOM;
             FillSourceAccountNames();
             SetupConversion(this, null);
         }

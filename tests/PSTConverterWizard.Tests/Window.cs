@@ -21,6 +21,9 @@ namespace PSTConverterWizard.Tests
         /// <summary>The answer given to the next dialogs.</summary>
         public static DialogResult Answer = DialogResult.OK;
 
+        /// <summary>Answers a dialog itself when it returns true; the others get Answer.</summary>
+        public static Func<Form, bool> Handle;
+
         // Mono's WinForms posts to the first thread that made a window, so every test's window
         // lives on one STA thread.
         static readonly System.Collections.Concurrent.BlockingCollection<Action> Work = new System.Collections.Concurrent.BlockingCollection<Action>();
@@ -50,6 +53,7 @@ namespace PSTConverterWizard.Tests
                 {
                     Dialogs.Clear();
                     Answer = DialogResult.OK;
+                    Handle = null;
                     using (var window = new MainWindow())
                     {
                         window.Show();
@@ -70,7 +74,7 @@ namespace PSTConverterWizard.Tests
         {
             foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
             {
-                if (form is MainWindow || !form.Modal) continue;
+                if (form is MainWindow || !form.Modal || (Handle != null && Handle(form))) continue;
                 // A message box draws its text itself: read it from the form's string fields.
                 var texts = form.GetType().GetFields(Any).Where(f => f.FieldType == typeof(string)).Select(f => (string)f.GetValue(form)).Where(t => !string.IsNullOrEmpty(t));
                 Dialogs.Add(form.Text + "|" + string.Join("|", texts.Concat(AllTexts(form))));
