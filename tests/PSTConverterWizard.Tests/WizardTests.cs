@@ -88,7 +88,7 @@ namespace PSTConverterWizard.Tests
         }
 
         // J4: the format and kind chosen on step 4 reach the Start dispatch; the destination
-        // starts as a date-stamped default.
+        // starts as a date-stamped default, and Start with no destination warns.
         [Fact]
         public void FormatKindAndDefaultDestinationReachTheRun()
         {
@@ -101,6 +101,11 @@ namespace PSTConverterWizard.Tests
                 window.Get<ComboBox>("m_cmbConvertingKind").SelectedItem = Strings.SingleToMultipleFile;
                 Assert.Equal(Strings.MsgFormat, window.Get<string>("m_szSavingFormatForAll"));
                 Assert.Equal(Strings.SingleToMultipleFile, window.Get<string>("m_cmbConvertingFormat"));
+
+                window.Get<TextBox>("mailTextBox").Text = "";
+                window.Press("loginButton");
+                Assert.Contains(Window.Dialogs, d => d.Contains(Strings.EmptyDestinationDir));
+                Assert.Null(window.Get<System.Threading.Thread>("workerThread"));
             });
         }
 
