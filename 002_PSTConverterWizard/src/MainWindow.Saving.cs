@@ -92,7 +92,7 @@ namespace PSTConverterWizard
 
         private void SaveOneMessageFileToIndividualMessageDOC()
         {
-            SaveCheckedFolders(mailTextBox.Text.Trim(), SaveMessageAsDoc, true);
+            SaveCheckedFolders(mailTextBox.Text.Trim(), SaveMessageAsRtf, true);
             FinishSaving(mailTextBox.Text.Trim());
         }
 
@@ -428,18 +428,13 @@ namespace PSTConverterWizard
             return true;
         }
 
+        /// <summary>
+        /// RTF text, which Word also opens from a .doc file.
+        /// </summary>
         private bool SaveMessageAsRtf(string strSourceFile, MailMessage message, MapiMessage mapiMessage, string strRelativeFolder, string strDestFolder, int iMessageIndex)
         {
-            File.WriteAllText(GetOutputFilePath(strSourceFile, message, strDestFolder, iMessageIndex, ".rtf"), new SautinSoft.HtmlToRtf().ConvertString(GetMessageHtml(message, mapiMessage)));
-            return true;
-        }
-
-        /// <summary>
-        /// Word opens the RTF text that the .doc file holds.
-        /// </summary>
-        private bool SaveMessageAsDoc(string strSourceFile, MailMessage message, MapiMessage mapiMessage, string strRelativeFolder, string strDestFolder, int iMessageIndex)
-        {
-            File.WriteAllText(GetOutputFilePath(strSourceFile, message, strDestFolder, iMessageIndex, ".doc"), new SautinSoft.HtmlToRtf().ConvertString(GetMessageHtml(message, mapiMessage)));
+            string strExtension = m_szSavingFormatForAll == Strings.DOCFormat ? ".doc" : ".rtf";
+            File.WriteAllText(GetOutputFilePath(strSourceFile, message, strDestFolder, iMessageIndex, strExtension), new SautinSoft.HtmlToRtf().ConvertString(GetMessageHtml(message, mapiMessage)));
             return true;
         }
 
