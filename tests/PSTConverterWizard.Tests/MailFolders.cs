@@ -14,6 +14,11 @@ namespace PSTConverterWizard.Tests
             Eml(Path.Combine(root, "Inbox", "one.eml"), "Quarterly report", "alice@example.com", new DateTime(2024, 3, 5));
             Eml(Path.Combine(root, "Inbox", "two.eml"), "Lunch plans", "bob@example.com", new DateTime(2024, 6, 1));
             Eml(Path.Combine(root, "Inbox", "Projects", "three.eml"), "Project kickoff", "carol@example.com", new DateTime(2024, 7, 9));
+            // An Outlook .msg beside the .eml files, made from MIME by the MSG writer the program uses.
+            string msg = Path.Combine(root, "Inbox", "Projects", "five.msg");
+            Eml(msg + ".eml", "Budget review", "dave@example.com", new DateTime(2024, 8, 2));
+            using (var mail = Aspose.Email.MailMessage.Load(msg + ".eml")) Aspose.Email.Mapi.MapiMessage.FromMailMessage(mail).Save(msg);
+            File.Delete(msg + ".eml");
             Eml(Path.Combine(root, "Sent", "four.eml"), "Re: Quarterly report", "me@example.com", new DateTime(2024, 3, 6));
             Directory.CreateDirectory(Path.Combine(root, "Empty"));
             File.WriteAllText(Path.Combine(root, "Empty", "notes.txt"), "not mail");

@@ -87,7 +87,7 @@ namespace PSTConverterWizard.Tests
             });
             var stored = Stored(server, "alice@example.com");
             Assert.Equal(new[] { "Lunch plans", "Quarterly report" }, stored["Imported_&_Mailbox_&_/Inbox"].OrderBy(s => s));
-            Assert.Equal(new[] { "Project kickoff" }, stored["Imported_&_Mailbox_&_Inbox/Projects"]);
+            Assert.Equal(new[] { "Budget review", "Project kickoff" }, stored["Imported_&_Mailbox_&_Inbox/Projects"].OrderBy(s => s));
         }
 
         // Exchange with the mailbox list: the grid lists the first-level source folders and the
@@ -114,7 +114,7 @@ namespace PSTConverterWizard.Tests
             // The account is cut out of the chosen entry between string-table markers, which read
             // blank, so the mailbox written to is named after the mangled entry, not bob's own.
             var written = Directory.GetFiles(server, "*.eml", SearchOption.AllDirectories);
-            Assert.Equal(3, written.Length);
+            Assert.Equal(4, written.Length);
             Assert.DoesNotContain(written, file => file.Contains("alice"));
         }
 
@@ -133,7 +133,7 @@ namespace PSTConverterWizard.Tests
             using (var imap = Imap())
             {
                 Assert.Equal(new[] { "Lunch plans", "Quarterly report" }, ImapSubjects(imap, root + "/Mailbox/Inbox"));
-                Assert.Equal(new[] { "Project kickoff" }, ImapSubjects(imap, root + "/Mailbox/Inbox/Projects"));
+                Assert.Equal(new[] { "Budget review", "Project kickoff" }, ImapSubjects(imap, root + "/Mailbox/Inbox/Projects"));
             }
         }
 
