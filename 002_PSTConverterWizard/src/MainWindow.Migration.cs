@@ -100,15 +100,24 @@ namespace PSTConverterWizard
         }
 
         /// <summary>
+        /// Signs in as the given kind of account through the options (SetupConversion) and
+        /// migrates the checked folders, compared with the source's first-level folders.
+        /// </summary>
+        private void StartImapMigration(MigrateEmailType kind)
+        {
+            chrClicked = kind;
+            FillSourceAccountNames();
+            SetupConversion(this, null);
+        }
+
+        /// <summary>
         /// The Office 365 format of the Start dispatch (MainWindow.3.cs): the account options sign
         /// in to the Office 365 account's IMAP server typed on step 4 and migrate the checked
         /// folders.
         /// </summary>
         private void SaveOneMessageFileToMultipleFileForO365()
         {
-            chrClicked = MigrateEmailType.OFFICE365;
-            FillSourceAccountNames();
-            SetupConversion(this, null);
+            StartImapMigration(MigrateEmailType.OFFICE365);
         }
 
         /// <summary>
@@ -117,9 +126,7 @@ namespace PSTConverterWizard
         /// </summary>
         private void SaveOneMessageFileToMultipleFileForOutlook()
         {
-            chrClicked = MigrateEmailType.OUTLOOKCOM;
-            FillSourceAccountNames();
-            SetupConversion(this, null);
+            StartImapMigration(MigrateEmailType.OUTLOOKCOM);
         }
 
         /// <summary>
@@ -128,9 +135,7 @@ namespace PSTConverterWizard
         /// </summary>
         private void SaveOneMessageFileToMultipleFileForGoogleDrive()
         {
-            chrClicked = MigrateEmailType.GMAIL;
-            FillSourceAccountNames();
-            SetupConversion(this, null);
+            StartImapMigration(MigrateEmailType.GMAIL);
         }
 
         /// <summary>
@@ -140,9 +145,7 @@ namespace PSTConverterWizard
         /// </summary>
         private void MigrateToHost()
         {
-            chrClicked = MigrateEmailType.OUTLOOKCOM;
-            FillSourceAccountNames();
-            SetupConversion(this, null);
+            StartImapMigration(MigrateEmailType.OUTLOOKCOM);
         }
 
         /// <summary>

@@ -41,16 +41,24 @@ namespace PSTConverterWizard
         /// </summary>
         string m_strAppDataFolder;
 
+        /// <summary>
+        /// Runs saveMessage on every message of the checked folders under the destination, then
+        /// ends the run.
+        /// </summary>
+        private void SaveEachMessage(SaveMessageHandler saveMessage)
+        {
+            SaveCheckedFolders(mailTextBox.Text.Trim(), saveMessage, true);
+            FinishSaving(mailTextBox.Text.Trim());
+        }
+
         private void SaveOneMessageFileToIndividualMessageEMLFormat()
         {
-            SaveCheckedFolders(mailTextBox.Text.Trim(), SaveMessageAsEml, true);
-            FinishSaving(mailTextBox.Text.Trim());
+            SaveEachMessage(SaveMessageAsEml);
         }
 
         private void SaveOneMessageFileToIndividualMessageMSGFormat()
         {
-            SaveCheckedFolders(mailTextBox.Text.Trim(), SaveMessageAsMsg, true);
-            FinishSaving(mailTextBox.Text.Trim());
+            SaveEachMessage(SaveMessageAsMsg);
         }
 
         /// <summary>
@@ -92,8 +100,7 @@ namespace PSTConverterWizard
 
         private void SaveOneMessageFileToIndividualMessageDOC()
         {
-            SaveCheckedFolders(mailTextBox.Text.Trim(), SaveMessageAsRtf, true);
-            FinishSaving(mailTextBox.Text.Trim());
+            SaveEachMessage(SaveMessageAsRtf);
         }
 
         /// <summary>
@@ -102,16 +109,14 @@ namespace PSTConverterWizard
         private void SaveOneMessageFileToIndividualMessageHTMFormat()
         {
             if (m_szSavingFormatForAll == Strings.RTFFormat)
-                SaveCheckedFolders(mailTextBox.Text.Trim(), SaveMessageAsRtf, true);
+                SaveEachMessage(SaveMessageAsRtf);
             else
-                SaveCheckedFolders(mailTextBox.Text.Trim(), SaveMessageAsHtml, true);
-            FinishSaving(mailTextBox.Text.Trim());
+                SaveEachMessage(SaveMessageAsHtml);
         }
 
         private void SaveOneMessageFileToIndividualMessageTxtFormat()
         {
-            SaveCheckedFolders(mailTextBox.Text.Trim(), SaveMessageAsText, true);
-            FinishSaving(mailTextBox.Text.Trim());
+            SaveEachMessage(SaveMessageAsText);
         }
 
         /// <summary>
@@ -146,8 +151,7 @@ namespace PSTConverterWizard
         /// </summary>
         private void SaveOneMessageFileToMultipleFileForOFF()
         {
-            SaveCheckedFolders(mailTextBox.Text.Trim(), SaveMessageAsEml, true);
-            FinishSaving(mailTextBox.Text.Trim());
+            SaveEachMessage(SaveMessageAsEml);
         }
 
         /// <summary>
@@ -155,8 +159,7 @@ namespace PSTConverterWizard
         /// </summary>
         private void SaveToDirectory()
         {
-            SaveCheckedFolders(mailTextBox.Text.Trim(), SaveMessageToDirectory, true);
-            FinishSaving(mailTextBox.Text.Trim());
+            SaveEachMessage(SaveMessageToDirectory);
         }
 
         /// <summary>
