@@ -311,7 +311,7 @@ namespace PSTConverterWizard
                     if (arrFilePath.Length > 0)
                     {
                         string m = string.Empty;
-                        int index = arrFilePath[0].ToString().LastIndexOf('\\');
+                        int index = arrFilePath[0].ToString().LastIndexOfAny(new[] { '\\', '/' });
                         if (index != -1)
                         {
                             m = arrFilePath[0].ToString().Substring(0, (index + 1));
@@ -324,7 +324,7 @@ namespace PSTConverterWizard
                             {
                                 s = arrFilePath[i];
                                 string r = string.Empty;
-                                int strPosition = s.ToString().LastIndexOf('\\');
+                                int strPosition = s.ToString().LastIndexOfAny(new[] { '\\', '/' });
                                 if (strPosition != -1)
                                 {
                                     r = s.ToString().Substring(strPosition + 1);
@@ -335,6 +335,7 @@ namespace PSTConverterWizard
                                     if (first5 == "_Orig") r = r.Replace("_Orig", "");
                                 }
                                 componentTree.Invoke(new Add(Add1), new object[] { tn, r, 19, 20 });
+                                folderTreeNode.Tag = s;
                             }
                         }
                         openFileDialog.FileName = arrFilePath[0];
@@ -492,7 +493,7 @@ namespace PSTConverterWizard
                     int filelength = files.Length;
                     if (filelength > 0)
                     {
-                        int Pos = files[0].ToString().LastIndexOf('\\');
+                        int Pos = files[0].ToString().LastIndexOfAny(new[] { '\\', '/' });
                         if (Pos != -1)
                         {
                             string strFolderPath = files[0].Substring(0, Pos);

@@ -6,6 +6,9 @@ namespace PSTConverterWizard
 {
     public partial class MainWindow
     {
+        Label savingFormatLabel, convertingKindLabel, outputNameLabel, namingLabel;
+        LinkLabel linkLabel_AmazonWorkDocs;
+
         /// <summary>
         /// Creates the window's controls and lays them out for the wizard's steps: the first tab
         /// holds each step's controls, which ShowStage shows and hides; the filters and mapping
@@ -16,7 +19,7 @@ namespace PSTConverterWizard
             components = new System.ComponentModel.Container();
             mainTabs = new TabControl { Location = new Point(8, 8), Size = new Size(784, 440) };
             mainTabPage = new TabPage();
-            filtersTabPage = new TabPage();
+            filtersTabPage = new TabPage { Text = "Filters" };
             mappingTabPage = new TabPage();
             mainTabs.TabPages.AddRange(new[] { mainTabPage, filtersTabPage, mappingTabPage });
 
@@ -25,10 +28,10 @@ namespace PSTConverterWizard
 
             // Step 2: the source path.
             hintLabel = new Label { Location = new Point(8, 12), AutoSize = true };
-            pathTextBox2 = new TextBox { Location = new Point(8, 36), Width = 640 };
+            pathTextBox2 = new TextBox { Location = new Point(8, 36), Width = 640, ReadOnly = true };
             browseButton = new Button { Location = new Point(656, 34), Width = 100, Text = "Browse..." };
             dateLabel = new Label { Location = new Point(8, 70), AutoSize = true };
-            cancelButton = new Button { Location = new Point(656, 66), Width = 100 };
+            cancelButton = new Button { Location = new Point(656, 66), Width = 100, Text = "Files..." };
 
             // Step 3: the folder tree.
             componentTree = new TreeView { Location = new Point(8, 8), Size = new Size(760, 320), CheckBoxes = true };
@@ -48,88 +51,95 @@ namespace PSTConverterWizard
 
             // Step 4: format, destination and account fields.
             formatPanel = new Panel { Location = new Point(8, 8), Size = new Size(760, 320) };
-            formatLabel = new Label { Location = new Point(0, 4), AutoSize = true };
-            formatComboBox = new ComboBox { Location = new Point(160, 0), Width = 300, DropDownStyle = ComboBoxStyle.DropDownList };
+            // Captions say what the code does with each control; the fields' names don't always.
+            formatLabel = new Label { Location = new Point(0, 4), AutoSize = true, Text = "Format:" };
+            formatComboBox = new ComboBox { Location = new Point(120, 0), Width = 300, DropDownStyle = ComboBoxStyle.DropDownList };
             serverLabel = new Label { Location = new Point(0, 34), AutoSize = true };
-            mailTextBox = new TextBox { Location = new Point(160, 30), Width = 480 };
-            browseOutputButton = new Button { Location = new Point(648, 28), Width = 100 };
-            includeAttachmentsCheckBox = new CheckBox { Location = new Point(160, 58), AutoSize = true };
-            confirmCheckBox2 = new CheckBox { Location = new Point(400, 58), AutoSize = true };
-            pathLabel = new Label { Location = new Point(0, 92), AutoSize = true };
-            pathTextBox = new TextBox { Location = new Point(160, 88), Width = 300 };
+            mailTextBox = new TextBox { Location = new Point(120, 30), Width = 520 };
+            browseOutputButton = new Button { Location = new Point(648, 28), Width = 100, Text = "Browse..." };
+            includeAttachmentsCheckBox = new CheckBox { Location = new Point(120, 58), AutoSize = true, Text = "Save to a folder" };
+            confirmCheckBox2 = new CheckBox { Location = new Point(280, 58), AutoSize = true, Text = "All mailboxes" };
+            pathLabel = new Label { Location = new Point(0, 92), AutoSize = true, Text = "User name:" };
+            pathTextBox = new TextBox { Location = new Point(120, 88), Width = 300 };
             passwordLabel = new Label { Location = new Point(0, 122), AutoSize = true };
-            passwordTextBox = new TextBox { Location = new Point(160, 118), Width = 300, UseSystemPasswordChar = true };
-            toLabel = new Label { Location = new Point(0, 152), AutoSize = true };
-            toTextBox = new TextBox { Location = new Point(160, 148), Width = 300 };
-            ccLabel = new Label { Location = new Point(0, 182), AutoSize = true };
-            subjectTextBox = new TextBox { Location = new Point(160, 178), Width = 100 };
-            outputNameTextBox = new TextBox { Location = new Point(480, 88), Width = 268 };
-            compressCheckBox = new CheckBox { Location = new Point(480, 118), AutoSize = true };
+            passwordTextBox = new TextBox { Location = new Point(120, 118), Width = 300, UseSystemPasswordChar = true };
+            toLabel = new Label { Location = new Point(0, 152), AutoSize = true, Text = "Server:" };
+            toTextBox = new TextBox { Location = new Point(120, 148), Width = 300 };
+            ccLabel = new Label { Location = new Point(0, 182), AutoSize = true, Text = "Port:" };
+            subjectTextBox = new TextBox { Location = new Point(120, 178), Width = 100 };
+            outputNameLabel = new Label { Location = new Point(440, 92), AutoSize = true, Text = "Profile name:" };
+            outputNameTextBox = new TextBox { Location = new Point(540, 88), Width = 208 };
+            compressCheckBox = new CheckBox { Location = new Point(440, 118), AutoSize = true, Text = "Folder hierarchy" };
             splitSizeComboBox = new ComboBox { Location = new Point(600, 116), Width = 148, DropDownStyle = ComboBoxStyle.DropDownList };
-            logErrorsCheckBox = new CheckBox { Location = new Point(0, 212), AutoSize = true };
-            convertOnlyCheckBox = new CheckBox { Location = new Point(160, 212), AutoSize = true };
-            overwriteCheckBox = new CheckBox { Location = new Point(320, 212), AutoSize = true };
-            useMappingCheckBox = new CheckBox { Location = new Point(480, 212), AutoSize = true };
-            verboseCheckBox = new CheckBox { Location = new Point(0, 240), AutoSize = true };
-            dryRunCheckBox = new CheckBox { Location = new Point(160, 240), AutoSize = true };
-            preserveFoldersCheckBox = new CheckBox { Location = new Point(320, 240), AutoSize = true };
-            keepFlagsCheckBox = new CheckBox { Location = new Point(480, 240), AutoSize = true };
-            helpLink = new LinkLabel { Location = new Point(0, 272), AutoSize = true };
-            m_cmbSavingFormat = new ComboBox { Location = new Point(480, 0), Width = 268, DropDownStyle = ComboBoxStyle.DropDownList };
+            logErrorsCheckBox = new CheckBox { Location = new Point(0, 212), AutoSize = true, Text = "Batch mode" };
+            convertOnlyCheckBox = new CheckBox { Location = new Point(160, 212), AutoSize = true, Text = "Convert only" };
+            overwriteCheckBox = new CheckBox { Location = new Point(320, 212), AutoSize = true, Text = "No password" };
+            useMappingCheckBox = new CheckBox { Location = new Point(480, 212), AutoSize = true, Text = "Map accounts..." };
+            verboseCheckBox = new CheckBox { Location = new Point(0, 240), AutoSize = true, Text = "Verbose" };
+            dryRunCheckBox = new CheckBox { Location = new Point(160, 240), AutoSize = true, Text = "Dry run" };
+            preserveFoldersCheckBox = new CheckBox { Location = new Point(320, 240), AutoSize = true, Text = "Preserve folders" };
+            keepFlagsCheckBox = new CheckBox { Location = new Point(480, 240), AutoSize = true, Text = "Custom rules (Filters tab)" };
+            helpLink = new LinkLabel { Location = new Point(0, 272), AutoSize = true, Text = "Help" };
+            savingFormatLabel = new Label { Location = new Point(440, 4), AutoSize = true, Text = "Save as:" };
+            m_cmbSavingFormat = new ComboBox { Location = new Point(540, 0), Width = 208, DropDownStyle = ComboBoxStyle.DropDownList };
             object[] formats = { Strings.EMLFormat, Strings.MsgFormat, Strings.MBOXFormat, Strings.OLMFormat, Strings.PSTFormat, Strings.HTMFormat, Strings.RTFFormat, Strings.TextFormat, Strings.DOCFormat, Strings.XPSFormat, Strings.PDFFormat, Strings.NSFSourceFormat, Strings.DirectoryValueTime, Strings.OFFListTime, Strings.OFFConTime, Strings.ICSFormat, Strings.VCFFormat, Strings.GMailFormat, Strings.GoogleDriveFormat, Strings.O365Format, Strings.OutlookFormat, Strings.ExchangeFormat, Strings.HostTime };
             m_cmbSavingFormat.Items.AddRange(formats);
             formatComboBox.Items.AddRange(formats);
             // The hierarchy choice: MapFileExtension picks one of eight lookup sets by its index.
             splitSizeComboBox.Items.AddRange(new object[] { "1", "2", "3", "4", "5", "6", "7", "8" });
             m_cmbSavingFormat.SelectedIndexChanged += (sender, e) => m_szSavingFormatForAll = m_cmbSavingFormat.Text;
-            m_cmbConvertingKind = new ComboBox { Location = new Point(480, 58), Width = 268, DropDownStyle = ComboBoxStyle.DropDownList };
+            convertingKindLabel = new Label { Location = new Point(440, 62), AutoSize = true, Text = "Files:" };
+            m_cmbConvertingKind = new ComboBox { Location = new Point(540, 58), Width = 208, DropDownStyle = ComboBoxStyle.DropDownList };
             m_cmbConvertingKind.Items.AddRange(new object[] { Strings.SingleToMultipleFile, Strings.MultipleToSingleFile });
             m_cmbConvertingKind.SelectedIndexChanged += (sender, e) => m_cmbConvertingFormat = m_cmbConvertingKind.Text;
-            c16e36e8ca71babf9f41f948fcc192482 = new ComboBox { Location = new Point(480, 148), Width = 268, DropDownStyle = ComboBoxStyle.DropDownList };
+            namingLabel = new Label { Location = new Point(440, 152), AutoSize = true, Text = "Name files by:" };
+            c16e36e8ca71babf9f41f948fcc192482 = new ComboBox { Location = new Point(540, 148), Width = 208, DropDownStyle = ComboBoxStyle.DropDownList };
             c16e36e8ca71babf9f41f948fcc192482.Items.AddRange(new object[] { "File name", "Subject, date", "Sender, subject, y-m-d", "Sender, subject, d-m-y", "D-m-y, sender, subject", "Y-m-d h-m-s, sender, subject", "Y-m-d-hm", "Sender, y-m-d-hm", "M-d-y, subject, sender", "Y-m-d, sender, subject", "Number" });
             c16e36e8ca71babf9f41f948fcc192482.SelectedIndexChanged += (sender, e) => c621ee973b15d227fda31b562e179b545 = c16e36e8ca71babf9f41f948fcc192482.SelectedIndex;
             // The mode list's entries are read from the string table.
-            caf62175a4ad3d670d8842f949702bc83 = new ComboBox { Location = new Point(480, 178), Width = 268, DropDownStyle = ComboBoxStyle.DropDownList, Visible = false };
+            caf62175a4ad3d670d8842f949702bc83 = new ComboBox { Location = new Point(540, 178), Width = 208, DropDownStyle = ComboBoxStyle.DropDownList, Visible = false };
             caf62175a4ad3d670d8842f949702bc83.Items.AddRange(new object[] { "IMAP", "EML_To_Live_Exchange", "EML_To_Hosted_Exchange" });
             c2e7fed9ed52f0efeedbaa372be2bff92 = new Button { Location = new Point(648, 240), Width = 100, Visible = false };
-            ce566e95833e0e42bc14da75a2cac8926 = new CheckBox { Location = new Point(648, 58), AutoSize = true };
+            ce566e95833e0e42bc14da75a2cac8926 = new CheckBox { Location = new Point(240, 180), AutoSize = true, Text = "Save beside the source" };
             ce566e95833e0e42bc14da75a2cac8926.CheckedChanged += remotefileURLcheckBoxCheckedChanged;
             chk_Gmail = new CheckBox { Location = new Point(0, 300), AutoSize = true, Text = "Gmail API" };
             chkFlatMigration = new CheckBox { Location = new Point(160, 300), AutoSize = true, Text = "Existing folders" };
             chkboxPublicFolders = new CheckBox { Location = new Point(320, 300), AutoSize = true, Text = "Under the root folder" };
             chkignorespace = new CheckBox { Location = new Point(480, 300), AutoSize = true, Text = "No spaces in folder names" };
             m_chk_LeaveFormat = new CheckBox { Location = new Point(320, 272), AutoSize = true, Visible = false };
-            cdc9cd1e7d944dab6941ab8e56da9b80b = new CheckBox { Location = new Point(480, 272), AutoSize = true };
-            formatPanel.Controls.AddRange(new Control[] { formatLabel, formatComboBox, serverLabel, mailTextBox, browseOutputButton, includeAttachmentsCheckBox, confirmCheckBox2, pathLabel, pathTextBox, passwordLabel, passwordTextBox, toLabel, toTextBox, ccLabel, subjectTextBox, outputNameTextBox, compressCheckBox, splitSizeComboBox, logErrorsCheckBox, convertOnlyCheckBox, overwriteCheckBox, useMappingCheckBox, verboseCheckBox, dryRunCheckBox, preserveFoldersCheckBox, keepFlagsCheckBox, helpLink, m_cmbSavingFormat, m_cmbConvertingKind, c16e36e8ca71babf9f41f948fcc192482, m_chk_LeaveFormat, cdc9cd1e7d944dab6941ab8e56da9b80b, caf62175a4ad3d670d8842f949702bc83, c2e7fed9ed52f0efeedbaa372be2bff92, ce566e95833e0e42bc14da75a2cac8926, chk_Gmail, chkFlatMigration, chkboxPublicFolders, chkignorespace });
+            cdc9cd1e7d944dab6941ab8e56da9b80b = new CheckBox { Location = new Point(480, 272), AutoSize = true, Text = "Use IMAP" };
+            formatPanel.Controls.AddRange(new Control[] { savingFormatLabel, convertingKindLabel, outputNameLabel, namingLabel, formatLabel, formatComboBox, serverLabel, mailTextBox, browseOutputButton, includeAttachmentsCheckBox, confirmCheckBox2, pathLabel, pathTextBox, passwordLabel, passwordTextBox, toLabel, toTextBox, ccLabel, subjectTextBox, outputNameTextBox, compressCheckBox, splitSizeComboBox, logErrorsCheckBox, convertOnlyCheckBox, overwriteCheckBox, useMappingCheckBox, verboseCheckBox, dryRunCheckBox, preserveFoldersCheckBox, keepFlagsCheckBox, helpLink, m_cmbSavingFormat, m_cmbConvertingKind, c16e36e8ca71babf9f41f948fcc192482, m_chk_LeaveFormat, cdc9cd1e7d944dab6941ab8e56da9b80b, caf62175a4ad3d670d8842f949702bc83, c2e7fed9ed52f0efeedbaa372be2bff92, ce566e95833e0e42bc14da75a2cac8926, chk_Gmail, chkFlatMigration, chkboxPublicFolders, chkignorespace });
             mainTabPage.Controls.AddRange(new Control[] { instructionsBox, hintLabel, pathTextBox2, browseButton, dateLabel, cancelButton, componentTree, gridPanel, formatPanel });
 
             // Filters tab.
+            // The filter controls sit straight on the tab and show while the custom rules are
+            // ticked (ToggleAdvancedOptionsVisibility); filterGroupBox is the group that ShowStage
+            // hides.
             filterGroupBox = new GroupBox { Location = new Point(8, 8), Size = new Size(760, 390) };
-            dateFilterPanel = new Panel { Location = new Point(8, 20), Size = new Size(740, 360) };
-            chkDateFilter = new CheckBox { Location = new Point(0, 0), AutoSize = true };
-            startDateLabel = new Label { Location = new Point(20, 30), AutoSize = true };
+            dateFilterPanel = new Panel { Location = new Point(8, 8), Size = new Size(760, 390), Visible = false };
+            chkDateFilter = new CheckBox { Location = new Point(0, 0), AutoSize = true, Text = "Date range" };
+            startDateLabel = new Label { Location = new Point(20, 30), AutoSize = true, Text = "From:" };
             dtpDateFrom = new DateTimePicker { Location = new Point(140, 26) };
-            endDateLabel = new Label { Location = new Point(380, 30), AutoSize = true };
+            endDateLabel = new Label { Location = new Point(380, 30), AutoSize = true, Text = "To:" };
             dtpDateTo = new DateTimePicker { Location = new Point(500, 26) };
-            chkSenderFilter = new CheckBox { Location = new Point(0, 64), AutoSize = true };
+            chkSenderFilter = new CheckBox { Location = new Point(0, 64), AutoSize = true, Text = "Sender" };
             startDateTextBox = new TextBox { Location = new Point(140, 62), Width = 400 };
-            chkSubjectFilter = new CheckBox { Location = new Point(0, 94), AutoSize = true };
-            endDateTextBox = new TextBox { Location = new Point(140, 92), Width = 400 };
-            chkRecipientFilter = new CheckBox { Location = new Point(0, 124), AutoSize = true };
-            sizeLimitTextBox = new TextBox { Location = new Point(140, 122), Width = 400 };
-            m_rdAttachment = new CheckBox { Location = new Point(0, 154), AutoSize = true };
+            chkSubjectFilter = new CheckBox { Location = new Point(0, 94), AutoSize = true, Text = "Subject" };
+            sizeLimitTextBox = new TextBox { Location = new Point(140, 92), Width = 400 };
+            chkRecipientFilter = new CheckBox { Location = new Point(0, 124), AutoSize = true, Text = "Recipient" };
+            endDateTextBox = new TextBox { Location = new Point(140, 122), Width = 400 };
+            m_rdAttachment = new CheckBox { Location = new Point(0, 154), AutoSize = true, Text = "Attachment type" };
             m_txtAttachmentType = new TextBox { Location = new Point(140, 152), Width = 400 };
-            dateFilterPanel.Controls.AddRange(new Control[] { chkDateFilter, startDateLabel, dtpDateFrom, endDateLabel, dtpDateTo, chkSenderFilter, startDateTextBox, chkSubjectFilter, endDateTextBox, chkRecipientFilter, sizeLimitTextBox, m_rdAttachment, m_txtAttachmentType });
-            filterGroupBox.Controls.Add(dateFilterPanel);
-            filtersTabPage.Controls.Add(filterGroupBox);
+            dateFilterPanel.Controls.AddRange(new Control[] { chkDateFilter, startDateLabel, dtpDateFrom, endDateLabel, dtpDateTo, chkSenderFilter, startDateTextBox, chkSubjectFilter, sizeLimitTextBox, chkRecipientFilter, endDateTextBox, m_rdAttachment, m_txtAttachmentType });
+            filtersTabPage.Controls.AddRange(new Control[] { dateFilterPanel, filterGroupBox });
 
             // Mapping tab.
             mappingGroupBox = new GroupBox { Location = new Point(8, 8), Size = new Size(760, 390) };
             mappingGrid = new DataGridView { Location = new Point(8, 20), Size = new Size(744, 320), AllowUserToAddRows = false };
-            sourceColumn = new DataGridViewTextBoxColumn { Width = 300 };
-            destinationColumn = new DataGridViewTextBoxColumn { Width = 300 };
-            removeColumn = new DataGridViewButtonColumn();
-            addMappingButton = new Button { Location = new Point(652, 350), Width = 100 };
+            sourceColumn = new DataGridViewTextBoxColumn { Width = 300, HeaderText = "Contact" };
+            destinationColumn = new DataGridViewTextBoxColumn { Width = 300, HeaderText = "Account" };
+            removeColumn = new DataGridViewButtonColumn { HeaderText = "Choose" };
+            addMappingButton = new Button { Location = new Point(652, 350), Width = 100, Text = "Start" };
             mappingGroupBox.Controls.AddRange(new Control[] { mappingGrid, addMappingButton });
             mappingTabPage.Controls.Add(mappingGroupBox);
             accountsMenu = new ContextMenuStrip(components);
@@ -145,11 +155,13 @@ namespace PSTConverterWizard
             licenseLink = new LinkLabel { Location = new Point(400, 492), AutoSize = true };
             websiteLink = new LinkLabel { Location = new Point(400, 512), AutoSize = true };
             supportLink = new LinkLabel { Location = new Point(560, 512), AutoSize = true };
+            linkLabel_AmazonWorkDocs = new LinkLabel { Location = new Point(560, 492), AutoSize = true, Text = "Amazon WorkDocs" };
 
             languageLabel = new Label { Location = new Point(224, 460), AutoSize = true };
             languageComboBox = new ComboBox { Location = new Point(340, 456), Width = 124, DropDownStyle = ComboBoxStyle.DropDownList };
             languageComboBox.Items.AddRange(new object[] { "English", "Português", "Español", "Français", "Deutsch", "Italiano", "中文", "Русский" });
             languageComboBox.SelectedIndexChanged += LanguageComboBoxChanged;
+            languageComboBox.SelectedIndex = 0;
 
             folderBrowserDialog = new FolderBrowserDialog();
             saveFileDialog = new SaveFileDialog();
@@ -162,6 +174,7 @@ namespace PSTConverterWizard
             backButton.Click += BackClick;
             m_btnExit.Click += (sender, e) => Close();
             browseButton.Click += BrowseButtonClick;
+            cancelButton.Click += btnBrowse_Click;
             browseButton2.Click += btnCancel_Click;
             mainWorker.DoWork += backgroundWorker1_DoWork;
             componentTree.AfterCheck += TreeNodeChecked;
@@ -176,8 +189,10 @@ namespace PSTConverterWizard
             confirmCheckBox2.CheckedChanged += UpdateHintTextByCheckbox;
             formatComboBox.SelectedIndexChanged += ComboSelectionChanged;
             mainTabs.SelectedIndexChanged += UpdateSelectedTabHint;
+            outputNameTextBox.Enter += ClearInputText;
             outputNameTextBox.Leave += WarnIfTextEmpty;
             helpLink.LinkClicked += converterHelpBoxClicked;
+            linkLabel_AmazonWorkDocs.LinkClicked += linkLabel_AmazonWorkDocs_LinkClicked;
             secondaryWorker.DoWork += secondaryWorker_DoWork;
 
             // Server migrations: account mapping, batch list and options.
@@ -192,7 +207,7 @@ namespace PSTConverterWizard
             FormClosed += MainPanelClosed;
 
             ClientSize = new Size(800, 540);
-            Controls.AddRange(new Control[] { mainTabs, backButton, loginButton, m_btnExit, languageLabel, languageComboBox, repairButton, clearSelectionButton, bannerLabel, titleLabel, licenseLink, websiteLink, supportLink });
+            Controls.AddRange(new Control[] { mainTabs, backButton, loginButton, m_btnExit, languageLabel, languageComboBox, repairButton, clearSelectionButton, bannerLabel, titleLabel, licenseLink, websiteLink, supportLink, linkLabel_AmazonWorkDocs });
             Load += (sender, e) => { DetectInstallation(); MainWindow_Load(); LoadLicense(); };
         }
     }

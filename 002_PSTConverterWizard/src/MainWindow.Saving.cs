@@ -1,7 +1,7 @@
 /*
  * The threads that the Start step (MainWindow.3.cs m_btnNext_Click) starts for the local output
  * formats, and the worker it runs for calendars and contacts. They share one loop,
- * SaveCheckedFolders: it reads every .eml/.msg file of each checked folder (srcMboxFiles), keeps
+ * SaveCheckedFolders: it reads every .eml/.msg file of each checked folder or file (srcMboxFiles), keeps
  * the messages that pass the filters, hands each one to the format's writer below the destination
  * with the folder structure under the source folder, shows progress, stops once isCancelled is set
  * and, in the trial edition, keeps the per-folder item limit. FinishSaving logs the run, gives the
@@ -253,10 +253,22 @@ namespace PSTConverterWizard
             ShowSavingProgress();
             string strRootName = GetSourceRootName();
             int iMessageIndex = 0;
+            int iFolderCount = 0;
+            string strPreviousFolder = null;
             for (int i = 0; i < srcMboxFiles.Count; i++)
             {
                 if (isCancelled) break;
                 string strFolder = srcMboxFiles[i].ToString();
+                // A picked message file (btnBrowse_Click) is converted alone, in the folder that
+                // holds it; the picked files of one folder share its mbox file and trial limit.
+                string[] strPicked = File.Exists(strFolder) ? new[] { strFolder } : null;
+                if (strPicked != null) strFolder = Path.GetDirectoryName(strFolder);
+                if (strFolder != strPreviousFolder)
+                {
+                    CloseMboxFile();
+                    iFolderCount = 0;
+                }
+                strPreviousFolder = strFolder;
                 string strRelativeFolder = string.Empty;
                 if (strFolder.Length > strSourceDirectory.Length && strFolder.StartsWith(strSourceDirectory, StringComparison.OrdinalIgnoreCase))
                     strRelativeFolder = strFolder.Substring(strSourceDirectory.Length).Trim('\\', '/');
@@ -264,10 +276,9 @@ namespace PSTConverterWizard
                 lastFolderPath = Path.Combine(strRootName, strRelativeFolder);
                 UpdateStateDisplay(i + 1);
 
-                int iFolderCount = 0;
                 try
                 {
-                    string[] strFiles = Directory.GetFiles(strFolder);
+                    string[] strFiles = strPicked ?? Directory.GetFiles(strFolder);
                     Array.Sort(strFiles, StringComparer.OrdinalIgnoreCase);
                     foreach (string strFile in strFiles)
                     {
@@ -302,8 +313,8 @@ namespace PSTConverterWizard
                 {
                     AppendLogLine(strFolder + ": " + ex.Message);
                 }
-                CloseMboxFile();
             }
+            CloseMboxFile();
             ShowLabelMessage(string.Empty, true);
         }
 

@@ -73,13 +73,49 @@ namespace PSTConverterWizard.Tests
             Window.Run(window =>
             {
                 WizardTests.ToStepFour(window, "Inbox", "Sent");
-                window.Get<CheckBox>("keepFlagsCheckBox").Checked = true;
-                window.Get<CheckBox>("chkSubjectFilter").Checked = true;
-                window.Get<TextBox>("sizeLimitTextBox").Text = "quarterly";
+                WizardTests.TickRule(window, "Subject").Text = "quarterly";
                 string output = Run(window, Strings.EMLFormat, Strings.SingleToMultipleFile, NewFolder());
                 Assert.Equal(new[] { "Quarterly report", "Re: Quarterly report" }, Files(output).Select(f => File.ReadAllLines(f).First(l => l.StartsWith("Subject: ")).Substring(9)).OrderBy(s => s));
             });
         }
+
+        // J3 picked files: Files... on step 2 picks two messages of a folder; the tree lists them,
+        // and the run converts those two alone.
+        [Fact]
+        public void PickedFilesAloneAreConverted()
+        {
+            string inbox = Path.Combine(MailFolders.Make(), "Inbox");
+            MailFolders.Eml(Path.Combine(inbox, "six.eml"), "Holiday schedule", "erin@example.com", DateTime.Now);
+            Window.Run(window =>
+            {
+                window.Press("loginButton");
+                // The file dialog: both names typed into its name box, then Open.
+                Window.Handle = form =>
+                {
+                    var boxes = All(form).OfType<ComboBox>().ToList();
+                    if (!(form.Owner == null && boxes.Count == 3)) return false;
+                    boxes.First(b => b.DropDownStyle == ComboBoxStyle.DropDown).Text = "\"" + Path.Combine(inbox, "one.eml") + "\" \"" + Path.Combine(inbox, "six.eml") + "\"";
+                    All(form).OfType<Button>().First(b => b.Text.Contains("Open")).PerformClick();
+                    return true;
+                };
+                window.Press("cancelButton");
+                Window.Handle = null;
+                Assert.Equal(inbox, window.Get<TextBox>("pathTextBox2").Text);
+
+                window.Press("loginButton");
+                var tree = window.Get<TreeView>("componentTree");
+                Window.PumpUntil(() => !window.Get<System.ComponentModel.BackgroundWorker>("mainWorker").IsBusy && tree.Nodes.Count > 0);
+                TreeNode folder = tree.Nodes[0].Nodes[0];
+                Assert.Equal(new[] { "one.eml", "six.eml" }, folder.Nodes.Cast<TreeNode>().Select(n => n.Text));
+                folder.Checked = true;
+                window.Press("loginButton");
+                string output = Run(window, Strings.EMLFormat, Strings.SingleToMultipleFile, NewFolder());
+                Assert.Equal(new[] { "Holiday schedule", "Quarterly report" }, Files(output).Select(f => File.ReadAllLines(f).First(l => l.StartsWith("Subject: ")).Substring(9)).OrderBy(t => t));
+            });
+        }
+
+        static System.Collections.Generic.IEnumerable<Control> All(Control control) =>
+            control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
 
         // The trial edition saves at most 50 items from a folder, and says so at the end.
         [Fact]

@@ -109,18 +109,34 @@ namespace PSTConverterWizard.Tests
             });
         }
 
-        // J5: a custom rule with an empty required field warns, and no run starts.
+        /// <summary>
+        /// Ticks the custom rules, opens the filters tab and ticks the rule's check there, as a
+        /// user sees them; returns the text box on the check's row.
+        /// </summary>
+        internal static TextBox TickRule(MainWindow window, string caption)
+        {
+            window.Get<CheckBox>("keepFlagsCheckBox").Checked = true;
+            var tabs = window.Get<TabControl>("mainTabs");
+            tabs.SelectedTab = tabs.TabPages.Cast<TabPage>().Single(t => t.Text == "Filters");
+            Application.DoEvents();
+            var controls = tabs.SelectedTab.Controls.Cast<Control>().SelectMany(c => c.Controls.Cast<Control>()).Where(c => c.Visible).ToList();
+            var rule = controls.OfType<CheckBox>().Single(c => c.Text == caption);
+            rule.Checked = true;
+            return controls.OfType<TextBox>().Single(t => System.Math.Abs(t.Top - rule.Top) < 10);
+        }
+
+        // J5: the filters tab shows each rule with its box; a rule with an empty box warns, and
+        // no run starts.
         [Theory]
-        [InlineData("chkSubjectFilter", "InputSubject")]
-        [InlineData("chkSenderFilter", "InputFrom")]
-        [InlineData("m_rdAttachment", "InputAttachmentType")]
+        [InlineData("Subject", "InputSubject")]
+        [InlineData("Sender", "InputFrom")]
+        [InlineData("Attachment type", "InputAttachmentType")]
         public void CustomRuleWithAnEmptyFieldWarns(string rule, string message)
         {
             Window.Run(window =>
             {
                 ToStepFour(window, "Inbox");
-                window.Get<CheckBox>("keepFlagsCheckBox").Checked = true;
-                window.Get<CheckBox>(rule).Checked = true;
+                TickRule(window, rule);
                 window.Get<ComboBox>("m_cmbSavingFormat").SelectedItem = Strings.EMLFormat;
                 window.Get<ComboBox>("m_cmbConvertingKind").SelectedItem = Strings.SingleToMultipleFile;
                 window.Press("loginButton");
