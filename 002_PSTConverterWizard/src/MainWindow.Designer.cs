@@ -17,7 +17,7 @@ namespace PSTConverterWizard
         private void InitializeComponent()
         {
             components = new System.ComponentModel.Container();
-            mainTabs = new TabControl { Location = new Point(8, 8), Size = new Size(784, 440) };
+            mainTabs = new TabControl { Location = new Point(8, 8), Size = new Size(784, 440), ItemSize = new Size(80, 20) };
             mainTabPage = new TabPage();
             filtersTabPage = new TabPage { Text = "Filters" };
             mappingTabPage = new TabPage();
