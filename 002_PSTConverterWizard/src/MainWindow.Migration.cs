@@ -228,28 +228,7 @@ namespace PSTConverterWizard
                 }
                 folderInfo = subFolder;
             }
-            int iWritten = 0;
-            ShowLabelMessage(strSourceFolder, false);
-            foreach (string strFile in MessageFilesOf(strSourceFolder))
-            {
-                if (isCancelled)
-                {
-                    break;
-                }
-                try
-                {
-                    using (MailMessage message = MailMessage.Load(strFile))
-                    {
-                        Client.AppendMessage(folderInfo.Uri, message);
-                    }
-                    iWritten++;
-                }
-                catch (Exception ex)
-                {
-                    AppendLogLine(strFile + " : " + ex.Message);
-                }
-            }
-            return iWritten;
+            return AppendFolderMessages(strSourceFolder, message => Client.AppendMessage(folderInfo.Uri, message));
         }
 
         /// <summary>
@@ -271,6 +250,15 @@ namespace PSTConverterWizard
             {
                 client.CreateFolder(strFolder);
             }
+            return AppendFolderMessages(strSourceFolder, message => client.AppendMessage(strFolder, message));
+        }
+
+        /// <summary>
+        /// Hands each .eml and .msg message of one source folder to append, until the run is
+        /// stopped; a message that fails is logged and skipped. Gives back the number written.
+        /// </summary>
+        private int AppendFolderMessages(string strSourceFolder, Action<MailMessage> append)
+        {
             int iWritten = 0;
             ShowLabelMessage(strSourceFolder, false);
             foreach (string strFile in MessageFilesOf(strSourceFolder))
@@ -283,7 +271,7 @@ namespace PSTConverterWizard
                 {
                     using (MailMessage message = MailMessage.Load(strFile))
                     {
-                        client.AppendMessage(strFolder, message);
+                        append(message);
                     }
                     iWritten++;
                 }
