@@ -92,10 +92,10 @@ namespace PSTConverterWizard.Tests
                 // The file dialog: both names typed into its name box, then Open.
                 Window.Handle = form =>
                 {
-                    var boxes = All(form).OfType<ComboBox>().ToList();
+                    var boxes = Window.All(form).OfType<ComboBox>().ToList();
                     if (!(form.Owner == null && boxes.Count == 3)) return false;
                     boxes.First(b => b.DropDownStyle == ComboBoxStyle.DropDown).Text = "\"" + Path.Combine(inbox, "one.eml") + "\" \"" + Path.Combine(inbox, "six.eml") + "\"";
-                    All(form).OfType<Button>().First(b => b.Text.Contains("Open")).PerformClick();
+                    Window.All(form).OfType<Button>().First(b => b.Text.Contains("Open")).PerformClick();
                     return true;
                 };
                 window.Press("cancelButton");
@@ -113,9 +113,6 @@ namespace PSTConverterWizard.Tests
                 Assert.Equal(new[] { "Holiday schedule", "Quarterly report" }, Files(output).Select(f => File.ReadAllLines(f).First(l => l.StartsWith("Subject: ")).Substring(9)).OrderBy(t => t));
             });
         }
-
-        static System.Collections.Generic.IEnumerable<Control> All(Control control) =>
-            control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
 
         // The trial edition saves at most 50 items from a folder, and says so at the end.
         [Fact]

@@ -77,7 +77,7 @@ namespace PSTConverterWizard.Tests
                 if (form is MainWindow || !form.Modal || (Handle != null && Handle(form))) continue;
                 // A message box draws its text itself: read it from the form's string fields.
                 var texts = form.GetType().GetFields(Any).Where(f => f.FieldType == typeof(string)).Select(f => (string)f.GetValue(form)).Where(t => !string.IsNullOrEmpty(t));
-                Dialogs.Add(form.Text + "|" + string.Join("|", texts.Concat(AllTexts(form))));
+                Dialogs.Add(form.Text + "|" + string.Join("|", texts.Concat(All(form).Select(c => c.Text).Where(t => t.Length > 0))));
                 // The run threads show their messages from their own thread.
                 var answer = Answer;
                 Action close = () => { form.DialogResult = answer; form.Close(); };
@@ -85,14 +85,9 @@ namespace PSTConverterWizard.Tests
             }
         }
 
-        static IEnumerable<string> AllTexts(Control control)
-        {
-            foreach (Control child in control.Controls)
-            {
-                if (child.Text.Length > 0) yield return child.Text;
-                foreach (var text in AllTexts(child)) yield return text;
-            }
-        }
+        /// <summary>Every control under control, each before its own children.</summary>
+        public static IEnumerable<Control> All(Control control) =>
+            control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
 
         /// <summary>Keeps the window's messages flowing until done() or the time runs out.</summary>
         public static void PumpUntil(Func<bool> done, int seconds = 30)

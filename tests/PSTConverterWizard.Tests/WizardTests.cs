@@ -119,7 +119,7 @@ namespace PSTConverterWizard.Tests
             var tabs = window.Get<TabControl>("mainTabs");
             tabs.SelectedTab = tabs.TabPages.Cast<TabPage>().Single(t => t.Text == "Filters");
             Application.DoEvents();
-            var controls = tabs.SelectedTab.Controls.Cast<Control>().SelectMany(c => c.Controls.Cast<Control>()).Where(c => c.Visible).ToList();
+            var controls = Window.All(tabs.SelectedTab).Where(c => c.Visible).ToList();
             var rule = controls.OfType<CheckBox>().Single(c => c.Text == caption);
             rule.Checked = true;
             return controls.OfType<TextBox>().Single(t => System.Math.Abs(t.Top - rule.Top) < 10);
