@@ -64,7 +64,7 @@ namespace PSTConverterWizard
 
                             nimap.Ssl = true;
                             nimap.Port = this.imapPort;
-                            isConnected = nimap.Connect(this.imapHostName);
+                            success = isConnected = nimap.Connect(this.imapHostName);
                             if (isConnected)
                             {
                                 success = nimap.Login(strUsername, strPassword);
@@ -200,7 +200,7 @@ namespace PSTConverterWizard
                                             }
                                             nimap.Ssl = true;
                                             nimap.Port = this.imapPort;
-                                            isReconnected = nimap.Connect(this.imapHostName);
+                                            success = isReconnected = nimap.Connect(this.imapHostName);
                                             if (isReconnected)
                                             {
                                                 success = nimap.Login(strUsername, strPassword);

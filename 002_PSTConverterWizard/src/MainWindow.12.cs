@@ -160,6 +160,8 @@ namespace PSTConverterWizard
                                             }
                                             catch (Exception ex)
                                             {
+                                                AppendLogLine(strfilename_ + " : " + ex.Message);
+                                                continue;
                                             }
                                             ExchangeMailboxInfo mailInfo = Client.GetMailboxInfo(strusername_check);
                                             this.sourceMailbox = mailInfo;
@@ -405,18 +407,20 @@ namespace PSTConverterWizard
                                     }
                                     else
                                     {
-                                        if ((strpos.ToLower().EndsWith(@"\inbox") == true)
-                                            || (strpos.ToLower().EndsWith(@"\contacts") == true)
-                                            || (strpos.ToLower().EndsWith(@"\sent items") == true)
-                                            || (strpos.ToLower().EndsWith(@"\deleted items") == true)
-                                            || (strpos.ToLower().EndsWith(@"\drafts") == true)
-                                            || (strpos.ToLower().EndsWith(@"\outbox") == true)
-                                            || (strpos.ToLower().EndsWith(@"\calendar") == true)
-                                            || (strpos.ToLower().EndsWith(@"\journal") == true)
-                                            || (strpos.ToLower().EndsWith(@"\junk e-mail") == true)
-                                            || (strpos.ToLower().EndsWith(@"\tasks") == true)
-                                            || (strpos.ToLower().EndsWith(@"\task logging") == true)
-                                            || (strpos.ToLower().EndsWith(@"\notes") == true)
+                                        // The last level holds no backslash: test it as "\name".
+                                        string strLastFolder = @"\" + strpos.ToLower();
+                                        if ((strLastFolder.EndsWith(@"\inbox") == true)
+                                            || (strLastFolder.EndsWith(@"\contacts") == true)
+                                            || (strLastFolder.EndsWith(@"\sent items") == true)
+                                            || (strLastFolder.EndsWith(@"\deleted items") == true)
+                                            || (strLastFolder.EndsWith(@"\drafts") == true)
+                                            || (strLastFolder.EndsWith(@"\outbox") == true)
+                                            || (strLastFolder.EndsWith(@"\calendar") == true)
+                                            || (strLastFolder.EndsWith(@"\journal") == true)
+                                            || (strLastFolder.EndsWith(@"\junk e-mail") == true)
+                                            || (strLastFolder.EndsWith(@"\tasks") == true)
+                                            || (strLastFolder.EndsWith(@"\task logging") == true)
+                                            || (strLastFolder.EndsWith(@"\notes") == true)
                                             || isContact
                                             || isCalendar
                                             || isTasklog)
@@ -483,7 +487,7 @@ namespace PSTConverterWizard
                                         string tempfol = folder_name;
 
                                         int slashPos = tempfol.IndexOf(@"\");
-                                        if (tempfol.ToLower().StartsWith(@"\notes") && slashPos == -1)
+                                        if (tempfol.ToLower().StartsWith("notes") && slashPos == -1)
                                         {
                                             fInfo = this.Client.GetFolderInfo(this.sourceMailbox.NotesUri);
                                         }
@@ -504,10 +508,11 @@ namespace PSTConverterWizard
                                                     if ((k != -1))
                                                     {
                                                         string subfolder = strpos.Substring(0, k);
-                                                        bool flag = this.Client.FolderExists(sourceMailbox.RootUri, subfolder, out fInfo);
+                                                        string parentUri = fInfo.Uri ?? sourceMailbox.RootUri;
+                                                        bool flag = this.Client.FolderExists(parentUri, subfolder, out fInfo);
                                                         if ((fInfo == null))
                                                         {
-                                                            fInfo = this.Client.CreateFolder(this.sourceMailbox.RootUri, subfolder, ExchangeFolderType.Tasks);
+                                                            fInfo = this.Client.CreateFolder(parentUri, subfolder, ExchangeFolderType.Tasks);
                                                         }
                                                         strpos = strpos.Remove(0, (k + 1));
                                                     }
@@ -537,17 +542,17 @@ namespace PSTConverterWizard
                                                 }
                                             }
                                         }
-                                        else if (tempfol.ToLower().StartsWith(@"\inbox") && slashPos == -1)
+                                        else if (tempfol.ToLower().StartsWith("inbox") && slashPos == -1)
                                             fInfo = this.Client.GetFolderInfo(this.sourceMailbox.InboxUri);
-                                        else if (tempfol.ToLower().StartsWith(@"\deleted items") && slashPos == -1)
+                                        else if (tempfol.ToLower().StartsWith("deleted items") && slashPos == -1)
                                             fInfo = this.Client.GetFolderInfo(this.sourceMailbox.DeletedItemsUri);
-                                        else if (tempfol.ToLower().StartsWith(@"\drafts") && slashPos == -1)
+                                        else if (tempfol.ToLower().StartsWith("drafts") && slashPos == -1)
                                             fInfo = this.Client.GetFolderInfo(this.sourceMailbox.DraftsUri);
-                                        else if (tempfol.ToLower().StartsWith(@"\sent items") && slashPos == -1 || tempfol.ToLower().StartsWith(@"\sent items") && slashPos == -1)
+                                        else if (tempfol.ToLower().StartsWith("sent items") && slashPos == -1 || tempfol.ToLower().StartsWith("sent items") && slashPos == -1)
                                             fInfo = this.Client.GetFolderInfo(this.sourceMailbox.SentItemsUri);
-                                        else if (tempfol.ToLower().StartsWith(@"\outbox") && slashPos == -1)
+                                        else if (tempfol.ToLower().StartsWith("outbox") && slashPos == -1)
                                             fInfo = this.Client.GetFolderInfo(this.sourceMailbox.OutboxUri);
-                                        else if (tempfol.ToLower().StartsWith(@"\journal") && slashPos == -1)
+                                        else if (tempfol.ToLower().StartsWith("journal") && slashPos == -1)
                                             fInfo = this.Client.GetFolderInfo(this.sourceMailbox.JournalUri);
                                         else if (isCalendar)
                                         {
@@ -565,10 +570,11 @@ namespace PSTConverterWizard
                                                     if ((k != -1))
                                                     {
                                                         string subfolder = strpos.Substring(0, k);
-                                                        bool flag = this.Client.FolderExists(sourceMailbox.RootUri, subfolder, out fInfo);
+                                                        string parentUri = fInfo.Uri ?? sourceMailbox.RootUri;
+                                                        bool flag = this.Client.FolderExists(parentUri, subfolder, out fInfo);
                                                         if ((fInfo == null))
                                                         {
-                                                            fInfo = this.Client.CreateFolder(this.sourceMailbox.RootUri, subfolder, ExchangeFolderType.Appointments);
+                                                            fInfo = this.Client.CreateFolder(parentUri, subfolder, ExchangeFolderType.Appointments);
                                                         }
                                                         strpos = strpos.Remove(0, (k + 1));
                                                     }
@@ -614,10 +620,11 @@ namespace PSTConverterWizard
                                                     if ((k != -1))
                                                     {
                                                         string subfolder = strpos.Substring(0, k);
-                                                        bool flag = this.Client.FolderExists(sourceMailbox.RootUri, subfolder, out fInfo);
+                                                        string parentUri = fInfo.Uri ?? sourceMailbox.RootUri;
+                                                        bool flag = this.Client.FolderExists(parentUri, subfolder, out fInfo);
                                                         if ((fInfo == null))
                                                         {
-                                                            fInfo = this.Client.CreateFolder(this.sourceMailbox.RootUri, subfolder, ExchangeFolderType.Contacts);
+                                                            fInfo = this.Client.CreateFolder(parentUri, subfolder, ExchangeFolderType.Contacts);
                                                         }
                                                         strpos = strpos.Remove(0, (k + 1));
                                                     }
@@ -655,7 +662,7 @@ namespace PSTConverterWizard
                                                 int strrpl = temporiginalFolder.IndexOf(@"\Inbox", System.StringComparison.OrdinalIgnoreCase);
                                                 if ((strrpl != -1))
                                                 {
-                                                    temporiginalFolder = temporiginalFolder.Remove(strrpl, 8);
+                                                    temporiginalFolder = temporiginalFolder.Remove(strrpl, 6);
                                                 }
                                                 folder_namechange = temporiginalFolder.Replace(@"\", @"_&_");
                                                 bool flag = this.Client.FolderExists(@"\Privatefolders", folder_namechange, out fInfo);
@@ -708,7 +715,7 @@ namespace PSTConverterWizard
                                                 strrpl = temporiginalFolder.IndexOf(@"Top of Archive Folders\Deleted Items", System.StringComparison.OrdinalIgnoreCase);
                                                 if ((strrpl != -1))
                                                 {
-                                                    temporiginalFolder = temporiginalFolder.Remove(strrpl, 14);
+                                                    temporiginalFolder = temporiginalFolder.Remove(strrpl, 36).TrimStart('\\');
                                                 }
                                                 folder_namechange = temporiginalFolder.Replace(@"\", @"_&_");
                                                 bool flag = this.Client.FolderExists(this.sourceMailbox.DeletedItemsUri, folder_namechange, out fInfo);
@@ -725,7 +732,7 @@ namespace PSTConverterWizard
                                                 strrpl = temporiginalFolder.IndexOf(@"Top of Archive Folders\Drafts\", System.StringComparison.OrdinalIgnoreCase);
                                                 if ((strrpl != -1))
                                                 {
-                                                    temporiginalFolder = temporiginalFolder.Remove(strrpl, 7);
+                                                    temporiginalFolder = temporiginalFolder.Remove(strrpl, 30);
                                                 }
                                                 folder_namechange = temporiginalFolder.Replace(@"\", @"_&_");
                                                 bool flag = this.Client.FolderExists(this.sourceMailbox.DraftsUri, folder_namechange, out fInfo);
@@ -743,7 +750,7 @@ namespace PSTConverterWizard
                                                 strrpl = temporiginalFolder.IndexOf(@"Top of Archive Folders\Sent Items", System.StringComparison.OrdinalIgnoreCase);
                                                 if ((strrpl != -1))
                                                 {
-                                                    temporiginalFolder = temporiginalFolder.Remove(strrpl, 11);
+                                                    temporiginalFolder = temporiginalFolder.Remove(strrpl, 33).TrimStart('\\');
                                                 }
                                                 strrpl = temporiginalFolder.IndexOf(@"Sent\", System.StringComparison.OrdinalIgnoreCase);
                                                 if ((strrpl != -1))
@@ -760,7 +767,7 @@ namespace PSTConverterWizard
                                                 int strrpl = temporiginalFolder.IndexOf(@"Top of Archive Folders\Outbox", System.StringComparison.OrdinalIgnoreCase);
                                                 if ((strrpl != -1))
                                                 {
-                                                    temporiginalFolder = temporiginalFolder.Remove(strrpl, 7);
+                                                    temporiginalFolder = temporiginalFolder.Remove(strrpl, 29).TrimStart('\\');
                                                 }
                                                 folder_namechange = temporiginalFolder.Replace(@"\", @"_&_");
                                                 bool flag = this.Client.FolderExists(this.sourceMailbox.OutboxUri, folder_namechange, out fInfo);
@@ -772,7 +779,7 @@ namespace PSTConverterWizard
                                                 int strrpl = temporiginalFolder.IndexOf(@"Top of Archive Folders\Journal", System.StringComparison.OrdinalIgnoreCase);
                                                 if ((strrpl != -1))
                                                 {
-                                                    temporiginalFolder = temporiginalFolder.Remove(strrpl, 8);
+                                                    temporiginalFolder = temporiginalFolder.Remove(strrpl, 30).TrimStart('\\');
                                                 }
                                                 folder_namechange = temporiginalFolder.Replace(@"\", @"_&_");
                                                 bool flag = this.Client.FolderExists(this.sourceMailbox.JournalUri, folder_namechange, out fInfo);
@@ -784,7 +791,7 @@ namespace PSTConverterWizard
                                                 int strrpl = temporiginalFolder.IndexOf(@"Top of Archive Folders\Junk E-Mail", System.StringComparison.OrdinalIgnoreCase);
                                                 if ((strrpl != -1))
                                                 {
-                                                    temporiginalFolder = temporiginalFolder.Remove(strrpl, 12);
+                                                    temporiginalFolder = temporiginalFolder.Remove(strrpl, 34).TrimStart('\\');
                                                 }
                                                 folder_namechange = temporiginalFolder.Replace(@"\", @"_&_");
                                                 bool flag = this.Client.FolderExists(this.sourceMailbox.JunkeMailsUri, folder_namechange, out fInfo);
@@ -811,8 +818,10 @@ namespace PSTConverterWizard
                                             }
                                         }
                                     }
-                                    catch
+                                    catch (Exception ex)
                                     {
+                                        AppendLogLine(folder_name + " : " + ex.Message);
+                                        continue;
                                     }
 
 
@@ -871,8 +880,10 @@ namespace PSTConverterWizard
 
                                 }
                             }
-                            catch
+                            catch (Exception ex)
                             {
+                                AppendLogLine(folder_name + " : " + ex.Message);
+                                continue;
                             }
                             ReadFolderStructure(i, 23, null, null, null, folder_name, this.srcMboxFiles[i].ToString(), "", null, null, null, fInfo);
                         }

@@ -166,16 +166,16 @@ namespace PSTConverterWizard
                             if (blFileAdded)
                             {
 
-                                string FileToCheck = strSourcePath + @"\" + r + @"\" + @"appointmentitems.eml";
-                                string FileToCheck1 = strSourcePath + @"\" + r + @"\" + @"contactitems.eml";
-                                string FileToCheck2 = strSourcePath + @"\" + r + @"\" + @"stickynoteitems.eml";
-                                string FileToCheck3 = strSourcePath + @"\" + r + @"\" + @"taskitems.eml";
+                                string FileToCheck = strSourcePath + @"\" + r + @"\" + @"contactitems.eml";
+                                string FileToCheck1 = strSourcePath + @"\" + r + @"\" + @"appointmentitems.eml";
+                                string FileToCheck2 = strSourcePath + @"\" + r + @"\" + @"taskitems.eml";
+                                string FileToCheck3 = strSourcePath + @"\" + r + @"\" + @"stickynoteitems.eml";
 
                                 bool blContactsFolder = false;
                                 bool blCalendarFolder = false;
                                 bool blNotesFolder = false;
                                 bool blTaskFolder = false;
-                                CheckFileRawLevel(strSourcePath, ref blContactsFolder, ref blCalendarFolder, ref blNotesFolder, ref blTaskFolder);
+                                CheckFileRawLevel(s, ref blContactsFolder, ref blCalendarFolder, ref blNotesFolder, ref blTaskFolder);
 
                                 int iImage = 6;
                                 if ((r.ToLower().Trim().Contains("contacts") || r.ToLower().Trim().Contains("contact") || r.ToLower().Trim().Contains("contacts ")

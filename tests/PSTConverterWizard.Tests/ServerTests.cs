@@ -86,8 +86,30 @@ namespace PSTConverterWizard.Tests
                 Window.PumpUntil(() => Window.Dialogs.Any(d => d.Contains("normal termination of Migration")));
             });
             var stored = Stored(server, "alice@example.com");
-            Assert.Equal(new[] { "Lunch plans", "Quarterly report" }, stored["Imported_&_Mailbox_&_/Inbox"].OrderBy(s => s));
+            Assert.Equal(new[] { "Lunch plans", "Quarterly report" }, stored["Imported_&_Mailbox_&_Inbox"].OrderBy(s => s));
             Assert.Equal(new[] { "Budget review", "Project kickoff" }, stored["Imported_&_Mailbox_&_Inbox/Projects"].OrderBy(s => s));
+        }
+
+        // Exchange into existing folders (the first level left out): a calendar folder (one that
+        // holds calendar.msg) keeps each of its levels under its parent.
+        [Fact]
+        public void ExistingFoldersModeKeepsTheLevelsOfACalendarFolder()
+        {
+            string server = NewExchangeStore();
+            Window.Run(window =>
+            {
+                WizardTests.ToStepFour(window, source =>
+                {
+                    string march = Path.Combine(source, "Archive", "2024", "Q1", "March");
+                    MailFolders.Eml(Path.Combine(march, "b.eml"), "March meeting", "erin@example.com", DateTime.Now);
+                    File.WriteAllText(Path.Combine(march, "calendar.msg"), new string('x', 300));
+                }, "March");
+                window.Get<CheckBox>("chkboxPublicFolders").Checked = true;
+                window.Get<CheckBox>("chkFlatMigration").Checked = true;
+                Start(window, Strings.ExchangeFormat, ExchangeServer, "", @"\alice@example.com", "secret", "Imported");
+                Window.PumpUntil(() => Window.Dialogs.Any(d => d.Contains("normal termination of Migration")));
+            });
+            Assert.Equal(new[] { "March meeting" }, Stored(server, "alice@example.com")["2024/Q1/March"]);
         }
 
         // Exchange with the mailbox list: the grid lists the first-level source folders and the

@@ -73,9 +73,13 @@ namespace PSTConverterWizard.Tests
         }
     
         /// <summary>Walks the wizard to step 4 with the given folders of a made source checked.</summary>
-        internal static string ToStepFour(MainWindow window, params string[] folders)
+        internal static string ToStepFour(MainWindow window, params string[] folders) => ToStepFour(window, null, folders);
+
+        /// <summary>As above, with addFolders first adding folders to the made source.</summary>
+        internal static string ToStepFour(MainWindow window, System.Action<string> addFolders, params string[] folders)
         {
             string source = MailFolders.Make();
+            addFolders?.Invoke(source);
             window.Press("loginButton");
             window.Get<TextBox>("pathTextBox2").Text = source;
             window.Set("strSourceDirectory", source);
