@@ -145,7 +145,7 @@ namespace PSTConverterWizard
                                         nEndIndex = sBuffer.IndexOf("END:VEVENT", nBeginIndex);
                                         if (nEndIndex != -1)
                                         {
-                                            String sHeader = sBuffer.Substring(nBeginIndex, ((nEndIndex - nBeginIndex) + 8));
+                                            String sHeader = sBuffer.Substring(nBeginIndex, ((nEndIndex - nBeginIndex) + 10));
 
                                             #region Parsing
                                             try
@@ -172,13 +172,13 @@ namespace PSTConverterWizard
 
                                                         string iBeginHeader = string.Empty;
                                                         string iVBeginHeader = string.Empty;
-                                                        if (sTmp.Length >= 9)
-                                                            iBeginHeader = sTmp.Substring(0, 9);
+                                                        if (sTmp.Length >= 12)
+                                                            iBeginHeader = sTmp.Substring(0, 12);
                                                         else
                                                             iBeginHeader = sTmp.Substring(0, sTmp.Length);
 
-                                                        if (sTmp.Length >= 11)
-                                                            iVBeginHeader = sTmp.Substring(0, 11);
+                                                        if (sTmp.Length >= 15)
+                                                            iVBeginHeader = sTmp.Substring(0, 15);
                                                         else
                                                             iVBeginHeader = sTmp.Substring(0, sTmp.Length);
 
@@ -310,8 +310,8 @@ namespace PSTConverterWizard
 
                                                         try
                                                         {
-                                                            if (sTmp.Length >= 16)
-                                                                iVBeginHeader = sTmp.Substring(0, 16);
+                                                            if (sTmp.Length >= 14)
+                                                                iVBeginHeader = sTmp.Substring(0, 14);
                                                             else
                                                                 iVBeginHeader = sTmp.Substring(0, sTmp.Length);
 

@@ -79,10 +79,10 @@ namespace PSTConverterWizard
                             }
                             string strTemp = string.Empty;
                             string strWord = string.Empty;
-                            if (strLine.Length < 9)
+                            if (strLine.Length < 7)
                                 strWord = strLine.Substring(0, strLine.Length);
                             else
-                                strWord = strLine.Substring(0, 9);
+                                strWord = strLine.Substring(0, 7);
                             if (strLine.Length < 11)
                                 strTemp = strLine.Substring(0, strLine.Length);
                             else
