@@ -82,7 +82,7 @@ namespace PSTConverterWizard {
                                         strVcardCreated = strVcardCreated + strFullNameLine + strEMail_1 + strCrLf;
                                     }
 
-                                    if (strFName.Length != 0 && strMName.Length != 0 && strLName.Length != 0) {
+                                    if (strFName.Length != 0 && strLName.Length != 0) {
                                         strVcardCreated = strVcardCreated + strTelephoneLine + strPrefix + strAddAkaSPace + strFName + strAddAkaSPace + strMName + strAddAkaSPace + strLName + strAddAkaSPace + strSuffix + strCrLf;
                                     }
                                     else if (strEMail_1.Length > 0) {
@@ -190,7 +190,7 @@ namespace PSTConverterWizard {
                                             iIndex = strLine_.IndexOf('-', 0);
                                             if (iIndex != -1) {
                                                 strM2 = strLine_.Substring(0, iIndex);
-                                                if (strM2.Length > 2) strM2 = strY.Substring(0, 2);
+                                                if (strM2.Length > 2) strM2 = strM2.Substring(0, 2);
                                                 strLine_ = strLine_.Remove(0, iIndex + 1);
                                             }
                                             iIndex = strLine_.IndexOf(' ', 0);
@@ -213,8 +213,12 @@ namespace PSTConverterWizard {
                                                 strS = strLine_;
                                                 if (strS.Length > 2) strS = strS.Substring(0, 2);
                                             }
-                                            int iY = Convert.ToInt32(strY), iM = Convert.ToInt32(strM2), iD = Convert.ToInt32(strD), iH = Convert.ToInt32(strH), iMin = Convert.ToInt32(strMin), iS = Convert.ToInt32(strS);
-                                            DateTime dte = new DateTime(iY, iM, iD, iH, iMin, iS);
+                                            try {
+                                                int iY = Convert.ToInt32(strY), iM = Convert.ToInt32(strM2), iD = Convert.ToInt32(strD), iH = Convert.ToInt32(strH), iMin = Convert.ToInt32(strMin), iS = Convert.ToInt32(strS);
+                                                DateTime dte = new DateTime(iY, iM, iD, iH, iMin, iS);
+                                            }
+                                            catch {
+                                            }
                                             strLine = strLine.Replace("T", "");
                                             strLine = strLine.Replace("Z", "");
 
