@@ -48,7 +48,7 @@ namespace PSTConverterWizard
 
 					foreach (MapiAttachment mapiAttachment in mapiMessage.Attachments)
 					{
-						if (!mapiMessage.BodyHtml.Contains(mapiAttachment.DisplayName))
+						if (mapiMessage.BodyHtml == null || mapiAttachment.DisplayName == null || !mapiMessage.BodyHtml.Contains(mapiAttachment.DisplayName))
 						{
 							continue;
 						}
