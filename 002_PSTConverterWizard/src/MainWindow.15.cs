@@ -23,17 +23,17 @@ namespace PSTConverterWizard
 		/// file is larger: it starts the next numbered file and rebuilds strCurrentFolder under a
 		/// top folder named after the source file. On return folderInfo_Write points at the deepest
 		/// folder of that path in the new file. When no rollover happens, folderInfo_Write is left
-		/// untouched. folderInfo supplies the container class for the last path segment. Every
-		/// exception is swallowed, so a failure at any step ends the call with the state reached so
-		/// far.
+		/// untouched. folderInfo supplies the container class for the last path segment. A failure
+		/// while adding or finding the folders is swallowed, so the call ends with the folder
+		/// reached so far; any other failure, such as the next file not being created after the old
+		/// storage was disposed, goes to the caller.
 		/// </summary>
 		public void CheckPstSize(ref FolderInfo folderInfo_Write, string strTreePath, string strCurrentFolder, FolderInfo folderInfo)
 		{
 			try
 			{
 				// Length is read from disk on each call, so the check sees the current size. If
-				// the file does not exist, Length throws and the outer catch makes the call a
-				// no-op.
+				// the file does not exist, Length throws and the exception goes to the caller.
 				FileInfo fileInfo = new FileInfo(this.currentFilePath);
 				// Threshold in bytes, chosen by folderCount: 0 gives 2,147,483,648 (2 GiB), 1
 				// gives 5,368,709,120 (5 GiB) and 2 gives 10,737,418,240 (10 GiB). Any other value
@@ -177,6 +177,7 @@ namespace PSTConverterWizard
 			}
 			catch
 			{
+				throw;
 			}
 		}
 
@@ -184,8 +185,8 @@ namespace PSTConverterWizard
         /// Builds six fields in this order: delivery time, subject, body, sender address, To
         /// display and Cc display. Each field is quoted and followed by a comma, so the row ends
         /// with a comma. Each property is read in its own try, and a throw writes "" in its place,
-        /// so later fields keep their columns. Values go in as they are, and string.Concat writes a
-        /// null as an empty field.
+        /// so later fields keep their columns. A double quote in the subject is doubled, so it
+        /// stays inside its field; a null subject throws at Replace and gives an empty field.
         /// </summary>
         private string BuildMessageRow(Aspose.Email.Mapi.MapiMessage message)
         {
@@ -225,7 +226,7 @@ namespace PSTConverterWizard
                     {
                         text,
                         c.ToString(),
-                        message.Subject,
+                        message.Subject.Replace(c.ToString(), c.ToString() + c.ToString()),
                         c.ToString(),
                         value.ToString()
                     });
@@ -375,7 +376,7 @@ namespace PSTConverterWizard
 					{
 						text,
 						c.ToString(),
-						calendar.Subject,
+						calendar.Subject.Replace(c.ToString(), c.ToString() + c.ToString()),
 						c.ToString(),
 						value.ToString()
 					});
@@ -572,7 +573,7 @@ namespace PSTConverterWizard
 				}
 				try
 				{
-					string location = calendar.Location;
+					string location = calendar.Location.Replace(c.ToString(), c.ToString() + c.ToString());
 					text = string.Concat(new string[]
 					{
 						text,
