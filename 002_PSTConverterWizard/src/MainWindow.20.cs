@@ -2,10 +2,11 @@
  * Builds a ZIP archive by hand, byte by byte, from every file and subfolder under DirPath, and
  * stores file contents without compression. A first pass writes each entry's local header with a
  * Zip64 extra field, followed by the raw bytes, and records in offsetList where that header began.
- * A second pass walks the same entry array in the same order and writes one central directory
- * record per entry, pairing it with the recorded offset. The archive ends with a Zip64 end record,
- * its locator, and a classic end record whose counts and sizes are all-ones, so readers take the
- * Zip64 values. All multi-byte numbers are written little-endian, least significant byte first.
+ * A second pass walks the entries that the first pass wrote, in the same order, and writes one
+ * central directory record per entry, pairing it with the recorded offset. The archive ends with a
+ * Zip64 end record, its locator, and a classic end record whose counts and sizes are all-ones, so
+ * readers take the Zip64 values. All multi-byte numbers are written little-endian, least
+ * significant byte first.
  */
 using System;
 using System.Collections.Generic;
@@ -21,8 +22,8 @@ namespace PSTConverterWizard
         /// <summary>
         /// DirPath is the folder to pack and must not end in a path separator, because each entry
         /// name is made by cutting DirPath plus one character off the front. CopyPath is created or
-        /// overwritten. Any exception outside the per-entry handlers is swallowed, so the caller
-        /// gets no sign of failure.
+        /// overwritten. Any exception outside the per-entry handlers ends the archive and is written
+        /// to the log.
         /// </summary>
         private void CreateZipArchive(string DirPath, string CopyPath)
                 {
@@ -33,9 +34,13 @@ namespace PSTConverterWizard
                         // were written. The central directory reads these back by index, and their
                         // number becomes the entry count in the Zip64 end record.
                         List<long> offsetList = new List<long>();
+                        // The paths whose entries the first pass wrote whole, in order. The second
+                        // pass describes these alone, so its records pair with offsetList.
+                        List<string> entryPaths = new List<string>();
                         string strRelative = "";
-                        // Files and folders at every depth, in one array. Both passes iterate it,
-                        // so the central records come out in the same order as the local headers.
+                        // Files and folders at every depth, in one array. The first pass iterates
+                        // it and the second its written entries, so the central records come out in
+                        // the same order as the local headers.
                         string[] filePaths = Directory.GetFileSystemEntries(DirPath, "*", SearchOption.AllDirectories);
                         FileStream outZipStream = File.Create(CopyPath);
                         // First ten bytes of every local header: the local header signature, the
@@ -45,8 +50,8 @@ namespace PSTConverterWizard
                         int fileCount = 0;
                         foreach (var filePath in filePaths)
                         {
-                            // When one entry fails, the rest of that entry is abandoned and the
-                            // loop moves on to the next path.
+                            // When one entry fails, the rest of that entry is abandoned, what it
+                            // wrote is taken back, and the loop moves on to the next path.
                             try
                             {
                                 FileInfo file = new FileInfo(filePath);
@@ -86,6 +91,7 @@ namespace PSTConverterWizard
                                 catch (Exception ex)
                                 {
                                     MessageBox.Show(ex.Message);
+                                    throw;
                                 }
 
                                 string inData = "";
@@ -120,7 +126,7 @@ namespace PSTConverterWizard
                                 }
                                 catch (Exception ex)
                                 {
-
+                                    throw;
                                 }
 
                                 // Sets the compressed and uncompressed size fields to 0xFFFFFFFF
@@ -179,9 +185,18 @@ namespace PSTConverterWizard
                                     byte[] content = File.ReadAllBytes(FilePath);
                                     outZipStream.Write(content, 0, content.Length);
                                 }
+                                entryPaths.Add(filePath);
 
                             }
-                            catch { }
+                            catch
+                            {
+                                // An abandoned entry leaves neither bytes nor an offset behind.
+                                if (offsetList.Count > entryPaths.Count)
+                                {
+                                    outZipStream.SetLength(offsetList[entryPaths.Count]);
+                                    offsetList.RemoveAt(entryPaths.Count);
+                                }
+                            }
                         }
                         // Everything written after this point is the central directory, so this is
                         // its start offset for the end records.
@@ -194,8 +209,9 @@ namespace PSTConverterWizard
                         int count = 0;
                         fileCount = 0;
 
-                        foreach (string strFilePath in filePaths)
+                        foreach (string strFilePath in entryPaths)
                         {
+                            long recordOffset = outZipStream.Position;
                             try
                             {
                                 FileInfo file = new FileInfo(strFilePath);
@@ -219,6 +235,7 @@ namespace PSTConverterWizard
                                 catch (Exception ex)
                                 {
                                     DialogResult result = MessageBox.Show(ex.Message);
+                                    throw;
                                 }
 
                                 string inData = "";
@@ -251,7 +268,7 @@ namespace PSTConverterWizard
                                 }
                                 catch (Exception ex)
                                 {
-
+                                    throw;
                                 }
 
                                 byte[] Timestamp = { 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF };
@@ -320,7 +337,14 @@ namespace PSTConverterWizard
                                 // first pass.
                                 count++;
                             }
-                            catch { }
+                            catch
+                            {
+                                // A record that can't be written whole is taken back with its
+                                // entry's offset, so the next record still gets its own offset
+                                // and the entry count matches the records.
+                                outZipStream.SetLength(recordOffset);
+                                offsetList.RemoveAt(count);
+                            }
                         }
                         // Position after the last central record. It marks the end of the central
                         // directory and the start of the Zip64 end record, which the locator
@@ -429,7 +453,10 @@ namespace PSTConverterWizard
                         // only when nothing above escaped to the outer catch.
                         outZipStream.Close();
                     }
-                    catch { }
+                    catch (Exception ex)
+                    {
+                        AppendLogLine(CopyPath + ": " + ex.Message);
+                    }
                 }
     }
 }
