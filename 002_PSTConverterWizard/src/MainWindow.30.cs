@@ -655,7 +655,8 @@ namespace PSTConverterWizard
 										SetLabelTextSafely(-1);
 
 										string strTarContainerFolder = strResultList[k];
-										string strPathToSave = mailTextBox.Text + "\\" + strTempList[k] + "_COMMON_MAIL.tar.gz";
+										string strPathToSave = mailTextBox.Text.Trim().Replace("\\Temp", "") + "\\" + strTempList[k] + "_COMMON_MAIL.tar.gz";
+										tar.ClearDirRootsAndFiles();
 										success = tar.AddDirRoot(strTarContainerFolder);
 										if (success)
 										{
