@@ -76,7 +76,7 @@ namespace PSTConverterWizard
 										text4 = this.srcMboxFiles[i].ToString().Substring(num + 1);
 										if (text4.Length > 5)
 										{
-											string value = text4.Substring(text4.Length - 5, 5);
+											string value = text4.Substring(text4.Length - 4, 4);
 											if (value == ".act")
 											{
 												text4 = text4.Replace(".act", "");
@@ -133,7 +133,7 @@ namespace PSTConverterWizard
 								text9 = this.srcMboxFiles[i].ToString().Substring(num + 1);
 								if (text9.Length > 5)
 								{
-									string value4 = text9.Substring(text9.Length - 5, 5);
+									string value4 = text9.Substring(text9.Length - 4, 4);
 									if (value4 == ".act")
 									{
 										text9 = text9.Replace(".act", "");
@@ -313,7 +313,7 @@ namespace PSTConverterWizard
 								text3 = this.mailTextBox.Text + "\\" + text3;
 								if (text3.Length > 5)
 								{
-									string value = text3.Substring(text3.Length - 5, 5);
+									string value = text3.Substring(text3.Length - 4, 4);
 									if (value == ".act")
 									{
 										text3 = text3.Replace(".act", "");
@@ -362,7 +362,7 @@ namespace PSTConverterWizard
 							str = this.srcMboxFiles[i].ToString().Substring(num + 1);
 							if (str.Length > 5)
 							{
-								string value2 = str.Substring(str.Length - 5, 5);
+								string value2 = str.Substring(str.Length - 4, 4);
 								if (value2 == ".act")
 								{
 									str = str.Replace(".act", "");

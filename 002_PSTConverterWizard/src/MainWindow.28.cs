@@ -63,7 +63,7 @@ namespace PSTConverterWizard
 
                                 if ((strFolderForCurrentUser.Length > 5))
                                 {
-                                    String strLastFiveChars = strFolderForCurrentUser.Substring(strFolderForCurrentUser.Length - 5, 5);
+                                    String strLastFiveChars = strFolderForCurrentUser.Substring(strFolderForCurrentUser.Length - 6, 6);
 
                                     if (strLastFiveChars == "-GMAIL")
                                     {
@@ -147,7 +147,7 @@ namespace PSTConverterWizard
                             strRelativeFileNameForBackList = srcMboxFiles[iCounter].ToString().Substring(counterDirectoryCount + 1);
                             if (strRelativeFileNameForBackList.Length > 5)
                             {
-                                String strLastFiveChars = (strRelativeFileNameForBackList.Substring((strRelativeFileNameForBackList.Length - 5), 5));
+                                String strLastFiveChars = (strRelativeFileNameForBackList.Substring((strRelativeFileNameForBackList.Length - 6), 6));
 
                                 if (strLastFiveChars == "-GMAIL")
                                 {
@@ -383,7 +383,7 @@ namespace PSTConverterWizard
 
                                 if ((strFolderForCurrentUser.Length > 5))
                                 {
-                                    String strLastFiveChars = strFolderForCurrentUser.Substring(strFolderForCurrentUser.Length - 5, 5);
+                                    String strLastFiveChars = strFolderForCurrentUser.Substring(strFolderForCurrentUser.Length - 6, 6);
 
                                     if (strLastFiveChars == "-GMAIL")
                                     {
@@ -468,7 +468,7 @@ namespace PSTConverterWizard
                             strRelativeFileNameForBackList = srcMboxFiles[iCounter].ToString().Substring(counterDirectoryCount + 1);
                             if (strRelativeFileNameForBackList.Length > 5)
                             {
-                                String strLastFiveChars = (strRelativeFileNameForBackList.Substring((strRelativeFileNameForBackList.Length - 5), 5));
+                                String strLastFiveChars = (strRelativeFileNameForBackList.Substring((strRelativeFileNameForBackList.Length - 6), 6));
 
                                 if (strLastFiveChars == "-GMAIL")
                                 {
