@@ -18,6 +18,7 @@ namespace PSTConverterWizard
     {
         private void WriteToConvertedFile()
         {
+            errorCount = 0;
             try
             {
                 int f_Index = -1;
@@ -108,7 +109,7 @@ namespace PSTConverterWizard
                                     {
                                         fNameContainsSubfolder = false;
 
-                                        currentStorage = Aspose.Email.Storage.Pst.PersonalStorage.Create(mailTextBox.Text.Trim(), Aspose.Email.Storage.Pst.FileFormatVersion.Unicode);
+                                        currentStorage = Aspose.Email.Storage.Pst.PersonalStorage.Create(mailTextBox.Text.Trim() + "\\" + saveFileDialog.FileName + ".pst", Aspose.Email.Storage.Pst.FileFormatVersion.Unicode);
                                         currentStorage.Store.ChangeDisplayName(saveFileDialog.FileName);
                                         f_Index = strSourceDirectory.Length;
                                     }
@@ -491,8 +492,10 @@ namespace PSTConverterWizard
                         }
                         ReadFolderStructure(iFileIndex, 0, null, null, pstSubFolder, "", srcMboxFiles[iFileIndex].ToString(), "", null, null, null, null);
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
+                        errorCount++;
+                        AppendLogLine(srcMboxFiles[iFileIndex] + " : " + ex.Message);
                     }
                 }
 
@@ -516,6 +519,7 @@ namespace PSTConverterWizard
                     strPath1 += MailAuth.ResourceStrings.GetString(31336);
                 }
                 temp2 = temp2 + MailAuth.ResourceStrings.GetString(26314) + strPath1;
+                if (errorCount > 0) temp2 += "\n\n" + string.Format(Strings.FilesNotConverted, errorCount);
                 try
                 {
                     string strLog = MailAuth.ResourceStrings.GetString(26381) + strPath1;

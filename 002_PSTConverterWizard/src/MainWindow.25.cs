@@ -20,6 +20,7 @@ namespace PSTConverterWizard
     {
         private void ProcessEmlExportFiles()
         {
+            errorCount = 0;
             try
             {
                 int nSourceLength = strSourceDirectory.Length;
@@ -172,7 +173,7 @@ namespace PSTConverterWizard
                         ReadFolderStructure(i, 16, null, null, null, strDestPath, srcMboxFiles[i].ToString(), string.Empty, null, null, null, null);
 
                     }
-                    catch { }
+                    catch (Exception ex) { errorCount++; AppendLogLine(srcMboxFiles[i] + " : " + ex.Message); }
                 }
 
 
@@ -182,6 +183,7 @@ namespace PSTConverterWizard
                     strMessage = MailAuth.ResourceStrings.GetString(26245);
 
                 strMessage += MailAuth.ResourceStrings.GetString(26314) + mailTextBox.Text.Trim();
+                if (errorCount > 0) strMessage += "\n\n" + string.Format(Strings.FilesNotConverted, errorCount);
 
                 try
                 {
@@ -239,6 +241,7 @@ namespace PSTConverterWizard
 
         private void ProcessEmlExportFilesRawLevel()
         {
+            errorCount = 0;
             try
             {
                 int nSourceLength = strSourceDirectory.Length;
@@ -392,7 +395,7 @@ namespace PSTConverterWizard
                         ReadFolderStructure(i, 17, null, null, null, strDestPath, srcMboxFiles[i].ToString(), string.Empty, null, null, null, null);
 
                     }
-                    catch { }
+                    catch (Exception ex) { errorCount++; AppendLogLine(srcMboxFiles[i] + " : " + ex.Message); }
                 }
 
 
@@ -402,6 +405,7 @@ namespace PSTConverterWizard
                     strMessage = MailAuth.ResourceStrings.GetString(26245);
 
                 strMessage += MailAuth.ResourceStrings.GetString(26314) + mailTextBox.Text.Trim();
+                if (errorCount > 0) strMessage += "\n\n" + string.Format(Strings.FilesNotConverted, errorCount);
 
                 try
                 {

@@ -11,6 +11,7 @@ namespace PSTConverterWizard
         // Methods
         private void ConvertSourceFilesMode1()
         {
+            errorCount = 0;
             try
             {
                 int stringPosition;
@@ -150,8 +151,10 @@ namespace PSTConverterWizard
                         }
                         this.ReadFolderStructure(num3, 1, null, null, null, destinationDirectory, this.srcMboxFiles[num3].ToString(), "", null, null, null, null);
                     }
-                    catch
+                    catch (Exception ex)
                     {
+                        errorCount++;
+                        AppendLogLine(srcMboxFiles[num3] + " : " + ex.Message);
                     }
                     num3++;
                 }
@@ -164,6 +167,7 @@ namespace PSTConverterWizard
                     message = MailAuth.ResourceStrings.GetString(0x6685);
                 }
                 message = message + MailAuth.ResourceStrings.GetString(0x66CA) + this.mailTextBox.Text.Trim();
+                if (errorCount > 0) message += "\n\n" + string.Format(Strings.FilesNotConverted, errorCount);
                 try
                 {
                     string str3 = MailAuth.ResourceStrings.GetString(0x670D) + this.mailTextBox.Text.Trim();
@@ -220,6 +224,7 @@ namespace PSTConverterWizard
 
         private void ConvertSourceFilesMode5()
         {
+            errorCount = 0;
             try
             {
                 int stringPosition;
@@ -359,8 +364,10 @@ namespace PSTConverterWizard
                         }
                         this.ReadFolderStructure(num2, 5, null, null, null, destinationDirectory, this.srcMboxFiles[num2].ToString(), "", null, null, null, null);
                     }
-                    catch
+                    catch (Exception ex)
                     {
+                        errorCount++;
+                        AppendLogLine(srcMboxFiles[num2] + " : " + ex.Message);
                     }
                     num2++;
                 }
@@ -373,6 +380,7 @@ namespace PSTConverterWizard
                     message = MailAuth.ResourceStrings.GetString(0x6685);
                 }
                 message = message + MailAuth.ResourceStrings.GetString(0x66CA) + this.mailTextBox.Text.Trim();
+                if (errorCount > 0) message += "\n\n" + string.Format(Strings.FilesNotConverted, errorCount);
                 try
                 {
                     string str3 = MailAuth.ResourceStrings.GetString(0x670D) + this.mailTextBox.Text.Trim();

@@ -9,6 +9,7 @@ namespace PSTConverterWizard
     {
         private void convertBtn_ClickEMLX()
         {
+            errorCount = 0;
             try
             {
                 try
@@ -186,8 +187,10 @@ namespace PSTConverterWizard
                         }
                         ReadFolderStructure(i, 8, null, null, null, strgirdir, this.srcMboxFiles[i].ToString(), string.Empty, null, null, null, null);
                     }
-                    catch
+                    catch (Exception ex)
                     {
+                        errorCount++;
+                        AppendLogLine(srcMboxFiles[i] + " : " + ex.Message);
                     }
                 }
                 try
@@ -201,6 +204,7 @@ namespace PSTConverterWizard
                 else
                     strMsg = MailAuth.ResourceStrings.GetString(26245);
                 strMsg = strMsg + MailAuth.ResourceStrings.GetString(26314) + this.mailTextBox.Text.Trim();
+                if (errorCount > 0) strMsg += "\n\n" + string.Format(Strings.FilesNotConverted, errorCount);
 
                 try
                 {
@@ -248,6 +252,7 @@ namespace PSTConverterWizard
 
         private void convertBtn_Click()
         {
+            errorCount = 0;
             try
             {
 
@@ -426,9 +431,10 @@ namespace PSTConverterWizard
                         }
                         ReadFolderStructure(i, 20, null, null, null, strgirdir, this.srcMboxFiles[i].ToString(), string.Empty, null, null, null, null);
                     }
-                    catch
+                    catch (Exception ex)
                     {
-
+                        errorCount++;
+                        AppendLogLine(srcMboxFiles[i] + " : " + ex.Message);
                     }
                 }
                 try
@@ -442,6 +448,7 @@ namespace PSTConverterWizard
                 else
                     strMsg = MailAuth.ResourceStrings.GetString(26245);
                 strMsg = strMsg + MailAuth.ResourceStrings.GetString(26314) + this.mailTextBox.Text.Trim();
+                if (errorCount > 0) strMsg += "\n\n" + string.Format(Strings.FilesNotConverted, errorCount);
 
                 try
                 {

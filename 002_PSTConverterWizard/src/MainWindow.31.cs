@@ -9,6 +9,7 @@ namespace PSTConverterWizard
     :System.Windows.Forms.Form
     {
         private void PerformMboxToVcard() {
+            errorCount = 0;
             try {
                 int i2 = strSourceDirectory.Length;
                 for (int i = 0; i < srcMboxFiles.Count; i++) {
@@ -94,13 +95,16 @@ namespace PSTConverterWizard
                         }
                         ReadFolderStructure(i, 3, null, null, null, strDestDirectory, srcMboxFiles[i].ToString(), "", null, null, null, null);
                     }
-                    catch {
+                    catch (Exception ex) {
+                        errorCount++;
+                        AppendLogLine(srcMboxFiles[i] + " : " + ex.Message);
                     }
                 }
                 string str;
                 if (isCancelled == true) str = "Conversion has been cancelled.";
                 else str = "Conversion has been completed successfully.";
                 str = str  + "\r\n\r\n\r\n" + mailTextBox.Text.Trim();
+                if (errorCount > 0) str += "\n\n" + string.Format(Strings.FilesNotConverted, errorCount);
                 try {
                     string output = "Output location: " + mailTextBox.Text.Trim();
                     createFile(output);
@@ -134,6 +138,7 @@ namespace PSTConverterWizard
         }
 
         private void PerformMboxToMbox() {
+            errorCount = 0;
             try {
                 int i2 = strSourceDirectory.Length;
                 for (int i = 0; i < srcMboxFiles.Count; i++) {
@@ -152,7 +157,7 @@ namespace PSTConverterWizard
                                 if (System.IO.Directory.Exists(strDestDirectory) == false) {
                                     System.IO.DirectoryInfo dirInfo = System.IO.Directory.CreateDirectory(strDestDirectory);
                                     mboxFolderPath = mailTextBox.Text + "\\" + strDirectoryName;
-                                    System.IO.FileStream mboxFile = System.IO.File.Create(mboxFolderPath);
+                                    System.IO.File.Create(mboxFolderPath).Close();
                                 }
                             }
                             catch { }
@@ -239,7 +244,9 @@ namespace PSTConverterWizard
                         }
                         ReadFolderStructure(i, 12, null, null, null, strDestDirectory, srcMboxFiles[i].ToString(), "", null, null, null, null);
                     }
-                    catch {
+                    catch (Exception ex) {
+                        errorCount++;
+                        AppendLogLine(srcMboxFiles[i] + " : " + ex.Message);
                     }
                 }
                 if (mboxWriter != null) {
@@ -250,6 +257,7 @@ namespace PSTConverterWizard
                 if (isCancelled == true) str = "Conversion has been cancelled.";
                 else str = "Conversion has been completed successfully.";
                 str = str  + "\r\n\r\n\r\n" + mailTextBox.Text.Trim();
+                if (errorCount > 0) str += "\n\n" + string.Format(Strings.FilesNotConverted, errorCount);
                 try {
                     string output = "Output location: " + mailTextBox.Text.Trim();
                     createFile(output);

@@ -10,6 +10,7 @@ namespace PSTConverterWizard
     {
         private void StartNotesMigration()
         {
+            errorCount = 0;
             try
             {
                 string strServerName = string.Empty;
@@ -84,9 +85,9 @@ namespace PSTConverterWizard
                             strDatabaseName = strLabel;
                             try
                             {
-                                if (strDatabaseName.Length > 5)
+                                if (strDatabaseName.Length > 6)
                                 {
-                                    string filetype = strDatabaseName.Substring(strDatabaseName.Length - 5, 5);
+                                    string filetype = strDatabaseName.Substring(strDatabaseName.Length - 6, 6);
                                     if (filetype == ".vcard") { strDatabaseName = strDatabaseName.Replace(".vcard", ""); }
                                 }
                             }
@@ -130,9 +131,9 @@ namespace PSTConverterWizard
                         try
                         {
                             strSubSourceLabel = this.srcMboxFiles[i].ToString().Substring(srcDirCount + 1);
-                            if (strSubSourceLabel.Length > 5)
+                            if (strSubSourceLabel.Length > 6)
                             {
-                                string filetype = strSubSourceLabel.Substring(strSubSourceLabel.Length - 5, 5);
+                                string filetype = strSubSourceLabel.Substring(strSubSourceLabel.Length - 6, 6);
                                 if (filetype == ".vcard") { strSubSourceLabel = strSubSourceLabel.Replace(".vcard", ""); }
                             }
                         }
@@ -174,8 +175,11 @@ namespace PSTConverterWizard
                         {
                             ReadFolderStructure(i, 10, null, null, null, strDatabaseName, this.srcMboxFiles[i].ToString(), strDatabaseName, null, null, null, null);
                         }
-                        catch
-                        { }
+                        catch (Exception ex)
+                        {
+                            errorCount++;
+                            AppendLogLine(srcMboxFiles[i] + " : " + ex.Message);
+                        }
                     }
                     catch { }
                     i++;
@@ -197,6 +201,7 @@ namespace PSTConverterWizard
                     processingStatus = "Migration completed, please find created database file at below mentioned location...";
                 string strTargetDir = this.mailTextBox.Text.Trim();
                 processingStatus = processingStatus + "\n" + strTargetDir;
+                if (errorCount > 0) processingStatus += "\n\n" + string.Format(Strings.FilesNotConverted, errorCount);
 
                 try
                 {
@@ -237,7 +242,7 @@ namespace PSTConverterWizard
                 }
                 if (Directory.Exists(strFullPathInNSF))
                 {
-                    System.Diagnostics.Process nbNewProcess = System.Diagnostics.Process.Start("notepad.exe", strFullPathInNSF);
+                    System.Diagnostics.Process nbNewProcess = System.Diagnostics.Process.Start("explorer.exe", strFullPathInNSF);
                 }
             }
             catch (Exception ex)

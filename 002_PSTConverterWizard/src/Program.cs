@@ -15,6 +15,7 @@ namespace PSTConverterWizard
     {
         private void ReductFolderTreeRecursive()
         {
+            errorCount = 0;
             try
             {
                 string temp = string.Empty;
@@ -189,9 +190,10 @@ namespace PSTConverterWizard
                         ReadFolderStructure(i, 18, null, null, null, strSourceDirectoryMod, srcMboxFiles[i].ToString(), string.Empty, null, null, null, null);
 
                       }
-                    catch
+                    catch (Exception ex)
                     {
-
+                        errorCount++;
+                        AppendLogLine(srcMboxFiles[i] + " : " + ex.Message);
                     }
                 }
                 if (isCancelled)
@@ -199,6 +201,7 @@ namespace PSTConverterWizard
                 else
                     ResultantMessage = Strings.ConversionSuccess;
                 ResultantMessage = ResultantMessage + "\n" + Strings.FoldersCreatedin + mailTextBox.Text.Trim();
+                if (errorCount > 0) ResultantMessage += "\n\n" + string.Format(Strings.FilesNotConverted, errorCount);
                 try
                 {
                     string strToCompare = Strings.FoldersCreatedin + mailTextBox.Text.Trim();
@@ -254,6 +257,7 @@ namespace PSTConverterWizard
 
         private void ReadFolderTreeRecursive()
         {
+            errorCount = 0;
             try
             {
                 string temp = string.Empty;
@@ -423,9 +427,10 @@ namespace PSTConverterWizard
 
                         ReadFolderStructure(i, 19, null, null, null, strSourceDirectoryMod, srcMboxFiles[i].ToString(), string.Empty, null, null, null, null);
                     }
-                    catch
+                    catch (Exception ex)
                     {
-
+                        errorCount++;
+                        AppendLogLine(srcMboxFiles[i] + " : " + ex.Message);
                     }
                 }
                 if (isCancelled)
@@ -433,6 +438,7 @@ namespace PSTConverterWizard
                 else
                     ResultantMessage = Strings.ConversionSuccess;
                 ResultantMessage = ResultantMessage + "\n" + Strings.FoldersCreatedin + mailTextBox.Text.Trim();
+                if (errorCount > 0) ResultantMessage += "\n\n" + string.Format(Strings.FilesNotConverted, errorCount);
                 try
                 {
                     string strToCompare = Strings.FoldersCreatedin + mailTextBox.Text.Trim();
