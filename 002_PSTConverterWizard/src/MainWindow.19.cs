@@ -65,15 +65,13 @@ namespace PSTConverterWizard
                     DateTime NewDate = new DateTime(MapiCalendar_SD.Year, MapiCalendar_SD.Month, MapiCalendar_SD.Day);
                     int iDateCompare = DateTime.Compare(NewDate, NewStart_date);
 
-                    // The "from" day is inclusive and the "to" day is exclusive. For example, with
-                    // a range of 1 March to 10 March, a start on 1 March passes and a start on 10
-                    // March fails, because Compare returns 0 there and the test needs a value
-                    // below 0.
+                    // Both the "from" day and the "to" day are inclusive. For example, with a
+                    // range of 1 March to 10 March, starts on 1 March and on 10 March both pass.
                     if (iDateCompare >= 0)
                     {
                         DateTime NewEnd_date = new DateTime(SLogEndDate.Year, SLogEndDate.Month, SLogEndDate.Day);
                         iDateCompare = DateTime.Compare(NewDate, NewEnd_date);
-                        if (iDateCompare < 0)
+                        if (iDateCompare <= 0)
                         {
                             iFilterMatchingCount = iFilterMatchingCount + 1;
                         }
@@ -82,7 +80,7 @@ namespace PSTConverterWizard
             }
             catch { }
             // Same test as above, applied to the end date. An item that starts in range but ends
-            // on or after the "to" day fails the whole check.
+            // after the "to" day fails the whole check.
             try
             {
                 if (chkDateFilter.Checked == true)
@@ -101,7 +99,7 @@ namespace PSTConverterWizard
                         DateTime NewEnd_date = new DateTime(dSLogEndDate.Year, dSLogEndDate.Month, dSLogEndDate.Day);
                         iDateCompare = DateTime.Compare(NewDate2, NewEnd_date);
 
-                        if (iDateCompare < 0)
+                        if (iDateCompare <= 0)
                         {
                             iFilterMatchingCount = iFilterMatchingCount + 1;
                         }
@@ -158,9 +156,9 @@ namespace PSTConverterWizard
             DateTime Actual_Received_Dt = Message_Received_Dt;
 
 
-            // When the caller's date prints as 1/1/2000 12:00:00 AM, the day part of the message's
+            // When the caller's date is 1 January 2000 at midnight, the day part of the message's
             // DeliveryTime is used instead. Any other value is used as given.
-            if (Message_Received_Dt.ToString() != "1/1/2000 12:00:00 AM")
+            if (Message_Received_Dt != new DateTime(2000, 1, 1))
             {
                 Actual_Received_Dt = Message_Received_Dt;
             }
@@ -300,7 +298,7 @@ namespace PSTConverterWizard
 
             try
             {
-                // Uses the same inclusive-start, exclusive-end day comparison as
+                // Uses the same day comparison, both ends inclusive, as
                 // IsCalendarInDateRange, applied to the received date chosen above.
                 if (chkDateFilter.Checked == true)
                 {
@@ -316,7 +314,7 @@ namespace PSTConverterWizard
                     {
                         DateTime NewEnd_date = new DateTime(SLogEndDate.Year, SLogEndDate.Month, SLogEndDate.Day);
                         iDateCompare = DateTime.Compare(NewDate, NewEnd_date);
-                        if (iDateCompare < 0)
+                        if (iDateCompare <= 0)
                         {
                             iFiltersmatching_Cnt = iFiltersmatching_Cnt + 1;
                         }

@@ -79,6 +79,29 @@ namespace PSTConverterWizard.Tests
             });
         }
 
+        // J5 date range: both days count, so a one-day range keeps that day's messages and
+        // calendar items.
+        [Fact]
+        public void OneDayRangeKeepsThatDaysMessagesAndCalendarItems()
+        {
+            Window.Run(window =>
+            {
+                WizardTests.ToStepFour(window, source =>
+                {
+                    MailFolders.Eml(Path.Combine(source, "Sent", "noon.eml"), "Noon call", "me@example.com", new DateTime(2024, 3, 7, 12, 0, 0));
+                    File.WriteAllText(Path.Combine(source, "Inbox", "item.eml"), "From: me@example.com\r\nSubject: Item\r\nContent-Type: text/calendar; charset=utf-8\r\n\r\nBEGIN:VCALENDAR\r\nBEGIN:VEVENT\r\nDTSTART:20240307T100000Z\r\nDTEND:20240307T110000Z\r\nSUMMARY:Planning\r\nEND:VEVENT\r\nEND:VCALENDAR\r\n");
+                }, "Inbox", "Sent");
+                WizardTests.TickRule(window, "Date range");
+                window.Get<DateTimePicker>("dtpDateFrom").Value = window.Get<DateTimePicker>("dtpDateTo").Value = new DateTime(2024, 3, 7);
+                string output = Run(window, Strings.EMLFormat, Strings.SingleToMultipleFile, NewFolder());
+                Assert.Equal(new[] { "Noon call" }, Files(output).Select(f => File.ReadAllLines(f).First(l => l.StartsWith("Subject: ")).Substring(9)));
+                Run(window, Strings.ICSFormat, Strings.SingleToMultipleFile, NewFolder());
+                string calendars = window.Get<string>("strDeskTopDirName");
+                try { Assert.Contains("SUMMARY:Planning", File.ReadAllText(Files(calendars).Single())); }
+                finally { Directory.Delete(calendars, true); }
+            });
+        }
+
         // J3 picked files: Files... on step 2 picks two messages of a folder; the tree lists them,
         // and the run converts those two alone.
         [Fact]

@@ -115,7 +115,7 @@ namespace PSTConverterWizard.Tests
 
         /// <summary>
         /// Ticks the custom rules, opens the filters tab and ticks the rule's check there, as a
-        /// user sees them; returns the text box on the check's row.
+        /// user sees them; returns the text box on the check's row, if it has one.
         /// </summary>
         internal static TextBox TickRule(MainWindow window, string caption)
         {
@@ -126,7 +126,7 @@ namespace PSTConverterWizard.Tests
             var controls = Window.All(tabs.SelectedTab).Where(c => c.Visible).ToList();
             var rule = controls.OfType<CheckBox>().Single(c => c.Text == caption);
             rule.Checked = true;
-            return controls.OfType<TextBox>().Single(t => System.Math.Abs(t.Top - rule.Top) < 10);
+            return controls.OfType<TextBox>().SingleOrDefault(t => System.Math.Abs(t.Top - rule.Top) < 10);
         }
 
         // J5: the filters tab shows each rule with its box; a rule with an empty box warns, and
