@@ -260,14 +260,13 @@ namespace PSTConverterWizard
 				}
 				catch (Exception)
 				{
-					if (this.Client == null)
-					{
-						string str4 = MailAuth.ResourceStrings.GetString(23155);
-						MessageBoxButtons messageBoxButton = MessageBoxButtons.OK;
-						MessageBox.Show(str4, messageBoxCaption, messageBoxButton, MessageBoxIcon.Exclamation);
-						ResetControls();
-						return;
-					}
+					// A failed sign-in can leave Client set (made before GetMailboxInfo threw, or
+					// kept from an earlier run), so the failure alone decides.
+					string str4 = MailAuth.ResourceStrings.GetString(23155);
+					MessageBoxButtons messageBoxButton = MessageBoxButtons.OK;
+					MessageBox.Show(str4, messageBoxCaption, messageBoxButton, MessageBoxIcon.Exclamation);
+					ResetControls();
+					return;
 				}
 				StartExchangeThread();
 			}
