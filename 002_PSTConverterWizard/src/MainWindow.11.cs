@@ -468,8 +468,8 @@ namespace PSTConverterWizard {
                                             lIndex = strSrcFMigration.IndexOf('\\');
                                             if (strSrcFMigration.ToLower().StartsWith("inbox") && lIndex == -1)
                                             {
-                                                //Notes
-                                                subFolder1 = Client.GetFolderInfo(sourceMailbox.NotesUri);
+                                                //Inbox
+                                                subFolder1 = Client.GetFolderInfo(sourceMailbox.InboxUri);
                                             }
                                             else if (taskFolderFlag)
                                             {
@@ -516,17 +516,17 @@ namespace PSTConverterWizard {
                                                 //Inbox
                                                 subFolder1 = Client.GetFolderInfo(sourceMailbox.InboxUri);
                                             }
-                                            else if (strSrcFMigration.ToLower().StartsWith("winmail") && lIndex == -1)
+                                            else if (strSrcFMigration.ToLower().StartsWith("winmail") && lIndex == -1 || strSrcFMigration.ToLower().StartsWith(".deleted") && lIndex == -1)
                                             {
                                                 //Deleted
                                                 subFolder1 = Client.GetFolderInfo(sourceMailbox.DeletedItemsUri);
                                             }
-                                            else if (strSrcFMigration.ToLower().StartsWith(".deleted") && lIndex == -1)
+                                            else if (strSrcFMigration.ToLower().StartsWith(".drafts") && lIndex == -1)
                                             {
                                                 //Drafts
                                                 subFolder1 = Client.GetFolderInfo(sourceMailbox.DraftsUri);
                                             }
-                                            else if (strSrcFMigration.ToLower().StartsWith(".drafts") && lIndex == -1 || strSrcFMigration.ToLower().StartsWith(".sent") && lIndex == -1)
+                                            else if (strSrcFMigration.ToLower().StartsWith(".sent") && lIndex == -1)
                                             {
                                                 //Sent
                                                 subFolder1 = Client.GetFolderInfo(sourceMailbox.SentItemsUri);
@@ -740,13 +740,13 @@ namespace PSTConverterWizard {
                                                     int lIndex2 = strSrcFMigration.IndexOf(@"Sent_Items/", StringComparison.OrdinalIgnoreCase);
                                                     if (lIndex2 != -1)
                                                     {
-                                                        strSrcFMigration = strSrcFMigration.Remove(lIndex2, 7);
+                                                        strSrcFMigration = strSrcFMigration.Remove(lIndex2, 11);
                                                     }
 
                                                     string strTargetPlace = strSrcFMigration.Replace("/", @"\");
 
-                                                    bool subFolderExist = Client.FolderExists(sourceMailbox.OutboxUri, strTargetPlace, out subFolder1);
-                                                    if (Object.ReferenceEquals(subFolder1, null)) subFolder1 = Client.CreateFolder(sourceMailbox.OutboxUri, strTargetPlace);
+                                                    bool subFolderExist = Client.FolderExists(sourceMailbox.SentItemsUri, strTargetPlace, out subFolder1);
+                                                    if (Object.ReferenceEquals(subFolder1, null)) subFolder1 = Client.CreateFolder(sourceMailbox.SentItemsUri, strTargetPlace);
                                                 }
                                                 else if (strSrcFMigration.IndexOf(@"Notes/", StringComparison.OrdinalIgnoreCase) == 0)
                                                 {
@@ -765,7 +765,7 @@ namespace PSTConverterWizard {
                                                     int lIndex2 = strSrcFMigration.IndexOf(@"junk/", StringComparison.OrdinalIgnoreCase);
                                                     if (lIndex2 != -1)
                                                     {
-                                                        strSrcFMigration = strSrcFMigration.Remove(lIndex2, 12);
+                                                        strSrcFMigration = strSrcFMigration.Remove(lIndex2, 5);
                                                     }
                                                     string strTargetPlace = strSrcFMigration.Replace("/", @"\");
 
@@ -922,7 +922,7 @@ namespace PSTConverterWizard {
                 }
 
                 String strFullPath1 = strInstallationPath + "DemoReports";
-                if(System.IO.File.Exists(strFullPath1))
+                if(System.IO.Directory.Exists(strFullPath1))
                 {
                     System.Diagnostics.Process dsrrface = System.Diagnostics.Process.Start("explorer.exe", strFullPath1);
                 }

@@ -140,6 +140,50 @@ namespace PSTConverterWizard.Tests
             Assert.DoesNotContain(written, file => file.Contains("alice"));
         }
 
+        // Exchange with the mailbox list and "Existing folders" (flat migration): a folder below
+        // the mapped first-level folder goes into the mailbox folder its name names, under the
+        // path that follows that name.
+        [Theory]
+        [InlineData("Inbox", "Inbox")]
+        [InlineData(".deleted", "Deleted Items")]
+        [InlineData(".drafts", "Drafts")]
+        [InlineData("Sent_Items/notes", "Sent Items/notes")]
+        [InlineData("Junk/notes", "Junk Email/notes")]
+        public void FlatMailboxListMigrationPutsAFolderInTheMailboxFolderItNames(string folder, string target)
+        {
+            string server = NewExchangeStore();
+            Directory.CreateDirectory(Path.Combine(server, "bob%40example%2Ecom"));
+            string source = Path.Combine(Path.GetTempPath(), "wizard-" + Guid.NewGuid().ToString("N"), "Mailbox");
+            MailFolders.Eml(Path.Combine(source, "Acct", folder, "one.eml"), "Flat one", "alice@example.com", new DateTime(2024, 3, 5));
+            string leaf = Path.GetFileName(folder);
+            Window.Run(window =>
+            {
+                window.Press("loginButton");
+                window.Get<TextBox>("pathTextBox2").Text = source;
+                window.Set("strSourceDirectory", source);
+                window.Press("loginButton");
+                var tree = window.Get<TreeView>("componentTree");
+                Window.PumpUntil(() => !window.Get<System.ComponentModel.BackgroundWorker>("mainWorker").IsBusy && Find(tree.Nodes, leaf) != null);
+                Find(tree.Nodes, leaf).Checked = true;
+                window.Press("loginButton");
+                window.Get<CheckBox>("confirmCheckBox2").Checked = true;
+                window.Get<CheckBox>("chkFlatMigration").Checked = true;
+                Start(window, Strings.ExchangeFormat, ExchangeServer, "", @"\alice@example.com", "secret", "Imported");
+                var grid = window.Get<DataGridView>("mappingGrid");
+                var menu = window.Get<ContextMenuStrip>("accountsMenu");
+                Window.PumpUntil(() => grid.Rows.Count == 1 && menu.Items.Count == 2);
+                menu.Tag = 0;
+                menu.Items.Cast<ToolStripItem>().Single(item => item.Text.Contains("bob@example.com")).PerformClick();
+                window.Press("addMappingButton");
+                Window.PumpUntil(() => Window.Dialogs.Any(d => d.Contains("Migration Completed")));
+            });
+            string written = Path.GetDirectoryName(Directory.GetFiles(server, "*.eml", SearchOption.AllDirectories).Single());
+            Assert.Equal(target, Uri.UnescapeDataString(written.Substring(written.IndexOf("/root/") + "/root/".Length)));
+        }
+
+        static TreeNode Find(TreeNodeCollection nodes, string text) =>
+            nodes.Cast<TreeNode>().Select(n => n.Text == text ? n : Find(n.Nodes, text)).FirstOrDefault(n => n != null);
+
         // IMAP host format: signs in to the IMAP server and port typed on step 4 and writes the
         // checked folders, with their structure, under the root folder named in the destination box.
         [Fact]
