@@ -686,7 +686,7 @@ namespace PSTConverterWizard {
                                                     lIndex2 = strSrcFMigration.IndexOf(@"_Calendar/", StringComparison.OrdinalIgnoreCase);
                                                     if (lIndex2 != -1)
                                                     {
-                                                        strSrcFMigration = strSrcFMigration.Remove(lIndex2, 14);
+                                                        strSrcFMigration = strSrcFMigration.Remove(lIndex2, 10);
                                                     }
                                                     string strTargetPlace = strSrcFMigration.Replace("/", @"\");
 
@@ -723,13 +723,13 @@ namespace PSTConverterWizard {
                                                     lIndex2 = strSrcFMigration.IndexOf(@"_Email/", StringComparison.OrdinalIgnoreCase);
                                                     if (lIndex2 != -1)
                                                     {
-                                                        strSrcFMigration = strSrcFMigration.Remove(lIndex2, 11);
+                                                        strSrcFMigration = strSrcFMigration.Remove(lIndex2, 7);
                                                     }
 
                                                     lIndex2 = strSrcFMigration.IndexOf(@"operatorinbox/", StringComparison.OrdinalIgnoreCase);
                                                     if (lIndex2 != -1)
                                                     {
-                                                        strSrcFMigration = strSrcFMigration.Remove(lIndex2, 5);
+                                                        strSrcFMigration = strSrcFMigration.Remove(lIndex2, 14);
                                                     }
                                                     string strTargetPlace = strSrcFMigration.Replace("/", @"\");
                                                     bool subFolderExist = Client.FolderExists(sourceMailbox.SentItemsUri, strTargetPlace, out subFolder1);
@@ -753,12 +753,12 @@ namespace PSTConverterWizard {
                                                     int lIndex2 = strSrcFMigration.IndexOf(@"Notes/", StringComparison.OrdinalIgnoreCase);
                                                     if (lIndex2 != -1)
                                                     {
-                                                        strSrcFMigration = strSrcFMigration.Remove(lIndex2, 8);
+                                                        strSrcFMigration = strSrcFMigration.Remove(lIndex2, 6);
                                                     }
                                                     string strTargetPlace = strSrcFMigration.Replace("/", @"\");
 
-                                                    bool subFolderExist = Client.FolderExists(sourceMailbox.JournalUri, strTargetPlace, out subFolder1);
-                                                    if (Object.ReferenceEquals(subFolder1, null)) subFolder1 = Client.CreateFolder(sourceMailbox.JournalUri, strTargetPlace);
+                                                    bool subFolderExist = Client.FolderExists(sourceMailbox.NotesUri, strTargetPlace, out subFolder1);
+                                                    if (Object.ReferenceEquals(subFolder1, null)) subFolder1 = Client.CreateFolder(sourceMailbox.NotesUri, strTargetPlace);
                                                 }
                                                 else if (strSrcFMigration.IndexOf(@"Junk/", StringComparison.OrdinalIgnoreCase) == 0)
                                                 {

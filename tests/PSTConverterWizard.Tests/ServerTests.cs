@@ -142,13 +142,16 @@ namespace PSTConverterWizard.Tests
 
         // Exchange with the mailbox list and "Existing folders" (flat migration): a folder below
         // the mapped first-level folder goes into the mailbox folder its name names, under the
-        // path that follows that name.
+        // path that follows that name with the name itself taken off whole. (The operatorinbox/
+        // prefix shares the Sent Items branch of the Email/ prefix.)
         [Theory]
         [InlineData("Inbox", "Inbox")]
         [InlineData(".deleted", "Deleted Items")]
         [InlineData(".drafts", "Drafts")]
         [InlineData("Sent_Items/notes", "Sent Items/notes")]
         [InlineData("Junk/notes", "Junk Email/notes")]
+        [InlineData("Notes/notes", "Notes/notes")]
+        [InlineData("operatorinbox/notes", "Sent Items/notes")]
         public void FlatMailboxListMigrationPutsAFolderInTheMailboxFolderItNames(string folder, string target)
         {
             string server = NewExchangeStore();
