@@ -24,7 +24,7 @@ namespace PSTConverterWizard
                 Client.UseSlashAsFolderSeparator = true;
                 sourceMailbox = Client.GetMailboxInfo(pathTextBox.Text);
             }
-            catch { }
+            catch { Client = null; throw; }
         }
     }
 }

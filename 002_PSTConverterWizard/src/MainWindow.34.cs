@@ -188,9 +188,9 @@ namespace PSTConverterWizard
                     }
 
                     // Endpoints are tried in list order, and the first one whose GetEWSClient call
-                    // succeeds is used. Failures are swallowed so that the next one is tried. If
-                    // all fail, Client keeps its earlier value; when that is null, the next
-                    // dereference throws and the inner catch reports the failure.
+                    // succeeds is used. Failures are swallowed so that the next one is tried. Client
+                    // is cleared first, so if all fail it stays null and the check below reports
+                    // the failure.
                     List<string> hostCandidates = new List<string>();
                     hostCandidates.Add(ResourceStrings.GetString(53368));
                     hostCandidates.Add(ResourceStrings.GetString(58314));
@@ -198,6 +198,7 @@ namespace PSTConverterWizard
                     hostCandidates.Add(ResourceStrings.GetString(58490));
                     hostCandidates.Add(ResourceStrings.GetString(58591));
                     hostCandidates.Add(ResourceStrings.GetString(58684));
+                    Client = null;
                     for (int index = 0; index < hostCandidates.Count; index++)
                     {
                         try
@@ -216,11 +217,6 @@ namespace PSTConverterWizard
                         }
                     }
 
-                    // Uses '/' as the separator in folder paths for later folder operations on
-                    // this client.
-                    Client.UseSlashAsFolderSeparator = true;
-                    sourceMailbox = Client.GetMailboxInfo(pathTextBox.Text);
-
                     if (Client == null)
                     {
                         string message = ResourceStrings.GetString(58769);
@@ -229,6 +225,11 @@ namespace PSTConverterWizard
                         ResetControls();
                         return;
                     }
+
+                    // Uses '/' as the separator in folder paths for later folder operations on
+                    // this client.
+                    Client.UseSlashAsFolderSeparator = true;
+                    sourceMailbox = Client.GetMailboxInfo(pathTextBox.Text);
 
                     // Source and target start out as the same mailbox.
                     targetMailbox = sourceMailbox;
@@ -255,14 +256,11 @@ namespace PSTConverterWizard
                 }
                 catch (Exception)
                 {
-                    if (Client == null)
-                    {
-                        string message = ResourceStrings.GetString(58769);
-                        MessageBoxButtons buttons = MessageBoxButtons.OK;
-                        DialogResult result = MessageBox.Show(message, messageBoxCaption, buttons, MessageBoxIcon.Exclamation);
-                        ResetControls();
-                        return;
-                    }
+                    string message = ResourceStrings.GetString(58769);
+                    MessageBoxButtons buttons = MessageBoxButtons.OK;
+                    DialogResult result = MessageBox.Show(message, messageBoxCaption, buttons, MessageBoxIcon.Exclamation);
+                    ResetControls();
+                    return;
                 }
 
                 if (!skipCleanup)
