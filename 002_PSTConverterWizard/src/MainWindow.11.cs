@@ -488,8 +488,9 @@ namespace PSTConverterWizard {
                                                         if (lIndex != -1)
                                                         {
                                                             string strFirstFolder1 = strSrcFMigration.Substring(0, lIndex);
-                                                            bool subFolderExist = Client.FolderExists(sourceMailbox.RootUri, strFirstFolder1, out subFolder1);
-                                                            if (Object.ReferenceEquals(subFolder1, null)) { subFolder1 = Client.CreateFolder(sourceMailbox.RootUri, strFirstFolder1, Aspose.Email.Clients.Exchange.ExchangeFolderType.Task); }
+                                                            string strParentUri1 = strSrcFMigration == subFolderOrg ? sourceMailbox.RootUri : subFolder1.Uri;
+                                                            bool subFolderExist = Client.FolderExists(strParentUri1, strFirstFolder1, out subFolder1);
+                                                            if (Object.ReferenceEquals(subFolder1, null)) { subFolder1 = Client.CreateFolder(strParentUri1, strFirstFolder1, Aspose.Email.Clients.Exchange.ExchangeFolderType.Task); }
                                                             strSrcFMigration = strSrcFMigration.Remove(0, lIndex + 1);
                                                         }
                                                         else
@@ -558,8 +559,9 @@ namespace PSTConverterWizard {
                                                         if (lIndex != -1)
                                                         {
                                                             string strFirstFolder1 = strSrcFMigration.Substring(0, lIndex);
-                                                            bool subFolderExist = Client.FolderExists(sourceMailbox.RootUri, strFirstFolder1, out subFolder1);
-                                                            if (Object.ReferenceEquals(subFolder1, null)) { subFolder1 = Client.CreateFolder(sourceMailbox.RootUri, strFirstFolder1, Aspose.Email.Clients.Exchange.ExchangeFolderType.Appointment); }
+                                                            string strParentUri1 = strSrcFMigration == subFolderOrg ? sourceMailbox.RootUri : subFolder1.Uri;
+                                                            bool subFolderExist = Client.FolderExists(strParentUri1, strFirstFolder1, out subFolder1);
+                                                            if (Object.ReferenceEquals(subFolder1, null)) { subFolder1 = Client.CreateFolder(strParentUri1, strFirstFolder1, Aspose.Email.Clients.Exchange.ExchangeFolderType.Appointment); }
                                                             strSrcFMigration = strSrcFMigration.Remove(0, lIndex + 1);
                                                         }
                                                         else
@@ -598,8 +600,9 @@ namespace PSTConverterWizard {
                                                         if (lIndex != -1)
                                                         {
                                                             string strFirstFolder1 = strSrcFMigration.Substring(0, lIndex);
-                                                            bool subFolderExist = Client.FolderExists(sourceMailbox.RootUri, strFirstFolder1, out subFolder1);
-                                                            if (Object.ReferenceEquals(subFolder1, null)) { subFolder1 = Client.CreateFolder(sourceMailbox.RootUri, strFirstFolder1, Aspose.Email.Clients.Exchange.ExchangeFolderType.Contact); }
+                                                            string strParentUri1 = strSrcFMigration == subFolderOrg ? sourceMailbox.RootUri : subFolder1.Uri;
+                                                            bool subFolderExist = Client.FolderExists(strParentUri1, strFirstFolder1, out subFolder1);
+                                                            if (Object.ReferenceEquals(subFolder1, null)) { subFolder1 = Client.CreateFolder(strParentUri1, strFirstFolder1, Aspose.Email.Clients.Exchange.ExchangeFolderType.Contact); }
                                                             strSrcFMigration = strSrcFMigration.Remove(0, lIndex + 1);
                                                         }
                                                         else

@@ -41,20 +41,8 @@ namespace PSTConverterWizard
                 {
                     if (sourcemailbox != "none")
                     {
-                        try
-                        {
-                            try
-                            {
-                              Client.ImpersonateUser(ItemChoice.SmtpAddress, sourcemailbox);
-
-                            }
-                            catch (Exception ex) { }
-                            sourceMailbox = Client.GetMailboxInfo(sourcemailbox);
-                        }
-                        catch (Exception ex)
-                        {
-
-                        }
+                        Client.ImpersonateUser(ItemChoice.SmtpAddress, sourcemailbox);
+                        sourceMailbox = Client.GetMailboxInfo(sourcemailbox);
                     }
                 }
 
@@ -97,13 +85,14 @@ namespace PSTConverterWizard
                                         if (u != -1)
                                         {
                                             string state12 = fldname1.Substring(0, u);
+                                            string parentURI = fldname1 == fldname ? sourceMailbox.RootUri : folderinfo.Uri;
 
-                                            Client.FolderExists(sourceMailbox.RootUri, state12, out folderinfo);
+                                            Client.FolderExists(parentURI, state12, out folderinfo);
 
                                             if (folderinfo == null)
                                             {
 
-                                                folderinfo = Client.CreateFolder(sourceMailbox.RootUri, state12, ExchangeFolderType.Tasks);
+                                                folderinfo = Client.CreateFolder(parentURI, state12, ExchangeFolderType.Tasks);
                                             }
 
                                             fldname1 = fldname1.Remove(0, u + 1);
@@ -161,13 +150,14 @@ namespace PSTConverterWizard
                                         if (u != -1)
                                         {
                                             string state12 = fldname1.Substring(0, u);
+                                            string parentURI = fldname1 == fldname ? sourceMailbox.RootUri : folderinfo.Uri;
 
-                                            Boolean aboo = Client.FolderExists(sourceMailbox.RootUri, state12, out folderinfo);
+                                            Boolean aboo = Client.FolderExists(parentURI, state12, out folderinfo);
 
                                             if (folderinfo == null)
                                             {
 
-                                                folderinfo = Client.CreateFolder(sourceMailbox.RootUri, state12, ExchangeFolderType.Calendar);
+                                                folderinfo = Client.CreateFolder(parentURI, state12, ExchangeFolderType.Calendar);
                                             }
 
                                             fldname1 = fldname1.Remove(0, u + 1);
@@ -219,13 +209,14 @@ namespace PSTConverterWizard
                                         if (u != -1)
                                         {
                                             string state12 = fldname1.Substring(0, u);
+                                            string parentURI = fldname1 == fldname ? sourceMailbox.RootUri : folderinfo.Uri;
 
-                                            Client.FolderExists(sourceMailbox.RootUri, state12, out folderinfo);
+                                            Client.FolderExists(parentURI, state12, out folderinfo);
 
                                             if (folderinfo == null)
                                             {
 
-                                                folderinfo = Client.CreateFolder(sourceMailbox.RootUri, state12, ExchangeFolderType.Contacts);
+                                                folderinfo = Client.CreateFolder(parentURI, state12, ExchangeFolderType.Contacts);
                                             }
 
                                             fldname1 = fldname1.Remove(0, u + 1);
@@ -269,12 +260,12 @@ namespace PSTConverterWizard
                                 int index = fldname.IndexOf("Inbox", StringComparison.OrdinalIgnoreCase);
                                 if (index != -1)
                                 {
-                                    fldname = fldname.Remove(index, 8);
+                                    fldname = fldname.Remove(index, 5);
                                 }
                                 fldname = fldname.Replace("Inbox", "");
                                 String newfldname = fldname.Replace('|', '\\');
-                                Client.FolderExists("public folders", newfldname, out folderinfo);
-                                if (folderinfo == null) folderinfo = Client.CreateFolder("public folders", newfldname);
+                                Client.FolderExists(sourceMailbox.InboxUri, newfldname, out folderinfo);
+                                if (folderinfo == null) folderinfo = Client.CreateFolder(sourceMailbox.InboxUri, newfldname);
 
                             }
                             else if (fldname.IndexOf("Outbox", StringComparison.OrdinalIgnoreCase) != -1)
@@ -287,8 +278,8 @@ namespace PSTConverterWizard
                                 }
                                 fldname = fldname.Replace("Outbox", "");
                                 String newfldname = fldname.Replace('|', '\\');
-                                Boolean bbb = Client.FolderExists(sourceMailbox.NotesUri, newfldname, out folderinfo);
-                                if (folderinfo == null) folderinfo = Client.CreateFolder(sourceMailbox.NotesUri, newfldname);
+                                Boolean bbb = Client.FolderExists(sourceMailbox.OutboxUri, newfldname, out folderinfo);
+                                if (folderinfo == null) folderinfo = Client.CreateFolder(sourceMailbox.OutboxUri, newfldname);
 
                             }
                             else if (fldname.IndexOf("Drafts", StringComparison.OrdinalIgnoreCase) != -1)
@@ -301,8 +292,8 @@ namespace PSTConverterWizard
                                 }
                                 fldname = fldname.Replace("Drafts", "");
                                 String newfldname = fldname.Replace('|', '\\');
-                                Boolean bbb = Client.FolderExists(sourceMailbox.TasksUri, newfldname, out folderinfo);
-                                if (folderinfo == null) folderinfo = Client.CreateFolder(sourceMailbox.TasksUri, newfldname);
+                                Boolean bbb = Client.FolderExists(sourceMailbox.DraftsUri, newfldname, out folderinfo);
+                                if (folderinfo == null) folderinfo = Client.CreateFolder(sourceMailbox.DraftsUri, newfldname);
 
                             }
                             else if (fldname.IndexOf("Inbox", StringComparison.OrdinalIgnoreCase) != -1 || fldname.IndexOf(folderinbox + "|", StringComparison.OrdinalIgnoreCase) != -1)
@@ -332,15 +323,17 @@ namespace PSTConverterWizard
                                 {
                                     fldname = fldname.Remove(index, folderdeleted.Length + 1);
                                 }
+                                String parentUri = sourceMailbox.DeletedItemsUri;
                                 index = fldname.IndexOf("Sent items", StringComparison.OrdinalIgnoreCase);
                                 if (index != -1)
                                 {
-                                    fldname = fldname.Remove(index, 14);
+                                    fldname = fldname.Remove(index, 10);
+                                    parentUri = sourceMailbox.SentItemsUri;
                                 }
                                 fldname = fldname.Replace("Personal Folders\\", "");
                                 String newfldname = fldname.Replace('|', '\\');
-                                Boolean bbb = Client.FolderExists(sourceMailbox.DeletedItemsUri, newfldname, out folderinfo);
-                                if (folderinfo == null) folderinfo = Client.CreateFolder(sourceMailbox.DeletedItemsUri, newfldname);
+                                Boolean bbb = Client.FolderExists(parentUri, newfldname, out folderinfo);
+                                if (folderinfo == null) folderinfo = Client.CreateFolder(parentUri, newfldname);
 
                             }
                             else if (fldname.IndexOf("Deleted items", StringComparison.OrdinalIgnoreCase) != -1 || fldname.IndexOf(folderdrafts + "|", StringComparison.OrdinalIgnoreCase) != -1)
@@ -354,12 +347,12 @@ namespace PSTConverterWizard
                                 index = fldname.IndexOf("Deleted items", StringComparison.OrdinalIgnoreCase);
                                 if (index != -1)
                                 {
-                                    fldname = fldname.Remove(index, 7);
+                                    fldname = fldname.Remove(index, 13);
                                 }
                                 fldname = fldname.Replace("Personal Folders\\", "");
                                 String newfldname = fldname.Replace('|', '\\');
-                                Client.FolderExists(sourceMailbox.DraftsUri, newfldname, out folderinfo);
-                                if (folderinfo == null) folderinfo = Client.CreateFolder(sourceMailbox.DraftsUri, newfldname);
+                                Client.FolderExists(sourceMailbox.DeletedItemsUri, newfldname, out folderinfo);
+                                if (folderinfo == null) folderinfo = Client.CreateFolder(sourceMailbox.DeletedItemsUri, newfldname);
 
                             }
                             else if (fldname.IndexOf("Calendar", StringComparison.OrdinalIgnoreCase) != -1 || fldname.IndexOf("Tasks\\", StringComparison.OrdinalIgnoreCase) != -1 || fldname.IndexOf(foldersent + "|", StringComparison.OrdinalIgnoreCase) != -1)
@@ -370,20 +363,23 @@ namespace PSTConverterWizard
                                 {
                                     fldname = fldname.Remove(index, foldersent.Length + 1);
                                 }
+                                String parentUri = sourceMailbox.SentItemsUri;
                                 index = fldname.IndexOf("Calendar", StringComparison.OrdinalIgnoreCase);
                                 if (index != -1)
                                 {
-                                    fldname = fldname.Remove(index, 11);
+                                    fldname = fldname.Remove(index, 8);
+                                    parentUri = sourceMailbox.CalendarUri;
                                 }
                                 index = fldname.IndexOf("Tasks\\", StringComparison.OrdinalIgnoreCase);
                                 if (index != -1)
                                 {
-                                    fldname = fldname.Remove(index, 5);
+                                    fldname = fldname.Remove(index, 6);
+                                    parentUri = sourceMailbox.TasksUri;
                                 }
                                 fldname = fldname.Replace("Personal Folders\\", "");
                                 String newfldname = fldname.Replace('|', '\\');
-                                Boolean bbb = Client.FolderExists(sourceMailbox.SentItemsUri, newfldname, out folderinfo);
-                                if (folderinfo == null) folderinfo = Client.CreateFolder(sourceMailbox.SentItemsUri, newfldname);
+                                Boolean bbb = Client.FolderExists(parentUri, newfldname, out folderinfo);
+                                if (folderinfo == null) folderinfo = Client.CreateFolder(parentUri, newfldname);
 
                             }
                             else if (fldname.IndexOf("Contacts", StringComparison.OrdinalIgnoreCase) != -1)
@@ -392,12 +388,12 @@ namespace PSTConverterWizard
                                 int index = fldname.IndexOf("Contacts", StringComparison.OrdinalIgnoreCase);
                                 if (index != -1)
                                 {
-                                    fldname = fldname.Remove(index, 7);
+                                    fldname = fldname.Remove(index, 8);
                                 }
                                 fldname = fldname.Replace("Personal Folders\\", "");
                                 String newfldname = fldname.Replace('|', '\\');
-                                Client.FolderExists(sourceMailbox.OutboxUri, newfldname, out folderinfo);
-                                if (folderinfo == null) folderinfo = Client.CreateFolder(sourceMailbox.OutboxUri, newfldname);
+                                Client.FolderExists(sourceMailbox.ContactsUri, newfldname, out folderinfo);
+                                if (folderinfo == null) folderinfo = Client.CreateFolder(sourceMailbox.ContactsUri, newfldname);
 
                             }
                             else if (fldname.IndexOf("Journal", StringComparison.OrdinalIgnoreCase) != -1)
@@ -420,7 +416,7 @@ namespace PSTConverterWizard
                                 int index = fldname.IndexOf("Junk Mail", StringComparison.OrdinalIgnoreCase);
                                 if (index != -1)
                                 {
-                                    fldname = fldname.Remove(index, 12);
+                                    fldname = fldname.Remove(index, 9);
                                 }
                                 fldname = fldname.Replace("Personal Folders\\", "");
                                 String newfldname = fldname.Replace('|', '\\');
@@ -448,7 +444,7 @@ namespace PSTConverterWizard
 
                         }
                         catch (Exception ex)
-                        {   }
+                        { throw; }
                     }
                     else
                     {
@@ -494,9 +490,10 @@ namespace PSTConverterWizard
                 }
                 catch (Exception ex)
                 {
+                    throw;
                 }
             }
-            catch { }
+            catch { throw; }
         }
 
     }
