@@ -41,8 +41,20 @@ namespace PSTConverterWizard
                 {
                     if (sourcemailbox != "none")
                     {
-                        Client.ImpersonateUser(ItemChoice.SmtpAddress, sourcemailbox);
-                        sourceMailbox = Client.GetMailboxInfo(sourcemailbox);
+                        try
+                        {
+                            try
+                            {
+                              Client.ImpersonateUser(ItemChoice.SmtpAddress, sourcemailbox);
+
+                            }
+                            catch (Exception ex) { throw; }
+                            sourceMailbox = Client.GetMailboxInfo(sourcemailbox);
+                        }
+                        catch (Exception ex)
+                        {
+                            throw;
+                        }
                     }
                 }
 

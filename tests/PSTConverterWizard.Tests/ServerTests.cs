@@ -166,8 +166,8 @@ namespace PSTConverterWizard.Tests
                 window.Set("strSourceDirectory", source);
                 window.Press("loginButton");
                 var tree = window.Get<TreeView>("componentTree");
-                Window.PumpUntil(() => !window.Get<System.ComponentModel.BackgroundWorker>("mainWorker").IsBusy && Find(tree.Nodes, leaf) != null);
-                Find(tree.Nodes, leaf).Checked = true;
+                Window.PumpUntil(() => !window.Get<System.ComponentModel.BackgroundWorker>("mainWorker").IsBusy && WizardTests.Find(tree.Nodes, leaf) != null);
+                WizardTests.Find(tree.Nodes, leaf).Checked = true;
                 window.Press("loginButton");
                 window.Get<CheckBox>("confirmCheckBox2").Checked = true;
                 window.Get<CheckBox>("chkFlatMigration").Checked = true;
@@ -183,9 +183,6 @@ namespace PSTConverterWizard.Tests
             string written = Path.GetDirectoryName(Directory.GetFiles(server, "*.eml", SearchOption.AllDirectories).Single());
             Assert.Equal(target, Uri.UnescapeDataString(written.Substring(written.IndexOf("/root/") + "/root/".Length)));
         }
-
-        static TreeNode Find(TreeNodeCollection nodes, string text) =>
-            nodes.Cast<TreeNode>().Select(n => n.Text == text ? n : Find(n.Nodes, text)).FirstOrDefault(n => n != null);
 
         // IMAP host format: signs in to the IMAP server and port typed on step 4 and writes the
         // checked folders, with their structure, under the root folder named in the destination box.

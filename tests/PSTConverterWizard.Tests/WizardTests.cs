@@ -8,7 +8,7 @@ namespace PSTConverterWizard.Tests
 {
     public class WizardTests
     {
-        static TreeNode Find(TreeNodeCollection nodes, string text) =>
+        internal static TreeNode Find(TreeNodeCollection nodes, string text) =>
             nodes.Cast<TreeNode>().Select(n => n.Text == text ? n : Find(n.Nodes, text)).FirstOrDefault(n => n != null);
 
         // J2: Next and Back walk the steps as ShowStage lays them out; Next on the source step
