@@ -241,6 +241,8 @@ namespace PSTConverterWizard
                                     return;
                                 }
 
+                                // A thread left from an earlier run is never started again.
+                                workerThread = null;
                                 if (m_cmbConvertingFormat == Strings.SingleToMultipleFile)
                                 {
                                     if (!System.IO.Directory.Exists(mailTextBox.Text) && m_szSavingFormatForAll != Strings.OFFListTime) System.IO.Directory.CreateDirectory(mailTextBox.Text);
@@ -355,8 +357,8 @@ namespace PSTConverterWizard
                                             formatPanel.Enabled = false;
                                             backButton.Enabled = false;
                                         }
+                                        workerThread.Start();
                                     }
-                                    workerThread.Start();
                                 }
                                 else if (m_cmbConvertingFormat == Strings.MultipleToSingleFile)
                                 {
@@ -369,8 +371,8 @@ namespace PSTConverterWizard
                                             formatPanel.Enabled = false;
                                             backButton.Enabled = false;
                                         }
+                                        workerThread.Start();
                                     }
-                                    workerThread.Start();
                                 }
                             }
                         }

@@ -392,6 +392,7 @@ namespace PSTConverterWizard
                 {
                 }
                 searchMails.ShowDialog();
+                searchMails.Dispose();
                 // Only a result of 2 continues. Any other way of closing the dialog leaves the
                 // grid, entries and menu as they were.
                 if (searchMails.iButtonPressed != 2)
@@ -633,6 +634,7 @@ namespace PSTConverterWizard
                 {
                 }
                 batchDialog.ShowDialog();
+                batchDialog.Dispose();
                 // A result other than 2 cancels batch mode by clearing the checkbox. The hidden
                 // single-account fields are not restored in this branch.
                 if (batchDialog.iButtonPressed != 2)

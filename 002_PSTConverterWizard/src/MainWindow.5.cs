@@ -676,7 +676,7 @@ namespace PSTConverterWizard
                 // label the first pass just showed.
                 if (this.detailLabel.InvokeRequired)
                 {
-                    object[] paramArray = new object[] { strFolderFullPath };
+                    object[] paramArray = new object[] { strFolderFullPath, taskStatus };
                     this.Invoke(new DataVisibilityHandler(ShowLabelMessage), paramArray);
                 }
                 else

@@ -303,7 +303,7 @@ namespace PSTConverterWizard
                     {
                         try
                         {
-                            imapClient.Dispose();
+                            if (imapClient != null) imapClient.Dispose();
                             imapClient = new ImapClient(imapHostName, imapPort, strUsername, strPassword);
                             imapClient.Timeout = 30000;
                             imapClient.GetFolderInfo("INBOX");

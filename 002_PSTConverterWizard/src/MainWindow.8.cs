@@ -64,8 +64,10 @@ namespace PSTConverterWizard
                     ExchangeServerOption();
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message);
+                ResetControls();
             }
         }
 
@@ -89,7 +91,7 @@ namespace PSTConverterWizard
                     if (installMode == "IMAP")
                     {
                         mboxFolderPath = exportPath;
-                        File.Create(mboxFolderPath);
+                        File.Create(mboxFolderPath).Close();
                         mboxFolderPath = exportPath + fileType("allattachslash");
                         Directory.CreateDirectory(mboxFolderPath);
                         mailTextBox.Text = mboxFolderPath;
