@@ -378,6 +378,7 @@ namespace PSTConverterWizard
 			}
 			catch
 			{
+				throw;
 			}
 		}
     }
