@@ -91,9 +91,10 @@ namespace PSTConverterWizard.Tests
         }
 
         // Exchange into existing folders (the first level left out): a calendar folder (one that
-        // holds calendar.msg) keeps each of its levels under its parent.
+        // holds calendar.msg) keeps each of its levels under its parent, and a folder under an
+        // archive's Deleted Items goes under the mailbox's Deleted Items.
         [Fact]
-        public void ExistingFoldersModeKeepsTheLevelsOfACalendarFolder()
+        public void ExistingFoldersModePlacesNestedCalendarAndArchivedFolders()
         {
             string server = NewExchangeStore();
             Window.Run(window =>
@@ -103,13 +104,16 @@ namespace PSTConverterWizard.Tests
                     string march = Path.Combine(source, "Archive", "2024", "Q1", "March");
                     MailFolders.Eml(Path.Combine(march, "b.eml"), "March meeting", "erin@example.com", DateTime.Now);
                     File.WriteAllText(Path.Combine(march, "calendar.msg"), new string('x', 300));
-                }, "March");
+                    MailFolders.Eml(Path.Combine(source, "Acct", "Top of Archive Folders", "Deleted Items", "Old", "c.eml"), "Old note", "erin@example.com", DateTime.Now);
+                }, "March", "Old");
                 window.Get<CheckBox>("chkboxPublicFolders").Checked = true;
                 window.Get<CheckBox>("chkFlatMigration").Checked = true;
                 Start(window, Strings.ExchangeFormat, ExchangeServer, "", @"\alice@example.com", "secret", "Imported");
                 Window.PumpUntil(() => Window.Dialogs.Any(d => d.Contains("normal termination of Migration")));
             });
-            Assert.Equal(new[] { "March meeting" }, Stored(server, "alice@example.com")["2024/Q1/March"]);
+            var stored = Stored(server, "alice@example.com");
+            Assert.Equal(new[] { "March meeting" }, stored["2024/Q1/March"]);
+            Assert.Equal(new[] { "Old note" }, stored["Deleted Items/Old"]);
         }
 
         // Exchange with the mailbox list: the grid lists the first-level source folders and the
