@@ -818,10 +818,10 @@ namespace PSTConverterWizard
                                             }
                                         }
                                     }
-                                    catch (Exception ex)
+                                    catch
                                     {
-                                        AppendLogLine(folder_name + " : " + ex.Message);
-                                        continue;
+                                        // The lookup failed: the catch below logs it and skips the folder.
+                                        throw;
                                     }
 
 
