@@ -51,6 +51,16 @@ namespace PSTConverterWizard.Tests
             return Directory.GetFiles(root, "*.eml", SearchOption.AllDirectories).ToLookup(file => Uri.UnescapeDataString(Path.GetDirectoryName(file).Substring(root.Length + 1)), file => MimeKit.MimeMessage.Load(file).Subject);
         }
 
+        /// <summary>
+        /// Waits for the run's last message, the trial one that its thread shows after the
+        /// completion message, so that no run outlasts its test.
+        /// </summary>
+        static void AwaitEnd(string completion, string trialMessage)
+        {
+            Window.PumpUntil(() => Window.Dialogs.Any(d => d.Contains(trialMessage)));
+            Assert.Contains(Window.Dialogs, d => d.Contains(completion));
+        }
+
         static ImapClient Imap()
         {
             var imap = new ImapClient();
@@ -83,7 +93,7 @@ namespace PSTConverterWizard.Tests
                 WizardTests.ToStepFour(window, "Inbox");
                 window.Get<CheckBox>("chkboxPublicFolders").Checked = true;
                 Start(window, Strings.ExchangeFormat, ExchangeServer, "", @"\alice@example.com", "secret", "Imported");
-                Window.PumpUntil(() => Window.Dialogs.Any(d => d.Contains("normal termination of Migration")));
+                AwaitEnd("normal termination of Migration", "purchase Microsoft Exchange");
             });
             var stored = Stored(server, "alice@example.com");
             Assert.Equal(new[] { "Lunch plans", "Quarterly report" }, stored["Imported_&_Mailbox_&_Inbox"].OrderBy(s => s));
@@ -109,7 +119,7 @@ namespace PSTConverterWizard.Tests
                 window.Get<CheckBox>("chkboxPublicFolders").Checked = true;
                 window.Get<CheckBox>("chkFlatMigration").Checked = true;
                 Start(window, Strings.ExchangeFormat, ExchangeServer, "", @"\alice@example.com", "secret", "Imported");
-                Window.PumpUntil(() => Window.Dialogs.Any(d => d.Contains("normal termination of Migration")));
+                AwaitEnd("normal termination of Migration", "purchase Microsoft Exchange");
             });
             var stored = Stored(server, "alice@example.com");
             Assert.Equal(new[] { "March meeting" }, stored["2024/Q1/March"]);
@@ -135,7 +145,7 @@ namespace PSTConverterWizard.Tests
                 menu.Tag = 0;
                 menu.Items.Cast<ToolStripItem>().Single(item => item.Text.Contains("bob@example.com")).PerformClick();
                 window.Press("addMappingButton");
-                Window.PumpUntil(() => Window.Dialogs.Any(d => d.Contains("Migration Completed")));
+                AwaitEnd("Migration Completed", "THIS IS A TRIAL VERSION");
             });
             // The account is cut out of the chosen entry between string-table markers, which read
             // blank, so the mailbox written to is named after the mangled entry, not bob's own.
@@ -182,7 +192,7 @@ namespace PSTConverterWizard.Tests
                 menu.Tag = 0;
                 menu.Items.Cast<ToolStripItem>().Single(item => item.Text.Contains("bob@example.com")).PerformClick();
                 window.Press("addMappingButton");
-                Window.PumpUntil(() => Window.Dialogs.Any(d => d.Contains("Migration Completed")));
+                AwaitEnd("Migration Completed", "THIS IS A TRIAL VERSION");
             });
             string written = Path.GetDirectoryName(Directory.GetFiles(server, "*.eml", SearchOption.AllDirectories).Single());
             Assert.Equal(target, Uri.UnescapeDataString(written.Substring(written.IndexOf("/root/") + "/root/".Length)));
@@ -198,7 +208,7 @@ namespace PSTConverterWizard.Tests
             {
                 WizardTests.ToStepFour(window, "Inbox");
                 Start(window, Strings.HostTime, "127.0.0.1", Setting("IMAP_TEST_PORT"), Setting("IMAP_TEST_USER"), Setting("IMAP_TEST_PASSWORD"), root);
-                Window.PumpUntil(() => Window.Dialogs.Any(d => d.Contains("The Conversion was successful")));
+                AwaitEnd("The Conversion was successful", "Trial Edition products");
             });
             using (var imap = Imap())
             {
@@ -235,7 +245,9 @@ namespace PSTConverterWizard.Tests
                 window.Get<TextBox>("mailTextBox").Text = root;
                 window.Get<CheckBox>("logErrorsCheckBox").Checked = true;
                 Assert.Equal(new[] { Setting("IMAP_TEST_USER"), Setting("IMAP_TEST_PASSWORD"), "127.0.0.1", Setting("IMAP_TEST_PORT") }, new[] { "pathTextBox", "passwordTextBox", "toTextBox", "subjectTextBox" }.Select(box => window.Get<TextBox>(box).Text));
-                Window.PumpUntil(() => ImapHasFolder(root));
+                // The sign-in ends by showing the progress bar for the mapping that follows.
+                Assert.False(window.Get<ProgressBar>("mainProgressBar").Visible);
+                Window.PumpUntil(() => ImapHasFolder(root) && window.Get<ProgressBar>("mainProgressBar").Visible);
             });
         }
     }

@@ -43,8 +43,12 @@ namespace PSTConverterWizard.Tests
             return thread;
         }
 
+        /// <summary>Set once a body has not ended in time: the window's thread is still taken.</summary>
+        static bool stuck;
+
         public static void Run(Action<MainWindow> body)
         {
+            if (stuck) throw new Exception("an earlier test's body has not ended, so the window's thread is taken");
             Exception failure = null;
             var done = new ManualResetEventSlim();
             Work.Add(() =>
@@ -66,7 +70,11 @@ namespace PSTConverterWizard.Tests
                 catch (Exception e) { failure = e; }
                 finally { done.Set(); }
             });
-            done.Wait();
+            if (!done.Wait(TimeSpan.FromMinutes(5)))
+            {
+                stuck = true;
+                throw new Exception("the test body has not ended within 5 minutes");
+            }
             if (failure != null) throw new Exception(failure.ToString());
         }
 

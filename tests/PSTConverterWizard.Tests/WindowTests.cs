@@ -28,7 +28,8 @@ namespace PSTConverterWizard.Tests
         {
             Window.Run(window =>
             {
-                var run = new Thread(() => Thread.Sleep(Timeout.Infinite)) { IsBackground = true };
+                var release = new ManualResetEventSlim();
+                var run = new Thread(() => release.Wait()) { IsBackground = true };
                 run.Start();
                 window.Set("workerThread", run);
                 window.Close();
@@ -36,6 +37,7 @@ namespace PSTConverterWizard.Tests
                 Assert.Single(Window.Dialogs);
 
                 window.Set("workerThread", null);
+                release.Set();
                 Window.Answer = DialogResult.No;
                 window.Close();
                 Assert.True(window.Visible);
