@@ -172,17 +172,9 @@ namespace PSTConverterWizard.Tests
             Directory.CreateDirectory(Path.Combine(server, "bob%40example%2Ecom"));
             string source = Path.Combine(Path.GetTempPath(), "wizard-" + Guid.NewGuid().ToString("N"), "Mailbox");
             MailFolders.Eml(Path.Combine(source, "Acct", folder, "one.eml"), "Flat one", "alice@example.com", new DateTime(2024, 3, 5));
-            string leaf = Path.GetFileName(folder);
             Window.Run(window =>
             {
-                window.Press("loginButton");
-                window.Get<TextBox>("pathTextBox2").Text = source;
-                window.Set("strSourceDirectory", source);
-                window.Press("loginButton");
-                var tree = window.Get<TreeView>("componentTree");
-                Window.PumpUntil(() => !window.Get<System.ComponentModel.BackgroundWorker>("mainWorker").IsBusy && WizardTests.Find(tree.Nodes, leaf) != null);
-                WizardTests.Find(tree.Nodes, leaf).Checked = true;
-                window.Press("loginButton");
+                WizardTests.ToStepFourFrom(window, source, Path.GetFileName(folder));
                 window.Get<CheckBox>("confirmCheckBox2").Checked = true;
                 window.Get<CheckBox>("chkFlatMigration").Checked = true;
                 Start(window, Strings.ExchangeFormat, ExchangeServer, "", @"\alice@example.com", "secret", "Imported");

@@ -8,7 +8,7 @@ namespace PSTConverterWizard.Tests
 {
     public class WizardTests
     {
-        internal static TreeNode Find(TreeNodeCollection nodes, string text) =>
+        static TreeNode Find(TreeNodeCollection nodes, string text) =>
             nodes.Cast<TreeNode>().Select(n => n.Text == text ? n : Find(n.Nodes, text)).FirstOrDefault(n => n != null);
 
         // J2: Next and Back walk the steps as ShowStage lays them out; Next on the source step
@@ -80,15 +80,21 @@ namespace PSTConverterWizard.Tests
         {
             string source = MailFolders.Make();
             addFolders?.Invoke(source);
+            ToStepFourFrom(window, source, folders);
+            return source;
+        }
+
+        /// <summary>Walks the wizard to step 4 with the given folders of source checked.</summary>
+        internal static void ToStepFourFrom(MainWindow window, string source, params string[] folders)
+        {
             window.Press("loginButton");
             window.Get<TextBox>("pathTextBox2").Text = source;
             window.Set("strSourceDirectory", source);
             window.Press("loginButton");
             var tree = window.Get<TreeView>("componentTree");
-            Window.PumpUntil(() => !window.Get<System.ComponentModel.BackgroundWorker>("mainWorker").IsBusy && Find(tree.Nodes, "Sent") != null);
+            Window.PumpUntil(() => !window.Get<System.ComponentModel.BackgroundWorker>("mainWorker").IsBusy && folders.All(folder => Find(tree.Nodes, folder) != null));
             foreach (string folder in folders) Find(tree.Nodes, folder).Checked = true;
             window.Press("loginButton");
-            return source;
         }
 
         // J4: the format and kind chosen on step 4 reach the Start dispatch; the destination
