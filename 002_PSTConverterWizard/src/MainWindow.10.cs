@@ -48,7 +48,7 @@ namespace PSTConverterWizard
                     }
                     else
                     {
-                        if (this.cdc9cd1e7d944dab6941ab8e56da9b80b.Checked)
+                        if (this.useImapCheckBox.Checked)
                         {
                             try
                             {
@@ -108,7 +108,7 @@ namespace PSTConverterWizard
                     if (this.logErrorsCheckBox.Checked && this.logErrorsCheckBox.Visible)
                     {
                         UpdateStatusLabel(-1);
-                        if (this.c49d8fa672fa4ded71ea3b0c69a43da60)
+                        if (this.hasUserSubfolders)
                         {
                             try
                             {
@@ -168,7 +168,7 @@ namespace PSTConverterWizard
                                             catch { }
                                         }
                                         gmailDetails = strAccountName;
-                                        if (this.cdc9cd1e7d944dab6941ab8e56da9b80b.Checked)
+                                        if (this.useImapCheckBox.Checked)
                                         {
                                             try
                                             {
@@ -184,7 +184,7 @@ namespace PSTConverterWizard
                                             }
                                             catch { }
                                         }
-                                        if (this.cdc9cd1e7d944dab6941ab8e56da9b80b.Checked)
+                                        if (this.useImapCheckBox.Checked)
                                         {
                                             bool isReconnected = false;
                                             try
@@ -331,7 +331,7 @@ namespace PSTConverterWizard
                             foldersdirectory = foldersdirectory.Replace("(DIR)", "");
                             ReadFolderStructure(i, 21, null, null, null, foldersdirectory, srcMboxFiles[i].ToString(), "", null, null, nimap, null);
                         }
-                        else if (this.cdc9cd1e7d944dab6941ab8e56da9b80b.Checked)
+                        else if (this.useImapCheckBox.Checked)
                         {
                             if (success)
                             {
@@ -366,7 +366,7 @@ namespace PSTConverterWizard
                             this.asposeImapClient = client; this.currentFilePath = srcMboxFiles[i].ToString();
 
                             foldersdirectory = foldersdirectory.Replace("(DIR)", "");
-                            ReadFolderStructure(i, 21, null, null, null, foldersdirectory, srcMboxFiles[i].ToString(), "", this.c1744745246524b217ab93fffe1be7241, client, null, null);
+                            ReadFolderStructure(i, 21, null, null, null, foldersdirectory, srcMboxFiles[i].ToString(), "", this.imapFolderItem, client, null, null);
 
                         }
                     }
@@ -377,7 +377,7 @@ namespace PSTConverterWizard
                         return;
                     }
                 }
-                if (this.cdc9cd1e7d944dab6941ab8e56da9b80b.Checked)
+                if (this.useImapCheckBox.Checked)
                 {
                     try
                     {

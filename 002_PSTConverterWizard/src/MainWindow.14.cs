@@ -27,11 +27,11 @@ namespace PSTConverterWizard
 
                 if (includeAttachmentsCheckBox.Checked == false)
                 {
-                    c598b20a01c1ce57c449a755ea1de5994 = mailTextBox.Text;
-                    c2e13333fa9fa51b188b639829b9cc420 = c598b20a01c1ce57c449a755ea1de5994;
-                    c5f6fce09262749d2f9d758be0bbd2235 = saveFileDialog.FileName;
+                    pstOutputPath = mailTextBox.Text;
+                    c2e13333fa9fa51b188b639829b9cc420 = pstOutputPath;
+                    pstDisplayName = saveFileDialog.FileName;
                     currentStorage = Aspose.Email.Storage.Pst.PersonalStorage.Create(mailTextBox.Text.Trim(), Aspose.Email.Storage.Pst.FileFormatVersion.Unicode);
-                    currentStorage.Store.ChangeDisplayName(c5f6fce09262749d2f9d758be0bbd2235);
+                    currentStorage.Store.ChangeDisplayName(pstDisplayName);
                     f_Index = strSourceDirectory.Length;
                 }
                 else
@@ -59,7 +59,7 @@ namespace PSTConverterWizard
                             bool fromSystemFolder = false;
                             int tempSubIndx = -1;
 
-                            if (c49d8fa672fa4ded71ea3b0c69a43da60)
+                            if (hasUserSubfolders)
                             {
                                 tempSubIndx = srcMboxFiles[iFileIndex].ToString().IndexOf("\\", strSourceDirectory.Length, StringComparison.CurrentCultureIgnoreCase);
                                 int tL = srcMboxFiles[iFileIndex].ToString().IndexOf("\\", tempSubIndx + 1, StringComparison.CurrentCultureIgnoreCase);
@@ -160,9 +160,9 @@ namespace PSTConverterWizard
                                 string temp1 = mailTextBox.Text.Substring(0, mailTextBox.Text.Length);
 
                                 temp1 = temp1 + "\\" + strFileName + ".pst";
-                                c598b20a01c1ce57c449a755ea1de5994 = temp1;
-                                c2e13333fa9fa51b188b639829b9cc420 = c598b20a01c1ce57c449a755ea1de5994;
-                                c5f6fce09262749d2f9d758be0bbd2235 = strFilePath;
+                                pstOutputPath = temp1;
+                                c2e13333fa9fa51b188b639829b9cc420 = pstOutputPath;
+                                pstDisplayName = strFilePath;
                                 currentStorage = Aspose.Email.Storage.Pst.PersonalStorage.Create(temp1.Trim(), Aspose.Email.Storage.Pst.FileFormatVersion.Unicode);
                                 strFilePath = saveFileDialog.FileName + "\\" + strFileName;
 

@@ -480,7 +480,7 @@ namespace PSTConverterWizard
 								bool blToAppend = false;
 								int iMailIndex = -1;
 
-								if (c49d8fa672fa4ded71ea3b0c69a43da60)
+								if (hasUserSubfolders)
 								{
 									iMailIndex = srcMboxFiles[iCurrentMboxFile].ToString().IndexOf("\\", strSourceDirectory.Length, StringComparison.CurrentCultureIgnoreCase);
 
@@ -685,7 +685,7 @@ namespace PSTConverterWizard
 
 							if (success)
 							{
-								success = tar.WriteTarGz(cb620d22e18af561c9c98ce5a0ee553c9);
+								success = tar.WriteTarGz(tarGzPath);
 
 								if (success)
 								{

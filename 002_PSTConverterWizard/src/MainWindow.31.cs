@@ -340,8 +340,8 @@ namespace PSTConverterWizard
 
         private void remotefileURLcheckBoxCheckedChanged(object sender, EventArgs e)
         {
-            if (ce566e95833e0e42bc14da75a2cac8926.Visible) {
-                if (ce566e95833e0e42bc14da75a2cac8926.Checked) {
+            if (saveBesideSourceCheckBox.Visible) {
+                if (saveBesideSourceCheckBox.Checked) {
                     int icnt = strSourceDirectory.ToString().LastIndexOf('\\');
                     if (icnt != -1) {
                         mailTextBox.Text = strSourceDirectory.Substring(0, icnt);
@@ -368,14 +368,14 @@ namespace PSTConverterWizard
             try {
                 string AppPath = strInstallationPath + "\\" + "md3.exe";
                 if (System.IO.File.Exists("md3.exe")) {
-                    c3a04fbc381df98e20a89e625e87298a0 = true;
-                    Process _process = Process.Start("md3.exe", c8759dfa69bbcd64265a2632dcd9da793);
+                    mappedFoldersStarted = true;
+                    Process _process = Process.Start("md3.exe", mappedFoldersArguments);
                     _process.WaitForExit();
                     UpdateAccountsList();
                     verifyPermission();
                 } else if (System.IO.File.Exists(AppPath)) {
-                    c3a04fbc381df98e20a89e625e87298a0 = true;
-                    Process _process = Process.Start(AppPath, c8759dfa69bbcd64265a2632dcd9da793);
+                    mappedFoldersStarted = true;
+                    Process _process = Process.Start(AppPath, mappedFoldersArguments);
                     _process.WaitForExit();
                     UpdateAccountsList();
                     bool blCheckValidPath = verifyPermission();

@@ -32,7 +32,7 @@ namespace PSTConverterWizard
             }
             else
             {
-                if (c49d8fa672fa4ded71ea3b0c69a43da60)
+                if (hasUserSubfolders)
                 {
                     if (treeNodes.Level == 1)
                     {
@@ -294,7 +294,7 @@ namespace PSTConverterWizard
         {
             try
             {
-                if (!c3005afb2343fe3b4892fa92d73499401)
+                if (!singleFilesSelected)
                 {
                     componentTree.Invoke(new Add(Add1), new object[] { null, Environment.MachineName, 21, 21 });
                     TreeNode tn = folderTreeNode;
@@ -339,7 +339,7 @@ namespace PSTConverterWizard
                             }
                         }
                         openFileDialog.FileName = arrFilePath[0];
-                        c21181c3216107e8f07341cd40392c57b = openFileDialog.FileName;
+                        selectedSourcePath = openFileDialog.FileName;
                         FillTreeThreadFinished();
                     }
                 }
@@ -432,11 +432,11 @@ namespace PSTConverterWizard
                     componentTree.Sort();
                     if (componentTree.Nodes.Count > 0)
                     {
-                        c21181c3216107e8f07341cd40392c57b = componentTree.Nodes[0].FullPath;
+                        selectedSourcePath = componentTree.Nodes[0].FullPath;
 
                         componentTree.SelectedNode = componentTree.Nodes[0];
                         componentTree.Focus();
-                        if (c49d8fa672fa4ded71ea3b0c69a43da60)
+                        if (hasUserSubfolders)
                         {
                             try
                             {
@@ -455,7 +455,7 @@ namespace PSTConverterWizard
                     }
                     else
                     {
-                        c21181c3216107e8f07341cd40392c57b = strSourceDirectory;
+                        selectedSourcePath = strSourceDirectory;
                         componentTree.ExpandAll();
                         componentTree.Focus();
                     }
@@ -488,7 +488,7 @@ namespace PSTConverterWizard
                 DialogResult OpenFile = openFileDialog.ShowDialog();
                 if (OpenFile != DialogResult.Cancel)
                 {
-                    c3005afb2343fe3b4892fa92d73499401 = true;
+                    singleFilesSelected = true;
                     string[] files = openFileDialog.FileNames;
                     int filelength = files.Length;
                     if (filelength > 0)

@@ -48,7 +48,7 @@ namespace PSTConverterWizard
                         // The text box and strSourceDirectory always receive the same chosen path.
                         pathTextBox2.Text = flderSelObj.FileName;
                         isSelectingFolders = false;
-                        c3005afb2343fe3b4892fa92d73499401 = false;
+                        singleFilesSelected = false;
                         strSourceDirectory = flderSelObj.FileName;
                         
                     }

@@ -32,7 +32,7 @@ namespace PSTConverterWizard
 						}
 					}
 					this.isCancelled = false;
-					caf62175a4ad3d670d8842f949702bc83.Enabled = true;
+					modeComboBox.Enabled = true;
 					if (this.installMode == MailAuth.ResourceStrings.GetString(6417) || this.installMode == MailAuth.ResourceStrings.GetString(6663) || this.installMode == MailAuth.ResourceStrings.GetString(7021) || this.installMode == MailAuth.ResourceStrings.GetString(7063) || this.installMode == MailAuth.ResourceStrings.GetString(7113) || this.installMode == MailAuth.ResourceStrings.GetString(7197) || this.installMode == MailAuth.ResourceStrings.GetString(7271) || this.installMode == MailAuth.ResourceStrings.GetString(7457))
 					{
 						formatComboBox.Enabled = false;

@@ -50,7 +50,7 @@ namespace PSTConverterWizard
             {
                 if ((installMode == MailAuth.ResourceStrings.GetString(7754)) || (installMode == MailAuth.ResourceStrings.GetString(7804)) || (installMode == MailAuth.ResourceStrings.GetString(7862)) || (installMode == MailAuth.ResourceStrings.GetString(3710)) || (installMode == MailAuth.ResourceStrings.GetString(7949)))
                 {
-                    if (!cdc9cd1e7d944dab6941ab8e56da9b80b.Checked)
+                    if (!useImapCheckBox.Checked)
                         GmailOption();
                     else
                         IMAPOption();
@@ -105,7 +105,7 @@ namespace PSTConverterWizard
 
                     if (installMode == "IMAP")
                     {
-                        c48cf037970f3e17dafd2dfd9ae69fec1 = mailTextBox.Text;
+                        imapExportPath = mailTextBox.Text;
                     }
 
                 }
@@ -155,11 +155,11 @@ namespace PSTConverterWizard
 		{
 			try
 			{
-				c16e36e8ca71babf9f41f948fcc192482.SelectedIndex = 0;
-				c621ee973b15d227fda31b562e179b545 = 0;
+				namingComboBox.SelectedIndex = 0;
+				namingPattern = 0;
 				formatComboBox.SelectedIndex = 0;
-				caf62175a4ad3d670d8842f949702bc83.SelectedIndex = 0;
-                cb7bb6e287526b61a2de9da0f170b55aa = 0;
+				modeComboBox.SelectedIndex = 0;
+                modeIndex = 0;
 
                 formatComboBox.Enabled = false;
                 formatComboBox.Visible = false;
@@ -187,10 +187,10 @@ namespace PSTConverterWizard
                 compressCheckBox.Enabled = false;
                 splitSizeComboBox.Enabled = false;
                 
-                if (false == cd2c3d62a6e84d34763ddaf18008b4e43)
+                if (false == keepModeList)
                 {
-                    caf62175a4ad3d670d8842f949702bc83.Items.Clear();
-                    caf62175a4ad3d670d8842f949702bc83.Items.AddRange(new object[]
+                    modeComboBox.Items.Clear();
+                    modeComboBox.Items.AddRange(new object[]
                     {
                         MailAuth.ResourceStrings.GetString(6417),
                         MailAuth.ResourceStrings.GetString(6533),
@@ -214,7 +214,7 @@ namespace PSTConverterWizard
                         "EML_To_Live_Exchange",
                         "EML_To_Hosted_Exchange"
                     });
-                    caf62175a4ad3d670d8842f949702bc83.SelectedIndex = 0;
+                    modeComboBox.SelectedIndex = 0;
                 }
             }
 			catch
@@ -282,7 +282,7 @@ namespace PSTConverterWizard
             string separator = MailAuth.ResourceStrings.GetString(8026);
             string dateSeparator = MailAuth.ResourceStrings.GetString(15145);
 
-            switch (c621ee973b15d227fda31b562e179b545)
+            switch (namingPattern)
             {
                 case 0:
                     {

@@ -45,12 +45,12 @@ namespace PSTConverterWizard
                 try
                 {
                     this.cb4ff8aaab6ab9315f248938c28136f9c = null;
-                    this.cf597e59650ca318e553fbb92d6fba3d6 = null;
+                    this.targetDatabase = null;
                     string strServerDBName = this.mailTextBox.Text;
                     string strReplicaID = "NOTES/NSF/V" + strMajorVersion + "/ICONS/h_LocalRepConfig32.png";
                     localDatabase = this.notesSession.GetDatabase("", strReplicaID, true);
-                    this.cf597e59650ca318e553fbb92d6fba3d6 = localDatabase.CreateFromTemplate("", strServerDBName, true, 0);
-                    this.cf597e59650ca318e553fbb92d6fba3d6.GrantAccess("Modlin Design Template Access", ACLLEVEL.ACLLEVEL_READER);
+                    this.targetDatabase = localDatabase.CreateFromTemplate("", strServerDBName, true, 0);
+                    this.targetDatabase.GrantAccess("Modlin Design Template Access", ACLLEVEL.ACLLEVEL_READER);
                 }
                 catch
                 {
@@ -187,7 +187,7 @@ namespace PSTConverterWizard
                 try
                 {
                     this.cb4ff8aaab6ab9315f248938c28136f9c = null;
-                    this.cf597e59650ca318e553fbb92d6fba3d6 = null;
+                    this.targetDatabase = null;
                     localDatabase = null;
                     this.notesSession = null;
                 }

@@ -93,22 +93,22 @@ namespace PSTConverterWizard
             m_cmbConvertingKind.Items.AddRange(new object[] { Strings.SingleToMultipleFile, Strings.MultipleToSingleFile });
             m_cmbConvertingKind.SelectedIndexChanged += (sender, e) => m_cmbConvertingFormat = m_cmbConvertingKind.Text;
             namingLabel = new Label { Location = new Point(440, 152), AutoSize = true, Text = "Name files by:" };
-            c16e36e8ca71babf9f41f948fcc192482 = new ComboBox { Location = new Point(540, 148), Width = 208, DropDownStyle = ComboBoxStyle.DropDownList };
-            c16e36e8ca71babf9f41f948fcc192482.Items.AddRange(new object[] { "File name", "Subject, date", "Sender, subject, y-m-d", "Sender, subject, d-m-y", "D-m-y, sender, subject", "Y-m-d h-m-s, sender, subject", "Y-m-d-hm", "Sender, y-m-d-hm", "M-d-y, subject, sender", "Y-m-d, sender, subject", "Number" });
-            c16e36e8ca71babf9f41f948fcc192482.SelectedIndexChanged += (sender, e) => c621ee973b15d227fda31b562e179b545 = c16e36e8ca71babf9f41f948fcc192482.SelectedIndex;
+            namingComboBox = new ComboBox { Location = new Point(540, 148), Width = 208, DropDownStyle = ComboBoxStyle.DropDownList };
+            namingComboBox.Items.AddRange(new object[] { "File name", "Subject, date", "Sender, subject, y-m-d", "Sender, subject, d-m-y", "D-m-y, sender, subject", "Y-m-d h-m-s, sender, subject", "Y-m-d-hm", "Sender, y-m-d-hm", "M-d-y, subject, sender", "Y-m-d, sender, subject", "Number" });
+            namingComboBox.SelectedIndexChanged += (sender, e) => namingPattern = namingComboBox.SelectedIndex;
             // The mode list's entries are read from the string table.
-            caf62175a4ad3d670d8842f949702bc83 = new ComboBox { Location = new Point(540, 178), Width = 208, DropDownStyle = ComboBoxStyle.DropDownList, Visible = false };
-            caf62175a4ad3d670d8842f949702bc83.Items.AddRange(new object[] { "IMAP", "EML_To_Live_Exchange", "EML_To_Hosted_Exchange" });
+            modeComboBox = new ComboBox { Location = new Point(540, 178), Width = 208, DropDownStyle = ComboBoxStyle.DropDownList, Visible = false };
+            modeComboBox.Items.AddRange(new object[] { "IMAP", "EML_To_Live_Exchange", "EML_To_Hosted_Exchange" });
             c2e7fed9ed52f0efeedbaa372be2bff92 = new Button { Location = new Point(648, 240), Width = 100, Visible = false };
-            ce566e95833e0e42bc14da75a2cac8926 = new CheckBox { Location = new Point(240, 180), AutoSize = true, Text = "Save beside the source" };
-            ce566e95833e0e42bc14da75a2cac8926.CheckedChanged += remotefileURLcheckBoxCheckedChanged;
+            saveBesideSourceCheckBox = new CheckBox { Location = new Point(240, 180), AutoSize = true, Text = "Save beside the source" };
+            saveBesideSourceCheckBox.CheckedChanged += remotefileURLcheckBoxCheckedChanged;
             chk_Gmail = new CheckBox { Location = new Point(0, 300), AutoSize = true, Text = "Gmail API" };
             chkFlatMigration = new CheckBox { Location = new Point(160, 300), AutoSize = true, Text = "Existing folders" };
             chkboxPublicFolders = new CheckBox { Location = new Point(320, 300), AutoSize = true, Text = "Under the root folder" };
             chkignorespace = new CheckBox { Location = new Point(480, 300), AutoSize = true, Text = "No spaces in folder names" };
             m_chk_LeaveFormat = new CheckBox { Location = new Point(320, 272), AutoSize = true, Visible = false };
-            cdc9cd1e7d944dab6941ab8e56da9b80b = new CheckBox { Location = new Point(480, 272), AutoSize = true, Text = "Use IMAP" };
-            formatPanel.Controls.AddRange(new Control[] { savingFormatLabel, convertingKindLabel, outputNameLabel, namingLabel, formatLabel, formatComboBox, serverLabel, mailTextBox, browseOutputButton, includeAttachmentsCheckBox, confirmCheckBox2, pathLabel, pathTextBox, passwordLabel, passwordTextBox, toLabel, toTextBox, ccLabel, subjectTextBox, outputNameTextBox, compressCheckBox, splitSizeComboBox, logErrorsCheckBox, convertOnlyCheckBox, overwriteCheckBox, useMappingCheckBox, verboseCheckBox, dryRunCheckBox, preserveFoldersCheckBox, keepFlagsCheckBox, helpLink, m_cmbSavingFormat, m_cmbConvertingKind, c16e36e8ca71babf9f41f948fcc192482, m_chk_LeaveFormat, cdc9cd1e7d944dab6941ab8e56da9b80b, caf62175a4ad3d670d8842f949702bc83, c2e7fed9ed52f0efeedbaa372be2bff92, ce566e95833e0e42bc14da75a2cac8926, chk_Gmail, chkFlatMigration, chkboxPublicFolders, chkignorespace });
+            useImapCheckBox = new CheckBox { Location = new Point(480, 272), AutoSize = true, Text = "Use IMAP" };
+            formatPanel.Controls.AddRange(new Control[] { savingFormatLabel, convertingKindLabel, outputNameLabel, namingLabel, formatLabel, formatComboBox, serverLabel, mailTextBox, browseOutputButton, includeAttachmentsCheckBox, confirmCheckBox2, pathLabel, pathTextBox, passwordLabel, passwordTextBox, toLabel, toTextBox, ccLabel, subjectTextBox, outputNameTextBox, compressCheckBox, splitSizeComboBox, logErrorsCheckBox, convertOnlyCheckBox, overwriteCheckBox, useMappingCheckBox, verboseCheckBox, dryRunCheckBox, preserveFoldersCheckBox, keepFlagsCheckBox, helpLink, m_cmbSavingFormat, m_cmbConvertingKind, namingComboBox, m_chk_LeaveFormat, useImapCheckBox, modeComboBox, c2e7fed9ed52f0efeedbaa372be2bff92, saveBesideSourceCheckBox, chk_Gmail, chkFlatMigration, chkboxPublicFolders, chkignorespace });
             mainTabPage.Controls.AddRange(new Control[] { instructionsBox, hintLabel, pathTextBox2, browseButton, dateLabel, cancelButton, componentTree, gridPanel, formatPanel });
 
             // Filters tab.

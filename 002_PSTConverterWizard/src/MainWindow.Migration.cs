@@ -29,7 +29,7 @@ namespace PSTConverterWizard
         int c4479f451a449bd92875d90ce9ee79d4f;
         int c4b4359d92196a456da69e801cc018ac8;
         Button c2e7fed9ed52f0efeedbaa372be2bff92;
-        ComboBox caf62175a4ad3d670d8842f949702bc83;
+        ComboBox modeComboBox;
 
         // Members of the server migrations (MainWindow.7.cs, 10.cs, 11.cs, 12.cs, 23.cs) that no
         // file declares.
@@ -85,7 +85,7 @@ namespace PSTConverterWizard
 
         // The Notes databases of the Notes migration (MainWindow.9.cs): the one it creates from the
         // template and the one it only clears.
-        Domino.NotesDatabase cf597e59650ca318e553fbb92d6fba3d6;
+        Domino.NotesDatabase targetDatabase;
         Domino.NotesDatabase cb4ff8aaab6ab9315f248938c28136f9c;
 
         /// <summary>
@@ -187,7 +187,7 @@ namespace PSTConverterWizard
         }
 
         // Handed by the IMAP thread (MainWindow.10.cs) to ReadFolderStructure; nothing sets it.
-        object c1744745246524b217ab93fffe1be7241;
+        object imapFolderItem;
 
         /// <summary>
         /// Writes the messages of one checked source folder (strSourceFolder) in the way iSaveType

@@ -29,18 +29,18 @@ namespace PSTConverterWizard
         TreeView m_imgListFolders;
         Label m_txtIndeterminate;
         ProgressBar m_prgNode;
-        ComboBox c16e36e8ca71babf9f41f948fcc192482;
-        int c621ee973b15d227fda31b562e179b545;
-        int cb7bb6e287526b61a2de9da0f170b55aa;
-        bool cd2c3d62a6e84d34763ddaf18008b4e43;
-        string c48cf037970f3e17dafd2dfd9ae69fec1;
-        string c21181c3216107e8f07341cd40392c57b;
-        bool c3005afb2343fe3b4892fa92d73499401;
-        bool c49d8fa672fa4ded71ea3b0c69a43da60;
-        CheckBox cdc9cd1e7d944dab6941ab8e56da9b80b;
-        CheckBox ce566e95833e0e42bc14da75a2cac8926;
-        bool c3a04fbc381df98e20a89e625e87298a0;
-        string c8759dfa69bbcd64265a2632dcd9da793 = string.Empty;
+        ComboBox namingComboBox;
+        int namingPattern;
+        int modeIndex;
+        bool keepModeList;
+        string imapExportPath;
+        string selectedSourcePath;
+        bool singleFilesSelected;
+        bool hasUserSubfolders;
+        CheckBox useImapCheckBox;
+        CheckBox saveBesideSourceCheckBox;
+        bool mappedFoldersStarted;
+        string mappedFoldersArguments = string.Empty;
 
         /// <summary>
         /// Tells whether the wizard runs with administrator rights, which the conversion step
