@@ -6,7 +6,7 @@ namespace PSTConverterWizard
     {
         // The chosen interface language, 1 to 8 in the order of languageComboBox; 0 keeps the
         // texts as they are.
-        int c8c2866380fb42f55f82252102744b7dc;
+        int selectedLanguage;
         ComboBox languageComboBox;
         Label languageLabel;
 
@@ -15,7 +15,7 @@ namespace PSTConverterWizard
         /// </summary>
         private void LanguageComboBoxChanged(object sender, System.EventArgs e)
         {
-            c8c2866380fb42f55f82252102744b7dc = languageComboBox.SelectedIndex + 1;
+            selectedLanguage = languageComboBox.SelectedIndex + 1;
             string pstPathLabel = hintLabel.Text, pstPathPlaceholder = dateLabel.Text, pstBrowseLabel = browseButton.Text;
             string savePathLabel = serverLabel.Text, savePathPlaceholder = string.Empty, convertText = loginButton.Text, systemMsg = languageLabel.Text;
             LanguageChange(ref pstPathLabel, ref pstPathPlaceholder, ref pstBrowseLabel, ref savePathLabel, ref savePathPlaceholder, ref convertText, ref systemMsg);

@@ -11,7 +11,7 @@ namespace PSTConverterWizard
         private void LanguageChange(ref string pstPathLabel, ref string pstPathPlaceholder, ref string pstBrowseLabel, ref string savePathLabel, ref string savePathPlaceholder, ref string convertText,
     ref string systemMsg)
         {
-            if (c8c2866380fb42f55f82252102744b7dc == 1)
+            if (selectedLanguage == 1)
             {
                 pstPathLabel = "Path to .pst file";
                 pstPathPlaceholder = "Select the path to the file you want to convert";
@@ -21,7 +21,7 @@ namespace PSTConverterWizard
                 convertText = "Convert";
                 systemMsg = "Selected system";
             }
-            else if (c8c2866380fb42f55f82252102744b7dc == 2)
+            else if (selectedLanguage == 2)
             {
                 pstPathLabel = "Path do ficheiro";
                 pstPathPlaceholder = "Escolha o caminho do ficheiro que deseja converter";
@@ -30,7 +30,7 @@ namespace PSTConverterWizard
                 convertText = "Converter";
                 systemMsg = "Sistema selecionado";
             }
-            else if (c8c2866380fb42f55f82252102744b7dc == 3)
+            else if (selectedLanguage == 3)
             {
                 pstPathLabel = "Ruta del archivo";
                 pstPathPlaceholder = "Elige la ruta del archivo que quieres convertir";
@@ -40,7 +40,7 @@ namespace PSTConverterWizard
                 convertText = "Convertir";
                 systemMsg = "Sistema seleccionado";
             }
-            else if (c8c2866380fb42f55f82252102744b7dc == 4)
+            else if (selectedLanguage == 4)
             {
                 pstPathLabel = "Chemin vers le fichier";
                 pstPathPlaceholder = "Choisissez le chemin du fichier que vous souhaitez convertir";
@@ -49,7 +49,7 @@ namespace PSTConverterWizard
                 convertText = "Convertir";
                 systemMsg = "Système sélectionné";
             }
-            else if (c8c2866380fb42f55f82252102744b7dc == 5)
+            else if (selectedLanguage == 5)
             {
                 pstPathLabel = "Pfad zur Datei";
                 pstPathPlaceholder = "Wählen Sie den Pfad der zu konvertierenden Datei aus";
@@ -58,7 +58,7 @@ namespace PSTConverterWizard
                 convertText = "Konvertieren";
                 systemMsg = "Ausgewähltes System";
             }
-            else if (c8c2866380fb42f55f82252102744b7dc == 6)
+            else if (selectedLanguage == 6)
             {
                 pstPathLabel = "Percorso del file";
                 pstPathPlaceholder = "Scegli il percorso del file che vuoi convertire";
@@ -67,7 +67,7 @@ namespace PSTConverterWizard
                 convertText = "Convertire";
                 systemMsg = "Sistema selezionato";
             }
-            else if (c8c2866380fb42f55f82252102744b7dc == 7)
+            else if (selectedLanguage == 7)
             {
                 pstPathLabel = "恩 挖掘挖掘挖掘挖";
                 pstPathPlaceholder = "恩 挖掘挖掘挖掘挖掘垦 挖掘挖掘挖掘挖掘挖掘挖掘挖掘";
@@ -76,7 +76,7 @@ namespace PSTConverterWizard
                 convertText = "恩 挖掘挖掘挖掘挖掘";
                 systemMsg = "恩 挖掘挖掘挖掘挖掘挖";
             }
-            else if (c8c2866380fb42f55f82252102744b7dc == 8)
+            else if (selectedLanguage == 8)
             {
                 pstPathLabel = "Путь к файлу";
                 pstPathPlaceholder = "Выберите путь к файлу, который вы хотите конвертировать";
