@@ -9,15 +9,9 @@ namespace PSTConverterWizard
 		{
 			try
 			{
-				bool i;
-				if (text.IndexOf(MailAuth.ResourceStrings.GetString(41251), 0, System.StringComparison.OrdinalIgnoreCase) < 0)
+				if (text.IndexOf(MailAuth.ResourceStrings.GetString(41251), 0, StringComparison.OrdinalIgnoreCase) >= 0 || text.IndexOf(MailAuth.ResourceStrings.GetString(41272), 0, StringComparison.OrdinalIgnoreCase) >= 0)
 				{
-					i = text.IndexOf(MailAuth.ResourceStrings.GetString(41272), 0, System.StringComparison.OrdinalIgnoreCase) >= 0;
-				}
-				else i = true;
-				if (i)
-				{
-					if (!(text.IndexOf(MailAuth.ResourceStrings.GetString(41283), 0) < 0))
+					if (text.IndexOf(MailAuth.ResourceStrings.GetString(41283), 0) >= 0)
 					{
 						text = text.Replace(MailAuth.ResourceStrings.GetString(41286), "");
 						text = text.Replace(MailAuth.ResourceStrings.GetString(41299), MailAuth.ResourceStrings.GetString(41312));
