@@ -6,7 +6,7 @@ namespace PSTConverterWizard
 {
     public partial class MainWindow
     {
-        // Members of the wizard part (MainWindow.3.cs, 8.cs, 32.cs) that no file declares.
+        // Members of the wizard steps (MainWindow.NextButton.cs, Conversion.cs, FolderTree.cs).
         delegate void SetupConversionCb();
         delegate void ThreadSafeDelegate();
         List<string> m_lstMailFolders = new List<string>();
@@ -74,7 +74,7 @@ namespace PSTConverterWizard
 
         /// <summary>
         /// The conversion thread that DoConversion starts. What it converts is chosen by
-        /// installMode against string-table entries, which stay unread, so it is not joined here
+        /// installMode against string-table entries, which read blank, so it converts nothing
         /// (see README). A method named Convert would hide System.Convert inside this class.
         /// </summary>
         private void ConvertThread()

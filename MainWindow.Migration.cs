@@ -1,7 +1,6 @@
 /*
- * The parts of the server migrations (J7) that no first-commit file declares, written from their
- * callers: the members the migration files use, the login, the server threads of the Start
- * dispatch, and ReadFolderStructure's server modes with the two helpers that append a source
+ * The shared parts of the server migrations: the members the migration files use, the login, the
+ * server threads of the Start dispatch, and ReadFolderStructure's server modes with the two helpers that append a source
  * folder's messages to an Exchange or IMAP folder.
  */
 using System;
@@ -18,7 +17,8 @@ namespace PSTConverterWizard
 {
     public partial class MainWindow
     {
-        // Members that MainWindow.6.cs and MainWindow.8.cs read and write, and no file declares.
+        // Members that ResetControls (MainWindow.ExchangeOption.cs) and MainWindow_Load
+        // (MainWindow.Conversion.cs) read and write.
         bool c82f13b09cd2bbc0f11894b4454fa6390;
         bool c7e512d111e2991a86a870d1e69ff3afc;
         bool c7ed9e92d5b69eb181a811d98827579de;
@@ -31,8 +31,7 @@ namespace PSTConverterWizard
         Button c2e7fed9ed52f0efeedbaa372be2bff92;
         ComboBox modeComboBox;
 
-        // Members of the server migrations (MainWindow.7.cs, 10.cs, 11.cs, 12.cs, 23.cs) that no
-        // file declares.
+        // Members of the server migrations.
 
         /// <summary>
         /// The kind of mail account the IMAP and Gmail options sign in to.
@@ -51,14 +50,14 @@ namespace PSTConverterWizard
         string strPassword = string.Empty;
         List<string> lstFoldermapping = new List<string>();
         bool blnIsRootCreated;
-        // The Google OAuth client of the Gmail sign-in. Nothing in the first commit sets it.
+        // The Google OAuth client of the Gmail sign-in. Nothing sets it.
         string sClientId = string.Empty;
         string sClientSecret = string.Empty;
         string sProjectId = string.Empty;
         string sAuthUri = string.Empty;
         string sTokenUri = string.Empty;
 
-        // Options of the server step (see /work/helpers/server-controls.txt).
+        // Options of the server step.
         CheckBox chk_Gmail;
         CheckBox chkFlatMigration;
         CheckBox chkboxPublicFolders;
@@ -83,7 +82,7 @@ namespace PSTConverterWizard
         bool strBackupTaskFolder;
         bool strBackupEMLFlag;
 
-        // The Notes databases of the Notes migration (MainWindow.9.cs): the one it creates from the
+        // The Notes databases of the Notes migration (MainWindow.NotesMigration.cs): the one it creates from the
         // template and the one it only clears.
         Domino.NotesDatabase targetDatabase;
         Domino.NotesDatabase cb4ff8aaab6ab9315f248938c28136f9c;
@@ -111,7 +110,7 @@ namespace PSTConverterWizard
         }
 
         /// <summary>
-        /// The Office 365 format of the Start dispatch (MainWindow.3.cs): the account options sign
+        /// The Office 365 format of the Start dispatch (MainWindow.NextButton.cs): the account options sign
         /// in to the Office 365 account's IMAP server typed on step 4 and migrate the checked
         /// folders.
         /// </summary>
@@ -186,15 +185,15 @@ namespace PSTConverterWizard
             }
         }
 
-        // Handed by the IMAP thread (MainWindow.10.cs) to ReadFolderStructure; nothing sets it.
+        // Handed by the IMAP thread (MainWindow.ImapMigration.cs) to ReadFolderStructure; nothing sets it.
         object imapFolderItem;
 
         /// <summary>
         /// Writes the messages of one checked source folder (strSourceFolder) in the way iSaveType
-        /// names. Only the server modes are joined: 11 (Office 365) and 23 (Exchange) append to the
-        /// Exchange folder exchangeFolderInfo, 21 (IMAP) to the folder strDestination of the
-        /// account imapClient. Every other mode (0-10, 12, 16-20, 22) belongs to a converter that
-        /// only the missing Convert thread starts: not joined, and it does nothing here.
+        /// names: 11 (Office 365) and 23 (Exchange) append to the Exchange folder exchangeFolderInfo,
+        /// 21 (IMAP) to the folder strDestination of the account imapClient. Every other mode
+        /// (0-10, 12, 16-20, 22) belongs to a converter that only the Convert thread starts, and
+        /// does nothing here.
         /// </summary>
         private void ReadFolderStructure(int iFolderIndex, int iSaveType, object firstItem, object secondItem, FolderInfo pstFolderInfo, string strDestination, string strSourceFolder, string strLabel, object folderItem, ImapClient imapClient, Chilkat.Imap chilkatImapClient, ExchangeFolderInfo exchangeFolderInfo)
         {

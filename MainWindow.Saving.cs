@@ -1,5 +1,5 @@
 /*
- * The threads that the Start step (MainWindow.3.cs m_btnNext_Click) starts for the local output
+ * The threads that the Start step (m_btnNext_Click in MainWindow.NextButton.cs) starts for the local output
  * formats, and the worker it runs for calendars and contacts. They share one loop,
  * SaveCheckedFolders: it reads every .eml/.msg file of each checked folder or file (srcMboxFiles), keeps
  * the messages that pass the filters, hands each one to the format's writer below the destination
@@ -26,8 +26,8 @@ namespace PSTConverterWizard
     {
         /// <summary>
         /// Items that the trial edition saves from each folder: "Only 50 emails will be converted per
-        /// folder/label" (MainWindow.26.cs), "The demo version saves only a limited number of items
-        /// from each folder" (Program.cs).
+        /// folder/label" (MainWindow.ActFiles.cs), "The demo version saves only a limited number of items
+        /// from each folder" (MainWindow.FolderTrees.cs).
         /// </summary>
         const int TrialItemsPerFolder = 50;
 
@@ -36,8 +36,8 @@ namespace PSTConverterWizard
         StringBuilder singleFileHtml;
 
         /// <summary>
-        /// The folder where SearchForMsgInMrk (MainWindow.16.cs) writes its calendar and attachment
-        /// files. Nothing in the first commit sets it (not joined).
+        /// The folder where SearchForMsgInMrk (MainWindow.CalendarSearch.cs) writes its calendar and
+        /// attachment files. Nothing sets it.
         /// </summary>
         string m_strAppDataFolder;
 
@@ -121,7 +121,7 @@ namespace PSTConverterWizard
 
         /// <summary>
         /// MS Word (UseOffice) writes the XPS files; without its serial it refuses, as in
-        /// MainWindow.28.cs, and nothing is written.
+        /// MainWindow.MboxSaving.cs, and nothing is written.
         /// </summary>
         private void SaveOneMessageFileToIndividualMessageXPSFormat()
         {
@@ -609,7 +609,7 @@ namespace PSTConverterWizard
 
         /// <summary>
         /// Logs the end of the run, gives the window back and shows the completion message, then
-        /// the trial notice in the trial edition (texts as in Program.cs).
+        /// the trial notice in the trial edition (texts as in MainWindow.FolderTrees.cs).
         /// </summary>
         private void FinishSaving(string strOutputPath)
         {
@@ -636,16 +636,15 @@ namespace PSTConverterWizard
         }
 
         /// <summary>
-        /// AppendLogLine (MainWindow.19.cs) passes each log line through here before writing it.
-        /// What this step did to the line is not in the first commit (not joined), so the line is
-        /// written as it comes.
+        /// AppendLogLine (MainWindow.FiltersAndLog.cs) passes each log line through here before
+        /// writing it; the line is written as it comes.
         /// </summary>
         private void AppendDataToLog(ref string LogMessage)
         {
         }
 
         /// <summary>
-        /// The CRC-32 of ZIP entries (polynomial 0xEDB88320) that CreateZipArchive (MainWindow.20.cs)
+        /// The CRC-32 of ZIP entries (polynomial 0xEDB88320) that CreateZipArchive (MainWindow.ZipArchive.cs)
         /// writes into each header.
         /// </summary>
         static class Crc32
@@ -676,7 +675,7 @@ namespace PSTConverterWizard
             }
             gridPanel.Visible = true;
             browseButton2.Visible = false;
-            // The status methods (MainWindow.5.cs) ask these controls whether to hand the call over
+            // The status methods (MainWindow.Progress.cs) ask these controls whether to hand the call over
             // to this thread. A control without its window yet answers no, and the run's thread
             // would then make the window, so they get theirs here.
             IntPtr handle = progressLabel.Handle;

@@ -1,7 +1,7 @@
 /*
- * The readable resources that MainWindow.7.cs (the IMAP and Gmail options) shows and uses. Their
- * .resx file is missing from the first commit; each text here is written from its name. The
- * Chilkat unlock key is a licence and stays empty, so the unlock is refused.
+ * The readable resources that the IMAP and Gmail options (MainWindow.ImapGmailOptions.cs) show and
+ * use; each text is written from its name. The Chilkat unlock key is a licence and stays empty, so
+ * the unlock is refused.
  */
 namespace PSTConverterWizard.Properties
 {
