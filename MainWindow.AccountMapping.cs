@@ -6,7 +6,7 @@
  * ImportMailAccounts fills accountEntries, the mapping grid and the accountsMenu items,
  * ShowRowContextMenu opens that menu for a row, and ValidateAndProcessRows reads the grid back
  * into accountEntries before dispatching to a Start method. The checked-and-visible state of
- * logErrorsCheckBox acts as the batch-mode switch in several handlers.
+ * batchModeCheckBox acts as the batch-mode switch in several handlers.
  */
 using System;
 using System.Collections.Generic;
@@ -42,9 +42,9 @@ namespace PSTConverterWizard
                 // default path. The checked branch appends the timestamp after one resource
                 // string. The else branch appends the full prefix-plus-timestamp subject between
                 // two resource strings.
-                if (includeAttachmentsCheckBox.Checked == true)
+                if (saveToFolderCheckBox.Checked == true)
                 {
-                    mailTextBox.Text = string.Empty;
+                    destinationTextBox.Text = string.Empty;
                     // The folder dialog's starting selection is reset here as well, so a folder
                     // browsed earlier is not proposed again next to the new default.
                     folderBrowserDialog.SelectedPath = string.Empty;
@@ -64,7 +64,7 @@ namespace PSTConverterWizard
                     // desktop folder and the stamp must come from the resource string itself.
                     strDefaultPath = strDefaultPath + ResourceStrings.GetString(18826) + time;
 
-                    mailTextBox.Text = strDefaultPath;
+                    destinationTextBox.Text = strDefaultPath;
 
                     // outputSuffix gets the same resource value in both branches, while
                     // ResetWizardState assigns a different one.
@@ -77,10 +77,10 @@ namespace PSTConverterWizard
                     string time = timeTable.ToString(ResourceStrings.GetString(52601));
                     string subject = ResourceStrings.GetString(8007) + time;
                     saveFileDialog.FileName = subject;
-                    mailTextBox.Text = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
+                    destinationTextBox.Text = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
                     // With desktop D, prefix P and time T, the box ends up as D, then the first
                     // resource string, then P and T, then the closing resource string.
-                    mailTextBox.Text = mailTextBox.Text + ResourceStrings.GetString(4151) + subject + ResourceStrings.GetString(17697);
+                    destinationTextBox.Text = destinationTextBox.Text + ResourceStrings.GetString(4151) + subject + ResourceStrings.GetString(17697);
 
                 }
             }
@@ -103,7 +103,7 @@ namespace PSTConverterWizard
         {
             // Twelve controls are switched together, and each appears in both branches. A filter
             // control added later has to be listed twice, or it falls out of step with the rest.
-            if (keepFlagsCheckBox.Checked)
+            if (customRulesCheckBox.Checked)
             {
                 dateFilterPanel.Visible = true;
                 chkDateFilter.Visible = true;
@@ -143,12 +143,12 @@ namespace PSTConverterWizard
             if (strTab == ResourceStrings.GetString(5367))
             {
                 // A default caption is set first and is replaced only for the three listed modes
-                // when confirmCheckBox2 is checked. UpdateHintTextByCheckbox sets the same
+                // when allMailboxesCheckBox is checked. UpdateHintTextByCheckbox sets the same
                 // replacement text.
                 loginButton.Text = ResourceStrings.GetString(5396);
                 if (installMode == ResourceStrings.GetString(5413) || installMode == ResourceStrings.GetString(5434) || installMode == ResourceStrings.GetString(5465))
                 {
-                    if (confirmCheckBox2.Checked)
+                    if (allMailboxesCheckBox.Checked)
                     {
                         loginButton.Text = ResourceStrings.GetString(5510);
                     }
@@ -158,7 +158,7 @@ namespace PSTConverterWizard
 
         private void ClearInputText(object sender, EventArgs e)
         {
-            outputNameTextBox.Text = string.Empty;
+            profileNameTextBox.Text = string.Empty;
 
         }
 
@@ -170,7 +170,7 @@ namespace PSTConverterWizard
         private void WarnIfTextEmpty(object sender, EventArgs e)
         {
             // Only a length of zero triggers the warning, so a name made only of spaces passes.
-            string profileName = outputNameTextBox.Text.ToString();
+            string profileName = profileNameTextBox.Text.ToString();
             if (profileName.Length == 0)
             {
 
@@ -185,23 +185,23 @@ namespace PSTConverterWizard
 
         private void ToggleComboEnabled(object sender, EventArgs e)
         {
-            // The split size combo is usable only while compressCheckBox is checked.
-            if (compressCheckBox.Checked)
-                splitSizeComboBox.Enabled = true;
+            // The split size combo is usable only while folderHierarchyCheckBox is checked.
+            if (folderHierarchyCheckBox.Checked)
+                hierarchyComboBox.Enabled = true;
             else
-                splitSizeComboBox.Enabled = false;
+                hierarchyComboBox.Enabled = false;
         }
 
         private void SaveSelectedIndex(object sender, EventArgs e)
         {
             // SelectedIndex is -1 when nothing is selected, and that value is stored as is.
-            selectedIndex = splitSizeComboBox.SelectedIndex;
+            selectedIndex = hierarchyComboBox.SelectedIndex;
         }
 
         private void UpdateHintTextByCheckbox(object sender, EventArgs e)
         {
             // The login button shows one of two captions that mirror the checkbox state.
-            if (confirmCheckBox2.Checked)
+            if (allMailboxesCheckBox.Checked)
                 loginButton.Text = ResourceStrings.GetString(5510);
             else
                 loginButton.Text = ResourceStrings.GetString(5352);
@@ -226,7 +226,7 @@ namespace PSTConverterWizard
         {
             // In batch mode the mapping tab is taken out of the tab control before the first tab
             // is selected.
-            if (logErrorsCheckBox.Checked && logErrorsCheckBox.Visible)
+            if (batchModeCheckBox.Checked && batchModeCheckBox.Visible)
             {
                 mainTabs.TabPages.Remove(mappingTabPage);
             }
@@ -238,11 +238,11 @@ namespace PSTConverterWizard
             formatComboBox.Enabled = false;
             formatComboBox.Visible = false;
             formatLabel.Visible = false;
-            serverLabel.Visible = false;
-            mailTextBox.Visible = false;
+            destinationLabel.Visible = false;
+            destinationTextBox.Visible = false;
             browseOutputButton.Visible = false;
-            pathLabel.Visible = true;
-            pathTextBox.Visible = true;
+            userNameLabel.Visible = true;
+            userNameTextBox.Visible = true;
             // In mode 5413 the password controls are hidden. The batch block below can hide them
             // again in any mode, so its position after this block matters.
             if (installMode == ResourceStrings.GetString(5413))
@@ -255,24 +255,24 @@ namespace PSTConverterWizard
                 passwordLabel.Visible = true;
                 passwordTextBox.Visible = true;
             }
-            pathTextBox.Enabled = true;
+            userNameTextBox.Enabled = true;
             passwordTextBox.Enabled = true;
-            toTextBox.Enabled = true;
-            subjectTextBox.Enabled = true;
-            if (logErrorsCheckBox.Checked && logErrorsCheckBox.Visible)
+            hostTextBox.Enabled = true;
+            portTextBox.Enabled = true;
+            if (batchModeCheckBox.Checked && batchModeCheckBox.Visible)
             {
-                pathTextBox.Visible = false;
+                userNameTextBox.Visible = false;
                 passwordTextBox.Visible = false;
-                pathLabel.Visible = false;
+                userNameLabel.Visible = false;
                 passwordLabel.Visible = false;
                 // The To and subject fields and their labels are hidden only in mode 3710,
                 // matching the same check in ShowBatchModeDialog.
                 if (installMode == ResourceStrings.GetString(3710))
                 {
-                    toTextBox.Visible = false;
-                    subjectTextBox.Visible = false;
-                    ccLabel.Visible = false;
-                    toLabel.Visible = false;
+                    hostTextBox.Visible = false;
+                    portTextBox.Visible = false;
+                    portLabel.Visible = false;
+                    hostLabel.Visible = false;
                 }
             }
             // Whatever the mode, the reset always ends with the same login button caption.
@@ -355,7 +355,7 @@ namespace PSTConverterWizard
                 {
                     StartExchangeThread();
                 }
-                else if (logErrorsCheckBox.Checked && logErrorsCheckBox.Visible)
+                else if (batchModeCheckBox.Checked && batchModeCheckBox.Visible)
                 {
                     if (!convertOnlyCheckBox.Checked)
                         StartMailCreation();
@@ -612,18 +612,18 @@ namespace PSTConverterWizard
         {
             // The checked-and-visible test is the same batch-mode condition used in
             // ResetWizardState and ValidateAndProcessRows.
-            if (logErrorsCheckBox.Checked && logErrorsCheckBox.Visible)
+            if (batchModeCheckBox.Checked && batchModeCheckBox.Visible)
             {
-                pathTextBox.Visible = false;
+                userNameTextBox.Visible = false;
                 passwordTextBox.Visible = false;
-                pathLabel.Visible = false;
+                userNameLabel.Visible = false;
                 passwordLabel.Visible = false;
                 if (installMode == ResourceStrings.GetString(3710))
                 {
-                    toTextBox.Visible = false;
-                    subjectTextBox.Visible = false;
-                    ccLabel.Visible = false;
-                    toLabel.Visible = false;
+                    hostTextBox.Visible = false;
+                    portTextBox.Visible = false;
+                    portLabel.Visible = false;
+                    hostLabel.Visible = false;
                 }
                 BatchModeTarget batchDialog = new BatchModeTarget(installMode);
                 try
@@ -639,23 +639,23 @@ namespace PSTConverterWizard
                 // single-account fields are not restored in this branch.
                 if (batchDialog.iButtonPressed != 2)
                 {
-                    logErrorsCheckBox.Checked = false;
+                    batchModeCheckBox.Checked = false;
                 }
                 else
                 {
                     if (installMode == ResourceStrings.GetString(3710))
                     {
                         // In mode 3710 the dialog's host and port values are carried into
-                        // toTextBox and subjectTextBox.
-                        toTextBox.Text = batchDialog.strHost;
-                        subjectTextBox.Text = batchDialog.strPortNo;
+                        // hostTextBox and portTextBox.
+                        hostTextBox.Text = batchDialog.strHost;
+                        portTextBox.Text = batchDialog.strPortNo;
                     }
                     // The dialog's source ID and password lists are stored as form fields. The
                     // first pair is copied into the single-account boxes, which requires the
                     // dialog to return at least one entry.
                     failedFileNames = batchDialog.strSourceEmailID;
                     warningMessages = batchDialog.strSourcePwd;
-                    pathTextBox.Text = failedFileNames[0];
+                    userNameTextBox.Text = failedFileNames[0];
                     passwordTextBox.Text = warningMessages[0];
                     // The login starts right away with the same sender and event arguments, so a
                     // confirmed batch dialog leads straight into login.
@@ -664,16 +664,16 @@ namespace PSTConverterWizard
             }
             else
             {
-                pathTextBox.Visible = true;
+                userNameTextBox.Visible = true;
                 passwordTextBox.Visible = true;
-                pathLabel.Visible = true;
+                userNameLabel.Visible = true;
                 passwordLabel.Visible = true;
                 if (installMode == ResourceStrings.GetString(3710))
                 {
-                    toTextBox.Visible = true;
-                    subjectTextBox.Visible = true;
-                    ccLabel.Visible = true;
-                    toLabel.Visible = true;
+                    hostTextBox.Visible = true;
+                    portTextBox.Visible = true;
+                    portLabel.Visible = true;
+                    hostLabel.Visible = true;
                 }
             }
         }
@@ -707,9 +707,9 @@ namespace PSTConverterWizard
         {
             // The node becomes a root and is expected at index 0. This requires the tree to be
             // empty first and the node to have at least one child, or the expand calls throw.
-            componentTree.Nodes.Add(selectedTreeNode);
-            componentTree.Nodes[0].Expand();
-            componentTree.Nodes[0].Nodes[0].Expand();
+            folderTree.Nodes.Add(selectedTreeNode);
+            folderTree.Nodes[0].Expand();
+            folderTree.Nodes[0].Nodes[0].Expand();
         }
         #endregion
 

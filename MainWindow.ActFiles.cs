@@ -62,7 +62,7 @@ namespace PSTConverterWizard
 							{
 								if (flag2)
 								{
-									text3 = this.mailTextBox.Text + "\\Outlook ACT to CSV Converter";
+									text3 = this.destinationTextBox.Text + "\\Outlook ACT to CSV Converter";
 									if (!Directory.Exists(text3))
 									{
 										Directory.CreateDirectory(text3);
@@ -101,7 +101,7 @@ namespace PSTConverterWizard
 									{
 									}
 									text3s = text4;
-									text3 = this.mailTextBox.Text + "\\Output";
+									text3 = this.destinationTextBox.Text + "\\Output";
 									text3 = text3 + "\\" + text3s;
 									if (!Directory.Exists(text3))
 									{
@@ -110,7 +110,7 @@ namespace PSTConverterWizard
 								}
 								else
 								{
-									text3 = this.mailTextBox.Text + "\\Output\\" + text3;
+									text3 = this.destinationTextBox.Text + "\\Output\\" + text3;
 									if (!Directory.Exists(text3))
 									{
 										Directory.CreateDirectory(text3);
@@ -123,7 +123,7 @@ namespace PSTConverterWizard
 						}
 						else
 						{
-							text3 = this.mailTextBox.Text;
+							text3 = this.destinationTextBox.Text;
 						}
 						if (!flag2 && !flag3)
 						{
@@ -194,8 +194,8 @@ namespace PSTConverterWizard
 				try
 				{
 					this.del_duplicate_email_id(-3);
-					string sourceFileName = this.mailTextBox.Text + "\\_emails_database";
-					string destFileName = this.mailTextBox.Text + "\\_emails_database_source";
+					string sourceFileName = this.destinationTextBox.Text + "\\_emails_database";
+					string destFileName = this.destinationTextBox.Text + "\\_emails_database_source";
 					this.FMove(sourceFileName, destFileName);
 				}
 				catch
@@ -206,15 +206,15 @@ namespace PSTConverterWizard
 					DateTime now = DateTime.Now;
 					string text12 = now.ToString("dd_MM_yyyy_hh_mm_ss");
 					string text13 = "recoveredfiles_" + text12 + "\\";
-					string profilePath = this.mailTextBox.Text.ToString() + "\\" + text13;
-					this.MoveFiles2Other(this.mailTextBox.Text.ToString(), profilePath);
+					string profilePath = this.destinationTextBox.Text.ToString() + "\\" + text13;
+					this.MoveFiles2Other(this.destinationTextBox.Text.ToString(), profilePath);
 				}
 				catch
 				{
 				}
 				try
 				{
-					string path = this.mailTextBox.Text.ToString() + "\\" + "_emails_database_source";
+					string path = this.destinationTextBox.Text.ToString() + "\\" + "_emails_database_source";
 					this.del_duplicate_email_id(-2);
 					Directory.Delete(path, true);
 				}
@@ -229,10 +229,10 @@ namespace PSTConverterWizard
 				{
 					text14 = "\tConversion Done Successfully.";
 				}
-				text14 = text14 + "\n\nYour data has been saved at:\n\n" + this.mailTextBox.Text.Trim();
+				text14 = text14 + "\n\nYour data has been saved at:\n\n" + this.destinationTextBox.Text.Trim();
 				try
 				{
-					string csvFileNamef = "\tNote: Please click below-mentioned Output Folder Path to check converted CSV files. The CSV files will only appear in the Output Folder Directory.\n \n" + this.mailTextBox.Text.Trim();
+					string csvFileNamef = "\tNote: Please click below-mentioned Output Folder Path to check converted CSV files. The CSV files will only appear in the Output Folder Directory.\n \n" + this.destinationTextBox.Text.Trim();
 					this.sendFileName(csvFileNamef);
 					if (this.isCancelled)
 					{
@@ -246,7 +246,7 @@ namespace PSTConverterWizard
 				catch
 				{
 				}
-				folderpath = this.mailTextBox.Text;
+				folderpath = this.destinationTextBox.Text;
 				this.adddomino();
 				MainWindow.TopMostMessageBox.Show(text14, this.messageBoxCaption);
 				if (this.hasSourceFolder)
@@ -272,7 +272,7 @@ namespace PSTConverterWizard
 				}
 				try
 				{
-					Process.Start(this.chkfile(this.mailTextBox.Text.Trim()));
+					Process.Start(this.chkfile(this.destinationTextBox.Text.Trim()));
 				}
 				catch
 				{
@@ -310,7 +310,7 @@ namespace PSTConverterWizard
 							text3 = text3s;
 							try
 							{
-								text3 = this.mailTextBox.Text + "\\" + text3;
+								text3 = this.destinationTextBox.Text + "\\" + text3;
 								if (text3.Length > 5)
 								{
 									string value = text3.Substring(text3.Length - 4, 4);
@@ -330,7 +330,7 @@ namespace PSTConverterWizard
 						}
 						else
 						{
-							text3 = this.mailTextBox.Text;
+							text3 = this.destinationTextBox.Text;
 						}
 						string str = string.Empty;
 						bool flag = false;
@@ -427,10 +427,10 @@ namespace PSTConverterWizard
 				{
 					text8 = "\tConversion Done Successfully.";
 				}
-				text8 = text8 + "\n\nYour data has been saved at:\n\n" + this.mailTextBox.Text.Trim();
+				text8 = text8 + "\n\nYour data has been saved at:\n\n" + this.destinationTextBox.Text.Trim();
 				try
 				{
-					string csvFileNamef = "\tNote: Please click below-mentioned Output Folder Path to check converted CSV files. The CSV files will only appear in the Output Folder Directory.\n \n" + this.mailTextBox.Text.Trim();
+					string csvFileNamef = "\tNote: Please click below-mentioned Output Folder Path to check converted CSV files. The CSV files will only appear in the Output Folder Directory.\n \n" + this.destinationTextBox.Text.Trim();
 					this.sendFileName(csvFileNamef);
 					if (this.isCancelled)
 					{
@@ -444,7 +444,7 @@ namespace PSTConverterWizard
 				catch
 				{
 				}
-				folderpath = this.mailTextBox.Text;
+				folderpath = this.destinationTextBox.Text;
 				this.adddomino();
 				MainWindow.TopMostMessageBox.Show(text8, this.messageBoxCaption);
 				if (this.hasSourceFolder)
@@ -470,7 +470,7 @@ namespace PSTConverterWizard
 				}
 				try
 				{
-					Process.Start(this.chkfile(this.mailTextBox.Text.Trim()));
+					Process.Start(this.chkfile(this.destinationTextBox.Text.Trim()));
 				}
 				catch
 				{

@@ -23,10 +23,10 @@ namespace PSTConverterWizard
 						loginButton.Text = "Stop";
 						this.browseOutputButton.Enabled = false;
 
-						this.pathTextBox.Enabled = false;
+						this.userNameTextBox.Enabled = false;
 						this.passwordTextBox.Enabled = false;
-						this.toTextBox.Enabled = false;
-                        this.subjectTextBox.Enabled = false;
+						this.hostTextBox.Enabled = false;
+                        this.portTextBox.Enabled = false;
 						
 						this.workerThread.Start();
                     }
@@ -94,18 +94,18 @@ namespace PSTConverterWizard
                         File.Create(mboxFolderPath).Close();
                         mboxFolderPath = exportPath + fileType("allattachslash");
                         Directory.CreateDirectory(mboxFolderPath);
-                        mailTextBox.Text = mboxFolderPath;
+                        destinationTextBox.Text = mboxFolderPath;
                     }
                     else
                     {
                         var dir = Directory.CreateDirectory(exportPath);
-                        mailTextBox.Text = exportPath;
+                        destinationTextBox.Text = exportPath;
                         outputSuffix = MailAuth.ResourceStrings.GetString(8029);
                     }
 
                     if (installMode == "IMAP")
                     {
-                        imapExportPath = mailTextBox.Text;
+                        imapExportPath = destinationTextBox.Text;
                     }
 
                 }
@@ -116,20 +116,20 @@ namespace PSTConverterWizard
                 string exportStamp = startTime.ToString("yyyyMMdd_HHmmss");
                 string exportName = fileType("pst_export_") + exportStamp;
                 saveFileDialog.FileName = exportName;
-                if (includeAttachmentsCheckBox.Checked)
+                if (saveToFolderCheckBox.Checked)
                 {
                     if (folderBrowserDialog.ShowDialog() == DialogResult.OK)
                     {
                         string folderPath = folderBrowserDialog.SelectedPath;
                         folderPath = folderPath + fileType("slash") + exportStamp;
-                        mailTextBox.Text = folderPath;
+                        destinationTextBox.Text = folderPath;
                         saveFileDialog.FileName = exportName;
                         outputSuffix = MailAuth.ResourceStrings.GetString(8119);
                     }
                 }
                 else if (saveFileDialog.ShowDialog() == DialogResult.OK)
                 {
-                    mailTextBox.Text = saveFileDialog.FileName;
+                    destinationTextBox.Text = saveFileDialog.FileName;
                     outputSuffix = MailAuth.ResourceStrings.GetString(8119);
                     saveFileDialog.FileName = exportName;
                 }
@@ -143,7 +143,7 @@ namespace PSTConverterWizard
                 saveFileDialog.Filter = fileType("ilegtypes_PDF");
                 if (saveFileDialog.ShowDialog() == DialogResult.OK)
                 {
-                    mailTextBox.Text = saveFileDialog.FileName;
+                    destinationTextBox.Text = saveFileDialog.FileName;
                     outputSuffix = MailAuth.ResourceStrings.GetString(8119);
                 }
             }
@@ -165,10 +165,10 @@ namespace PSTConverterWizard
                 formatComboBox.Visible = false;
 				formatLabel.Visible = false;
 
-                mailTextBox.Text = System.Environment.GetFolderPath(
+                destinationTextBox.Text = System.Environment.GetFolderPath(
 				   System.Environment.SpecialFolder.Desktop);
 
-                saveFileDialog.InitialDirectory = mailTextBox.Text;
+                saveFileDialog.InitialDirectory = destinationTextBox.Text;
 
                 outputSuffix = MailAuth.ResourceStrings.GetString(8119);
 
@@ -178,14 +178,14 @@ namespace PSTConverterWizard
 
                 saveFileDialog.FileName = fileName;
 
-                if (includeAttachmentsCheckBox.Checked == false)
+                if (saveToFolderCheckBox.Checked == false)
                 {
-                    mailTextBox.Text += MailAuth.ResourceStrings.GetString(4151) + fileName + MailAuth.ResourceStrings.GetString(17697);
+                    destinationTextBox.Text += MailAuth.ResourceStrings.GetString(4151) + fileName + MailAuth.ResourceStrings.GetString(17697);
                 }
-                confirmCheckBox2.Enabled = true;
-                includeAttachmentsCheckBox.Enabled = true;
-                compressCheckBox.Enabled = false;
-                splitSizeComboBox.Enabled = false;
+                allMailboxesCheckBox.Enabled = true;
+                saveToFolderCheckBox.Enabled = true;
+                folderHierarchyCheckBox.Enabled = false;
+                hierarchyComboBox.Enabled = false;
                 
                 if (false == keepModeList)
                 {
@@ -221,7 +221,7 @@ namespace PSTConverterWizard
 			{
 			}
 
-            splitSizeComboBox.SelectedIndex = 0;
+            hierarchyComboBox.SelectedIndex = 0;
 			return true;
 		}
 

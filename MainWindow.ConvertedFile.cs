@@ -25,18 +25,18 @@ namespace PSTConverterWizard
                 string strFileName = string.Empty;
                 string strPreviousFolderName = string.Empty;
 
-                if (includeAttachmentsCheckBox.Checked == false)
+                if (saveToFolderCheckBox.Checked == false)
                 {
-                    pstOutputPath = mailTextBox.Text;
+                    pstOutputPath = destinationTextBox.Text;
                     c2e13333fa9fa51b188b639829b9cc420 = pstOutputPath;
                     pstDisplayName = saveFileDialog.FileName;
-                    currentStorage = Aspose.Email.Storage.Pst.PersonalStorage.Create(mailTextBox.Text.Trim(), Aspose.Email.Storage.Pst.FileFormatVersion.Unicode);
+                    currentStorage = Aspose.Email.Storage.Pst.PersonalStorage.Create(destinationTextBox.Text.Trim(), Aspose.Email.Storage.Pst.FileFormatVersion.Unicode);
                     currentStorage.Store.ChangeDisplayName(pstDisplayName);
                     f_Index = strSourceDirectory.Length;
                 }
                 else
                 {
-                    Directory.CreateDirectory(mailTextBox.Text.Trim());
+                    Directory.CreateDirectory(destinationTextBox.Text.Trim());
                 }
 
                 bool fNameContainsSubfolder = true;
@@ -53,7 +53,7 @@ namespace PSTConverterWizard
                         fromSubFolder = false;
                         string strFilePath = string.Empty;
 
-                        if (includeAttachmentsCheckBox.Checked && fNameContainsSubfolder)
+                        if (saveToFolderCheckBox.Checked && fNameContainsSubfolder)
                         {
                             f_Index = strSourceDirectory.Length;
                             bool fromSystemFolder = false;
@@ -109,7 +109,7 @@ namespace PSTConverterWizard
                                     {
                                         fNameContainsSubfolder = false;
 
-                                        currentStorage = Aspose.Email.Storage.Pst.PersonalStorage.Create(mailTextBox.Text.Trim() + "\\" + saveFileDialog.FileName + ".pst", Aspose.Email.Storage.Pst.FileFormatVersion.Unicode);
+                                        currentStorage = Aspose.Email.Storage.Pst.PersonalStorage.Create(destinationTextBox.Text.Trim() + "\\" + saveFileDialog.FileName + ".pst", Aspose.Email.Storage.Pst.FileFormatVersion.Unicode);
                                         currentStorage.Store.ChangeDisplayName(saveFileDialog.FileName);
                                         f_Index = strSourceDirectory.Length;
                                     }
@@ -157,7 +157,7 @@ namespace PSTConverterWizard
                             if (strPreviousFolderName != strFileName && strFileName.Length > 0)
                             {
                                 if (currentStorage != null) currentStorage.Dispose();
-                                string temp1 = mailTextBox.Text.Substring(0, mailTextBox.Text.Length);
+                                string temp1 = destinationTextBox.Text.Substring(0, destinationTextBox.Text.Length);
 
                                 temp1 = temp1 + "\\" + strFileName + ".pst";
                                 pstOutputPath = temp1;
@@ -512,8 +512,8 @@ namespace PSTConverterWizard
                     temp2 = "Your data has been successfully converted.";
                 }
 
-                string strPath1 = mailTextBox.Text.Trim();
-                if (includeAttachmentsCheckBox.Checked)
+                string strPath1 = destinationTextBox.Text.Trim();
+                if (saveToFolderCheckBox.Checked)
                 {
                     strPath1 = strPath1.Substring(0, strPath1.Length);
                     strPath1 += MailAuth.ResourceStrings.GetString(31336);
@@ -534,17 +534,17 @@ namespace PSTConverterWizard
                 }
 
                 string strExportDir = string.Empty;
-                int intPathPosition = mailTextBox.Text.LastIndexOf('\\');
+                int intPathPosition = destinationTextBox.Text.LastIndexOf('\\');
                 if (intPathPosition != -1)
                 {
 
-                    if (includeAttachmentsCheckBox.Checked)
+                    if (saveToFolderCheckBox.Checked)
                     {
-                        strExportDir = mailTextBox.Text.Substring(0);
+                        strExportDir = destinationTextBox.Text.Substring(0);
                     }
                     else
                     {
-                        strExportDir = mailTextBox.Text.Substring(0);
+                        strExportDir = destinationTextBox.Text.Substring(0);
                         strExportDir = strExportDir.Remove(intPathPosition + 1);
                     }
                 }

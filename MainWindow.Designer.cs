@@ -6,7 +6,7 @@ namespace PSTConverterWizard
 {
     public partial class MainWindow
     {
-        Label savingFormatLabel, convertingKindLabel, outputNameLabel, namingLabel;
+        Label savingFormatLabel, convertingKindLabel, profileNameLabel, namingLabel;
         LinkLabel linkLabel_AmazonWorkDocs;
 
         /// <summary>
@@ -27,58 +27,57 @@ namespace PSTConverterWizard
             instructionsBox = new RichTextBox { Location = new Point(8, 8), Size = new Size(760, 390), ReadOnly = true };
 
             // Step 2: the source path.
-            hintLabel = new Label { Location = new Point(8, 12), AutoSize = true };
-            pathTextBox2 = new TextBox { Location = new Point(8, 36), Width = 640, ReadOnly = true };
+            sourcePathLabel = new Label { Location = new Point(8, 12), AutoSize = true };
+            sourcePathTextBox = new TextBox { Location = new Point(8, 36), Width = 640, ReadOnly = true };
             browseButton = new Button { Location = new Point(656, 34), Width = 100, Text = "Browse..." };
-            dateLabel = new Label { Location = new Point(8, 70), AutoSize = true };
-            cancelButton = new Button { Location = new Point(656, 66), Width = 100, Text = "Files..." };
+            sourcePathHintLabel = new Label { Location = new Point(8, 70), AutoSize = true };
+            filesButton = new Button { Location = new Point(656, 66), Width = 100, Text = "Files..." };
 
             // Step 3: the folder tree.
-            componentTree = new TreeView { Location = new Point(8, 8), Size = new Size(760, 320), CheckBoxes = true };
+            folderTree = new TreeView { Location = new Point(8, 8), Size = new Size(760, 320), CheckBoxes = true };
 
             // Steps 2 and 3: progress of the scan and of a run.
-            gridPanel = new Panel { Location = new Point(8, 334), Size = new Size(760, 68) };
+            progressPanel = new Panel { Location = new Point(8, 334), Size = new Size(760, 68) };
             progressLabel = new Label { Location = new Point(0, 0), AutoSize = true };
             detailLabel = new Label { Location = new Point(0, 20), AutoSize = true };
             mainProgressBar = new ProgressBar { Location = new Point(0, 42), Width = 640 };
-            browseButton2 = new Button { Location = new Point(656, 40), Width = 100, Text = "Cancel" };
+            cancelScanButton = new Button { Location = new Point(656, 40), Width = 100, Text = "Cancel" };
             m_txtIndeterminate = new Label { Location = new Point(400, 0), AutoSize = true, Visible = false };
             m_prgNode = new ProgressBar { Location = new Point(400, 20), Width = 240, Style = ProgressBarStyle.Marquee, Visible = false };
             fileProgressBar = new ProgressBar { Location = new Point(0, 42), Width = 640, Visible = false };
             statusLabel = new Label { Location = new Point(400, 0), AutoSize = true, Visible = false };
             noteLabel = new Label { Location = new Point(560, 0), AutoSize = true };
-            gridPanel.Controls.AddRange(new Control[] { progressLabel, detailLabel, mainProgressBar, browseButton2, m_txtIndeterminate, m_prgNode, fileProgressBar, statusLabel, noteLabel });
+            progressPanel.Controls.AddRange(new Control[] { progressLabel, detailLabel, mainProgressBar, cancelScanButton, m_txtIndeterminate, m_prgNode, fileProgressBar, statusLabel, noteLabel });
 
             // Step 4: format, destination and account fields.
             formatPanel = new Panel { Location = new Point(8, 8), Size = new Size(760, 320) };
-            // Captions say what the code does with each control; the fields' names don't always.
             formatLabel = new Label { Location = new Point(0, 4), AutoSize = true, Text = "Format:" };
             formatComboBox = new ComboBox { Location = new Point(120, 0), Width = 300, DropDownStyle = ComboBoxStyle.DropDownList };
-            serverLabel = new Label { Location = new Point(0, 34), AutoSize = true };
-            mailTextBox = new TextBox { Location = new Point(120, 30), Width = 520 };
+            destinationLabel = new Label { Location = new Point(0, 34), AutoSize = true };
+            destinationTextBox = new TextBox { Location = new Point(120, 30), Width = 520 };
             browseOutputButton = new Button { Location = new Point(648, 28), Width = 100, Text = "Browse..." };
-            includeAttachmentsCheckBox = new CheckBox { Location = new Point(120, 58), AutoSize = true, Text = "Save to a folder" };
-            confirmCheckBox2 = new CheckBox { Location = new Point(280, 58), AutoSize = true, Text = "All mailboxes" };
-            pathLabel = new Label { Location = new Point(0, 92), AutoSize = true, Text = "User name:" };
-            pathTextBox = new TextBox { Location = new Point(120, 88), Width = 300 };
+            saveToFolderCheckBox = new CheckBox { Location = new Point(120, 58), AutoSize = true, Text = "Save to a folder" };
+            allMailboxesCheckBox = new CheckBox { Location = new Point(280, 58), AutoSize = true, Text = "All mailboxes" };
+            userNameLabel = new Label { Location = new Point(0, 92), AutoSize = true, Text = "User name:" };
+            userNameTextBox = new TextBox { Location = new Point(120, 88), Width = 300 };
             passwordLabel = new Label { Location = new Point(0, 122), AutoSize = true };
             passwordTextBox = new TextBox { Location = new Point(120, 118), Width = 300, UseSystemPasswordChar = true };
-            toLabel = new Label { Location = new Point(0, 152), AutoSize = true, Text = "Server:" };
-            toTextBox = new TextBox { Location = new Point(120, 148), Width = 300 };
-            ccLabel = new Label { Location = new Point(0, 182), AutoSize = true, Text = "Port:" };
-            subjectTextBox = new TextBox { Location = new Point(120, 178), Width = 100 };
-            outputNameLabel = new Label { Location = new Point(440, 92), AutoSize = true, Text = "Profile name:" };
-            outputNameTextBox = new TextBox { Location = new Point(540, 88), Width = 208 };
-            compressCheckBox = new CheckBox { Location = new Point(440, 118), AutoSize = true, Text = "Folder hierarchy" };
-            splitSizeComboBox = new ComboBox { Location = new Point(600, 116), Width = 148, DropDownStyle = ComboBoxStyle.DropDownList };
-            logErrorsCheckBox = new CheckBox { Location = new Point(0, 212), AutoSize = true, Text = "Batch mode" };
+            hostLabel = new Label { Location = new Point(0, 152), AutoSize = true, Text = "Server:" };
+            hostTextBox = new TextBox { Location = new Point(120, 148), Width = 300 };
+            portLabel = new Label { Location = new Point(0, 182), AutoSize = true, Text = "Port:" };
+            portTextBox = new TextBox { Location = new Point(120, 178), Width = 100 };
+            profileNameLabel = new Label { Location = new Point(440, 92), AutoSize = true, Text = "Profile name:" };
+            profileNameTextBox = new TextBox { Location = new Point(540, 88), Width = 208 };
+            folderHierarchyCheckBox = new CheckBox { Location = new Point(440, 118), AutoSize = true, Text = "Folder hierarchy" };
+            hierarchyComboBox = new ComboBox { Location = new Point(600, 116), Width = 148, DropDownStyle = ComboBoxStyle.DropDownList };
+            batchModeCheckBox = new CheckBox { Location = new Point(0, 212), AutoSize = true, Text = "Batch mode" };
             convertOnlyCheckBox = new CheckBox { Location = new Point(160, 212), AutoSize = true, Text = "Convert only" };
             overwriteCheckBox = new CheckBox { Location = new Point(320, 212), AutoSize = true, Text = "No password" };
             useMappingCheckBox = new CheckBox { Location = new Point(480, 212), AutoSize = true, Text = "Map accounts..." };
             verboseCheckBox = new CheckBox { Location = new Point(0, 240), AutoSize = true, Text = "Verbose" };
             dryRunCheckBox = new CheckBox { Location = new Point(160, 240), AutoSize = true, Text = "Dry run" };
             preserveFoldersCheckBox = new CheckBox { Location = new Point(320, 240), AutoSize = true, Text = "Preserve folders" };
-            keepFlagsCheckBox = new CheckBox { Location = new Point(480, 240), AutoSize = true, Text = "Custom rules (Filters tab)" };
+            customRulesCheckBox = new CheckBox { Location = new Point(480, 240), AutoSize = true, Text = "Custom rules (Filters tab)" };
             helpLink = new LinkLabel { Location = new Point(0, 272), AutoSize = true, Text = "Help" };
             savingFormatLabel = new Label { Location = new Point(440, 4), AutoSize = true, Text = "Save as:" };
             m_cmbSavingFormat = new ComboBox { Location = new Point(540, 0), Width = 208, DropDownStyle = ComboBoxStyle.DropDownList };
@@ -86,7 +85,7 @@ namespace PSTConverterWizard
             m_cmbSavingFormat.Items.AddRange(formats);
             formatComboBox.Items.AddRange(formats);
             // The hierarchy choice: MapFileExtension picks one of eight lookup sets by its index.
-            splitSizeComboBox.Items.AddRange(new object[] { "1", "2", "3", "4", "5", "6", "7", "8" });
+            hierarchyComboBox.Items.AddRange(new object[] { "1", "2", "3", "4", "5", "6", "7", "8" });
             m_cmbSavingFormat.SelectedIndexChanged += (sender, e) => m_szSavingFormatForAll = m_cmbSavingFormat.Text;
             convertingKindLabel = new Label { Location = new Point(440, 62), AutoSize = true, Text = "Files:" };
             m_cmbConvertingKind = new ComboBox { Location = new Point(540, 58), Width = 208, DropDownStyle = ComboBoxStyle.DropDownList };
@@ -108,8 +107,8 @@ namespace PSTConverterWizard
             chkignorespace = new CheckBox { Location = new Point(480, 300), AutoSize = true, Text = "No spaces in folder names" };
             m_chk_LeaveFormat = new CheckBox { Location = new Point(320, 272), AutoSize = true, Visible = false };
             useImapCheckBox = new CheckBox { Location = new Point(480, 272), AutoSize = true, Text = "Use IMAP" };
-            formatPanel.Controls.AddRange(new Control[] { savingFormatLabel, convertingKindLabel, outputNameLabel, namingLabel, formatLabel, formatComboBox, serverLabel, mailTextBox, browseOutputButton, includeAttachmentsCheckBox, confirmCheckBox2, pathLabel, pathTextBox, passwordLabel, passwordTextBox, toLabel, toTextBox, ccLabel, subjectTextBox, outputNameTextBox, compressCheckBox, splitSizeComboBox, logErrorsCheckBox, convertOnlyCheckBox, overwriteCheckBox, useMappingCheckBox, verboseCheckBox, dryRunCheckBox, preserveFoldersCheckBox, keepFlagsCheckBox, helpLink, m_cmbSavingFormat, m_cmbConvertingKind, namingComboBox, m_chk_LeaveFormat, useImapCheckBox, modeComboBox, c2e7fed9ed52f0efeedbaa372be2bff92, saveBesideSourceCheckBox, chk_Gmail, chkFlatMigration, chkboxPublicFolders, chkignorespace });
-            mainTabPage.Controls.AddRange(new Control[] { instructionsBox, hintLabel, pathTextBox2, browseButton, dateLabel, cancelButton, componentTree, gridPanel, formatPanel });
+            formatPanel.Controls.AddRange(new Control[] { savingFormatLabel, convertingKindLabel, profileNameLabel, namingLabel, formatLabel, formatComboBox, destinationLabel, destinationTextBox, browseOutputButton, saveToFolderCheckBox, allMailboxesCheckBox, userNameLabel, userNameTextBox, passwordLabel, passwordTextBox, hostLabel, hostTextBox, portLabel, portTextBox, profileNameTextBox, folderHierarchyCheckBox, hierarchyComboBox, batchModeCheckBox, convertOnlyCheckBox, overwriteCheckBox, useMappingCheckBox, verboseCheckBox, dryRunCheckBox, preserveFoldersCheckBox, customRulesCheckBox, helpLink, m_cmbSavingFormat, m_cmbConvertingKind, namingComboBox, m_chk_LeaveFormat, useImapCheckBox, modeComboBox, c2e7fed9ed52f0efeedbaa372be2bff92, saveBesideSourceCheckBox, chk_Gmail, chkFlatMigration, chkboxPublicFolders, chkignorespace });
+            mainTabPage.Controls.AddRange(new Control[] { instructionsBox, sourcePathLabel, sourcePathTextBox, browseButton, sourcePathHintLabel, filesButton, folderTree, progressPanel, formatPanel });
 
             // Filters tab.
             // The filter controls sit straight on the tab and show while the custom rules are
@@ -174,29 +173,29 @@ namespace PSTConverterWizard
             backButton.Click += BackClick;
             m_btnExit.Click += (sender, e) => Close();
             browseButton.Click += BrowseButtonClick;
-            cancelButton.Click += btnBrowse_Click;
-            browseButton2.Click += btnCancel_Click;
+            filesButton.Click += btnBrowse_Click;
+            cancelScanButton.Click += btnCancel_Click;
             mainWorker.DoWork += backgroundWorker1_DoWork;
-            componentTree.AfterCheck += TreeNodeChecked;
+            folderTree.AfterCheck += TreeNodeChecked;
             // Root rows lose their checkbox only where the tree is drawn by its owner; under Mono,
             // which lacks user32, the tree keeps the normal drawing.
-            componentTree.DrawNode += SourceTreeDrawNode;
+            folderTree.DrawNode += SourceTreeDrawNode;
             browseOutputButton.Click += DoAction;
-            includeAttachmentsCheckBox.CheckedChanged += SetDateStampedOutputPath;
-            keepFlagsCheckBox.CheckedChanged += ToggleAdvancedOptionsVisibility;
-            compressCheckBox.CheckedChanged += ToggleComboEnabled;
-            splitSizeComboBox.SelectedIndexChanged += SaveSelectedIndex;
-            confirmCheckBox2.CheckedChanged += UpdateHintTextByCheckbox;
+            saveToFolderCheckBox.CheckedChanged += SetDateStampedOutputPath;
+            customRulesCheckBox.CheckedChanged += ToggleAdvancedOptionsVisibility;
+            folderHierarchyCheckBox.CheckedChanged += ToggleComboEnabled;
+            hierarchyComboBox.SelectedIndexChanged += SaveSelectedIndex;
+            allMailboxesCheckBox.CheckedChanged += UpdateHintTextByCheckbox;
             formatComboBox.SelectedIndexChanged += ComboSelectionChanged;
             mainTabs.SelectedIndexChanged += UpdateSelectedTabHint;
-            outputNameTextBox.Enter += ClearInputText;
-            outputNameTextBox.Leave += WarnIfTextEmpty;
+            profileNameTextBox.Enter += ClearInputText;
+            profileNameTextBox.Leave += WarnIfTextEmpty;
             helpLink.LinkClicked += converterHelpBoxClicked;
             linkLabel_AmazonWorkDocs.LinkClicked += linkLabel_AmazonWorkDocs_LinkClicked;
             secondaryWorker.DoWork += secondaryWorker_DoWork;
 
             // Server migrations: account mapping, batch list and options.
-            logErrorsCheckBox.CheckedChanged += ShowBatchModeDialog;
+            batchModeCheckBox.CheckedChanged += ShowBatchModeDialog;
             useMappingCheckBox.CheckedChanged += ImportMailAccounts;
             mappingGrid.CellClick += ShowRowContextMenu;
             addMappingButton.Click += ValidateAndProcessRows;

@@ -280,29 +280,29 @@ namespace PSTConverterWizard
                             mainTabs.TabPages.Remove(filtersTabPage);
                             mainTabs.TabPages.Remove(mappingTabPage);
                             instructionsBox.Visible = true;
-                            browseButton2.Visible = false;
-                            hintLabel.Visible = false;
-                            pathTextBox2.Visible = false;
+                            cancelScanButton.Visible = false;
+                            sourcePathLabel.Visible = false;
+                            sourcePathTextBox.Visible = false;
                             browseButton.Visible = false;
-                            cancelButton.Visible = false;
-                            dateLabel.Visible = false;
-                            gridPanel.Visible = false;
-                            componentTree.Visible = false;
+                            filesButton.Visible = false;
+                            sourcePathHintLabel.Visible = false;
+                            progressPanel.Visible = false;
+                            folderTree.Visible = false;
                             formatPanel.Visible = false;
                             filterGroupBox.Visible = false;
                             backButton.Visible = false;
                             break;
                         case 2:
                             mainTabs.TabPages[0].Text = ResourceStrings.GetString(5294);
-                            browseButton2.Visible = true;
-                            gridPanel.Visible = true;
-                            pathTextBox2.Visible = true;
+                            cancelScanButton.Visible = true;
+                            progressPanel.Visible = true;
+                            sourcePathTextBox.Visible = true;
                             browseButton.Visible = true;
-                            cancelButton.Visible = true;
-                            dateLabel.Visible = true;
-                            hintLabel.Visible = true;
+                            filesButton.Visible = true;
+                            sourcePathHintLabel.Visible = true;
+                            sourcePathLabel.Visible = true;
                             instructionsBox.Visible = false;
-                            componentTree.Visible = false;
+                            folderTree.Visible = false;
                             formatPanel.Visible = false;
                             filterGroupBox.Visible = false;
                             backButton.Visible = false;
@@ -311,15 +311,15 @@ namespace PSTConverterWizard
                             break;
                         case 3:
                             mainTabs.TabPages[0].Text = ResourceStrings.GetString(5323);
-                            componentTree.Visible = true;
-                            browseButton2.Visible = true;
-                            gridPanel.Visible = true;
-                            pathTextBox2.Visible = false;
+                            folderTree.Visible = true;
+                            cancelScanButton.Visible = true;
+                            progressPanel.Visible = true;
+                            sourcePathTextBox.Visible = false;
                             browseButton.Visible = false;
-                            cancelButton.Visible = false;
-                            dateLabel.Visible = false;
+                            filesButton.Visible = false;
+                            sourcePathHintLabel.Visible = false;
                             instructionsBox.Visible = false;
-                            hintLabel.Visible = false;
+                            sourcePathLabel.Visible = false;
                             formatPanel.Visible = false;
                             backButton.Visible = true;
                             loginButton.Text = ResourceStrings.GetString(5352);
@@ -329,14 +329,14 @@ namespace PSTConverterWizard
                         case 4:
                             mainTabs.TabPages[0].Text = ResourceStrings.GetString(5367);
                             formatPanel.Visible = true;
-                            componentTree.Visible = false;
+                            folderTree.Visible = false;
                             loginButton.Text = ResourceStrings.GetString(5396);
                             // Button text 5510 applies only when installMode equals one of three
-                            // resource strings and confirmCheckBox2 is checked; otherwise the text
+                            // resource strings and allMailboxesCheckBox is checked; otherwise the text
                             // stays 5396.
                             if (installMode == ResourceStrings.GetString(5413) || installMode == ResourceStrings.GetString(5434) || installMode == ResourceStrings.GetString(5465))
                             {
-                                if (confirmCheckBox2.Checked)
+                                if (allMailboxesCheckBox.Checked)
                                 {
                                     loginButton.Text = ResourceStrings.GetString(5510);
                                 }

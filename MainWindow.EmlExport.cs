@@ -58,7 +58,7 @@ namespace PSTConverterWizard
                             try
                             {
                                 // Create the destination folder 
-                                strDestPath = this.mailTextBox.Text + MailAuth.ResourceStrings.GetString(4151) + strDestPath;
+                                strDestPath = this.destinationTextBox.Text + MailAuth.ResourceStrings.GetString(4151) + strDestPath;
                                 if (strDestPath.Length > 5)
                                 {
                                     string last5 = strDestPath.Substring(strDestPath.Length - 5, 5);
@@ -75,7 +75,7 @@ namespace PSTConverterWizard
                         }
                         else
                         {
-                            strDestPath = this.mailTextBox.Text;
+                            strDestPath = this.destinationTextBox.Text;
                         }
 
 
@@ -182,12 +182,12 @@ namespace PSTConverterWizard
                 else
                     strMessage = MailAuth.ResourceStrings.GetString(26245);
 
-                strMessage += MailAuth.ResourceStrings.GetString(26314) + mailTextBox.Text.Trim();
+                strMessage += MailAuth.ResourceStrings.GetString(26314) + destinationTextBox.Text.Trim();
                 if (errorCount > 0) strMessage += "\n\n" + string.Format(Strings.FilesNotConverted, errorCount);
 
                 try
                 {
-                    string fileName = MailAuth.ResourceStrings.GetString(26381) + mailTextBox.Text.Trim();
+                    string fileName = MailAuth.ResourceStrings.GetString(26381) + destinationTextBox.Text.Trim();
                     AppendLogLine(fileName);
                     if (isCancelled)
                         AppendLogLine(string.Concat(MailAuth.ResourceStrings.GetString(26420)));
@@ -196,7 +196,7 @@ namespace PSTConverterWizard
                 }
                 catch { }
 
-                strOutputFolder = mailTextBox.Text;
+                strOutputFolder = destinationTextBox.Text;
 
                 ResetControls();
 
@@ -228,7 +228,7 @@ namespace PSTConverterWizard
                 try
                 {
 
-                    Process proc3 = System.Diagnostics.Process.Start(removeFileName(mailTextBox.Text.Trim()));
+                    Process proc3 = System.Diagnostics.Process.Start(removeFileName(destinationTextBox.Text.Trim()));
                 }
                 catch { }
 
@@ -279,7 +279,7 @@ namespace PSTConverterWizard
                             try
                             {
                                 // Create the destination folder 
-                                strDestPath = this.mailTextBox.Text + MailAuth.ResourceStrings.GetString(4151) + strDestPath;
+                                strDestPath = this.destinationTextBox.Text + MailAuth.ResourceStrings.GetString(4151) + strDestPath;
                                 if (strDestPath.Length > 5)
                                 {
                                     string last5 = strDestPath.Substring(strDestPath.Length - 5, 5);
@@ -296,7 +296,7 @@ namespace PSTConverterWizard
                         }
                         else
                         {
-                            strDestPath = this.mailTextBox.Text;
+                            strDestPath = this.destinationTextBox.Text;
                         }
 
 
@@ -404,12 +404,12 @@ namespace PSTConverterWizard
                 else
                     strMessage = MailAuth.ResourceStrings.GetString(26245);
 
-                strMessage += MailAuth.ResourceStrings.GetString(26314) + mailTextBox.Text.Trim();
+                strMessage += MailAuth.ResourceStrings.GetString(26314) + destinationTextBox.Text.Trim();
                 if (errorCount > 0) strMessage += "\n\n" + string.Format(Strings.FilesNotConverted, errorCount);
 
                 try
                 {
-                    string fileName = MailAuth.ResourceStrings.GetString(26381) + mailTextBox.Text.Trim();
+                    string fileName = MailAuth.ResourceStrings.GetString(26381) + destinationTextBox.Text.Trim();
                     AppendLogLine(fileName);
                     if (isCancelled)
                         AppendLogLine(string.Concat(MailAuth.ResourceStrings.GetString(26420)));
@@ -418,7 +418,7 @@ namespace PSTConverterWizard
                 }
                 catch { }
 
-                strOutputFolder = mailTextBox.Text;
+                strOutputFolder = destinationTextBox.Text;
 
                 ResetControls();
 
@@ -453,7 +453,7 @@ namespace PSTConverterWizard
                 try
                 {
 
-                    Process proc3 = System.Diagnostics.Process.Start(removeFileName(mailTextBox.Text.Trim()));
+                    Process proc3 = System.Diagnostics.Process.Start(removeFileName(destinationTextBox.Text.Trim()));
                 }
                 catch { }
 

@@ -59,7 +59,7 @@ namespace PSTConverterWizard
                             strgirdir = strgirdir1;
                             try
                             {
-                                strgirdir = this.mailTextBox.Text + MailAuth.ResourceStrings.GetString(4151) + strgirdir;
+                                strgirdir = this.destinationTextBox.Text + MailAuth.ResourceStrings.GetString(4151) + strgirdir;
                                 if (strgirdir.Length > 5)
                                 {
                                     string strFldr = strgirdir.Substring((strgirdir.Length - 5), 5);
@@ -75,7 +75,7 @@ namespace PSTConverterWizard
                         }
                         else
                         {
-                            strgirdir = this.mailTextBox.Text;
+                            strgirdir = this.destinationTextBox.Text;
                         }
                         string strNewstr = string.Empty;
                         bool blMbox = false;
@@ -203,12 +203,12 @@ namespace PSTConverterWizard
                     strMsg = MailAuth.ResourceStrings.GetString(26206);
                 else
                     strMsg = MailAuth.ResourceStrings.GetString(26245);
-                strMsg = strMsg + MailAuth.ResourceStrings.GetString(26314) + this.mailTextBox.Text.Trim();
+                strMsg = strMsg + MailAuth.ResourceStrings.GetString(26314) + this.destinationTextBox.Text.Trim();
                 if (errorCount > 0) strMsg += "\n\n" + string.Format(Strings.FilesNotConverted, errorCount);
 
                 try
                 {
-                    string myPath = MailAuth.ResourceStrings.GetString(26381) + this.mailTextBox.Text.Trim();
+                    string myPath = MailAuth.ResourceStrings.GetString(26381) + this.destinationTextBox.Text.Trim();
                     this.AppendLogLine(myPath);
                     if (this.isCancelled)
                         this.AppendLogLine(MailAuth.ResourceStrings.GetString(26420));
@@ -218,7 +218,7 @@ namespace PSTConverterWizard
                 catch
                 {
                 }
-                string tmpstr = this.mailTextBox.Text;
+                string tmpstr = this.destinationTextBox.Text;
                 ResetControls();
 
                 MainWindow.TopMostMessageBox.Show(strMsg, messageBoxCaption);
@@ -238,7 +238,7 @@ namespace PSTConverterWizard
 
                 try
                 {
-                    System.Diagnostics.Process p = System.Diagnostics.Process.Start(this.removeFileName(this.mailTextBox.Text.Trim()));
+                    System.Diagnostics.Process p = System.Diagnostics.Process.Start(this.removeFileName(this.destinationTextBox.Text.Trim()));
                 }
                 catch
                 {
@@ -303,7 +303,7 @@ namespace PSTConverterWizard
                             strgirdir = strgirdir1;
                             try
                             {
-                                strgirdir = this.mailTextBox.Text + MailAuth.ResourceStrings.GetString(4151) + strgirdir;
+                                strgirdir = this.destinationTextBox.Text + MailAuth.ResourceStrings.GetString(4151) + strgirdir;
                                 if (strgirdir.Length > 5)
                                 {
                                     string strFldr = strgirdir.Substring((strgirdir.Length - 5), 5);
@@ -319,7 +319,7 @@ namespace PSTConverterWizard
                         }
                         else
                         {
-                            strgirdir = this.mailTextBox.Text;
+                            strgirdir = this.destinationTextBox.Text;
                         }
                         string strNewstr = string.Empty;
                         bool blMbox = false;
@@ -447,12 +447,12 @@ namespace PSTConverterWizard
                     strMsg = MailAuth.ResourceStrings.GetString(26206);
                 else
                     strMsg = MailAuth.ResourceStrings.GetString(26245);
-                strMsg = strMsg + MailAuth.ResourceStrings.GetString(26314) + this.mailTextBox.Text.Trim();
+                strMsg = strMsg + MailAuth.ResourceStrings.GetString(26314) + this.destinationTextBox.Text.Trim();
                 if (errorCount > 0) strMsg += "\n\n" + string.Format(Strings.FilesNotConverted, errorCount);
 
                 try
                 {
-                    string myPath = MailAuth.ResourceStrings.GetString(26381) + this.mailTextBox.Text.Trim();
+                    string myPath = MailAuth.ResourceStrings.GetString(26381) + this.destinationTextBox.Text.Trim();
                     this.AppendLogLine(myPath);
                     if (this.isCancelled)
                         this.AppendLogLine(MailAuth.ResourceStrings.GetString(26420));
@@ -462,7 +462,7 @@ namespace PSTConverterWizard
                 catch
                 {
                 }
-                string tmpstr = this.mailTextBox.Text;
+                string tmpstr = this.destinationTextBox.Text;
                 ResetControls();
 
                 MainWindow.TopMostMessageBox.Show(strMsg, messageBoxCaption);
@@ -485,7 +485,7 @@ namespace PSTConverterWizard
                 }
                 try
                 {
-                    System.Diagnostics.Process p = System.Diagnostics.Process.Start(this.removeFileName(this.mailTextBox.Text.Trim()));
+                    System.Diagnostics.Process p = System.Diagnostics.Process.Start(this.removeFileName(this.destinationTextBox.Text.Trim()));
                 }
                 catch
                 {

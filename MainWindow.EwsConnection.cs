@@ -20,9 +20,9 @@ namespace PSTConverterWizard
                 if(proxyCredential != null)
                     Client = EWSClient.GetEWSClient(apiEndpoint, proxyCredential);
                 else
-                    Client = EWSClient.GetEWSClient(apiEndpoint, pathTextBox.Text, passwordTextBox.Text);
+                    Client = EWSClient.GetEWSClient(apiEndpoint, userNameTextBox.Text, passwordTextBox.Text);
                 Client.UseSlashAsFolderSeparator = true;
-                sourceMailbox = Client.GetMailboxInfo(pathTextBox.Text);
+                sourceMailbox = Client.GetMailboxInfo(userNameTextBox.Text);
             }
             catch { Client = null; throw; }
         }

@@ -21,7 +21,7 @@ namespace PSTConverterWizard
         {
             try
             {
-                string rootfolder = string.Concat(this.mailTextBox.Text.ToString());
+                string rootfolder = string.Concat(this.destinationTextBox.Text.ToString());
                 string folder_name = string.Empty;
                 int k = this.strSourceDirectory.ToString().LastIndexOfAny(new[] { '\\', '/' });
                 if (k != -1)
@@ -36,7 +36,7 @@ namespace PSTConverterWizard
                 bool istrue = true;
 
                 #region "MoveToExchange ASPOSE"
-                if ((this.confirmCheckBox2.Checked == false))
+                if ((this.allMailboxesCheckBox.Checked == false))
                 {
                     #region "create rootfolder"
 
@@ -114,7 +114,7 @@ namespace PSTConverterWizard
                     {
 
                         bool baddfolder = false;
-                        if (this.confirmCheckBox2.Checked == true)
+                        if (this.allMailboxesCheckBox.Checked == true)
                         {
                             if (hasSelectedFolders == true)
                             {
@@ -902,7 +902,7 @@ namespace PSTConverterWizard
                     msg = "This is abnormal termination of Migration process and may or may not be correct! \r\nPlease confirm by running last folder of Mailboxes.\r\nIs there any message should be in the last folder of Mailbox?";
                 else
                     msg = "This is normal termination of Migration to Exchange itself!(free version!)\r\nPlease confirm by running last folder of Mailboxes.\r\nIs there any message should be in the last folder of Mailbox?";
-                string notes = mailTextBox.Text.Trim();
+                string notes = destinationTextBox.Text.Trim();
                 if (chkFlatMigration.Checked)
                     notes = string.Empty;
                 msg += "\r\nNotes: " + notes;

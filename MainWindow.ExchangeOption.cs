@@ -26,7 +26,7 @@ namespace PSTConverterWizard
 					loginButton.Text = MailAuth.ResourceStrings.GetString(15521);
 					if (this.installMode == MailAuth.ResourceStrings.GetString(5413) || this.installMode == MailAuth.ResourceStrings.GetString(5434) || this.installMode == MailAuth.ResourceStrings.GetString(5465))
 					{
-						if (confirmCheckBox2.Checked)
+						if (allMailboxesCheckBox.Checked)
 						{
 							loginButton.Text = MailAuth.ResourceStrings.GetString(5510);
 						}
@@ -59,11 +59,11 @@ namespace PSTConverterWizard
 						formatComboBox.Enabled = false;
 						formatComboBox.Visible = false;
 						this.formatLabel.Visible = false;
-						this.serverLabel.Visible = false;
-						mailTextBox.Visible = false;
+						this.destinationLabel.Visible = false;
+						destinationTextBox.Visible = false;
 						this.browseOutputButton.Visible = false;
-						pathLabel.Visible = true;
-						pathTextBox.Visible = true;
+						userNameLabel.Visible = true;
+						userNameTextBox.Visible = true;
 						if (this.installMode == MailAuth.ResourceStrings.GetString(5413))
 						{
 							passwordLabel.Visible = false;
@@ -74,35 +74,35 @@ namespace PSTConverterWizard
 							passwordLabel.Visible = true;
 							passwordTextBox.Visible = true;
 						}
-						pathTextBox.Enabled = true;
+						userNameTextBox.Enabled = true;
 						passwordTextBox.Enabled = true;
-						toTextBox.Enabled = true;
-						subjectTextBox.Enabled = true;
+						hostTextBox.Enabled = true;
+						portTextBox.Enabled = true;
 					}
-					if (logErrorsCheckBox.Checked)
+					if (batchModeCheckBox.Checked)
 					{
-						if (logErrorsCheckBox.Visible)
+						if (batchModeCheckBox.Visible)
 						{
-							pathTextBox.Visible = false;
+							userNameTextBox.Visible = false;
 							passwordTextBox.Visible = false;
-							pathLabel.Visible = false;
+							userNameLabel.Visible = false;
 							passwordLabel.Visible = false;
 							if (this.installMode == MailAuth.ResourceStrings.GetString(3710) || this.installMode == MailAuth.ResourceStrings.GetString(7949))
 							{
-								toTextBox.Visible = false;
-								subjectTextBox.Visible = false;
-								ccLabel.Visible = false;
-								toLabel.Visible = false;
+								hostTextBox.Visible = false;
+								portTextBox.Visible = false;
+								portLabel.Visible = false;
+								hostLabel.Visible = false;
 							}
 						}
 					}
-					mailTextBox.Enabled = true;
+					destinationTextBox.Enabled = true;
 					this.browseOutputButton.Enabled = true;
 					c7ed9e92d5b69eb181a811d98827579de = false;
 					cd2100cd562dc5d8dd268e5459303760f = false;
 					this.c287e31ac9b2ec80c88507ab700438c85 = string.Empty;
 					this.cf77098715bef22cd443244ec5ea7e941 = 0;
-					mailTextBox.Text = "";
+					destinationTextBox.Text = "";
 					this.c46d87cfb775232762813f47d24286162 = 0;
 					this.c4479f451a449bd92875d90ce9ee79d4f = 0;
 					this.c4b4359d92196a456da69e801cc018ac8 = 0;
@@ -134,7 +134,7 @@ namespace PSTConverterWizard
 					{
 						loginButton.Text = MailAuth.ResourceStrings.GetString(5776);
 						browseOutputButton.Enabled = false;
-						pathTextBox.Enabled = false;
+						userNameTextBox.Enabled = false;
 						passwordTextBox.Enabled = false;
 					}
 					workerThread.Start();
@@ -161,13 +161,13 @@ namespace PSTConverterWizard
 			{
 				try
 				{
-					if (pathTextBox.Text.Trim() == string.Empty || passwordTextBox.Text.Trim() == string.Empty)
+					if (userNameTextBox.Text.Trim() == string.Empty || passwordTextBox.Text.Trim() == string.Empty)
 					{
 						flag = true;
 					}
 					else
 					{
-						flag = toTextBox.Text.Trim() == string.Empty;
+						flag = hostTextBox.Text.Trim() == string.Empty;
 					}
 					if (flag)
 					{
@@ -179,7 +179,7 @@ namespace PSTConverterWizard
 					}
 					else
 					{
-						if (confirmCheckBox2.Checked)
+						if (allMailboxesCheckBox.Checked)
 						{
 							UpdateProgress(0);
 						}
@@ -198,23 +198,23 @@ namespace PSTConverterWizard
 						catch
 						{
 						}
-						string str1 = string.Concat(MailAuth.ResourceStrings.GetString(23098), toTextBox.Text, MailAuth.ResourceStrings.GetString(23115));
-						int num = pathTextBox.Text.IndexOf(MailAuth.ResourceStrings.GetString(4151));
+						string str1 = string.Concat(MailAuth.ResourceStrings.GetString(23098), hostTextBox.Text, MailAuth.ResourceStrings.GetString(23115));
+						int num = userNameTextBox.Text.IndexOf(MailAuth.ResourceStrings.GetString(4151));
 						int num1 = num;
 						if (num == -1)
 						{
-							num1 = pathTextBox.Text.IndexOf(MailAuth.ResourceStrings.GetString(23152));
+							num1 = userNameTextBox.Text.IndexOf(MailAuth.ResourceStrings.GetString(23152));
 						}
 						string empty = string.Empty;
 						string str2 = string.Empty;
 						if (num1 != -1)
 						{
-							str2 = pathTextBox.Text.Substring(0, num1);
-							empty = pathTextBox.Text.Substring(num1 + 1);
+							str2 = userNameTextBox.Text.Substring(0, num1);
+							empty = userNameTextBox.Text.Substring(num1 + 1);
 						}
 						else
 						{
-							empty = pathTextBox.Text;
+							empty = userNameTextBox.Text;
 						}
 						try
 						{
@@ -238,7 +238,7 @@ namespace PSTConverterWizard
 						else
 						{
 							this.targetMailbox = this.sourceMailbox;
-							if (!confirmCheckBox2.Checked)
+							if (!allMailboxesCheckBox.Checked)
 							{
 								this.hasSelectedFolders = false;
 							}
@@ -292,9 +292,9 @@ namespace PSTConverterWizard
 					{
 						loginButton.Text = MailAuth.ResourceStrings.GetString(5776);
 						browseOutputButton.Enabled = false;
-						pathTextBox.Enabled = false;
+						userNameTextBox.Enabled = false;
 						passwordTextBox.Enabled = false;
-						toTextBox.Enabled = false;
+						hostTextBox.Enabled = false;
 					}
 					this.workerThread.Start();
 				}

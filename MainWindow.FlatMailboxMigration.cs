@@ -7,7 +7,7 @@ namespace PSTConverterWizard {
         {
             try
             {
-                string subFolder = "" + this.mailTextBox.Text.ToString();
+                string subFolder = "" + this.destinationTextBox.Text.ToString();
                 string  baseFolder1 = "";
                 int lIndex = strSourceDirectory.ToString().LastIndexOfAny(new[] { '\\', '/' });
                 if (lIndex != -1) {baseFolder1 = strSourceDirectory.ToString().Substring(lIndex+1);}
@@ -18,7 +18,7 @@ namespace PSTConverterWizard {
                 
                 bool blFlatBoxFlag = true;
 
-                if (!confirmCheckBox2.Checked)
+                if (!allMailboxesCheckBox.Checked)
                 {
                     Aspose.Email.Clients.Exchange.WebService.IEWSClient ews = this.Client;
                     string strParentUri = "";
@@ -79,7 +79,7 @@ namespace PSTConverterWizard {
                    try
                     {
                        bool rawInternationalizedFlag = false;
-                       if (confirmCheckBox2.Checked)
+                       if (allMailboxesCheckBox.Checked)
                        {
                            #region "SOAP-ImpersonateUserByStore"
                            if (hasSelectedFolders)
@@ -887,7 +887,7 @@ namespace PSTConverterWizard {
                 else
                     strCompletedMsg = "Total no. of PST files - Migration Completed";
                 
-                string strPSTPath = mailTextBox.Text.Trim();
+                string strPSTPath = destinationTextBox.Text.Trim();
                 if (chkFlatMigration.Checked)
                     strPSTPath = "";
                 strCompletedMsg = strCompletedMsg + "\n\n" + strPSTPath;

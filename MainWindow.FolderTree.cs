@@ -24,11 +24,11 @@ namespace PSTConverterWizard
         public void Add1(TreeNode treeNodes, string strSource, int iImage, int yImage)
         {
             detailLabel.Text = strSource + " folder";
-            if (componentTree.Nodes.Count == 0)
+            if (folderTree.Nodes.Count == 0)
             {
-                folderTreeNode = componentTree.Nodes.Add(strSource, strSource, iImage, yImage);
-                componentTree.SelectedNode = componentTree.Nodes[0];
-                componentTree.Focus();
+                folderTreeNode = folderTree.Nodes.Add(strSource, strSource, iImage, yImage);
+                folderTree.SelectedNode = folderTree.Nodes[0];
+                folderTree.Focus();
             }
             else
             {
@@ -224,7 +224,7 @@ namespace PSTConverterWizard
                                         if (!parentNode.Nodes.ContainsKey("Contacts"))
                                         {
                                             iImage = 8;
-                                            componentTree.Invoke(new Add(Add1), new object[] { parentNode, "Contacts", iImage, iImage });
+                                            folderTree.Invoke(new Add(Add1), new object[] { parentNode, "Contacts", iImage, iImage });
                                         }
                                     }
                                     iImage = 17;
@@ -247,7 +247,7 @@ namespace PSTConverterWizard
                                 TreeNode tmp = null;
                                 if (!parentNode.Nodes.ContainsKey(r))
                                 {
-                                    componentTree.Invoke(new Add(Add1), new object[] { parentNode, r, iImage, iImage });
+                                    folderTree.Invoke(new Add(Add1), new object[] { parentNode, r, iImage, iImage });
                                     tmp = folderTreeNode;
                                     folderTreeNode.Tag = s;
 
@@ -260,7 +260,7 @@ namespace PSTConverterWizard
                                             if (!parentNode.Nodes.ContainsKey("Contacts"))
                                             {
                                                 iImage = 8;
-                                                componentTree.Invoke(new Add(Add1), new object[] { tmp, "Contacts", iImage, iImage });
+                                                folderTree.Invoke(new Add(Add1), new object[] { tmp, "Contacts", iImage, iImage });
                                             }
                                         }
                                         iImage = 17;
@@ -296,9 +296,9 @@ namespace PSTConverterWizard
             {
                 if (!singleFilesSelected)
                 {
-                    componentTree.Invoke(new Add(Add1), new object[] { null, Environment.MachineName, 21, 21 });
+                    folderTree.Invoke(new Add(Add1), new object[] { null, Environment.MachineName, 21, 21 });
                     TreeNode tn = folderTreeNode;
-                    componentTree.Invoke(new Add(Add1), new object[] { tn, strSourceDirectory, 0, 0 });
+                    folderTree.Invoke(new Add(Add1), new object[] { tn, strSourceDirectory, 0, 0 });
                     tn = folderTreeNode;
                     FillTreeNode(strSourceDirectory, tn);
 
@@ -316,9 +316,9 @@ namespace PSTConverterWizard
                         {
                             m = arrFilePath[0].ToString().Substring(0, (index + 1));
                             strSourceDirectory = arrFilePath[0].ToString().Substring(0, (index));
-                            componentTree.Invoke(new Add(Add1), new object[] { null, Environment.MachineName, 21, 21 });
+                            folderTree.Invoke(new Add(Add1), new object[] { null, Environment.MachineName, 21, 21 });
                             TreeNode tn = folderTreeNode;
-                            componentTree.Invoke(new Add(Add1), new object[] { tn, strSourceDirectory, 0, 0 });
+                            folderTree.Invoke(new Add(Add1), new object[] { tn, strSourceDirectory, 0, 0 });
                             tn = folderTreeNode;
                             for (int i = 0; i < arrFilePath.Length; i++)
                             {
@@ -334,7 +334,7 @@ namespace PSTConverterWizard
                                     string first5 = r.Substring(r.Length - 5, 5);
                                     if (first5 == "_Orig") r = r.Replace("_Orig", "");
                                 }
-                                componentTree.Invoke(new Add(Add1), new object[] { tn, r, 19, 20 });
+                                folderTree.Invoke(new Add(Add1), new object[] { tn, r, 19, 20 });
                                 folderTreeNode.Tag = s;
                             }
                         }
@@ -424,24 +424,24 @@ namespace PSTConverterWizard
         {
             try
             {
-                if (!componentTree.InvokeRequired)
+                if (!folderTree.InvokeRequired)
                 {
                     m_txtIndeterminate.Visible = false;
                     isStopRequested = false;
                     m_prgNode.Visible = false;
-                    componentTree.Sort();
-                    if (componentTree.Nodes.Count > 0)
+                    folderTree.Sort();
+                    if (folderTree.Nodes.Count > 0)
                     {
-                        selectedSourcePath = componentTree.Nodes[0].FullPath;
+                        selectedSourcePath = folderTree.Nodes[0].FullPath;
 
-                        componentTree.SelectedNode = componentTree.Nodes[0];
-                        componentTree.Focus();
+                        folderTree.SelectedNode = folderTree.Nodes[0];
+                        folderTree.Focus();
                         if (hasUserSubfolders)
                         {
                             try
                             {
-                                componentTree.SelectedNode.Expand();
-                                TreeNode firstChild = componentTree.SelectedNode.FirstNode;
+                                folderTree.SelectedNode.Expand();
+                                TreeNode firstChild = folderTree.SelectedNode.FirstNode;
                                 firstChild.Expand();
                             }
                             catch
@@ -450,14 +450,14 @@ namespace PSTConverterWizard
                         }
                         else
                         {
-                            componentTree.ExpandAll();
+                            folderTree.ExpandAll();
                         }
                     }
                     else
                     {
                         selectedSourcePath = strSourceDirectory;
-                        componentTree.ExpandAll();
-                        componentTree.Focus();
+                        folderTree.ExpandAll();
+                        folderTree.Focus();
                     }
                 }
                 else
@@ -497,7 +497,7 @@ namespace PSTConverterWizard
                         if (Pos != -1)
                         {
                             string strFolderPath = files[0].Substring(0, Pos);
-                            pathTextBox2.Text = strFolderPath;
+                            sourcePathTextBox.Text = strFolderPath;
                         }
                     }
                 }
@@ -519,14 +519,14 @@ namespace PSTConverterWizard
         }
         private void cmbHierarchy_SelectedIndexChanged(object sender, EventArgs e)
         {
-            selectedIndex = splitSizeComboBox.SelectedIndex;
+            selectedIndex = hierarchyComboBox.SelectedIndex;
         }
         private void chkHierarchy_CheckedChanged(object sender, EventArgs e)
         {
-            if (compressCheckBox.Checked)
-                splitSizeComboBox.Enabled = true;
+            if (folderHierarchyCheckBox.Checked)
+                hierarchyComboBox.Enabled = true;
             else
-                splitSizeComboBox.Enabled = false;
+                hierarchyComboBox.Enabled = false;
         }
         private void lblProgress_Click(object sender, EventArgs e)
         {

@@ -50,7 +50,7 @@ namespace PSTConverterWizard
                             strRootSource;
                             try
                             {
-                                strSourceDirectoryMod = mailTextBox.Text + "\\" + strSourceDirectoryMod;
+                                strSourceDirectoryMod = destinationTextBox.Text + "\\" + strSourceDirectoryMod;
                                 if (strSourceDirectoryMod.Length > 5)
                                 {
                                     string strtemp = strSourceDirectoryMod.Substring(strSourceDirectoryMod.Length - 5, 5);
@@ -69,7 +69,7 @@ namespace PSTConverterWizard
                         }
                         else
                         {
-                            strSourceDirectoryMod = mailTextBox.Text;
+                            strSourceDirectoryMod = destinationTextBox.Text;
                         }
                         string strRelativePath = string.Empty;
                         bool hasInbox = false;
@@ -200,11 +200,11 @@ namespace PSTConverterWizard
                     ResultantMessage = Strings.ProcessCanceled;
                 else
                     ResultantMessage = Strings.ConversionSuccess;
-                ResultantMessage = ResultantMessage + "\n" + Strings.FoldersCreatedin + mailTextBox.Text.Trim();
+                ResultantMessage = ResultantMessage + "\n" + Strings.FoldersCreatedin + destinationTextBox.Text.Trim();
                 if (errorCount > 0) ResultantMessage += "\n\n" + string.Format(Strings.FilesNotConverted, errorCount);
                 try
                 {
-                    string strToCompare = Strings.FoldersCreatedin + mailTextBox.Text.Trim();
+                    string strToCompare = Strings.FoldersCreatedin + destinationTextBox.Text.Trim();
                     AppendLogLine(strToCompare);
                       if (isCancelled)
                         AppendLogLine(Strings.ProcessCanceled);
@@ -213,7 +213,7 @@ namespace PSTConverterWizard
                 }
                 catch
                 { }
-                string strdestinationpath = mailTextBox.Text;
+                string strdestinationpath = destinationTextBox.Text;
 
                 #region Adding Status File Remarks
 
@@ -242,7 +242,7 @@ namespace PSTConverterWizard
                 }
                 try
                 {
-                    System.Diagnostics.Process.Start(removeFileName(mailTextBox.Text.Trim()));
+                    System.Diagnostics.Process.Start(removeFileName(destinationTextBox.Text.Trim()));
                 }
                 catch
                 {
@@ -291,7 +291,7 @@ namespace PSTConverterWizard
                             strSourceDirectoryMod = strRootSource;
                             try
                             {
-                                strSourceDirectoryMod = mailTextBox.Text + "\\" + strSourceDirectoryMod;
+                                strSourceDirectoryMod = destinationTextBox.Text + "\\" + strSourceDirectoryMod;
                                 if (strSourceDirectoryMod.Length > 5)
                                 {
                                     string strtemp = strSourceDirectoryMod.Substring(strSourceDirectoryMod.Length - 5, 5);
@@ -310,7 +310,7 @@ namespace PSTConverterWizard
                         }
                         else
                         {
-                            strSourceDirectoryMod = mailTextBox.Text;
+                            strSourceDirectoryMod = destinationTextBox.Text;
                         }
                         string strRelativePath = string.Empty;
                         bool hasInbox = false;
@@ -437,11 +437,11 @@ namespace PSTConverterWizard
                     ResultantMessage = Strings.ProcessCanceled;
                 else
                     ResultantMessage = Strings.ConversionSuccess;
-                ResultantMessage = ResultantMessage + "\n" + Strings.FoldersCreatedin + mailTextBox.Text.Trim();
+                ResultantMessage = ResultantMessage + "\n" + Strings.FoldersCreatedin + destinationTextBox.Text.Trim();
                 if (errorCount > 0) ResultantMessage += "\n\n" + string.Format(Strings.FilesNotConverted, errorCount);
                 try
                 {
-                    string strToCompare = Strings.FoldersCreatedin + mailTextBox.Text.Trim();
+                    string strToCompare = Strings.FoldersCreatedin + destinationTextBox.Text.Trim();
                     AppendLogLine(strToCompare);
                     if (isCancelled)
                         AppendLogLine(Strings.ProcessCanceled);
@@ -450,7 +450,7 @@ namespace PSTConverterWizard
                 }
                 catch
                 { }
-                string strdestinationpath = mailTextBox.Text;
+                string strdestinationpath = destinationTextBox.Text;
 
                 #region Adding Status File Remarks
 
@@ -479,7 +479,7 @@ namespace PSTConverterWizard
                 }
                 try
                 {
-                    System.Diagnostics.Process.Start(removeFileName(mailTextBox.Text.Trim()));
+                    System.Diagnostics.Process.Start(removeFileName(destinationTextBox.Text.Trim()));
                 }
                 catch
                 {

@@ -46,7 +46,7 @@ namespace PSTConverterWizard
                     if (flderSelObj.ShowDialog(this.Handle))
                     {
                         // The text box and strSourceDirectory always receive the same chosen path.
-                        pathTextBox2.Text = flderSelObj.FileName;
+                        sourcePathTextBox.Text = flderSelObj.FileName;
                         isSelectingFolders = false;
                         singleFilesSelected = false;
                         strSourceDirectory = flderSelObj.FileName;

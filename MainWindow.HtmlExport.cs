@@ -116,7 +116,7 @@ namespace PSTConverterWizard
 								attachmentRow = attachmentRow + ResourceStrings.GetString(39620) + ResourceStrings.GetString(31618) + fileName + ResourceStrings.GetString(31618) + ResourceStrings.GetString(4190);
 								string relativePath = string.Empty;
 								string fullPath = attachmentPath;
-								relativePath = fullPath.Remove(0, mailTextBox.Text.ToString().Length + 1);
+								relativePath = fullPath.Remove(0, destinationTextBox.Text.ToString().Length + 1);
 								relativePath = relativePath.Replace(ResourceStrings.GetString(4151), ResourceStrings.GetString(23152));
 								attachmentRow = attachmentRow + ResourceStrings.GetString(39657) + ResourceStrings.GetString(31618) + relativePath + ResourceStrings.GetString(31618) + ResourceStrings.GetString(39692);
 								attachmentsHtml += attachmentRow;
@@ -158,7 +158,7 @@ namespace PSTConverterWizard
 								attachmentRow = attachmentRow + ResourceStrings.GetString(39620) + ResourceStrings.GetString(31618) + attachment.Name + ResourceStrings.GetString(31618) + ResourceStrings.GetString(4190);
 								string relativePath = string.Empty;
 								string fullPath = savedPath;
-								relativePath = fullPath.Remove(0, mailTextBox.Text.ToString().Length + 1);
+								relativePath = fullPath.Remove(0, destinationTextBox.Text.ToString().Length + 1);
 								relativePath = relativePath.Replace(ResourceStrings.GetString(4151), ResourceStrings.GetString(23152));
 								attachmentRow = attachmentRow + ResourceStrings.GetString(39657) + ResourceStrings.GetString(31618) + relativePath + ResourceStrings.GetString(31618) + ResourceStrings.GetString(39692);
 								attachmentsHtml += attachmentRow;

@@ -15,7 +15,7 @@ namespace PSTConverterWizard
         {
             try
             {
-                if (pathTextBox.Text.Trim() == string.Empty || passwordTextBox.Text.Trim() == string.Empty)
+                if (userNameTextBox.Text.Trim() == string.Empty || passwordTextBox.Text.Trim() == string.Empty)
                 {
                     string strMsg = string.Empty;
                     if (chrClicked == MigrateEmailType.IMAP)
@@ -27,7 +27,7 @@ namespace PSTConverterWizard
                     else if (chrClicked == MigrateEmailType.OFFICE365 || chrClicked == MigrateEmailType.OUTLOOKCOM)
                         strMsg = Resources.OFFICE365_CREDENTIALS_REQUIRED;
                     DialogResult dlgResult = MessageBox.Show(strMsg, messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                    logErrorsCheckBox.Checked = false;
+                    batchModeCheckBox.Checked = false;
                     ResetControls();
                     return;
                 }
@@ -49,7 +49,7 @@ namespace PSTConverterWizard
                     return;
                 }
 
-                string strFolder = mailTextBox.Text;
+                string strFolder = destinationTextBox.Text;
                 try
                 {
                     UpdateStatusLabel(-1);
@@ -68,26 +68,26 @@ namespace PSTConverterWizard
                     }
                     else if (chrClicked == MigrateEmailType.OFFICE365 || chrClicked == MigrateEmailType.OUTLOOKCOM)
                     {
-                        if (toTextBox.Text.Trim() == string.Empty || subjectTextBox.Text.Trim() == string.Empty)
+                        if (hostTextBox.Text.Trim() == string.Empty || portTextBox.Text.Trim() == string.Empty)
                         {
                             string strIMAPWarning = string.Empty;
-                            if (toTextBox.Text.Trim() == string.Empty)
+                            if (hostTextBox.Text.Trim() == string.Empty)
                                 strIMAPWarning = Resources.IMAP_SERVER_NAME;
                             else
                                 strIMAPWarning = Resources.IMAP_PORT;
                             DialogResult dlgResult = MessageBox.Show(strIMAPWarning, messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                            logErrorsCheckBox.Checked = false;
+                            batchModeCheckBox.Checked = false;
                             ResetControls();
                             return;
                         }
                         else
                         {
                             strMsgPart = "";
-                            imapHostName = toTextBox.Text;
-                            int.TryParse(subjectTextBox.Text, out imapPort);
+                            imapHostName = hostTextBox.Text;
+                            int.TryParse(portTextBox.Text, out imapPort);
                         }
                     }
-                    strUsername = pathTextBox.Text;
+                    strUsername = userNameTextBox.Text;
                     strPassword = passwordTextBox.Text;
                     string strValidEmailAddress = strUsername;
                     imap.Ssl = true;
@@ -115,7 +115,7 @@ namespace PSTConverterWizard
                         {
                             DialogResult dlgResult = MessageBox.Show(Resources.OTHER_IMAP_NOT_ENABLED, messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                         }
-                        logErrorsCheckBox.Checked = false;
+                        batchModeCheckBox.Checked = false;
                         ResetControls();
                         return;
                     }
@@ -140,12 +140,12 @@ namespace PSTConverterWizard
                     {
                         MessageBox.Show(Resources.OTHER_IMAP_NOT_ENABLED, messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     }
-                    logErrorsCheckBox.Checked = false;
+                    batchModeCheckBox.Checked = false;
                     ResetControls();
                     return;
                 }
 
-                if (logErrorsCheckBox.Checked == true && logErrorsCheckBox.Visible == true)
+                if (batchModeCheckBox.Checked == true && batchModeCheckBox.Visible == true)
                 {
                     UpdateProgress(0);
                     UpdateProgress(1);
@@ -171,7 +171,7 @@ namespace PSTConverterWizard
                 try
                 {
                     lstFoldermapping.Clear();
-                    if (pathTextBox.Text.Trim() == string.Empty)
+                    if (userNameTextBox.Text.Trim() == string.Empty)
                     {
                         string strMsg = string.Empty;
                         if (chrClicked == MigrateEmailType.IMAP)
@@ -179,7 +179,7 @@ namespace PSTConverterWizard
                         else if (chrClicked == MigrateEmailType.GMAIL)
                             strMsg = Resources.GMAIL_EMAIL_REQUIRED;
                         DialogResult dlgResult = MessageBox.Show(strMsg, messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                        logErrorsCheckBox.Checked = false;
+                        batchModeCheckBox.Checked = false;
                         ResetControls();
                         return;
                     }
@@ -189,20 +189,20 @@ namespace PSTConverterWizard
                     {
                         DirectoryInfo di = Directory.CreateDirectory(strInstallationPath + @"\Gmail");
                     }
-                    gmailService = MailAuth.GmailServiceFactory.CreateGmailService(sProjectId, sClientId, sClientSecret, sAuthUri, pathTextBox.Text, strInstallationPath, sTokenUri, ref strid, ref googleUserCredential, strInstallationPath + @"\Gmail");
+                    gmailService = MailAuth.GmailServiceFactory.CreateGmailService(sProjectId, sClientId, sClientSecret, sAuthUri, userNameTextBox.Text, strInstallationPath, sTokenUri, ref strid, ref googleUserCredential, strInstallationPath + @"\Gmail");
 					
                     if (strid.Length > 0)
                     {
                         imapAuthToken = strid;
-                        if(pathTextBox.Text.IndexOf('@')==-1)
+                        if(userNameTextBox.Text.IndexOf('@')==-1)
                         {
-                            lstFoldermapping.Add(pathTextBox.Text + Resources.GMAIL_EMAIL_DOMAIN);
-                            strUsername= pathTextBox.Text + Resources.GMAIL_EMAIL_DOMAIN;
+                            lstFoldermapping.Add(userNameTextBox.Text + Resources.GMAIL_EMAIL_DOMAIN);
+                            strUsername= userNameTextBox.Text + Resources.GMAIL_EMAIL_DOMAIN;
                         }
                         else
                         {
-                            lstFoldermapping.Add(pathTextBox.Text);
-                            strUsername= pathTextBox.Text;
+                            lstFoldermapping.Add(userNameTextBox.Text);
+                            strUsername= userNameTextBox.Text;
                         }
                     }
                 }
@@ -214,7 +214,7 @@ namespace PSTConverterWizard
                 ImapClient imapClient = null;
                 try
                 {
-                    if (pathTextBox.Text.Trim() == string.Empty || passwordTextBox.Text.Trim() == string.Empty)
+                    if (userNameTextBox.Text.Trim() == string.Empty || passwordTextBox.Text.Trim() == string.Empty)
                     {
                         string strMsg = string.Empty;
                         if (chrClicked == MigrateEmailType.IMAP)
@@ -226,12 +226,12 @@ namespace PSTConverterWizard
                         else if (chrClicked == MigrateEmailType.OFFICE365 || chrClicked == MigrateEmailType.OUTLOOKCOM)
                             strMsg = Resources.OFFICE365_CREDENTIALS_REQUIRED;
                         DialogResult dlgResult = MessageBox.Show(strMsg, messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                        logErrorsCheckBox.Checked = false;
+                        batchModeCheckBox.Checked = false;
                         ResetControls();
                         return;
                     }
 
-                    string strFolder = mailTextBox.Text;
+                    string strFolder = destinationTextBox.Text;
                     try
                     {
                         UpdateStatusLabel(-1);
@@ -250,26 +250,26 @@ namespace PSTConverterWizard
                         }
                         else if (chrClicked == MigrateEmailType.OFFICE365 || chrClicked == MigrateEmailType.OUTLOOKCOM)
                         {
-                            if (toTextBox.Text.Trim() == string.Empty || subjectTextBox.Text.Trim() == string.Empty)
+                            if (hostTextBox.Text.Trim() == string.Empty || portTextBox.Text.Trim() == string.Empty)
                             {
                                 string strIMAPWarning = string.Empty;
-                                if (toTextBox.Text.Trim() == string.Empty)
+                                if (hostTextBox.Text.Trim() == string.Empty)
                                     strIMAPWarning = Resources.IMAP_SERVER_NAME;
                                 else
                                     strIMAPWarning = Resources.IMAP_PORT;
                                 DialogResult dlgResult = MessageBox.Show(strIMAPWarning, messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                                logErrorsCheckBox.Checked = false;
+                                batchModeCheckBox.Checked = false;
                                 ResetControls();
                                 return;
                             }
                             else
                             {
                                 strMsgPart = "";
-                                imapHostName = toTextBox.Text;
-                                int.TryParse(subjectTextBox.Text, out imapPort);
+                                imapHostName = hostTextBox.Text;
+                                int.TryParse(portTextBox.Text, out imapPort);
                             }
                         }
-                        strUsername = pathTextBox.Text;
+                        strUsername = userNameTextBox.Text;
                         strPassword = passwordTextBox.Text;
                         string strValidEmailAddress = strUsername;
 
@@ -338,13 +338,13 @@ namespace PSTConverterWizard
                             {
                                 DialogResult dlgResult2 = MessageBox.Show(Resources.OTHER_IMAP_NOT_ENABLED, messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                             }
-                            logErrorsCheckBox.Checked = false;
+                            batchModeCheckBox.Checked = false;
                             ResetControls();
                             return;
                         }
                     }
 
-                    if (logErrorsCheckBox.Checked == true && logErrorsCheckBox.Visible == true)
+                    if (batchModeCheckBox.Checked == true && batchModeCheckBox.Visible == true)
                     {
                         UpdateProgress(0);
                         UpdateProgress(1);
@@ -376,10 +376,10 @@ namespace PSTConverterWizard
                     {
                         loginButton.Text = Resources.PROCESSING;
                         browseOutputButton.Enabled = false;
-                        pathTextBox.Enabled = false;
+                        userNameTextBox.Enabled = false;
                         passwordTextBox.Enabled = false;
-                        toTextBox.Enabled = false;
-                        subjectTextBox.Enabled = false;
+                        hostTextBox.Enabled = false;
+                        portTextBox.Enabled = false;
                     }
                     workerThread.Start();
                 }

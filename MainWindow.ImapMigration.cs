@@ -31,9 +31,9 @@ namespace PSTConverterWizard
                 bool success = true;
 
                 bool bl = false;
-                if (this.logErrorsCheckBox.Checked)
+                if (this.batchModeCheckBox.Checked)
                 {
-                    if (!this.logErrorsCheckBox.Visible)
+                    if (!this.batchModeCheckBox.Visible)
                     bl = true;
                 }
                 else
@@ -74,7 +74,7 @@ namespace PSTConverterWizard
                                     {
                                         if (this.chkFlatMigration.Checked)
                                         {
-                                            bool blind = nimap.DeleteMailbox(this.mailTextBox.Text.ToString());
+                                            bool blind = nimap.DeleteMailbox(this.destinationTextBox.Text.ToString());
                                         }
                                     }
                                     catch { }
@@ -89,7 +89,7 @@ namespace PSTConverterWizard
                             {
                                 if (this.chkFlatMigration.Checked)
                                 {
-                                    client.DeleteFolder(this.mailTextBox.Text.ToString());
+                                    client.DeleteFolder(this.destinationTextBox.Text.ToString());
                                 }
                             }
                             catch { }
@@ -105,7 +105,7 @@ namespace PSTConverterWizard
                 string strSaveLogMsg = string.Empty;
                 for (int i = 0; i < srcMboxFiles.Count; i++)
                 {
-                    if (this.logErrorsCheckBox.Checked && this.logErrorsCheckBox.Visible)
+                    if (this.batchModeCheckBox.Checked && this.batchModeCheckBox.Visible)
                     {
                         UpdateStatusLabel(-1);
                         if (this.hasUserSubfolders)
@@ -210,7 +210,7 @@ namespace PSTConverterWizard
                                                     {
                                                         if (this.chkFlatMigration.Checked)
                                                         {
-                                                            bool blDeleted = nimap.DeleteMailbox(this.mailTextBox.Text.ToString());
+                                                            bool blDeleted = nimap.DeleteMailbox(this.destinationTextBox.Text.ToString());
                                                         }
                                                     }
                                                     catch { }
@@ -225,7 +225,7 @@ namespace PSTConverterWizard
                                             {
                                                 if (this.chkFlatMigration.Checked)
                                                 {
-                                                    client.DeleteFolder(this.mailTextBox.Text.ToString());
+                                                    client.DeleteFolder(this.destinationTextBox.Text.ToString());
                                                 }
                                             }
                                             catch { }
@@ -255,7 +255,7 @@ namespace PSTConverterWizard
                                 foldersdirectory = currentDirec;
                                 try
                                 {
-                                    foldersdirectory = mailTextBox.Text + @"\" + foldersdirectory;
+                                    foldersdirectory = destinationTextBox.Text + @"\" + foldersdirectory;
                                     if (foldersdirectory.Length > 5)
                                     {
                                         string strverify = foldersdirectory.Substring(foldersdirectory.Length - 5, 5);
@@ -267,7 +267,7 @@ namespace PSTConverterWizard
                             }
                             else
                             {
-                                foldersdirectory = mailTextBox.Text;
+                                foldersdirectory = destinationTextBox.Text;
                             }
                         }
                         string getnamessss = string.Empty;
@@ -355,8 +355,8 @@ namespace PSTConverterWizard
                                     {
                                         
                                         {
-                                            if (!client.ExistFolder(this.mailTextBox.Text.ToString()))
-                                            { client.CreateFolder(this.mailTextBox.Text.ToString()); }
+                                            if (!client.ExistFolder(this.destinationTextBox.Text.ToString()))
+                                            { client.CreateFolder(this.destinationTextBox.Text.ToString()); }
 
                                         }
                                     }
@@ -403,7 +403,7 @@ namespace PSTConverterWizard
                 {
                     strSaveLogMsg = "The Conversion was successful. \n\nNumber of Mails Converted: ";
                 }
-                string strDestPath = this.mailTextBox.Text.Trim();
+                string strDestPath = this.destinationTextBox.Text.Trim();
                 if (this.chkFlatMigration.Checked)
                 {
                     strDestPath = "Source Account folders";

@@ -16,13 +16,13 @@ namespace PSTConverterWizard
         private void LanguageComboBoxChanged(object sender, System.EventArgs e)
         {
             selectedLanguage = languageComboBox.SelectedIndex + 1;
-            string pstPathLabel = hintLabel.Text, pstPathPlaceholder = dateLabel.Text, pstBrowseLabel = browseButton.Text;
-            string savePathLabel = serverLabel.Text, savePathPlaceholder = string.Empty, convertText = loginButton.Text, systemMsg = languageLabel.Text;
+            string pstPathLabel = sourcePathLabel.Text, pstPathPlaceholder = sourcePathHintLabel.Text, pstBrowseLabel = browseButton.Text;
+            string savePathLabel = destinationLabel.Text, savePathPlaceholder = string.Empty, convertText = loginButton.Text, systemMsg = languageLabel.Text;
             LanguageChange(ref pstPathLabel, ref pstPathPlaceholder, ref pstBrowseLabel, ref savePathLabel, ref savePathPlaceholder, ref convertText, ref systemMsg);
-            hintLabel.Text = pstPathLabel;
-            dateLabel.Text = pstPathPlaceholder;
+            sourcePathLabel.Text = pstPathLabel;
+            sourcePathHintLabel.Text = pstPathPlaceholder;
             browseButton.Text = pstBrowseLabel;
-            serverLabel.Text = savePathLabel;
+            destinationLabel.Text = savePathLabel;
             if (currentStage == 4) loginButton.Text = convertText;
             languageLabel.Text = systemMsg;
         }

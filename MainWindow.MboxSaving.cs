@@ -59,7 +59,7 @@ namespace PSTConverterWizard
                             try
                             {
 
-                                strFolderForCurrentUser = mailTextBox.Text + "\\" + strFolderForCurrentUser;
+                                strFolderForCurrentUser = destinationTextBox.Text + "\\" + strFolderForCurrentUser;
 
                                 if ((strFolderForCurrentUser.Length > 5))
                                 {
@@ -82,7 +82,7 @@ namespace PSTConverterWizard
                         }
                         else
                         {
-                            strFolderForCurrentUser = mailTextBox.Text;
+                            strFolderForCurrentUser = destinationTextBox.Text;
                         }
 
 
@@ -243,11 +243,11 @@ namespace PSTConverterWizard
                 }
 
                 
-                strFinalMessageForMboxImport = strFinalMessageForMboxImport + "\n\nMailbox exported to " + mailTextBox.Text.Trim();
+                strFinalMessageForMboxImport = strFinalMessageForMboxImport + "\n\nMailbox exported to " + destinationTextBox.Text.Trim();
 
                 try
                 {
-                    string strExportLog = "Export Location: " + mailTextBox.Text.Trim();
+                    string strExportLog = "Export Location: " + destinationTextBox.Text.Trim();
                     AppendLogLine(strExportLog);
                     if (isCancelled == true)
                     {
@@ -261,7 +261,7 @@ namespace PSTConverterWizard
                 catch { }
 
 
-                string m_strLastDirectoryUsedForDataExport = mailTextBox.Text;
+                string m_strLastDirectoryUsedForDataExport = destinationTextBox.Text;
 
                 ResetControls();
 
@@ -297,7 +297,7 @@ namespace PSTConverterWizard
 
                 try
                 {
-                    Process oProcess = System.Diagnostics.Process.Start(removeFileName(mailTextBox.Text.Trim()));
+                    Process oProcess = System.Diagnostics.Process.Start(removeFileName(destinationTextBox.Text.Trim()));
                 }
                 catch { }
             }
@@ -379,7 +379,7 @@ namespace PSTConverterWizard
                             try
                             {
 
-                                strFolderForCurrentUser = mailTextBox.Text + "\\" + strFolderForCurrentUser;
+                                strFolderForCurrentUser = destinationTextBox.Text + "\\" + strFolderForCurrentUser;
 
                                 if ((strFolderForCurrentUser.Length > 5))
                                 {
@@ -402,7 +402,7 @@ namespace PSTConverterWizard
                         }
                         else
                         {
-                            strFolderForCurrentUser = mailTextBox.Text;
+                            strFolderForCurrentUser = destinationTextBox.Text;
                         }
 
 
@@ -571,11 +571,11 @@ namespace PSTConverterWizard
                 }
 
                 
-                strFinalMessageForMboxImport = strFinalMessageForMboxImport + "\n\nMailbox exported to " + mailTextBox.Text.Trim();
+                strFinalMessageForMboxImport = strFinalMessageForMboxImport + "\n\nMailbox exported to " + destinationTextBox.Text.Trim();
 
                 try
                 {
-                    string strExportLog = "Export Location: " + mailTextBox.Text.Trim();
+                    string strExportLog = "Export Location: " + destinationTextBox.Text.Trim();
                     AppendLogLine(strExportLog);
 
                     if (isCancelled == true)
@@ -589,7 +589,7 @@ namespace PSTConverterWizard
                 }
                 catch { }
 
-                string m_strLastDirectoryUsedForDataExport = mailTextBox.Text;
+                string m_strLastDirectoryUsedForDataExport = destinationTextBox.Text;
 
                 ResetControls();
 
@@ -627,7 +627,7 @@ namespace PSTConverterWizard
 
                 try
                 {
-                    Process oProcess = System.Diagnostics.Process.Start(removeFileName(mailTextBox.Text.Trim()));
+                    Process oProcess = System.Diagnostics.Process.Start(removeFileName(destinationTextBox.Text.Trim()));
                 }
                 catch
                 {

@@ -56,7 +56,7 @@ namespace PSTConverterWizard
 							//creating root directory if it's not already exist
 							try
 							{
-								strCheckPath = (mailTextBox.Text + "\\" + strCheckPath);
+								strCheckPath = (destinationTextBox.Text + "\\" + strCheckPath);
 
 								if (!Directory.Exists(strCheckPath))
 								{
@@ -67,7 +67,7 @@ namespace PSTConverterWizard
 						}
 						else
 						{
-							strCheckPath = mailTextBox.Text;
+							strCheckPath = destinationTextBox.Text;
 						}
 						strMboxPath = string.Empty;
 						bool blIMAPSynced1 = false;
@@ -200,11 +200,11 @@ namespace PSTConverterWizard
 				{
 					str = strMsg[17];
 				}
-				str = str + "\r\n\r\n" + mailTextBox.Text.Trim();
+				str = str + "\r\n\r\n" + destinationTextBox.Text.Trim();
 
 				try
 				{
-					string STR_Folder = @"$testfile-" + mailTextBox.Text.Trim();
+					string STR_Folder = @"$testfile-" + destinationTextBox.Text.Trim();
 					SaveRunningResult(STR_Folder);
 					if (isCancelled == true)
 						SaveRunningResult(strMsg[16] + strProcessingSeparator);
@@ -213,7 +213,7 @@ namespace PSTConverterWizard
 				}
 				catch { }
 
-				string strPath = mailTextBox.Text;
+				string strPath = destinationTextBox.Text;
 				EnableCheckControls();
 
 				DialogResult dResult = TopMostMessageBox.Show(str, messageBoxCaption);
@@ -244,7 +244,7 @@ namespace PSTConverterWizard
 
 				try
 				{
-					Process Proc = Process.Start(GetURL(mailTextBox.Text.Trim()));
+					Process Proc = Process.Start(GetURL(destinationTextBox.Text.Trim()));
 				}
 				catch
 				{
@@ -308,7 +308,7 @@ namespace PSTConverterWizard
 							//creating root directory if it's not already exist
 							try
 							{
-								strCheckPath = (mailTextBox.Text + "\\" + strCheckPath);
+								strCheckPath = (destinationTextBox.Text + "\\" + strCheckPath);
 
 								if (!Directory.Exists(strCheckPath))
 								{
@@ -319,7 +319,7 @@ namespace PSTConverterWizard
 						}
 						else
 						{
-							strCheckPath = mailTextBox.Text;
+							strCheckPath = destinationTextBox.Text;
 						}
 						strRootDirectory = string.Empty;
 						bool blIMAPSynced1 = false;
@@ -457,7 +457,7 @@ namespace PSTConverterWizard
 										strRootDirectory.ToLower().EndsWith(".eml"))
 									{
 										//creating reports directory if it's not already exist
-										strCheckPath = (mailTextBox.Text + @"\Common folders");
+										strCheckPath = (destinationTextBox.Text + @"\Common folders");
 
 										strCheckPath = strCheckPath + "\\" + strOriginalBeginPart;
 										if (!Directory.Exists(strCheckPath))
@@ -474,7 +474,7 @@ namespace PSTConverterWizard
 							closingDirectory = false;
 
 							// Additional code into this project, which skips special non nesessary folders
-							if (includeAttachmentsCheckBox.Checked && blSpecialMailFolder)
+							if (saveToFolderCheckBox.Checked && blSpecialMailFolder)
 							{
 								iInputPathLength = strSourceDirectory.Length;
 								bool blToAppend = false;
@@ -588,7 +588,7 @@ namespace PSTConverterWizard
 									strRootFolderName = strContainerFolder;
 									strTempList.Add(strContainerFolder);
 									string strTempCheckPath = strCheckPath;
-									int iStart = strCheckPath.IndexOf(mailTextBox.Text, 0, StringComparison.OrdinalIgnoreCase);
+									int iStart = strCheckPath.IndexOf(destinationTextBox.Text, 0, StringComparison.OrdinalIgnoreCase);
 									if (iStart != -1)
 									{
 										int iEnd = strCheckPath.IndexOf(strContainerFolder, iStart, StringComparison.OrdinalIgnoreCase);
@@ -606,10 +606,10 @@ namespace PSTConverterWizard
 						// This part of code adds a container directory which has not been registered yet
 						try
 						{
-							if (includeAttachmentsCheckBox.Checked && !(strResultList.Count == strTempList.Count))
+							if (saveToFolderCheckBox.Checked && !(strResultList.Count == strTempList.Count))
 							{
 								string strTempCheckPath = strCheckPath;
-								int iStart = strCheckPath.IndexOf(mailTextBox.Text, 0, StringComparison.OrdinalIgnoreCase);
+								int iStart = strCheckPath.IndexOf(destinationTextBox.Text, 0, StringComparison.OrdinalIgnoreCase);
 								if (iStart != -1)
 								{
 									int iEnd = strCheckPath.IndexOf(strContainerFolder, iStart, StringComparison.OrdinalIgnoreCase);
@@ -655,7 +655,7 @@ namespace PSTConverterWizard
 										SetLabelTextSafely(-1);
 
 										string strTarContainerFolder = strResultList[k];
-										string strPathToSave = mailTextBox.Text.Trim().Replace("\\Temp", "") + "\\" + strTempList[k] + "_COMMON_MAIL.tar.gz";
+										string strPathToSave = destinationTextBox.Text.Trim().Replace("\\Temp", "") + "\\" + strTempList[k] + "_COMMON_MAIL.tar.gz";
 										tar.ClearDirRootsAndFiles();
 										success = tar.AddDirRoot(strTarContainerFolder);
 										if (success)
@@ -671,7 +671,7 @@ namespace PSTConverterWizard
 									catch
 									{ }
 								}
-								string strTarcontainer = mailTextBox.Text;
+								string strTarcontainer = destinationTextBox.Text;
 								SetLabelTextSafely(-2);
 								Directory.Delete(strTarcontainer, true);
 							}
@@ -680,7 +680,7 @@ namespace PSTConverterWizard
 						}
 						else
 						{
-							string strTarContainerFolder = mailTextBox.Text;
+							string strTarContainerFolder = destinationTextBox.Text;
 							success = tar.AddDirRoot(strTarContainerFolder);
 
 							if (success)
@@ -709,7 +709,7 @@ namespace PSTConverterWizard
 				{
 					str = strMsg[17];
 				}
-				string strPath = mailTextBox.Text.Trim();
+				string strPath = destinationTextBox.Text.Trim();
 				strPath = strPath.Replace("\\Temp", "");
 				str = str + "\r\n\r\n" + strPath;
 

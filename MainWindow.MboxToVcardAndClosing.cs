@@ -24,7 +24,7 @@ namespace PSTConverterWizard
                             strDirectoryName = strSourceDirectory.ToString().Substring(icnt + 1);
                             strDestDirectory = strDirectoryName;
                             try {
-                                strDestDirectory = mailTextBox.Text + "\\" + strDestDirectory;
+                                strDestDirectory = destinationTextBox.Text + "\\" + strDestDirectory;
                                 if (System.IO.Directory.Exists(strDestDirectory) == false) {
                                     System.IO.DirectoryInfo dirInfo = System.IO.Directory.CreateDirectory(strDestDirectory);
                                 }
@@ -32,7 +32,7 @@ namespace PSTConverterWizard
                             catch { }
                         }
                         else {
-                            strDestDirectory = mailTextBox.Text;
+                            strDestDirectory = destinationTextBox.Text;
                         }
                         string DestDirectory = string.Empty;
                         bool bValidFile = false;
@@ -103,17 +103,17 @@ namespace PSTConverterWizard
                 string str;
                 if (isCancelled == true) str = "Conversion has been cancelled.";
                 else str = "Conversion has been completed successfully.";
-                str = str  + "\r\n\r\n\r\n" + mailTextBox.Text.Trim();
+                str = str  + "\r\n\r\n\r\n" + destinationTextBox.Text.Trim();
                 if (errorCount > 0) str += "\n\n" + string.Format(Strings.FilesNotConverted, errorCount);
                 try {
-                    string output = "Output location: " + mailTextBox.Text.Trim();
+                    string output = "Output location: " + destinationTextBox.Text.Trim();
                     createFile(output);
                     if (isCancelled == true) createFile("Conversion cancelled by the user.");
                     else createFile("Conversion completed.");
                 }
                 catch {
                 }
-                string hyplnkOne = mailTextBox.Text;
+                string hyplnkOne = destinationTextBox.Text;
                 ResetControls();
                 DialogResult res = TopMostMessageBox.Show(str, messageBoxCaption);
                 if (hasSourceFolder == true) {
@@ -127,7 +127,7 @@ namespace PSTConverterWizard
                     Process pNotepad = Process.Start("explorer.exe", hyplnkOne);
                 }
                 try {
-                    Process pNotepad = Process.Start(removeFileName(mailTextBox.Text.Trim()));
+                    Process pNotepad = Process.Start(removeFileName(destinationTextBox.Text.Trim()));
                 }
                 catch {
                 }
@@ -153,17 +153,17 @@ namespace PSTConverterWizard
                             strDirectoryName = strSourceDirectory.ToString().Substring(icnt + 1);
                             strDestDirectory = strDirectoryName;
                             try {
-                                strDestDirectory = mailTextBox.Text + "\\" + strDestDirectory + ".sbd";
+                                strDestDirectory = destinationTextBox.Text + "\\" + strDestDirectory + ".sbd";
                                 if (System.IO.Directory.Exists(strDestDirectory) == false) {
                                     System.IO.DirectoryInfo dirInfo = System.IO.Directory.CreateDirectory(strDestDirectory);
-                                    mboxFolderPath = mailTextBox.Text + "\\" + strDirectoryName;
+                                    mboxFolderPath = destinationTextBox.Text + "\\" + strDirectoryName;
                                     System.IO.File.Create(mboxFolderPath).Close();
                                 }
                             }
                             catch { }
                         }
                         else {
-                            strDestDirectory = mailTextBox.Text;
+                            strDestDirectory = destinationTextBox.Text;
                         }
                         string DestDirectory = string.Empty;
                         bool bValidFile = false;
@@ -256,17 +256,17 @@ namespace PSTConverterWizard
                 string str;
                 if (isCancelled == true) str = "Conversion has been cancelled.";
                 else str = "Conversion has been completed successfully.";
-                str = str  + "\r\n\r\n\r\n" + mailTextBox.Text.Trim();
+                str = str  + "\r\n\r\n\r\n" + destinationTextBox.Text.Trim();
                 if (errorCount > 0) str += "\n\n" + string.Format(Strings.FilesNotConverted, errorCount);
                 try {
-                    string output = "Output location: " + mailTextBox.Text.Trim();
+                    string output = "Output location: " + destinationTextBox.Text.Trim();
                     createFile(output);
                     if (isCancelled == true) createFile("Conversion cancelled by the user.");
                     else createFile("Conversion completed.");
                 }
                 catch {
                 }
-                string hyplnkOne = mailTextBox.Text;
+                string hyplnkOne = destinationTextBox.Text;
                 ResetControls();
                 DialogResult res = TopMostMessageBox.Show(str, messageBoxCaption);
                 if (hasSourceFolder == true) {
@@ -280,7 +280,7 @@ namespace PSTConverterWizard
                     Process pNotepad = Process.Start("explorer.exe", hyplnkOne);
                 }
                 try {
-                    Process pNotepad = Process.Start(removeFileName(mailTextBox.Text.Trim()));
+                    Process pNotepad = Process.Start(removeFileName(destinationTextBox.Text.Trim()));
                 }
                 catch {
                 }
@@ -344,8 +344,8 @@ namespace PSTConverterWizard
                 if (saveBesideSourceCheckBox.Checked) {
                     int icnt = strSourceDirectory.ToString().LastIndexOf('\\');
                     if (icnt != -1) {
-                        mailTextBox.Text = strSourceDirectory.Substring(0, icnt);
-                    } else mailTextBox.Text = strSourceDirectory;
+                        destinationTextBox.Text = strSourceDirectory.Substring(0, icnt);
+                    } else destinationTextBox.Text = strSourceDirectory;
                     outputSuffix = "Default";
                     browseOutputButton.Enabled = false;
                 } else {
@@ -356,7 +356,7 @@ namespace PSTConverterWizard
                     string sysDir;
                     sysDir = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
                     sysDir = sysDir + "\\Converted Mailbox " + dstFile;
-                    mailTextBox.Text = sysDir;
+                    destinationTextBox.Text = sysDir;
                     outputSuffix = "Default";
                     browseOutputButton.Enabled = true;
                 }

@@ -8,7 +8,7 @@ namespace PSTConverterWizard
         {
             {
 
-                if (currentStage + 1 == 3 && pathTextBox2.Text.Length == 0)
+                if (currentStage + 1 == 3 && sourcePathTextBox.Text.Length == 0)
                 {
                     mainTabs.SelectedTab.Text = Strings.SourcePathTabText;
                     string szMessage = Strings.EmptySourcePath;
@@ -19,7 +19,7 @@ namespace PSTConverterWizard
                 else if (currentStage + 1 == 4)
                 {
                     m_lstMailFolders.Clear();
-                    System.Collections.Generic.List<string> ListFolderPath = GetCheckedFolderPaths(componentTree.Nodes);
+                    System.Collections.Generic.List<string> ListFolderPath = GetCheckedFolderPaths(folderTree.Nodes);
                     if (ListFolderPath.Count == 0)
                     {
                         string szMessage = Strings.EmptySearchDir;
@@ -29,9 +29,9 @@ namespace PSTConverterWizard
                     }
                     m_lstMajorFolder.Clear();
                     srcMboxFiles.Clear();
-                    strSourceDirectory = pathTextBox2.Text;
+                    strSourceDirectory = sourcePathTextBox.Text;
                     ListSelectedPath = ListFolderPath;
-                    m_iTotalNodeCount = componentTree.GetNodeCount(true);
+                    m_iTotalNodeCount = folderTree.GetNodeCount(true);
 
                     for (int i = 0; i < ListFolderPath.Count; i++)
                     {
@@ -107,7 +107,7 @@ namespace PSTConverterWizard
                                 return;
                             }
 
-                            if (keepFlagsCheckBox.Checked)
+                            if (customRulesCheckBox.Checked)
                             {
                                 if (chkSubjectFilter.Checked)
                                 {
@@ -213,14 +213,14 @@ namespace PSTConverterWizard
                                 }
 
                                 strCurTime = System.DateTime.Now.ToString(Strings.CurrentTimeFormat);
-                                mailTextBox.Text = strCurTime;
+                                destinationTextBox.Text = strCurTime;
                                 loginButton.Text = Strings.Stop;
-                                pathTextBox.Enabled = false;
+                                userNameTextBox.Enabled = false;
                                 passwordTextBox.Enabled = false;
                                 Client = null;
                                 try
                                 {
-                                    pathTextBox.Text = pathTextBox.Text.Trim();
+                                    userNameTextBox.Text = userNameTextBox.Text.Trim();
                                     passwordTextBox.Text = passwordTextBox.Text.Trim();
                                 }
                                 catch
@@ -231,7 +231,7 @@ namespace PSTConverterWizard
                             }
                             else
                             {
-                                if (mailTextBox.Text.Trim() == string.Empty)
+                                if (destinationTextBox.Text.Trim() == string.Empty)
                                 {
                                     string szMessage = Strings.EmptyDestinationDir;
                                     System.Windows.Forms.MessageBoxButtons Buttons = System.Windows.Forms.MessageBoxButtons.OK;
@@ -245,7 +245,7 @@ namespace PSTConverterWizard
                                 workerThread = null;
                                 if (m_cmbConvertingFormat == Strings.SingleToMultipleFile)
                                 {
-                                    if (!System.IO.Directory.Exists(mailTextBox.Text) && m_szSavingFormatForAll != Strings.OFFListTime) System.IO.Directory.CreateDirectory(mailTextBox.Text);
+                                    if (!System.IO.Directory.Exists(destinationTextBox.Text) && m_szSavingFormatForAll != Strings.OFFListTime) System.IO.Directory.CreateDirectory(destinationTextBox.Text);
                                     if (m_szSavingFormatForAll == Strings.MBOXFormat || m_szSavingFormatForAll == Strings.OLMFormat)
                                     {
                                         workerThread = new System.Threading.Thread(SaveOneMessageFileToIndividualMessageMBOX);
@@ -301,10 +301,10 @@ namespace PSTConverterWizard
                                     else if (m_szSavingFormatForAll == Strings.DirectoryValueTime)
                                     {
                                         strCurTime = System.DateTime.Now.ToString(Strings.DirectoryTimeFormat);
-                                        strTemp = mailTextBox.Text;
+                                        strTemp = destinationTextBox.Text;
                                         strTemp = strTemp + Strings.BackDirectory + strCurTime + Strings.TIFFDir;
-                                        mailTextBox.Text = mailTextBox.Text + Strings.TIFFSubDir;
-                                        System.IO.Directory.CreateDirectory(mailTextBox.Text);
+                                        destinationTextBox.Text = destinationTextBox.Text + Strings.TIFFSubDir;
+                                        System.IO.Directory.CreateDirectory(destinationTextBox.Text);
                                         workerThread = new System.Threading.Thread(SaveToDirectory);
                                     }
                                     else if (m_szSavingFormatForAll == Strings.HostTime)
@@ -317,11 +317,11 @@ namespace PSTConverterWizard
                                         formatPanel.Visible = false;
                                         noteLabel.Visible = false;
 
-                                        if (!System.IO.Directory.Exists(mailTextBox.Text))
+                                        if (!System.IO.Directory.Exists(destinationTextBox.Text))
                                         {
                                             try
                                             {
-                                                System.IO.DirectoryInfo Create = System.IO.Directory.CreateDirectory(mailTextBox.Text);
+                                                System.IO.DirectoryInfo Create = System.IO.Directory.CreateDirectory(destinationTextBox.Text);
                                             }
                                             catch
                                             {
@@ -330,15 +330,15 @@ namespace PSTConverterWizard
                                         }
 
                                         strCurTime = System.DateTime.Now.ToString(Strings.CurrentTimeFormat);
-                                        strBackupDirName = mailTextBox.Text + Strings.BackDirectory + Strings.MailBoxFiles + strCurTime;
+                                        strBackupDirName = destinationTextBox.Text + Strings.BackDirectory + Strings.MailBoxFiles + strCurTime;
 
                                         System.IO.FileStream fs = System.IO.File.Create(strBackupDirName);
                                         fs.Close();
 
-                                        strBackupDirName = mailTextBox.Text + Strings.BackDirectory + Strings.MailBoxFiles + strCurTime + Strings.BackupFolderName;
+                                        strBackupDirName = destinationTextBox.Text + Strings.BackDirectory + Strings.MailBoxFiles + strCurTime + Strings.BackupFolderName;
 
                                         System.IO.Directory.CreateDirectory(strBackupDirName);
-                                        mailTextBox.Text = strBackupDirName;
+                                        destinationTextBox.Text = strBackupDirName;
 
                                         workerThread = new System.Threading.Thread(BackupMailBox);
                                     }
@@ -391,7 +391,7 @@ namespace PSTConverterWizard
                 {
                     m_bNeedGenerateFolderTree = false;
                     if (m_imgListFolders != null) m_imgListFolders.Nodes.Clear();
-                    if (componentTree != null) componentTree.Nodes.Clear();
+                    if (folderTree != null) folderTree.Nodes.Clear();
                     m_txtIndeterminate.Visible = true;
                     m_prgNode.Visible = true;
                     m_lstMajorFolder.Clear();

@@ -46,7 +46,7 @@ namespace PSTConverterWizard
                 {
                     this.cb4ff8aaab6ab9315f248938c28136f9c = null;
                     this.targetDatabase = null;
-                    string strServerDBName = this.mailTextBox.Text;
+                    string strServerDBName = this.destinationTextBox.Text;
                     string strReplicaID = "NOTES/NSF/V" + strMajorVersion + "/ICONS/h_LocalRepConfig32.png";
                     localDatabase = this.notesSession.GetDatabase("", strReplicaID, true);
                     this.targetDatabase = localDatabase.CreateFromTemplate("", strServerDBName, true, 0);
@@ -95,7 +95,7 @@ namespace PSTConverterWizard
                         }
                         else
                         {
-                            strDatabaseName = this.mailTextBox.Text;
+                            strDatabaseName = this.destinationTextBox.Text;
                         }
                         string strSubSourceLabel = string.Empty;
                         bool GeminiCalendarPermission = false;
@@ -199,13 +199,13 @@ namespace PSTConverterWizard
                     processingStatus = "Migration has cancelled, please find created sample database file at below mentioned location...";
                 else
                     processingStatus = "Migration completed, please find created database file at below mentioned location...";
-                string strTargetDir = this.mailTextBox.Text.Trim();
+                string strTargetDir = this.destinationTextBox.Text.Trim();
                 processingStatus = processingStatus + "\n" + strTargetDir;
                 if (errorCount > 0) processingStatus += "\n\n" + string.Format(Strings.FilesNotConverted, errorCount);
 
                 try
                 {
-                    string strMigratedNSFfilePath = "Target NSF path: " + this.mailTextBox.Text.Trim();
+                    string strMigratedNSFfilePath = "Target NSF path: " + this.destinationTextBox.Text.Trim();
                     AppendLogLine(strMigratedNSFfilePath);
                     if (this.isCancelled == true)
                         AppendLogLine("Migration cancelled, Number of mails migrated up to now ");
@@ -217,10 +217,10 @@ namespace PSTConverterWizard
 
                 }
                 string strFullPathInNSF = string.Empty; ;
-                int intIndex = this.mailTextBox.Text.LastIndexOf('\\');
+                int intIndex = this.destinationTextBox.Text.LastIndexOf('\\');
                 if (intIndex != -1)
                 {
-                    strFullPathInNSF = this.mailTextBox.Text.Substring(0);
+                    strFullPathInNSF = this.destinationTextBox.Text.Substring(0);
                     strFullPathInNSF = strFullPathInNSF.Remove(intIndex + 1);
                 }
                 ResetControls();

@@ -3,7 +3,7 @@
  * ConnectToServer checks the typed input, then builds one of two credentials. When installMode
  * equals resource string 5413, it gets an interactive MSAL token; otherwise it uses the address
  * and password. It tries a fixed list of endpoints in order, keeps the first client that connects,
- * and reads the mailbox details. Depending on confirmCheckBox2, it either lists every mailbox or
+ * and reads the mailbox details. Depending on allMailboxesCheckBox, it either lists every mailbox or
  * finishes through CompleteConnection. Form fields carry the outcome to other code: Client,
  * apiEndpoint, proxyCredential, msalClient, sourceMailbox, targetMailbox, contactList and
  * hasSelectedFolders. TopMostMessageBox shows a message box whose owner is a tiny top-most form,
@@ -127,7 +127,7 @@ namespace PSTConverterWizard
             {
                 // The interactive-login mode needs only the address field, since the password is
                 // entered in the Microsoft sign-in window.
-                if (installMode == ResourceStrings.GetString(5413) && pathTextBox.Text.Trim() == string.Empty)
+                if (installMode == ResourceStrings.GetString(5413) && userNameTextBox.Text.Trim() == string.Empty)
                 {
                     string message = ResourceStrings.GetString(58134);
                     MessageBoxButtons buttons = MessageBoxButtons.OK;
@@ -137,7 +137,7 @@ namespace PSTConverterWizard
                 }
                 // The password mode needs both fields. Each validation failure shows a message,
                 // calls ResetConnection and stops before any network work.
-                if (installMode != ResourceStrings.GetString(5413) && (pathTextBox.Text.Trim() == string.Empty || passwordTextBox.Text.Trim() == string.Empty))
+                if (installMode != ResourceStrings.GetString(5413) && (userNameTextBox.Text.Trim() == string.Empty || passwordTextBox.Text.Trim() == string.Empty))
                 {
                     string message = ResourceStrings.GetString(58187);
                     MessageBoxButtons buttons = MessageBoxButtons.OK;
@@ -147,7 +147,7 @@ namespace PSTConverterWizard
                 }
                 try
                 {
-                    if (confirmCheckBox2.Checked) UpdateProgress(0);
+                    if (allMailboxesCheckBox.Checked) UpdateProgress(0);
                     else UpdateStatusLabel(-1);
 
                     NetworkCredential credential = null;
@@ -184,7 +184,7 @@ namespace PSTConverterWizard
                     }
                     else
                     {
-                        credential = new NetworkCredential(pathTextBox.Text, passwordTextBox.Text, "");
+                        credential = new NetworkCredential(userNameTextBox.Text, passwordTextBox.Text, "");
                     }
 
                     // Endpoints are tried in list order, and the first one whose GetEWSClient call
@@ -229,11 +229,11 @@ namespace PSTConverterWizard
                     // Uses '/' as the separator in folder paths for later folder operations on
                     // this client.
                     Client.UseSlashAsFolderSeparator = true;
-                    sourceMailbox = Client.GetMailboxInfo(pathTextBox.Text);
+                    sourceMailbox = Client.GetMailboxInfo(userNameTextBox.Text);
 
                     // Source and target start out as the same mailbox.
                     targetMailbox = sourceMailbox;
-                    if (confirmCheckBox2.Checked)
+                    if (allMailboxesCheckBox.Checked)
                     {
                         try
                         {

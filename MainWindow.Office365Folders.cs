@@ -34,10 +34,10 @@ namespace PSTConverterWizard
                 {
                     Client = EWSClient.GetEWSClient(apiEndpoint, proxyCredential);
                 }
-                else Client = EWSClient.GetEWSClient(apiEndpoint, pathTextBox.Text, passwordTextBox.Text);
+                else Client = EWSClient.GetEWSClient(apiEndpoint, userNameTextBox.Text, passwordTextBox.Text);
                 Client.UseSlashAsFolderSeparator = true;
-                sourceMailbox = Client.GetMailboxInfo(pathTextBox.Text);
-                if (confirmCheckBox2.Checked && (savetype == 11 || savetype == 23))
+                sourceMailbox = Client.GetMailboxInfo(userNameTextBox.Text);
+                if (allMailboxesCheckBox.Checked && (savetype == 11 || savetype == 23))
                 {
                     if (sourcemailbox != "none")
                     {

@@ -756,11 +756,11 @@ namespace PSTConverterWizard
         {
             try
             {
-                // mailTextBox is set directly on the UI thread. From a worker, the call is re-run
+                // destinationTextBox is set directly on the UI thread. From a worker, the call is re-run
                 // there through Invoke with the same text and waits until it is applied.
                 if (this.formatPanel.InvokeRequired == false)
                 {
-                    this.mailTextBox.Text = strCurrentStatus;
+                    this.destinationTextBox.Text = strCurrentStatus;
                 }
                 else
                 {

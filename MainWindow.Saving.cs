@@ -47,8 +47,8 @@ namespace PSTConverterWizard
         /// </summary>
         private void SaveEachMessage(SaveMessageHandler saveMessage)
         {
-            SaveCheckedFolders(mailTextBox.Text.Trim(), saveMessage, true);
-            FinishSaving(mailTextBox.Text.Trim());
+            SaveCheckedFolders(destinationTextBox.Text.Trim(), saveMessage, true);
+            FinishSaving(destinationTextBox.Text.Trim());
         }
 
         private void SaveOneMessageFileToIndividualMessageEMLFormat()
@@ -66,9 +66,9 @@ namespace PSTConverterWizard
         /// </summary>
         private void SaveOneMessageFileToIndividualMessageMBOX()
         {
-            SaveCheckedFolders(mailTextBox.Text.Trim(), WriteMboxMessage, true);
+            SaveCheckedFolders(destinationTextBox.Text.Trim(), WriteMboxMessage, true);
             CloseMboxFile();
-            FinishSaving(mailTextBox.Text.Trim());
+            FinishSaving(destinationTextBox.Text.Trim());
         }
 
         /// <summary>
@@ -77,7 +77,7 @@ namespace PSTConverterWizard
         /// </summary>
         private void SaveOneMessageFileToIndividualMessagePSTFormat()
         {
-            string strOutputPath = mailTextBox.Text.Trim();
+            string strOutputPath = destinationTextBox.Text.Trim();
             displayNameBase = GetSourceRootName();
             currentFilePath = Path.Combine(strOutputPath, displayNameBase + ".pst");
             basePath = currentFilePath;
@@ -136,14 +136,14 @@ namespace PSTConverterWizard
                     MainWindow.TopMostMessageBox.Show(message, messageBoxCaption);
                     return;
                 }
-                SaveCheckedFolders(mailTextBox.Text.Trim(), SaveMessageAsXps, true);
+                SaveCheckedFolders(destinationTextBox.Text.Trim(), SaveMessageAsXps, true);
                 officeConverter.CloseWord();
             }
             catch (Exception ex)
             {
                 AppendLogLine(ex.Message);
             }
-            FinishSaving(mailTextBox.Text.Trim());
+            FinishSaving(destinationTextBox.Text.Trim());
         }
 
         /// <summary>
@@ -168,7 +168,7 @@ namespace PSTConverterWizard
         /// </summary>
         private void BackupMailBox()
         {
-            string strBackupFolder = mailTextBox.Text.Trim();
+            string strBackupFolder = destinationTextBox.Text.Trim();
             SaveCheckedFolders(strBackupFolder, CopyMessageFile, true);
             if (strBackupFolder.EndsWith(Strings.BackupFolderName) && Directory.Exists(strBackupFolder))
             {
@@ -185,7 +185,7 @@ namespace PSTConverterWizard
         {
             string strPdfPath = GetSingleFilePath(".pdf");
             singleFileHtml = new StringBuilder();
-            SaveCheckedFolders(mailTextBox.Text.Trim(), AppendPdfPage, true);
+            SaveCheckedFolders(destinationTextBox.Text.Trim(), AppendPdfPage, true);
             try
             {
                 if (singleFileHtml.Length > 0)
@@ -217,7 +217,7 @@ namespace PSTConverterWizard
                 notesSession = new NotesSession();
                 notesSession.Initialize("");
                 notesMailDatabase = notesSession.GetDatabase("", "", false).CreateFromTemplate("", strNsfPath, true, 0);
-                SaveCheckedFolders(mailTextBox.Text.Trim(), AddNotesDocument, true);
+                SaveCheckedFolders(destinationTextBox.Text.Trim(), AddNotesDocument, true);
             }
             catch (Exception ex)
             {
@@ -341,7 +341,7 @@ namespace PSTConverterWizard
         /// </summary>
         private bool MatchesRunFilters(MailMessage message, MapiMessage mapiMessage)
         {
-            if (!keepFlagsCheckBox.Checked) return true;
+            if (!customRulesCheckBox.Checked) return true;
             if (!MatchesFilters(mapiMessage, message.From.ToString(), message.Date)) return false;
             if (m_rdAttachment.Checked)
             {
@@ -384,7 +384,7 @@ namespace PSTConverterWizard
         /// </summary>
         private string GetSingleFilePath(string strExtension)
         {
-            string strOutputPath = mailTextBox.Text.Trim();
+            string strOutputPath = destinationTextBox.Text.Trim();
             if (strOutputPath.EndsWith(strExtension, StringComparison.OrdinalIgnoreCase)) return strOutputPath;
             return Path.Combine(strOutputPath, GetSourceRootName() + strExtension);
         }
@@ -520,7 +520,7 @@ namespace PSTConverterWizard
         {
             MapiCalendar calendar = mapiMessage.ToMapiMessageItem() as MapiCalendar;
             if (calendar == null) return false;
-            if (keepFlagsCheckBox.Checked && !IsCalendarInDateRange(calendar)) return false;
+            if (customRulesCheckBox.Checked && !IsCalendarInDateRange(calendar)) return false;
             calendar.Save(GetOutputFilePath(strSourceFile, message, strDestFolder, iMessageIndex, ".ics"));
             return true;
         }
@@ -673,8 +673,8 @@ namespace PSTConverterWizard
                 this.Invoke(new MethodInvoker(ShowSavingProgress));
                 return;
             }
-            gridPanel.Visible = true;
-            browseButton2.Visible = false;
+            progressPanel.Visible = true;
+            cancelScanButton.Visible = false;
             // The status methods (MainWindow.Progress.cs) ask these controls whether to hand the call over
             // to this thread. A control without its window yet answers no, and the run's thread
             // would then make the window, so they get theirs here.
@@ -695,7 +695,7 @@ namespace PSTConverterWizard
             }
             isCancelled = false;
             workerThread = null;
-            gridPanel.Visible = false;
+            progressPanel.Visible = false;
             formatPanel.Visible = true;
             formatPanel.Enabled = true;
             backButton.Enabled = true;

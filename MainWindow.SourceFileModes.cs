@@ -37,7 +37,7 @@ namespace PSTConverterWizard
                             destinationDirectory = text4;
                             try
                             {
-                                destinationDirectory = this.mailTextBox.Text + MailAuth.ResourceStrings.GetString(0x1037) + destinationDirectory;
+                                destinationDirectory = this.destinationTextBox.Text + MailAuth.ResourceStrings.GetString(0x1037) + destinationDirectory;
                                 if (destinationDirectory.Length > 5)
                                 {
                                     string str9 = destinationDirectory.Substring(destinationDirectory.Length - 5, 5);
@@ -57,7 +57,7 @@ namespace PSTConverterWizard
                         }
                         else
                         {
-                            destinationDirectory = this.mailTextBox.Text;
+                            destinationDirectory = this.destinationTextBox.Text;
                         }
                         text4 = string.Empty;
                         bool flag2 = false;
@@ -166,11 +166,11 @@ namespace PSTConverterWizard
                 {
                     message = MailAuth.ResourceStrings.GetString(0x6685);
                 }
-                message = message + MailAuth.ResourceStrings.GetString(0x66CA) + this.mailTextBox.Text.Trim();
+                message = message + MailAuth.ResourceStrings.GetString(0x66CA) + this.destinationTextBox.Text.Trim();
                 if (errorCount > 0) message += "\n\n" + string.Format(Strings.FilesNotConverted, errorCount);
                 try
                 {
-                    string str3 = MailAuth.ResourceStrings.GetString(0x670D) + this.mailTextBox.Text.Trim();
+                    string str3 = MailAuth.ResourceStrings.GetString(0x670D) + this.destinationTextBox.Text.Trim();
                     this.AppendLogLine(str3);
                     if (this.isCancelled)
                     {
@@ -184,7 +184,7 @@ namespace PSTConverterWizard
                 catch
                 {
                 }
-                arg = this.mailTextBox.Text;
+                arg = this.destinationTextBox.Text;
                 this.ResetControls();
                 DialogResult result = TopMostMessageBox.Show(message, this.messageBoxCaption);
                 if (this.hasSourceFolder)
@@ -210,7 +210,7 @@ namespace PSTConverterWizard
                 }
                 try
                 {
-                    Process process3 = Process.Start(this.removeFileName(this.mailTextBox.Text.Trim()));
+                    Process process3 = Process.Start(this.removeFileName(this.destinationTextBox.Text.Trim()));
                 }
                 catch
                 {
@@ -250,7 +250,7 @@ namespace PSTConverterWizard
                             destinationDirectory = text4;
                             try
                             {
-                                destinationDirectory = this.mailTextBox.Text + MailAuth.ResourceStrings.GetString(0x1037) + destinationDirectory;
+                                destinationDirectory = this.destinationTextBox.Text + MailAuth.ResourceStrings.GetString(0x1037) + destinationDirectory;
                                 if (destinationDirectory.Length > 5)
                                 {
                                     string str9 = destinationDirectory.Substring(destinationDirectory.Length - 5, 5);
@@ -270,7 +270,7 @@ namespace PSTConverterWizard
                         }
                         else
                         {
-                            destinationDirectory = this.mailTextBox.Text;
+                            destinationDirectory = this.destinationTextBox.Text;
                         }
                         text4 = string.Empty;
                         bool fileFound = false;
@@ -379,11 +379,11 @@ namespace PSTConverterWizard
                 {
                     message = MailAuth.ResourceStrings.GetString(0x6685);
                 }
-                message = message + MailAuth.ResourceStrings.GetString(0x66CA) + this.mailTextBox.Text.Trim();
+                message = message + MailAuth.ResourceStrings.GetString(0x66CA) + this.destinationTextBox.Text.Trim();
                 if (errorCount > 0) message += "\n\n" + string.Format(Strings.FilesNotConverted, errorCount);
                 try
                 {
-                    string str3 = MailAuth.ResourceStrings.GetString(0x670D) + this.mailTextBox.Text.Trim();
+                    string str3 = MailAuth.ResourceStrings.GetString(0x670D) + this.destinationTextBox.Text.Trim();
                     this.AppendLogLine(str3);
                     if (this.isCancelled)
                     {
@@ -397,7 +397,7 @@ namespace PSTConverterWizard
                 catch
                 {
                 }
-                arg = this.mailTextBox.Text;
+                arg = this.destinationTextBox.Text;
                 this.ResetControls();
                 DialogResult result = TopMostMessageBox.Show(message, this.messageBoxCaption);
                 if (this.hasSourceFolder)
@@ -423,7 +423,7 @@ namespace PSTConverterWizard
                 }
                 try
                 {
-                    Process process3 = Process.Start(this.removeFileName(this.mailTextBox.Text.Trim()));
+                    Process process3 = Process.Start(this.removeFileName(this.destinationTextBox.Text.Trim()));
                 }
                 catch
                 {

@@ -104,7 +104,7 @@ namespace PSTConverterWizard
         {
             try
             {
-                string probe = System.IO.Path.Combine(mailTextBox.Text, System.IO.Path.GetRandomFileName());
+                string probe = System.IO.Path.Combine(destinationTextBox.Text, System.IO.Path.GetRandomFileName());
                 System.IO.File.WriteAllText(probe, string.Empty);
                 System.IO.File.Delete(probe);
                 return true;
@@ -117,8 +117,8 @@ namespace PSTConverterWizard
 
         private void SelectDestinationField()
         {
-            mailTextBox.Focus();
-            mailTextBox.SelectAll();
+            destinationTextBox.Focus();
+            destinationTextBox.SelectAll();
         }
 
         private void showError()

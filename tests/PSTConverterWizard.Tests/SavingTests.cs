@@ -14,7 +14,7 @@ namespace PSTConverterWizard.Tests
         {
             window.Get<ComboBox>("m_cmbSavingFormat").SelectedItem = format;
             window.Get<ComboBox>("m_cmbConvertingKind").SelectedItem = kind;
-            window.Get<TextBox>("mailTextBox").Text = destination;
+            window.Get<TextBox>("destinationTextBox").Text = destination;
             window.Press("loginButton");
             Thread run = window.Get<Thread>("workerThread");
             Window.PumpUntil(() => (run == null || !run.IsAlive) && !window.Get<System.ComponentModel.BackgroundWorker>("secondaryWorker").IsBusy, 60);
@@ -121,12 +121,12 @@ namespace PSTConverterWizard.Tests
                     Window.All(form).OfType<Button>().First(b => b.Text.Contains("Open")).PerformClick();
                     return true;
                 };
-                window.Press("cancelButton");
+                window.Press("filesButton");
                 Window.Handle = null;
-                Assert.Equal(inbox, window.Get<TextBox>("pathTextBox2").Text);
+                Assert.Equal(inbox, window.Get<TextBox>("sourcePathTextBox").Text);
 
                 window.Press("loginButton");
-                var tree = window.Get<TreeView>("componentTree");
+                var tree = window.Get<TreeView>("folderTree");
                 Window.PumpUntil(() => !window.Get<System.ComponentModel.BackgroundWorker>("mainWorker").IsBusy && tree.Nodes.Count > 0);
                 TreeNode folder = tree.Nodes[0].Nodes[0];
                 Assert.Equal(new[] { "one.eml", "six.eml" }, folder.Nodes.Cast<TreeNode>().Select(n => n.Text));
@@ -180,7 +180,7 @@ namespace PSTConverterWizard.Tests
                 window.Get<ComboBox>("m_cmbSavingFormat").SelectedItem = Strings.EMLFormat;
                 window.Get<ComboBox>("m_cmbConvertingKind").SelectedItem = Strings.SingleToMultipleFile;
                 string output = NewFolder();
-                window.Get<TextBox>("mailTextBox").Text = output;
+                window.Get<TextBox>("destinationTextBox").Text = output;
                 window.Get<Button>("loginButton").PerformClick();
                 Thread run = window.Get<Thread>("workerThread");
                 Assert.Equal(Strings.Stop, window.Get<Button>("loginButton").Text);

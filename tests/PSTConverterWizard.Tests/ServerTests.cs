@@ -35,11 +35,11 @@ namespace PSTConverterWizard.Tests
         {
             window.Get<ComboBox>("m_cmbSavingFormat").SelectedItem = format;
             window.Get<ComboBox>("m_cmbConvertingKind").SelectedItem = Strings.SingleToMultipleFile;
-            window.Get<TextBox>("toTextBox").Text = server;
-            window.Get<TextBox>("subjectTextBox").Text = port;
-            window.Get<TextBox>("pathTextBox").Text = account;
+            window.Get<TextBox>("hostTextBox").Text = server;
+            window.Get<TextBox>("portTextBox").Text = port;
+            window.Get<TextBox>("userNameTextBox").Text = account;
             window.Get<TextBox>("passwordTextBox").Text = password;
-            window.Get<TextBox>("mailTextBox").Text = folder;
+            window.Get<TextBox>("destinationTextBox").Text = folder;
             window.Press("loginButton");
             Directory.Delete(folder);
         }
@@ -136,7 +136,7 @@ namespace PSTConverterWizard.Tests
             Window.Run(window =>
             {
                 WizardTests.ToStepFour(window, "Inbox");
-                window.Get<CheckBox>("confirmCheckBox2").Checked = true;
+                window.Get<CheckBox>("allMailboxesCheckBox").Checked = true;
                 Start(window, Strings.ExchangeFormat, ExchangeServer, "", @"\alice@example.com", "secret", "Imported");
                 var grid = window.Get<DataGridView>("mappingGrid");
                 var menu = window.Get<ContextMenuStrip>("accountsMenu");
@@ -175,7 +175,7 @@ namespace PSTConverterWizard.Tests
             Window.Run(window =>
             {
                 WizardTests.ToStepFourFrom(window, source, Path.GetFileName(folder));
-                window.Get<CheckBox>("confirmCheckBox2").Checked = true;
+                window.Get<CheckBox>("allMailboxesCheckBox").Checked = true;
                 window.Get<CheckBox>("chkFlatMigration").Checked = true;
                 Start(window, Strings.ExchangeFormat, ExchangeServer, "", @"\alice@example.com", "secret", "Imported");
                 var grid = window.Get<DataGridView>("mappingGrid");
@@ -234,9 +234,9 @@ namespace PSTConverterWizard.Tests
                     typeof(BatchModeTarget).GetMethod("OkClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dialog, new object[] { null, null });
                     return true;
                 };
-                window.Get<TextBox>("mailTextBox").Text = root;
-                window.Get<CheckBox>("logErrorsCheckBox").Checked = true;
-                Assert.Equal(new[] { Setting("IMAP_TEST_USER"), Setting("IMAP_TEST_PASSWORD"), "127.0.0.1", Setting("IMAP_TEST_PORT") }, new[] { "pathTextBox", "passwordTextBox", "toTextBox", "subjectTextBox" }.Select(box => window.Get<TextBox>(box).Text));
+                window.Get<TextBox>("destinationTextBox").Text = root;
+                window.Get<CheckBox>("batchModeCheckBox").Checked = true;
+                Assert.Equal(new[] { Setting("IMAP_TEST_USER"), Setting("IMAP_TEST_PASSWORD"), "127.0.0.1", Setting("IMAP_TEST_PORT") }, new[] { "userNameTextBox", "passwordTextBox", "hostTextBox", "portTextBox" }.Select(box => window.Get<TextBox>(box).Text));
                 // The sign-in ends by showing the progress bar for the mapping that follows.
                 Assert.False(window.Get<ProgressBar>("mainProgressBar").Visible);
                 Window.PumpUntil(() => ImapHasFolder(root) && window.Get<ProgressBar>("mainProgressBar").Visible);

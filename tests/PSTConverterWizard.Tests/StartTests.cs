@@ -14,8 +14,8 @@ namespace PSTConverterWizard.Tests
             Window.Run(window =>
             {
                 Assert.True(window.Get<RichTextBox>("instructionsBox").Visible);
-                Assert.False(window.Get<TextBox>("pathTextBox2").Visible);
-                Assert.False(window.Get<TreeView>("componentTree").Visible);
+                Assert.False(window.Get<TextBox>("sourcePathTextBox").Visible);
+                Assert.False(window.Get<TreeView>("folderTree").Visible);
                 Assert.False(window.Get<Button>("backButton").Visible);
                 Assert.DoesNotContain(window.Get<TabPage>("filtersTabPage"), window.Get<TabControl>("mainTabs").TabPages.Cast<TabPage>());
                 Assert.True(window.Get<bool>("hasSourceFolder"));

@@ -13,10 +13,10 @@ namespace PSTConverterWizard.Tests
             Window.Run(window =>
             {
                 window.Get<ComboBox>("languageComboBox").SelectedIndex = 3;
-                Assert.Equal("Chemin vers le fichier", window.Get<Label>("hintLabel").Text);
-                Assert.Equal("Choisissez le chemin du fichier que vous souhaitez convertir", window.Get<Label>("dateLabel").Text);
+                Assert.Equal("Chemin vers le fichier", window.Get<Label>("sourcePathLabel").Text);
+                Assert.Equal("Choisissez le chemin du fichier que vous souhaitez convertir", window.Get<Label>("sourcePathHintLabel").Text);
                 Assert.Equal("Chercher", window.Get<Button>("browseButton").Text);
-                Assert.Equal("Chemin de sauvegarde", window.Get<Label>("serverLabel").Text);
+                Assert.Equal("Chemin de sauvegarde", window.Get<Label>("destinationLabel").Text);
                 Assert.Equal("Système sélectionné", window.Get<Label>("languageLabel").Text);
             });
         }

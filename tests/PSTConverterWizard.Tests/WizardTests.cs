@@ -20,24 +20,24 @@ namespace PSTConverterWizard.Tests
             {
                 window.Press("loginButton");
                 Assert.Equal(2, window.Get<int>("currentStage"));
-                Assert.True(window.Get<TextBox>("pathTextBox2").Visible);
+                Assert.True(window.Get<TextBox>("sourcePathTextBox").Visible);
                 Assert.False(window.Get<RichTextBox>("instructionsBox").Visible);
 
                 window.Press("loginButton");
                 Assert.Equal(2, window.Get<int>("currentStage"));
                 Assert.Contains(Window.Dialogs, d => d.Contains(Strings.EmptySourcePath));
 
-                window.Get<TextBox>("pathTextBox2").Text = MailFolders.Make();
-                window.Set("strSourceDirectory", window.Get<TextBox>("pathTextBox2").Text);
+                window.Get<TextBox>("sourcePathTextBox").Text = MailFolders.Make();
+                window.Set("strSourceDirectory", window.Get<TextBox>("sourcePathTextBox").Text);
                 window.Press("loginButton");
                 Assert.Equal(3, window.Get<int>("currentStage"));
-                Assert.True(window.Get<TreeView>("componentTree").Visible);
+                Assert.True(window.Get<TreeView>("folderTree").Visible);
                 Window.PumpUntil(() => !window.Get<System.ComponentModel.BackgroundWorker>("mainWorker").IsBusy);
 
                 window.Press("backButton");
                 Assert.Equal(2, window.Get<int>("currentStage"));
-                Assert.True(window.Get<TextBox>("pathTextBox2").Visible);
-                Assert.False(window.Get<TreeView>("componentTree").Visible);
+                Assert.True(window.Get<TextBox>("sourcePathTextBox").Visible);
+                Assert.False(window.Get<TreeView>("folderTree").Visible);
             });
         }
 
@@ -50,11 +50,11 @@ namespace PSTConverterWizard.Tests
             Window.Run(window =>
             {
                 window.Press("loginButton");
-                window.Get<TextBox>("pathTextBox2").Text = source;
+                window.Get<TextBox>("sourcePathTextBox").Text = source;
                 window.Set("strSourceDirectory", source);
                 window.Press("loginButton");
                 Window.PumpUntil(() => !window.Get<System.ComponentModel.BackgroundWorker>("mainWorker").IsBusy);
-                var tree = window.Get<TreeView>("componentTree");
+                var tree = window.Get<TreeView>("folderTree");
                 Window.PumpUntil(() => Find(tree.Nodes, "Sent") != null);
 
                 TreeNode inbox = Find(tree.Nodes, "Inbox");
@@ -88,10 +88,10 @@ namespace PSTConverterWizard.Tests
         internal static void ToStepFourFrom(MainWindow window, string source, params string[] folders)
         {
             window.Press("loginButton");
-            window.Get<TextBox>("pathTextBox2").Text = source;
+            window.Get<TextBox>("sourcePathTextBox").Text = source;
             window.Set("strSourceDirectory", source);
             window.Press("loginButton");
-            var tree = window.Get<TreeView>("componentTree");
+            var tree = window.Get<TreeView>("folderTree");
             Window.PumpUntil(() => !window.Get<System.ComponentModel.BackgroundWorker>("mainWorker").IsBusy && folders.All(folder => Find(tree.Nodes, folder) != null));
             foreach (string folder in folders) Find(tree.Nodes, folder).Checked = true;
             window.Press("loginButton");
@@ -105,14 +105,14 @@ namespace PSTConverterWizard.Tests
             Window.Run(window =>
             {
                 ToStepFour(window, "Inbox");
-                Assert.StartsWith(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Desktop), window.Get<TextBox>("mailTextBox").Text);
-                Assert.Contains("pst_export_" + System.DateTime.Now.ToString("yyyyMMdd"), window.Get<TextBox>("mailTextBox").Text);
+                Assert.StartsWith(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Desktop), window.Get<TextBox>("destinationTextBox").Text);
+                Assert.Contains("pst_export_" + System.DateTime.Now.ToString("yyyyMMdd"), window.Get<TextBox>("destinationTextBox").Text);
                 window.Get<ComboBox>("m_cmbSavingFormat").SelectedItem = Strings.MsgFormat;
                 window.Get<ComboBox>("m_cmbConvertingKind").SelectedItem = Strings.SingleToMultipleFile;
                 Assert.Equal(Strings.MsgFormat, window.Get<string>("m_szSavingFormatForAll"));
                 Assert.Equal(Strings.SingleToMultipleFile, window.Get<string>("m_cmbConvertingFormat"));
 
-                window.Get<TextBox>("mailTextBox").Text = "";
+                window.Get<TextBox>("destinationTextBox").Text = "";
                 window.Press("loginButton");
                 Assert.Contains(Window.Dialogs, d => d.Contains(Strings.EmptyDestinationDir));
                 Assert.Null(window.Get<System.Threading.Thread>("workerThread"));
@@ -125,7 +125,7 @@ namespace PSTConverterWizard.Tests
         /// </summary>
         internal static TextBox TickRule(MainWindow window, string caption)
         {
-            window.Get<CheckBox>("keepFlagsCheckBox").Checked = true;
+            window.Get<CheckBox>("customRulesCheckBox").Checked = true;
             var tabs = window.Get<TabControl>("mainTabs");
             tabs.SelectedTab = tabs.TabPages.Cast<TabPage>().Single(t => t.Text == "Filters");
             Application.DoEvents();
