@@ -9,26 +9,8 @@
  * so a failing field or filter is skipped instead of stopping the run.
  */
 using System;
-using System.Collections.Generic;
-using System.Data;
 using System.IO;
 using System.Text;
-using System.Windows.Forms;
-using System.Xml.Xsl;
-
-using System.Runtime.InteropServices;
-using Google.Apis.Gmail.v1;
-using Google.Apis.Gmail.v1.Data;
-using Google.Apis.Auth.OAuth2;
-using Google.Apis.Util;
-using Google.Apis.Util.Store;
-using Google.Apis.Services;
-using Google.Apis.Auth;
-using Microsoft.Identity.Client;
-
-using Google.Apis.PeopleService.v1;
-
-using System.Security.Cryptography;
 using Constants = Microsoft.VisualBasic.Constants;
 namespace PSTConverterWizard
 {
