@@ -163,7 +163,6 @@ namespace PSTConverterWizard
 
                     if (Subject_Match.Length > 0)
                     {
-                        string trimStr1 = Subject_Match.Trim();
                         // The listed punctuation, tab and newline characters in the subject are
                         // each turned into an underscore before the search, so the filter text is
                         // looked for in this changed subject.
@@ -180,7 +179,7 @@ namespace PSTConverterWizard
                         Subject_Match = Subject_Match.Replace('\n', '_');
                     }
                     // The subject filter text comes from sizeLimitTextBox.
-                    string SubjectText_Filter = sizeLimitTextBox.Text.ToString();
+                    string SubjectText_Filter = sizeLimitTextBox.Text;
                     if (Subject_Match.Length > 0 && SubjectText_Filter.Length > 0)
                     {
                         // The search is a case-insensitive substring test done by lowercasing both
@@ -208,7 +207,6 @@ namespace PSTConverterWizard
 
                     if (Bcc_Match.Length > 0)
                     {
-                        string trimStr1 = Bcc_Match.Trim();
                         // The same character replacement as for the subject, so recipient text
                         // holding any of these characters is compared in its underscored form.
                         Bcc_Match = Bcc_Match.Replace(':', '_');
@@ -223,7 +221,7 @@ namespace PSTConverterWizard
                         Bcc_Match = Bcc_Match.Replace('\t', '_');
                         Bcc_Match = Bcc_Match.Replace('\n', '_');
                     }
-                    string BCC_Filter = endDateTextBox.Text.ToString();
+                    string BCC_Filter = endDateTextBox.Text;
                     if (Bcc_Match.Length > 0 && BCC_Filter.Length > 0)
                     {
                         if (Bcc_Match.ToLower().IndexOf(BCC_Filter.ToLower(), 0) != -1)
@@ -248,7 +246,6 @@ namespace PSTConverterWizard
 
                     if (CC_Match.Length > 0)
                     {
-                        string trimStr1 = CC_Match.Trim();
                         CC_Match = CC_Match.Replace(':', '_');
                         CC_Match = CC_Match.Replace('*', '_');
                         CC_Match = CC_Match.Replace('?', '_');
@@ -263,7 +260,7 @@ namespace PSTConverterWizard
                     }
                     // For example, strTo_CC "Alice Smith" with the filter "smith" counts as a
                     // match.
-                    string CCText_Filter = startDateTextBox.Text.ToString();
+                    string CCText_Filter = startDateTextBox.Text;
                     if (CC_Match.Length > 0 && CCText_Filter.Length > 0)
                     {
                         if (CC_Match.ToLower().IndexOf(CCText_Filter.ToLower(), 0) != -1)
@@ -442,7 +439,7 @@ namespace PSTConverterWizard
                     // the same #MdBody section.
                     if (AddressBookItem.BodyType == Aspose.Email.Mapi.BodyContentType.Html)
                     {
-                        string HTML_Body = ((Aspose.Email.Mapi.MapiMessageItemBase)AddressBookItem).BodyHtml;
+                        string HTML_Body = AddressBookItem.BodyHtml;
                         if (HTML_Body.Length > 0)
                         {
                             HTML_Body = HTML_Body.Replace(Constants.vbCr, Constants.vbCrLf);
@@ -473,7 +470,7 @@ namespace PSTConverterWizard
                     {
                         // Runs whether or not the HTML step ran. An empty or null plain body
                         // leaves the section as it is.
-                        string PlainBody = ((Aspose.Email.Mapi.MapiMessageItemBase)AddressBookItem).Body;
+                        string PlainBody = AddressBookItem.Body;
                         if (PlainBody.Length > 0)
                         {
                             PlainBody = PlainBody.Replace(Constants.vbCr, Constants.vbCrLf);
