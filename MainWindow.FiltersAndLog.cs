@@ -117,22 +117,22 @@ namespace PSTConverterWizard
         /// matches adds one to iFiltersmatching_Cnt. The message passes only when the two counts
         /// are equal, or when no filter is enabled.
         /// </summary>
-        bool MatchesFilters(Aspose.Email.Mapi.MapiMessage Message_To_Continue, string strTo_CC, DateTime Message_Received_Dt)
+        bool MatchesFilters(Aspose.Email.Mapi.MapiMessage Message_To_Continue, string strFrom, DateTime Message_Received_Dt)
         {
             string Subject_Match = Message_To_Continue.Subject;
-            string CC_Match = string.Empty;
+            string Sender_Match = string.Empty;
             try
             {
-                // The sender filter below is checked against strTo_CC as the caller passes it, not
+                // The sender filter below is checked against strFrom as the caller passes it, not
                 // against a field read from the message.
-                CC_Match = strTo_CC;
+                Sender_Match = strFrom;
             }
             catch { }
-            string Bcc_Match = string.Empty;
+            string Recipient_Match = string.Empty;
             try
             {
                 // The recipient filter is checked against the message's DisplayTo text.
-                Bcc_Match = Message_To_Continue.DisplayTo;
+                Recipient_Match = Message_To_Continue.DisplayTo;
             }
             catch { }
             DateTime Actual_Received_Dt = Message_Received_Dt;
@@ -205,26 +205,26 @@ namespace PSTConverterWizard
                 {
                     iFilterCount = iFilterCount + 1;
 
-                    if (Bcc_Match.Length > 0)
+                    if (Recipient_Match.Length > 0)
                     {
                         // The same character replacement as for the subject, so recipient text
                         // holding any of these characters is compared in its underscored form.
-                        Bcc_Match = Bcc_Match.Replace(':', '_');
-                        Bcc_Match = Bcc_Match.Replace('*', '_');
-                        Bcc_Match = Bcc_Match.Replace('?', '_');
-                        Bcc_Match = Bcc_Match.Replace('>', '_');
-                        Bcc_Match = Bcc_Match.Replace('<', '_');
-                        Bcc_Match = Bcc_Match.Replace('|', '_');
-                        Bcc_Match = Bcc_Match.Replace('"', '_');
-                        Bcc_Match = Bcc_Match.Replace('\\', '_');
-                        Bcc_Match = Bcc_Match.Replace('/', '_');
-                        Bcc_Match = Bcc_Match.Replace('\t', '_');
-                        Bcc_Match = Bcc_Match.Replace('\n', '_');
+                        Recipient_Match = Recipient_Match.Replace(':', '_');
+                        Recipient_Match = Recipient_Match.Replace('*', '_');
+                        Recipient_Match = Recipient_Match.Replace('?', '_');
+                        Recipient_Match = Recipient_Match.Replace('>', '_');
+                        Recipient_Match = Recipient_Match.Replace('<', '_');
+                        Recipient_Match = Recipient_Match.Replace('|', '_');
+                        Recipient_Match = Recipient_Match.Replace('"', '_');
+                        Recipient_Match = Recipient_Match.Replace('\\', '_');
+                        Recipient_Match = Recipient_Match.Replace('/', '_');
+                        Recipient_Match = Recipient_Match.Replace('\t', '_');
+                        Recipient_Match = Recipient_Match.Replace('\n', '_');
                     }
-                    string BCC_Filter = endDateTextBox.Text;
-                    if (Bcc_Match.Length > 0 && BCC_Filter.Length > 0)
+                    string RecipientText_Filter = endDateTextBox.Text;
+                    if (Recipient_Match.Length > 0 && RecipientText_Filter.Length > 0)
                     {
-                        if (Bcc_Match.ToLower().IndexOf(BCC_Filter.ToLower(), 0) != -1)
+                        if (Recipient_Match.ToLower().IndexOf(RecipientText_Filter.ToLower(), 0) != -1)
                         {
                             iFiltersmatching_Cnt = iFiltersmatching_Cnt + 1;
                         }
@@ -238,32 +238,32 @@ namespace PSTConverterWizard
             #region Sender
             try
             {
-                // Works the same way as the subject filter, but on strTo_CC with the text from
+                // Works the same way as the subject filter, but on strFrom with the text from
                 // startDateTextBox.
                 if (chkSenderFilter.Checked == true)
                 {
                     iFilterCount = iFilterCount + 1;
 
-                    if (CC_Match.Length > 0)
+                    if (Sender_Match.Length > 0)
                     {
-                        CC_Match = CC_Match.Replace(':', '_');
-                        CC_Match = CC_Match.Replace('*', '_');
-                        CC_Match = CC_Match.Replace('?', '_');
-                        CC_Match = CC_Match.Replace('>', '_');
-                        CC_Match = CC_Match.Replace('<', '_');
-                        CC_Match = CC_Match.Replace('|', '_');
-                        CC_Match = CC_Match.Replace('"', '_');
-                        CC_Match = CC_Match.Replace('\\', '_');
-                        CC_Match = CC_Match.Replace('/', '_');
-                        CC_Match = CC_Match.Replace('\t', '_');
-                        CC_Match = CC_Match.Replace('\n', '_');
+                        Sender_Match = Sender_Match.Replace(':', '_');
+                        Sender_Match = Sender_Match.Replace('*', '_');
+                        Sender_Match = Sender_Match.Replace('?', '_');
+                        Sender_Match = Sender_Match.Replace('>', '_');
+                        Sender_Match = Sender_Match.Replace('<', '_');
+                        Sender_Match = Sender_Match.Replace('|', '_');
+                        Sender_Match = Sender_Match.Replace('"', '_');
+                        Sender_Match = Sender_Match.Replace('\\', '_');
+                        Sender_Match = Sender_Match.Replace('/', '_');
+                        Sender_Match = Sender_Match.Replace('\t', '_');
+                        Sender_Match = Sender_Match.Replace('\n', '_');
                     }
-                    // For example, strTo_CC "Alice Smith" with the filter "smith" counts as a
+                    // For example, strFrom "Alice Smith" with the filter "smith" counts as a
                     // match.
-                    string CCText_Filter = startDateTextBox.Text;
-                    if (CC_Match.Length > 0 && CCText_Filter.Length > 0)
+                    string SenderText_Filter = startDateTextBox.Text;
+                    if (Sender_Match.Length > 0 && SenderText_Filter.Length > 0)
                     {
-                        if (CC_Match.ToLower().IndexOf(CCText_Filter.ToLower(), 0) != -1)
+                        if (Sender_Match.ToLower().IndexOf(SenderText_Filter.ToLower(), 0) != -1)
                         {
                             iFiltersmatching_Cnt = iFiltersmatching_Cnt + 1;
                         }
