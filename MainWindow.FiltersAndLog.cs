@@ -39,11 +39,11 @@ namespace PSTConverterWizard
                 if (chkDateFilter.Checked == true)
                 {
                     iFilterCount = iFilterCount + 1;
-                    DateTime SLogStartDate = dtpDateFrom.Value;
-                    DateTime SLogEndDate = dtpDateTo.Value;
+                    DateTime FilterStartDate = dtpDateFrom.Value;
+                    DateTime FilterEndDate = dtpDateTo.Value;
                     // Building new DateTime values from year, month and day drops the time of day,
                     // so only calendar days are compared.
-                    DateTime NewStart_date = new DateTime(SLogStartDate.Year, SLogStartDate.Month, SLogStartDate.Day);                    
+                    DateTime NewStart_date = new DateTime(FilterStartDate.Year, FilterStartDate.Month, FilterStartDate.Day);                    
                     DateTime NewDate = new DateTime(MapiCalendar_SD.Year, MapiCalendar_SD.Month, MapiCalendar_SD.Day);
                     int iDateCompare = DateTime.Compare(NewDate, NewStart_date);
 
@@ -51,7 +51,7 @@ namespace PSTConverterWizard
                     // range of 1 March to 10 March, starts on 1 March and on 10 March both pass.
                     if (iDateCompare >= 0)
                     {
-                        DateTime NewEnd_date = new DateTime(SLogEndDate.Year, SLogEndDate.Month, SLogEndDate.Day);
+                        DateTime NewEnd_date = new DateTime(FilterEndDate.Year, FilterEndDate.Month, FilterEndDate.Day);
                         iDateCompare = DateTime.Compare(NewDate, NewEnd_date);
                         if (iDateCompare <= 0)
                         {
@@ -70,15 +70,15 @@ namespace PSTConverterWizard
                     // With the date filter on, iFilterCount reaches 2 here, so both the start test
                     // and the end test must add a match.
                     iFilterCount = iFilterCount + 1;
-                    DateTime dSLogStartDate = dtpDateFrom.Value;
-                    DateTime dSLogEndDate = dtpDateTo.Value;
-                    DateTime NewStart_date = new DateTime(dSLogStartDate.Year, dSLogStartDate.Month, dSLogStartDate.Day);
+                    DateTime FilterStartDate = dtpDateFrom.Value;
+                    DateTime FilterEndDate = dtpDateTo.Value;
+                    DateTime NewStart_date = new DateTime(FilterStartDate.Year, FilterStartDate.Month, FilterStartDate.Day);
                     DateTime NewDate2 = new DateTime(MapiCalendar_ED.Year, MapiCalendar_ED.Month, MapiCalendar_ED.Day);
                     int iDateCompare = DateTime.Compare(NewDate2, NewStart_date);
 
                     if (iDateCompare >= 0)
                     {
-                        DateTime NewEnd_date = new DateTime(dSLogEndDate.Year, dSLogEndDate.Month, dSLogEndDate.Day);
+                        DateTime NewEnd_date = new DateTime(FilterEndDate.Year, FilterEndDate.Month, FilterEndDate.Day);
                         iDateCompare = DateTime.Compare(NewDate2, NewEnd_date);
 
                         if (iDateCompare <= 0)
@@ -282,16 +282,16 @@ namespace PSTConverterWizard
                 if (chkDateFilter.Checked == true)
                 {
                     iFilterCount = iFilterCount + 1;
-                    DateTime SLogStartDate = dtpDateFrom.Value;
-                    DateTime SLogEndDate = dtpDateTo.Value;
-                    DateTime NewStart_date = new DateTime(SLogStartDate.Year, SLogStartDate.Month, SLogStartDate.Day);
+                    DateTime FilterStartDate = dtpDateFrom.Value;
+                    DateTime FilterEndDate = dtpDateTo.Value;
+                    DateTime NewStart_date = new DateTime(FilterStartDate.Year, FilterStartDate.Month, FilterStartDate.Day);
                     // Actual_Received_Dt is either the caller's date or the delivery day, picked
                     // near the top of the method.
                     DateTime NewDate = new DateTime(Actual_Received_Dt.Year, Actual_Received_Dt.Month, Actual_Received_Dt.Day);
                     int iDateCompare = DateTime.Compare(NewDate, NewStart_date);
                     if (iDateCompare >= 0)
                     {
-                        DateTime NewEnd_date = new DateTime(SLogEndDate.Year, SLogEndDate.Month, SLogEndDate.Day);
+                        DateTime NewEnd_date = new DateTime(FilterEndDate.Year, FilterEndDate.Month, FilterEndDate.Day);
                         iDateCompare = DateTime.Compare(NewDate, NewEnd_date);
                         if (iDateCompare <= 0)
                         {
