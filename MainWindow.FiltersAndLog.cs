@@ -384,11 +384,11 @@ namespace PSTConverterWizard
                         {
                             // The header is written first. It embeds the current exportedCount,
                             // which ExportContact raises once for each contact written.
-                            string row1 = "#MdHeader{firstname=Username{@strlen{vCardVersion:3.0}}|lastname=" + exportedCount +
+                            string headerRow = "#MdHeader{firstname=Username{@strlen{vCardVersion:3.0}}|lastname=" + exportedCount +
                                 "|email=" + "companyname" + "|work=" + "City" + "|home=" + "Country" +
                                 "|mobile=" + "DepartmentName" + "|jobtitle=" + "jobTitle Type:|Normal}#" + '\n';
 
-                            binWriter.Write(Encoding.UTF8.GetBytes(row1));
+                            binWriter.Write(Encoding.UTF8.GetBytes(headerRow));
                             int bytesRead;
                             // Read returns 0 only at end of file, so the loop copies the whole
                             // source in chunks of at most bufferSize bytes. Only bytesRead bytes
@@ -400,9 +400,9 @@ namespace PSTConverterWizard
 
                             // The end row is written only after the full copy, so it always closes
                             // the file.
-                            string row2 = "#MdEnd{}" + '\n';
+                            string endRow = "#MdEnd{}" + '\n';
 
-                            binWriter.Write(Encoding.UTF8.GetBytes(row2));
+                            binWriter.Write(Encoding.UTF8.GetBytes(endRow));
                         }
                     }
                 }
@@ -423,12 +423,12 @@ namespace PSTConverterWizard
         {
             try
             {
-                string CopyContactFilePath = (strInstallationPath + "\\Config\\ContactSchema.txt");
+                string ContactTemplatePath = (strInstallationPath + "\\Config\\ContactSchema.txt");
 
                 // A missing or unreadable template is caught by the outer catch, so nothing is
                 // written and neither counter changes.
-                byte[] CopyContactFilebytes = File.ReadAllBytes(CopyContactFilePath);
-                string Contactstr = System.Text.Encoding.UTF8.GetString(CopyContactFilebytes);
+                byte[] ContactTemplateBytes = File.ReadAllBytes(ContactTemplatePath);
+                string Contactstr = System.Text.Encoding.UTF8.GetString(ContactTemplateBytes);
                 
                 try
                 {
@@ -589,19 +589,19 @@ namespace PSTConverterWizard
                 catch { }
                 try
                 {
-                    string BusinessHometelephone = AddressBookItem.Telephones.BusinessTelephoneNumber;
-                    if (BusinessHometelephone.Length > 0)
+                    string BusinessTelephone = AddressBookItem.Telephones.BusinessTelephoneNumber;
+                    if (BusinessTelephone.Length > 0)
                     {
-                        BusinessHometelephone = BusinessHometelephone.Replace(Constants.vbCr, Constants.vbCrLf);
+                        BusinessTelephone = BusinessTelephone.Replace(Constants.vbCr, Constants.vbCrLf);
                         string StartTag = "#MdBusinessPhone{";
                         string EndTag = "}#MdEnd";
                         int StartIndex = Contactstr.IndexOf(StartTag, 0);
                         int EndIndex = Contactstr.IndexOf(EndTag, StartIndex);
                         EndIndex += EndTag.Length;
                         Contactstr = Contactstr.Remove(StartIndex, EndIndex - StartIndex);
-                        string NewBusiness = string.Empty;
-                        NewBusiness = StartTag + "@strlen{" + BusinessHometelephone + EndTag;
-                        Contactstr = Contactstr.Insert(StartIndex, NewBusiness);
+                        string NewBusiness_Phone = string.Empty;
+                        NewBusiness_Phone = StartTag + "@strlen{" + BusinessTelephone + EndTag;
+                        Contactstr = Contactstr.Insert(StartIndex, NewBusiness_Phone);
                     }
                 }
                 catch { }
@@ -733,9 +733,9 @@ namespace PSTConverterWizard
                         int EndIndex = Contactstr.IndexOf(EndTag, StartIndex);
                         EndIndex += EndTag.Length;
                         Contactstr = Contactstr.Remove(StartIndex, EndIndex - StartIndex);
-                        string NewHmTelep = string.Empty;
-                        NewHmTelep = StartTag + "@strlen{" + HomeTelephone + EndTag;
-                        Contactstr = Contactstr.Insert(StartIndex, NewHmTelep);
+                        string NewHome_Phone = string.Empty;
+                        NewHome_Phone = StartTag + "@strlen{" + HomeTelephone + EndTag;
+                        Contactstr = Contactstr.Insert(StartIndex, NewHome_Phone);
                     }
                 }
                 catch { }
