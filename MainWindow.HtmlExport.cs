@@ -115,8 +115,7 @@ namespace PSTConverterWizard
                                 attachmentRow = attachmentRow + ResourceStrings.GetString(39569) + ResourceStrings.GetString(31618) + mapiAttachment.MimeTag.ToString() + ResourceStrings.GetString(31618) + ResourceStrings.GetString(4190);
 								attachmentRow = attachmentRow + ResourceStrings.GetString(39620) + ResourceStrings.GetString(31618) + fileName + ResourceStrings.GetString(31618) + ResourceStrings.GetString(4190);
 								string relativePath = string.Empty;
-								string fullPath = attachmentPath;
-								relativePath = fullPath.Remove(0, destinationTextBox.Text.ToString().Length + 1);
+								relativePath = attachmentPath.Remove(0, destinationTextBox.Text.Length + 1);
 								relativePath = relativePath.Replace(ResourceStrings.GetString(4151), ResourceStrings.GetString(23152));
 								attachmentRow = attachmentRow + ResourceStrings.GetString(39657) + ResourceStrings.GetString(31618) + relativePath + ResourceStrings.GetString(31618) + ResourceStrings.GetString(39692);
 								attachmentsHtml += attachmentRow;
@@ -131,14 +130,13 @@ namespace PSTConverterWizard
 					{
 						try
 						{
-							Aspose.Email.Attachment attachment = mailAttachment;
-							string savedPath = attachmentFolder + ResourceStrings.GetString(4151) + attachment.Name;
+							string savedPath = attachmentFolder + ResourceStrings.GetString(4151) + mailAttachment.Name;
 							if (!IsInsideFolder(attachmentFolder, savedPath))
 							{
 								continue;
 							}
 
-							attachment.Save(savedPath);
+							mailAttachment.Save(savedPath);
 							if (File.Exists(savedPath))
 							{
 								long savedLength = new FileInfo(savedPath).Length;
@@ -154,11 +152,10 @@ namespace PSTConverterWizard
 								string format = ResourceStrings.GetString(39458);
 								string sizeText = savedLength.ToString(format);
 								attachmentRow = attachmentRow + ResourceStrings.GetString(39463) + ResourceStrings.GetString(31618) + sizeText + ResourceStrings.GetString(31618) + ResourceStrings.GetString(4190);
-								attachmentRow = attachmentRow + ResourceStrings.GetString(39569) + ResourceStrings.GetString(31618) + attachment.ContentType.MediaType.ToString() + ResourceStrings.GetString(31618) + ResourceStrings.GetString(4190);
-								attachmentRow = attachmentRow + ResourceStrings.GetString(39620) + ResourceStrings.GetString(31618) + attachment.Name + ResourceStrings.GetString(31618) + ResourceStrings.GetString(4190);
+								attachmentRow = attachmentRow + ResourceStrings.GetString(39569) + ResourceStrings.GetString(31618) + mailAttachment.ContentType.MediaType.ToString() + ResourceStrings.GetString(31618) + ResourceStrings.GetString(4190);
+								attachmentRow = attachmentRow + ResourceStrings.GetString(39620) + ResourceStrings.GetString(31618) + mailAttachment.Name + ResourceStrings.GetString(31618) + ResourceStrings.GetString(4190);
 								string relativePath = string.Empty;
-								string fullPath = savedPath;
-								relativePath = fullPath.Remove(0, destinationTextBox.Text.ToString().Length + 1);
+								relativePath = savedPath.Remove(0, destinationTextBox.Text.Length + 1);
 								relativePath = relativePath.Replace(ResourceStrings.GetString(4151), ResourceStrings.GetString(23152));
 								attachmentRow = attachmentRow + ResourceStrings.GetString(39657) + ResourceStrings.GetString(31618) + relativePath + ResourceStrings.GetString(31618) + ResourceStrings.GetString(39692);
 								attachmentsHtml += attachmentRow;
