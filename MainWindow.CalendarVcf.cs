@@ -299,8 +299,7 @@ namespace PSTConverterWizard
                                             iPosition = strTemp2.IndexOf(' ', 0);
                                             if (iPosition != -1)
                                                 strTemp2 = strTemp2.Substring(iPosition, strTemp2.Length - iPosition);
-                                            string strTemp3 = strTemp1 + strTemp2;
-                                            dtEnd = Convert.ToDateTime(strTemp3);
+                                            dtEnd = Convert.ToDateTime(strTemp1 + strTemp2);
                                             string strStart = "";
                                             string strEnd = "";
                                             int iIndex = strOrganizer.IndexOf('T', 0);
@@ -820,7 +819,6 @@ namespace PSTConverterWizard
                                                 case 1:
                                                 case 2:
                                                     {
-                                                        string strDateTimeStr = strLine;
                                                         string strYearEnd = string.Empty;
                                                         string strMonthEnd = string.Empty;
                                                         string strDayEnd = string.Empty;
@@ -949,7 +947,6 @@ namespace PSTConverterWizard
                                                 case 0:
                                                 case 1:
                                                     {
-                                                        string strDateTimeStr = strLine;
                                                         strYearEnd = string.Empty;
                                                         strMonthEnd = string.Empty;
                                                         strDayEnd = string.Empty;
