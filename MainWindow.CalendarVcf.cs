@@ -291,15 +291,15 @@ namespace PSTConverterWizard
                                     {
                                         if (strTransparency.Length > 0)
                                         {
-                                            string strTemp1 = dtStart.ToString();
-                                            int iPosition = strTemp1.IndexOf(' ', 0);
+                                            string strStartDay = dtStart.ToString();
+                                            int iPosition = strStartDay.IndexOf(' ', 0);
                                             if (iPosition != -1)
-                                                strTemp1 = strTemp1.Substring(0, iPosition);
-                                            string strTemp2 = dtEnd.ToString();
-                                            iPosition = strTemp2.IndexOf(' ', 0);
+                                                strStartDay = strStartDay.Substring(0, iPosition);
+                                            string strEndTime = dtEnd.ToString();
+                                            iPosition = strEndTime.IndexOf(' ', 0);
                                             if (iPosition != -1)
-                                                strTemp2 = strTemp2.Substring(iPosition, strTemp2.Length - iPosition);
-                                            dtEnd = Convert.ToDateTime(strTemp1 + strTemp2);
+                                                strEndTime = strEndTime.Substring(iPosition, strEndTime.Length - iPosition);
+                                            dtEnd = Convert.ToDateTime(strStartDay + strEndTime);
                                             string strStart = "";
                                             string strEnd = "";
                                             int iIndex = strOrganizer.IndexOf('T', 0);
