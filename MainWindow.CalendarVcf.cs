@@ -819,64 +819,64 @@ namespace PSTConverterWizard
                                                 case 1:
                                                 case 2:
                                                     {
-                                                        string strYearEnd = string.Empty;
-                                                        string strMonthEnd = string.Empty;
-                                                        string strDayEnd = string.Empty;
-                                                        string strHourEnd = string.Empty;
-                                                        string strMinEnd = string.Empty;
-                                                        string strSecEnd = string.Empty;
+                                                        string strYear = string.Empty;
+                                                        string strMonth = string.Empty;
+                                                        string strDay = string.Empty;
+                                                        string strHour = string.Empty;
+                                                        string strMin = string.Empty;
+                                                        string strSec = string.Empty;
                                                         string strTempDateData = strLine;
                                                         int iPositionChar = strTempDateData.IndexOf('-', 0);
                                                         if (iPositionChar != -1)
                                                         {
-                                                            strYearEnd = strTempDateData.Substring(0, iPositionChar);
-                                                            if (strYearEnd.Length > 4)
-                                                                strYearEnd = strYearEnd.Substring(strYearEnd.Length - 4, 4);
+                                                            strYear = strTempDateData.Substring(0, iPositionChar);
+                                                            if (strYear.Length > 4)
+                                                                strYear = strYear.Substring(strYear.Length - 4, 4);
                                                             strTempDateData = strTempDateData.Remove(0, iPositionChar + 1);
                                                         }
                                                         iPositionChar = strTempDateData.IndexOf('-', 0);
                                                         if (iPositionChar != -1)
                                                         {
-                                                            strMonthEnd = strTempDateData.Substring(0, iPositionChar);
+                                                            strMonth = strTempDateData.Substring(0, iPositionChar);
                                                             strTempDateData = strTempDateData.Remove(0, iPositionChar + 1);
                                                         }
                                                         iPositionChar = strTempDateData.IndexOf(' ', 0);
                                                         if (iPositionChar != -1)
                                                         {
-                                                            strDayEnd = strTempDateData.Substring(0, iPositionChar);
+                                                            strDay = strTempDateData.Substring(0, iPositionChar);
                                                             strTempDateData = strTempDateData.Remove(0, iPositionChar + 1);
                                                         }
                                                         iPositionChar = strTempDateData.IndexOf(':', 0);
                                                         if (iPositionChar != -1)
                                                         {
-                                                            strHourEnd = strTempDateData.Substring(0, iPositionChar);
+                                                            strHour = strTempDateData.Substring(0, iPositionChar);
                                                             strTempDateData = strTempDateData.Remove(0, iPositionChar + 1);
                                                         }
                                                         iPositionChar = strTempDateData.IndexOf(':', 0);
                                                         if (iPositionChar != -1)
                                                         {
-                                                            strMinEnd = strTempDateData.Substring(0, iPositionChar);
+                                                            strMin = strTempDateData.Substring(0, iPositionChar);
                                                             strTempDateData = strTempDateData.Remove(0, iPositionChar + 1);
-                                                            strSecEnd = strTempDateData;
-                                                            if (strSecEnd.Length > 2)
-                                                                strSecEnd = strSecEnd.Substring(0, 2);
+                                                            strSec = strTempDateData;
+                                                            if (strSec.Length > 2)
+                                                                strSec = strSec.Substring(0, 2);
                                                         }
                                                         else
-                                                            strMinEnd = strTempDateData;
-                                                        if (strYearEnd.Length <= 0) strYearEnd = ceOE.GetStr("m_str0");
-                                                        if (strMonthEnd.Length <= 0) strMonthEnd = ceOE.GetStr("m_str0");
-                                                        if (strDayEnd.Length <= 0) strDayEnd = ceOE.GetStr("m_str0");
-                                                        if (strHourEnd.Length <= 0) strHourEnd = ceOE.GetStr("m_str0");
-                                                        if (strMinEnd.Length <= 0) strMinEnd = ceOE.GetStr("m_str0");
-                                                        if (strSecEnd.Length <= 0) strSecEnd = ceOE.GetStr("m_str0");
-                                                        int YearEnd = System.Convert.ToInt32(strYearEnd);
-                                                        int DayEnd = System.Convert.ToInt32(strDayEnd);
-                                                        int MonthEnd = System.Convert.ToInt32(strMonthEnd);
-                                                        int HourEnd = System.Convert.ToInt32(strHourEnd);
-                                                        int MinEnd = System.Convert.ToInt32(strMinEnd);
-                                                        int SecEnd = System.Convert.ToInt32(strSecEnd);
-                                                        DateTime dtEndD = new DateTime(YearEnd, MonthEnd, DayEnd, HourEnd, MinEnd, SecEnd);
-                                                        string strFormattedDate = dtEndD.ToString(ceOE.GetStr("m_stryyyyMMddTHHmmssZ"));
+                                                            strMin = strTempDateData;
+                                                        if (strYear.Length <= 0) strYear = ceOE.GetStr("m_str0");
+                                                        if (strMonth.Length <= 0) strMonth = ceOE.GetStr("m_str0");
+                                                        if (strDay.Length <= 0) strDay = ceOE.GetStr("m_str0");
+                                                        if (strHour.Length <= 0) strHour = ceOE.GetStr("m_str0");
+                                                        if (strMin.Length <= 0) strMin = ceOE.GetStr("m_str0");
+                                                        if (strSec.Length <= 0) strSec = ceOE.GetStr("m_str0");
+                                                        int iYear = System.Convert.ToInt32(strYear);
+                                                        int iDay = System.Convert.ToInt32(strDay);
+                                                        int iMonth = System.Convert.ToInt32(strMonth);
+                                                        int iHour = System.Convert.ToInt32(strHour);
+                                                        int iMin = System.Convert.ToInt32(strMin);
+                                                        int iSec = System.Convert.ToInt32(strSec);
+                                                        DateTime dtParsed = new DateTime(iYear, iMonth, iDay, iHour, iMin, iSec);
+                                                        string strFormattedDate = dtParsed.ToString(ceOE.GetStr("m_stryyyyMMddTHHmmssZ"));
                                                         strTempDateData = strLine;
                                                         strTempDateData = strTempDateData.Replace(ceOE.GetStr("m_strDQUOTE"), "");
                                                         strTempDateData = strTempDateData.Replace(ceOE.GetStr("m_strBSLASH"), "");
@@ -886,24 +886,24 @@ namespace PSTConverterWizard
                                                             strTempDateData = strTempDateData + ceOE.GetStr("m_strStartLineEnd");
                                                             strDTStartLine = strTempDateData;
                                                             strRecDate = strFormattedDate;
-                                                            iYearOffset = YearEnd;
-                                                            iEndOffset = HourEnd;
-                                                            iRecStampOffset = DayEnd;
-                                                            iCreatedOffset = MonthEnd;
-                                                            iDTStampOffset = MinEnd;
-                                                            iSeqNoOffset = SecEnd;
+                                                            iYearOffset = iYear;
+                                                            iEndOffset = iHour;
+                                                            iRecStampOffset = iDay;
+                                                            iCreatedOffset = iMonth;
+                                                            iDTStampOffset = iMin;
+                                                            iSeqNoOffset = iSec;
                                                         }
                                                         else if (i == 1)
                                                         {
-                                                            dtStart = dtEndD;
-                                                            iStartYear = YearEnd;
+                                                            dtStart = dtParsed;
+                                                            iStartYear = iYear;
                                                             strTempDateData = strTempDateData + ceOE.GetStr("m_str0");
                                                             strOrganizer = strTempDateData;
                                                         }
                                                         else if (i == 2)
                                                         {
-                                                            dtEnd = dtEndD;
-                                                            iEndYear = YearEnd;
+                                                            dtEnd = dtParsed;
+                                                            iEndYear = iYear;
                                                             strTempDateData = strTempDateData + ceOE.GetStr("m_str0");
                                                             strRECURRENCEID = strTempDateData;
                                                         }
@@ -935,55 +935,55 @@ namespace PSTConverterWizard
                                             strLine = strLine.Replace(strReplace, "");
                                             strLine = strLine.Replace(ceOE.GetStr("m_strQuestionTer"), "");
                                             strLine = strLine.Replace(ceOE.GetStr("m_strAmpTer"), "");
-                                            string strYearEnd = string.Empty;
-                                            string strMonthEnd = string.Empty;
-                                            string strDayEnd = string.Empty;
-                                            string strHourEnd = string.Empty;
-                                            string strMinEnd = string.Empty;
-                                            string strSecEnd = string.Empty;
+                                            string strYear = string.Empty;
+                                            string strMonth = string.Empty;
+                                            string strDay = string.Empty;
+                                            string strHour = string.Empty;
+                                            string strMin = string.Empty;
+                                            string strSec = string.Empty;
                                             int iPositionChar;
                                             switch (i)
                                             {
                                                 case 0:
                                                 case 1:
                                                     {
-                                                        strYearEnd = string.Empty;
-                                                        strMonthEnd = string.Empty;
-                                                        strDayEnd = string.Empty;
-                                                        strHourEnd = string.Empty;
-                                                        strMinEnd = string.Empty;
-                                                        strSecEnd = string.Empty;
+                                                        strYear = string.Empty;
+                                                        strMonth = string.Empty;
+                                                        strDay = string.Empty;
+                                                        strHour = string.Empty;
+                                                        strMin = string.Empty;
+                                                        strSec = string.Empty;
                                                         string strTempDateData = strLine;
                                                         iPositionChar = strTempDateData.IndexOf('-', 0);
                                                         if (iPositionChar != -1)
                                                         {
-                                                            strYearEnd = strTempDateData.Substring(0, iPositionChar);
+                                                            strYear = strTempDateData.Substring(0, iPositionChar);
                                                             strTempDateData = strTempDateData.Remove(0, iPositionChar + 1);
                                                         }
                                                         iPositionChar = strTempDateData.IndexOf('-', 0);
                                                         if (iPositionChar != -1)
                                                         {
-                                                            strMonthEnd = strTempDateData.Substring(0, iPositionChar);
+                                                            strMonth = strTempDateData.Substring(0, iPositionChar);
                                                             strTempDateData = strTempDateData.Remove(0, iPositionChar + 1);
                                                         }
                                                         iPositionChar = strTempDateData.IndexOf(' ', 0);
                                                         if (iPositionChar != -1)
                                                         {
-                                                            strDayEnd = strTempDateData.Substring(0, iPositionChar);
+                                                            strDay = strTempDateData.Substring(0, iPositionChar);
                                                             strTempDateData = strTempDateData.Remove(0, iPositionChar + 1);
                                                         }
                                                         iPositionChar = strTempDateData.IndexOf(':', 0);
                                                         if (iPositionChar != -1)
                                                         {
-                                                            strHourEnd = strTempDateData.Substring(0, iPositionChar);
+                                                            strHour = strTempDateData.Substring(0, iPositionChar);
                                                             strTempDateData = strTempDateData.Remove(0, iPositionChar + 1);
                                                         }
                                                         iPositionChar = strTempDateData.IndexOf(':', 0);
                                                         if (iPositionChar != -1)
                                                         {
-                                                            strMinEnd = strTempDateData.Substring(0, iPositionChar);
+                                                            strMin = strTempDateData.Substring(0, iPositionChar);
                                                             strTempDateData = strTempDateData.Remove(0, iPositionChar + 1);
-                                                            strSecEnd = strTempDateData;
+                                                            strSec = strTempDateData;
                                                         }
                                                         strTempDateData = strLine;
                                                         strTempDateData = strTempDateData.Replace(ceOE.GetStr("m_strDQUOTE"), "");
@@ -993,9 +993,9 @@ namespace PSTConverterWizard
                                                         {
                                                             try
                                                             {
-                                                                iRecYearStart = System.Convert.ToInt32(strYearEnd);
-                                                                iRecMonthStart = System.Convert.ToInt32(strMonthEnd);
-                                                                iRecDayStart = System.Convert.ToInt32(strDayEnd);
+                                                                iRecYearStart = System.Convert.ToInt32(strYear);
+                                                                iRecMonthStart = System.Convert.ToInt32(strMonth);
+                                                                iRecDayStart = System.Convert.ToInt32(strDay);
                                                             }
                                                             catch
                                                             {
@@ -1007,9 +1007,9 @@ namespace PSTConverterWizard
                                                         {
                                                             try
                                                             {
-                                                                iRecYearEnd = System.Convert.ToInt32(strYearEnd);
-                                                                iRecMonthEnd = System.Convert.ToInt32(strMonthEnd);
-                                                                iRecDayEnd = System.Convert.ToInt32(strDayEnd);
+                                                                iRecYearEnd = System.Convert.ToInt32(strYear);
+                                                                iRecMonthEnd = System.Convert.ToInt32(strMonth);
+                                                                iRecDayEnd = System.Convert.ToInt32(strDay);
                                                             }
                                                             catch
                                                             {
