@@ -18,12 +18,12 @@ namespace PSTConverterWizard
                 if (fpRead != null)
                 {
                     int iStartOffset = -1;
-                    int iYearOffset = -1;
-                    int iEndOffset = -1;
-                    int iRecStampOffset = -1;
-                    int iCreatedOffset = -1;
-                    int iDTStampOffset = -1;
-                    int iSeqNoOffset = -1;
+                    int iRecYear = -1;
+                    int iRecHour = -1;
+                    int iRecDay = -1;
+                    int iRecMonth = -1;
+                    int iRecMinute = -1;
+                    int iRecSecond = -1;
 
                     bool blStartProcessing = false;
                     bool blStartOneRecord = false;
@@ -102,7 +102,7 @@ namespace PSTConverterWizard
                                     strEndAlarm = strBeginAlarm = strAlarmEnd = strAlarmStart = string.Empty;
                                     iRecYearEnd = iRecYearStart = iEndYear = iStartYear = 0;
                                     iRecDayEnd = iRecDayStart = iRecMonthEnd = iRecMonthStart = 0;
-                                    iSeqNoOffset = iDTStampOffset = iEndOffset = iCreatedOffset = iRecStampOffset = iYearOffset = 0;
+                                    iRecSecond = iRecMinute = iRecHour = iRecMonth = iRecDay = iRecYear = 0;
                                     alAttendees.Clear();
                                     alAttachments.Clear();
                                     alAttachmentDesc.Clear();
@@ -886,12 +886,12 @@ namespace PSTConverterWizard
                                                             strTempDateData = strTempDateData + ceOE.GetStr("m_strStartLineEnd");
                                                             strDTStartLine = strTempDateData;
                                                             strRecDate = strFormattedDate;
-                                                            iYearOffset = iYear;
-                                                            iEndOffset = iHour;
-                                                            iRecStampOffset = iDay;
-                                                            iCreatedOffset = iMonth;
-                                                            iDTStampOffset = iMin;
-                                                            iSeqNoOffset = iSec;
+                                                            iRecYear = iYear;
+                                                            iRecHour = iHour;
+                                                            iRecDay = iDay;
+                                                            iRecMonth = iMonth;
+                                                            iRecMinute = iMin;
+                                                            iRecSecond = iSec;
                                                         }
                                                         else if (i == 1)
                                                         {
