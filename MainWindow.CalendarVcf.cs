@@ -713,7 +713,7 @@ namespace PSTConverterWizard
                             if (blStartOneRecord == true &&
                                 blEndOfOneRecord == false && blStartProcessing == false)
                             {
-                                string[][] sNChar = new string[][]{
+                                string[][] arrFieldTags = new string[][]{
                     new string[]{ceOE.GetStr("m_strBEGINVEVENT"), ceOE.GetStr("m_strEMPTY")},
                     new string[]{ceOE.GetStr("m_strDTSTARTTZ"), ceOE.GetStr("m_strTZSPACE")},
                     new string[]{ceOE.GetStr("m_strDTENDTZ"), ceOE.GetStr("m_strDTENDIDTZ")},
@@ -728,13 +728,13 @@ namespace PSTConverterWizard
                     new string[]{ceOE.GetStr("m_strDSEndFull"), ceOE.GetStr("m_strFieldEnd")}
                 };
 
-                                int iTotalN = sNChar.Length;
+                                int iTotalTags = arrFieldTags.Length;
 
-                                for (int i = 0; i < iTotalN; i++)
+                                for (int i = 0; i < iTotalTags; i++)
                                 {
                                     try
                                     {
-                                        string strReplace = sNChar[i][1];
+                                        string strReplace = arrFieldTags[i][1];
                                         if (strLine.IndexOf(strReplace, 0) != -1)
                                         {
                                             blInDescription = false;
@@ -742,12 +742,12 @@ namespace PSTConverterWizard
                                     }
                                     catch { }
                                 }
-                                for (int i = 0; i < iTotalN; i++)
+                                for (int i = 0; i < iTotalTags; i++)
                                 {
                                     try
                                     {
-                                        string strToBeReplace = sNChar[i][0];
-                                        string strReplace = sNChar[i][1];
+                                        string strToBeReplace = arrFieldTags[i][0];
+                                        string strReplace = arrFieldTags[i][1];
                                         if (strLine.IndexOf(strToBeReplace, 0) == 0 | blInDescription == true)
                                         {
                                             strLine = strLine.Replace(strToBeReplace, "");
@@ -918,17 +918,17 @@ namespace PSTConverterWizard
                             }
                             else if (blStartProcessing == true)
                             {
-                                string[][] strNAlarm = new string[][] {
+                                string[][] arrAlarmTags = new string[][] {
                     new string[]{ceOE.GetStr("m_strDTSTARTTZ"), ceOE.GetStr("m_strTZSPACE")},
                     new string[]{ceOE.GetStr("m_strDTENDTZ"), ceOE.GetStr("m_strDTENDIDTZ")}
                 };
-                                int iAlarmTotalN = 2;
-                                for (int i = 0; i < iAlarmTotalN; i++)
+                                int iTotalAlarmTags = 2;
+                                for (int i = 0; i < iTotalAlarmTags; i++)
                                 {
                                     try
                                     {
-                                        string strToBeReplace = strNAlarm[i][0];
-                                        string strReplace = strNAlarm[i][1];
+                                        string strToBeReplace = arrAlarmTags[i][0];
+                                        string strReplace = arrAlarmTags[i][1];
                                         if (strLine.IndexOf(strToBeReplace, 0) == 0)
                                         {
                                             strLine = strLine.Replace(strToBeReplace, "");
