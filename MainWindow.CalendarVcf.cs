@@ -270,22 +270,22 @@ namespace PSTConverterWizard
                                     blInDescription = false;
                                     blStartProcessing = false;
                                     blEndOfOneRecord = true;
-                                    string strTempE = ceOE.GetStr("m_strBeginICS");
+                                    string strCalendarText = ceOE.GetStr("m_strBeginICS");
 
-                                    strTempE += ceOE.GetStr("m_strNewLine");
-                                    strTempE += ceOE.GetStr("m_strBeginVCALENDAR");
-                                    strTempE += ceOE.GetStr("m_strNewLine");
-                                    strTempE += ceOE.GetStr("m_strVersion");
-                                    strTempE += ceOE.GetStr("m_strNewLine");
+                                    strCalendarText += ceOE.GetStr("m_strNewLine");
+                                    strCalendarText += ceOE.GetStr("m_strBeginVCALENDAR");
+                                    strCalendarText += ceOE.GetStr("m_strNewLine");
+                                    strCalendarText += ceOE.GetStr("m_strVersion");
+                                    strCalendarText += ceOE.GetStr("m_strNewLine");
 
-                                    strTempE += ceOE.GetStr("m_strBeginVEVENT");
-                                    strTempE += ceOE.GetStr("m_strNewLine");
+                                    strCalendarText += ceOE.GetStr("m_strBeginVEVENT");
+                                    strCalendarText += ceOE.GetStr("m_strNewLine");
 
                                     if (strOrganizer.Length > 0)
                                     {
-                                        strTempE += ceOE.GetStr("m_strOrganizerV");
-                                        strTempE += strOrganizer;
-                                        strTempE += ceOE.GetStr("m_strNewLine");
+                                        strCalendarText += ceOE.GetStr("m_strOrganizerV");
+                                        strCalendarText += strOrganizer;
+                                        strCalendarText += ceOE.GetStr("m_strNewLine");
                                     }
                                     if (strRECURRENCEID.Length > 0)
                                     {
@@ -315,131 +315,131 @@ namespace PSTConverterWizard
                                             }
                                             strRECURRENCEID = strStart + strEnd;
                                         }
-                                        strTempE += ceOE.GetStr("m_strRecurrenceid");
-                                        strTempE += strRECURRENCEID;
-                                        strTempE += ceOE.GetStr("m_strNewLine");
+                                        strCalendarText += ceOE.GetStr("m_strRecurrenceid");
+                                        strCalendarText += strRECURRENCEID;
+                                        strCalendarText += ceOE.GetStr("m_strNewLine");
                                     }
                                     if (strUID.Length > 0)
                                     {
-                                        strTempE += ceOE.GetStr("m_strUID");
-                                        strTempE += strUID;
-                                        strTempE += ceOE.GetStr("m_strNewLine");
+                                        strCalendarText += ceOE.GetStr("m_strUID");
+                                        strCalendarText += strUID;
+                                        strCalendarText += ceOE.GetStr("m_strNewLine");
                                     }
                                     if (strLASTMODIFIED.Length > 0)
                                     {
                                         strLASTMODIFIED = strLASTMODIFIED.Replace(ceOE.GetStr("m_strDescReplace"), ceOE.GetStr("m_strDblDot"));
-                                        strTempE += ceOE.GetStr("m_strLastModified");
-                                        strTempE += strLASTMODIFIED;
-                                        strTempE += ceOE.GetStr("m_strNewLine");
+                                        strCalendarText += ceOE.GetStr("m_strLastModified");
+                                        strCalendarText += strLASTMODIFIED;
+                                        strCalendarText += ceOE.GetStr("m_strNewLine");
                                     }
                                     if (strCREATED.Length > 0)
                                     {
-                                        strTempE += ceOE.GetStr("m_strCreated");
-                                        strTempE += strCREATED;
-                                        strTempE += ceOE.GetStr("m_strNewLine");
+                                        strCalendarText += ceOE.GetStr("m_strCreated");
+                                        strCalendarText += strCREATED;
+                                        strCalendarText += ceOE.GetStr("m_strNewLine");
                                     }
                                     if (strDTSTAMP.Length > 0)
                                     {
-                                        strTempE += ceOE.GetStr("m_strDTStamp");
-                                        strTempE += strDTSTAMP;
-                                        strTempE += ceOE.GetStr("m_strNewLine");
+                                        strCalendarText += ceOE.GetStr("m_strDTStamp");
+                                        strCalendarText += strDTSTAMP;
+                                        strCalendarText += ceOE.GetStr("m_strNewLine");
                                     }
                                     if (strSEQUENCE.Length > 0)
                                     {
-                                        strTempE += ceOE.GetStr("m_strSequence");
-                                        strTempE += strSEQUENCE;
-                                        strTempE += ceOE.GetStr("m_strNewLine");
+                                        strCalendarText += ceOE.GetStr("m_strSequence");
+                                        strCalendarText += strSEQUENCE;
+                                        strCalendarText += ceOE.GetStr("m_strNewLine");
                                     }
                                     if (strClass.Length > 0)
                                     {
                                         if (string.Equals(strClass, ceOE.GetStr("m_strE")) == true)
                                         {
-                                            strTempE += ceOE.GetStr("m_strClass");
-                                            strTempE += ceOE.GetStr("m_strPublic");
-                                            strTempE += ceOE.GetStr("m_strNewLine");
+                                            strCalendarText += ceOE.GetStr("m_strClass");
+                                            strCalendarText += ceOE.GetStr("m_strPublic");
+                                            strCalendarText += ceOE.GetStr("m_strNewLine");
                                         }
                                     }
                                     if (strPriority.Length > 0)
                                     {
-                                        strTempE += ceOE.GetStr("m_strPriorityV");
+                                        strCalendarText += ceOE.GetStr("m_strPriorityV");
                                         if (string.Equals(strPriority, ceOE.GetStr("m_strOpaqueExport")) == true)
                                         {
-                                            strTempE += ceOE.GetStr("m_strHighExportW");
+                                            strCalendarText += ceOE.GetStr("m_strHighExportW");
                                         }
                                         else if (string.Equals(strPriority, ceOE.GetStr("m_strLowExport")) == true)
                                         {
-                                            strTempE += ceOE.GetStr("m_strLowExportW");
+                                            strCalendarText += ceOE.GetStr("m_strLowExportW");
                                         }
                                         else if (string.Equals(strPriority, ceOE.GetStr("m_strE")) == true)
                                         {
-                                            strTempE += ceOE.GetStr("m_strNormalExportW");
+                                            strCalendarText += ceOE.GetStr("m_strNormalExportW");
                                         }
-                                        strTempE += ceOE.GetStr("m_strNewLine");
+                                        strCalendarText += ceOE.GetStr("m_strNewLine");
                                     }
                                     if (strTransparency.Length > 0)
                                     {
                                         string strTr = string.Empty;
-                                        strTempE += ceOE.GetStr("m_strTransparentExport");
+                                        strCalendarText += ceOE.GetStr("m_strTransparentExport");
                                         if (string.Equals(strTransparency, ceOE.GetStr("m_strE")) == true)
                                         {
-                                            strTempE += ceOE.GetStr("m_strTransparentExportW");
+                                            strCalendarText += ceOE.GetStr("m_strTransparentExportW");
                                             strTr += ceOE.GetStr("m_strTransparentExportW");
 
                                         }
                                         else if (string.Equals(strTransparency, ceOE.GetStr("m_strOpaqueExport")) == true)
                                         {
-                                            strTempE += ceOE.GetStr("m_strOpaqueExportW");
+                                            strCalendarText += ceOE.GetStr("m_strOpaqueExportW");
                                             strTr += ceOE.GetStr("m_strOpaqueExportW");
 
                                         }
                                         else if (string.Equals(strTransparency, ceOE.GetStr("m_strInsight")) == true)
                                         {
-                                            strTempE += ceOE.GetStr("m_strInsightW");
+                                            strCalendarText += ceOE.GetStr("m_strInsightW");
                                             strTr += ceOE.GetStr("m_strInsightW");
 
                                         }
                                         else if (string.Equals(strTransparency, ceOE.GetStr("m_strOutOfOffice")) == true)
                                         {
-                                            strTempE += ceOE.GetStr("m_strOutOfOfficeW");
+                                            strCalendarText += ceOE.GetStr("m_strOutOfOfficeW");
                                             strTr += ceOE.GetStr("m_strOutOfOfficeW");
                                         }
                                         if (strStatus.Length > 0)
                                         {
-                                            strTempE += ceOE.GetStr("m_strComma");
+                                            strCalendarText += ceOE.GetStr("m_strComma");
                                             strTr += ceOE.GetStr("m_strComma");
                                             if (string.Equals(strStatus, ceOE.GetStr("m_strE")) == true)
                                             {
-                                                strTempE += ceOE.GetStr("m_strStatusBusy");
+                                                strCalendarText += ceOE.GetStr("m_strStatusBusy");
                                                 strTr += ceOE.GetStr("m_strStatusBusy");
                                             }
                                             if (string.Equals(strStatus, ceOE.GetStr("m_strOpaqueExport")) == true)
                                             {
-                                                strTempE += ceOE.GetStr("m_strStatusFree");
+                                                strCalendarText += ceOE.GetStr("m_strStatusFree");
                                                 strTr += ceOE.GetStr("m_strStatusFree");
                                             }
                                             if (string.Equals(strStatus, ceOE.GetStr("m_strOutOfOffice")) == true)
                                             {
-                                                strTempE += ceOE.GetStr("m_strStatusTENTATIVE");
+                                                strCalendarText += ceOE.GetStr("m_strStatusTENTATIVE");
                                                 strTr += ceOE.GetStr("m_strStatusTENTATIVE");
                                             }
                                             if (string.Equals(strStatus, ceOE.GetStr("m_strWorkingElsewhere")) == true)
                                             {
-                                                strTempE += ceOE.GetStr("m_strStatusOOF");
+                                                strCalendarText += ceOE.GetStr("m_strStatusOOF");
                                                 strTr += ceOE.GetStr("m_strStatusOOF");
                                             }
                                             if (string.Equals(strStatus, ceOE.GetStr("m_strTentative")) == true)
                                             {
-                                                strTempE += ceOE.GetStr("m_strStatusELSEWHERE");
+                                                strCalendarText += ceOE.GetStr("m_strStatusELSEWHERE");
                                                 strTr += ceOE.GetStr("m_strStatusELSEWHERE");
                                             }
                                             if (string.Equals(strStatus, ceOE.GetStr("m_strUnLabelled")) == true)
                                             {
-                                                strTempE += ceOE.GetStr("m_strStatusUnLabelled");
+                                                strCalendarText += ceOE.GetStr("m_strStatusUnLabelled");
                                                 strTr += ceOE.GetStr("m_strStatusUnLabelled");
                                             }
                                             if (string.Equals(strStatus, ceOE.GetStr("m_strConfidential")) == true)
                                             {
-                                                strTempE += ceOE.GetStr("m_strStatusConfidential");
+                                                strCalendarText += ceOE.GetStr("m_strStatusConfidential");
                                                 strTr += ceOE.GetStr("m_strStatusConfidential");
                                             }
                                         }
@@ -480,8 +480,8 @@ namespace PSTConverterWizard
                                                     iNoOfCounting = iNoOfCounting * 12;
                                                 }
                                                 strCounting = iNoOfCounting.ToString();
-                                                strTempE += ceOE.GetStr("m_strCountComma");
-                                                strTempE += strCounting;
+                                                strCalendarText += ceOE.GetStr("m_strCountComma");
+                                                strCalendarText += strCounting;
                                                 strTr += ceOE.GetStr("m_strCountComma");
                                                 strTr += strCounting;
                                             }
@@ -505,8 +505,8 @@ namespace PSTConverterWizard
                                                     if (iNoOfCounting > 0)
                                                     {
                                                         strCounting = iNoOfCounting.ToString();
-                                                        strTempE += ceOE.GetStr("m_strCountComma");
-                                                        strTempE += strCounting;
+                                                        strCalendarText += ceOE.GetStr("m_strCountComma");
+                                                        strCalendarText += strCounting;
                                                         strTr += ceOE.GetStr("m_strCountComma");
                                                         strTr += strCounting;
                                                     }
@@ -529,8 +529,8 @@ namespace PSTConverterWizard
                                                     if (iNoOfCounting == 0)
                                                         iNoOfCounting = 1;
                                                     strCounting = iNoOfCounting.ToString();
-                                                    strTempE += ceOE.GetStr("m_strCountComma");
-                                                    strTempE += strCounting;
+                                                    strCalendarText += ceOE.GetStr("m_strCountComma");
+                                                    strCalendarText += strCounting;
                                                     strTr += ceOE.GetStr("m_strCountComma");
                                                     strTr += strCounting;
                                                 }
@@ -540,41 +540,41 @@ namespace PSTConverterWizard
                                         {
                                             if (strBeginAlarm.Length > 0)
                                             {
-                                                strTempE += ceOE.GetStr("m_strComma");
+                                                strCalendarText += ceOE.GetStr("m_strComma");
                                                 strTr += ceOE.GetStr("m_strComma");
                                                 if (strBeginAlarm == ceOE.GetStr("m_strE"))
                                                 {
-                                                    strTempE += ceOE.GetStr("m_strStatusBusy");
+                                                    strCalendarText += ceOE.GetStr("m_strStatusBusy");
                                                     strTr += ceOE.GetStr("m_strStatusBusy");
                                                 }
                                                 if (strBeginAlarm == ceOE.GetStr("m_strOpaqueExport"))
                                                 {
-                                                    strTempE += ceOE.GetStr("m_strStatusFree");
+                                                    strCalendarText += ceOE.GetStr("m_strStatusFree");
                                                     strTr += ceOE.GetStr("m_strStatusFree");
                                                 }
                                                 if (strBeginAlarm == ceOE.GetStr("m_strOutOfOffice"))
                                                 {
-                                                    strTempE += ceOE.GetStr("m_strStatusTENTATIVE");
+                                                    strCalendarText += ceOE.GetStr("m_strStatusTENTATIVE");
                                                     strTr += ceOE.GetStr("m_strStatusTENTATIVE");
                                                 }
                                                 if (strBeginAlarm == ceOE.GetStr("m_strWorkingElsewhere"))
                                                 {
-                                                    strTempE += ceOE.GetStr("m_strStatusOOF");
+                                                    strCalendarText += ceOE.GetStr("m_strStatusOOF");
                                                     strTr += ceOE.GetStr("m_strStatusOOF");
                                                 }
                                                 if (strBeginAlarm == ceOE.GetStr("m_strTentative"))
                                                 {
-                                                    strTempE += ceOE.GetStr("m_strStatusELSEWHERE");
+                                                    strCalendarText += ceOE.GetStr("m_strStatusELSEWHERE");
                                                     strTr += ceOE.GetStr("m_strStatusELSEWHERE");
                                                 }
                                                 if (strBeginAlarm == ceOE.GetStr("m_strUnLabelled"))
                                                 {
-                                                    strTempE += ceOE.GetStr("m_strStatusUnLabelled");
+                                                    strCalendarText += ceOE.GetStr("m_strStatusUnLabelled");
                                                     strTr += ceOE.GetStr("m_strStatusUnLabelled");
                                                 }
                                                 if (strBeginAlarm == ceOE.GetStr("m_strConfidential"))
                                                 {
-                                                    strTempE += ceOE.GetStr("m_strStatusConfidential");
+                                                    strCalendarText += ceOE.GetStr("m_strStatusConfidential");
                                                     strTr += ceOE.GetStr("m_strStatusConfidential");
                                                 }
                                             }
@@ -583,32 +583,32 @@ namespace PSTConverterWizard
                                         {
                                             if (strBeginAlarm.Length > 0)
                                             {
-                                                strTempE += ceOE.GetStr("m_strAlarmStartSep");
-                                                strTempE += strBeginAlarm;
+                                                strCalendarText += ceOE.GetStr("m_strAlarmStartSep");
+                                                strCalendarText += strBeginAlarm;
                                                 strTr += ceOE.GetStr("m_strAlarmStartSep");
                                                 strTr += strBeginAlarm;
                                             }
                                             if (strEndAlarm.Length > 0)
                                             {
-                                                strTempE += ceOE.GetStr("m_strAlarmEndSep");
-                                                strTempE += strEndAlarm;
+                                                strCalendarText += ceOE.GetStr("m_strAlarmEndSep");
+                                                strCalendarText += strEndAlarm;
                                                 strTr += ceOE.GetStr("m_strAlarmEndSep");
                                                 strTr += strEndAlarm;
                                             }
                                         }
-                                        strTempE += ceOE.GetStr("m_strNewLine");
+                                        strCalendarText += ceOE.GetStr("m_strNewLine");
                                     }
-                                    strTempE += ceOE.GetStr("m_strScriptSummary");
-                                    strTempE += ceOE.GetStr("m_strNewLine");
-                                    strTempE += ceOE.GetStr("m_strScriptSummaryEnd");
-                                    strTempE += ceOE.GetStr("m_strNewLine");
+                                    strCalendarText += ceOE.GetStr("m_strScriptSummary");
+                                    strCalendarText += ceOE.GetStr("m_strNewLine");
+                                    strCalendarText += ceOE.GetStr("m_strScriptSummaryEnd");
+                                    strCalendarText += ceOE.GetStr("m_strNewLine");
 
                                     string strPath = FolderPath;
                                     strPath = strPath + ceOE.GetStr("m_strTempEICSVCF") + ceOE.GetStr("m_strEICSVCF");
                                     if (File.Exists(strPath)) File.Delete(strPath);
                                     try
                                     {
-                                        File.WriteAllBytes(strPath, System.Text.Encoding.UTF8.GetBytes(strTempE));
+                                        File.WriteAllBytes(strPath, System.Text.Encoding.UTF8.GetBytes(strCalendarText));
                                         if (File.Exists(strPath))
                                         {
 
