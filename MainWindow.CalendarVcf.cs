@@ -653,17 +653,17 @@ namespace PSTConverterWizard
                                                             }
                                                             if (File.Exists(strAttFileName))
                                                             {
-                                                                string htmlAttachDesc = string.Empty;
+                                                                string strAttachDesc = string.Empty;
                                                                 try
                                                                 {
-                                                                    htmlAttachDesc = alAttachmentDesc[iAtt].ToString();
+                                                                    strAttachDesc = alAttachmentDesc[iAtt].ToString();
                                                                 }
                                                                 catch
                                                                 {
-                                                                    htmlAttachDesc = strAttFileName;
+                                                                    strAttachDesc = strAttFileName;
                                                                 }
                                                                 byte[] bytes = File.ReadAllBytes(strAttFileName);
-                                                                mpcReturn.Attachments.Add(htmlAttachDesc, bytes);
+                                                                mpcReturn.Attachments.Add(strAttachDesc, bytes);
                                                             }
                                                         }
                                                         catch
