@@ -178,43 +178,43 @@ namespace PSTConverterWizard {
                                             strLine = strLine.Replace(strRes, "");
                                         }
                                         if (ct == 37) {
-                                            string strY = string.Empty, strD = string.Empty, strM2 = string.Empty;
+                                            string strY = string.Empty, strD = string.Empty, strM = string.Empty;
                                             string strH = string.Empty, strMin = string.Empty, strS = string.Empty;
-                                            string strLine_ = strLine;
-                                            int iIndex = strLine_.IndexOf('-', 0);
+                                            string strDateRest = strLine;
+                                            int iIndex = strDateRest.IndexOf('-', 0);
                                             if (iIndex != -1) {
-                                                strY = strLine_.Substring(0, iIndex);
+                                                strY = strDateRest.Substring(0, iIndex);
                                                 if (strY.Length > 4) strY = strY.Substring(strY.Length - 4, 4);
-                                                strLine_ = strLine_.Remove(0, iIndex + 1);
+                                                strDateRest = strDateRest.Remove(0, iIndex + 1);
                                             }
-                                            iIndex = strLine_.IndexOf('-', 0);
+                                            iIndex = strDateRest.IndexOf('-', 0);
                                             if (iIndex != -1) {
-                                                strM2 = strLine_.Substring(0, iIndex);
-                                                if (strM2.Length > 2) strM2 = strM2.Substring(0, 2);
-                                                strLine_ = strLine_.Remove(0, iIndex + 1);
+                                                strM = strDateRest.Substring(0, iIndex);
+                                                if (strM.Length > 2) strM = strM.Substring(0, 2);
+                                                strDateRest = strDateRest.Remove(0, iIndex + 1);
                                             }
-                                            iIndex = strLine_.IndexOf(' ', 0);
+                                            iIndex = strDateRest.IndexOf(' ', 0);
                                             if (iIndex != -1) {
-                                                strD = strLine_.Substring(0, iIndex);
+                                                strD = strDateRest.Substring(0, iIndex);
                                                 if (strD.Length > 2) strD = strD.Substring(0, 2);
-                                                strLine_ = strLine_.Remove(0, iIndex + 1);
+                                                strDateRest = strDateRest.Remove(0, iIndex + 1);
                                             }
-                                            iIndex = strLine_.IndexOf(':', 0);
+                                            iIndex = strDateRest.IndexOf(':', 0);
                                             if (iIndex != -1) {
-                                                strH = strLine_.Substring(0, iIndex);
+                                                strH = strDateRest.Substring(0, iIndex);
                                                 if (strH.Length > 2) strH = strH.Substring(0, 2);
-                                                strLine_ = strLine_.Remove(0, iIndex + 1);
+                                                strDateRest = strDateRest.Remove(0, iIndex + 1);
                                             }
-                                            iIndex = strLine_.IndexOf(':', 0);
+                                            iIndex = strDateRest.IndexOf(':', 0);
                                             if (iIndex != -1) {
-                                                strMin = strLine_.Substring(0, iIndex);
+                                                strMin = strDateRest.Substring(0, iIndex);
                                                 if (strMin.Length > 2) strMin = strMin.Substring(0, 2);
-                                                strLine_ = strLine_.Remove(0, iIndex + 1);
-                                                strS = strLine_;
+                                                strDateRest = strDateRest.Remove(0, iIndex + 1);
+                                                strS = strDateRest;
                                                 if (strS.Length > 2) strS = strS.Substring(0, 2);
                                             }
                                             try {
-                                                int iY = Convert.ToInt32(strY), iM = Convert.ToInt32(strM2), iD = Convert.ToInt32(strD), iH = Convert.ToInt32(strH), iMin = Convert.ToInt32(strMin), iS = Convert.ToInt32(strS);
+                                                int iY = Convert.ToInt32(strY), iM = Convert.ToInt32(strM), iD = Convert.ToInt32(strD), iH = Convert.ToInt32(strH), iMin = Convert.ToInt32(strMin), iS = Convert.ToInt32(strS);
                                                 DateTime dte = new DateTime(iY, iM, iD, iH, iMin, iS);
                                             }
                                             catch {
