@@ -46,7 +46,7 @@ namespace PSTConverterWizard
                         // First ten bytes of every local header: the local header signature, the
                         // version needed, the general-purpose flags with the UTF-8 name bit set,
                         // and compression method zero (stored).
-                        byte[] buffer = new byte[] { 0x50, 0x4b, 0x03, 0x04, 0x2d, 0x00, 0x00, 0x08, 0x00, 0x00 };
+                        byte[] localHeaderStart = new byte[] { 0x50, 0x4b, 0x03, 0x04, 0x2d, 0x00, 0x00, 0x08, 0x00, 0x00 };
                         int fileCount = 0;
                         foreach (var filePath in filePaths)
                         {
@@ -80,13 +80,13 @@ namespace PSTConverterWizard
                                 // stores it in its Zip64 extra field.
                                 long currentOffset = outZipStream.Position;
                                 offsetList.Add(currentOffset);
-                                outZipStream.Write(buffer, 0, 10);
+                                outZipStream.Write(localHeaderStart, 0, 10);
                                 try
                                 {
                                     // Four fixed bytes fill the modification time and date fields,
                                     // and every entry gets the same value.
-                                    byte[] Signature = { 0x23, 0x3E, 0xA7, 0x4C };
-                                    outZipStream.Write(Signature, 0, 4);
+                                    byte[] dosTimeDate = { 0x23, 0x3E, 0xA7, 0x4C };
+                                    outZipStream.Write(dosTimeDate, 0, 4);
                                 }
                                 catch (Exception ex)
                                 {
@@ -108,20 +108,20 @@ namespace PSTConverterWizard
                                         string FilePath = filePath;
                                         byte[] content = File.ReadAllBytes(FilePath);
                                         UInt32 Crc = Crc32.Compute(content);
-                                        byte[] crc1 = new byte[4];
-                                        crc1[3] = (byte)((Crc >> 24) & 255);
-                                        crc1[2] = (byte)((Crc >> 16) & 255);
-                                        crc1[1] = (byte)((Crc >> 8) & 255);
-                                        crc1[0] = (byte)(Crc & 255);
-                                        outZipStream.Write(crc1, 0, 4);
+                                        byte[] crcBytes = new byte[4];
+                                        crcBytes[3] = (byte)((Crc >> 24) & 255);
+                                        crcBytes[2] = (byte)((Crc >> 16) & 255);
+                                        crcBytes[1] = (byte)((Crc >> 8) & 255);
+                                        crcBytes[0] = (byte)(Crc & 255);
+                                        outZipStream.Write(crcBytes, 0, 4);
 
                                         lenData = content.Length;
                                         inData = System.Text.Encoding.UTF8.GetString(content);
                                     }
                                     else
                                     {
-                                        byte[] BlankMD5 = new byte[4];
-                                        outZipStream.Write(BlankMD5, 0, 4);
+                                        byte[] zeroCrc = new byte[4];
+                                        outZipStream.Write(zeroCrc, 0, 4);
                                     }
                                 }
                                 catch (Exception ex)
@@ -132,8 +132,8 @@ namespace PSTConverterWizard
                                 // Sets the compressed and uncompressed size fields to 0xFFFFFFFF
                                 // each, which under Zip64 tells readers to take both sizes from
                                 // the extra field written after the name.
-                                byte[] Timestamp = { 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF };
-                                outZipStream.Write(Timestamp, 0, 8);
+                                byte[] sizeFields = { 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF };
+                                outZipStream.Write(sizeFields, 0, 8);
 
                                 string strFileName = strRelative;
                                 // The name length is the UTF-8 byte count, not the character
@@ -147,18 +147,18 @@ namespace PSTConverterWizard
 
                                 // Extra field length 20: the four-byte header of the Zip64 block
                                 // plus its two eight-byte sizes.
-                                byte[] Times = { 0x14, 0x00 };
-                                outZipStream.Write(Times, 0, 2);
+                                byte[] extraFieldLength = { 0x14, 0x00 };
+                                outZipStream.Write(extraFieldLength, 0, 2);
 
                                 // The name bytes must be the same UTF-8 encoding that was counted
                                 // above, or the length field would not match.
-                                byte[] zfData = Encoding.UTF8.GetBytes(strFileName);
-                                outZipStream.Write(zfData, 0, zfData.Length);
+                                byte[] nameBytes = Encoding.UTF8.GetBytes(strFileName);
+                                outZipStream.Write(nameBytes, 0, nameBytes.Length);
 
                                 // Zip64 extra field header: tag 0x0001 and a payload length of 16
                                 // bytes.
-                                byte[] Options = { 0x01, 0x00, 0x10, 0x00 };
-                                outZipStream.Write(Options, 0, 4);
+                                byte[] zip64ExtraHeader = { 0x01, 0x00, 0x10, 0x00 };
+                                outZipStream.Write(zip64ExtraHeader, 0, 4);
 
                                 // Each eight-byte size is the four low bytes of lenData followed
                                 // by four zero bytes. The uncompressed size comes first, then the
@@ -171,11 +171,11 @@ namespace PSTConverterWizard
                                 lenD[0] = (byte)(lenData);
                                 outZipStream.Write(lenD, 0, 4);
 
-                                byte[] mark = new byte[4];
-                                outZipStream.Write(mark, 0, 4);
+                                byte[] zeroBytes = new byte[4];
+                                outZipStream.Write(zeroBytes, 0, 4);
 
                                 outZipStream.Write(lenD, 0, 4);
-                                outZipStream.Write(mark, 0, 4);
+                                outZipStream.Write(zeroBytes, 0, 4);
 
                                 // The file bytes follow the header unchanged and are read from
                                 // disk a second time. Folders have no data.
@@ -200,7 +200,7 @@ namespace PSTConverterWizard
                         }
                         // Everything written after this point is the central directory, so this is
                         // its start offset for the end records.
-                        long centerOffset = outZipStream.Position;
+                        long centralDirOffset = outZipStream.Position;
 
                         // Central record prefix: signature, version made by, version needed, the
                         // UTF-8 flag and the stored method. The time, date, CRC and size fields
@@ -229,8 +229,8 @@ namespace PSTConverterWizard
                                 outZipStream.Write(FileHeader, 0, 12);
                                 try
                                 {
-                                    byte[] Signature = { 0x23, 0x3E, 0xA7, 0x4C };
-                                    outZipStream.Write(Signature, 0, 4);
+                                    byte[] dosTimeDate = { 0x23, 0x3E, 0xA7, 0x4C };
+                                    outZipStream.Write(dosTimeDate, 0, 4);
                                 }
                                 catch (Exception ex)
                                 {
@@ -250,20 +250,20 @@ namespace PSTConverterWizard
                                         byte[] content = File.ReadAllBytes(FilePath);
 
                                         UInt32 Crc = Crc32.Compute(content);
-                                        byte[] crc1 = new byte[4];
-                                        crc1[3] = (byte)((Crc >> 24) & 255);
-                                        crc1[2] = (byte)((Crc >> 16) & 255);
-                                        crc1[1] = (byte)((Crc >> 8) & 255);
-                                        crc1[0] = (byte)(Crc & 255);
-                                        outZipStream.Write(crc1, 0, 4);
+                                        byte[] crcBytes = new byte[4];
+                                        crcBytes[3] = (byte)((Crc >> 24) & 255);
+                                        crcBytes[2] = (byte)((Crc >> 16) & 255);
+                                        crcBytes[1] = (byte)((Crc >> 8) & 255);
+                                        crcBytes[0] = (byte)(Crc & 255);
+                                        outZipStream.Write(crcBytes, 0, 4);
 
                                         lenData = content.Length;
                                         inData = System.Text.Encoding.UTF8.GetString(content);
                                     }
                                     else
                                     {
-                                        byte[] BlankMD5 = new byte[4];
-                                        outZipStream.Write(BlankMD5, 0, 4);
+                                        byte[] zeroCrc = new byte[4];
+                                        outZipStream.Write(zeroCrc, 0, 4);
                                     }
                                 }
                                 catch (Exception ex)
@@ -271,8 +271,8 @@ namespace PSTConverterWizard
                                     throw;
                                 }
 
-                                byte[] Timestamp = { 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF };
-                                outZipStream.Write(Timestamp, 0, 8);
+                                byte[] sizeFields = { 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF };
+                                outZipStream.Write(sizeFields, 0, 8);
 
                                 string strFileName = strRelative;
                                 short FilenameLength = (short)Encoding.UTF8.GetByteCount(strFileName);
@@ -283,8 +283,8 @@ namespace PSTConverterWizard
 
                                 // Extra field length 28: four header bytes plus three eight-byte
                                 // values, which are the two sizes and the local header offset.
-                                byte[] FileSize = { 0x1C, 0x00 };
-                                outZipStream.Write(FileSize, 0, 2);
+                                byte[] extraFieldLength = { 0x1C, 0x00 };
+                                outZipStream.Write(extraFieldLength, 0, 2);
 
                                 // Eight zero bytes cover the comment length, the disk number
                                 // start, the internal attributes and the low half of the external
@@ -295,15 +295,15 @@ namespace PSTConverterWizard
                                 // The first two bytes complete the external attributes. The four
                                 // 0xFF bytes set the local header offset to 0xFFFFFFFF, so readers
                                 // take the offset from the Zip64 extra field.
-                                byte[] first = { 0xED, 0x41, 0xFF, 0xFF, 0xFF, 0xFF };
-                                outZipStream.Write(first, 0, 6);
+                                byte[] attributesAndOffset = { 0xED, 0x41, 0xFF, 0xFF, 0xFF, 0xFF };
+                                outZipStream.Write(attributesAndOffset, 0, 6);
 
-                                byte[] zfData = Encoding.UTF8.GetBytes(strFileName);
-                                outZipStream.Write(zfData, 0, zfData.Length);
+                                byte[] nameBytes = Encoding.UTF8.GetBytes(strFileName);
+                                outZipStream.Write(nameBytes, 0, nameBytes.Length);
 
                                 // Zip64 extra field header: tag 0x0001 with a payload of 24 bytes.
-                                byte[] Options = { 0x01, 0x00, 0x18, 0x00 };
-                                outZipStream.Write(Options, 0, 4);
+                                byte[] zip64ExtraHeader = { 0x01, 0x00, 0x18, 0x00 };
+                                outZipStream.Write(zip64ExtraHeader, 0, 4);
 
                                 byte[] lenD = new byte[4];
                                 lenD[3] = (byte)(lenData >> 24);
@@ -312,26 +312,26 @@ namespace PSTConverterWizard
                                 lenD[0] = (byte)(lenData);
                                 outZipStream.Write(lenD, 0, 4);
 
-                                byte[] mark = new byte[4];
-                                outZipStream.Write(mark, 0, 4);
+                                byte[] zeroBytes = new byte[4];
+                                outZipStream.Write(zeroBytes, 0, 4);
 
                                 outZipStream.Write(lenD, 0, 4);
-                                outZipStream.Write(mark, 0, 4);
+                                outZipStream.Write(zeroBytes, 0, 4);
 
                                 // Writes the local header offset of the entry at index count as
                                 // eight little-endian bytes. An offset of 70,000 (0x11170) gives
                                 // 70 11 01 00 00 00 00 00.
-                                byte[] OffsetHex = new byte[8];
+                                byte[] offsetBytes = new byte[8];
 
-                                OffsetHex[7] = (byte)((offsetList[count] >> 56) & 0xFF);
-                                OffsetHex[6] = (byte)((offsetList[count] >> 48) & 0xFF);
-                                OffsetHex[5] = (byte)((offsetList[count] >> 40) & 0xFF);
-                                OffsetHex[4] = (byte)((offsetList[count] >> 32) & 0xFF);
-                                OffsetHex[3] = (byte)((offsetList[count] >> 24) & 0xFF);
-                                OffsetHex[2] = (byte)((offsetList[count] >> 16) & 0xFF);
-                                OffsetHex[1] = (byte)((offsetList[count] >> 8) & 0xFF);
-                                OffsetHex[0] = (byte)((offsetList[count] >> 0) & 0xFF);
-                                outZipStream.Write(OffsetHex, 0, 8);
+                                offsetBytes[7] = (byte)((offsetList[count] >> 56) & 0xFF);
+                                offsetBytes[6] = (byte)((offsetList[count] >> 48) & 0xFF);
+                                offsetBytes[5] = (byte)((offsetList[count] >> 40) & 0xFF);
+                                offsetBytes[4] = (byte)((offsetList[count] >> 32) & 0xFF);
+                                offsetBytes[3] = (byte)((offsetList[count] >> 24) & 0xFF);
+                                offsetBytes[2] = (byte)((offsetList[count] >> 16) & 0xFF);
+                                offsetBytes[1] = (byte)((offsetList[count] >> 8) & 0xFF);
+                                offsetBytes[0] = (byte)((offsetList[count] >> 0) & 0xFF);
+                                outZipStream.Write(offsetBytes, 0, 8);
                                 // count selects the recorded offset for the next central record,
                                 // so the nth record written here gets the nth offset from the
                                 // first pass.
@@ -349,7 +349,7 @@ namespace PSTConverterWizard
                         // Position after the last central record. It marks the end of the central
                         // directory and the start of the Zip64 end record, which the locator
                         // points to.
-                        long endOffsets = outZipStream.Position;
+                        long zip64EndOffset = outZipStream.Position;
 
                         // Zip64 end of central directory record: signature, the eight-byte record
                         // size 44 (the bytes after the size field), version made by and version
@@ -379,31 +379,31 @@ namespace PSTConverterWizard
                         outZipStream.Write(FileTotal, 0, 4);
                         outZipStream.Write(blknull, 0, 4);
 
-                        // The central directory size is endOffsets minus centerOffset. With the
+                        // The central directory size is zip64EndOffset minus centralDirOffset. With the
                         // directory at 1,000 and its end at 1,250, this writes FA 00 00 00 00 00
                         // 00 00.
                         byte[] sizeCentDir = new byte[8];
-                        sizeCentDir[7] = (byte)((endOffsets - centerOffset >> 56) & 0xFF);
-                        sizeCentDir[6] = (byte)((endOffsets - centerOffset >> 48) & 0xFF);
-                        sizeCentDir[5] = (byte)((endOffsets - centerOffset >> 40) & 0xFF);
-                        sizeCentDir[4] = (byte)((endOffsets - centerOffset >> 32) & 0xFF);
-                        sizeCentDir[3] = (byte)((endOffsets - centerOffset >> 24) & 0xFF);
-                        sizeCentDir[2] = (byte)((endOffsets - centerOffset >> 16) & 0xFF);
-                        sizeCentDir[1] = (byte)((endOffsets - centerOffset >> 8) & 0xFF);
-                        sizeCentDir[0] = (byte)((endOffsets - centerOffset >> 0) & 0xFF);
+                        sizeCentDir[7] = (byte)((zip64EndOffset - centralDirOffset >> 56) & 0xFF);
+                        sizeCentDir[6] = (byte)((zip64EndOffset - centralDirOffset >> 48) & 0xFF);
+                        sizeCentDir[5] = (byte)((zip64EndOffset - centralDirOffset >> 40) & 0xFF);
+                        sizeCentDir[4] = (byte)((zip64EndOffset - centralDirOffset >> 32) & 0xFF);
+                        sizeCentDir[3] = (byte)((zip64EndOffset - centralDirOffset >> 24) & 0xFF);
+                        sizeCentDir[2] = (byte)((zip64EndOffset - centralDirOffset >> 16) & 0xFF);
+                        sizeCentDir[1] = (byte)((zip64EndOffset - centralDirOffset >> 8) & 0xFF);
+                        sizeCentDir[0] = (byte)((zip64EndOffset - centralDirOffset >> 0) & 0xFF);
                         outZipStream.Write(sizeCentDir, 0, 8); // Size of Central Directory: 8bytes
 
                         // Eight-byte offset where the central directory starts, matching the value
                         // captured before the second pass.
                         byte[] CenterOff = new byte[8];
-                        CenterOff[7] = (byte)((centerOffset >> 56) & 0xFF);
-                        CenterOff[6] = (byte)((centerOffset >> 48) & 0xFF);
-                        CenterOff[5] = (byte)((centerOffset >> 40) & 0xFF);
-                        CenterOff[4] = (byte)((centerOffset >> 32) & 0xFF);
-                        CenterOff[3] = (byte)((centerOffset >> 24) & 0xFF);
-                        CenterOff[2] = (byte)((centerOffset >> 16) & 0xFF);
-                        CenterOff[1] = (byte)((centerOffset >> 8) & 0xFF);
-                        CenterOff[0] = (byte)((centerOffset >> 0) & 0xFF);
+                        CenterOff[7] = (byte)((centralDirOffset >> 56) & 0xFF);
+                        CenterOff[6] = (byte)((centralDirOffset >> 48) & 0xFF);
+                        CenterOff[5] = (byte)((centralDirOffset >> 40) & 0xFF);
+                        CenterOff[4] = (byte)((centralDirOffset >> 32) & 0xFF);
+                        CenterOff[3] = (byte)((centralDirOffset >> 24) & 0xFF);
+                        CenterOff[2] = (byte)((centralDirOffset >> 16) & 0xFF);
+                        CenterOff[1] = (byte)((centralDirOffset >> 8) & 0xFF);
+                        CenterOff[0] = (byte)((centralDirOffset >> 0) & 0xFF);
                         outZipStream.Write(CenterOff, 0, 8);
 
                         // Zip64 end locator: signature, the four-byte number of the disk holding
@@ -417,16 +417,16 @@ namespace PSTConverterWizard
                         catch { }
 
                         outZipStream.Write(blknull, 0, 4);
-                        // CenterOff is reused here to hold endOffsets, the start of the Zip64 end
+                        // CenterOff is reused here to hold zip64EndOffset, the start of the Zip64 end
                         // record.
-                        CenterOff[7] = (byte)((endOffsets >> 56) & 0xFF);
-                        CenterOff[6] = (byte)((endOffsets >> 48) & 0xFF);
-                        CenterOff[5] = (byte)((endOffsets >> 40) & 0xFF);
-                        CenterOff[4] = (byte)((endOffsets >> 32) & 0xFF);
-                        CenterOff[3] = (byte)((endOffsets >> 24) & 0xFF);
-                        CenterOff[2] = (byte)((endOffsets >> 16) & 0xFF);
-                        CenterOff[1] = (byte)((endOffsets >> 8) & 0xFF);
-                        CenterOff[0] = (byte)((endOffsets >> 0) & 0xFF);
+                        CenterOff[7] = (byte)((zip64EndOffset >> 56) & 0xFF);
+                        CenterOff[6] = (byte)((zip64EndOffset >> 48) & 0xFF);
+                        CenterOff[5] = (byte)((zip64EndOffset >> 40) & 0xFF);
+                        CenterOff[4] = (byte)((zip64EndOffset >> 32) & 0xFF);
+                        CenterOff[3] = (byte)((zip64EndOffset >> 24) & 0xFF);
+                        CenterOff[2] = (byte)((zip64EndOffset >> 16) & 0xFF);
+                        CenterOff[1] = (byte)((zip64EndOffset >> 8) & 0xFF);
+                        CenterOff[0] = (byte)((zip64EndOffset >> 0) & 0xFF);
 
                         outZipStream.Write(CenterOff, 0, 8);//start of zip64
                         outZipStream.WriteByte(0x01);
@@ -442,10 +442,10 @@ namespace PSTConverterWizard
                             outZipStream.Write(sigZ, 0, sigZ.Length);
                         }
                         catch { }
-                        byte[] StrEndZip = { 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0x00, 0x00, };
+                        byte[] endRecordFields = { 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0x00, 0x00, };
                         try
                         {
-                            outZipStream.Write(StrEndZip, 0, StrEndZip.Length);
+                            outZipStream.Write(endRecordFields, 0, endRecordFields.Length);
                         }
                         catch { }
 
