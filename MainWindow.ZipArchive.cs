@@ -13,7 +13,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Text;
 using System.Windows.Forms;
-using MailAuth;
 
 namespace PSTConverterWizard
 {
@@ -78,8 +77,7 @@ namespace PSTConverterWizard
                                 // Recorded before any byte of the header is written, so the value
                                 // points at the signature. The central record for this entry
                                 // stores it in its Zip64 extra field.
-                                long currentOffset = outZipStream.Position;
-                                offsetList.Add(currentOffset);
+                                offsetList.Add(outZipStream.Position);
                                 outZipStream.Write(localHeaderStart, 0, 10);
                                 try
                                 {
@@ -105,8 +103,7 @@ namespace PSTConverterWizard
                                     if ((file.Attributes & FileAttributes.Directory) != FileAttributes.Directory)
                                     {
 
-                                        string FilePath = filePath;
-                                        byte[] content = File.ReadAllBytes(FilePath);
+                                        byte[] content = File.ReadAllBytes(filePath);
                                         UInt32 Crc = Crc32.Compute(content);
                                         byte[] crcBytes = new byte[4];
                                         crcBytes[3] = (byte)((Crc >> 24) & 255);
@@ -140,10 +137,8 @@ namespace PSTConverterWizard
                                 // count, written as two little-endian bytes. For "Inbox/a.eml"
                                 // that is 11, giving 0x0B then 0x00.
                                 short FilenameLength = (short)Encoding.UTF8.GetByteCount(strFileName);
-                                byte fl1 = (byte)FilenameLength;
-                                outZipStream.WriteByte(fl1);
-                                byte fl2 = (byte)(FilenameLength >> 8);
-                                outZipStream.WriteByte(fl2);
+                                outZipStream.WriteByte((byte)FilenameLength);
+                                outZipStream.WriteByte((byte)(FilenameLength >> 8));
 
                                 // Extra field length 20: the four-byte header of the Zip64 block
                                 // plus its two eight-byte sizes.
@@ -181,8 +176,7 @@ namespace PSTConverterWizard
                                 // disk a second time. Folders have no data.
                                 if ((file.Attributes & FileAttributes.Directory) != FileAttributes.Directory)
                                 {
-                                    string FilePath = filePath;
-                                    byte[] content = File.ReadAllBytes(FilePath);
+                                    byte[] content = File.ReadAllBytes(filePath);
                                     outZipStream.Write(content, 0, content.Length);
                                 }
                                 entryPaths.Add(filePath);
@@ -216,8 +210,7 @@ namespace PSTConverterWizard
                             {
                                 FileInfo file = new FileInfo(strFilePath);
                                 string strAbsolute = "";
-                                string strFilePath2 = strFilePath;
-                                strAbsolute = strFilePath2;
+                                strAbsolute = strFilePath;
                                 // Uses the same name derivation as the first pass, so each central
                                 // record carries exactly the name of its local header.
                                 strRelative = strAbsolute.Remove(0, DirPath.Length + 1);
@@ -234,7 +227,7 @@ namespace PSTConverterWizard
                                 }
                                 catch (Exception ex)
                                 {
-                                    DialogResult result = MessageBox.Show(ex.Message);
+                                    MessageBox.Show(ex.Message);
                                     throw;
                                 }
 
@@ -246,8 +239,7 @@ namespace PSTConverterWizard
                                     // rather than kept from the first pass.
                                     if ((file.Attributes & FileAttributes.Directory) != FileAttributes.Directory)
                                     {
-                                        string FilePath = strFilePath;
-                                        byte[] content = File.ReadAllBytes(FilePath);
+                                        byte[] content = File.ReadAllBytes(strFilePath);
 
                                         UInt32 Crc = Crc32.Compute(content);
                                         byte[] crcBytes = new byte[4];
@@ -276,10 +268,8 @@ namespace PSTConverterWizard
 
                                 string strFileName = strRelative;
                                 short FilenameLength = (short)Encoding.UTF8.GetByteCount(strFileName);
-                                byte fl1 = (byte)FilenameLength;
-                                outZipStream.WriteByte(fl1);
-                                byte fl2 = (byte)(FilenameLength >> 8);
-                                outZipStream.WriteByte(fl2);
+                                outZipStream.WriteByte((byte)FilenameLength);
+                                outZipStream.WriteByte((byte)(FilenameLength >> 8));
 
                                 // Extra field length 28: four header bytes plus three eight-byte
                                 // values, which are the two sizes and the local header offset.
