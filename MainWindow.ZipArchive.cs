@@ -46,7 +46,6 @@ namespace PSTConverterWizard
                         // version needed, the general-purpose flags with the UTF-8 name bit set,
                         // and compression method zero (stored).
                         byte[] localHeaderStart = new byte[] { 0x50, 0x4b, 0x03, 0x04, 0x2d, 0x00, 0x00, 0x08, 0x00, 0x00 };
-                        int fileCount = 0;
                         foreach (var filePath in filePaths)
                         {
                             // When one entry fails, the rest of that entry is abandoned, what it
@@ -71,8 +70,6 @@ namespace PSTConverterWizard
                                     strRelative = strRelative + "/";
                                 }
 
-
-                                fileCount++;
 
                                 // Recorded before any byte of the header is written, so the value
                                 // points at the signature. The central record for this entry
@@ -201,7 +198,6 @@ namespace PSTConverterWizard
                         // that follow repeat the local header's values.
                         byte[] FileHeader = { 0x50, 0x4b, 0x01, 0x02, 0x2d, 0x00, 0x0A, 0x00, 0x00, 0x08, 0x00, 0x00 };
                         int count = 0;
-                        fileCount = 0;
 
                         foreach (string strFilePath in entryPaths)
                         {
@@ -218,7 +214,6 @@ namespace PSTConverterWizard
                                 if ((file.Attributes & FileAttributes.Directory) == FileAttributes.Directory)
                                     strRelative = strRelative + "/";
 
-                                fileCount = fileCount + 1;
                                 outZipStream.Write(FileHeader, 0, 12);
                                 try
                                 {
