@@ -196,7 +196,7 @@ namespace PSTConverterWizard
                         // Central record prefix: signature, version made by, version needed, the
                         // UTF-8 flag and the stored method. The time, date, CRC and size fields
                         // that follow repeat the local header's values.
-                        byte[] FileHeader = { 0x50, 0x4b, 0x01, 0x02, 0x2d, 0x00, 0x0A, 0x00, 0x00, 0x08, 0x00, 0x00 };
+                        byte[] centralHeaderStart = { 0x50, 0x4b, 0x01, 0x02, 0x2d, 0x00, 0x0A, 0x00, 0x00, 0x08, 0x00, 0x00 };
                         int count = 0;
 
                         foreach (string strFilePath in entryPaths)
@@ -214,7 +214,7 @@ namespace PSTConverterWizard
                                 if ((file.Attributes & FileAttributes.Directory) == FileAttributes.Directory)
                                     strRelative = strRelative + "/";
 
-                                outZipStream.Write(FileHeader, 0, 12);
+                                outZipStream.Write(centralHeaderStart, 0, 12);
                                 try
                                 {
                                     byte[] dosTimeDate = { 0x23, 0x3E, 0xA7, 0x4C };
