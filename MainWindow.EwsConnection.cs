@@ -2,7 +2,6 @@ using System.Linq;
 using System.Windows.Forms;
 using Aspose.Email.Clients;
 using Aspose.Email.Clients.Exchange.WebService;
-using Microsoft.Identity.Client;
 namespace PSTConverterWizard
 {
     public partial class MainWindow : Form
@@ -15,8 +14,7 @@ namespace PSTConverterWizard
                 string[] scopes = { "https://outlook.office365.com/EWS.AccessAsUser.All" };
                 var accounts = msalClient.GetAccountsAsync().Result;
                 var result = msalClient.AcquireTokenSilent(scopes, accounts.FirstOrDefault()).WithForceRefresh(true).ExecuteAsync().Result;
-                string accessToken = result.AccessToken;
-                proxyCredential = new OAuthNetworkCredential(accessToken);
+                proxyCredential = new OAuthNetworkCredential(result.AccessToken);
                 if(proxyCredential != null)
                     Client = EWSClient.GetEWSClient(apiEndpoint, proxyCredential);
                 else
