@@ -38,22 +38,22 @@ namespace PSTConverterWizard
 				// Threshold in bytes, chosen by folderCount: 0 gives 2,147,483,648 (2 GiB), 1
 				// gives 5,368,709,120 (5 GiB) and 2 gives 10,737,418,240 (10 GiB). Any other value
 				// keeps the 2 GiB default set here.
-				long num = 2147483648L;
+				long sizeLimit = 2147483648L;
 				if (this.folderCount == 0)
 				{
-					num = 2147483648L;
+					sizeLimit = 2147483648L;
 				}
 				else if (this.folderCount == 1)
 				{
-					num = 5368709120L;
+					sizeLimit = 5368709120L;
 				}
 				else if (this.folderCount == 2)
 				{
-					num = 10737418240L;
+					sizeLimit = 10737418240L;
 				}
 				// The test is strictly greater: with folderCount 0, a file of exactly
 				// 2,147,483,648 bytes does not roll over, but one more byte does.
-				if (fileInfo.Length > num)
+				if (fileInfo.Length > sizeLimit)
 				{
 					this.isConverting = true;
 					// folderIndex numbers the new files, so it is raised before the name is built;
@@ -79,22 +79,22 @@ namespace PSTConverterWizard
 					// displayNameBase, so each file shows a distinct name.
 					string displayName = this.displayNameBase + ResourceStrings.GetString(8026) + this.folderIndex.ToString();
 					this.currentStorage.Store.ChangeDisplayName(displayName);
-					string text = string.Empty;
+					string topFolderName = string.Empty;
 					// Takes the source file name after the last backslash and drops its last four
 					// characters, e.g. a path ending in \archive.ost yields archive. With no
 					// backslash the name stays empty.
-					int num2 = this.originalFilePath.LastIndexOf('\\');
-					if (num2 != -1)
+					int slashIndex = this.originalFilePath.LastIndexOf('\\');
+					if (slashIndex != -1)
 					{
-						text = this.originalFilePath.Substring(num2 + 1);
-						text = text.Substring(0, text.Length - 4);
+						topFolderName = this.originalFilePath.Substring(slashIndex + 1);
+						topFolderName = topFolderName.Substring(0, topFolderName.Length - 4);
 					}
 					// The top folder in the new file is named after the source file, and
 					// pstFolderInfo records it. If AddSubFolder throws, folderInfo_Write keeps the
 					// value the caller passed and the walk below starts from there.
 					try
 					{
-						FolderInfo folderInfo2 = this.currentStorage.RootFolder.AddSubFolder(text);
+						FolderInfo folderInfo2 = this.currentStorage.RootFolder.AddSubFolder(topFolderName);
 						folderInfo_Write = folderInfo2;
 						this.pstFolderInfo = folderInfo_Write;
 					}
@@ -107,20 +107,20 @@ namespace PSTConverterWizard
 						// reusing a subfolder that already exists and creating it otherwise.
 						// Example: for Inbox\Projects\Alpha it finds or adds Inbox, then Projects
 						// under Inbox, then handles Alpha as the final segment.
-						string text2 = strCurrentFolder;
+						string remainingPath = strCurrentFolder;
 						// Any value other than -1 enters the loop; the first pass sets the real
 						// index.
-						num2 = 1;
-						while (num2 != -1)
+						slashIndex = 1;
+						while (slashIndex != -1)
 						{
-							num2 = text2.IndexOf('\\');
-							if (num2 != -1)
+							slashIndex = remainingPath.IndexOf('\\');
+							if (slashIndex != -1)
 							{
-								string text3 = text2.Substring(0, num2);
-								FolderInfo subFolder = folderInfo_Write.GetSubFolder(text3);
+								string segment = remainingPath.Substring(0, slashIndex);
+								FolderInfo subFolder = folderInfo_Write.GetSubFolder(segment);
 								if (subFolder == null)
 								{
-									folderInfo_Write = folderInfo_Write.AddSubFolder(text3);
+									folderInfo_Write = folderInfo_Write.AddSubFolder(segment);
 								}
 								else
 								{
@@ -128,14 +128,14 @@ namespace PSTConverterWizard
 								}
 								// Removes the segment and its backslash, so the next pass sees the
 								// rest of the path.
-								text2 = text2.Remove(0, num2 + 1);
+								remainingPath = remainingPath.Remove(0, slashIndex + 1);
 							}
 							else
 							{
 								// Final segment: only this folder is given a container class, and
 								// the class is taken from the source folder.
-								FolderInfo subFolder2 = folderInfo_Write.GetSubFolder(text2);
-								if (subFolder2 == null)
+								FolderInfo finalSubFolder = folderInfo_Write.GetSubFolder(remainingPath);
+								if (finalSubFolder == null)
 								{
 									// IndexOf(..., 0) == 0 is a prefix test, so any container
 									// class beginning with the 31282 text gets that text as its
@@ -144,25 +144,25 @@ namespace PSTConverterWizard
 									// folderInfo_Write at the parent folder.
 									if (folderInfo.ContainerClass.IndexOf(ResourceStrings.GetString(31282), 0) == 0)
 									{
-										FolderInfo folderInfo3 = folderInfo_Write.AddSubFolder(text2, ResourceStrings.GetString(31282));
+										FolderInfo folderInfo3 = folderInfo_Write.AddSubFolder(remainingPath, ResourceStrings.GetString(31282));
 										folderInfo_Write = folderInfo3;
 									}
 									else if (folderInfo.ContainerClass == ResourceStrings.GetString(31305))
 									{
-										FolderInfo folderInfo3 = folderInfo_Write.AddSubFolder(text2, ResourceStrings.GetString(31305));
+										FolderInfo folderInfo3 = folderInfo_Write.AddSubFolder(remainingPath, ResourceStrings.GetString(31305));
 										folderInfo_Write = folderInfo3;
 									}
 									else
 									{
 										// Any container class that matches neither text gets a
 										// plain subfolder.
-										FolderInfo folderInfo3 = folderInfo_Write.AddSubFolder(text2);
+										FolderInfo folderInfo3 = folderInfo_Write.AddSubFolder(remainingPath);
 										folderInfo_Write = folderInfo3;
 									}
 								}
 								else
 								{
-									folderInfo_Write = subFolder2;
+									folderInfo_Write = finalSubFolder;
 								}
 								// The loop ends only here; IndexOf returning -1 marks the final
 								// segment.
