@@ -190,55 +190,55 @@ namespace PSTConverterWizard
         /// </summary>
         private string BuildMessageRow(Aspose.Email.Mapi.MapiMessage message)
         {
-            string text = string.Empty;
+            string row = string.Empty;
             string result;
             try
             {
-                char c = '"';
-                char value = ',';
+                char quote = '"';
+                char comma = ',';
                 try
                 {
                     // DateTime.ToString() without a format uses the current culture, so the date
                     // text depends on the machine's settings.
                     DateTime deliveryTime = message.DeliveryTime;
-                    text = string.Concat(new string[]
+                    row = string.Concat(new string[]
                     {
-                        text,
-                        c.ToString(),
+                        row,
+                        quote.ToString(),
                         deliveryTime.ToString(),
-                        c.ToString(),
-                        value.ToString()
+                        quote.ToString(),
+                        comma.ToString()
                     });
                 }
                 catch
                 {
-                    text = string.Concat(new string[]
+                    row = string.Concat(new string[]
                     {
-                        text,
-                        c.ToString(),
-                        c.ToString(),
-                        value.ToString()
+                        row,
+                        quote.ToString(),
+                        quote.ToString(),
+                        comma.ToString()
                     });
                 }
                 try
                 {
-                    text = string.Concat(new string[]
+                    row = string.Concat(new string[]
                     {
-                        text,
-                        c.ToString(),
-                        message.Subject.Replace(c.ToString(), c.ToString() + c.ToString()),
-                        c.ToString(),
-                        value.ToString()
+                        row,
+                        quote.ToString(),
+                        message.Subject.Replace(quote.ToString(), quote.ToString() + quote.ToString()),
+                        quote.ToString(),
+                        comma.ToString()
                     });
                 }
                 catch
                 {
-                    text = string.Concat(new string[]
+                    row = string.Concat(new string[]
                     {
-                        text,
-                        c.ToString(),
-                        c.ToString(),
-                        value.ToString()
+                        row,
+                        quote.ToString(),
+                        quote.ToString(),
+                        comma.ToString()
                     });
                 }
                 try
@@ -246,29 +246,29 @@ namespace PSTConverterWizard
                     // Every occurrence of the 31618 text is removed from the body, and the body is
                     // cut to its first 32,500 characters: a 40,000-character body keeps characters
                     // 0 to 32,499. A null Body throws at Replace and yields an empty field.
-                    string text2 = message.Body;
-                    text2 = text2.Replace(ResourceStrings.GetString(31618), "");
-                    if (text2.Length > 32500)
+                    string body = message.Body;
+                    body = body.Replace(ResourceStrings.GetString(31618), "");
+                    if (body.Length > 32500)
                     {
-                        text2 = text2.Remove(32500);
+                        body = body.Remove(32500);
                     }
-                    text = string.Concat(new string[]
+                    row = string.Concat(new string[]
                     {
-                        text,
-                        c.ToString(),
-                        text2,
-                        c.ToString(),
-                        value.ToString()
+                        row,
+                        quote.ToString(),
+                        body,
+                        quote.ToString(),
+                        comma.ToString()
                     });
                 }
                 catch
                 {
-                    text = string.Concat(new string[]
+                    row = string.Concat(new string[]
                     {
-                        text,
-                        c.ToString(),
-                        c.ToString(),
-                        value.ToString()
+                        row,
+                        quote.ToString(),
+                        quote.ToString(),
+                        comma.ToString()
                     });
                 }
                 try
@@ -279,23 +279,23 @@ namespace PSTConverterWizard
                     // and gives an empty field.
                     senderEmailAddress = senderEmailAddress.Replace(ResourceStrings.GetString(31618), "");
                     senderEmailAddress = senderEmailAddress.Replace(ResourceStrings.GetString(31621), ResourceStrings.GetString(31624));
-                    text = string.Concat(new string[]
+                    row = string.Concat(new string[]
                     {
-                        text,
-                        c.ToString(),
+                        row,
+                        quote.ToString(),
                         senderEmailAddress,
-                        c.ToString(),
-                        value.ToString()
+                        quote.ToString(),
+                        comma.ToString()
                     });
                 }
                 catch
                 {
-                    text = string.Concat(new string[]
+                    row = string.Concat(new string[]
                     {
-                        text,
-                        c.ToString(),
-                        c.ToString(),
-                        value.ToString()
+                        row,
+                        quote.ToString(),
+                        quote.ToString(),
+                        comma.ToString()
                     });
                 }
                 try
@@ -303,23 +303,23 @@ namespace PSTConverterWizard
                     string displayTo = message.DisplayTo;
                     displayTo = displayTo.Replace(ResourceStrings.GetString(31618), "");
                     displayTo = displayTo.Replace(ResourceStrings.GetString(31621), ResourceStrings.GetString(31624));
-                    text = string.Concat(new string[]
+                    row = string.Concat(new string[]
                     {
-                        text,
-                        c.ToString(),
+                        row,
+                        quote.ToString(),
                         displayTo,
-                        c.ToString(),
-                        value.ToString()
+                        quote.ToString(),
+                        comma.ToString()
                     });
                 }
                 catch
                 {
-                    text = string.Concat(new string[]
+                    row = string.Concat(new string[]
                     {
-                        text,
-                        c.ToString(),
-                        c.ToString(),
-                        value.ToString()
+                        row,
+                        quote.ToString(),
+                        quote.ToString(),
+                        comma.ToString()
                     });
                 }
                 try
@@ -327,23 +327,23 @@ namespace PSTConverterWizard
                     string displayCc = message.DisplayCc;
                     displayCc = displayCc.Replace(ResourceStrings.GetString(31618), "");
                     displayCc = displayCc.Replace(ResourceStrings.GetString(31621), ResourceStrings.GetString(31624));
-                    text = string.Concat(new string[]
+                    row = string.Concat(new string[]
                     {
-                        text,
-                        c.ToString(),
+                        row,
+                        quote.ToString(),
                         displayCc,
-                        c.ToString(),
-                        value.ToString()
+                        quote.ToString(),
+                        comma.ToString()
                     });
                 }
                 catch
                 {
-                    text = string.Concat(new string[]
+                    row = string.Concat(new string[]
                     {
-                        text,
-                        c.ToString(),
-                        c.ToString(),
-                        value.ToString()
+                        row,
+                        quote.ToString(),
+                        quote.ToString(),
+                        comma.ToString()
                     });
                 }
             }
@@ -352,7 +352,7 @@ namespace PSTConverterWizard
             }
             // Only a throw inside one of the catch blocks reaches the outer catch; the row built
             // up to that point is returned as it is.
-            result = text;
+            result = row;
             return result;
         }
 
@@ -364,100 +364,100 @@ namespace PSTConverterWizard
 		/// </summary>
 		private string BuildCalendarRow(Aspose.Email.Mapi.MapiCalendar calendar)
 		{
-			string text = string.Empty;
+			string row = string.Empty;
 			string result;
 			try
 			{
-				char c = '"';
-				char value = ',';
+				char quote = '"';
+				char comma = ',';
 				try
 				{
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						c.ToString(),
-						calendar.Subject.Replace(c.ToString(), c.ToString() + c.ToString()),
-						c.ToString(),
-						value.ToString()
+						row,
+						quote.ToString(),
+						calendar.Subject.Replace(quote.ToString(), quote.ToString() + quote.ToString()),
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 				catch
 				{
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						c.ToString(),
-						c.ToString(),
-						value.ToString()
+						row,
+						quote.ToString(),
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 				try
 				{
 					// The value goes through Convert.ToDateTime and then the culture-dependent
 					// ToString; if the conversion fails, the column is left empty.
-					DateTime value2 = Convert.ToDateTime(calendar.StartDate);
-					text = string.Concat(new string[]
+					DateTime startDate = Convert.ToDateTime(calendar.StartDate);
+					row = string.Concat(new string[]
 					{
-						text,
-						c.ToString(),
-						value2.ToString(),
-						c.ToString(),
-						value.ToString()
+						row,
+						quote.ToString(),
+						startDate.ToString(),
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 				catch
 				{
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						c.ToString(),
-						c.ToString(),
-						value.ToString()
+						row,
+						quote.ToString(),
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 				try
 				{
-					DateTime value2 = Convert.ToDateTime(calendar.EndDate);
-					text = string.Concat(new string[]
+					DateTime endDate = Convert.ToDateTime(calendar.EndDate);
+					row = string.Concat(new string[]
 					{
-						text,
-						c.ToString(),
-						value2.ToString(),
-						c.ToString(),
-						value.ToString()
+						row,
+						quote.ToString(),
+						endDate.ToString(),
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 				catch
 				{
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						c.ToString(),
-						c.ToString(),
-						value.ToString()
+						row,
+						quote.ToString(),
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 				try
 				{
 					// bool.ToString() writes True or False.
-					bool value3 = calendar.IsAllDay;
-					text = string.Concat(new string[]
+					bool isAllDay = calendar.IsAllDay;
+					row = string.Concat(new string[]
 					{
-						text,
-						c.ToString(),
-						value3.ToString(),
-						c.ToString(),
-						value.ToString()
+						row,
+						quote.ToString(),
+						isAllDay.ToString(),
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 				catch
 				{
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						c.ToString(),
-						c.ToString(),
-						value.ToString()
+						row,
+						quote.ToString(),
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 				try
@@ -467,83 +467,83 @@ namespace PSTConverterWizard
 					bool flag = calendar.ReminderSet;
 					if (flag)
 					{
-						text = string.Concat(new string[]
+						row = string.Concat(new string[]
 						{
-							text,
-							c.ToString(),
+							row,
+							quote.ToString(),
 							ResourceStrings.GetString(31627),
-							c.ToString(),
-							value.ToString()
+							quote.ToString(),
+							comma.ToString()
 						});
 					}
 					else
 					{
-						text = string.Concat(new string[]
+						row = string.Concat(new string[]
 						{
-							text,
-							c.ToString(),
+							row,
+							quote.ToString(),
 							ResourceStrings.GetString(31632),
-							c.ToString(),
-							value.ToString()
+							quote.ToString(),
+							comma.ToString()
 						});
 					}
 				}
 				catch
 				{
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						c.ToString(),
-						c.ToString(),
-						value.ToString()
+						row,
+						quote.ToString(),
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 				try
 				{
 					string reminderFileParameter = calendar.ReminderFileParameter;
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						c.ToString(),
+						row,
+						quote.ToString(),
 						reminderFileParameter,
-						c.ToString(),
-						value.ToString()
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 				catch
 				{
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						c.ToString(),
-						c.ToString(),
-						value.ToString()
+						row,
+						quote.ToString(),
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 				// Two bare commas add the two empty, unquoted columns between the reminder file
 				// parameter and billing.
-				text += value.ToString();
-				text += value.ToString();
+				row += comma.ToString();
+				row += comma.ToString();
 				try
 				{
-					string text2 = calendar.Billing;
-					text = string.Concat(new string[]
+					string billing = calendar.Billing;
+					row = string.Concat(new string[]
 					{
-						text,
-						c.ToString(),
-						text2,
-						c.ToString(),
-						value.ToString()
+						row,
+						quote.ToString(),
+						billing,
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 				catch
 				{
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						c.ToString(),
-						c.ToString(),
-						value.ToString()
+						row,
+						quote.ToString(),
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 				try
@@ -551,75 +551,75 @@ namespace PSTConverterWizard
 					// Only the first category is kept; a null or empty array throws and gives an
 					// empty field.
 					string[] categories = calendar.Categories;
-					string text3 = categories[0];
-					text = string.Concat(new string[]
+					string firstCategory = categories[0];
+					row = string.Concat(new string[]
 					{
-						text,
-						c.ToString(),
-						text3,
-						c.ToString(),
-						value.ToString()
+						row,
+						quote.ToString(),
+						firstCategory,
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 				catch
 				{
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						c.ToString(),
-						c.ToString(),
-						value.ToString()
+						row,
+						quote.ToString(),
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 				try
 				{
-					string location = calendar.Location.Replace(c.ToString(), c.ToString() + c.ToString());
-					text = string.Concat(new string[]
+					string location = calendar.Location.Replace(quote.ToString(), quote.ToString() + quote.ToString());
+					row = string.Concat(new string[]
 					{
-						text,
-						c.ToString(),
+						row,
+						quote.ToString(),
 						location,
-						c.ToString(),
-						value.ToString()
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 				catch
 				{
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						c.ToString(),
-						c.ToString(),
-						value.ToString()
+						row,
+						quote.ToString(),
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 				try
 				{
-					string text4 = calendar.Mileage;
-					text = string.Concat(new string[]
+					string mileage = calendar.Mileage;
+					row = string.Concat(new string[]
 					{
-						text,
-						c.ToString(),
-						text4,
-						c.ToString(),
-						value.ToString()
+						row,
+						quote.ToString(),
+						mileage,
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 				catch
 				{
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						c.ToString(),
-						c.ToString(),
-						value.ToString()
+						row,
+						quote.ToString(),
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 			}
 			catch
 			{
 			}
-			result = text;
+			result = row;
 			return result;
 		}
 		/// <summary>
@@ -631,148 +631,148 @@ namespace PSTConverterWizard
 		/// </summary>
 		private string BuildContactRow(Aspose.Email.Mapi.MapiContact contact)
 		{
-			string text = string.Empty;
+			string row = string.Empty;
 			string result;
 			try
 			{
-				char c = '"';
-				char value = ',';
+				char quote = '"';
+				char comma = ',';
 				try
 				{
 					// The five name parts share one try, and the catch writes all five empties;
 					// that keeps the count right when the throw comes at the first read, such as a
 					// null NameInfo. A single null part never reaches the catch, because Concat
 					// writes it as empty.
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						c.ToString(),
+						row,
+						quote.ToString(),
 						contact.NameInfo.DisplayNamePrefix,
-						c.ToString(),
-						value.ToString()
+						quote.ToString(),
+						comma.ToString()
 					});
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						c.ToString(),
+						row,
+						quote.ToString(),
 						contact.NameInfo.GivenName,
-						c.ToString(),
-						value.ToString()
+						quote.ToString(),
+						comma.ToString()
 					});
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						c.ToString(),
+						row,
+						quote.ToString(),
 						contact.NameInfo.MiddleName,
-						c.ToString(),
-						value.ToString()
+						quote.ToString(),
+						comma.ToString()
 					});
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						c.ToString(),
+						row,
+						quote.ToString(),
 						contact.NameInfo.Surname,
-						c.ToString(),
-						value.ToString()
+						quote.ToString(),
+						comma.ToString()
 					});
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						c.ToString(),
+						row,
+						quote.ToString(),
 						contact.NameInfo.Generation,
-						c.ToString(),
-						value.ToString()
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 				catch
 				{
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						c.ToString(),
-						c.ToString(),
-						value.ToString()
+						row,
+						quote.ToString(),
+						quote.ToString(),
+						comma.ToString()
 					});
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						c.ToString(),
-						c.ToString(),
-						value.ToString()
+						row,
+						quote.ToString(),
+						quote.ToString(),
+						comma.ToString()
 					});
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						c.ToString(),
-						c.ToString(),
-						value.ToString()
+						row,
+						quote.ToString(),
+						quote.ToString(),
+						comma.ToString()
 					});
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						c.ToString(),
-						c.ToString(),
-						value.ToString()
+						row,
+						quote.ToString(),
+						quote.ToString(),
+						comma.ToString()
 					});
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						c.ToString(),
-						c.ToString(),
-						value.ToString()
+						row,
+						quote.ToString(),
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 				try
 				{
 					// Company, department and title fill columns 6 to 8, and the catch writes
 					// three empties.
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						c.ToString(),
+						row,
+						quote.ToString(),
 						contact.ProfessionalInfo.CompanyName,
-						c.ToString(),
-						value.ToString()
+						quote.ToString(),
+						comma.ToString()
 					});
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						c.ToString(),
+						row,
+						quote.ToString(),
 						contact.ProfessionalInfo.DepartmentName,
-						c.ToString(),
-						value.ToString()
+						quote.ToString(),
+						comma.ToString()
 					});
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						c.ToString(),
+						row,
+						quote.ToString(),
 						contact.ProfessionalInfo.Title,
-						c.ToString(),
-						value.ToString()
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 				catch
 				{
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						c.ToString(),
-						c.ToString(),
-						value.ToString()
+						row,
+						quote.ToString(),
+						quote.ToString(),
+						comma.ToString()
 					});
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						c.ToString(),
-						c.ToString(),
-						value.ToString()
+						row,
+						quote.ToString(),
+						quote.ToString(),
+						comma.ToString()
 					});
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						c.ToString(),
-						c.ToString(),
-						value.ToString()
+						row,
+						quote.ToString(),
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 				try
@@ -780,430 +780,430 @@ namespace PSTConverterWizard
 					// The work street is column 9, and the next two bare commas are columns 10 and
 					// 11. City, state or province, postal code and country then fill columns 12 to
 					// 15.
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						c.ToString(),
+						row,
+						quote.ToString(),
 						contact.PhysicalAddresses.WorkAddress.Street,
-						c.ToString(),
-						value.ToString()
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 				catch
 				{
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						c.ToString(),
-						c.ToString(),
-						value.ToString()
+						row,
+						quote.ToString(),
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
-				text += value.ToString();
-				text += value.ToString();
+				row += comma.ToString();
+				row += comma.ToString();
 				try
 				{
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						c.ToString(),
+						row,
+						quote.ToString(),
 						contact.PhysicalAddresses.WorkAddress.City,
-						c.ToString(),
-						value.ToString()
+						quote.ToString(),
+						comma.ToString()
 					});
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						c.ToString(),
+						row,
+						quote.ToString(),
 						contact.PhysicalAddresses.WorkAddress.StateOrProvince,
-						c.ToString(),
-						value.ToString()
+						quote.ToString(),
+						comma.ToString()
 					});
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						c.ToString(),
+						row,
+						quote.ToString(),
 						contact.PhysicalAddresses.WorkAddress.PostalCode,
-						c.ToString(),
-						value.ToString()
+						quote.ToString(),
+						comma.ToString()
 					});
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						c.ToString(),
+						row,
+						quote.ToString(),
 						contact.PhysicalAddresses.WorkAddress.Country,
-						c.ToString(),
-						value.ToString()
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 				catch
 				{
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						c.ToString(),
-						c.ToString(),
-						value.ToString()
+						row,
+						quote.ToString(),
+						quote.ToString(),
+						comma.ToString()
 					});
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						c.ToString(),
-						c.ToString(),
-						value.ToString()
+						row,
+						quote.ToString(),
+						quote.ToString(),
+						comma.ToString()
 					});
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						c.ToString(),
-						c.ToString(),
-						value.ToString()
+						row,
+						quote.ToString(),
+						quote.ToString(),
+						comma.ToString()
 					});
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						c.ToString(),
-						c.ToString(),
-						value.ToString()
+						row,
+						quote.ToString(),
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 				try
 				{
 					// The home address repeats the work layout: street in column 16, two empties,
 					// then city to country in columns 19 to 22.
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						c.ToString(),
+						row,
+						quote.ToString(),
 						contact.PhysicalAddresses.HomeAddress.Street,
-						c.ToString(),
-						value.ToString()
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 				catch
 				{
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						c.ToString(),
-						c.ToString(),
-						value.ToString()
+						row,
+						quote.ToString(),
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
-				text += value.ToString();
-				text += value.ToString();
+				row += comma.ToString();
+				row += comma.ToString();
 				try
 				{
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						c.ToString(),
+						row,
+						quote.ToString(),
 						contact.PhysicalAddresses.HomeAddress.City,
-						c.ToString(),
-						value.ToString()
+						quote.ToString(),
+						comma.ToString()
 					});
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						c.ToString(),
+						row,
+						quote.ToString(),
 						contact.PhysicalAddresses.HomeAddress.StateOrProvince,
-						c.ToString(),
-						value.ToString()
+						quote.ToString(),
+						comma.ToString()
 					});
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						c.ToString(),
+						row,
+						quote.ToString(),
 						contact.PhysicalAddresses.HomeAddress.PostalCode,
-						c.ToString(),
-						value.ToString()
+						quote.ToString(),
+						comma.ToString()
 					});
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						c.ToString(),
+						row,
+						quote.ToString(),
 						contact.PhysicalAddresses.HomeAddress.Country,
-						c.ToString(),
-						value.ToString()
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 				catch
 				{
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						c.ToString(),
-						c.ToString(),
-						value.ToString()
+						row,
+						quote.ToString(),
+						quote.ToString(),
+						comma.ToString()
 					});
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						c.ToString(),
-						c.ToString(),
-						value.ToString()
+						row,
+						quote.ToString(),
+						quote.ToString(),
+						comma.ToString()
 					});
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						c.ToString(),
-						c.ToString(),
-						value.ToString()
+						row,
+						quote.ToString(),
+						quote.ToString(),
+						comma.ToString()
 					});
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						c.ToString(),
-						c.ToString(),
-						value.ToString()
+						row,
+						quote.ToString(),
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 				// Eight empty columns, 23 to 30, come before the business fax.
-				text += value.ToString();
-				text += value.ToString();
-				text += value.ToString();
-				text += value.ToString();
-				text += value.ToString();
-				text += value.ToString();
-				text += value.ToString();
-				text += value.ToString();
+				row += comma.ToString();
+				row += comma.ToString();
+				row += comma.ToString();
+				row += comma.ToString();
+				row += comma.ToString();
+				row += comma.ToString();
+				row += comma.ToString();
+				row += comma.ToString();
 				try
 				{
 					// Business fax and business phone fill columns 31 and 32, and the two-field
 					// catch keeps both columns.
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						c.ToString(),
+						row,
+						quote.ToString(),
 						contact.ElectronicAddresses.BusinessFax.FaxNumber,
-						c.ToString(),
-						value.ToString()
+						quote.ToString(),
+						comma.ToString()
 					});
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						c.ToString(),
+						row,
+						quote.ToString(),
 						contact.Telephones.BusinessTelephoneNumber,
-						c.ToString(),
-						value.ToString()
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 				catch
 				{
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						c.ToString(),
-						c.ToString(),
-						value.ToString()
+						row,
+						quote.ToString(),
+						quote.ToString(),
+						comma.ToString()
 					});
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						c.ToString(),
-						c.ToString(),
-						value.ToString()
+						row,
+						quote.ToString(),
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 				// Five empties fill columns 33 to 37. The home phone follows in 38, then two
 				// empties, then the mobile number in 41.
-				text += value.ToString();
-				text += value.ToString();
-				text += value.ToString();
-				text += value.ToString();
-				text += value.ToString();
+				row += comma.ToString();
+				row += comma.ToString();
+				row += comma.ToString();
+				row += comma.ToString();
+				row += comma.ToString();
 				try
 				{
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						c.ToString(),
+						row,
+						quote.ToString(),
 						contact.Telephones.HomeTelephoneNumber,
-						c.ToString(),
-						value.ToString()
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 				catch
 				{
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						c.ToString(),
-						c.ToString(),
-						value.ToString()
+						row,
+						quote.ToString(),
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
-				text += value.ToString();
-				text += value.ToString();
+				row += comma.ToString();
+				row += comma.ToString();
 				try
 				{
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						c.ToString(),
+						row,
+						quote.ToString(),
 						contact.Telephones.MobileTelephoneNumber,
-						c.ToString(),
-						value.ToString()
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 				catch
 				{
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						c.ToString(),
-						c.ToString(),
-						value.ToString()
+						row,
+						quote.ToString(),
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 				// Seven empties fill columns 42 to 48.
-				text += value.ToString();
-				text += value.ToString();
-				text += value.ToString();
-				text += value.ToString();
-				text += value.ToString();
-				text += value.ToString();
-				text += value.ToString();
+				row += comma.ToString();
+				row += comma.ToString();
+				row += comma.ToString();
+				row += comma.ToString();
+				row += comma.ToString();
+				row += comma.ToString();
+				row += comma.ToString();
 				// Fixed fields need no try: an explicit empty quoted field goes in 49 and the
 				// 31639 text in 50. Two empties follow, then the 31639 text again in 53, then four
 				// empties up to 57.
-				text = string.Concat(new string[]
+				row = string.Concat(new string[]
 				{
-					text,
-					c.ToString(),
+					row,
+					quote.ToString(),
 					"",
-					c.ToString(),
-					value.ToString()
+					quote.ToString(),
+					comma.ToString()
 				});
-				text = string.Concat(new string[]
+				row = string.Concat(new string[]
 				{
-					text,
-					c.ToString(),
+					row,
+					quote.ToString(),
 					ResourceStrings.GetString(31639),
-					c.ToString(),
-					value.ToString()
+					quote.ToString(),
+					comma.ToString()
 				});
-				text += value.ToString();
-				text += value.ToString();
-				text = string.Concat(new string[]
+				row += comma.ToString();
+				row += comma.ToString();
+				row = string.Concat(new string[]
 				{
-					text,
-					c.ToString(),
+					row,
+					quote.ToString(),
 					ResourceStrings.GetString(31639),
-					c.ToString(),
-					value.ToString()
+					quote.ToString(),
+					comma.ToString()
 				});
-				text += value.ToString();
-				text += value.ToString();
-				text += value.ToString();
-				text += value.ToString();
+				row += comma.ToString();
+				row += comma.ToString();
+				row += comma.ToString();
+				row += comma.ToString();
 				try
 				{
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						c.ToString(),
+						row,
+						quote.ToString(),
 						contact.ElectronicAddresses.Email1.EmailAddress,
-						c.ToString(),
-						value.ToString()
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 				catch
 				{
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						c.ToString(),
-						c.ToString(),
-						value.ToString()
+						row,
+						quote.ToString(),
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 				// After the e-mail address in 58 come the 31652 text in 59 and an empty quoted
 				// field in 60, then six empties up to 66.
-				text = string.Concat(new string[]
+				row = string.Concat(new string[]
 				{
-					text,
-					c.ToString(),
+					row,
+					quote.ToString(),
 					ResourceStrings.GetString(31652),
-					c.ToString(),
-					value.ToString()
+					quote.ToString(),
+					comma.ToString()
 				});
-				text = string.Concat(new string[]
+				row = string.Concat(new string[]
 				{
-					text,
-					c.ToString(),
+					row,
+					quote.ToString(),
 					"",
-					c.ToString(),
-					value.ToString()
+					quote.ToString(),
+					comma.ToString()
 				});
-				text += value.ToString();
-				text += value.ToString();
-				text += value.ToString();
-				text += value.ToString();
-				text += value.ToString();
-				text += value.ToString();
+				row += comma.ToString();
+				row += comma.ToString();
+				row += comma.ToString();
+				row += comma.ToString();
+				row += comma.ToString();
+				row += comma.ToString();
 				try
 				{
 					// The object[] overload of string.Concat calls ToString on each element, so
 					// Gender is written as its text form and a null as empty; this is column 67.
-					text = string.Concat(new object[]
+					row = string.Concat(new object[]
 					{
-						text,
-						c.ToString(),
+						row,
+						quote.ToString(),
 						contact.PersonalInfo.Gender,
-						c.ToString(),
-						value.ToString()
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 				catch
 				{
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						c.ToString(),
-						c.ToString(),
-						value.ToString()
+						row,
+						quote.ToString(),
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 				// Ten empties fill columns 68 to 77, before the notes.
-				text += value.ToString();
-				text += value.ToString();
-				text += value.ToString();
-				text += value.ToString();
-				text += value.ToString();
-				text += value.ToString();
-				text += value.ToString();
-				text += value.ToString();
-				text += value.ToString();
-				text += value.ToString();
+				row += comma.ToString();
+				row += comma.ToString();
+				row += comma.ToString();
+				row += comma.ToString();
+				row += comma.ToString();
+				row += comma.ToString();
+				row += comma.ToString();
+				row += comma.ToString();
+				row += comma.ToString();
+				row += comma.ToString();
 				try
 				{
 					// Notes get the same cleanup as a message body: the 31618 text is removed,
 					// then the text is cut at 32,500 characters. A null value gives an empty field
 					// in column 78.
-					string text2 = contact.PersonalInfo.Notes;
-					text2 = text2.Replace(ResourceStrings.GetString(31618), "");
-					if (text2.Length > 32500)
+					string notes = contact.PersonalInfo.Notes;
+					notes = notes.Replace(ResourceStrings.GetString(31618), "");
+					if (notes.Length > 32500)
 					{
-						text2 = text2.Remove(32500);
+						notes = notes.Remove(32500);
 					}
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						c.ToString(),
-						text2,
-						c.ToString(),
-						value.ToString()
+						row,
+						quote.ToString(),
+						notes,
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 				catch
 				{
-					text = string.Concat(new string[]
+					row = string.Concat(new string[]
 					{
-						text,
-						c.ToString(),
-						c.ToString(),
-						value.ToString()
+						row,
+						quote.ToString(),
+						quote.ToString(),
+						comma.ToString()
 					});
 				}
 			}
@@ -1212,7 +1212,7 @@ namespace PSTConverterWizard
 			}
 			// A throw outside the per-field blocks returns the partly built row; no exception
 			// leaves the method.
-			result = text;
+			result = row;
 			return result;
 		}
     }
