@@ -94,8 +94,7 @@ namespace PSTConverterWizard
 					// value the caller passed and the walk below starts from there.
 					try
 					{
-						FolderInfo folderInfo2 = this.currentStorage.RootFolder.AddSubFolder(topFolderName);
-						folderInfo_Write = folderInfo2;
+						folderInfo_Write = this.currentStorage.RootFolder.AddSubFolder(topFolderName);
 						this.pstFolderInfo = folderInfo_Write;
 					}
 					catch
@@ -144,20 +143,17 @@ namespace PSTConverterWizard
 									// folderInfo_Write at the parent folder.
 									if (folderInfo.ContainerClass.IndexOf(ResourceStrings.GetString(31282), 0) == 0)
 									{
-										FolderInfo folderInfo3 = folderInfo_Write.AddSubFolder(remainingPath, ResourceStrings.GetString(31282));
-										folderInfo_Write = folderInfo3;
+										folderInfo_Write = folderInfo_Write.AddSubFolder(remainingPath, ResourceStrings.GetString(31282));
 									}
 									else if (folderInfo.ContainerClass == ResourceStrings.GetString(31305))
 									{
-										FolderInfo folderInfo3 = folderInfo_Write.AddSubFolder(remainingPath, ResourceStrings.GetString(31305));
-										folderInfo_Write = folderInfo3;
+										folderInfo_Write = folderInfo_Write.AddSubFolder(remainingPath, ResourceStrings.GetString(31305));
 									}
 									else
 									{
 										// Any container class that matches neither text gets a
 										// plain subfolder.
-										FolderInfo folderInfo3 = folderInfo_Write.AddSubFolder(remainingPath);
-										folderInfo_Write = folderInfo3;
+										folderInfo_Write = folderInfo_Write.AddSubFolder(remainingPath);
 									}
 								}
 								else
@@ -191,7 +187,6 @@ namespace PSTConverterWizard
         private string BuildMessageRow(Aspose.Email.Mapi.MapiMessage message)
         {
             string row = string.Empty;
-            string result;
             try
             {
                 char quote = '"';
@@ -352,8 +347,7 @@ namespace PSTConverterWizard
             }
             // Only a throw inside one of the catch blocks reaches the outer catch; the row built
             // up to that point is returned as it is.
-            result = row;
-            return result;
+            return row;
         }
 
 		/// <summary>
@@ -365,7 +359,6 @@ namespace PSTConverterWizard
 		private string BuildCalendarRow(Aspose.Email.Mapi.MapiCalendar calendar)
 		{
 			string row = string.Empty;
-			string result;
 			try
 			{
 				char quote = '"';
@@ -464,8 +457,7 @@ namespace PSTConverterWizard
 				{
 					// The reminder flag is written as one of two resource texts, 31627 when the
 					// reminder is set and 31632 when it is not, instead of True or False.
-					bool flag = calendar.ReminderSet;
-					if (flag)
+					if (calendar.ReminderSet)
 					{
 						row = string.Concat(new string[]
 						{
@@ -619,8 +611,7 @@ namespace PSTConverterWizard
 			catch
 			{
 			}
-			result = row;
-			return result;
+			return row;
 		}
 		/// <summary>
 		/// Builds a fixed contact row of 78 columns, each ending in a comma. Real values come from
@@ -632,7 +623,6 @@ namespace PSTConverterWizard
 		private string BuildContactRow(Aspose.Email.Mapi.MapiContact contact)
 		{
 			string row = string.Empty;
-			string result;
 			try
 			{
 				char quote = '"';
@@ -1212,8 +1202,7 @@ namespace PSTConverterWizard
 			}
 			// A throw outside the per-field blocks returns the partly built row; no exception
 			// leaves the method.
-			result = row;
-			return result;
+			return row;
 		}
     }
 }
