@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
-using System.Windows.Forms;
 using System.Text;
 using System.IO;
-using System.Media;
-using Microsoft.Win32;
 using System.Collections;
 using Aspose.Email.Mapi;
 using Aspose.Email;
@@ -112,7 +109,7 @@ namespace PSTConverterWizard
 
                 using (FileStream fs = File.OpenRead(strCalendarFile))
                 {
-                    long ls_Pos = fs.Seek(start, SeekOrigin.Begin);
+                    fs.Seek(start, SeekOrigin.Begin);
 
                     while (fs.Read(data, 0, (int)uBufferSize) > 0)
                     {
