@@ -20,9 +20,9 @@ namespace PSTConverterWizard
             MapiCalendar msg = null;
             string sAppDataRoamingFolder = m_strAppDataFolder;
 
-            bool bSenderFound = false;
+            bool bReadingBody = false;
             bool bEventFound = false;
-            bool sVCal = false;
+            bool bEventEnded = false;
 
             DateTime AppointmentStartTime = DateTime.Today;
             DateTime AppointmentEndTime = DateTime.Today;
@@ -41,7 +41,7 @@ namespace PSTConverterWizard
             string strStartDate = String.Empty;
             string strAccessLevel = String.Empty;
             string strEndTime = String.Empty;
-            string strUID = String.Empty;
+            string strFrequency = String.Empty;
             string strTZStart = String.Empty;
             string strLocation = String.Empty;
             string strRRuleDay = String.Empty;
@@ -68,12 +68,12 @@ namespace PSTConverterWizard
             ArrayList myAttach = new ArrayList();
             ArrayList sAttachAppPath = new ArrayList();
 
-            int iMsgKind = -1;
-            int iFormat = -1;
-            int iMsgStatus = -1;
-            int iReadState = -1;
-            int iIsFromExchange = -1;
-            int iLastVerbExec = -1;
+            int iVCalYear = -1;
+            int iVCalDay = -1;
+            int iVCalMonth = -1;
+            int iVCalHour = -1;
+            int iVCalMinutes = -1;
+            int iVCalSeconds = -1;
 
             try
             {
@@ -84,7 +84,7 @@ namespace PSTConverterWizard
                 }
                 long nCalendarFileLength = new FileInfo(strCalendarFile).Length;
                 long uBufferSize = 1048576;
-                bool testRang = false;
+                bool bCalendarBuilt = false;
 
                 byte[] data = new byte[uBufferSize];
                 int start = 0;
@@ -122,7 +122,7 @@ namespace PSTConverterWizard
                             start += (int)uBufferSize;
                         }
 
-                        if (testRang == true)
+                        if (bCalendarBuilt == true)
                             break;
                         
                         string sBuffer = System.Text.Encoding.UTF8.GetString(data);
@@ -167,28 +167,28 @@ namespace PSTConverterWizard
                                                         if (isCancelled)
                                                             break;
 
-                                                        string iBeginHeader = string.Empty;
-                                                        string iVBeginHeader = string.Empty;
+                                                        string sBeginHeader = string.Empty;
+                                                        string sVBeginHeader = string.Empty;
                                                         if (sTmp.Length >= 12)
-                                                            iBeginHeader = sTmp.Substring(0, 12);
+                                                            sBeginHeader = sTmp.Substring(0, 12);
                                                         else
-                                                            iBeginHeader = sTmp.Substring(0, sTmp.Length);
+                                                            sBeginHeader = sTmp.Substring(0, sTmp.Length);
 
                                                         if (sTmp.Length >= 15)
-                                                            iVBeginHeader = sTmp.Substring(0, 15);
+                                                            sVBeginHeader = sTmp.Substring(0, 15);
                                                         else
-                                                            iVBeginHeader = sTmp.Substring(0, sTmp.Length);
+                                                            sVBeginHeader = sTmp.Substring(0, sTmp.Length);
 
                                                         try
                                                         {
                                                             #region Parse iCalendar
-                                                            if (String.Equals(iBeginHeader, "BEGIN:VEVENT", StringComparison.CurrentCultureIgnoreCase)
-                                                                || String.Equals(iVBeginHeader, "BEGIN:VCALENDAR", StringComparison.CurrentCultureIgnoreCase))
+                                                            if (String.Equals(sBeginHeader, "BEGIN:VEVENT", StringComparison.CurrentCultureIgnoreCase)
+                                                                || String.Equals(sVBeginHeader, "BEGIN:VCALENDAR", StringComparison.CurrentCultureIgnoreCase))
                                                             {
-                                                                bSenderFound = false;
+                                                                bReadingBody = false;
                                                                 bReminderCheck = false;
                                                                 bEventFound = true;
-                                                                sVCal = false;
+                                                                bEventEnded = false;
                                                                 strPriority = string.Empty;
                                                                 strDescription = string.Empty;
                                                                 strCreated = string.Empty;
@@ -201,7 +201,7 @@ namespace PSTConverterWizard
                                                                 strRRuleDay = string.Empty;
                                                                 strLocation = string.Empty;
                                                                 strTZStart = string.Empty;
-                                                                strUID = string.Empty;
+                                                                strFrequency = string.Empty;
                                                                 strEndTime = string.Empty;
                                                                 strAccessLevel = string.Empty;
                                                                 strDURATION = string.Empty;
@@ -216,12 +216,12 @@ namespace PSTConverterWizard
                                                                 iRemStartDay = 0;
                                                                 iRemEndMonth = 0;
                                                                 iRemStartMonth = 0;
-                                                                iLastVerbExec = 0;
-                                                                iIsFromExchange = 0;
-                                                                iReadState = 0;
-                                                                iMsgStatus = 0;
-                                                                iFormat = 0;
-                                                                iMsgKind = 0;
+                                                                iVCalSeconds = 0;
+                                                                iVCalMinutes = 0;
+                                                                iVCalHour = 0;
+                                                                iVCalMonth = 0;
+                                                                iVCalDay = 0;
+                                                                iVCalYear = 0;
                                                                 alEmails.Clear();
                                                                 myAttach.Clear();
                                                                 sAttachAppPath.Clear();
@@ -308,11 +308,11 @@ namespace PSTConverterWizard
                                                         try
                                                         {
                                                             if (sTmp.Length >= 14)
-                                                                iVBeginHeader = sTmp.Substring(0, 14);
+                                                                sVBeginHeader = sTmp.Substring(0, 14);
                                                             else
-                                                                iVBeginHeader = sTmp.Substring(0, sTmp.Length);
+                                                                sVBeginHeader = sTmp.Substring(0, sTmp.Length);
 
-                                                            if (String.Equals(iVBeginHeader, "LAST-MODIFIED:", StringComparison.CurrentCultureIgnoreCase)
+                                                            if (String.Equals(sVBeginHeader, "LAST-MODIFIED:", StringComparison.CurrentCultureIgnoreCase)
                                                                 || bReminderCheck)
                                                             {
                                                                 bReminderCheck = true;
@@ -328,7 +328,7 @@ namespace PSTConverterWizard
                                                                     {
                                                                         sValue = sValue.Substring(0, iStart);
                                                                         sValue = sValue.Replace('"', '\0');
-                                                                        strUID = sValue;
+                                                                        strFrequency = sValue;
                                                                     }
                                                                 }
 
@@ -421,9 +421,9 @@ namespace PSTConverterWizard
                                                         {
                                                             if (String.Equals(sTmp, "END:VEVENT", StringComparison.CurrentCultureIgnoreCase))
                                                             {
-                                                                bSenderFound = false;
+                                                                bReadingBody = false;
                                                                 bReminderCheck = false;
-                                                                sVCal = true;
+                                                                bEventEnded = true;
 
                                                                 string strCalendarText = MailAuth.ResourceStrings.GetString(32529);
                                                                 strCalendarText += "\r\n";
@@ -443,7 +443,7 @@ namespace PSTConverterWizard
 
                                                                 if (strDTEnd.Length > 0)
                                                                 {
-                                                                    if (strUID.Length > 0)
+                                                                    if (strFrequency.Length > 0)
                                                                     {
                                                                         string strStartDay = AppointmentStartTime.ToString();
                                                                         int iSpace = strStartDay.IndexOf(' ', 0);
@@ -534,7 +534,7 @@ namespace PSTConverterWizard
                                                                 }
 
                                                                 #region Recurrence
-                                                                if (strUID.Length > 0)
+                                                                if (strFrequency.Length > 0)
                                                                 {
                                                                     string[][] dayValues = { new string[] { MailAuth.ResourceStrings.GetString(4187), MailAuth.ResourceStrings.GetString(33021) },
                                                                                              new string[] { MailAuth.ResourceStrings.GetString(4196), MailAuth.ResourceStrings.GetString(33026) },
@@ -547,22 +547,22 @@ namespace PSTConverterWizard
                                                                     strDurationText = string.Empty;
                                                                     strCalendarText += MailAuth.ResourceStrings.GetString(32895);
 
-                                                                    if (strUID == MailAuth.ResourceStrings.GetString(4187))
+                                                                    if (strFrequency == MailAuth.ResourceStrings.GetString(4187))
                                                                     {
                                                                         strCalendarText += MailAuth.ResourceStrings.GetString(32908);
                                                                         strDurationText += MailAuth.ResourceStrings.GetString(32908);
                                                                     }
-                                                                    else if (strUID == MailAuth.ResourceStrings.GetString(4196))
+                                                                    else if (strFrequency == MailAuth.ResourceStrings.GetString(4196))
                                                                     {
                                                                         strCalendarText += MailAuth.ResourceStrings.GetString(32929);
                                                                         strDurationText += MailAuth.ResourceStrings.GetString(32929);
                                                                     }
-                                                                    else if (strUID == MailAuth.ResourceStrings.GetString(32952))
+                                                                    else if (strFrequency == MailAuth.ResourceStrings.GetString(32952))
                                                                     {
                                                                         strCalendarText += MailAuth.ResourceStrings.GetString(32955);
                                                                         strDurationText += MailAuth.ResourceStrings.GetString(32955);
                                                                     }
-                                                                    else if (strUID == MailAuth.ResourceStrings.GetString(32980))
+                                                                    else if (strFrequency == MailAuth.ResourceStrings.GetString(32980))
                                                                     {
                                                                         strCalendarText += MailAuth.ResourceStrings.GetString(32983);
                                                                         strDurationText += MailAuth.ResourceStrings.GetString(32983);
@@ -583,10 +583,10 @@ namespace PSTConverterWizard
                                                                     }
 
                                                                     int iOccurrences = 0;
-                                                                    bool bKnownFrequency = strUID == MailAuth.ResourceStrings.GetString(4187)
-                                                                        || strUID == MailAuth.ResourceStrings.GetString(4196)
-                                                                        || strUID == MailAuth.ResourceStrings.GetString(32952)
-                                                                        || strUID == MailAuth.ResourceStrings.GetString(32980);
+                                                                    bool bKnownFrequency = strFrequency == MailAuth.ResourceStrings.GetString(4187)
+                                                                        || strFrequency == MailAuth.ResourceStrings.GetString(4196)
+                                                                        || strFrequency == MailAuth.ResourceStrings.GetString(32952)
+                                                                        || strFrequency == MailAuth.ResourceStrings.GetString(32980);
 
                                                                     if (bKnownFrequency)
                                                                     {
@@ -598,7 +598,7 @@ namespace PSTConverterWizard
 
                                                                         if (iOccurrences > 0)
                                                                         {
-                                                                            if (strUID == MailAuth.ResourceStrings.GetString(4196))
+                                                                            if (strFrequency == MailAuth.ResourceStrings.GetString(4196))
                                                                             {
                                                                                 try
                                                                                 {
@@ -614,7 +614,7 @@ namespace PSTConverterWizard
                                                                                 {
                                                                                 }
                                                                             }
-                                                                            else if (strUID == MailAuth.ResourceStrings.GetString(32952))
+                                                                            else if (strFrequency == MailAuth.ResourceStrings.GetString(32952))
                                                                             {
                                                                                 iOccurrences *= 12;
                                                                             }
@@ -627,7 +627,7 @@ namespace PSTConverterWizard
                                                                         }
                                                                         else
                                                                         {
-                                                                            if (strUID == MailAuth.ResourceStrings.GetString(4187))
+                                                                            if (strFrequency == MailAuth.ResourceStrings.GetString(4187))
                                                                             {
                                                                                 try
                                                                                 {
@@ -652,7 +652,7 @@ namespace PSTConverterWizard
                                                                                     strDurationText += strCount;
                                                                                 }
                                                                             }
-                                                                            else if (strUID == MailAuth.ResourceStrings.GetString(4196))
+                                                                            else if (strFrequency == MailAuth.ResourceStrings.GetString(4196))
                                                                             {
                                                                                 try
                                                                                 {
@@ -680,7 +680,7 @@ namespace PSTConverterWizard
                                                                         }
                                                                     }
 
-                                                                    if (strUID == MailAuth.ResourceStrings.GetString(32952))
+                                                                    if (strFrequency == MailAuth.ResourceStrings.GetString(32952))
                                                                     {
                                                                         if (strRRULE.Length > 0)
                                                                         {
@@ -696,7 +696,7 @@ namespace PSTConverterWizard
                                                                             }
                                                                         }
                                                                     }
-                                                                    else if (strUID == MailAuth.ResourceStrings.GetString(32980))
+                                                                    else if (strFrequency == MailAuth.ResourceStrings.GetString(32980))
                                                                     {
                                                                         if (strRRULE.Length > 0)
                                                                         {
@@ -756,7 +756,7 @@ namespace PSTConverterWizard
                                                                             mailMessage.AddAlternateView(appointment.RequestApointment());
                                                                             MapiMessage mapiMessage = MapiMessage.FromMailMessage(mailMessage, MapiConversionOptions.UnicodeFormat);
                                                                             msg = (MapiCalendar)mapiMessage.ToMapiMessageItem();
-                                                                            testRang = true;
+                                                                            bCalendarBuilt = true;
 
                                                                             #region Attachments
                                                                             try
@@ -837,7 +837,7 @@ namespace PSTConverterWizard
                                                         }
                                                         #endregion
 
-                                                        if (bEventFound && !sVCal && !bReminderCheck)
+                                                        if (bEventFound && !bEventEnded && !bReminderCheck)
                                                         {
                                                             string[][] headerValuePair = { new string[]{"BEGIN:VEVENT", "END:VEVENT"},
                                                                                            new string[]{"DATE:","CONTENT-TYPE:"},
@@ -861,7 +861,7 @@ namespace PSTConverterWizard
                                                                     string temp1 = headerValuePair[ctr][1];
                                                                     if (sTmp.IndexOf(temp1, 0) != -1)
                                                                     {
-                                                                        bSenderFound = false;
+                                                                        bReadingBody = false;
                                                                     }
                                                                 }
                                                                 catch
@@ -875,14 +875,14 @@ namespace PSTConverterWizard
                                                                     string temp = headerValuePair[ctr][0];
                                                                     string temp1 = headerValuePair[ctr][1];
 
-                                                                    if ((sTmp.IndexOf(temp, 0) == 0) || bSenderFound)
+                                                                    if ((sTmp.IndexOf(temp, 0) == 0) || bReadingBody)
                                                                     {
                                                                         sTmp = sTmp.Replace(temp, "");
                                                                         sTmp = sTmp.Replace(temp1, "");
                                                                         sTmp = sTmp.Replace("------", "");
                                                                         sTmp = sTmp.Replace("--------", "");
 
-                                                                        if (bSenderFound)
+                                                                        if (bReadingBody)
                                                                         {
                                                                             strBody += sTmp;
                                                                             break;
@@ -895,7 +895,7 @@ namespace PSTConverterWizard
                                                                                 strTo = sTmp;
                                                                                 break;
                                                                             case 4:
-                                                                                bSenderFound = true;
+                                                                                bReadingBody = true;
                                                                                 strBody = sTmp;
                                                                                 break;
                                                                             case 5:
@@ -1017,12 +1017,12 @@ namespace PSTConverterWizard
 
                                                                                     strVCalDateTime = sDateTimeNew;
                                                                                     strStartDate = sDateTime;
-                                                                                    iMsgKind = iYear;
-                                                                                    iFormat = iDay;
-                                                                                    iMsgStatus = iMonth;
-                                                                                    iReadState = iHour;
-                                                                                    iIsFromExchange = iMinutes;
-                                                                                    iLastVerbExec = iSeconds;
+                                                                                    iVCalYear = iYear;
+                                                                                    iVCalDay = iDay;
+                                                                                    iVCalMonth = iMonth;
+                                                                                    iVCalHour = iHour;
+                                                                                    iVCalMinutes = iMinutes;
+                                                                                    iVCalSeconds = iSeconds;
                                                                                 }
                                                                                 else if (ctr == 1)
                                                                                 {
