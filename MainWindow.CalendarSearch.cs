@@ -65,8 +65,8 @@ namespace PSTConverterWizard
             #endregion
 
             ArrayList alEmails = new ArrayList();
-            ArrayList myAttach = new ArrayList();
-            ArrayList sAttachAppPath = new ArrayList();
+            ArrayList alAttachFiles = new ArrayList();
+            ArrayList alAttachNames = new ArrayList();
 
             int iVCalYear = -1;
             int iVCalDay = -1;
@@ -77,10 +77,10 @@ namespace PSTConverterWizard
 
             try
             {
-                int i = strSourcePath.LastIndexOf('\\');
-                if (i != -1)
+                int iLastSlash = strSourcePath.LastIndexOf('\\');
+                if (iLastSlash != -1)
                 {
-                    strSourcePath = strSourcePath.Substring(i + 1);                    
+                    strSourcePath = strSourcePath.Substring(iLastSlash + 1);                    
                 }
                 long nCalendarFileLength = new FileInfo(strCalendarFile).Length;
                 long uBufferSize = 1048576;
@@ -142,7 +142,7 @@ namespace PSTConverterWizard
                                         nEndIndex = sBuffer.IndexOf("END:VEVENT", nBeginIndex);
                                         if (nEndIndex != -1)
                                         {
-                                            String sHeader = sBuffer.Substring(nBeginIndex, ((nEndIndex - nBeginIndex) + 10));
+                                            String sEventText = sBuffer.Substring(nBeginIndex, ((nEndIndex - nBeginIndex) + 10));
 
                                             #region Parsing
                                             try
@@ -152,32 +152,32 @@ namespace PSTConverterWizard
                                                 {
                                                     try
                                                     {
-                                                        iLineEnds = sHeader.IndexOf("\r\n");
-                                                        string sTmp = String.Empty;
+                                                        iLineEnds = sEventText.IndexOf("\r\n");
+                                                        string sLine = String.Empty;
                                                         if (iLineEnds == -1)
-                                                            sTmp = sHeader;
+                                                            sLine = sEventText;
                                                         else
                                                         {
-                                                            sTmp = sHeader.Substring(0, iLineEnds);
-                                                            sHeader = sHeader.Substring((iLineEnds + 2));
+                                                            sLine = sEventText.Substring(0, iLineEnds);
+                                                            sEventText = sEventText.Substring((iLineEnds + 2));
                                                         }
 
-                                                        sTmp = sTmp.Replace("\r\n", "");
+                                                        sLine = sLine.Replace("\r\n", "");
 
                                                         if (isCancelled)
                                                             break;
 
                                                         string sBeginHeader = string.Empty;
                                                         string sVBeginHeader = string.Empty;
-                                                        if (sTmp.Length >= 12)
-                                                            sBeginHeader = sTmp.Substring(0, 12);
+                                                        if (sLine.Length >= 12)
+                                                            sBeginHeader = sLine.Substring(0, 12);
                                                         else
-                                                            sBeginHeader = sTmp.Substring(0, sTmp.Length);
+                                                            sBeginHeader = sLine.Substring(0, sLine.Length);
 
-                                                        if (sTmp.Length >= 15)
-                                                            sVBeginHeader = sTmp.Substring(0, 15);
+                                                        if (sLine.Length >= 15)
+                                                            sVBeginHeader = sLine.Substring(0, 15);
                                                         else
-                                                            sVBeginHeader = sTmp.Substring(0, sTmp.Length);
+                                                            sVBeginHeader = sLine.Substring(0, sLine.Length);
 
                                                         try
                                                         {
@@ -223,10 +223,10 @@ namespace PSTConverterWizard
                                                                 iVCalDay = 0;
                                                                 iVCalYear = 0;
                                                                 alEmails.Clear();
-                                                                myAttach.Clear();
-                                                                sAttachAppPath.Clear();
+                                                                alAttachFiles.Clear();
+                                                                alAttachNames.Clear();
 
-                                                                sValue = sTmp;
+                                                                sValue = sLine;
 
                                                                 int iStart = sValue.IndexOf("DESCRIPTION:", 0);
                                                                 if (iStart != -1)
@@ -241,7 +241,7 @@ namespace PSTConverterWizard
                                                                     }
                                                                 }
 
-                                                                sValue = sTmp;
+                                                                sValue = sLine;
 
                                                                 iStart = sValue.IndexOf(MailAuth.ResourceStrings.GetString(32266), 0);
                                                                 if (iStart != -1)
@@ -256,7 +256,7 @@ namespace PSTConverterWizard
                                                                     }
                                                                 }
 
-                                                                sValue = sTmp;
+                                                                sValue = sLine;
 
                                                                 iStart = sValue.IndexOf(MailAuth.ResourceStrings.GetString(32289), 0);
                                                                 if (iStart != -1)
@@ -271,7 +271,7 @@ namespace PSTConverterWizard
                                                                     }
                                                                 }
 
-                                                                sValue = sTmp;
+                                                                sValue = sLine;
 
                                                                 iStart = sValue.IndexOf("PRIORITY:", 0);
                                                                 if (iStart != -1)
@@ -296,7 +296,7 @@ namespace PSTConverterWizard
                                                         #region Dates
                                                         try
                                                         {
-                                                            if (String.Equals(sTmp, "BEGIN:VALARM", StringComparison.CurrentCultureIgnoreCase))
+                                                            if (String.Equals(sLine, "BEGIN:VALARM", StringComparison.CurrentCultureIgnoreCase))
                                                             {
                                                                 bReminderCheck = false;
                                                             }
@@ -307,16 +307,16 @@ namespace PSTConverterWizard
 
                                                         try
                                                         {
-                                                            if (sTmp.Length >= 14)
-                                                                sVBeginHeader = sTmp.Substring(0, 14);
+                                                            if (sLine.Length >= 14)
+                                                                sVBeginHeader = sLine.Substring(0, 14);
                                                             else
-                                                                sVBeginHeader = sTmp.Substring(0, sTmp.Length);
+                                                                sVBeginHeader = sLine.Substring(0, sLine.Length);
 
                                                             if (String.Equals(sVBeginHeader, "LAST-MODIFIED:", StringComparison.CurrentCultureIgnoreCase)
                                                                 || bReminderCheck)
                                                             {
                                                                 bReminderCheck = true;
-                                                                sValue = sTmp;
+                                                                sValue = sLine;
 
                                                                 int iStart = sValue.IndexOf("LAST-MODIFIED:", 0);
                                                                 if (iStart != -1)
@@ -332,7 +332,7 @@ namespace PSTConverterWizard
                                                                     }
                                                                 }
 
-                                                                sValue = sTmp;
+                                                                sValue = sLine;
 
                                                                 iStart = sValue.IndexOf("LOCATION:", 0);
                                                                 if (iStart != -1)
@@ -347,7 +347,7 @@ namespace PSTConverterWizard
                                                                     }
                                                                 }
 
-                                                                sValue = sTmp;
+                                                                sValue = sLine;
 
                                                                 iStart = sValue.IndexOf("DTSTART;TZID=", 0);
                                                                 if (iStart != -1)
@@ -362,7 +362,7 @@ namespace PSTConverterWizard
                                                                     }
                                                                 }
 
-                                                                sValue = sTmp;
+                                                                sValue = sLine;
 
                                                                 iStart = sValue.IndexOf(MailAuth.ResourceStrings.GetString(32452), 0);
                                                                 if (iStart != -1)
@@ -377,7 +377,7 @@ namespace PSTConverterWizard
                                                                     }
                                                                 }
 
-                                                                sValue = sTmp;
+                                                                sValue = sLine;
 
                                                                 iStart = sValue.IndexOf("RRULE:", 0);
 
@@ -394,7 +394,7 @@ namespace PSTConverterWizard
                                                                     }
                                                                 }
 
-                                                                sValue = sTmp;
+                                                                sValue = sLine;
 
                                                                 iStart = sValue.IndexOf("DURATION:", 0);
                                                                 if (iStart != -1)
@@ -419,7 +419,7 @@ namespace PSTConverterWizard
                                                         #region END:VEVENT found
                                                         try
                                                         {
-                                                            if (String.Equals(sTmp, "END:VEVENT", StringComparison.CurrentCultureIgnoreCase))
+                                                            if (String.Equals(sLine, "END:VEVENT", StringComparison.CurrentCultureIgnoreCase))
                                                             {
                                                                 bReadingBody = false;
                                                                 bReminderCheck = false;
@@ -761,14 +761,14 @@ namespace PSTConverterWizard
                                                                             #region Attachments
                                                                             try
                                                                             {
-                                                                                for (int iAttach = 0; iAttach < myAttach.Count; iAttach++)
+                                                                                for (int iAttach = 0; iAttach < alAttachFiles.Count; iAttach++)
                                                                                 {
                                                                                     try
                                                                                     {
-                                                                                        string strAttachFile = myAttach[iAttach].ToString();
+                                                                                        string strAttachFile = alAttachFiles[iAttach].ToString();
                                                                                         if (!File.Exists(strAttachFile))
                                                                                         {
-                                                                                            strAttachFile = sAppDataRoamingFolder + MailAuth.ResourceStrings.GetString(33205) + myAttach[iAttach].ToString();
+                                                                                            strAttachFile = sAppDataRoamingFolder + MailAuth.ResourceStrings.GetString(33205) + alAttachFiles[iAttach].ToString();
                                                                                         }
 
                                                                                         if (File.Exists(strAttachFile))
@@ -776,7 +776,7 @@ namespace PSTConverterWizard
                                                                                             string strAttachName = string.Empty;
                                                                                             try
                                                                                             {
-                                                                                                strAttachName = sAttachAppPath[iAttach].ToString();
+                                                                                                strAttachName = alAttachNames[iAttach].ToString();
                                                                                             }
                                                                                             catch
                                                                                             {
@@ -858,8 +858,8 @@ namespace PSTConverterWizard
                                                             {
                                                                 try
                                                                 {
-                                                                    string temp1 = headerValuePair[ctr][1];
-                                                                    if (sTmp.IndexOf(temp1, 0) != -1)
+                                                                    string sEndTag = headerValuePair[ctr][1];
+                                                                    if (sLine.IndexOf(sEndTag, 0) != -1)
                                                                     {
                                                                         bReadingBody = false;
                                                                     }
@@ -872,19 +872,19 @@ namespace PSTConverterWizard
                                                             {
                                                                 try
                                                                 {
-                                                                    string temp = headerValuePair[ctr][0];
-                                                                    string temp1 = headerValuePair[ctr][1];
+                                                                    string sStartTag = headerValuePair[ctr][0];
+                                                                    string sEndTag = headerValuePair[ctr][1];
 
-                                                                    if ((sTmp.IndexOf(temp, 0) == 0) || bReadingBody)
+                                                                    if ((sLine.IndexOf(sStartTag, 0) == 0) || bReadingBody)
                                                                     {
-                                                                        sTmp = sTmp.Replace(temp, "");
-                                                                        sTmp = sTmp.Replace(temp1, "");
-                                                                        sTmp = sTmp.Replace("------", "");
-                                                                        sTmp = sTmp.Replace("--------", "");
+                                                                        sLine = sLine.Replace(sStartTag, "");
+                                                                        sLine = sLine.Replace(sEndTag, "");
+                                                                        sLine = sLine.Replace("------", "");
+                                                                        sLine = sLine.Replace("--------", "");
 
                                                                         if (bReadingBody)
                                                                         {
-                                                                            strBody += sTmp;
+                                                                            strBody += sLine;
                                                                             break;
                                                                         }
                                                                         
@@ -892,35 +892,35 @@ namespace PSTConverterWizard
                                                                         switch (ctr)
                                                                         {
                                                                             case 3:
-                                                                                strTo = sTmp;
+                                                                                strTo = sLine;
                                                                                 break;
                                                                             case 4:
                                                                                 bReadingBody = true;
-                                                                                strBody = sTmp;
+                                                                                strBody = sLine;
                                                                                 break;
                                                                             case 5:
-                                                                                strSubject = sTmp;
+                                                                                strSubject = sLine;
                                                                                 break;
                                                                             case 6:
-                                                                                strSender = sTmp;
+                                                                                strSender = sLine;
                                                                                 break;
                                                                             case 7:
-                                                                                strCreated = sTmp;
+                                                                                strCreated = sLine;
                                                                                 break;
                                                                             case 8:
-                                                                                alEmails.Add(sTmp);
+                                                                                alEmails.Add(sLine);
                                                                                 break;
                                                                             case 9:
-                                                                                myAttach.Add(sTmp);
+                                                                                alAttachFiles.Add(sLine);
                                                                                 break;
                                                                             case 10:
-                                                                                sAttachAppPath.Add(sTmp);
+                                                                                alAttachNames.Add(sLine);
                                                                                 break;
                                                                             case 11:
                                                                                 #region To Address
                                                                                 if (strTo.Length == 0)
                                                                                 {
-                                                                                    strTo = sTmp;
+                                                                                    strTo = sLine;
                                                                                     int iLastIndex = strTo.IndexOf('>');
                                                                                     if (iLastIndex != -1)
                                                                                         strTo = strTo.Substring((iLastIndex + 1));
@@ -938,7 +938,7 @@ namespace PSTConverterWizard
                                                                                 string sHour = string.Empty;
                                                                                 string sMinutes = string.Empty;
                                                                                 string sSeconds = string.Empty;
-                                                                                string sBuff = sTmp;
+                                                                                string sBuff = sLine;
 
                                                                                 int iStart = sBuff.IndexOf('-', 0);
                                                                                 if (iStart != -1)
@@ -1005,7 +1005,7 @@ namespace PSTConverterWizard
                                                                                 DateTime dtDateTime = new DateTime(iYear, iMonth, iDay, iHour, iMinutes, iSeconds);
                                                                                 string sDateTime = dtDateTime.ToString(MailAuth.ResourceStrings.GetString(31959));
 
-                                                                                string sDateTimeNew = sTmp;
+                                                                                string sDateTimeNew = sLine;
                                                                                 sDateTimeNew = sDateTimeNew.Replace("+00000", "");
                                                                                 sDateTimeNew = sDateTimeNew.Replace("-00000", "");
                                                                                 sDateTimeNew = sDateTimeNew.Replace(MailAuth.ResourceStrings.GetString(4190), "/");
@@ -1059,20 +1059,20 @@ namespace PSTConverterWizard
                                                             {
                                                                 try
                                                                 {
-                                                                    string temp = repeatValuePair[iPair][0];
-                                                                    string temp1 = repeatValuePair[iPair][1];
+                                                                    string sStartTag = repeatValuePair[iPair][0];
+                                                                    string sEndTag = repeatValuePair[iPair][1];
 
-                                                                    if (sTmp.IndexOf(temp, 0) == 0)
+                                                                    if (sLine.IndexOf(sStartTag, 0) == 0)
                                                                     {
-                                                                        sTmp = sTmp.Replace(temp, "");
-                                                                        sTmp = sTmp.Replace(temp1, "");
-                                                                        sTmp = sTmp.Replace("------", "");
-                                                                        sTmp = sTmp.Replace("--------", "");
+                                                                        sLine = sLine.Replace(sStartTag, "");
+                                                                        sLine = sLine.Replace(sEndTag, "");
+                                                                        sLine = sLine.Replace("------", "");
+                                                                        sLine = sLine.Replace("--------", "");
 
                                                                         string sYear = string.Empty;
                                                                         string sMonth = string.Empty;
                                                                         string sDay = string.Empty;
-                                                                        string sBuff = sTmp;
+                                                                        string sBuff = sLine;
 
                                                                         int iPos = sBuff.IndexOf('-', 0);
                                                                         if (iPos != -1)
@@ -1094,7 +1094,7 @@ namespace PSTConverterWizard
                                                                             sDay = sBuff.Substring(0, iPos);
                                                                         }
 
-                                                                        string strRepeatDate = sTmp;
+                                                                        string strRepeatDate = sLine;
                                                                         strRepeatDate = strRepeatDate.Replace("+00000", "");
                                                                         strRepeatDate = strRepeatDate.Replace("-00000", "");
                                                                         strRepeatDate = strRepeatDate.Replace(MailAuth.ResourceStrings.GetString(4190), "/");
