@@ -852,7 +852,7 @@ namespace PSTConverterWizard
                                                                                            new string[]{"FCCSTATUS:","X-RETURN-RECEIPT-TO:"},
                                                                                            new string[]{"TO:", MailAuth.ResourceStrings.GetString(31854)}};
 
-                                                            int iCount = 12;
+                                                            int iCount = headerValuePair.Length;
                                                             int ctr = 0;
                                                             for (ctr = 0; ctr < iCount; ctr++)
                                                             {
@@ -1055,7 +1055,7 @@ namespace PSTConverterWizard
                                                             string[][] repeatValuePair = { new string[]{"DATE:","CONTENT-TYPE:"},
                                                                                            new string[]{"X-UNSENT:","FILENAME:"}};
 
-                                                            for (int iPair = 0; iPair < 2; iPair++)
+                                                            for (int iPair = 0; iPair < repeatValuePair.Length; iPair++)
                                                             {
                                                                 try
                                                                 {
