@@ -30,16 +30,16 @@ namespace PSTConverterWizard
                 ImapClient client = null;
                 bool success = true;
 
-                bool bl = false;
+                bool blConnectNow = false;
                 if (this.batchModeCheckBox.Checked)
                 {
                     if (!this.batchModeCheckBox.Visible)
-                    bl = true;
+                    blConnectNow = true;
                 }
                 else
-                    bl = true;
+                    blConnectNow = true;
 
-                if (bl == true)
+                if (blConnectNow == true)
                 {
                     bool isConnected = false;
                     if (((this.installMode == "imap4migration") || (this.installMode == "gmailmigration")) && this.chk_Gmail.Checked)
@@ -74,7 +74,7 @@ namespace PSTConverterWizard
                                     {
                                         if (this.chkFlatMigration.Checked)
                                         {
-                                            bool blind = nimap.DeleteMailbox(this.destinationTextBox.Text.ToString());
+                                            nimap.DeleteMailbox(this.destinationTextBox.Text);
                                         }
                                     }
                                     catch { }
@@ -89,7 +89,7 @@ namespace PSTConverterWizard
                             {
                                 if (this.chkFlatMigration.Checked)
                                 {
-                                    client.DeleteFolder(this.destinationTextBox.Text.ToString());
+                                    client.DeleteFolder(this.destinationTextBox.Text);
                                 }
                             }
                             catch { }
@@ -101,7 +101,7 @@ namespace PSTConverterWizard
                     }
                 }
 
-                string gmailDetails = string.Empty;
+                string strCurrentAccount = string.Empty;
                 string strSaveLogMsg = string.Empty;
                 for (int i = 0; i < srcMboxFiles.Count; i++)
                 {
@@ -153,7 +153,7 @@ namespace PSTConverterWizard
                                     if (!blAccountFound)
                                         continue;
                                     string strAccountName = strAccount;
-                                    if (strAccountName != gmailDetails)
+                                    if (strAccountName != strCurrentAccount)
                                     {
                                         if (strAccountName.Length > 0)
                                         {
@@ -167,12 +167,12 @@ namespace PSTConverterWizard
                                             }
                                             catch { }
                                         }
-                                        gmailDetails = strAccountName;
+                                        strCurrentAccount = strAccountName;
                                         if (this.useImapCheckBox.Checked)
                                         {
                                             try
                                             {
-                                                bool d2 = nimap.Disconnect();
+                                                nimap.Disconnect();
                                             }
                                             catch { }
                                         }
@@ -210,7 +210,7 @@ namespace PSTConverterWizard
                                                     {
                                                         if (this.chkFlatMigration.Checked)
                                                         {
-                                                            bool blDeleted = nimap.DeleteMailbox(this.destinationTextBox.Text.ToString());
+                                                            nimap.DeleteMailbox(this.destinationTextBox.Text);
                                                         }
                                                     }
                                                     catch { }
@@ -225,7 +225,7 @@ namespace PSTConverterWizard
                                             {
                                                 if (this.chkFlatMigration.Checked)
                                                 {
-                                                    client.DeleteFolder(this.destinationTextBox.Text.ToString());
+                                                    client.DeleteFolder(this.destinationTextBox.Text);
                                                 }
                                             }
                                             catch { }
@@ -239,87 +239,86 @@ namespace PSTConverterWizard
                     }
                     try
                     {
-                        string foldersdirectory = string.Empty;
-                        int intcheckesc = -1;
+                        string strDestFolder = string.Empty;
+                        int intSeparator = -1;
                         if (this.chkFlatMigration.Checked)
                         {
-                            foldersdirectory = string.Empty;
+                            strDestFolder = string.Empty;
                         }
                         else
                         {
-                            string currentDirec = string.Empty;
-                            intcheckesc = strSourceDirectory.ToString().LastIndexOfAny(new[] { '\\', '/' });
-                            if (intcheckesc != -1)
+                            string strSourceFolderName = string.Empty;
+                            intSeparator = strSourceDirectory.LastIndexOfAny(new[] { '\\', '/' });
+                            if (intSeparator != -1)
                             {
-                                currentDirec = strSourceDirectory.ToString().Substring(intcheckesc + 1);
-                                foldersdirectory = currentDirec;
+                                strSourceFolderName = strSourceDirectory.Substring(intSeparator + 1);
+                                strDestFolder = strSourceFolderName;
                                 try
                                 {
-                                    foldersdirectory = destinationTextBox.Text + @"\" + foldersdirectory;
-                                    if (foldersdirectory.Length > 5)
+                                    strDestFolder = destinationTextBox.Text + @"\" + strDestFolder;
+                                    if (strDestFolder.Length > 5)
                                     {
-                                        string strverify = foldersdirectory.Substring(foldersdirectory.Length - 5, 5);
-                                        if (strverify == "(DIR)")
-                                            foldersdirectory = foldersdirectory.Replace("(DIR)", "");
+                                        string strLastFive = strDestFolder.Substring(strDestFolder.Length - 5, 5);
+                                        if (strLastFive == "(DIR)")
+                                            strDestFolder = strDestFolder.Replace("(DIR)", "");
                                     }
                                 }
                                 catch { }
                             }
                             else
                             {
-                                foldersdirectory = destinationTextBox.Text;
+                                strDestFolder = destinationTextBox.Text;
                             }
                         }
-                        string getnamessss = string.Empty;
-                        bool bldoc = false;
-                        bool blind = false;
+                        string strRelativePath = string.Empty;
+                        bool blHasDocumentsFile = false;
+                        bool blHasIndexFile = false;
                         try
                         {
-                            getnamessss = srcMboxFiles[i].ToString().Substring(intLengthOfsourcedir + 1);
+                            strRelativePath = srcMboxFiles[i].ToString().Substring(intLengthOfsourcedir + 1);
                             if (this.chkFlatMigration.Checked)
                             {
-                                intcheckesc = getnamessss.IndexOfAny(new[] { '\\', '/' });
-                                if (intcheckesc != -1)
+                                intSeparator = strRelativePath.IndexOfAny(new[] { '\\', '/' });
+                                if (intSeparator != -1)
                                 {
-                                    getnamessss = getnamessss.Substring(intcheckesc + 1);
+                                    strRelativePath = strRelativePath.Substring(intSeparator + 1);
                                 }
                             }
                             if (File.Exists(srcMboxFiles[i] + "\\" + "documents.dat") == true && new FileInfo(srcMboxFiles[i] + "\\" + "documents.dat").Length > 200)
                             {
-                                bldoc = true;
+                                blHasDocumentsFile = true;
                             }
                             if (File.Exists(srcMboxFiles[i] + "\\" + "index.idx") == true && new FileInfo(srcMboxFiles[i] + "\\" + "index.idx").Length > 200)
                             {
-                                blind = true;
+                                blHasIndexFile = true;
                             }
-                            if (getnamessss.Length > 5)
+                            if (strRelativePath.Length > 5)
                             {
-                                string strrverify = getnamessss.Substring(getnamessss.Length - 5, 5);
-                                if (strrverify == "(DIR)")
-                                    getnamessss = getnamessss.Replace("(DIR)", "");
+                                string strLastFive = strRelativePath.Substring(strRelativePath.Length - 5, 5);
+                                if (strLastFive == "(DIR)")
+                                    strRelativePath = strRelativePath.Replace("(DIR)", "");
                             }
                         }
-                        catch { getnamessss = string.Empty; }
-                        bool blfound = false;
-                        intcheckesc = strSourceDirectory.ToString().LastIndexOfAny(new[] { '\\', '/' });
-                        if (intcheckesc != -1)
+                        catch { strRelativePath = string.Empty; }
+                        bool blLeafAdded = false;
+                        intSeparator = strSourceDirectory.LastIndexOfAny(new[] { '\\', '/' });
+                        if (intSeparator != -1)
                         {
-                            while (intcheckesc != -1)
+                            while (intSeparator != -1)
                             {
-                                intcheckesc = getnamessss.IndexOfAny(new[] { '\\', '/' });
-                                if (intcheckesc != -1)
+                                intSeparator = strRelativePath.IndexOfAny(new[] { '\\', '/' });
+                                if (intSeparator != -1)
                                 {
-                                    string strorg = getnamessss.Substring(0, intcheckesc);
-                                    foldersdirectory = foldersdirectory + @"\" + strorg;
-                                    getnamessss = getnamessss.Remove(0, intcheckesc + 1);
+                                    string strSubFolder = strRelativePath.Substring(0, intSeparator);
+                                    strDestFolder = strDestFolder + @"\" + strSubFolder;
+                                    strRelativePath = strRelativePath.Remove(0, intSeparator + 1);
                                 }
                                 else
                                 {
-                                    if ((getnamessss.ToLower().EndsWith(".msf")) || (getnamessss.ToLower().EndsWith(".log")) || (getnamessss.ToLower().EndsWith(".db")) || (getnamessss.ToLower().EndsWith(".db-journal")) || (getnamessss.ToLower().EndsWith(".idx")) || (getnamessss.ToLower().EndsWith(".dcu")) || (getnamessss.ToLower().EndsWith(".dct")) || (getnamessss.ToLower().EndsWith(".ddl")) || (getnamessss.ToLower().EndsWith(".dln")) || (getnamessss.ToLower().EndsWith(".dmo")) || (getnamessss.ToLower().EndsWith(".dsk")) || (getnamessss.ToLower().EndsWith(".fls")) || blfound || bldoc || blind)
+                                    if ((strRelativePath.ToLower().EndsWith(".msf")) || (strRelativePath.ToLower().EndsWith(".log")) || (strRelativePath.ToLower().EndsWith(".db")) || (strRelativePath.ToLower().EndsWith(".db-journal")) || (strRelativePath.ToLower().EndsWith(".idx")) || (strRelativePath.ToLower().EndsWith(".dcu")) || (strRelativePath.ToLower().EndsWith(".dct")) || (strRelativePath.ToLower().EndsWith(".ddl")) || (strRelativePath.ToLower().EndsWith(".dln")) || (strRelativePath.ToLower().EndsWith(".dmo")) || (strRelativePath.ToLower().EndsWith(".dsk")) || (strRelativePath.ToLower().EndsWith(".fls")) || blLeafAdded || blHasDocumentsFile || blHasIndexFile)
                                     {
-                                        string strdocs = getnamessss;
-                                        foldersdirectory = foldersdirectory + @"\" + strdocs;
-                                        blfound = true;
+                                        strDestFolder = strDestFolder + @"\" + strRelativePath;
+                                        blLeafAdded = true;
                                     }
                                     break;
                                 }
@@ -328,8 +327,8 @@ namespace PSTConverterWizard
                         if (this.isCancelled) { break; }
                         if (((this.installMode == "imap4migration") || (this.installMode == "gmailmigration")) && this.chk_Gmail.Checked)
                         {
-                            foldersdirectory = foldersdirectory.Replace("(DIR)", "");
-                            ReadFolderStructure(i, 21, null, null, null, foldersdirectory, srcMboxFiles[i].ToString(), "", null, null, nimap, null);
+                            strDestFolder = strDestFolder.Replace("(DIR)", "");
+                            ReadFolderStructure(i, 21, null, null, null, strDestFolder, srcMboxFiles[i].ToString(), "", null, null, nimap, null);
                         }
                         else if (this.useImapCheckBox.Checked)
                         {
@@ -340,8 +339,8 @@ namespace PSTConverterWizard
                                 {
                                     this.chilkatImap = nimap;
 
-                                    foldersdirectory = foldersdirectory.Replace("(DIR)", "");
-                                    ReadFolderStructure(i, 21, null, null, null, foldersdirectory, srcMboxFiles[i].ToString(), "", null, null, nimap, null);
+                                    strDestFolder = strDestFolder.Replace("(DIR)", "");
+                                    ReadFolderStructure(i, 21, null, null, null, strDestFolder, srcMboxFiles[i].ToString(), "", null, null, nimap, null);
                                 }
                             }
                         }
@@ -355,8 +354,8 @@ namespace PSTConverterWizard
                                     {
                                         
                                         {
-                                            if (!client.ExistFolder(this.destinationTextBox.Text.ToString()))
-                                            { client.CreateFolder(this.destinationTextBox.Text.ToString()); }
+                                            if (!client.ExistFolder(this.destinationTextBox.Text))
+                                            { client.CreateFolder(this.destinationTextBox.Text); }
 
                                         }
                                     }
@@ -365,14 +364,14 @@ namespace PSTConverterWizard
                             catch { }
                             this.asposeImapClient = client; this.currentFilePath = srcMboxFiles[i].ToString();
 
-                            foldersdirectory = foldersdirectory.Replace("(DIR)", "");
-                            ReadFolderStructure(i, 21, null, null, null, foldersdirectory, srcMboxFiles[i].ToString(), "", this.imapFolderItem, client, null, null);
+                            strDestFolder = strDestFolder.Replace("(DIR)", "");
+                            ReadFolderStructure(i, 21, null, null, null, strDestFolder, srcMboxFiles[i].ToString(), "", this.imapFolderItem, client, null, null);
 
                         }
                     }
                     catch (Exception ex)
                     {
-                        DialogResult diares = MessageBox.Show(ex.Message);
+                        MessageBox.Show(ex.Message);
                         ResetControls();
                         return;
                     }
@@ -381,7 +380,7 @@ namespace PSTConverterWizard
                 {
                     try
                     {
-                        bool d3 = nimap.Disconnect();
+                        nimap.Disconnect();
                     }
                     catch { }
 
@@ -446,7 +445,7 @@ namespace PSTConverterWizard
                 }
                 catch { }
                 ResetControls();
-                DialogResult t1 = TopMostMessageBox.Show(strSaveLogMsg, this.messageBoxCaption);
+                TopMostMessageBox.Show(strSaveLogMsg, this.messageBoxCaption);
                 if (this.hasSourceFolder)
                 {
                     if (this.blFullTrialSaving)
@@ -458,12 +457,12 @@ namespace PSTConverterWizard
                 string batFilePath = strInstallationPath + @"\OpenLog.bat";
                 if (System.IO.File.Exists(batFilePath))
                 {
-                    Process p = System.Diagnostics.Process.Start("cmd.exe", batFilePath);
+                    System.Diagnostics.Process.Start("cmd.exe", batFilePath);
                 }
             }
             catch (Exception ex)
             {
-                DialogResult dialogresult1 = MessageBox.Show(ex.Message);
+                MessageBox.Show(ex.Message);
                 ResetControls();
             }
         }
