@@ -26,7 +26,7 @@ namespace PSTConverterWizard
                         strMsg = Resources.YAHOOMAIL_CREDENTIALS_REQUIRED;
                     else if (chrClicked == MigrateEmailType.OFFICE365 || chrClicked == MigrateEmailType.OUTLOOKCOM)
                         strMsg = Resources.OFFICE365_CREDENTIALS_REQUIRED;
-                    DialogResult dlgResult = MessageBox.Show(strMsg, messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    MessageBox.Show(strMsg, messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     batchModeCheckBox.Checked = false;
                     ResetControls();
                     return;
@@ -75,7 +75,7 @@ namespace PSTConverterWizard
                                 strIMAPWarning = Resources.IMAP_SERVER_NAME;
                             else
                                 strIMAPWarning = Resources.IMAP_PORT;
-                            DialogResult dlgResult = MessageBox.Show(strIMAPWarning, messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                            MessageBox.Show(strIMAPWarning, messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                             batchModeCheckBox.Checked = false;
                             ResetControls();
                             return;
@@ -93,27 +93,27 @@ namespace PSTConverterWizard
                     imap.Ssl = true;
                     imap.Port = imapPort;
                     bool success = imap.Connect(imapHostName);
-                    bool flagSuccess = true;
+                    bool loginSuccess = true;
                     if (success == true)
                     {
-                        flagSuccess = imap.Login(strValidEmailAddress, strPassword);
-                        if (flagSuccess == true)
+                        loginSuccess = imap.Login(strValidEmailAddress, strPassword);
+                        if (loginSuccess == true)
                             imap.Disconnect();
                     }
-                    if (success == false || flagSuccess == false)
+                    if (success == false || loginSuccess == false)
                     {
                         if (chrClicked == MigrateEmailType.IMAP || chrClicked == MigrateEmailType.GMAIL)
                         {
-                            DialogResult dlgResult = MessageBox.Show(Resources.IMAP_NOT_ENABLED, messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                            MessageBox.Show(Resources.IMAP_NOT_ENABLED, messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                         }
                         else if (chrClicked == MigrateEmailType.YAHOOMAIL)
                         {
-                            DialogResult dlgResult = MessageBox.Show(Resources.YAHOO_IMAP_NOT_ENABLED, messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                            MessageBox.Show(Resources.YAHOO_IMAP_NOT_ENABLED, messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                             Process.Start(Resources.Website_Yahoo_API);
                         }
                         else if (chrClicked == MigrateEmailType.OFFICE365 || chrClicked == MigrateEmailType.OUTLOOKCOM)
                         {
-                            DialogResult dlgResult = MessageBox.Show(Resources.OTHER_IMAP_NOT_ENABLED, messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                            MessageBox.Show(Resources.OTHER_IMAP_NOT_ENABLED, messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                         }
                         batchModeCheckBox.Checked = false;
                         ResetControls();
@@ -129,7 +129,7 @@ namespace PSTConverterWizard
                 {
                     if (chrClicked == MigrateEmailType.IMAP || chrClicked == MigrateEmailType.GMAIL)
                     {
-                        DialogResult dlgResult2 = MessageBox.Show(Resources.IMAP_NOT_ENABLED, messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                        MessageBox.Show(Resources.IMAP_NOT_ENABLED, messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     }
                     else if (chrClicked == MigrateEmailType.YAHOOMAIL)
                     {
@@ -158,8 +158,7 @@ namespace PSTConverterWizard
             }
             catch
             {
-                string strMessage = Resources.CHECK_CONNECTION;
-                DialogResult dlgResult = MessageBox.Show(strMessage, messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                MessageBox.Show(Resources.CHECK_CONNECTION, messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 ResetControls();
             }
         }
@@ -178,22 +177,22 @@ namespace PSTConverterWizard
                             strMsg = Resources.IMAP_CREDENTIALS_REQUIRED;
                         else if (chrClicked == MigrateEmailType.GMAIL)
                             strMsg = Resources.GMAIL_EMAIL_REQUIRED;
-                        DialogResult dlgResult = MessageBox.Show(strMsg, messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                        MessageBox.Show(strMsg, messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                         batchModeCheckBox.Checked = false;
                         ResetControls();
                         return;
                     }
                     UpdateStatusLabel(-1);
-                    string strid = string.Empty;
+                    string strAccessToken = string.Empty;
                     if (!Directory.Exists(strInstallationPath + @"\Gmail"))
                     {
-                        DirectoryInfo di = Directory.CreateDirectory(strInstallationPath + @"\Gmail");
+                        Directory.CreateDirectory(strInstallationPath + @"\Gmail");
                     }
-                    gmailService = MailAuth.GmailServiceFactory.CreateGmailService(sProjectId, sClientId, sClientSecret, sAuthUri, userNameTextBox.Text, strInstallationPath, sTokenUri, ref strid, ref googleUserCredential, strInstallationPath + @"\Gmail");
+                    gmailService = MailAuth.GmailServiceFactory.CreateGmailService(sProjectId, sClientId, sClientSecret, sAuthUri, userNameTextBox.Text, strInstallationPath, sTokenUri, ref strAccessToken, ref googleUserCredential, strInstallationPath + @"\Gmail");
 					
-                    if (strid.Length > 0)
+                    if (strAccessToken.Length > 0)
                     {
-                        imapAuthToken = strid;
+                        imapAuthToken = strAccessToken;
                         if(userNameTextBox.Text.IndexOf('@')==-1)
                         {
                             lstFoldermapping.Add(userNameTextBox.Text + Resources.GMAIL_EMAIL_DOMAIN);
@@ -225,7 +224,7 @@ namespace PSTConverterWizard
                             strMsg = Resources.YAHOOMAIL_CREDENTIALS_REQUIRED;
                         else if (chrClicked == MigrateEmailType.OFFICE365 || chrClicked == MigrateEmailType.OUTLOOKCOM)
                             strMsg = Resources.OFFICE365_CREDENTIALS_REQUIRED;
-                        DialogResult dlgResult = MessageBox.Show(strMsg, messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                        MessageBox.Show(strMsg, messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                         batchModeCheckBox.Checked = false;
                         ResetControls();
                         return;
@@ -257,7 +256,7 @@ namespace PSTConverterWizard
                                     strIMAPWarning = Resources.IMAP_SERVER_NAME;
                                 else
                                     strIMAPWarning = Resources.IMAP_PORT;
-                                DialogResult dlgResult = MessageBox.Show(strIMAPWarning, messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                                MessageBox.Show(strIMAPWarning, messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                                 batchModeCheckBox.Checked = false;
                                 ResetControls();
                                 return;
@@ -327,7 +326,7 @@ namespace PSTConverterWizard
                         {
                             if (chrClicked == MigrateEmailType.IMAP || chrClicked == MigrateEmailType.GMAIL)
                             {
-                                DialogResult dlgResult2 = MessageBox.Show(Resources.IMAP_NOT_ENABLED, messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                                MessageBox.Show(Resources.IMAP_NOT_ENABLED, messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                             }
                             else if (chrClicked == MigrateEmailType.YAHOOMAIL)
                             {
@@ -336,7 +335,7 @@ namespace PSTConverterWizard
                             }
                             else if (chrClicked == MigrateEmailType.OFFICE365 || chrClicked == MigrateEmailType.OUTLOOKCOM)
                             {
-                                DialogResult dlgResult2 = MessageBox.Show(Resources.OTHER_IMAP_NOT_ENABLED, messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                                MessageBox.Show(Resources.OTHER_IMAP_NOT_ENABLED, messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                             }
                             batchModeCheckBox.Checked = false;
                             ResetControls();
@@ -357,8 +356,7 @@ namespace PSTConverterWizard
                 }
                 catch
                 {
-                    string strMessage = Resources.CHECK_CONNECTION;
-                    DialogResult dlgResult = MessageBox.Show(strMessage, messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    MessageBox.Show(Resources.CHECK_CONNECTION, messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     ResetControls();
                 }
             }    
