@@ -13,8 +13,6 @@ namespace PSTConverterWizard
             errorCount = 0;
             try
             {
-                string strServerName = string.Empty;
-                string strHashKey = string.Empty;
                 string strMajorVersion = string.Empty;
                 NotesDatabase localDatabase;
                 string strMessage;
@@ -47,24 +45,22 @@ namespace PSTConverterWizard
                     this.cb4ff8aaab6ab9315f248938c28136f9c = null;
                     this.targetDatabase = null;
                     string strServerDBName = this.destinationTextBox.Text;
-                    string strReplicaID = "NOTES/NSF/V" + strMajorVersion + "/ICONS/h_LocalRepConfig32.png";
-                    localDatabase = this.notesSession.GetDatabase("", strReplicaID, true);
+                    string strTemplateFileName = "NOTES/NSF/V" + strMajorVersion + "/ICONS/h_LocalRepConfig32.png";
+                    localDatabase = this.notesSession.GetDatabase("", strTemplateFileName, true);
                     this.targetDatabase = localDatabase.CreateFromTemplate("", strServerDBName, true, 0);
                     this.targetDatabase.GrantAccess("Modlin Design Template Access", ACLLEVEL.ACLLEVEL_READER);
                 }
                 catch
                 {
                     strMessage = "Migration couldn't complete, the target Notes database couldn't be created, aborting migration....";
-                    System.Windows.Forms.DialogResult dlgResult = TopMostMessageBox.Show(strMessage, this.messageBoxCaption, MessageBoxButtons.OK);
+                    TopMostMessageBox.Show(strMessage, this.messageBoxCaption, MessageBoxButtons.OK);
                     ResetControls();
                     return;
                 }
 
                 string processingStatus = string.Empty;
-                bool meet = false;
                 blNsfURL = true;
-                int srcDirCount = this.strSourceDirectory.Length;
-                string GeminiPermission = string.Empty;
+                int srcDirLength = this.strSourceDirectory.Length;
                 int i = 0;
 
                 while (i < this.srcMboxFiles.Count)
@@ -78,17 +74,17 @@ namespace PSTConverterWizard
                         }
                         string strDatabaseName = string.Empty;
                         string strLabel = string.Empty;
-                        int SubSources = this.strSourceDirectory.ToString().LastIndexOf('\\');
-                        if (SubSources != -1)
+                        int intSeparator = this.strSourceDirectory.LastIndexOf('\\');
+                        if (intSeparator != -1)
                         {
-                            strLabel = this.strSourceDirectory.ToString().Substring(SubSources + 1);
+                            strLabel = this.strSourceDirectory.Substring(intSeparator + 1);
                             strDatabaseName = strLabel;
                             try
                             {
                                 if (strDatabaseName.Length > 6)
                                 {
-                                    string filetype = strDatabaseName.Substring(strDatabaseName.Length - 6, 6);
-                                    if (filetype == ".vcard") { strDatabaseName = strDatabaseName.Replace(".vcard", ""); }
+                                    string strLastSix = strDatabaseName.Substring(strDatabaseName.Length - 6, 6);
+                                    if (strLastSix == ".vcard") { strDatabaseName = strDatabaseName.Replace(".vcard", ""); }
                                 }
                             }
                             catch { }
@@ -103,10 +99,10 @@ namespace PSTConverterWizard
                         bool GeminiContactPermission = false;
                         try
                         {
-                            String JsonPath = this.srcMboxFiles[i] + "\\" + "GeminiPermission.json";
-                            if (System.IO.File.Exists(JsonPath))
+                            String GeminiCalendarJsonPath = this.srcMboxFiles[i] + "\\" + "GeminiPermission.json";
+                            if (System.IO.File.Exists(GeminiCalendarJsonPath))
                             {
-                                FileInfo fileInfo = new FileInfo(JsonPath);
+                                FileInfo fileInfo = new FileInfo(GeminiCalendarJsonPath);
                                 if (fileInfo.Length > 200)
                                     GeminiCalendarPermission = true;
                             }
@@ -130,28 +126,28 @@ namespace PSTConverterWizard
                         }
                         try
                         {
-                            strSubSourceLabel = this.srcMboxFiles[i].ToString().Substring(srcDirCount + 1);
+                            strSubSourceLabel = this.srcMboxFiles[i].ToString().Substring(srcDirLength + 1);
                             if (strSubSourceLabel.Length > 6)
                             {
-                                string filetype = strSubSourceLabel.Substring(strSubSourceLabel.Length - 6, 6);
-                                if (filetype == ".vcard") { strSubSourceLabel = strSubSourceLabel.Replace(".vcard", ""); }
+                                string strLastSix = strSubSourceLabel.Substring(strSubSourceLabel.Length - 6, 6);
+                                if (strLastSix == ".vcard") { strSubSourceLabel = strSubSourceLabel.Replace(".vcard", ""); }
                             }
                         }
                         catch
                         {
                             strSubSourceLabel = string.Empty;
                         }
-                        SubSources = this.strSourceDirectory.ToString().LastIndexOf('\\');
-                        if (SubSources != -1)
+                        intSeparator = this.strSourceDirectory.LastIndexOf('\\');
+                        if (intSeparator != -1)
                         {
-                            while (SubSources != -1)
+                            while (intSeparator != -1)
                             {
-                                SubSources = strSubSourceLabel.IndexOf('\\');
-                                if (SubSources != -1)
+                                intSeparator = strSubSourceLabel.IndexOf('\\');
+                                if (intSeparator != -1)
                                 {
-                                    string strChkfileName = strSubSourceLabel.Substring(0, SubSources);
-                                    strDatabaseName = strDatabaseName + "\\" + strChkfileName;
-                                    strSubSourceLabel = strSubSourceLabel.Remove(0, SubSources + 1);
+                                    string strSubFolder = strSubSourceLabel.Substring(0, intSeparator);
+                                    strDatabaseName = strDatabaseName + "\\" + strSubFolder;
+                                    strSubSourceLabel = strSubSourceLabel.Remove(0, intSeparator + 1);
                                     continue;
                                 }
                                 else
@@ -164,8 +160,7 @@ namespace PSTConverterWizard
                                     || strSubSourceLabel.ToLower().EndsWith(".txt") || strSubSourceLabel.ToLower().EndsWith(".ics") ||
                                     strSubSourceLabel.ToLower().EndsWith("nsf") || GeminiCalendarPermission || GeminiEmailPermission || GeminiContactPermission)
                                     {
-                                        string chkfileName = strSubSourceLabel;
-                                        strDatabaseName = strDatabaseName + "\\" + chkfileName;
+                                        strDatabaseName = strDatabaseName + "\\" + strSubSourceLabel;
                                     }
                                     break;
                                 }
@@ -216,12 +211,12 @@ namespace PSTConverterWizard
                 {
 
                 }
-                string strFullPathInNSF = string.Empty; ;
+                string strTargetFolder = string.Empty;
                 int intIndex = this.destinationTextBox.Text.LastIndexOf('\\');
                 if (intIndex != -1)
                 {
-                    strFullPathInNSF = this.destinationTextBox.Text.Substring(0);
-                    strFullPathInNSF = strFullPathInNSF.Remove(intIndex + 1);
+                    strTargetFolder = this.destinationTextBox.Text;
+                    strTargetFolder = strTargetFolder.Remove(intIndex + 1);
                 }
                 ResetControls();
                 TopMostMessageBox.Show(processingStatus, this.messageBoxCaption);
@@ -238,16 +233,16 @@ namespace PSTConverterWizard
                 string strLogPath = strInstallationPath + "\\log.txt";
                 if (File.Exists(strLogPath))
                 {
-                    System.Diagnostics.Process nbNewProcess = System.Diagnostics.Process.Start("notepad.exe", strLogPath);
+                    System.Diagnostics.Process.Start("notepad.exe", strLogPath);
                 }
-                if (Directory.Exists(strFullPathInNSF))
+                if (Directory.Exists(strTargetFolder))
                 {
-                    System.Diagnostics.Process nbNewProcess = System.Diagnostics.Process.Start("explorer.exe", strFullPathInNSF);
+                    System.Diagnostics.Process.Start("explorer.exe", strTargetFolder);
                 }
             }
             catch (Exception ex)
             {
-                System.Windows.Forms.DialogResult dlgResult = MessageBox.Show(ex.Message);
+                MessageBox.Show(ex.Message);
                 ResetControls();
             }
         }
