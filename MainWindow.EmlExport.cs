@@ -34,25 +34,25 @@ namespace PSTConverterWizard
                             break; // exit the loop
 
                         // Get the current filename and convert it to readable format
-                        string strSrcPath = string.Empty;
-                        int p = srcMboxFiles[i].ToString().LastIndexOf('\\');
-                        if (p != -1)
+                        string strSrcFileName = string.Empty;
+                        int intPos = srcMboxFiles[i].ToString().LastIndexOf('\\');
+                        if (intPos != -1)
                         {
-                            strSrcPath = srcMboxFiles[i].ToString().Substring(p + 1);
-                            p = strSrcPath.ToString().LastIndexOf('.');
-                            if (p != -1)
+                            strSrcFileName = srcMboxFiles[i].ToString().Substring(intPos + 1);
+                            intPos = strSrcFileName.LastIndexOf('.');
+                            if (intPos != -1)
                             {
-                                strSrcPath = strSrcPath.ToString().Substring(0, p);
+                                strSrcFileName = strSrcFileName.Substring(0, intPos);
 
                             }
                         }
                         // Get Last Folder Name
                         string strDestPath = string.Empty;
                         string strLastFolderName = string.Empty;
-                        p = strSourceDirectory.ToString().LastIndexOf('\\');
-                        if (p != -1)
+                        intPos = strSourceDirectory.LastIndexOf('\\');
+                        if (intPos != -1)
                         {
-                            strLastFolderName = strSourceDirectory.ToString().Substring(p + 1);
+                            strLastFolderName = strSourceDirectory.Substring(intPos + 1);
                             strDestPath = strLastFolderName;
 
                             try
@@ -67,7 +67,7 @@ namespace PSTConverterWizard
                                 }
                                 if (!Directory.Exists(strDestPath))
                                 {
-                                    DirectoryInfo di1 = Directory.CreateDirectory(strDestPath);
+                                    Directory.CreateDirectory(strDestPath);
                                 }
                             }
                             catch { }
@@ -81,31 +81,31 @@ namespace PSTConverterWizard
 
                         // Get the Destination File Content Name
                         string strDestFilePath = string.Empty;
-                        bool ab_flag = false;
-                        bool ac_flag = false;
-                        bool ad_flag = false;
-                        bool ae_flag = false;
+                        bool blContactsFolder = false;
+                        bool blCalendarFolder = false;
+                        bool blTaskFolder = false;
+                        bool blNotesFolder = false;
                         try
                         {
                             string strCheckFile1 = srcMboxFiles[i] + MailAuth.ResourceStrings.GetString(4151) + MailAuth.ResourceStrings.GetString(9053);
                             if (System.IO.File.Exists(strCheckFile1) && new FileInfo(strCheckFile1).Length > 200)
                             {
-                                ab_flag = true;
+                                blContactsFolder = true;
                             }
                             string strCheckFile2 = srcMboxFiles[i] + MailAuth.ResourceStrings.GetString(4151) + MailAuth.ResourceStrings.GetString(9078);
                             if (System.IO.File.Exists(strCheckFile2) && new FileInfo(strCheckFile2).Length > 200)
                             {
-                                ac_flag = true;
+                                blCalendarFolder = true;
                             }
                             string strCheckFile3 = srcMboxFiles[i] + MailAuth.ResourceStrings.GetString(4151) + MailAuth.ResourceStrings.GetString(9103);
                             if (System.IO.File.Exists(strCheckFile3) && new FileInfo(strCheckFile3).Length > 200)
                             {
-                                ad_flag = true;
+                                blTaskFolder = true;
                             }
                             string strCheckFile4 = srcMboxFiles[i] + MailAuth.ResourceStrings.GetString(4151) + MailAuth.ResourceStrings.GetString(9128);
                             if (System.IO.File.Exists(strCheckFile4) && new FileInfo(strCheckFile4).Length > 200)
                             {
-                                ae_flag = true;
+                                blNotesFolder = true;
                             }
 
                         }
@@ -123,23 +123,23 @@ namespace PSTConverterWizard
                         catch { strDestFilePath = string.Empty; }
 
 
-                        p = strSourceDirectory.ToString().LastIndexOf('\\');
-                        if (p != -1)
+                        intPos = strSourceDirectory.LastIndexOf('\\');
+                        if (intPos != -1)
                         {
-                            while (p != -1)
+                            while (intPos != -1)
                             {
-                                p = strDestFilePath.IndexOf('\\');
-                                if (p != -1)
+                                intPos = strDestFilePath.IndexOf('\\');
+                                if (intPos != -1)
                                 {
-                                    string stitem = strDestFilePath.Substring(0, p);
-                                    if (!Directory.Exists(strDestPath + MailAuth.ResourceStrings.GetString(4151) + stitem))
+                                    string strSubFolder = strDestFilePath.Substring(0, intPos);
+                                    if (!Directory.Exists(strDestPath + MailAuth.ResourceStrings.GetString(4151) + strSubFolder))
                                     {
-                                        strDestPath = strDestPath + MailAuth.ResourceStrings.GetString(4151) + stitem;
-                                        DirectoryInfo di1 = Directory.CreateDirectory(strDestPath);
+                                        strDestPath = strDestPath + MailAuth.ResourceStrings.GetString(4151) + strSubFolder;
+                                        Directory.CreateDirectory(strDestPath);
                                     }
                                     else
-                                        strDestPath = strDestPath + MailAuth.ResourceStrings.GetString(4151) + stitem;
-                                    strDestFilePath = strDestFilePath.Remove(0, p + 1);
+                                        strDestPath = strDestPath + MailAuth.ResourceStrings.GetString(4151) + strSubFolder;
+                                    strDestFilePath = strDestFilePath.Remove(0, intPos + 1);
                                 }
                                 else
                                 {
@@ -154,16 +154,16 @@ namespace PSTConverterWizard
                                         strDestFilePath.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26146)) ||
                                         strDestFilePath.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26167)) ||
                                         strDestFilePath.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26184)) ||
-                                        strDestFilePath.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26195)) || ab_flag || ac_flag || ad_flag)
+                                        strDestFilePath.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26195)) || blContactsFolder || blCalendarFolder || blTaskFolder)
                                     {
-                                        string stitem = strDestFilePath;
-                                        if (!Directory.Exists(strDestPath + MailAuth.ResourceStrings.GetString(4151) + stitem))
+                                        string strSubFolder = strDestFilePath;
+                                        if (!Directory.Exists(strDestPath + MailAuth.ResourceStrings.GetString(4151) + strSubFolder))
                                         {
-                                            strDestPath = strDestPath + MailAuth.ResourceStrings.GetString(4151) + stitem;
-                                            DirectoryInfo di1 = Directory.CreateDirectory(strDestPath);
+                                            strDestPath = strDestPath + MailAuth.ResourceStrings.GetString(4151) + strSubFolder;
+                                            Directory.CreateDirectory(strDestPath);
                                         }
                                         else
-                                            strDestPath = strDestPath + MailAuth.ResourceStrings.GetString(4151) + stitem;
+                                            strDestPath = strDestPath + MailAuth.ResourceStrings.GetString(4151) + strSubFolder;
                                     }
                                     break;
                                 }
@@ -187,12 +187,11 @@ namespace PSTConverterWizard
 
                 try
                 {
-                    string fileName = MailAuth.ResourceStrings.GetString(26381) + destinationTextBox.Text.Trim();
-                    AppendLogLine(fileName);
+                    AppendLogLine(MailAuth.ResourceStrings.GetString(26381) + destinationTextBox.Text.Trim());
                     if (isCancelled)
-                        AppendLogLine(string.Concat(MailAuth.ResourceStrings.GetString(26420)));
+                        AppendLogLine(MailAuth.ResourceStrings.GetString(26420));
                     else
-                        AppendLogLine(string.Concat(MailAuth.ResourceStrings.GetString(26475)));
+                        AppendLogLine(MailAuth.ResourceStrings.GetString(26475));
                 }
                 catch { }
 
@@ -200,7 +199,7 @@ namespace PSTConverterWizard
 
                 ResetControls();
 
-                DialogResult drResult = MainWindow.TopMostMessageBox.Show(strMessage, messageBoxCaption);
+                MainWindow.TopMostMessageBox.Show(strMessage, messageBoxCaption);
 
                 if (hasSourceFolder)
                 {
@@ -218,7 +217,7 @@ namespace PSTConverterWizard
 
                 if (System.IO.File.Exists(strReportFile))
                 {
-                    Process procReport = System.Diagnostics.Process.Start(MailAuth.ResourceStrings.GetString(27126), strReportFile);
+                    System.Diagnostics.Process.Start(MailAuth.ResourceStrings.GetString(27126), strReportFile);
 
                 }
 
@@ -228,14 +227,14 @@ namespace PSTConverterWizard
                 try
                 {
 
-                    Process proc3 = System.Diagnostics.Process.Start(removeFileName(destinationTextBox.Text.Trim()));
+                    System.Diagnostics.Process.Start(removeFileName(destinationTextBox.Text.Trim()));
                 }
                 catch { }
 
             }
             catch (Exception exc)
             {
-                DialogResult drError = System.Windows.Forms.MessageBox.Show(exc.Message);
+                System.Windows.Forms.MessageBox.Show(exc.Message);
             }
         }
 
@@ -255,25 +254,25 @@ namespace PSTConverterWizard
                             break; // exit the loop
 
                         // Get the current filename and convert it to readable format
-                        string strSrcPath = string.Empty;
-                        int p = srcMboxFiles[i].ToString().LastIndexOf('\\');
-                        if (p != -1)
+                        string strSrcFileName = string.Empty;
+                        int intPos = srcMboxFiles[i].ToString().LastIndexOf('\\');
+                        if (intPos != -1)
                         {
-                            strSrcPath = srcMboxFiles[i].ToString().Substring(p + 1);
-                            p = strSrcPath.ToString().LastIndexOf('.');
-                            if (p != -1)
+                            strSrcFileName = srcMboxFiles[i].ToString().Substring(intPos + 1);
+                            intPos = strSrcFileName.LastIndexOf('.');
+                            if (intPos != -1)
                             {
-                                strSrcPath = strSrcPath.ToString().Substring(0, p);
+                                strSrcFileName = strSrcFileName.Substring(0, intPos);
 
                             }
                         }
                         // Get Last Folder Name
                         string strDestPath = string.Empty;
                         string strLastFolderName = string.Empty;
-                        p = strSourceDirectory.ToString().LastIndexOf('\\');
-                        if (p != -1)
+                        intPos = strSourceDirectory.LastIndexOf('\\');
+                        if (intPos != -1)
                         {
-                            strLastFolderName = strSourceDirectory.ToString().Substring(p + 1);
+                            strLastFolderName = strSourceDirectory.Substring(intPos + 1);
                             strDestPath = strLastFolderName;
 
                             try
@@ -288,7 +287,7 @@ namespace PSTConverterWizard
                                 }
                                 if (!Directory.Exists(strDestPath))
                                 {
-                                    DirectoryInfo di1 = Directory.CreateDirectory(strDestPath);
+                                    Directory.CreateDirectory(strDestPath);
                                 }
                             }
                             catch { }
@@ -302,32 +301,32 @@ namespace PSTConverterWizard
 
                         // Get the Destination File Content Name
                         string strDestFilePath = string.Empty;
-                        bool ab_flag = false;
-                        bool ac_flag = false;
-                        bool ad_flag = false;
-                        bool ae_flag = false;
-                        CheckFileRawLevel(srcMboxFiles[i].ToString(), ref ab_flag, ref ac_flag, ref ae_flag, ref ad_flag);
+                        bool blContactsFolder = false;
+                        bool blCalendarFolder = false;
+                        bool blTaskFolder = false;
+                        bool blNotesFolder = false;
+                        CheckFileRawLevel(srcMboxFiles[i].ToString(), ref blContactsFolder, ref blCalendarFolder, ref blNotesFolder, ref blTaskFolder);
                         try
                         {
                             string strCheckFile1 = srcMboxFiles[i] + MailAuth.ResourceStrings.GetString(4151) + MailAuth.ResourceStrings.GetString(9053);
                             if (System.IO.File.Exists(strCheckFile1) && new FileInfo(strCheckFile1).Length > 200)
                             {
-                                ab_flag = true;
+                                blContactsFolder = true;
                             }
                             string strCheckFile2 = srcMboxFiles[i] + MailAuth.ResourceStrings.GetString(4151) + MailAuth.ResourceStrings.GetString(9078);
                             if (System.IO.File.Exists(strCheckFile2) && new FileInfo(strCheckFile2).Length > 200)
                             {
-                                ac_flag = true;
+                                blCalendarFolder = true;
                             }
                             string strCheckFile3 = srcMboxFiles[i] + MailAuth.ResourceStrings.GetString(4151) + MailAuth.ResourceStrings.GetString(9103);
                             if (System.IO.File.Exists(strCheckFile3) && new FileInfo(strCheckFile3).Length > 200)
                             {
-                                ad_flag = true;
+                                blTaskFolder = true;
                             }
                             string strCheckFile4 = srcMboxFiles[i] + MailAuth.ResourceStrings.GetString(4151) + MailAuth.ResourceStrings.GetString(9128);
                             if (System.IO.File.Exists(strCheckFile4) && new FileInfo(strCheckFile4).Length > 200)
                             {
-                                ae_flag = true;
+                                blNotesFolder = true;
                             }
 
                         }
@@ -345,23 +344,23 @@ namespace PSTConverterWizard
                         catch { strDestFilePath = string.Empty; }
 
 
-                        p = strSourceDirectory.ToString().LastIndexOf('\\');
-                        if (p != -1)
+                        intPos = strSourceDirectory.LastIndexOf('\\');
+                        if (intPos != -1)
                         {
-                            while (p != -1)
+                            while (intPos != -1)
                             {
-                                p = strDestFilePath.IndexOf('\\');
-                                if (p != -1)
+                                intPos = strDestFilePath.IndexOf('\\');
+                                if (intPos != -1)
                                 {
-                                    string stitem = strDestFilePath.Substring(0, p);
-                                    if (!Directory.Exists(strDestPath + MailAuth.ResourceStrings.GetString(4151) + stitem))
+                                    string strSubFolder = strDestFilePath.Substring(0, intPos);
+                                    if (!Directory.Exists(strDestPath + MailAuth.ResourceStrings.GetString(4151) + strSubFolder))
                                     {
-                                        strDestPath = strDestPath + MailAuth.ResourceStrings.GetString(4151) + stitem;
-                                        DirectoryInfo di1 = Directory.CreateDirectory(strDestPath);
+                                        strDestPath = strDestPath + MailAuth.ResourceStrings.GetString(4151) + strSubFolder;
+                                        Directory.CreateDirectory(strDestPath);
                                     }
                                     else
-                                        strDestPath = strDestPath + MailAuth.ResourceStrings.GetString(4151) + stitem;
-                                    strDestFilePath = strDestFilePath.Remove(0, p + 1);
+                                        strDestPath = strDestPath + MailAuth.ResourceStrings.GetString(4151) + strSubFolder;
+                                    strDestFilePath = strDestFilePath.Remove(0, intPos + 1);
                                 }
                                 else
                                 {
@@ -376,16 +375,16 @@ namespace PSTConverterWizard
                                         strDestFilePath.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26146)) ||
                                         strDestFilePath.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26167)) ||
                                         strDestFilePath.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26184)) ||
-                                        strDestFilePath.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26195)) || ab_flag || ac_flag || ad_flag)
+                                        strDestFilePath.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26195)) || blContactsFolder || blCalendarFolder || blTaskFolder)
                                     {
-                                        string stitem = strDestFilePath;
-                                        if (!Directory.Exists(strDestPath + MailAuth.ResourceStrings.GetString(4151) + stitem))
+                                        string strSubFolder = strDestFilePath;
+                                        if (!Directory.Exists(strDestPath + MailAuth.ResourceStrings.GetString(4151) + strSubFolder))
                                         {
-                                            strDestPath = strDestPath + MailAuth.ResourceStrings.GetString(4151) + stitem;
-                                            DirectoryInfo di1 = Directory.CreateDirectory(strDestPath);
+                                            strDestPath = strDestPath + MailAuth.ResourceStrings.GetString(4151) + strSubFolder;
+                                            Directory.CreateDirectory(strDestPath);
                                         }
                                         else
-                                            strDestPath = strDestPath + MailAuth.ResourceStrings.GetString(4151) + stitem;
+                                            strDestPath = strDestPath + MailAuth.ResourceStrings.GetString(4151) + strSubFolder;
                                     }
                                     break;
                                 }
@@ -409,12 +408,11 @@ namespace PSTConverterWizard
 
                 try
                 {
-                    string fileName = MailAuth.ResourceStrings.GetString(26381) + destinationTextBox.Text.Trim();
-                    AppendLogLine(fileName);
+                    AppendLogLine(MailAuth.ResourceStrings.GetString(26381) + destinationTextBox.Text.Trim());
                     if (isCancelled)
-                        AppendLogLine(string.Concat(MailAuth.ResourceStrings.GetString(26420)));
+                        AppendLogLine(MailAuth.ResourceStrings.GetString(26420));
                     else
-                        AppendLogLine(string.Concat(MailAuth.ResourceStrings.GetString(26475)));
+                        AppendLogLine(MailAuth.ResourceStrings.GetString(26475));
                 }
                 catch { }
 
@@ -423,7 +421,7 @@ namespace PSTConverterWizard
                 ResetControls();
 
 
-                DialogResult drResult = MainWindow.TopMostMessageBox.Show(strMessage, messageBoxCaption);
+                MainWindow.TopMostMessageBox.Show(strMessage, messageBoxCaption);
 
 
                 if (hasSourceFolder)
@@ -442,18 +440,18 @@ namespace PSTConverterWizard
 
                 if (System.IO.File.Exists(strReportFile))
                 {
-                    Process procReport = System.Diagnostics.Process.Start(MailAuth.ResourceStrings.GetString(27126), strReportFile);
+                    System.Diagnostics.Process.Start(MailAuth.ResourceStrings.GetString(27126), strReportFile);
                 }
 
                 if (Directory.Exists(strOutputFolder))
                 {
-                    Process procFolder = System.Diagnostics.Process.Start(MailAuth.ResourceStrings.GetString(27126), strOutputFolder);
+                    System.Diagnostics.Process.Start(MailAuth.ResourceStrings.GetString(27126), strOutputFolder);
                 }
 
                 try
                 {
 
-                    Process proc3 = System.Diagnostics.Process.Start(removeFileName(destinationTextBox.Text.Trim()));
+                    System.Diagnostics.Process.Start(removeFileName(destinationTextBox.Text.Trim()));
                 }
                 catch { }
 
@@ -461,7 +459,7 @@ namespace PSTConverterWizard
             }
             catch (Exception exc)
             {
-                DialogResult drError = System.Windows.Forms.MessageBox.Show(exc.Message);
+                System.Windows.Forms.MessageBox.Show(exc.Message);
             }
         }
     }
