@@ -15,12 +15,12 @@ namespace PSTConverterWizard
             try
             {
                 int stringPosition;
-                int num2 = this.strSourceDirectory.Length;
+                int sourceLength = this.strSourceDirectory.Length;
                 string message;
-                string arg;
-                string str6;
-                int num3 = 0;
-                while (num3 < this.srcMboxFiles.Count)
+                string outputFolder;
+                string reportFile;
+                int fileIndex = 0;
+                while (fileIndex < this.srcMboxFiles.Count)
                 {
                     try
                     {
@@ -29,26 +29,26 @@ namespace PSTConverterWizard
                             break;
                         }
                         string destinationDirectory = string.Empty;
-                        string text4 = string.Empty;
-                        stringPosition = this.strSourceDirectory.ToString().LastIndexOf('\\');
+                        string relativePath = string.Empty;
+                        stringPosition = this.strSourceDirectory.LastIndexOf('\\');
                         if (stringPosition != -1)
                         {
-                            text4 = this.strSourceDirectory.ToString().Substring(stringPosition + 1);
-                            destinationDirectory = text4;
+                            relativePath = this.strSourceDirectory.Substring(stringPosition + 1);
+                            destinationDirectory = relativePath;
                             try
                             {
                                 destinationDirectory = this.destinationTextBox.Text + MailAuth.ResourceStrings.GetString(0x1037) + destinationDirectory;
                                 if (destinationDirectory.Length > 5)
                                 {
-                                    string str9 = destinationDirectory.Substring(destinationDirectory.Length - 5, 5);
-                                    if (str9 == MailAuth.ResourceStrings.GetString(0x219F))
+                                    string lastFive = destinationDirectory.Substring(destinationDirectory.Length - 5, 5);
+                                    if (lastFive == MailAuth.ResourceStrings.GetString(0x219F))
                                     {
                                         destinationDirectory = destinationDirectory.Replace(MailAuth.ResourceStrings.GetString(0x219F), "");
                                     }
                                 }
                                 if (!Directory.Exists(destinationDirectory))
                                 {
-                                    DirectoryInfo di = Directory.CreateDirectory(destinationDirectory);
+                                    Directory.CreateDirectory(destinationDirectory);
                                 }
                             }
                             catch
@@ -59,26 +59,26 @@ namespace PSTConverterWizard
                         {
                             destinationDirectory = this.destinationTextBox.Text;
                         }
-                        text4 = string.Empty;
-                        bool flag2 = false;
-                        bool flag3 = false;
-                        bool flag4 = false;
+                        relativePath = string.Empty;
+                        bool markerFile1Found = false;
+                        bool markerFile2Found = false;
+                        bool markerFile3Found = false;
                         try
                         {
-                            string markerFile1 = this.srcMboxFiles[num3] + MailAuth.ResourceStrings.GetString(0x1037) + MailAuth.ResourceStrings.GetString(0x235D);
+                            string markerFile1 = this.srcMboxFiles[fileIndex] + MailAuth.ResourceStrings.GetString(0x1037) + MailAuth.ResourceStrings.GetString(0x235D);
                             if (File.Exists(markerFile1) && (new FileInfo(markerFile1).Length > 200L))
                             {
-                                flag2 = true;
+                                markerFile1Found = true;
                             }
-                            string markerFile2 = this.srcMboxFiles[num3] + MailAuth.ResourceStrings.GetString(0x1037) + MailAuth.ResourceStrings.GetString(0x2376);
+                            string markerFile2 = this.srcMboxFiles[fileIndex] + MailAuth.ResourceStrings.GetString(0x1037) + MailAuth.ResourceStrings.GetString(0x2376);
                             if (File.Exists(markerFile2) && (new FileInfo(markerFile2).Length > 200L))
                             {
-                                flag3 = true;
+                                markerFile2Found = true;
                             }
-                            string markerFile3 = this.srcMboxFiles[num3] + MailAuth.ResourceStrings.GetString(0x1037) + MailAuth.ResourceStrings.GetString(0x238F);
+                            string markerFile3 = this.srcMboxFiles[fileIndex] + MailAuth.ResourceStrings.GetString(0x1037) + MailAuth.ResourceStrings.GetString(0x238F);
                             if (File.Exists(markerFile3) && (new FileInfo(markerFile3).Length > 200L))
                             {
-                                flag4 = true;
+                                markerFile3Found = true;
                             }
                         }
                         catch
@@ -86,60 +86,60 @@ namespace PSTConverterWizard
                         }
                         try
                         {
-                            text4 = this.srcMboxFiles[num3].ToString().Substring(num2 + 1);
-                            if (text4.Length > 5)
+                            relativePath = this.srcMboxFiles[fileIndex].ToString().Substring(sourceLength + 1);
+                            if (relativePath.Length > 5)
                             {
-                                string str10 = text4.Substring(text4.Length - 5, 5);
-                                if (str10 == MailAuth.ResourceStrings.GetString(0x219F))
+                                string lastFive = relativePath.Substring(relativePath.Length - 5, 5);
+                                if (lastFive == MailAuth.ResourceStrings.GetString(0x219F))
                                 {
-                                    text4 = text4.Replace(MailAuth.ResourceStrings.GetString(0x219F), "");
+                                    relativePath = relativePath.Replace(MailAuth.ResourceStrings.GetString(0x219F), "");
                                 }
                             }
                         }
                         catch
                         {
-                            text4 = string.Empty;
+                            relativePath = string.Empty;
                         }
-                        stringPosition = this.strSourceDirectory.ToString().LastIndexOf('\\');
+                        stringPosition = this.strSourceDirectory.LastIndexOf('\\');
                         if (stringPosition != -1)
                         {
                             while (stringPosition != -1)
                             {
-                                stringPosition = text4.IndexOf('\\');
+                                stringPosition = relativePath.IndexOf('\\');
                                 if (stringPosition != -1)
                                 {
-                                    string subFolder = text4.Substring(0, stringPosition);
+                                    string subFolder = relativePath.Substring(0, stringPosition);
                                     if (!Directory.Exists(destinationDirectory + MailAuth.ResourceStrings.GetString(0x1037) + subFolder))
                                     {
                                         destinationDirectory = destinationDirectory + MailAuth.ResourceStrings.GetString(0x1037) + subFolder;
-                                        DirectoryInfo di = Directory.CreateDirectory(destinationDirectory);
+                                        Directory.CreateDirectory(destinationDirectory);
                                     }
                                     else
                                     {
                                         destinationDirectory = destinationDirectory + MailAuth.ResourceStrings.GetString(0x1037) + subFolder;
                                     }
-                                    text4 = text4.Remove(0, stringPosition + 1);
+                                    relativePath = relativePath.Remove(0, stringPosition + 1);
                                     continue;
                                 }
-                                bool knownExtension = text4.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(0x6562))
-                                    || text4.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(0x6573))
-                                    || text4.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(0x6586))
-                                    || text4.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(0x65AD))
-                                    || text4.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(0x65D6))
-                                    || text4.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(0x65E9))
-                                    || text4.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(0x65FC))
-                                    || text4.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(0x660D))
-                                    || text4.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(0x6622))
-                                    || text4.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(0x6637))
-                                    || text4.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(0x6648))
-                                    || text4.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(0x6653));
-                                if (knownExtension || flag2 || flag3 || flag4)
+                                bool knownExtension = relativePath.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(0x6562))
+                                    || relativePath.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(0x6573))
+                                    || relativePath.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(0x6586))
+                                    || relativePath.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(0x65AD))
+                                    || relativePath.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(0x65D6))
+                                    || relativePath.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(0x65E9))
+                                    || relativePath.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(0x65FC))
+                                    || relativePath.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(0x660D))
+                                    || relativePath.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(0x6622))
+                                    || relativePath.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(0x6637))
+                                    || relativePath.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(0x6648))
+                                    || relativePath.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(0x6653));
+                                if (knownExtension || markerFile1Found || markerFile2Found || markerFile3Found)
                                 {
-                                    string folderName = text4;
+                                    string folderName = relativePath;
                                     if (!Directory.Exists(destinationDirectory + MailAuth.ResourceStrings.GetString(0x1037) + folderName))
                                     {
                                         destinationDirectory = destinationDirectory + MailAuth.ResourceStrings.GetString(0x1037) + folderName;
-                                        DirectoryInfo di = Directory.CreateDirectory(destinationDirectory);
+                                        Directory.CreateDirectory(destinationDirectory);
                                     }
                                     else
                                     {
@@ -149,14 +149,14 @@ namespace PSTConverterWizard
                                 break;
                             }
                         }
-                        this.ReadFolderStructure(num3, 1, null, null, null, destinationDirectory, this.srcMboxFiles[num3].ToString(), "", null, null, null, null);
+                        this.ReadFolderStructure(fileIndex, 1, null, null, null, destinationDirectory, this.srcMboxFiles[fileIndex].ToString(), "", null, null, null, null);
                     }
                     catch (Exception ex)
                     {
                         errorCount++;
-                        AppendLogLine(srcMboxFiles[num3] + " : " + ex.Message);
+                        AppendLogLine(srcMboxFiles[fileIndex] + " : " + ex.Message);
                     }
-                    num3++;
+                    fileIndex++;
                 }
                 if (this.isCancelled)
                 {
@@ -170,8 +170,7 @@ namespace PSTConverterWizard
                 if (errorCount > 0) message += "\n\n" + string.Format(Strings.FilesNotConverted, errorCount);
                 try
                 {
-                    string str3 = MailAuth.ResourceStrings.GetString(0x670D) + this.destinationTextBox.Text.Trim();
-                    this.AppendLogLine(str3);
+                    this.AppendLogLine(MailAuth.ResourceStrings.GetString(0x670D) + this.destinationTextBox.Text.Trim());
                     if (this.isCancelled)
                     {
                         this.AppendLogLine(MailAuth.ResourceStrings.GetString(0x6734));
@@ -184,9 +183,9 @@ namespace PSTConverterWizard
                 catch
                 {
                 }
-                arg = this.destinationTextBox.Text;
+                outputFolder = this.destinationTextBox.Text;
                 this.ResetControls();
-                DialogResult result = TopMostMessageBox.Show(message, this.messageBoxCaption);
+                TopMostMessageBox.Show(message, this.messageBoxCaption);
                 if (this.hasSourceFolder)
                 {
                     if (this.blFullTrialSaving)
@@ -199,18 +198,18 @@ namespace PSTConverterWizard
                     }
                     DialogResult result2 = TopMostMessageBox.Show(message, this.messageBoxCaption);
                 }
-                str6 = this.strInstallationPath + MailAuth.ResourceStrings.GetString(0x1482);
-                if (File.Exists(str6))
+                reportFile = this.strInstallationPath + MailAuth.ResourceStrings.GetString(0x1482);
+                if (File.Exists(reportFile))
                 {
-                    Process.Start(MailAuth.ResourceStrings.GetString(0x69F6), str6);
+                    Process.Start(MailAuth.ResourceStrings.GetString(0x69F6), reportFile);
                 }
-                if (Directory.Exists(arg))
+                if (Directory.Exists(outputFolder))
                 {
-                    Process.Start(MailAuth.ResourceStrings.GetString(0x69F6), arg);
+                    Process.Start(MailAuth.ResourceStrings.GetString(0x69F6), outputFolder);
                 }
                 try
                 {
-                    Process process3 = Process.Start(this.removeFileName(this.destinationTextBox.Text.Trim()));
+                    Process.Start(this.removeFileName(this.destinationTextBox.Text.Trim()));
                 }
                 catch
                 {
@@ -218,7 +217,7 @@ namespace PSTConverterWizard
             }
             catch (Exception exception)
             {
-                DialogResult result3 = MessageBox.Show(exception.Message);
+                MessageBox.Show(exception.Message);
             }
         }
 
@@ -230,10 +229,10 @@ namespace PSTConverterWizard
                 int stringPosition;
                 int sourceLength = this.strSourceDirectory.Length;
                 string message;
-                string arg;
-                string str6;
-                int num2 = 0;
-                while (num2 < this.srcMboxFiles.Count)
+                string outputFolder;
+                string reportFile;
+                int fileIndex = 0;
+                while (fileIndex < this.srcMboxFiles.Count)
                 {
                     try
                     {
@@ -242,26 +241,26 @@ namespace PSTConverterWizard
                             break;
                         }
                         string destinationDirectory = string.Empty;
-                        string text4 = string.Empty;
-                        stringPosition = this.strSourceDirectory.ToString().LastIndexOf('\\');
+                        string relativePath = string.Empty;
+                        stringPosition = this.strSourceDirectory.LastIndexOf('\\');
                         if (stringPosition != -1)
                         {
-                            text4 = this.strSourceDirectory.ToString().Substring(stringPosition + 1);
-                            destinationDirectory = text4;
+                            relativePath = this.strSourceDirectory.Substring(stringPosition + 1);
+                            destinationDirectory = relativePath;
                             try
                             {
                                 destinationDirectory = this.destinationTextBox.Text + MailAuth.ResourceStrings.GetString(0x1037) + destinationDirectory;
                                 if (destinationDirectory.Length > 5)
                                 {
-                                    string str9 = destinationDirectory.Substring(destinationDirectory.Length - 5, 5);
-                                    if (str9 == MailAuth.ResourceStrings.GetString(0x219F))
+                                    string lastFive = destinationDirectory.Substring(destinationDirectory.Length - 5, 5);
+                                    if (lastFive == MailAuth.ResourceStrings.GetString(0x219F))
                                     {
                                         destinationDirectory = destinationDirectory.Replace(MailAuth.ResourceStrings.GetString(0x219F), "");
                                     }
                                 }
                                 if (!Directory.Exists(destinationDirectory))
                                 {
-                                    DirectoryInfo di = Directory.CreateDirectory(destinationDirectory);
+                                    Directory.CreateDirectory(destinationDirectory);
                                 }
                             }
                             catch
@@ -272,26 +271,26 @@ namespace PSTConverterWizard
                         {
                             destinationDirectory = this.destinationTextBox.Text;
                         }
-                        text4 = string.Empty;
-                        bool fileFound = false;
-                        bool flag3 = false;
-                        bool flag4 = false;
+                        relativePath = string.Empty;
+                        bool markerFile1Found = false;
+                        bool markerFile2Found = false;
+                        bool markerFile3Found = false;
                         try
                         {
-                            string markerFile1 = this.srcMboxFiles[num2] + MailAuth.ResourceStrings.GetString(0x1037) + MailAuth.ResourceStrings.GetString(0x235D);
+                            string markerFile1 = this.srcMboxFiles[fileIndex] + MailAuth.ResourceStrings.GetString(0x1037) + MailAuth.ResourceStrings.GetString(0x235D);
                             if (File.Exists(markerFile1) && (new FileInfo(markerFile1).Length > 200L))
                             {
-                                fileFound = true;
+                                markerFile1Found = true;
                             }
-                            string markerFile2 = this.srcMboxFiles[num2] + MailAuth.ResourceStrings.GetString(0x1037) + MailAuth.ResourceStrings.GetString(0x2376);
+                            string markerFile2 = this.srcMboxFiles[fileIndex] + MailAuth.ResourceStrings.GetString(0x1037) + MailAuth.ResourceStrings.GetString(0x2376);
                             if (File.Exists(markerFile2) && (new FileInfo(markerFile2).Length > 200L))
                             {
-                                flag3 = true;
+                                markerFile2Found = true;
                             }
-                            string markerFile3 = this.srcMboxFiles[num2] + MailAuth.ResourceStrings.GetString(0x1037) + MailAuth.ResourceStrings.GetString(0x238F);
+                            string markerFile3 = this.srcMboxFiles[fileIndex] + MailAuth.ResourceStrings.GetString(0x1037) + MailAuth.ResourceStrings.GetString(0x238F);
                             if (File.Exists(markerFile3) && (new FileInfo(markerFile3).Length > 200L))
                             {
-                                flag4 = true;
+                                markerFile3Found = true;
                             }
                         }
                         catch
@@ -299,60 +298,60 @@ namespace PSTConverterWizard
                         }
                         try
                         {
-                            text4 = this.srcMboxFiles[num2].ToString().Substring(sourceLength + 1);
-                            if (text4.Length > 5)
+                            relativePath = this.srcMboxFiles[fileIndex].ToString().Substring(sourceLength + 1);
+                            if (relativePath.Length > 5)
                             {
-                                string str10 = text4.Substring(text4.Length - 5, 5);
-                                if (str10 == MailAuth.ResourceStrings.GetString(0x219F))
+                                string lastFive = relativePath.Substring(relativePath.Length - 5, 5);
+                                if (lastFive == MailAuth.ResourceStrings.GetString(0x219F))
                                 {
-                                    text4 = text4.Replace(MailAuth.ResourceStrings.GetString(0x219F), "");
+                                    relativePath = relativePath.Replace(MailAuth.ResourceStrings.GetString(0x219F), "");
                                 }
                             }
                         }
                         catch
                         {
-                            text4 = string.Empty;
+                            relativePath = string.Empty;
                         }
-                        stringPosition = this.strSourceDirectory.ToString().LastIndexOf('\\');
+                        stringPosition = this.strSourceDirectory.LastIndexOf('\\');
                         if (stringPosition != -1)
                         {
                             while (stringPosition != -1)
                             {
-                                stringPosition = text4.IndexOf('\\');
+                                stringPosition = relativePath.IndexOf('\\');
                                 if (stringPosition != -1)
                                 {
-                                    string subFolder = text4.Substring(0, stringPosition);
+                                    string subFolder = relativePath.Substring(0, stringPosition);
                                     if (!Directory.Exists(destinationDirectory + MailAuth.ResourceStrings.GetString(0x1037) + subFolder))
                                     {
                                         destinationDirectory = destinationDirectory + MailAuth.ResourceStrings.GetString(0x1037) + subFolder;
-                                        DirectoryInfo di = Directory.CreateDirectory(destinationDirectory);
+                                        Directory.CreateDirectory(destinationDirectory);
                                     }
                                     else
                                     {
                                         destinationDirectory = destinationDirectory + MailAuth.ResourceStrings.GetString(0x1037) + subFolder;
                                     }
-                                    text4 = text4.Remove(0, stringPosition + 1);
+                                    relativePath = relativePath.Remove(0, stringPosition + 1);
                                     continue;
                                 }
-                                bool knownExtension = text4.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(0x6562))
-                                    || text4.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(0x6573))
-                                    || text4.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(0x6586))
-                                    || text4.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(0x65AD))
-                                    || text4.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(0x65D6))
-                                    || text4.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(0x65E9))
-                                    || text4.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(0x65FC))
-                                    || text4.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(0x660D))
-                                    || text4.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(0x6622))
-                                    || text4.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(0x6637))
-                                    || text4.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(0x6648))
-                                    || text4.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(0x6653));
-                                if (knownExtension || fileFound || flag3 || flag4)
+                                bool knownExtension = relativePath.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(0x6562))
+                                    || relativePath.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(0x6573))
+                                    || relativePath.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(0x6586))
+                                    || relativePath.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(0x65AD))
+                                    || relativePath.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(0x65D6))
+                                    || relativePath.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(0x65E9))
+                                    || relativePath.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(0x65FC))
+                                    || relativePath.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(0x660D))
+                                    || relativePath.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(0x6622))
+                                    || relativePath.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(0x6637))
+                                    || relativePath.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(0x6648))
+                                    || relativePath.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(0x6653));
+                                if (knownExtension || markerFile1Found || markerFile2Found || markerFile3Found)
                                 {
-                                    string folderName = text4;
+                                    string folderName = relativePath;
                                     if (!Directory.Exists(destinationDirectory + MailAuth.ResourceStrings.GetString(0x1037) + folderName))
                                     {
                                         destinationDirectory = destinationDirectory + MailAuth.ResourceStrings.GetString(0x1037) + folderName;
-                                        DirectoryInfo di = Directory.CreateDirectory(destinationDirectory);
+                                        Directory.CreateDirectory(destinationDirectory);
                                     }
                                     else
                                     {
@@ -362,14 +361,14 @@ namespace PSTConverterWizard
                                 break;
                             }
                         }
-                        this.ReadFolderStructure(num2, 5, null, null, null, destinationDirectory, this.srcMboxFiles[num2].ToString(), "", null, null, null, null);
+                        this.ReadFolderStructure(fileIndex, 5, null, null, null, destinationDirectory, this.srcMboxFiles[fileIndex].ToString(), "", null, null, null, null);
                     }
                     catch (Exception ex)
                     {
                         errorCount++;
-                        AppendLogLine(srcMboxFiles[num2] + " : " + ex.Message);
+                        AppendLogLine(srcMboxFiles[fileIndex] + " : " + ex.Message);
                     }
-                    num2++;
+                    fileIndex++;
                 }
                 if (this.isCancelled)
                 {
@@ -383,8 +382,7 @@ namespace PSTConverterWizard
                 if (errorCount > 0) message += "\n\n" + string.Format(Strings.FilesNotConverted, errorCount);
                 try
                 {
-                    string str3 = MailAuth.ResourceStrings.GetString(0x670D) + this.destinationTextBox.Text.Trim();
-                    this.AppendLogLine(str3);
+                    this.AppendLogLine(MailAuth.ResourceStrings.GetString(0x670D) + this.destinationTextBox.Text.Trim());
                     if (this.isCancelled)
                     {
                         this.AppendLogLine(MailAuth.ResourceStrings.GetString(0x6734));
@@ -397,9 +395,9 @@ namespace PSTConverterWizard
                 catch
                 {
                 }
-                arg = this.destinationTextBox.Text;
+                outputFolder = this.destinationTextBox.Text;
                 this.ResetControls();
-                DialogResult result = TopMostMessageBox.Show(message, this.messageBoxCaption);
+                TopMostMessageBox.Show(message, this.messageBoxCaption);
                 if (this.hasSourceFolder)
                 {
                     if (this.blFullTrialSaving)
@@ -412,18 +410,18 @@ namespace PSTConverterWizard
                     }
                     DialogResult result2 = TopMostMessageBox.Show(message, this.messageBoxCaption);
                 }
-                str6 = this.strInstallationPath + MailAuth.ResourceStrings.GetString(0x1482);
-                if (File.Exists(str6))
+                reportFile = this.strInstallationPath + MailAuth.ResourceStrings.GetString(0x1482);
+                if (File.Exists(reportFile))
                 {
-                    Process process1 = Process.Start(MailAuth.ResourceStrings.GetString(0x69F6), str6);
+                    Process.Start(MailAuth.ResourceStrings.GetString(0x69F6), reportFile);
                 }
-                if (Directory.Exists(arg))
+                if (Directory.Exists(outputFolder))
                 {
-                    Process process2 = Process.Start(MailAuth.ResourceStrings.GetString(0x69F6), arg);
+                    Process.Start(MailAuth.ResourceStrings.GetString(0x69F6), outputFolder);
                 }
                 try
                 {
-                    Process process3 = Process.Start(this.removeFileName(this.destinationTextBox.Text.Trim()));
+                    Process.Start(this.removeFileName(this.destinationTextBox.Text.Trim()));
                 }
                 catch
                 {
