@@ -22,7 +22,7 @@ namespace PSTConverterWizard
             {
                 string strCommonValue = String.Empty;
 
-                int counterDirectoryCount = strSourceDirectory.Length;
+                int intSourceLength = strSourceDirectory.Length;
 
                 for (int iCounter = 0; iCounter < srcMboxFiles.Count; iCounter++)
                 {
@@ -33,48 +33,48 @@ namespace PSTConverterWizard
                             break;
                         }
 
-                        String strImapUserFileName = String.Empty;
+                        String strSrcFileName = String.Empty;
 
-                        int counterFilePathLength = srcMboxFiles[iCounter].ToString().LastIndexOf('\\');
-                        if (counterFilePathLength != -1)
+                        int intPos = srcMboxFiles[iCounter].ToString().LastIndexOf('\\');
+                        if (intPos != -1)
                         {
-                            strImapUserFileName = srcMboxFiles[iCounter].ToString().Substring(counterFilePathLength + 1);
-                            counterFilePathLength = strImapUserFileName.ToString().LastIndexOf('.');
-                            if (counterFilePathLength != -1)
+                            strSrcFileName = srcMboxFiles[iCounter].ToString().Substring(intPos + 1);
+                            intPos = strSrcFileName.LastIndexOf('.');
+                            if (intPos != -1)
                             {
-                                strImapUserFileName = strImapUserFileName.ToString().Substring(0, counterFilePathLength);
+                                strSrcFileName = strSrcFileName.Substring(0, intPos);
                             }
                         }
                         
-                        string strFolderForCurrentUser = String.Empty;
-                        string strImapUserName = String.Empty;
+                        string strDestFolder = String.Empty;
+                        string strLastFolderName = String.Empty;
 
-                        counterFilePathLength = strSourceDirectory.ToString().LastIndexOf('\\');
-                        if (counterFilePathLength != -1)
+                        intPos = strSourceDirectory.LastIndexOf('\\');
+                        if (intPos != -1)
                         {
-                            strImapUserName = (strSourceDirectory.ToString()).Substring((counterFilePathLength + 1));
-                            strFolderForCurrentUser = strImapUserName;
+                            strLastFolderName = strSourceDirectory.Substring((intPos + 1));
+                            strDestFolder = strLastFolderName;
 
 
                             try
                             {
 
-                                strFolderForCurrentUser = destinationTextBox.Text + "\\" + strFolderForCurrentUser;
+                                strDestFolder = destinationTextBox.Text + "\\" + strDestFolder;
 
-                                if ((strFolderForCurrentUser.Length > 5))
+                                if ((strDestFolder.Length > 5))
                                 {
-                                    String strLastFiveChars = strFolderForCurrentUser.Substring(strFolderForCurrentUser.Length - 6, 6);
+                                    String strLastSixChars = strDestFolder.Substring(strDestFolder.Length - 6, 6);
 
-                                    if (strLastFiveChars == "-GMAIL")
+                                    if (strLastSixChars == "-GMAIL")
                                     {
-                                        strFolderForCurrentUser = strFolderForCurrentUser.Replace("-GMAIL", "");
+                                        strDestFolder = strDestFolder.Replace("-GMAIL", "");
                                     }
                                 }
 
                                 // Create A Folder AAAAA\\BBBBB
-                                if (!System.IO.Directory.Exists(strFolderForCurrentUser))
+                                if (!System.IO.Directory.Exists(strDestFolder))
                                 {
-                                    System.IO.DirectoryInfo objDirectoryInfomail = System.IO.Directory.CreateDirectory(strFolderForCurrentUser);
+                                    System.IO.Directory.CreateDirectory(strDestFolder);
                                 }
 
                             }
@@ -82,61 +82,57 @@ namespace PSTConverterWizard
                         }
                         else
                         {
-                            strFolderForCurrentUser = destinationTextBox.Text;
+                            strDestFolder = destinationTextBox.Text;
                         }
 
 
-                        String strRelativeFileNameForBackList = String.Empty;
-                        bool bFoundFiles = false;
+                        String strRelativePath = String.Empty;
                         bool bFoundFiles_inbox = false;
+                        bool bFoundFiles_sentitems = false;
                         bool bFoundFiles_drafts = false;
                         bool bFoundFiles_outbox = false;
 
 
                         try
                         {
-                            string strPathForInbox = srcMboxFiles[iCounter] + "\\inbox.pst";
-                            if (System.IO.File.Exists(strPathForInbox))
+                            string strPstPath = srcMboxFiles[iCounter] + "\\inbox.pst";
+                            if (System.IO.File.Exists(strPstPath))
                             {
-                                System.IO.FileInfo myFileForTemp = new System.IO.FileInfo(strPathForInbox);
-                                long iFileSizeForTemp = myFileForTemp.Length;
-                                if (iFileSizeForTemp > 200)
+                                System.IO.FileInfo pstFileInfo = new System.IO.FileInfo(strPstPath);
+                                if (pstFileInfo.Length > 200)
                                 {
-                                    bFoundFiles = true;
+                                    bFoundFiles_inbox = true;
                                 }
                             }
 
-                            strPathForInbox = srcMboxFiles[iCounter] + "\\drafts.pst";
-                            if (System.IO.File.Exists(strPathForInbox))
+                            strPstPath = srcMboxFiles[iCounter] + "\\drafts.pst";
+                            if (System.IO.File.Exists(strPstPath))
                             {
-                                System.IO.FileInfo myFileForTemp = new System.IO.FileInfo(strPathForInbox);
-                                long iFileSizeForTemp = myFileForTemp.Length;
-                                if (iFileSizeForTemp > 200)
+                                System.IO.FileInfo pstFileInfo = new System.IO.FileInfo(strPstPath);
+                                if (pstFileInfo.Length > 200)
                                 {
                                     bFoundFiles_drafts = true;
                                 }
                             }
 
-                            strPathForInbox = srcMboxFiles[iCounter] + "\\outbox.pst";
-                            if (System.IO.File.Exists(strPathForInbox))
+                            strPstPath = srcMboxFiles[iCounter] + "\\outbox.pst";
+                            if (System.IO.File.Exists(strPstPath))
                             {
-                                System.IO.FileInfo myFileForTemp = new System.IO.FileInfo(strPathForInbox);
-                                long iFileSizeForTemp = myFileForTemp.Length;
-                                if (iFileSizeForTemp > 200)
+                                System.IO.FileInfo pstFileInfo = new System.IO.FileInfo(strPstPath);
+                                if (pstFileInfo.Length > 200)
                                 {
                                     bFoundFiles_outbox = true;
                                 }
                             }
 
 
-                            strPathForInbox = srcMboxFiles[iCounter] + "\\sentitems.pst";
-                            if (System.IO.File.Exists(strPathForInbox))
+                            strPstPath = srcMboxFiles[iCounter] + "\\sentitems.pst";
+                            if (System.IO.File.Exists(strPstPath))
                             {
-                                System.IO.FileInfo myFileForTemp = new System.IO.FileInfo(strPathForInbox);
-                                long iFileSizeForTemp = myFileForTemp.Length;
-                                if (iFileSizeForTemp > 200)
+                                System.IO.FileInfo pstFileInfo = new System.IO.FileInfo(strPstPath);
+                                if (pstFileInfo.Length > 200)
                                 {
-                                    bFoundFiles_inbox = true;
+                                    bFoundFiles_sentitems = true;
                                 }
                             }
                         }
@@ -144,78 +140,78 @@ namespace PSTConverterWizard
 
                         try
                         {
-                            strRelativeFileNameForBackList = srcMboxFiles[iCounter].ToString().Substring(counterDirectoryCount + 1);
-                            if (strRelativeFileNameForBackList.Length > 5)
+                            strRelativePath = srcMboxFiles[iCounter].ToString().Substring(intSourceLength + 1);
+                            if (strRelativePath.Length > 5)
                             {
-                                String strLastFiveChars = (strRelativeFileNameForBackList.Substring((strRelativeFileNameForBackList.Length - 6), 6));
+                                String strLastSixChars = (strRelativePath.Substring((strRelativePath.Length - 6), 6));
 
-                                if (strLastFiveChars == "-GMAIL")
+                                if (strLastSixChars == "-GMAIL")
                                 {
-                                    strRelativeFileNameForBackList = strRelativeFileNameForBackList.Replace("-GMAIL", "");
+                                    strRelativePath = strRelativePath.Replace("-GMAIL", "");
                                 }
                             }
                         }
                         catch
                         {
-                            strRelativeFileNameForBackList = String.Empty;
+                            strRelativePath = String.Empty;
                         }
 
-                        counterFilePathLength = strSourceDirectory.ToString().LastIndexOf('\\');
-                        if (counterFilePathLength != -1)
+                        intPos = strSourceDirectory.LastIndexOf('\\');
+                        if (intPos != -1)
                         {
-                            while (counterFilePathLength != -1)
+                            while (intPos != -1)
                             {
-                                counterFilePathLength = strRelativeFileNameForBackList.IndexOf('\\');
-                                if (counterFilePathLength != -1)
+                                intPos = strRelativePath.IndexOf('\\');
+                                if (intPos != -1)
                                 {
-                                    string strTemp = strRelativeFileNameForBackList.Substring(0, counterFilePathLength);
+                                    string strSubFolder = strRelativePath.Substring(0, intPos);
 
-                                    if (System.IO.Directory.Exists(strFolderForCurrentUser + "\\" + strTemp) == false)
+                                    if (System.IO.Directory.Exists(strDestFolder + "\\" + strSubFolder) == false)
                                     {
                                         // Create A Folder AAAAA\\BBBBB
-                                        strFolderForCurrentUser = strFolderForCurrentUser + "\\" + strTemp;
-                                        System.IO.DirectoryInfo objDirectoryInfo = System.IO.Directory.CreateDirectory(strFolderForCurrentUser);
+                                        strDestFolder = strDestFolder + "\\" + strSubFolder;
+                                        System.IO.Directory.CreateDirectory(strDestFolder);
                                     }
                                     else
                                     {
-                                        strFolderForCurrentUser = strFolderForCurrentUser + "\\" + strTemp;
+                                        strDestFolder = strDestFolder + "\\" + strSubFolder;
                                     }
 
-                                    strRelativeFileNameForBackList = strRelativeFileNameForBackList.Remove(0, counterFilePathLength + 1);
+                                    strRelativePath = strRelativePath.Remove(0, intPos + 1);
                                     continue;
                                 }
                                 else
                                 {
 
-                                    if ((strRelativeFileNameForBackList.ToLower().EndsWith(".mbx") == true) ||
-                                        (strRelativeFileNameForBackList.ToLower().EndsWith(".txt") == true) ||
-                                        (strRelativeFileNameForBackList.ToLower().EndsWith(".dat") == true) ||
-                                        (strRelativeFileNameForBackList.ToLower().EndsWith(".mbk") == true) ||
-                                        (strRelativeFileNameForBackList.ToLower().EndsWith(".mbc") == true) ||
-                                        (strRelativeFileNameForBackList.ToLower().EndsWith(".iml") == true) ||
-                                        (strRelativeFileNameForBackList.ToLower().EndsWith(".pst") == true) ||
-                                        (strRelativeFileNameForBackList.ToLower().EndsWith(".msg") == true) ||
-                                        (strRelativeFileNameForBackList.ToLower().EndsWith(".nsf") == true) ||
-                                        (strRelativeFileNameForBackList.ToLower().EndsWith(".zip") == true) ||
-                                        (strRelativeFileNameForBackList.ToLower().EndsWith(".olm") == true) ||
-                                        (strRelativeFileNameForBackList.ToLower().EndsWith(".mbox") == true) ||
-                                        (bFoundFiles) ||
+                                    if ((strRelativePath.ToLower().EndsWith(".mbx") == true) ||
+                                        (strRelativePath.ToLower().EndsWith(".txt") == true) ||
+                                        (strRelativePath.ToLower().EndsWith(".dat") == true) ||
+                                        (strRelativePath.ToLower().EndsWith(".mbk") == true) ||
+                                        (strRelativePath.ToLower().EndsWith(".mbc") == true) ||
+                                        (strRelativePath.ToLower().EndsWith(".iml") == true) ||
+                                        (strRelativePath.ToLower().EndsWith(".pst") == true) ||
+                                        (strRelativePath.ToLower().EndsWith(".msg") == true) ||
+                                        (strRelativePath.ToLower().EndsWith(".nsf") == true) ||
+                                        (strRelativePath.ToLower().EndsWith(".zip") == true) ||
+                                        (strRelativePath.ToLower().EndsWith(".olm") == true) ||
+                                        (strRelativePath.ToLower().EndsWith(".mbox") == true) ||
+                                        (bFoundFiles_inbox) ||
                                         (bFoundFiles_drafts) ||
                                         (bFoundFiles_outbox)
                                         )
                                     {
                                         // Lets create a folder to save more than 1 file
-                                        string strTemp = strRelativeFileNameForBackList;
+                                        string strSubFolder = strRelativePath;
 
-                                        if (System.IO.Directory.Exists(strFolderForCurrentUser + "\\" + strTemp) == false)
+                                        if (System.IO.Directory.Exists(strDestFolder + "\\" + strSubFolder) == false)
                                         {
                                             // Create A Folder AAAAA\\BBBBB
-                                            strFolderForCurrentUser = strFolderForCurrentUser + "\\" + strTemp;
-                                            System.IO.DirectoryInfo objDirectoryInfo = System.IO.Directory.CreateDirectory(strFolderForCurrentUser);
+                                            strDestFolder = strDestFolder + "\\" + strSubFolder;
+                                            System.IO.Directory.CreateDirectory(strDestFolder);
                                         }
                                         else
                                         {
-                                            strFolderForCurrentUser = strFolderForCurrentUser + "\\" + strTemp;
+                                            strDestFolder = strDestFolder + "\\" + strSubFolder;
                                         }
                                     }
                                     break;
@@ -223,7 +219,7 @@ namespace PSTConverterWizard
                             }
                         }
 
-                        this.ReadFolderStructure(iCounter, 6, null, null, null, strFolderForCurrentUser, (String)srcMboxFiles[iCounter], "", null, null, null, null);
+                        this.ReadFolderStructure(iCounter, 6, null, null, null, strDestFolder, (String)srcMboxFiles[iCounter], "", null, null, null, null);
 
                     }
                     catch
@@ -247,8 +243,7 @@ namespace PSTConverterWizard
 
                 try
                 {
-                    string strExportLog = "Export Location: " + destinationTextBox.Text.Trim();
-                    AppendLogLine(strExportLog);
+                    AppendLogLine("Export Location: " + destinationTextBox.Text.Trim());
                     if (isCancelled == true)
                     {
                         AppendLogLine("Live Export");
@@ -261,7 +256,7 @@ namespace PSTConverterWizard
                 catch { }
 
 
-                string m_strLastDirectoryUsedForDataExport = destinationTextBox.Text;
+                string strOutputFolder = destinationTextBox.Text;
 
                 ResetControls();
 
@@ -289,21 +284,21 @@ namespace PSTConverterWizard
                 String strToolkitPath = strInstallationPath + "\\bin\\TallefenMigratorsToolkit.exe";
                 if (File.Exists(strToolkitPath) == true)
                 {
-                    Process oProcess = System.Diagnostics.Process.Start("explorer", strToolkitPath);
+                    System.Diagnostics.Process.Start("explorer", strToolkitPath);
                 }
 
-                if (System.IO.Directory.Exists(m_strLastDirectoryUsedForDataExport))
-                    System.Diagnostics.Process.Start("explorer", m_strLastDirectoryUsedForDataExport);
+                if (System.IO.Directory.Exists(strOutputFolder))
+                    System.Diagnostics.Process.Start("explorer", strOutputFolder);
 
                 try
                 {
-                    Process oProcess = System.Diagnostics.Process.Start(removeFileName(destinationTextBox.Text.Trim()));
+                    System.Diagnostics.Process.Start(removeFileName(destinationTextBox.Text.Trim()));
                 }
                 catch { }
             }
             catch (Exception err)
             {
-                DialogResult iResult = MessageBox.Show(err.Message);
+                MessageBox.Show(err.Message);
             }
         }
 
@@ -342,7 +337,7 @@ namespace PSTConverterWizard
 
                 string strCommonValue = String.Empty;
 
-                int counterDirectoryCount = strSourceDirectory.Length;
+                int intSourceLength = strSourceDirectory.Length;
 
                 for (int iCounter = 0; iCounter < srcMboxFiles.Count; iCounter++)
                 {
@@ -353,48 +348,48 @@ namespace PSTConverterWizard
                             break;
                         }
 
-                        String strImapUserFileName = String.Empty;
+                        String strSrcFileName = String.Empty;
 
-                        int counterFilePathLength = srcMboxFiles[iCounter].ToString().LastIndexOf('\\');
-                        if (counterFilePathLength != -1)
+                        int intPos = srcMboxFiles[iCounter].ToString().LastIndexOf('\\');
+                        if (intPos != -1)
                         {
-                            strImapUserFileName = srcMboxFiles[iCounter].ToString().Substring(counterFilePathLength + 1);
-                            counterFilePathLength = strImapUserFileName.ToString().LastIndexOf('.');
-                            if (counterFilePathLength != -1)
+                            strSrcFileName = srcMboxFiles[iCounter].ToString().Substring(intPos + 1);
+                            intPos = strSrcFileName.LastIndexOf('.');
+                            if (intPos != -1)
                             {
-                                strImapUserFileName = strImapUserFileName.ToString().Substring(0, counterFilePathLength);
+                                strSrcFileName = strSrcFileName.Substring(0, intPos);
                             }
                         }
 
-                        string strFolderForCurrentUser = String.Empty;
-                        string strImapUserName = String.Empty;
+                        string strDestFolder = String.Empty;
+                        string strLastFolderName = String.Empty;
 
-                        counterFilePathLength = strSourceDirectory.ToString().LastIndexOf('\\');
-                        if (counterFilePathLength != -1)
+                        intPos = strSourceDirectory.LastIndexOf('\\');
+                        if (intPos != -1)
                         {
-                            strImapUserName = (strSourceDirectory.ToString()).Substring((counterFilePathLength + 1));
-                            strFolderForCurrentUser = strImapUserName;
+                            strLastFolderName = strSourceDirectory.Substring((intPos + 1));
+                            strDestFolder = strLastFolderName;
 
 
                             try
                             {
 
-                                strFolderForCurrentUser = destinationTextBox.Text + "\\" + strFolderForCurrentUser;
+                                strDestFolder = destinationTextBox.Text + "\\" + strDestFolder;
 
-                                if ((strFolderForCurrentUser.Length > 5))
+                                if ((strDestFolder.Length > 5))
                                 {
-                                    String strLastFiveChars = strFolderForCurrentUser.Substring(strFolderForCurrentUser.Length - 6, 6);
+                                    String strLastSixChars = strDestFolder.Substring(strDestFolder.Length - 6, 6);
 
-                                    if (strLastFiveChars == "-GMAIL")
+                                    if (strLastSixChars == "-GMAIL")
                                     {
-                                        strFolderForCurrentUser = strFolderForCurrentUser.Replace("-GMAIL", "");
+                                        strDestFolder = strDestFolder.Replace("-GMAIL", "");
                                     }
                                 }
 
                                 // Create A Folder AAAAA\\BBBBB
-                                if (!System.IO.Directory.Exists(strFolderForCurrentUser))
+                                if (!System.IO.Directory.Exists(strDestFolder))
                                 {
-                                    System.IO.DirectoryInfo objDirectoryInfo = System.IO.Directory.CreateDirectory(strFolderForCurrentUser);
+                                    System.IO.Directory.CreateDirectory(strDestFolder);
                                 }
 
                             }
@@ -402,62 +397,58 @@ namespace PSTConverterWizard
                         }
                         else
                         {
-                            strFolderForCurrentUser = destinationTextBox.Text;
+                            strDestFolder = destinationTextBox.Text;
                         }
 
 
-                        String strRelativeFileNameForBackList = String.Empty;
-                        bool bFoundFiles = false;
+                        String strRelativePath = String.Empty;
                         bool bFoundFiles_inbox = false;
+                        bool bFoundFiles_sentitems = false;
                         bool bFoundFiles_drafts = false;
                         bool bFoundFiles_outbox = false;
 
                         
                         try
                         {
-                            string strPathForInbox = srcMboxFiles[iCounter] + "\\inbox.pst";
-                            if (File.Exists(strPathForInbox))
+                            string strPstPath = srcMboxFiles[iCounter] + "\\inbox.pst";
+                            if (File.Exists(strPstPath))
                             {
-                                System.IO.FileInfo myFileForTemp = new System.IO.FileInfo(strPathForInbox);
-                                long iFileSizeForTemp = myFileForTemp.Length;
-                                if (iFileSizeForTemp > 200)
+                                System.IO.FileInfo pstFileInfo = new System.IO.FileInfo(strPstPath);
+                                if (pstFileInfo.Length > 200)
                                 {
-                                    bFoundFiles = true;
+                                    bFoundFiles_inbox = true;
                                 }
                             }
 
 
-                            strPathForInbox = srcMboxFiles[iCounter] + "\\drafts.pst";
-                            if (File.Exists(strPathForInbox))
+                            strPstPath = srcMboxFiles[iCounter] + "\\drafts.pst";
+                            if (File.Exists(strPstPath))
                             {
-                                System.IO.FileInfo myFileForTemp = new System.IO.FileInfo(strPathForInbox);
-                                long iFileSizeForTemp = myFileForTemp.Length;
-                                if (iFileSizeForTemp > 200)
+                                System.IO.FileInfo pstFileInfo = new System.IO.FileInfo(strPstPath);
+                                if (pstFileInfo.Length > 200)
                                 {
                                     bFoundFiles_drafts = true;
                                 }
                             }
 
-                            strPathForInbox = srcMboxFiles[iCounter] + "\\outbox.pst";
-                            if (File.Exists(strPathForInbox))
+                            strPstPath = srcMboxFiles[iCounter] + "\\outbox.pst";
+                            if (File.Exists(strPstPath))
                             {
-                                System.IO.FileInfo myFileForTemp = new System.IO.FileInfo(strPathForInbox);
-                                long iFileSizeForTemp = myFileForTemp.Length;
-                                if (iFileSizeForTemp > 200)
+                                System.IO.FileInfo pstFileInfo = new System.IO.FileInfo(strPstPath);
+                                if (pstFileInfo.Length > 200)
                                 {
                                     bFoundFiles_outbox = true;
                                 }
                             }
 
 
-                            strPathForInbox = srcMboxFiles[iCounter] + "\\sentitems.pst";
-                            if (File.Exists(strPathForInbox))
+                            strPstPath = srcMboxFiles[iCounter] + "\\sentitems.pst";
+                            if (File.Exists(strPstPath))
                             {
-                                System.IO.FileInfo myFileForTemp = new System.IO.FileInfo(strPathForInbox);
-                                long iFileSizeForTemp = myFileForTemp.Length;
-                                if (iFileSizeForTemp > 200)
+                                System.IO.FileInfo pstFileInfo = new System.IO.FileInfo(strPstPath);
+                                if (pstFileInfo.Length > 200)
                                 {
-                                    bFoundFiles_inbox = true;
+                                    bFoundFiles_sentitems = true;
                                 }
                             }
                         }
@@ -465,78 +456,78 @@ namespace PSTConverterWizard
 
                         try
                         {
-                            strRelativeFileNameForBackList = srcMboxFiles[iCounter].ToString().Substring(counterDirectoryCount + 1);
-                            if (strRelativeFileNameForBackList.Length > 5)
+                            strRelativePath = srcMboxFiles[iCounter].ToString().Substring(intSourceLength + 1);
+                            if (strRelativePath.Length > 5)
                             {
-                                String strLastFiveChars = (strRelativeFileNameForBackList.Substring((strRelativeFileNameForBackList.Length - 6), 6));
+                                String strLastSixChars = (strRelativePath.Substring((strRelativePath.Length - 6), 6));
 
-                                if (strLastFiveChars == "-GMAIL")
+                                if (strLastSixChars == "-GMAIL")
                                 {
-                                    strRelativeFileNameForBackList = strRelativeFileNameForBackList.Replace("-GMAIL", "");
+                                    strRelativePath = strRelativePath.Replace("-GMAIL", "");
                                 }
                             }
                         }
                         catch
                         {
-                            strRelativeFileNameForBackList = String.Empty;
+                            strRelativePath = String.Empty;
                         }
 
-                        counterFilePathLength = strSourceDirectory.ToString().LastIndexOf('\\');
-                        if (counterFilePathLength != -1)
+                        intPos = strSourceDirectory.LastIndexOf('\\');
+                        if (intPos != -1)
                         {
-                            while (counterFilePathLength != -1)
+                            while (intPos != -1)
                             {
-                                counterFilePathLength = strRelativeFileNameForBackList.IndexOf('\\');
-                                if (counterFilePathLength != -1)
+                                intPos = strRelativePath.IndexOf('\\');
+                                if (intPos != -1)
                                 {
-                                    string strTemp = strRelativeFileNameForBackList.Substring(0, counterFilePathLength);
+                                    string strSubFolder = strRelativePath.Substring(0, intPos);
 
-                                    if (System.IO.Directory.Exists(strFolderForCurrentUser + "\\" + strTemp) == false)
+                                    if (System.IO.Directory.Exists(strDestFolder + "\\" + strSubFolder) == false)
                                     {
                                         // Create A Folder AAAAA\\BBBBB
-                                        strFolderForCurrentUser = strFolderForCurrentUser + "\\" + strTemp;
-                                        System.IO.DirectoryInfo objDirectoryInfo = System.IO.Directory.CreateDirectory(strFolderForCurrentUser);
+                                        strDestFolder = strDestFolder + "\\" + strSubFolder;
+                                        System.IO.Directory.CreateDirectory(strDestFolder);
                                     }
                                     else
                                     {
-                                        strFolderForCurrentUser = strFolderForCurrentUser + "\\" + strTemp;
+                                        strDestFolder = strDestFolder + "\\" + strSubFolder;
                                     }
 
-                                    strRelativeFileNameForBackList = strRelativeFileNameForBackList.Remove(0, counterFilePathLength + 1);
+                                    strRelativePath = strRelativePath.Remove(0, intPos + 1);
                                     continue;
                                 }
                                 else
                                 {
 
-                                    if ((strRelativeFileNameForBackList.ToLower().EndsWith(".mbx") == true) ||
-                                        (strRelativeFileNameForBackList.ToLower().EndsWith(".txt") == true) ||
-                                        (strRelativeFileNameForBackList.ToLower().EndsWith(".dat") == true) ||
-                                        (strRelativeFileNameForBackList.ToLower().EndsWith(".mbk") == true) ||
-                                        (strRelativeFileNameForBackList.ToLower().EndsWith(".mbc") == true) ||
-                                        (strRelativeFileNameForBackList.ToLower().EndsWith(".iml") == true) ||
-                                        (strRelativeFileNameForBackList.ToLower().EndsWith(".pst") == true) ||
-                                        (strRelativeFileNameForBackList.ToLower().EndsWith(".msg") == true) ||
-                                        (strRelativeFileNameForBackList.ToLower().EndsWith(".nsf") == true) ||
-                                        (strRelativeFileNameForBackList.ToLower().EndsWith(".zip") == true) ||
-                                        (strRelativeFileNameForBackList.ToLower().EndsWith(".olm") == true) ||
-                                        (strRelativeFileNameForBackList.ToLower().EndsWith(".mbox") == true) ||
-                                        (bFoundFiles) ||
+                                    if ((strRelativePath.ToLower().EndsWith(".mbx") == true) ||
+                                        (strRelativePath.ToLower().EndsWith(".txt") == true) ||
+                                        (strRelativePath.ToLower().EndsWith(".dat") == true) ||
+                                        (strRelativePath.ToLower().EndsWith(".mbk") == true) ||
+                                        (strRelativePath.ToLower().EndsWith(".mbc") == true) ||
+                                        (strRelativePath.ToLower().EndsWith(".iml") == true) ||
+                                        (strRelativePath.ToLower().EndsWith(".pst") == true) ||
+                                        (strRelativePath.ToLower().EndsWith(".msg") == true) ||
+                                        (strRelativePath.ToLower().EndsWith(".nsf") == true) ||
+                                        (strRelativePath.ToLower().EndsWith(".zip") == true) ||
+                                        (strRelativePath.ToLower().EndsWith(".olm") == true) ||
+                                        (strRelativePath.ToLower().EndsWith(".mbox") == true) ||
+                                        (bFoundFiles_inbox) ||
                                         (bFoundFiles_drafts) ||
                                         (bFoundFiles_outbox)
                                         )
                                     {
                                         // Lets create a folder to save more than 1 file
-                                        string strTemp = strRelativeFileNameForBackList;
+                                        string strSubFolder = strRelativePath;
 
-                                        if (System.IO.Directory.Exists(strFolderForCurrentUser + "\\" + strTemp) == false)
+                                        if (System.IO.Directory.Exists(strDestFolder + "\\" + strSubFolder) == false)
                                         {
                                             // Create A Folder AAAAA\\BBBBB
-                                            strFolderForCurrentUser = strFolderForCurrentUser + "\\" + strTemp;
-                                            System.IO.DirectoryInfo objDirectoryInfo = System.IO.Directory.CreateDirectory(strFolderForCurrentUser);
+                                            strDestFolder = strDestFolder + "\\" + strSubFolder;
+                                            System.IO.Directory.CreateDirectory(strDestFolder);
                                         }
                                         else
                                         {
-                                            strFolderForCurrentUser = strFolderForCurrentUser + "\\" + strTemp;
+                                            strDestFolder = strDestFolder + "\\" + strSubFolder;
                                         }
                                     }
                                     break;
@@ -544,7 +535,7 @@ namespace PSTConverterWizard
                             }
                         }
 
-                        this.ReadFolderStructure(iCounter, 7, null, null, null, strFolderForCurrentUser, (String)srcMboxFiles[iCounter], "", null, null, null, null);
+                        this.ReadFolderStructure(iCounter, 7, null, null, null, strDestFolder, (String)srcMboxFiles[iCounter], "", null, null, null, null);
                     }
                     catch
                     {
@@ -575,8 +566,7 @@ namespace PSTConverterWizard
 
                 try
                 {
-                    string strExportLog = "Export Location: " + destinationTextBox.Text.Trim();
-                    AppendLogLine(strExportLog);
+                    AppendLogLine("Export Location: " + destinationTextBox.Text.Trim());
 
                     if (isCancelled == true)
                     {
@@ -589,11 +579,11 @@ namespace PSTConverterWizard
                 }
                 catch { }
 
-                string m_strLastDirectoryUsedForDataExport = destinationTextBox.Text;
+                string strOutputFolder = destinationTextBox.Text;
 
                 ResetControls();
 
-                DialogResult iFinalResult = MainWindow.TopMostMessageBox.Show(strFinalMessageForMboxImport, messageBoxCaption);
+                MainWindow.TopMostMessageBox.Show(strFinalMessageForMboxImport, messageBoxCaption);
 
                 /////////////// One time Record Showing
 
@@ -617,17 +607,17 @@ namespace PSTConverterWizard
                 String strToolkitPath = strInstallationPath + "\\bin\\TallefenMigratorsToolkit.exe";
                 if (File.Exists(strToolkitPath) == true)
                 {
-                    Process oProcess = System.Diagnostics.Process.Start("explorer", strToolkitPath);
+                    System.Diagnostics.Process.Start("explorer", strToolkitPath);
                 }
 
-                if (System.IO.Directory.Exists(m_strLastDirectoryUsedForDataExport))
+                if (System.IO.Directory.Exists(strOutputFolder))
                 {
-                    Process oFolderProcess = System.Diagnostics.Process.Start("explorer", m_strLastDirectoryUsedForDataExport);
+                    System.Diagnostics.Process.Start("explorer", strOutputFolder);
                 }
 
                 try
                 {
-                    Process oProcess = System.Diagnostics.Process.Start(removeFileName(destinationTextBox.Text.Trim()));
+                    System.Diagnostics.Process.Start(removeFileName(destinationTextBox.Text.Trim()));
                 }
                 catch
                 {
@@ -636,7 +626,7 @@ namespace PSTConverterWizard
             }
             catch (Exception err)
             {
-                DialogResult iResult = MessageBox.Show(err.Message);
+                MessageBox.Show(err.Message);
             }
 
         }
