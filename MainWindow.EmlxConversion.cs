@@ -31,7 +31,7 @@ namespace PSTConverterWizard
                 catch
                 {
                 }
-                int dirstr = this.strSourceDirectory.Length;
+                int intSourceLength = this.strSourceDirectory.Length;
                 for (int i = 0; i < this.srcMboxFiles.Count; i++)
                 {
                     try
@@ -41,151 +41,151 @@ namespace PSTConverterWizard
                         {
                             break;
                         }
-                        string strLocalName = string.Empty;
-                        int tmpindex = this.srcMboxFiles[i].ToString().LastIndexOf('\\');
-                        if (tmpindex != -1)
+                        string strSrcFileName = string.Empty;
+                        int intPos = this.srcMboxFiles[i].ToString().LastIndexOf('\\');
+                        if (intPos != -1)
                         {
-                            strLocalName = this.srcMboxFiles[i].ToString().Substring(tmpindex + 1);
-                            tmpindex = strLocalName.ToString().LastIndexOf('.');
-                            if (tmpindex != -1)
-                                strLocalName = strLocalName.ToString().Substring(0, tmpindex);
+                            strSrcFileName = this.srcMboxFiles[i].ToString().Substring(intPos + 1);
+                            intPos = strSrcFileName.LastIndexOf('.');
+                            if (intPos != -1)
+                                strSrcFileName = strSrcFileName.Substring(0, intPos);
                         }
-                        string strgirdir = string.Empty;
-                        string strgirdir1 = string.Empty;
-                        tmpindex = this.strSourceDirectory.ToString().LastIndexOf('\\');
-                        if (tmpindex != -1)
+                        string strDestFolder = string.Empty;
+                        string strLastFolderName = string.Empty;
+                        intPos = this.strSourceDirectory.LastIndexOf('\\');
+                        if (intPos != -1)
                         {
-                            strgirdir1 = this.strSourceDirectory.ToString().Substring(tmpindex + 1);
-                            strgirdir = strgirdir1;
+                            strLastFolderName = this.strSourceDirectory.Substring(intPos + 1);
+                            strDestFolder = strLastFolderName;
                             try
                             {
-                                strgirdir = this.destinationTextBox.Text + MailAuth.ResourceStrings.GetString(4151) + strgirdir;
-                                if (strgirdir.Length > 5)
+                                strDestFolder = this.destinationTextBox.Text + MailAuth.ResourceStrings.GetString(4151) + strDestFolder;
+                                if (strDestFolder.Length > 5)
                                 {
-                                    string strFldr = strgirdir.Substring((strgirdir.Length - 5), 5);
-                                    if (strFldr == MailAuth.ResourceStrings.GetString(8607))
-                                        strgirdir = strgirdir.Replace(MailAuth.ResourceStrings.GetString(8607), "");
+                                    string strLastFive = strDestFolder.Substring((strDestFolder.Length - 5), 5);
+                                    if (strLastFive == MailAuth.ResourceStrings.GetString(8607))
+                                        strDestFolder = strDestFolder.Replace(MailAuth.ResourceStrings.GetString(8607), "");
                                 }
-                                if (!Directory.Exists(strgirdir))
+                                if (!Directory.Exists(strDestFolder))
                                 {
-                                    DirectoryInfo dirmain = Directory.CreateDirectory(strgirdir);
+                                    Directory.CreateDirectory(strDestFolder);
                                 }
                             }
                             catch { }
                         }
                         else
                         {
-                            strgirdir = this.destinationTextBox.Text;
+                            strDestFolder = this.destinationTextBox.Text;
                         }
-                        string strNewstr = string.Empty;
-                        bool blMbox = false;
-                        bool blTia = false;
-                        bool blImap = false;
-                        bool blHash = false;
+                        string strRelativePath = string.Empty;
+                        bool blMarkerFile1Found = false;
+                        bool blMarkerFile2Found = false;
+                        bool blMarkerFile3Found = false;
+                        bool blMarkerFile4Found = false;
                         try
                         {
-                            string strFileMbox = this.srcMboxFiles[i] + MailAuth.ResourceStrings.GetString(4151) + MailAuth.ResourceStrings.GetString(9053);
-                            if (System.IO.File.Exists(strFileMbox))
+                            string strMarkerFile1 = this.srcMboxFiles[i] + MailAuth.ResourceStrings.GetString(4151) + MailAuth.ResourceStrings.GetString(9053);
+                            if (System.IO.File.Exists(strMarkerFile1))
                             {
-                                FileInfo fileinfo = new FileInfo(strFileMbox);
+                                FileInfo fileinfo = new FileInfo(strMarkerFile1);
                                 if (fileinfo.Length > 200)
                                 {
-                                    blMbox = true;
+                                    blMarkerFile1Found = true;
                                 }
                             }
-                            string strFileTia = this.srcMboxFiles[i] + MailAuth.ResourceStrings.GetString(4151) + MailAuth.ResourceStrings.GetString(9078);
-                            if (System.IO.File.Exists(strFileTia))
+                            string strMarkerFile2 = this.srcMboxFiles[i] + MailAuth.ResourceStrings.GetString(4151) + MailAuth.ResourceStrings.GetString(9078);
+                            if (System.IO.File.Exists(strMarkerFile2))
                             {
-                                FileInfo fileinfo = new FileInfo(strFileTia);
+                                FileInfo fileinfo = new FileInfo(strMarkerFile2);
                                 if (fileinfo.Length > 200)
                                 {
-                                    blTia = true;
+                                    blMarkerFile2Found = true;
                                 }
                             }
-                            string strFileImap = this.srcMboxFiles[i] + MailAuth.ResourceStrings.GetString(4151) + MailAuth.ResourceStrings.GetString(9103);
-                            if (System.IO.File.Exists(strFileImap))
+                            string strMarkerFile3 = this.srcMboxFiles[i] + MailAuth.ResourceStrings.GetString(4151) + MailAuth.ResourceStrings.GetString(9103);
+                            if (System.IO.File.Exists(strMarkerFile3))
                             {
-                                FileInfo fileinfo = new FileInfo(strFileImap);
+                                FileInfo fileinfo = new FileInfo(strMarkerFile3);
                                 if (fileinfo.Length > 200)
                                 {
-                                    blImap = true;
+                                    blMarkerFile3Found = true;
                                 }
                             }
-                            string strFileHash = this.srcMboxFiles[i] + MailAuth.ResourceStrings.GetString(4151) + MailAuth.ResourceStrings.GetString(9128);
-                            if (System.IO.File.Exists(strFileHash))
+                            string strMarkerFile4 = this.srcMboxFiles[i] + MailAuth.ResourceStrings.GetString(4151) + MailAuth.ResourceStrings.GetString(9128);
+                            if (System.IO.File.Exists(strMarkerFile4))
                             {
-                                FileInfo fileinfo = new FileInfo(strFileHash);
+                                FileInfo fileinfo = new FileInfo(strMarkerFile4);
                                 if (fileinfo.Length > 200)
                                 {
-                                    blHash = true;
+                                    blMarkerFile4Found = true;
                                 }
                             }
                         }
                         catch { }
                         try
                         {
-                            strNewstr = this.srcMboxFiles[i].ToString().Substring(dirstr + 1);
-                            if (strNewstr.Length > 5)
+                            strRelativePath = this.srcMboxFiles[i].ToString().Substring(intSourceLength + 1);
+                            if (strRelativePath.Length > 5)
                             {
-                                string strFldr = strNewstr.Substring((strNewstr.Length - 5), 5);
-                                if (strFldr == MailAuth.ResourceStrings.GetString(8607))
-                                    strNewstr = strNewstr.Replace(MailAuth.ResourceStrings.GetString(8607), "");
+                                string strLastFive = strRelativePath.Substring((strRelativePath.Length - 5), 5);
+                                if (strLastFive == MailAuth.ResourceStrings.GetString(8607))
+                                    strRelativePath = strRelativePath.Replace(MailAuth.ResourceStrings.GetString(8607), "");
                             }
                         }
                         catch
                         {
-                            strNewstr = string.Empty;
+                            strRelativePath = string.Empty;
                         }
-                        tmpindex = this.strSourceDirectory.ToString().LastIndexOf('\\');
-                        if (tmpindex != -1)
+                        intPos = this.strSourceDirectory.LastIndexOf('\\');
+                        if (intPos != -1)
                         {
-                            while (tmpindex != -1)
+                            while (intPos != -1)
                             {
-                                tmpindex = strNewstr.IndexOf('\\');
-                                if (tmpindex != -1)
+                                intPos = strRelativePath.IndexOf('\\');
+                                if (intPos != -1)
                                 {
-                                    string strNewFolder = strNewstr.Substring(0, tmpindex);
-                                    if (!System.IO.Directory.Exists(strgirdir + MailAuth.ResourceStrings.GetString(4151) + strNewFolder))
+                                    string strNewFolder = strRelativePath.Substring(0, intPos);
+                                    if (!System.IO.Directory.Exists(strDestFolder + MailAuth.ResourceStrings.GetString(4151) + strNewFolder))
                                     {
-                                        strgirdir = strgirdir + MailAuth.ResourceStrings.GetString(4151) + strNewFolder;
-                                        DirectoryInfo dir = Directory.CreateDirectory(strgirdir);
+                                        strDestFolder = strDestFolder + MailAuth.ResourceStrings.GetString(4151) + strNewFolder;
+                                        Directory.CreateDirectory(strDestFolder);
                                     }
                                     else
-                                        strgirdir = strgirdir + MailAuth.ResourceStrings.GetString(4151) + strNewFolder;
-                                    strNewstr = strNewstr.Remove(0, tmpindex + 1);
+                                        strDestFolder = strDestFolder + MailAuth.ResourceStrings.GetString(4151) + strNewFolder;
+                                    strRelativePath = strRelativePath.Remove(0, intPos + 1);
                                 }
                                 else
                                 {
-                                    if (strNewstr.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(25954)) ||
-                                        strNewstr.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(25971)) ||
-                                        strNewstr.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(25990)) ||
-                                        strNewstr.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26029)) ||
-                                        strNewstr.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26070)) ||
-                                        strNewstr.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26089)) ||
-                                        strNewstr.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26108)) ||
-                                        strNewstr.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26125)) ||
-                                        strNewstr.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26146)) ||
-                                        strNewstr.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26167)) ||
-                                        strNewstr.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26184)) ||
-                                        strNewstr.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26195)) ||
-                                        blMbox ||
-                                        blTia ||
-                                        blImap)
+                                    if (strRelativePath.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(25954)) ||
+                                        strRelativePath.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(25971)) ||
+                                        strRelativePath.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(25990)) ||
+                                        strRelativePath.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26029)) ||
+                                        strRelativePath.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26070)) ||
+                                        strRelativePath.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26089)) ||
+                                        strRelativePath.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26108)) ||
+                                        strRelativePath.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26125)) ||
+                                        strRelativePath.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26146)) ||
+                                        strRelativePath.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26167)) ||
+                                        strRelativePath.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26184)) ||
+                                        strRelativePath.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26195)) ||
+                                        blMarkerFile1Found ||
+                                        blMarkerFile2Found ||
+                                        blMarkerFile3Found)
                                     {
-                                        string strNewFolder = strNewstr;
-                                        if (!System.IO.Directory.Exists(strgirdir + MailAuth.ResourceStrings.GetString(4151) + strNewFolder))
+                                        string strNewFolder = strRelativePath;
+                                        if (!System.IO.Directory.Exists(strDestFolder + MailAuth.ResourceStrings.GetString(4151) + strNewFolder))
                                         {
-                                            strgirdir = strgirdir + MailAuth.ResourceStrings.GetString(4151) + strNewFolder;
-                                            DirectoryInfo dir = Directory.CreateDirectory(strgirdir);
+                                            strDestFolder = strDestFolder + MailAuth.ResourceStrings.GetString(4151) + strNewFolder;
+                                            Directory.CreateDirectory(strDestFolder);
                                         }
                                         else
-                                            strgirdir = strgirdir + MailAuth.ResourceStrings.GetString(4151) + strNewFolder;
+                                            strDestFolder = strDestFolder + MailAuth.ResourceStrings.GetString(4151) + strNewFolder;
                                     }
                                     break;
                                 }
                             }
                         }
-                        ReadFolderStructure(i, 8, null, null, null, strgirdir, this.srcMboxFiles[i].ToString(), string.Empty, null, null, null, null);
+                        ReadFolderStructure(i, 8, null, null, null, strDestFolder, this.srcMboxFiles[i].ToString(), string.Empty, null, null, null, null);
                     }
                     catch (Exception ex)
                     {
@@ -208,8 +208,7 @@ namespace PSTConverterWizard
 
                 try
                 {
-                    string myPath = MailAuth.ResourceStrings.GetString(26381) + this.destinationTextBox.Text.Trim();
-                    this.AppendLogLine(myPath);
+                    this.AppendLogLine(MailAuth.ResourceStrings.GetString(26381) + this.destinationTextBox.Text.Trim());
                     if (this.isCancelled)
                         this.AppendLogLine(MailAuth.ResourceStrings.GetString(26420));
                     else
@@ -218,7 +217,7 @@ namespace PSTConverterWizard
                 catch
                 {
                 }
-                string tmpstr = this.destinationTextBox.Text;
+                string strOutputFolder = this.destinationTextBox.Text;
                 ResetControls();
 
                 MainWindow.TopMostMessageBox.Show(strMsg, messageBoxCaption);
@@ -230,15 +229,15 @@ namespace PSTConverterWizard
                         strMsg = MailAuth.ResourceStrings.GetString(26820);
                     DialogResult dio = MainWindow.TopMostMessageBox.Show(strMsg, messageBoxCaption);
                 }
-                string strapplock = strInstallationPath + MailAuth.ResourceStrings.GetString(5250);
-                if (File.Exists(strapplock))
-                    System.Diagnostics.Process.Start(MailAuth.ResourceStrings.GetString(27126), strapplock);
-                if (Directory.Exists(tmpstr))
-                    System.Diagnostics.Process.Start(MailAuth.ResourceStrings.GetString(27126), tmpstr);
+                string strReportFile = strInstallationPath + MailAuth.ResourceStrings.GetString(5250);
+                if (File.Exists(strReportFile))
+                    System.Diagnostics.Process.Start(MailAuth.ResourceStrings.GetString(27126), strReportFile);
+                if (Directory.Exists(strOutputFolder))
+                    System.Diagnostics.Process.Start(MailAuth.ResourceStrings.GetString(27126), strOutputFolder);
 
                 try
                 {
-                    System.Diagnostics.Process p = System.Diagnostics.Process.Start(this.removeFileName(this.destinationTextBox.Text.Trim()));
+                    System.Diagnostics.Process.Start(this.removeFileName(this.destinationTextBox.Text.Trim()));
                 }
                 catch
                 {
@@ -246,7 +245,7 @@ namespace PSTConverterWizard
             }
             catch (Exception exm)
             {
-                DialogResult inrdio = System.Windows.Forms.MessageBox.Show(exm.Message);
+                System.Windows.Forms.MessageBox.Show(exm.Message);
             }
         }
 
@@ -276,7 +275,7 @@ namespace PSTConverterWizard
                 catch
                 {
                 }
-                int dirstr = this.strSourceDirectory.Length;
+                int intSourceLength = this.strSourceDirectory.Length;
                 for (int i = 0; i < this.srcMboxFiles.Count; i++)
                 {
                     try
@@ -285,151 +284,151 @@ namespace PSTConverterWizard
                         {
                             break;
                         }
-                        string strLocalName = string.Empty;
-                        int tmpindex = this.srcMboxFiles[i].ToString().LastIndexOf('\\');
-                        if (tmpindex != -1)
+                        string strSrcFileName = string.Empty;
+                        int intPos = this.srcMboxFiles[i].ToString().LastIndexOf('\\');
+                        if (intPos != -1)
                         {
-                            strLocalName = this.srcMboxFiles[i].ToString().Substring(tmpindex + 1);
-                            tmpindex = strLocalName.ToString().LastIndexOf('.');
-                            if (tmpindex != -1)
-                                strLocalName = strLocalName.ToString().Substring(0, tmpindex);
+                            strSrcFileName = this.srcMboxFiles[i].ToString().Substring(intPos + 1);
+                            intPos = strSrcFileName.LastIndexOf('.');
+                            if (intPos != -1)
+                                strSrcFileName = strSrcFileName.Substring(0, intPos);
                         }
-                        string strgirdir = string.Empty;
-                        string strgirdir1 = string.Empty;
-                        tmpindex = this.strSourceDirectory.ToString().LastIndexOf('\\');
-                        if (tmpindex != -1)
+                        string strDestFolder = string.Empty;
+                        string strLastFolderName = string.Empty;
+                        intPos = this.strSourceDirectory.LastIndexOf('\\');
+                        if (intPos != -1)
                         {
-                            strgirdir1 = this.strSourceDirectory.ToString().Substring(tmpindex + 1);
-                            strgirdir = strgirdir1;
+                            strLastFolderName = this.strSourceDirectory.Substring(intPos + 1);
+                            strDestFolder = strLastFolderName;
                             try
                             {
-                                strgirdir = this.destinationTextBox.Text + MailAuth.ResourceStrings.GetString(4151) + strgirdir;
-                                if (strgirdir.Length > 5)
+                                strDestFolder = this.destinationTextBox.Text + MailAuth.ResourceStrings.GetString(4151) + strDestFolder;
+                                if (strDestFolder.Length > 5)
                                 {
-                                    string strFldr = strgirdir.Substring((strgirdir.Length - 5), 5);
-                                    if (strFldr == MailAuth.ResourceStrings.GetString(8607))
-                                        strgirdir = strgirdir.Replace(MailAuth.ResourceStrings.GetString(8607), "");
+                                    string strLastFive = strDestFolder.Substring((strDestFolder.Length - 5), 5);
+                                    if (strLastFive == MailAuth.ResourceStrings.GetString(8607))
+                                        strDestFolder = strDestFolder.Replace(MailAuth.ResourceStrings.GetString(8607), "");
                                 }
-                                if (!Directory.Exists(strgirdir))
+                                if (!Directory.Exists(strDestFolder))
                                 {
-                                    DirectoryInfo dirmain = Directory.CreateDirectory(strgirdir);
+                                    Directory.CreateDirectory(strDestFolder);
                                 }
                             }
                             catch { }
                         }
                         else
                         {
-                            strgirdir = this.destinationTextBox.Text;
+                            strDestFolder = this.destinationTextBox.Text;
                         }
-                        string strNewstr = string.Empty;
-                        bool blMbox = false;
-                        bool blTia = false;
-                        bool blImap = false;
-                        bool blHash = false;
+                        string strRelativePath = string.Empty;
+                        bool blMarkerFile1Found = false;
+                        bool blMarkerFile2Found = false;
+                        bool blMarkerFile3Found = false;
+                        bool blMarkerFile4Found = false;
                         try
                         {
-                            string strFileMbox = this.srcMboxFiles[i] + MailAuth.ResourceStrings.GetString(4151) + MailAuth.ResourceStrings.GetString(9053);
-                            if (System.IO.File.Exists(strFileMbox))
+                            string strMarkerFile1 = this.srcMboxFiles[i] + MailAuth.ResourceStrings.GetString(4151) + MailAuth.ResourceStrings.GetString(9053);
+                            if (System.IO.File.Exists(strMarkerFile1))
                             {
-                                FileInfo fileinfo = new FileInfo(strFileMbox);
+                                FileInfo fileinfo = new FileInfo(strMarkerFile1);
                                 if (fileinfo.Length > 200)
                                 {
-                                    blMbox = true;
+                                    blMarkerFile1Found = true;
                                 }
                             }
-                            string strFileTia = this.srcMboxFiles[i] + MailAuth.ResourceStrings.GetString(4151) + MailAuth.ResourceStrings.GetString(9078);
-                            if (System.IO.File.Exists(strFileTia))
+                            string strMarkerFile2 = this.srcMboxFiles[i] + MailAuth.ResourceStrings.GetString(4151) + MailAuth.ResourceStrings.GetString(9078);
+                            if (System.IO.File.Exists(strMarkerFile2))
                             {
-                                FileInfo fileinfo = new FileInfo(strFileTia);
+                                FileInfo fileinfo = new FileInfo(strMarkerFile2);
                                 if (fileinfo.Length > 200)
                                 {
-                                    blTia = true;
+                                    blMarkerFile2Found = true;
                                 }
                             }
-                            string strFileImap = this.srcMboxFiles[i] + MailAuth.ResourceStrings.GetString(4151) + MailAuth.ResourceStrings.GetString(9103);
-                            if (System.IO.File.Exists(strFileImap))
+                            string strMarkerFile3 = this.srcMboxFiles[i] + MailAuth.ResourceStrings.GetString(4151) + MailAuth.ResourceStrings.GetString(9103);
+                            if (System.IO.File.Exists(strMarkerFile3))
                             {
-                                FileInfo fileinfo = new FileInfo(strFileImap);
+                                FileInfo fileinfo = new FileInfo(strMarkerFile3);
                                 if (fileinfo.Length > 200)
                                 {
-                                    blImap = true;
+                                    blMarkerFile3Found = true;
                                 }
                             }
-                            string strFileHash = this.srcMboxFiles[i] + MailAuth.ResourceStrings.GetString(4151) + MailAuth.ResourceStrings.GetString(9128);
-                            if (System.IO.File.Exists(strFileHash))
+                            string strMarkerFile4 = this.srcMboxFiles[i] + MailAuth.ResourceStrings.GetString(4151) + MailAuth.ResourceStrings.GetString(9128);
+                            if (System.IO.File.Exists(strMarkerFile4))
                             {
-                                FileInfo fileinfo = new FileInfo(strFileHash);
+                                FileInfo fileinfo = new FileInfo(strMarkerFile4);
                                 if (fileinfo.Length > 200)
                                 {
-                                    blHash = true;
+                                    blMarkerFile4Found = true;
                                 }
                             }
                         }
                         catch { }
                         try
                         {
-                            strNewstr = this.srcMboxFiles[i].ToString().Substring(dirstr + 1);
-                            if (strNewstr.Length > 5)
+                            strRelativePath = this.srcMboxFiles[i].ToString().Substring(intSourceLength + 1);
+                            if (strRelativePath.Length > 5)
                             {
-                                string strFldr = strNewstr.Substring((strNewstr.Length - 5), 5);
-                                if (strFldr == MailAuth.ResourceStrings.GetString(8607))
-                                    strNewstr = strNewstr.Replace(MailAuth.ResourceStrings.GetString(8607), "");
+                                string strLastFive = strRelativePath.Substring((strRelativePath.Length - 5), 5);
+                                if (strLastFive == MailAuth.ResourceStrings.GetString(8607))
+                                    strRelativePath = strRelativePath.Replace(MailAuth.ResourceStrings.GetString(8607), "");
                             }
                         }
                         catch
                         {
-                            strNewstr = string.Empty;
+                            strRelativePath = string.Empty;
                         }
-                        tmpindex = this.strSourceDirectory.ToString().LastIndexOf('\\');
-                        if (tmpindex != -1)
+                        intPos = this.strSourceDirectory.LastIndexOf('\\');
+                        if (intPos != -1)
                         {
-                            while (tmpindex != -1)
+                            while (intPos != -1)
                             {
-                                tmpindex = strNewstr.IndexOf('\\');
-                                if (tmpindex != -1)
+                                intPos = strRelativePath.IndexOf('\\');
+                                if (intPos != -1)
                                 {
-                                    string strNewFolder = strNewstr.Substring(0, tmpindex);
-                                    if (!System.IO.Directory.Exists(strgirdir + MailAuth.ResourceStrings.GetString(4151) + strNewFolder))
+                                    string strNewFolder = strRelativePath.Substring(0, intPos);
+                                    if (!System.IO.Directory.Exists(strDestFolder + MailAuth.ResourceStrings.GetString(4151) + strNewFolder))
                                     {
-                                        strgirdir = strgirdir + MailAuth.ResourceStrings.GetString(4151) + strNewFolder;
-                                        DirectoryInfo dir = Directory.CreateDirectory(strgirdir);
+                                        strDestFolder = strDestFolder + MailAuth.ResourceStrings.GetString(4151) + strNewFolder;
+                                        Directory.CreateDirectory(strDestFolder);
                                     }
                                     else
-                                        strgirdir = strgirdir + MailAuth.ResourceStrings.GetString(4151) + strNewFolder;
-                                    strNewstr = strNewstr.Remove(0, tmpindex + 1);
+                                        strDestFolder = strDestFolder + MailAuth.ResourceStrings.GetString(4151) + strNewFolder;
+                                    strRelativePath = strRelativePath.Remove(0, intPos + 1);
                                 }
                                 else
                                 {
-                                    if (strNewstr.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(25954)) ||
-                                        strNewstr.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(25971)) ||
-                                        strNewstr.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(25990)) ||
-                                        strNewstr.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26029)) ||
-                                        strNewstr.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26070)) ||
-                                        strNewstr.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26089)) ||
-                                        strNewstr.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26108)) ||
-                                        strNewstr.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26125)) ||
-                                        strNewstr.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26146)) ||
-                                        strNewstr.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26167)) ||
-                                        strNewstr.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26184)) ||
-                                        strNewstr.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26195)) ||
-                                        blMbox ||
-                                        blTia ||
-                                        blImap)
+                                    if (strRelativePath.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(25954)) ||
+                                        strRelativePath.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(25971)) ||
+                                        strRelativePath.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(25990)) ||
+                                        strRelativePath.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26029)) ||
+                                        strRelativePath.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26070)) ||
+                                        strRelativePath.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26089)) ||
+                                        strRelativePath.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26108)) ||
+                                        strRelativePath.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26125)) ||
+                                        strRelativePath.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26146)) ||
+                                        strRelativePath.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26167)) ||
+                                        strRelativePath.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26184)) ||
+                                        strRelativePath.ToLower().EndsWith(MailAuth.ResourceStrings.GetString(26195)) ||
+                                        blMarkerFile1Found ||
+                                        blMarkerFile2Found ||
+                                        blMarkerFile3Found)
                                     {
-                                        string strNewFolder = strNewstr;
-                                        if (!System.IO.Directory.Exists(strgirdir + MailAuth.ResourceStrings.GetString(4151) + strNewFolder))
+                                        string strNewFolder = strRelativePath;
+                                        if (!System.IO.Directory.Exists(strDestFolder + MailAuth.ResourceStrings.GetString(4151) + strNewFolder))
                                         {
-                                            strgirdir = strgirdir + MailAuth.ResourceStrings.GetString(4151) + strNewFolder;
-                                            DirectoryInfo dir = Directory.CreateDirectory(strgirdir);
+                                            strDestFolder = strDestFolder + MailAuth.ResourceStrings.GetString(4151) + strNewFolder;
+                                            Directory.CreateDirectory(strDestFolder);
                                         }
                                         else
-                                            strgirdir = strgirdir + MailAuth.ResourceStrings.GetString(4151) + strNewFolder;
+                                            strDestFolder = strDestFolder + MailAuth.ResourceStrings.GetString(4151) + strNewFolder;
                                     }
                                     break;
                                 }
                             }
                         }
-                        ReadFolderStructure(i, 20, null, null, null, strgirdir, this.srcMboxFiles[i].ToString(), string.Empty, null, null, null, null);
+                        ReadFolderStructure(i, 20, null, null, null, strDestFolder, this.srcMboxFiles[i].ToString(), string.Empty, null, null, null, null);
                     }
                     catch (Exception ex)
                     {
@@ -452,8 +451,7 @@ namespace PSTConverterWizard
 
                 try
                 {
-                    string myPath = MailAuth.ResourceStrings.GetString(26381) + this.destinationTextBox.Text.Trim();
-                    this.AppendLogLine(myPath);
+                    this.AppendLogLine(MailAuth.ResourceStrings.GetString(26381) + this.destinationTextBox.Text.Trim());
                     if (this.isCancelled)
                         this.AppendLogLine(MailAuth.ResourceStrings.GetString(26420));
                     else
@@ -462,7 +460,7 @@ namespace PSTConverterWizard
                 catch
                 {
                 }
-                string tmpstr = this.destinationTextBox.Text;
+                string strOutputFolder = this.destinationTextBox.Text;
                 ResetControls();
 
                 MainWindow.TopMostMessageBox.Show(strMsg, messageBoxCaption);
@@ -474,18 +472,18 @@ namespace PSTConverterWizard
                         strMsg = MailAuth.ResourceStrings.GetString(26820);
                     DialogResult dio = MainWindow.TopMostMessageBox.Show(strMsg, messageBoxCaption);
                 }
-                string strapplock = strInstallationPath + MailAuth.ResourceStrings.GetString(5250);
-                if (File.Exists(strapplock))
+                string strReportFile = strInstallationPath + MailAuth.ResourceStrings.GetString(5250);
+                if (File.Exists(strReportFile))
                 {
-                    System.Diagnostics.Process p = System.Diagnostics.Process.Start(MailAuth.ResourceStrings.GetString(27126), strapplock);
+                    System.Diagnostics.Process.Start(MailAuth.ResourceStrings.GetString(27126), strReportFile);
                 }
-                if (Directory.Exists(tmpstr))
+                if (Directory.Exists(strOutputFolder))
                 {
-                    System.Diagnostics.Process p = System.Diagnostics.Process.Start(MailAuth.ResourceStrings.GetString(27126), tmpstr);
+                    System.Diagnostics.Process.Start(MailAuth.ResourceStrings.GetString(27126), strOutputFolder);
                 }
                 try
                 {
-                    System.Diagnostics.Process p = System.Diagnostics.Process.Start(this.removeFileName(this.destinationTextBox.Text.Trim()));
+                    System.Diagnostics.Process.Start(this.removeFileName(this.destinationTextBox.Text.Trim()));
                 }
                 catch
                 {
