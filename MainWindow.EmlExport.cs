@@ -1,18 +1,6 @@
 using System;
-using System.Diagnostics;
 using System.Windows.Forms;
 using System.IO;
-// API usage
-using Google.Apis.Auth.OAuth2;
-using Google.Apis.Services;
-using Google.Apis.Auth.OAuth2.Responses;
-using Google.Apis.Util.Store;
-using Microsoft.Identity.Client;
-using Aspose.Email.Mapi;
-using Aspose.Email;
-using System.Collections.Generic;
-using Chilkat;
-using SautinSoft;
 
 namespace PSTConverterWizard
 {

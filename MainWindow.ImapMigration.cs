@@ -1,16 +1,7 @@
-using Aspose.Email.Clients.Exchange;
 using Aspose.Email.Clients.Imap;
-using Aspose.Email.Mapi;
 using System;
-using System.Collections.Generic;
-using System.Diagnostics;
-using System.Drawing.Imaging;
 using System.IO;
 using System.Windows.Forms;
-using Google.Apis.Gmail.v1;
-using Google.Apis.Gmail.v1.Data;
-using Google.Apis.Services;
-using System.Threading;
 
 namespace PSTConverterWizard
 {

@@ -2,14 +2,7 @@ using System;
 using System.IO;
 using System.Windows.Forms;
 
-using Chilkat;
 using SautinSoft;
-
-using System.Diagnostics;
-
-#region PAGE_USINGS
-using System.Collections.Generic;
-#endregion
 
 namespace PSTConverterWizard
 {

@@ -1,6 +1,5 @@
 namespace PSTConverterWizard
 {
-    using Aspose.Email.Mapi;
     using System;
     using System.Diagnostics;
     using System.IO;
