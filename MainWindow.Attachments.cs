@@ -78,7 +78,7 @@ namespace PSTConverterWizard
                         {
                             if (!Directory.Exists(strDestination))
                             {
-                                DirectoryInfo objFolder = Directory.CreateDirectory(strDestination);
+                                Directory.CreateDirectory(strDestination);
                             }
                         }
                         catch
@@ -89,7 +89,7 @@ namespace PSTConverterWizard
                             strDestination = outputRoot + ResourceStrings.GetString(4151) + userFolder + ResourceStrings.GetString(4151) + ResourceStrings.GetString(44410);
                             if (!Directory.Exists(strDestination))
                             {
-                                DirectoryInfo objFolder1 = Directory.CreateDirectory(strDestination);
+                                Directory.CreateDirectory(strDestination);
                             }
                         }
 
@@ -128,7 +128,7 @@ namespace PSTConverterWizard
                 string folderPath = outputRoot + ResourceStrings.GetString(4151) + userFolder;
                 if (!Directory.Exists(folderPath))
                 {
-                    DirectoryInfo objFolder = Directory.CreateDirectory(folderPath);
+                    Directory.CreateDirectory(folderPath);
                 }
 
                 if (Directory.Exists(folderPath))
