@@ -8,12 +8,9 @@
  */
 using System;
 using System.IO;
-using System.Text;
 using System.Windows.Forms;
-using System.Collections.Generic;
 using Aspose.Email.Mapi;
 using Google.Apis.Gmail.v1;
-using GMailService = Google.Apis.Gmail.v1.GmailService;
 using GmailData = Google.Apis.Gmail.v1.Data;
 using MailAuth;
 
@@ -160,7 +157,7 @@ namespace PSTConverterWizard
         }
 
 
-        bool TryFindLabelId(GMailService objService, string userId, string strLabelName, ref string strLabelId)
+        bool TryFindLabelId(GmailService objService, string userId, string strLabelName, ref string strLabelId)
         {
             bool blnRetVal = false;
 
