@@ -1,11 +1,6 @@
 using System;
-using System.Collections.Generic;
 using System.Windows.Forms;
 using System.IO;
-using System.Linq;
-using System.CodeDom;
-using System.Security.Cryptography;
-using Google.Apis.Services;
 namespace PSTConverterWizard
 {
     /// <summary>
