@@ -13,8 +13,6 @@ namespace PSTConverterWizard
             errorCount = 0;
             try
             {
-                string temp = string.Empty;
-                bool isMbox = false;
                 int rootIndexOfSourceDirectory = this.strSourceDirectory.Length;
                 string ResultantMessage;
                 int i;
@@ -54,7 +52,7 @@ namespace PSTConverterWizard
                                 }
                                 if (!Directory.Exists(strSourceDirectoryMod))
                                 {
-                                    DirectoryInfo dInfo = Directory.CreateDirectory(strSourceDirectoryMod);
+                                    Directory.CreateDirectory(strSourceDirectoryMod);
                                 }
                             }
                             catch
@@ -151,7 +149,7 @@ namespace PSTConverterWizard
                                         if (!Directory.Exists(strSourceDirectoryMod + "\\" + folderName))
                                         {
                                             strSourceDirectoryMod = strSourceDirectoryMod + "\\" + folderName;
-                                            DirectoryInfo dInfo = Directory.CreateDirectory(strSourceDirectoryMod);
+                                            Directory.CreateDirectory(strSourceDirectoryMod);
                                         }
                                         else
                                             strSourceDirectoryMod = strSourceDirectoryMod + "\\" + folderName;
@@ -172,7 +170,7 @@ namespace PSTConverterWizard
                                         if (!Directory.Exists(strSourceDirectoryMod + "\\" + folderName))
                                         {
                                             strSourceDirectoryMod = strSourceDirectoryMod + "\\" + folderName;
-                                            DirectoryInfo dInfo = Directory.CreateDirectory(strSourceDirectoryMod);
+                                            Directory.CreateDirectory(strSourceDirectoryMod);
                                         }
                                         else
                                             strSourceDirectoryMod = strSourceDirectoryMod + "\\" + folderName;
@@ -216,7 +214,7 @@ namespace PSTConverterWizard
 
                 #endregion
 
-                DialogResult dlgmsg = TopMostMessageBox.Show(ResultantMessage, messageBoxCaption);
+                TopMostMessageBox.Show(ResultantMessage, messageBoxCaption);
 
                 if (hasSourceFolder)
                 {
@@ -245,7 +243,7 @@ namespace PSTConverterWizard
             }
             catch (Exception ex)
             {
-                DialogResult dlgResult = MessageBox.Show(ex.Message);
+                MessageBox.Show(ex.Message);
                 return;
             }
         }
@@ -255,8 +253,6 @@ namespace PSTConverterWizard
             errorCount = 0;
             try
             {
-                string temp = string.Empty;
-                bool isMbox = false;
                 int rootIndexOfSourceDirectory = this.strSourceDirectory.Length;
                 string ResultantMessage;
                 int i;
@@ -295,7 +291,7 @@ namespace PSTConverterWizard
                                 }
                                 if (!Directory.Exists(strSourceDirectoryMod))
                                 {
-                                    DirectoryInfo dInfo = Directory.CreateDirectory(strSourceDirectoryMod);
+                                    Directory.CreateDirectory(strSourceDirectoryMod);
                                 }
                             }
                             catch
@@ -391,7 +387,7 @@ namespace PSTConverterWizard
                                     if (!Directory.Exists(strSourceDirectoryMod + "\\" + folderName))
                                     {
                                         strSourceDirectoryMod = strSourceDirectoryMod + "\\" + folderName;
-                                        DirectoryInfo dInfo = Directory.CreateDirectory(strSourceDirectoryMod);
+                                        Directory.CreateDirectory(strSourceDirectoryMod);
                                     }
                                     else
                                         strSourceDirectoryMod = strSourceDirectoryMod + "\\" + folderName;
@@ -410,7 +406,7 @@ namespace PSTConverterWizard
                                         if (!Directory.Exists(strSourceDirectoryMod + "\\" + folderName))
                                         {
                                             strSourceDirectoryMod = strSourceDirectoryMod + "\\" + folderName;
-                                            DirectoryInfo dInfo = Directory.CreateDirectory(strSourceDirectoryMod);
+                                            Directory.CreateDirectory(strSourceDirectoryMod);
                                         }
                                         else
                                             strSourceDirectoryMod = strSourceDirectoryMod + "\\" + folderName;
@@ -453,7 +449,7 @@ namespace PSTConverterWizard
 
                 #endregion
 
-                DialogResult dlgmsg = TopMostMessageBox.Show(ResultantMessage, messageBoxCaption);
+                TopMostMessageBox.Show(ResultantMessage, messageBoxCaption);
 
                 if (hasSourceFolder)
                 {
@@ -482,7 +478,7 @@ namespace PSTConverterWizard
             }
             catch (Exception ex)
             {
-                DialogResult dlgResult = MessageBox.Show(ex.Message);
+                MessageBox.Show(ex.Message);
                 return;
             }
         }
