@@ -29,16 +29,16 @@ namespace PSTConverterWizard
                         if (startBaseName != -1)
                         {
                             strBaseName = srcMboxFiles[i].ToString().Substring(startBaseName + 1);
-                            startBaseName = strBaseName.ToString().LastIndexOf('.');
+                            startBaseName = strBaseName.LastIndexOf('.');
                             if (startBaseName != -1)
-                                strBaseName = strBaseName.ToString().Substring(0, startBaseName);
+                                strBaseName = strBaseName.Substring(0, startBaseName);
                         }
                         string strSourceDirectoryMod = string.Empty;
                         string strRootSource = string.Empty;
-                        startBaseName = this.strSourceDirectory.ToString().LastIndexOf('\\');
+                        startBaseName = this.strSourceDirectory.LastIndexOf('\\');
                         if (startBaseName != -1)
                         {
-                            strRootSource = this.strSourceDirectory.ToString().Substring(startBaseName + 1);
+                            strRootSource = this.strSourceDirectory.Substring(startBaseName + 1);
                             strSourceDirectoryMod = 
                             strRootSource;
                             try
@@ -134,7 +134,7 @@ namespace PSTConverterWizard
                             strRelativePath = string.Empty;
                         }
                         
-                        startBaseName = this.strSourceDirectory.ToString().LastIndexOf('\\');
+                        startBaseName = this.strSourceDirectory.LastIndexOf('\\');
                         if (startBaseName != -1)
                         {
                             while (startBaseName != -1)
@@ -269,16 +269,16 @@ namespace PSTConverterWizard
                         if (startBaseName != -1)
                         {
                             strBaseName = srcMboxFiles[i].ToString().Substring(startBaseName + 1);
-                            startBaseName = strBaseName.ToString().LastIndexOf('.');
+                            startBaseName = strBaseName.LastIndexOf('.');
                             if (startBaseName != -1)
-                                strBaseName = strBaseName.ToString().Substring(0, startBaseName);
+                                strBaseName = strBaseName.Substring(0, startBaseName);
                         }
                         string strSourceDirectoryMod = string.Empty;
                         string strRootSource = string.Empty;
-                        startBaseName = this.strSourceDirectory.ToString().LastIndexOf('\\');
+                        startBaseName = this.strSourceDirectory.LastIndexOf('\\');
                         if (startBaseName != -1)
                         {
-                            strRootSource = this.strSourceDirectory.ToString().Substring(startBaseName + 1);
+                            strRootSource = this.strSourceDirectory.Substring(startBaseName + 1);
                             strSourceDirectoryMod = strRootSource;
                             try
                             {
@@ -373,7 +373,7 @@ namespace PSTConverterWizard
                             strRelativePath = string.Empty;
                         }
 
-                        startBaseName = this.strSourceDirectory.ToString().LastIndexOf('\\');
+                        startBaseName = this.strSourceDirectory.LastIndexOf('\\');
                         if (startBaseName != -1)
                         {
                             while (startBaseName != -1)
