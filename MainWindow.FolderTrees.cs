@@ -46,8 +46,7 @@ namespace PSTConverterWizard
                                 strSourceDirectoryMod = destinationTextBox.Text + "\\" + strSourceDirectoryMod;
                                 if (strSourceDirectoryMod.Length > 5)
                                 {
-                                    string strtemp = strSourceDirectoryMod.Substring(strSourceDirectoryMod.Length - 5, 5);
-                                    if (strtemp == ".mbox")
+                                    if (strSourceDirectoryMod.Substring(strSourceDirectoryMod.Length - 5, 5) == ".mbox")
                                         strSourceDirectoryMod = strSourceDirectoryMod.Replace(".mbox", "");
                                 }
                                 if (!Directory.Exists(strSourceDirectoryMod))
@@ -124,8 +123,7 @@ namespace PSTConverterWizard
                             //If last 5 characters contains .mbox remove it
                             if (strRelativePath.Length > 5)
                             {
-                                string strtemp = strRelativePath.Substring(strRelativePath.Length - 5, 5);
-                                if (strtemp == ".mbox")
+                                if (strRelativePath.Substring(strRelativePath.Length - 5, 5) == ".mbox")
                                     strRelativePath = strRelativePath.Replace(".mbox", "");
                             }
                         }
@@ -197,8 +195,7 @@ namespace PSTConverterWizard
                 if (errorCount > 0) ResultantMessage += "\n\n" + string.Format(Strings.FilesNotConverted, errorCount);
                 try
                 {
-                    string strToCompare = Strings.FoldersCreatedin + destinationTextBox.Text.Trim();
-                    AppendLogLine(strToCompare);
+                    AppendLogLine(Strings.FoldersCreatedin + destinationTextBox.Text.Trim());
                       if (isCancelled)
                         AppendLogLine(Strings.ProcessCanceled);
                     else
@@ -285,8 +282,7 @@ namespace PSTConverterWizard
                                 strSourceDirectoryMod = destinationTextBox.Text + "\\" + strSourceDirectoryMod;
                                 if (strSourceDirectoryMod.Length > 5)
                                 {
-                                    string strtemp = strSourceDirectoryMod.Substring(strSourceDirectoryMod.Length - 5, 5);
-                                    if (strtemp == ".mbox")
+                                    if (strSourceDirectoryMod.Substring(strSourceDirectoryMod.Length - 5, 5) == ".mbox")
                                         strSourceDirectoryMod = strSourceDirectoryMod.Replace(".mbox", "");
                                 }
                                 if (!Directory.Exists(strSourceDirectoryMod))
@@ -363,8 +359,7 @@ namespace PSTConverterWizard
                             //If last 5 characters contains .mbox remove it
                             if (strRelativePath.Length > 5)
                             {
-                                string strtemp = strRelativePath.Substring(strRelativePath.Length - 5, 5);
-                                if (strtemp == ".mbox")
+                                if (strRelativePath.Substring(strRelativePath.Length - 5, 5) == ".mbox")
                                     strRelativePath = strRelativePath.Replace(".mbox", "");
                             }
                         }
@@ -432,8 +427,7 @@ namespace PSTConverterWizard
                 if (errorCount > 0) ResultantMessage += "\n\n" + string.Format(Strings.FilesNotConverted, errorCount);
                 try
                 {
-                    string strToCompare = Strings.FoldersCreatedin + destinationTextBox.Text.Trim();
-                    AppendLogLine(strToCompare);
+                    AppendLogLine(Strings.FoldersCreatedin + destinationTextBox.Text.Trim());
                     if (isCancelled)
                         AppendLogLine(Strings.ProcessCanceled);
                     else
