@@ -25,20 +25,20 @@ namespace PSTConverterWizard
                             break;
                         }
                         string strBaseName = string.Empty;
-                        int startBaseName = srcMboxFiles[i].ToString().LastIndexOf('\\');
-                        if (startBaseName != -1)
+                        int separatorIndex = srcMboxFiles[i].ToString().LastIndexOf('\\');
+                        if (separatorIndex != -1)
                         {
-                            strBaseName = srcMboxFiles[i].ToString().Substring(startBaseName + 1);
-                            startBaseName = strBaseName.LastIndexOf('.');
-                            if (startBaseName != -1)
-                                strBaseName = strBaseName.Substring(0, startBaseName);
+                            strBaseName = srcMboxFiles[i].ToString().Substring(separatorIndex + 1);
+                            separatorIndex = strBaseName.LastIndexOf('.');
+                            if (separatorIndex != -1)
+                                strBaseName = strBaseName.Substring(0, separatorIndex);
                         }
                         string strSourceDirectoryMod = string.Empty;
                         string strRootSource = string.Empty;
-                        startBaseName = this.strSourceDirectory.LastIndexOf('\\');
-                        if (startBaseName != -1)
+                        separatorIndex = this.strSourceDirectory.LastIndexOf('\\');
+                        if (separatorIndex != -1)
                         {
-                            strRootSource = this.strSourceDirectory.Substring(startBaseName + 1);
+                            strRootSource = this.strSourceDirectory.Substring(separatorIndex + 1);
                             strSourceDirectoryMod = 
                             strRootSource;
                             try
@@ -132,16 +132,16 @@ namespace PSTConverterWizard
                             strRelativePath = string.Empty;
                         }
                         
-                        startBaseName = this.strSourceDirectory.LastIndexOf('\\');
-                        if (startBaseName != -1)
+                        separatorIndex = this.strSourceDirectory.LastIndexOf('\\');
+                        if (separatorIndex != -1)
                         {
-                            while (startBaseName != -1)
+                            while (separatorIndex != -1)
                             {
-                                startBaseName = strRelativePath.IndexOf('\\');
+                                separatorIndex = strRelativePath.IndexOf('\\');
 
-                                if (startBaseName != -1)
+                                if (separatorIndex != -1)
                                 {
-                                    string folderName = strRelativePath.Substring(0, startBaseName);
+                                    string folderName = strRelativePath.Substring(0, separatorIndex);
 
                                    
                                         if (!Directory.Exists(strSourceDirectoryMod + "\\" + folderName))
@@ -151,7 +151,7 @@ namespace PSTConverterWizard
                                         }
                                         else
                                             strSourceDirectoryMod = strSourceDirectoryMod + "\\" + folderName;
-                                        strRelativePath = strRelativePath.Remove(0, startBaseName + 1);
+                                        strRelativePath = strRelativePath.Remove(0, separatorIndex + 1);
 
                                 }
                                 else
@@ -262,20 +262,20 @@ namespace PSTConverterWizard
                             break;
                         }
                         string strBaseName = string.Empty;
-                        int startBaseName = srcMboxFiles[i].ToString().LastIndexOf('\\');
-                        if (startBaseName != -1)
+                        int separatorIndex = srcMboxFiles[i].ToString().LastIndexOf('\\');
+                        if (separatorIndex != -1)
                         {
-                            strBaseName = srcMboxFiles[i].ToString().Substring(startBaseName + 1);
-                            startBaseName = strBaseName.LastIndexOf('.');
-                            if (startBaseName != -1)
-                                strBaseName = strBaseName.Substring(0, startBaseName);
+                            strBaseName = srcMboxFiles[i].ToString().Substring(separatorIndex + 1);
+                            separatorIndex = strBaseName.LastIndexOf('.');
+                            if (separatorIndex != -1)
+                                strBaseName = strBaseName.Substring(0, separatorIndex);
                         }
                         string strSourceDirectoryMod = string.Empty;
                         string strRootSource = string.Empty;
-                        startBaseName = this.strSourceDirectory.LastIndexOf('\\');
-                        if (startBaseName != -1)
+                        separatorIndex = this.strSourceDirectory.LastIndexOf('\\');
+                        if (separatorIndex != -1)
                         {
-                            strRootSource = this.strSourceDirectory.Substring(startBaseName + 1);
+                            strRootSource = this.strSourceDirectory.Substring(separatorIndex + 1);
                             strSourceDirectoryMod = strRootSource;
                             try
                             {
@@ -368,16 +368,16 @@ namespace PSTConverterWizard
                             strRelativePath = string.Empty;
                         }
 
-                        startBaseName = this.strSourceDirectory.LastIndexOf('\\');
-                        if (startBaseName != -1)
+                        separatorIndex = this.strSourceDirectory.LastIndexOf('\\');
+                        if (separatorIndex != -1)
                         {
-                            while (startBaseName != -1)
+                            while (separatorIndex != -1)
                             {
-                                startBaseName = strRelativePath.IndexOf('\\');
+                                separatorIndex = strRelativePath.IndexOf('\\');
 
-                                if (startBaseName != -1)
+                                if (separatorIndex != -1)
                                 {
-                                    string folderName = strRelativePath.Substring(0, startBaseName);
+                                    string folderName = strRelativePath.Substring(0, separatorIndex);
 
                                     if (!Directory.Exists(strSourceDirectoryMod + "\\" + folderName))
                                     {
@@ -386,7 +386,7 @@ namespace PSTConverterWizard
                                     }
                                     else
                                         strSourceDirectoryMod = strSourceDirectoryMod + "\\" + folderName;
-                                    strRelativePath = strRelativePath.Remove(0, startBaseName + 1);
+                                    strRelativePath = strRelativePath.Remove(0, separatorIndex + 1);
                                 }
                                 else
                                 {
