@@ -29,10 +29,10 @@ namespace PSTConverterWizard
 						if (num2 != -1)
 						{
 							text2 = this.srcMboxFiles[i].ToString().Substring(num2 + 1);
-							num2 = text2.ToString().LastIndexOf('.');
+							num2 = text2.LastIndexOf('.');
 							if (num2 != -1)
 							{
-								text2 = text2.ToString().Substring(0, num2);
+								text2 = text2.Substring(0, num2);
 							}
 						}
 						bool flag2 = false;
@@ -53,10 +53,10 @@ namespace PSTConverterWizard
 						}
 						string text3 = string.Empty;
 						string text3s = string.Empty;
-						num2 = this.strSourceDirectory.ToString().LastIndexOf('\\');
+						num2 = this.strSourceDirectory.LastIndexOf('\\');
 						if (num2 != -1)
 						{
-							text3s = this.strSourceDirectory.ToString().Substring(num2 + 1);
+							text3s = this.strSourceDirectory.Substring(num2 + 1);
 							text3 = text3s;
 							try
 							{
@@ -76,8 +76,7 @@ namespace PSTConverterWizard
 										text4 = this.srcMboxFiles[i].ToString().Substring(num + 1);
 										if (text4.Length > 5)
 										{
-											string value = text4.Substring(text4.Length - 4, 4);
-											if (value == ".act")
+											if (text4.Substring(text4.Length - 4, 4) == ".act")
 											{
 												text4 = text4.Replace(".act", "");
 											}
@@ -133,8 +132,7 @@ namespace PSTConverterWizard
 								text9 = this.srcMboxFiles[i].ToString().Substring(num + 1);
 								if (text9.Length > 5)
 								{
-									string value4 = text9.Substring(text9.Length - 4, 4);
-									if (value4 == ".act")
+									if (text9.Substring(text9.Length - 4, 4) == ".act")
 									{
 										text9 = text9.Replace(".act", "");
 									}
@@ -144,7 +142,7 @@ namespace PSTConverterWizard
 							{
 								text9 = string.Empty;
 							}
-							num2 = this.strSourceDirectory.ToString().LastIndexOf('\\');
+							num2 = this.strSourceDirectory.LastIndexOf('\\');
 							if (num2 != -1)
 							{
 								while (num2 != -1)
@@ -203,18 +201,17 @@ namespace PSTConverterWizard
 				}
 				try
 				{
-					DateTime now = DateTime.Now;
-					string text12 = now.ToString("dd_MM_yyyy_hh_mm_ss");
+					string text12 = DateTime.Now.ToString("dd_MM_yyyy_hh_mm_ss");
 					string text13 = "recoveredfiles_" + text12 + "\\";
-					string profilePath = this.destinationTextBox.Text.ToString() + "\\" + text13;
-					this.MoveFiles2Other(this.destinationTextBox.Text.ToString(), profilePath);
+					string profilePath = this.destinationTextBox.Text + "\\" + text13;
+					this.MoveFiles2Other(this.destinationTextBox.Text, profilePath);
 				}
 				catch
 				{
 				}
 				try
 				{
-					string path = this.destinationTextBox.Text.ToString() + "\\" + "_emails_database_source";
+					string path = this.destinationTextBox.Text + "\\" + "_emails_database_source";
 					this.del_duplicate_email_id(-2);
 					Directory.Delete(path, true);
 				}
@@ -303,18 +300,17 @@ namespace PSTConverterWizard
 						}
 						string text3 = string.Empty;
 						string text3s = string.Empty;
-						int num2 = this.strSourceDirectory.ToString().LastIndexOf('\\');
+						int num2 = this.strSourceDirectory.LastIndexOf('\\');
 						if (num2 != -1)
 						{
-							text3s = this.strSourceDirectory.ToString().Substring(num2 + 1);
+							text3s = this.strSourceDirectory.Substring(num2 + 1);
 							text3 = text3s;
 							try
 							{
 								text3 = this.destinationTextBox.Text + "\\" + text3;
 								if (text3.Length > 5)
 								{
-									string value = text3.Substring(text3.Length - 4, 4);
-									if (value == ".act")
+									if (text3.Substring(text3.Length - 4, 4) == ".act")
 									{
 										text3 = text3.Replace(".act", "");
 									}
@@ -362,8 +358,7 @@ namespace PSTConverterWizard
 							str = this.srcMboxFiles[i].ToString().Substring(num + 1);
 							if (str.Length > 5)
 							{
-								string value2 = str.Substring(str.Length - 4, 4);
-								if (value2 == ".act")
+								if (str.Substring(str.Length - 4, 4) == ".act")
 								{
 									str = str.Replace(".act", "");
 								}
@@ -373,7 +368,7 @@ namespace PSTConverterWizard
 						{
 							str = string.Empty;
 						}
-						num2 = this.strSourceDirectory.ToString().LastIndexOf('\\');
+						num2 = this.strSourceDirectory.LastIndexOf('\\');
 						if (num2 != -1)
 						{
 							while (num2 != -1)
