@@ -11,10 +11,10 @@ namespace PSTConverterWizard
 		{
 			try
 			{
-				int num = this.strSourceDirectory.Length;
-				string text14;
+				int iInputPathLength = this.strSourceDirectory.Length;
+				string strMessage;
 				string folderpath;
-				string str;
+				string strReportPath;
 				int i = 0;
 				while (i < this.srcMboxFiles.Count)
 				{
@@ -24,95 +24,95 @@ namespace PSTConverterWizard
 						{
 							break;
 						}
-						string text2 = string.Empty;
-						int num2 = this.srcMboxFiles[i].ToString().LastIndexOf('\\');
-						if (num2 != -1)
+						string strBaseName = string.Empty;
+						int iIndex = this.srcMboxFiles[i].ToString().LastIndexOf('\\');
+						if (iIndex != -1)
 						{
-							text2 = this.srcMboxFiles[i].ToString().Substring(num2 + 1);
-							num2 = text2.LastIndexOf('.');
-							if (num2 != -1)
+							strBaseName = this.srcMboxFiles[i].ToString().Substring(iIndex + 1);
+							iIndex = strBaseName.LastIndexOf('.');
+							if (iIndex != -1)
 							{
-								text2 = text2.Substring(0, num2);
+								strBaseName = strBaseName.Substring(0, iIndex);
 							}
 						}
-						bool flag2 = false;
-						bool flag3 = false;
+						bool blToConverterFolder = false;
+						bool blToOutputSubfolder = false;
 						try
 						{
-							if (text2.ToLower().EndsWith("Products*.act") || text2.ToLower().EndsWith("Slices*.act") || text2.ToLower().EndsWith("Diary*.act") || text2.ToLower().EndsWith("Groups Data*.act"))
+							if (strBaseName.ToLower().EndsWith("Products*.act") || strBaseName.ToLower().EndsWith("Slices*.act") || strBaseName.ToLower().EndsWith("Diary*.act") || strBaseName.ToLower().EndsWith("Groups Data*.act"))
 							{
-								flag3 = true;
+								blToOutputSubfolder = true;
 							}
-							else if (text2.ToLower().EndsWith("Contact*.act") || text2.ToLower().EndsWith("Contact2*.act") || text2.ToLower().EndsWith("Opportunity*.act") || text2.ToLower().EndsWith("Company*.act") || text2.ToLower().EndsWith("Troubles & RMAs*.act") || text2.ToLower().EndsWith("Default*.act"))
+							else if (strBaseName.ToLower().EndsWith("Contact*.act") || strBaseName.ToLower().EndsWith("Contact2*.act") || strBaseName.ToLower().EndsWith("Opportunity*.act") || strBaseName.ToLower().EndsWith("Company*.act") || strBaseName.ToLower().EndsWith("Troubles & RMAs*.act") || strBaseName.ToLower().EndsWith("Default*.act"))
 							{
-								flag2 = true;
+								blToConverterFolder = true;
 							}
 						}
 						catch
 						{
 						}
-						string text3 = string.Empty;
-						string text3s = string.Empty;
-						num2 = this.strSourceDirectory.LastIndexOf('\\');
-						if (num2 != -1)
+						string strDestination = string.Empty;
+						string strSubfolder = string.Empty;
+						iIndex = this.strSourceDirectory.LastIndexOf('\\');
+						if (iIndex != -1)
 						{
-							text3s = this.strSourceDirectory.Substring(num2 + 1);
-							text3 = text3s;
+							strSubfolder = this.strSourceDirectory.Substring(iIndex + 1);
+							strDestination = strSubfolder;
 							try
 							{
-								if (flag2)
+								if (blToConverterFolder)
 								{
-									text3 = this.destinationTextBox.Text + "\\Outlook ACT to CSV Converter";
-									if (!Directory.Exists(text3))
+									strDestination = this.destinationTextBox.Text + "\\Outlook ACT to CSV Converter";
+									if (!Directory.Exists(strDestination))
 									{
-										Directory.CreateDirectory(text3);
+										Directory.CreateDirectory(strDestination);
 									}
 								}
-								else if (flag3)
+								else if (blToOutputSubfolder)
 								{
-									string text4 = string.Empty;
+									string strRelativePath = string.Empty;
 									try
 									{
-										text4 = this.srcMboxFiles[i].ToString().Substring(num + 1);
-										if (text4.Length > 5)
+										strRelativePath = this.srcMboxFiles[i].ToString().Substring(iInputPathLength + 1);
+										if (strRelativePath.Length > 5)
 										{
-											if (text4.Substring(text4.Length - 4, 4) == ".act")
+											if (strRelativePath.Substring(strRelativePath.Length - 4, 4) == ".act")
 											{
-												text4 = text4.Replace(".act", "");
+												strRelativePath = strRelativePath.Replace(".act", "");
 											}
 										}
 									}
 									catch
 									{
-										text4 = string.Empty;
+										strRelativePath = string.Empty;
 									}
 									try
 									{
-										string text5 = string.Empty;
-										int num3 = text4.LastIndexOf('\\');
-										if (num3 != -1)
+										string strParentPath = string.Empty;
+										int iLastSlash = strRelativePath.LastIndexOf('\\');
+										if (iLastSlash != -1)
 										{
-											text5 = text4.Substring(0, num3);
+											strParentPath = strRelativePath.Substring(0, iLastSlash);
 										}
-										text4 = text5;
+										strRelativePath = strParentPath;
 									}
 									catch
 									{
 									}
-									text3s = text4;
-									text3 = this.destinationTextBox.Text + "\\Output";
-									text3 = text3 + "\\" + text3s;
-									if (!Directory.Exists(text3))
+									strSubfolder = strRelativePath;
+									strDestination = this.destinationTextBox.Text + "\\Output";
+									strDestination = strDestination + "\\" + strSubfolder;
+									if (!Directory.Exists(strDestination))
 									{
-										Directory.CreateDirectory(text3);
+										Directory.CreateDirectory(strDestination);
 									}
 								}
 								else
 								{
-									text3 = this.destinationTextBox.Text + "\\Output\\" + text3;
-									if (!Directory.Exists(text3))
+									strDestination = this.destinationTextBox.Text + "\\Output\\" + strDestination;
+									if (!Directory.Exists(strDestination))
 									{
-										Directory.CreateDirectory(text3);
+										Directory.CreateDirectory(strDestination);
 									}
 								}
 							}
@@ -122,59 +122,59 @@ namespace PSTConverterWizard
 						}
 						else
 						{
-							text3 = this.destinationTextBox.Text;
+							strDestination = this.destinationTextBox.Text;
 						}
-						if (!flag2 && !flag3)
+						if (!blToConverterFolder && !blToOutputSubfolder)
 						{
-							string text9 = string.Empty;
+							string strRelativePath = string.Empty;
 							try
 							{
-								text9 = this.srcMboxFiles[i].ToString().Substring(num + 1);
-								if (text9.Length > 5)
+								strRelativePath = this.srcMboxFiles[i].ToString().Substring(iInputPathLength + 1);
+								if (strRelativePath.Length > 5)
 								{
-									if (text9.Substring(text9.Length - 4, 4) == ".act")
+									if (strRelativePath.Substring(strRelativePath.Length - 4, 4) == ".act")
 									{
-										text9 = text9.Replace(".act", "");
+										strRelativePath = strRelativePath.Replace(".act", "");
 									}
 								}
 							}
 							catch
 							{
-								text9 = string.Empty;
+								strRelativePath = string.Empty;
 							}
-							num2 = this.strSourceDirectory.LastIndexOf('\\');
-							if (num2 != -1)
+							iIndex = this.strSourceDirectory.LastIndexOf('\\');
+							if (iIndex != -1)
 							{
-								while (num2 != -1)
+								while (iIndex != -1)
 								{
-									num2 = text9.IndexOf('\\');
-									if (num2 != -1)
+									iIndex = strRelativePath.IndexOf('\\');
+									if (iIndex != -1)
 									{
-										string text10 = text9.Substring(0, num2);
-										if (!Directory.Exists(text3 + "\\" + text10))
+										string strFolderName = strRelativePath.Substring(0, iIndex);
+										if (!Directory.Exists(strDestination + "\\" + strFolderName))
 										{
-											text3 = text3 + "\\" + text10;
-											Directory.CreateDirectory(text3);
+											strDestination = strDestination + "\\" + strFolderName;
+											Directory.CreateDirectory(strDestination);
 										}
 										else
 										{
-											text3 = text3 + "\\" + text10;
+											strDestination = strDestination + "\\" + strFolderName;
 										}
-										text9 = text9.Remove(0, num2 + 1);
+										strRelativePath = strRelativePath.Remove(0, iIndex + 1);
 									}
 									else
 									{
-										if (text9.ToLower().EndsWith("Products*.act") || text9.ToLower().EndsWith("Slices*.act") || text9.ToLower().EndsWith("Diary*.act") || text9.ToLower().EndsWith("Groups Data*.act") || text9.ToLower().EndsWith("Contact*.act") || text9.ToLower().EndsWith("Contact2*.act") || text9.ToLower().EndsWith("Opportunity*.act") || text9.ToLower().EndsWith("Company*.act") || text9.ToLower().EndsWith("Troubles & RMAs*.act") || text9.ToLower().EndsWith("Default*.act") || text9.ToLower().EndsWith(""))
+										if (strRelativePath.ToLower().EndsWith("Products*.act") || strRelativePath.ToLower().EndsWith("Slices*.act") || strRelativePath.ToLower().EndsWith("Diary*.act") || strRelativePath.ToLower().EndsWith("Groups Data*.act") || strRelativePath.ToLower().EndsWith("Contact*.act") || strRelativePath.ToLower().EndsWith("Contact2*.act") || strRelativePath.ToLower().EndsWith("Opportunity*.act") || strRelativePath.ToLower().EndsWith("Company*.act") || strRelativePath.ToLower().EndsWith("Troubles & RMAs*.act") || strRelativePath.ToLower().EndsWith("Default*.act") || strRelativePath.ToLower().EndsWith(""))
 										{
-											string text11 = text9;
-											if (!Directory.Exists(text3 + "\\" + text11))
+											string strFolderName = strRelativePath;
+											if (!Directory.Exists(strDestination + "\\" + strFolderName))
 											{
-												text3 = text3 + "\\" + text11;
-												Directory.CreateDirectory(text3);
+												strDestination = strDestination + "\\" + strFolderName;
+												Directory.CreateDirectory(strDestination);
 											}
 											else
 											{
-												text3 = text3 + "\\" + text11;
+												strDestination = strDestination + "\\" + strFolderName;
 											}
 										}
 										break;
@@ -182,7 +182,7 @@ namespace PSTConverterWizard
 								}
 							}
 						}
-						this.ReadFolderStructure(i, 22, null, null, null, text3, this.srcMboxFiles[i].ToString(), "", null, null, null, null);
+						this.ReadFolderStructure(i, 22, null, null, null, strDestination, this.srcMboxFiles[i].ToString(), "", null, null, null, null);
 					}
 					catch
 					{
@@ -201,10 +201,10 @@ namespace PSTConverterWizard
 				}
 				try
 				{
-					string text12 = DateTime.Now.ToString("dd_MM_yyyy_hh_mm_ss");
-					string text13 = "recoveredfiles_" + text12 + "\\";
-					string profilePath = this.destinationTextBox.Text + "\\" + text13;
-					this.MoveFiles2Other(this.destinationTextBox.Text, profilePath);
+					string strTimestamp = DateTime.Now.ToString("dd_MM_yyyy_hh_mm_ss");
+					string strRecoveredFolderName = "recoveredfiles_" + strTimestamp + "\\";
+					string strRecoveredPath = this.destinationTextBox.Text + "\\" + strRecoveredFolderName;
+					this.MoveFiles2Other(this.destinationTextBox.Text, strRecoveredPath);
 				}
 				catch
 				{
@@ -220,17 +220,17 @@ namespace PSTConverterWizard
 				}
 				if (this.isCancelled)
 				{
-					text14 = "\tConversion Stopped Successfully.";
+					strMessage = "\tConversion Stopped Successfully.";
 				}
 				else
 				{
-					text14 = "\tConversion Done Successfully.";
+					strMessage = "\tConversion Done Successfully.";
 				}
-				text14 = text14 + "\n\nYour data has been saved at:\n\n" + this.destinationTextBox.Text.Trim();
+				strMessage = strMessage + "\n\nYour data has been saved at:\n\n" + this.destinationTextBox.Text.Trim();
 				try
 				{
-					string csvFileNamef = "\tNote: Please click below-mentioned Output Folder Path to check converted CSV files. The CSV files will only appear in the Output Folder Directory.\n \n" + this.destinationTextBox.Text.Trim();
-					this.sendFileName(csvFileNamef);
+					string strCsvNote = "\tNote: Please click below-mentioned Output Folder Path to check converted CSV files. The CSV files will only appear in the Output Folder Directory.\n \n" + this.destinationTextBox.Text.Trim();
+					this.sendFileName(strCsvNote);
 					if (this.isCancelled)
 					{
 						this.sendFileName("\tConversion Stopped Successfully.\n\n");
@@ -245,23 +245,23 @@ namespace PSTConverterWizard
 				}
 				folderpath = this.destinationTextBox.Text;
 				this.adddomino();
-				MainWindow.TopMostMessageBox.Show(text14, this.messageBoxCaption);
+				MainWindow.TopMostMessageBox.Show(strMessage, this.messageBoxCaption);
 				if (this.hasSourceFolder)
 				{
 					if (this.blFullTrialSaving)
 					{
-						text14 = "\tNote: You have purchased 10 Accounts FULL TRIAL VERSION. So, you need to purchase the FULL VERSION for unlimited Account migration between Domino Mailboxes. Please contact sales@vendor.example for further information.\n\nRegards,\nSoftware Admin";
+						strMessage = "\tNote: You have purchased 10 Accounts FULL TRIAL VERSION. So, you need to purchase the FULL VERSION for unlimited Account migration between Domino Mailboxes. Please contact sales@vendor.example for further information.\n\nRegards,\nSoftware Admin";
 					}
 					else
 					{
-						text14 = "\tThe converter is currently running the DEMO version, which contains several limitations.\n\t-- Only 50 emails will be converted per folder/label.\n\t-- Only 3 folders/labels will be exported.\n\t-- Attachments will not be exported.\n\nIn addition, we apologize for any inconvenience this might cause. Please contact sales@vendor.example if you want to purchase a full version license.\n\nRegards,\nSoftware Admin";
+						strMessage = "\tThe converter is currently running the DEMO version, which contains several limitations.\n\t-- Only 50 emails will be converted per folder/label.\n\t-- Only 3 folders/labels will be exported.\n\t-- Attachments will not be exported.\n\nIn addition, we apologize for any inconvenience this might cause. Please contact sales@vendor.example if you want to purchase a full version license.\n\nRegards,\nSoftware Admin";
 					}
-					MainWindow.TopMostMessageBox.Show(text14, this.messageBoxCaption);
+					MainWindow.TopMostMessageBox.Show(strMessage, this.messageBoxCaption);
 				}
-				str = this.strInstallationPath + "\\Converter_Report.txt";
-				if (File.Exists(str))
+				strReportPath = this.strInstallationPath + "\\Converter_Report.txt";
+				if (File.Exists(strReportPath))
 				{
-					Process.Start("notepad", str);
+					Process.Start("notepad", strReportPath);
 				}
 				if (Directory.Exists(folderpath))
 				{
@@ -285,10 +285,10 @@ namespace PSTConverterWizard
 		{
 			try
 			{
-				int num = this.strSourceDirectory.Length;
-				string text8;
+				int iInputPathLength = this.strSourceDirectory.Length;
+				string strMessage;
 				string folderpath;
-				string path2;
+				string strReportPath;
 				int i = 0;
 				while (i < this.srcMboxFiles.Count)
 				{
@@ -298,26 +298,26 @@ namespace PSTConverterWizard
 						{
 							break;
 						}
-						string text3 = string.Empty;
-						string text3s = string.Empty;
-						int num2 = this.strSourceDirectory.LastIndexOf('\\');
-						if (num2 != -1)
+						string strDestination = string.Empty;
+						string strRootSource = string.Empty;
+						int iIndex = this.strSourceDirectory.LastIndexOf('\\');
+						if (iIndex != -1)
 						{
-							text3s = this.strSourceDirectory.Substring(num2 + 1);
-							text3 = text3s;
+							strRootSource = this.strSourceDirectory.Substring(iIndex + 1);
+							strDestination = strRootSource;
 							try
 							{
-								text3 = this.destinationTextBox.Text + "\\" + text3;
-								if (text3.Length > 5)
+								strDestination = this.destinationTextBox.Text + "\\" + strDestination;
+								if (strDestination.Length > 5)
 								{
-									if (text3.Substring(text3.Length - 4, 4) == ".act")
+									if (strDestination.Substring(strDestination.Length - 4, 4) == ".act")
 									{
-										text3 = text3.Replace(".act", "");
+										strDestination = strDestination.Replace(".act", "");
 									}
 								}
-								if (!Directory.Exists(text3))
+								if (!Directory.Exists(strDestination))
 								{
-									Directory.CreateDirectory(text3);
+									Directory.CreateDirectory(strDestination);
 								}
 							}
 							catch
@@ -326,9 +326,9 @@ namespace PSTConverterWizard
 						}
 						else
 						{
-							text3 = this.destinationTextBox.Text;
+							strDestination = this.destinationTextBox.Text;
 						}
-						string str = string.Empty;
+						string strRelativePath = string.Empty;
 						bool flag = false;
 						bool flag2 = false;
 						bool flag3 = false;
@@ -355,59 +355,59 @@ namespace PSTConverterWizard
 						}
 						try
 						{
-							str = this.srcMboxFiles[i].ToString().Substring(num + 1);
-							if (str.Length > 5)
+							strRelativePath = this.srcMboxFiles[i].ToString().Substring(iInputPathLength + 1);
+							if (strRelativePath.Length > 5)
 							{
-								if (str.Substring(str.Length - 4, 4) == ".act")
+								if (strRelativePath.Substring(strRelativePath.Length - 4, 4) == ".act")
 								{
-									str = str.Replace(".act", "");
+									strRelativePath = strRelativePath.Replace(".act", "");
 								}
 							}
 						}
 						catch
 						{
-							str = string.Empty;
+							strRelativePath = string.Empty;
 						}
-						num2 = this.strSourceDirectory.LastIndexOf('\\');
-						if (num2 != -1)
+						iIndex = this.strSourceDirectory.LastIndexOf('\\');
+						if (iIndex != -1)
 						{
-							while (num2 != -1)
+							while (iIndex != -1)
 							{
-								num2 = str.IndexOf('\\');
-								if (num2 != -1)
+								iIndex = strRelativePath.IndexOf('\\');
+								if (iIndex != -1)
 								{
-									string text4 = str.Substring(0, num2);
-									if (!Directory.Exists(text3 + "\\" + text4))
+									string strFolderName = strRelativePath.Substring(0, iIndex);
+									if (!Directory.Exists(strDestination + "\\" + strFolderName))
 									{
-										text3 = text3 + "\\" + text4;
-										Directory.CreateDirectory(text3);
+										strDestination = strDestination + "\\" + strFolderName;
+										Directory.CreateDirectory(strDestination);
 									}
 									else
 									{
-										text3 = text3 + "\\" + text4;
+										strDestination = strDestination + "\\" + strFolderName;
 									}
-									str = str.Remove(0, num2 + 1);
+									strRelativePath = strRelativePath.Remove(0, iIndex + 1);
 								}
 								else
 								{
-									if (str.ToLower().EndsWith("Products*.act") || str.ToLower().EndsWith("Slices*.act") || str.ToLower().EndsWith("Diary*.act") || str.ToLower().EndsWith("Groups Data*.act") || str.ToLower().EndsWith("Contact*.act") || str.ToLower().EndsWith("Contact2*.act") || str.ToLower().EndsWith("Opportunity*.act") || str.ToLower().EndsWith("Company*.act") || str.ToLower().EndsWith("Troubles & RMAs*.act") || str.ToLower().EndsWith("Default*.act") || str.ToLower().EndsWith("") || flag || flag2 || flag3)
+									if (strRelativePath.ToLower().EndsWith("Products*.act") || strRelativePath.ToLower().EndsWith("Slices*.act") || strRelativePath.ToLower().EndsWith("Diary*.act") || strRelativePath.ToLower().EndsWith("Groups Data*.act") || strRelativePath.ToLower().EndsWith("Contact*.act") || strRelativePath.ToLower().EndsWith("Contact2*.act") || strRelativePath.ToLower().EndsWith("Opportunity*.act") || strRelativePath.ToLower().EndsWith("Company*.act") || strRelativePath.ToLower().EndsWith("Troubles & RMAs*.act") || strRelativePath.ToLower().EndsWith("Default*.act") || strRelativePath.ToLower().EndsWith("") || flag || flag2 || flag3)
 									{
-										string text5 = str;
-										if (!Directory.Exists(text3 + "\\" + text5))
+										string strFolderName = strRelativePath;
+										if (!Directory.Exists(strDestination + "\\" + strFolderName))
 										{
-											text3 = text3 + "\\" + text5;
-											Directory.CreateDirectory(text3);
+											strDestination = strDestination + "\\" + strFolderName;
+											Directory.CreateDirectory(strDestination);
 										}
 										else
 										{
-											text3 = text3 + "\\" + text5;
+											strDestination = strDestination + "\\" + strFolderName;
 										}
 									}
 									break;
 								}
 							}
 						}
-						this.ReadFolderStructure(i, 2, null, null, null, text3, this.srcMboxFiles[i].ToString(), "", null, null, null, null);
+						this.ReadFolderStructure(i, 2, null, null, null, strDestination, this.srcMboxFiles[i].ToString(), "", null, null, null, null);
 					}
 					catch
 					{
@@ -416,17 +416,17 @@ namespace PSTConverterWizard
 				}
 				if (this.isCancelled)
 				{
-					text8 = "\tConversion Stopped Successfully.";
+					strMessage = "\tConversion Stopped Successfully.";
 				}
 				else
 				{
-					text8 = "\tConversion Done Successfully.";
+					strMessage = "\tConversion Done Successfully.";
 				}
-				text8 = text8 + "\n\nYour data has been saved at:\n\n" + this.destinationTextBox.Text.Trim();
+				strMessage = strMessage + "\n\nYour data has been saved at:\n\n" + this.destinationTextBox.Text.Trim();
 				try
 				{
-					string csvFileNamef = "\tNote: Please click below-mentioned Output Folder Path to check converted CSV files. The CSV files will only appear in the Output Folder Directory.\n \n" + this.destinationTextBox.Text.Trim();
-					this.sendFileName(csvFileNamef);
+					string strCsvNote = "\tNote: Please click below-mentioned Output Folder Path to check converted CSV files. The CSV files will only appear in the Output Folder Directory.\n \n" + this.destinationTextBox.Text.Trim();
+					this.sendFileName(strCsvNote);
 					if (this.isCancelled)
 					{
 						this.sendFileName("\tConversion Stopped Successfully.\n\n");
@@ -441,23 +441,23 @@ namespace PSTConverterWizard
 				}
 				folderpath = this.destinationTextBox.Text;
 				this.adddomino();
-				MainWindow.TopMostMessageBox.Show(text8, this.messageBoxCaption);
+				MainWindow.TopMostMessageBox.Show(strMessage, this.messageBoxCaption);
 				if (this.hasSourceFolder)
 				{
 					if (this.blFullTrialSaving)
 					{
-						text8 = "\tNote: You have purchased 10 Accounts FULL TRIAL VERSION. So, you need to purchase the FULL VERSION for unlimited Account migration between Domino Mailboxes. Please contact sales@vendor.example for further information.\n\nRegards,\nSoftware Admin";
+						strMessage = "\tNote: You have purchased 10 Accounts FULL TRIAL VERSION. So, you need to purchase the FULL VERSION for unlimited Account migration between Domino Mailboxes. Please contact sales@vendor.example for further information.\n\nRegards,\nSoftware Admin";
 					}
 					else
 					{
-						text8 = "\tThe converter is currently running the DEMO version, which contains several limitations.\n\t-- Only 50 emails will be converted per folder/label.\n\t-- Only 3 folders/labels will be exported.\n\t-- Attachments will not be exported.\n\nIn addition, we apologize for any inconvenience this might cause. Please contact sales@vendor.example if you want to purchase a full version license.\n\nRegards,\nSoftware Admin";
+						strMessage = "\tThe converter is currently running the DEMO version, which contains several limitations.\n\t-- Only 50 emails will be converted per folder/label.\n\t-- Only 3 folders/labels will be exported.\n\t-- Attachments will not be exported.\n\nIn addition, we apologize for any inconvenience this might cause. Please contact sales@vendor.example if you want to purchase a full version license.\n\nRegards,\nSoftware Admin";
 					}
-					MainWindow.TopMostMessageBox.Show(text8, this.messageBoxCaption);
+					MainWindow.TopMostMessageBox.Show(strMessage, this.messageBoxCaption);
 				}
-				path2 = this.strInstallationPath + "\\Converter_Report.txt";
-				if (File.Exists(path2))
+				strReportPath = this.strInstallationPath + "\\Converter_Report.txt";
+				if (File.Exists(strReportPath))
 				{
-					Process.Start("notepad", path2);
+					Process.Start("notepad", strReportPath);
 				}
 				if (Directory.Exists(folderpath))
 				{
