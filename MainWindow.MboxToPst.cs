@@ -1,12 +1,7 @@
 using System;
 using System.Windows.Forms;
-using System.Net.Sockets;
 using System.IO;
 using System.Diagnostics;
-using System.CodeDom.Compiler;
-using System.Security.Cryptography;
-using Microsoft.Win32;
-using System.Security.Cryptography.X509Certificates;
 using System.Collections.Generic;
 
 namespace PSTConverterWizard
