@@ -55,7 +55,7 @@ namespace PSTConverterWizard
 
 								if (!Directory.Exists(strCheckPath))
 								{
-									DirectoryInfo drReportsDirectory = Directory.CreateDirectory(strCheckPath);
+									Directory.CreateDirectory(strCheckPath);
 								}
 							}
 							catch { }
@@ -128,7 +128,7 @@ namespace PSTConverterWizard
 										//creating folder for each mailbox
 										strCheckPath = (strCheckPath + "\\" + strTempDirectory);
 
-										DirectoryInfo drReportsDirectory = Directory.CreateDirectory(strCheckPath);
+										Directory.CreateDirectory(strCheckPath);
 									}
 									else
 									{
@@ -160,7 +160,7 @@ namespace PSTConverterWizard
 										{
 											strCheckPath = strCheckPath + "\\" + strTempDirectory;
 
-											DirectoryInfo drReportsDirectory = Directory.CreateDirectory(strCheckPath);
+											Directory.CreateDirectory(strCheckPath);
 										}
 										else
 										{
@@ -211,7 +211,7 @@ namespace PSTConverterWizard
 				string strPath = destinationTextBox.Text;
 				EnableCheckControls();
 
-				DialogResult dResult = TopMostMessageBox.Show(str, messageBoxCaption);
+				TopMostMessageBox.Show(str, messageBoxCaption);
 
 				if (hasSourceFolder == true)
 				{
@@ -239,7 +239,7 @@ namespace PSTConverterWizard
 
 				try
 				{
-					Process Proc = Process.Start(GetURL(destinationTextBox.Text.Trim()));
+					Process.Start(GetURL(destinationTextBox.Text.Trim()));
 				}
 				catch
 				{
@@ -248,7 +248,7 @@ namespace PSTConverterWizard
 			}
 			catch (Exception ex)
 			{
-				DialogResult dMessage = MessageBox.Show(ex.Message);
+				MessageBox.Show(ex.Message);
 			}
 		}
 
@@ -307,7 +307,7 @@ namespace PSTConverterWizard
 
 								if (!Directory.Exists(strCheckPath))
 								{
-									DirectoryInfo drReportsDirectory = Directory.CreateDirectory(strCheckPath);
+									Directory.CreateDirectory(strCheckPath);
 								}
 							}
 							catch { }
@@ -406,7 +406,7 @@ namespace PSTConverterWizard
 										//creating folder for each mailbox
 										strCheckPath = (strCheckPath + "\\" + strTempDirectory);
 
-										DirectoryInfo drReportsDirectory = Directory.CreateDirectory(strCheckPath);
+										Directory.CreateDirectory(strCheckPath);
 									}
 									else
 									{
@@ -439,7 +439,7 @@ namespace PSTConverterWizard
 										{
 											strCheckPath = strCheckPath + "\\" + strTempDirectory;
 
-											DirectoryInfo drReportsDirectory = Directory.CreateDirectory(strCheckPath);
+											Directory.CreateDirectory(strCheckPath);
 										}
 										else
 										{
@@ -457,7 +457,7 @@ namespace PSTConverterWizard
 										strCheckPath = strCheckPath + "\\" + strOriginalBeginPart;
 										if (!Directory.Exists(strCheckPath))
 										{
-											DirectoryInfo drReportsDirectory = Directory.CreateDirectory(strCheckPath);
+											Directory.CreateDirectory(strCheckPath);
 										}
 									}
 									break;
@@ -721,7 +721,7 @@ namespace PSTConverterWizard
 
 				EnableCheckControls();
 
-				DialogResult dResult = TopMostMessageBox.Show(str, messageBoxCaption);
+				TopMostMessageBox.Show(str, messageBoxCaption);
 
 				if (hasSourceFolder == true)
 				{
@@ -758,7 +758,7 @@ namespace PSTConverterWizard
 			}
 			catch (Exception ex)
 			{
-				DialogResult dMessage = MessageBox.Show(ex.Message);
+				MessageBox.Show(ex.Message);
 			}
 		}
 	}
