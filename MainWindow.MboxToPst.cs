@@ -31,21 +31,21 @@ namespace PSTConverterWizard
 						if (iIndex != -1)
 						{
 							strMBox = srcMboxFiles[iCurrentMboxFile].ToString().Substring(iIndex + 1);
-							iIndex = strMBox.ToString().LastIndexOf(".");
+							iIndex = strMBox.LastIndexOf(".");
 
 							if (iIndex != -1)
 							{
-								strMBox = strMBox.ToString().Substring(0, iIndex);
+								strMBox = strMBox.Substring(0, iIndex);
 							}
 						}
 
 						string strCheckPath = string.Empty;
 						string strInputPath = string.Empty;
-						iIndex = strSourceDirectory.ToString().LastIndexOf("\\");
+						iIndex = strSourceDirectory.LastIndexOf("\\");
 
 						if (iIndex != -1)
 						{
-							strInputPath = strSourceDirectory.ToString().Substring(iIndex + 1);
+							strInputPath = strSourceDirectory.Substring(iIndex + 1);
 							strCheckPath = strInputPath;
 
 							//creating root directory if it's not already exist
@@ -101,8 +101,7 @@ namespace PSTConverterWizard
 							strMboxPath = srcMboxFiles[iCurrentMboxFile].ToString().Substring(iInputPathLength + 1);
 							if (strMboxPath.Length > 5)
 							{
-								string strMboxPath_End = strMboxPath.Substring(strMboxPath.Length - 5, 5);
-								if (strMboxPath_End == @"Mail\")
+								if (strMboxPath.Substring(strMboxPath.Length - 5, 5) == @"Mail\")
 									strMboxPath = strMboxPath.Replace(@"Mail\", "");
 							}
 						}
@@ -111,7 +110,7 @@ namespace PSTConverterWizard
 							strMboxPath = string.Empty;
 						}
 
-						iIndex = strSourceDirectory.ToString().LastIndexOf("\\");
+						iIndex = strSourceDirectory.LastIndexOf("\\");
 						if (iIndex != -1)
 						{
 							while (iIndex != -1)
@@ -199,8 +198,7 @@ namespace PSTConverterWizard
 
 				try
 				{
-					string STR_Folder = @"$testfile-" + destinationTextBox.Text.Trim();
-					SaveRunningResult(STR_Folder);
+					SaveRunningResult(@"$testfile-" + destinationTextBox.Text.Trim());
 					if (isCancelled == true)
 						SaveRunningResult(strMsg[16] + strProcessingSeparator);
 					else
@@ -283,21 +281,21 @@ namespace PSTConverterWizard
 						if (iIndex != -1)
 						{
 							strMBox = srcMboxFiles[iCurrentMboxFile].ToString().Substring(iIndex + 1);
-							iIndex = strMBox.ToString().LastIndexOf(".");
+							iIndex = strMBox.LastIndexOf(".");
 
 							if (iIndex != -1)
 							{
-								strMBox = strMBox.ToString().Substring(0, iIndex);
+								strMBox = strMBox.Substring(0, iIndex);
 							}
 						}
 
 						string strCheckPath = string.Empty;
 						string strInputPath = string.Empty;
-						iIndex = strSourceDirectory.ToString().LastIndexOf("\\");
+						iIndex = strSourceDirectory.LastIndexOf("\\");
 
 						if (iIndex != -1)
 						{
-							strInputPath = strSourceDirectory.ToString().Substring(iIndex + 1);
+							strInputPath = strSourceDirectory.Substring(iIndex + 1);
 							strCheckPath = strInputPath;
 
 							//creating root directory if it's not already exist
@@ -353,8 +351,7 @@ namespace PSTConverterWizard
 							strRootDirectory = srcMboxFiles[iCurrentMboxFile].ToString().Substring(iInputPathLength + 1);
 							if (strRootDirectory.Length > 5)
 							{
-								string strMboxPath_End = strRootDirectory.Substring(strRootDirectory.Length - 5, 5);
-								if (strMboxPath_End == @"Mail\")
+								if (strRootDirectory.Substring(strRootDirectory.Length - 5, 5) == @"Mail\")
 									strRootDirectory = strRootDirectory.Replace(@"Mail\", "");
 							}
 						}
@@ -363,7 +360,7 @@ namespace PSTConverterWizard
 							strRootDirectory = string.Empty;
 						}
 
-						iIndex = strSourceDirectory.ToString().LastIndexOf("\\");
+						iIndex = strSourceDirectory.LastIndexOf("\\");
 
 						// selecting execptional case (for example /backup/name@domain.tld/Mail)
 						try
@@ -710,8 +707,7 @@ namespace PSTConverterWizard
 
 				try
 				{
-					string STR_Folder = @"$testfile-" + strPath;
-					SaveRunningResult(STR_Folder);
+					SaveRunningResult(@"$testfile-" + strPath);
 					if (isCancelled == true)
 						SaveRunningResult(strMsg[16] + strProcessingSeparator);
 					else
