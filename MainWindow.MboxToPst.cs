@@ -184,17 +184,17 @@ namespace PSTConverterWizard
 					mboxWriter = null;
 				}
 
-				string str;
+				string strMessage;
 
 				if (isCancelled == true)
 				{
-					str = strMsg[16];
+					strMessage = strMsg[16];
 				}
 				else
 				{
-					str = strMsg[17];
+					strMessage = strMsg[17];
 				}
-				str = str + "\r\n\r\n" + destinationTextBox.Text.Trim();
+				strMessage = strMessage + "\r\n\r\n" + destinationTextBox.Text.Trim();
 
 				try
 				{
@@ -209,19 +209,19 @@ namespace PSTConverterWizard
 				string strPath = destinationTextBox.Text;
 				EnableCheckControls();
 
-				TopMostMessageBox.Show(str, messageBoxCaption);
+				TopMostMessageBox.Show(strMessage, messageBoxCaption);
 
 				if (hasSourceFolder == true)
 				{
 					if (blFullTrialSaving == true)
 					{
-						str = strMsg[57];
+						strMessage = strMsg[57];
 					}
 					else
 					{
-						str = strMsg[46];
+						strMessage = strMsg[46];
 					}
-					DialogResult dResult2 = TopMostMessageBox.Show(str, messageBoxCaption);
+					DialogResult dResult2 = TopMostMessageBox.Show(strMessage, messageBoxCaption);
 				}
 
 				string strLogPath = strInstallationPath + "\\Logs\\Debug.log";
@@ -257,7 +257,7 @@ namespace PSTConverterWizard
 				List<string> strTempList = new List<string>();
 				List<string> strResultList = new List<string>();
 
-				string strRootDirectory = string.Empty;
+				string strMboxPath = string.Empty;
 				//Getting length of selected folder path
 				int iInputPathLength = strSourceDirectory.Length;
 
@@ -314,7 +314,7 @@ namespace PSTConverterWizard
 						{
 							strCheckPath = destinationTextBox.Text;
 						}
-						strRootDirectory = string.Empty;
+						strMboxPath = string.Empty;
 						bool blIMAPSynced1 = false;
 						bool blIMAPSynced2 = false;
 						bool blPOPSynced1 = false;
@@ -348,16 +348,16 @@ namespace PSTConverterWizard
 						}
 						try
 						{
-							strRootDirectory = srcMboxFiles[iCurrentMboxFile].ToString().Substring(iInputPathLength + 1);
-							if (strRootDirectory.Length > 5)
+							strMboxPath = srcMboxFiles[iCurrentMboxFile].ToString().Substring(iInputPathLength + 1);
+							if (strMboxPath.Length > 5)
 							{
-								if (strRootDirectory.Substring(strRootDirectory.Length - 5, 5) == @"Mail\")
-									strRootDirectory = strRootDirectory.Replace(@"Mail\", "");
+								if (strMboxPath.Substring(strMboxPath.Length - 5, 5) == @"Mail\")
+									strMboxPath = strMboxPath.Replace(@"Mail\", "");
 							}
 						}
 						catch
 						{
-							strRootDirectory = string.Empty;
+							strMboxPath = string.Empty;
 						}
 
 						iIndex = strSourceDirectory.LastIndexOf("\\");
@@ -365,19 +365,19 @@ namespace PSTConverterWizard
 						// selecting execptional case (for example /backup/name@domain.tld/Mail)
 						try
 						{
-							string strMboxPath2begin = string.Empty;
+							string strMboxParentPath = string.Empty;
 
-							int iMboxPath2end = strRootDirectory.LastIndexOf("\\");
-							if (iMboxPath2end != -1)
+							int iLastSlash = strMboxPath.LastIndexOf("\\");
+							if (iLastSlash != -1)
 							{
-								strMboxPath2begin = strRootDirectory.Substring(0, iMboxPath2end);
+								strMboxParentPath = strMboxPath.Substring(0, iLastSlash);
 							}
 
-							if ((strMboxPath2begin.ToLower().EndsWith(".emlx") ||
-							 	 strMboxPath2begin.ToLower().EndsWith(".mail")) ||
+							if ((strMboxParentPath.ToLower().EndsWith(".emlx") ||
+							 	 strMboxParentPath.ToLower().EndsWith(".mail")) ||
 								 blPOPSynced1)
 							{
-								strRootDirectory = strMboxPath2begin;
+								strMboxPath = strMboxParentPath;
 							}
 						}
 						catch
@@ -385,16 +385,16 @@ namespace PSTConverterWizard
 
 						}
 
-						string strOriginalBeginPart = strRootDirectory;
+						string strOriginalBeginPart = strMboxPath;
 
 						if (iIndex != -1)
 						{
 							while (iIndex != -1)
 							{
-								iIndex = strRootDirectory.IndexOf("\\");
+								iIndex = strMboxPath.IndexOf("\\");
 								if (iIndex != -1)
 								{
-									string strTempDirectory = strRootDirectory.Substring(0, iIndex);
+									string strTempDirectory = strMboxPath.Substring(0, iIndex);
 									strTempDirectory = strTempDirectory.Replace(@"Mail\", "");
 
 									//creating reports directory if it's not already exist
@@ -410,26 +410,26 @@ namespace PSTConverterWizard
 										strCheckPath = (strCheckPath + "\\" + strTempDirectory);
 									}
 
-									strRootDirectory = strRootDirectory.Remove(0, iIndex + 1);
+									strMboxPath = strMboxPath.Remove(0, iIndex + 1);
 
 								}
 								else
 								{
-									if (strRootDirectory.ToLower().EndsWith(".mbox") ||
-										strRootDirectory.ToLower().EndsWith(".mbx") ||
-										strRootDirectory.ToLower().EndsWith(".mbs") ||
-										strRootDirectory.ToLower().EndsWith(".dbx") ||
-										strRootDirectory.ToLower().EndsWith(".mox") ||
-										strRootDirectory.ToLower().EndsWith(".mb") ||
-										strRootDirectory.ToLower().EndsWith(".msg") ||
-										strRootDirectory.ToLower().EndsWith(".thunderbird") ||
-										strRootDirectory.ToLower().EndsWith(".imap") ||
-										strRootDirectory.ToLower().EndsWith(".eml") ||
-										strRootDirectory.ToLower().EndsWith(".emlx") ||
-										strRootDirectory.ToLower().EndsWith(".mail") || blIMAPSynced1 || blIMAPSynced2 || blPOPSynced1)
+									if (strMboxPath.ToLower().EndsWith(".mbox") ||
+										strMboxPath.ToLower().EndsWith(".mbx") ||
+										strMboxPath.ToLower().EndsWith(".mbs") ||
+										strMboxPath.ToLower().EndsWith(".dbx") ||
+										strMboxPath.ToLower().EndsWith(".mox") ||
+										strMboxPath.ToLower().EndsWith(".mb") ||
+										strMboxPath.ToLower().EndsWith(".msg") ||
+										strMboxPath.ToLower().EndsWith(".thunderbird") ||
+										strMboxPath.ToLower().EndsWith(".imap") ||
+										strMboxPath.ToLower().EndsWith(".eml") ||
+										strMboxPath.ToLower().EndsWith(".emlx") ||
+										strMboxPath.ToLower().EndsWith(".mail") || blIMAPSynced1 || blIMAPSynced2 || blPOPSynced1)
 									{
 										//creating reports directory if it's not already exist
-										string strTempDirectory = strRootDirectory;
+										string strTempDirectory = strMboxPath;
 										strTempDirectory = strTempDirectory.Replace(@"Mail\", "");
 
 										if (!Directory.Exists(strCheckPath + "\\" + strTempDirectory))
@@ -443,10 +443,10 @@ namespace PSTConverterWizard
 											strCheckPath = strCheckPath + "\\" + strTempDirectory;
 										}
 									}
-									if (strRootDirectory.ToLower().EndsWith(".msg") ||
-										strRootDirectory.ToLower().EndsWith(".thunderbird") ||
-										strRootDirectory.ToLower().EndsWith(".imap") ||
-										strRootDirectory.ToLower().EndsWith(".eml"))
+									if (strMboxPath.ToLower().EndsWith(".msg") ||
+										strMboxPath.ToLower().EndsWith(".thunderbird") ||
+										strMboxPath.ToLower().EndsWith(".imap") ||
+										strMboxPath.ToLower().EndsWith(".eml"))
 									{
 										//creating reports directory if it's not already exist
 										strCheckPath = (destinationTextBox.Text + @"\Common folders");
@@ -691,19 +691,19 @@ namespace PSTConverterWizard
 				catch
 				{ }
 
-				string str;
+				string strMessage;
 
 				if (isCancelled == true)
 				{
-					str = strMsg[16];
+					strMessage = strMsg[16];
 				}
 				else
 				{
-					str = strMsg[17];
+					strMessage = strMsg[17];
 				}
 				string strPath = destinationTextBox.Text.Trim();
 				strPath = strPath.Replace("\\Temp", "");
-				str = str + "\r\n\r\n" + strPath;
+				strMessage = strMessage + "\r\n\r\n" + strPath;
 
 				try
 				{
@@ -717,19 +717,19 @@ namespace PSTConverterWizard
 
 				EnableCheckControls();
 
-				TopMostMessageBox.Show(str, messageBoxCaption);
+				TopMostMessageBox.Show(strMessage, messageBoxCaption);
 
 				if (hasSourceFolder == true)
 				{
 					if (blFullTrialSaving == true)
 					{
-						str = strMsg[57];
+						strMessage = strMsg[57];
 					}
 					else
 					{
-						str = strMsg[46];
+						strMessage = strMsg[46];
 					}
-					DialogResult dResult2 = TopMostMessageBox.Show(str, messageBoxCaption);
+					DialogResult dResult2 = TopMostMessageBox.Show(strMessage, messageBoxCaption);
 				}
 
 				string strLogPath = strInstallationPath + "\\Logs\\Debug.log";
