@@ -1,16 +1,7 @@
 using System;
-using System.Collections.Generic;
 using System.Diagnostics;
 using System.Windows.Forms;
 using System.IO;
-using Aspose.Email;
-
-using System.Security.Cryptography;
-using System.Security.Cryptography.X509Certificates;
-using System.Net.Mail;
-using System.Net.Sockets;
-using Microsoft.Win32;
-using System.Runtime.CompilerServices;
 
 namespace PSTConverterWizard
 {
