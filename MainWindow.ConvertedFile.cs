@@ -542,7 +542,7 @@ namespace PSTConverterWizard
 
                 cbDialog();
 
-                DialogResult dr = MainWindow.TopMostMessageBox.Show(temp2, messageBoxCaption);
+                MainWindow.TopMostMessageBox.Show(temp2, messageBoxCaption);
                 if (hasSourceFolder)
                 {
                     if (blFullTrialSaving)
@@ -561,11 +561,11 @@ namespace PSTConverterWizard
                 if (File.Exists(outLookMapiPath))
                 {
                     
-                    Process P = Process.Start("explorer.exe", outLookMapiPath);
+                    Process.Start("explorer.exe", outLookMapiPath);
                 }
                 if (Directory.Exists(strExportDir))
                 {
-                    Process P = Process.Start("explorer.exe", @strExportDir);
+                    Process.Start("explorer.exe", strExportDir);
                 }
             }
             catch (Exception ex)
