@@ -183,16 +183,15 @@ namespace PSTConverterWizard
                         }
                         else
                         {
-                            int folIndx = strSourceDirectory.ToString().LastIndexOf('\\');
+                            int folIndx = strSourceDirectory.LastIndexOf('\\');
                             if (folIndx != -1)
                             {
-                                PST_Folder = strSourceDirectory.ToString().Substring(folIndx + 1);
+                                PST_Folder = strSourceDirectory.Substring(folIndx + 1);
                                 try
                                 {
                                     if (PST_Folder.Length > 5)
                                     {
-                                        string temp = PST_Folder.Substring(PST_Folder.Length - 5, 5);
-                                        if (temp == "-File")
+                                        if (PST_Folder.Substring(PST_Folder.Length - 5, 5) == "-File")
                                             PST_Folder = PST_Folder.Replace("-File", "");
                                     }
                                     string sFolderName1 = string.Empty;
@@ -305,8 +304,7 @@ namespace PSTConverterWizard
 
                             if (sSubFolders.Length > 5)
                             {
-                                string temp = sSubFolders.Substring(sSubFolders.Length - 5, 5);
-                                if (temp == "-File")
+                                if (sSubFolders.Substring(sSubFolders.Length - 5, 5) == "-File")
                                     sSubFolders = sSubFolders.Replace("-File", "");
                             }
                         }
@@ -317,7 +315,7 @@ namespace PSTConverterWizard
                         getFolderNewOrMbox(ref sSubFolders);
 
                         
-                        int intSlashPosition = strSourceDirectory.ToString().LastIndexOf('\\');
+                        int intSlashPosition = strSourceDirectory.LastIndexOf('\\');
                         if (intSlashPosition != -1)
                         {
                             int f_Start = srcMboxFiles[iFileIndex].ToString().LastIndexOf('\\');
@@ -335,8 +333,7 @@ namespace PSTConverterWizard
                                     string fName = sSubFolders.Substring(0, intSlashPosition);
                                     if (fName.Length > 5)
                                     {
-                                        string temp = fName.Substring(fName.Length - 5, 5);
-                                        if (temp == "-File")
+                                        if (fName.Substring(fName.Length - 5, 5) == "-File")
                                             fName = fName.Replace("-File", "");
                                     }
                                     string sFolderName1 = string.Empty;
