@@ -12,7 +12,7 @@ namespace PSTConverterWizard
             errorCount = 0;
             try
             {
-                int f_Index = -1;
+                int iInputPathLength = -1;
                 string strFileName = string.Empty;
                 string strPreviousFolderName = string.Empty;
 
@@ -23,7 +23,7 @@ namespace PSTConverterWizard
                     pstDisplayName = saveFileDialog.FileName;
                     currentStorage = Aspose.Email.Storage.Pst.PersonalStorage.Create(destinationTextBox.Text.Trim(), Aspose.Email.Storage.Pst.FileFormatVersion.Unicode);
                     currentStorage.Store.ChangeDisplayName(pstDisplayName);
-                    f_Index = strSourceDirectory.Length;
+                    iInputPathLength = strSourceDirectory.Length;
                 }
                 else
                 {
@@ -46,23 +46,23 @@ namespace PSTConverterWizard
 
                         if (saveToFolderCheckBox.Checked && fNameContainsSubfolder)
                         {
-                            f_Index = strSourceDirectory.Length;
+                            iInputPathLength = strSourceDirectory.Length;
                             bool fromSystemFolder = false;
                             int tempSubIndx = -1;
 
                             if (hasUserSubfolders)
                             {
                                 tempSubIndx = srcMboxFiles[iFileIndex].ToString().IndexOf("\\", strSourceDirectory.Length, StringComparison.CurrentCultureIgnoreCase);
-                                int tL = srcMboxFiles[iFileIndex].ToString().IndexOf("\\", tempSubIndx + 1, StringComparison.CurrentCultureIgnoreCase);
-                                if (tL != -1)
+                                int iSubfolderEnd = srcMboxFiles[iFileIndex].ToString().IndexOf("\\", tempSubIndx + 1, StringComparison.CurrentCultureIgnoreCase);
+                                if (iSubfolderEnd != -1)
                                 {
                                     fromSubFolder = true;
-                                    f_Index = tL;
+                                    iInputPathLength = iSubfolderEnd;
                                 }
                                 else
                                 {
                                     fromSubFolder = true;
-                                    f_Index = srcMboxFiles[iFileIndex].ToString().Length;
+                                    iInputPathLength = srcMboxFiles[iFileIndex].ToString().Length;
                                 }
                                 if (tempSubIndx != -1) tempSubIndx += 1;
                             }
@@ -86,11 +86,11 @@ namespace PSTConverterWizard
                                         tempSubIndx = srcMboxFiles[iFileIndex].ToString().IndexOf("\\", tempSubIndx, StringComparison.CurrentCultureIgnoreCase);
                                         if (tempSubIndx != -1)
                                         {
-                                            int tempSubIndx1 = srcMboxFiles[iFileIndex].ToString().IndexOf("\\", tempSubIndx + 1, StringComparison.CurrentCultureIgnoreCase);
-                                            if (tempSubIndx1 != -1)
+                                            int iSubfolderEnd = srcMboxFiles[iFileIndex].ToString().IndexOf("\\", tempSubIndx + 1, StringComparison.CurrentCultureIgnoreCase);
+                                            if (iSubfolderEnd != -1)
                                             {
                                                 fromSubFolder = true;
-                                                f_Index = tempSubIndx1;
+                                                iInputPathLength = iSubfolderEnd;
                                             }
                                         }
                                     }
@@ -102,7 +102,7 @@ namespace PSTConverterWizard
 
                                         currentStorage = Aspose.Email.Storage.Pst.PersonalStorage.Create(destinationTextBox.Text.Trim() + "\\" + saveFileDialog.FileName + ".pst", Aspose.Email.Storage.Pst.FileFormatVersion.Unicode);
                                         currentStorage.Store.ChangeDisplayName(saveFileDialog.FileName);
-                                        f_Index = strSourceDirectory.Length;
+                                        iInputPathLength = strSourceDirectory.Length;
                                     }
                                 }
                                 else fromSystemFolder = true;
@@ -112,10 +112,10 @@ namespace PSTConverterWizard
                             {
                                 if (!fromSystemFolder)
                                 {
-                                    int L = srcMboxFiles[iFileIndex].ToString().IndexOf("\\", tempSubIndx);
-                                    if (L != -1)
+                                    int iNameEnd = srcMboxFiles[iFileIndex].ToString().IndexOf("\\", tempSubIndx);
+                                    if (iNameEnd != -1)
                                     {
-                                        strFileName = srcMboxFiles[iFileIndex].ToString().Substring(tempSubIndx, L - tempSubIndx);
+                                        strFileName = srcMboxFiles[iFileIndex].ToString().Substring(tempSubIndx, iNameEnd - tempSubIndx);
                                     }
                                     else
                                     {
@@ -125,21 +125,21 @@ namespace PSTConverterWizard
                                 else
                                 {
                                     tempSubIndx += 8;
-                                    int L = srcMboxFiles[iFileIndex].ToString().IndexOf("\\", tempSubIndx);
-                                    if (L != -1)
+                                    int iNameStart = srcMboxFiles[iFileIndex].ToString().IndexOf("\\", tempSubIndx);
+                                    if (iNameStart != -1)
                                     {
-                                        L += 1;
-                                        int L1 = srcMboxFiles[iFileIndex].ToString().IndexOf("\\", L);
-                                        if(L1 != -1)
+                                        iNameStart += 1;
+                                        int iNameEnd = srcMboxFiles[iFileIndex].ToString().IndexOf("\\", iNameStart);
+                                        if(iNameEnd != -1)
                                         {
                                             fromSubFolder = true;
-                                            strFileName = srcMboxFiles[iFileIndex].ToString().Substring(L, L1 - L);
-                                            f_Index = L +  L1 - L;
+                                            strFileName = srcMboxFiles[iFileIndex].ToString().Substring(iNameStart, iNameEnd - iNameStart);
+                                            iInputPathLength = iNameStart +  iNameEnd - iNameStart;
 
                                         }
                                         else
                                         {
-                                            strFileName = srcMboxFiles[iFileIndex].ToString().Substring(L, srcMboxFiles[iFileIndex].ToString().Length - L);
+                                            strFileName = srcMboxFiles[iFileIndex].ToString().Substring(iNameStart, srcMboxFiles[iFileIndex].ToString().Length - iNameStart);
 
                                         }
                                     }
@@ -148,13 +148,13 @@ namespace PSTConverterWizard
                             if (strPreviousFolderName != strFileName && strFileName.Length > 0)
                             {
                                 if (currentStorage != null) currentStorage.Dispose();
-                                string temp1 = destinationTextBox.Text.Substring(0, destinationTextBox.Text.Length);
+                                string strPstPath = destinationTextBox.Text.Substring(0, destinationTextBox.Text.Length);
 
-                                temp1 = temp1 + "\\" + strFileName + ".pst";
-                                pstOutputPath = temp1;
+                                strPstPath = strPstPath + "\\" + strFileName + ".pst";
+                                pstOutputPath = strPstPath;
                                 c2e13333fa9fa51b188b639829b9cc420 = pstOutputPath;
                                 pstDisplayName = strFilePath;
-                                currentStorage = Aspose.Email.Storage.Pst.PersonalStorage.Create(temp1.Trim(), Aspose.Email.Storage.Pst.FileFormatVersion.Unicode);
+                                currentStorage = Aspose.Email.Storage.Pst.PersonalStorage.Create(strPstPath.Trim(), Aspose.Email.Storage.Pst.FileFormatVersion.Unicode);
                                 strFilePath = saveFileDialog.FileName + "\\" + strFileName;
 
                                 currentStorage.Store.ChangeDisplayName(strFilePath);
@@ -269,13 +269,13 @@ namespace PSTConverterWizard
 
                         try
                         {
-                            if (f_Index + 1 > srcMboxFiles[iFileIndex].ToString().Length)
+                            if (iInputPathLength + 1 > srcMboxFiles[iFileIndex].ToString().Length)
                             {
                                 sSubFolders = "Folder";
                             }
                             else
                             {
-                                sSubFolders = srcMboxFiles[iFileIndex].ToString().Substring(f_Index + 1);
+                                sSubFolders = srcMboxFiles[iFileIndex].ToString().Substring(iInputPathLength + 1);
                             }
                             
 					
@@ -490,27 +490,27 @@ namespace PSTConverterWizard
                 if (currentStorage != null) currentStorage.Dispose();
 
                 //Completed
-                string temp2 = string.Empty;
+                string strMessage = string.Empty;
                 if (isCancelled)
                 {
-                    temp2 = "Save operation cancelled. Not all data was saved.";
+                    strMessage = "Save operation cancelled. Not all data was saved.";
                 }
                 else
                 {
-                    temp2 = "Your data has been successfully converted.";
+                    strMessage = "Your data has been successfully converted.";
                 }
 
-                string strPath1 = destinationTextBox.Text.Trim();
+                string strDestinationPath = destinationTextBox.Text.Trim();
                 if (saveToFolderCheckBox.Checked)
                 {
-                    strPath1 = strPath1.Substring(0, strPath1.Length);
-                    strPath1 += MailAuth.ResourceStrings.GetString(31336);
+                    strDestinationPath = strDestinationPath.Substring(0, strDestinationPath.Length);
+                    strDestinationPath += MailAuth.ResourceStrings.GetString(31336);
                 }
-                temp2 = temp2 + MailAuth.ResourceStrings.GetString(26314) + strPath1;
-                if (errorCount > 0) temp2 += "\n\n" + string.Format(Strings.FilesNotConverted, errorCount);
+                strMessage = strMessage + MailAuth.ResourceStrings.GetString(26314) + strDestinationPath;
+                if (errorCount > 0) strMessage += "\n\n" + string.Format(Strings.FilesNotConverted, errorCount);
                 try
                 {
-                    string strLog = MailAuth.ResourceStrings.GetString(26381) + strPath1;
+                    string strLog = MailAuth.ResourceStrings.GetString(26381) + strDestinationPath;
                     WriteToLogFile(strLog);
                     if (isCancelled)
                         WriteToLogFile(MailAuth.ResourceStrings.GetString(26420));
@@ -539,18 +539,18 @@ namespace PSTConverterWizard
 
                 cbDialog();
 
-                MainWindow.TopMostMessageBox.Show(temp2, messageBoxCaption);
+                MainWindow.TopMostMessageBox.Show(strMessage, messageBoxCaption);
                 if (hasSourceFolder)
                 {
                     if (blFullTrialSaving)
                     {
-                        temp2 = "The Trial version saved all available Emails in the DEMO folder.";
+                        strMessage = "The Trial version saved all available Emails in the DEMO folder.";
                     }
                     else
                     {
-                        temp2 = "The Trial version saved only 10 percent of the Emails and Attachments.";
+                        strMessage = "The Trial version saved only 10 percent of the Emails and Attachments.";
                     }
-                    MainWindow.TopMostMessageBox.Show(temp2, messageBoxCaption);
+                    MainWindow.TopMostMessageBox.Show(strMessage, messageBoxCaption);
                 }
 
                 //Show PST Location
