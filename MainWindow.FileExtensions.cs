@@ -7,26 +7,8 @@
  * the label to return. All text comes from ResourceStrings.GetString by integer id, and the method
  * writes nothing except the ref argument.
  */
-using Aspose.Email;
-using Google.Apis.Auth.OAuth2;
-using Google.Apis.Gmail.v1;
-using Google.Apis.Gmail.v1.Data;
-using Google.Apis.PeopleService.v1;
-using Google.Apis.Services;
-using Microsoft.Identity.Client;
-using Microsoft.Win32;
-using System;
-using System.Dynamic;
 using System.Windows.Forms;
-using System.Threading;
-using System.Net.Sockets;
-using System.Text;
-using System.Security.Cryptography;
 using MailAuth;
-using Chilkat;
-using Font = System.Drawing.Font;
-using Size = System.Drawing.Size;
-using Thread = System.Threading.Thread;
 
 namespace PSTConverterWizard
 {
