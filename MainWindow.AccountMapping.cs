@@ -10,15 +10,8 @@
  */
 using System;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.Diagnostics;
-using System.Linq;
-using System.Text;
 using System.Windows.Forms;
-using Google.Apis.Auth.OAuth2;
-using Google.Apis.Services;
-using Google.Apis.Gmail.v1;
-using Google.Apis.Gmail.v1.Data;
 using MailAuth;
 
 namespace PSTConverterWizard
