@@ -19,9 +19,9 @@ namespace PSTConverterWizard
                         }
                         string strDestDirectory = string.Empty;
                         string strDirectoryName = string.Empty;
-                        int icnt = strSourceDirectory.ToString().LastIndexOf('\\');
+                        int icnt = strSourceDirectory.LastIndexOf('\\');
                         if (icnt != -1) {
-                            strDirectoryName = strSourceDirectory.ToString().Substring(icnt + 1);
+                            strDirectoryName = strSourceDirectory.Substring(icnt + 1);
                             strDestDirectory = strDirectoryName;
                             try {
                                 strDestDirectory = destinationTextBox.Text + "\\" + strDestDirectory;
@@ -63,7 +63,7 @@ namespace PSTConverterWizard
                         catch {
                             DestDirectory = string.Empty;
                         }
-                        icnt = strSourceDirectory.ToString().LastIndexOf('\\');
+                        icnt = strSourceDirectory.LastIndexOf('\\');
                         if (icnt != -1) {
                             while (icnt != -1) {
                                 icnt = DestDirectory.IndexOf('\\');
@@ -148,9 +148,9 @@ namespace PSTConverterWizard
                         }
                         string strDestDirectory = string.Empty;
                         string strDirectoryName = string.Empty;
-                        int icnt = strSourceDirectory.ToString().LastIndexOf('\\');
+                        int icnt = strSourceDirectory.LastIndexOf('\\');
                         if (icnt != -1) {
-                            strDirectoryName = strSourceDirectory.ToString().Substring(icnt + 1);
+                            strDirectoryName = strSourceDirectory.Substring(icnt + 1);
                             strDestDirectory = strDirectoryName;
                             try {
                                 strDestDirectory = destinationTextBox.Text + "\\" + strDestDirectory + ".sbd";
@@ -194,7 +194,7 @@ namespace PSTConverterWizard
                         catch {
                             DestDirectory = string.Empty;
                         }
-                        icnt = strSourceDirectory.ToString().LastIndexOf('\\');
+                        icnt = strSourceDirectory.LastIndexOf('\\');
                         if (icnt != -1) {
                             while (icnt != -1) {
                                 icnt = DestDirectory.IndexOf('\\');
@@ -342,7 +342,7 @@ namespace PSTConverterWizard
         {
             if (saveBesideSourceCheckBox.Visible) {
                 if (saveBesideSourceCheckBox.Checked) {
-                    int icnt = strSourceDirectory.ToString().LastIndexOf('\\');
+                    int icnt = strSourceDirectory.LastIndexOf('\\');
                     if (icnt != -1) {
                         destinationTextBox.Text = strSourceDirectory.Substring(0, icnt);
                     } else destinationTextBox.Text = strSourceDirectory;
