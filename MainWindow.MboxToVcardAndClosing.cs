@@ -26,7 +26,7 @@ namespace PSTConverterWizard
                             try {
                                 strDestDirectory = destinationTextBox.Text + "\\" + strDestDirectory;
                                 if (System.IO.Directory.Exists(strDestDirectory) == false) {
-                                    System.IO.DirectoryInfo dirInfo = System.IO.Directory.CreateDirectory(strDestDirectory);
+                                    System.IO.Directory.CreateDirectory(strDestDirectory);
                                 }
                             }
                             catch { }
@@ -71,7 +71,7 @@ namespace PSTConverterWizard
                                     string Test = DestDirectory.Substring(0, icnt);
                                     if (System.IO.Directory.Exists(strDestDirectory + "\\" + Test) == false) {
                                         strDestDirectory = strDestDirectory + "\\" + Test;
-                                        System.IO.DirectoryInfo dirInfo = System.IO.Directory.CreateDirectory(strDestDirectory);
+                                        System.IO.Directory.CreateDirectory(strDestDirectory);
                                     }
                                     else {
                                         strDestDirectory = strDestDirectory + "\\" + Test;
@@ -83,7 +83,7 @@ namespace PSTConverterWizard
                                         string Test1 = DestDirectory;
                                         if (System.IO.Directory.Exists(strDestDirectory + "\\" + Test1) == false) {
                                             strDestDirectory = strDestDirectory + "\\" + Test1;
-                                            System.IO.DirectoryInfo dirInfo = System.IO.Directory.CreateDirectory(strDestDirectory);
+                                            System.IO.Directory.CreateDirectory(strDestDirectory);
                                         }
                                         else {
                                             strDestDirectory = strDestDirectory + "\\" + Test1;
@@ -106,8 +106,7 @@ namespace PSTConverterWizard
                 str = str  + "\r\n\r\n\r\n" + destinationTextBox.Text.Trim();
                 if (errorCount > 0) str += "\n\n" + string.Format(Strings.FilesNotConverted, errorCount);
                 try {
-                    string output = "Output location: " + destinationTextBox.Text.Trim();
-                    createFile(output);
+                    createFile("Output location: " + destinationTextBox.Text.Trim());
                     if (isCancelled == true) createFile("Conversion cancelled by the user.");
                     else createFile("Conversion completed.");
                 }
@@ -115,7 +114,7 @@ namespace PSTConverterWizard
                 }
                 string hyplnkOne = destinationTextBox.Text;
                 ResetControls();
-                DialogResult res = TopMostMessageBox.Show(str, messageBoxCaption);
+                TopMostMessageBox.Show(str, messageBoxCaption);
                 if (hasSourceFolder == true) {
                     if (blFullTrialSaving == true) str = "The trial version converts a limited number of items. Please purchase the full version to convert all items.";
                     else str = "Please purchase the full version to use all features.";
@@ -124,10 +123,10 @@ namespace PSTConverterWizard
                 string strConvertedFile = strInstallationPath + "\\BlkInstall.txt";
                 if (System.IO.File.Exists(strConvertedFile)) System.Diagnostics.Process.Start("explorer.exe", strConvertedFile);
                 if (System.IO.Directory.Exists(hyplnkOne)) {
-                    Process pNotepad = Process.Start("explorer.exe", hyplnkOne);
+                    Process.Start("explorer.exe", hyplnkOne);
                 }
                 try {
-                    Process pNotepad = Process.Start(removeFileName(destinationTextBox.Text.Trim()));
+                    Process.Start(removeFileName(destinationTextBox.Text.Trim()));
                 }
                 catch {
                 }
@@ -155,7 +154,7 @@ namespace PSTConverterWizard
                             try {
                                 strDestDirectory = destinationTextBox.Text + "\\" + strDestDirectory + ".sbd";
                                 if (System.IO.Directory.Exists(strDestDirectory) == false) {
-                                    System.IO.DirectoryInfo dirInfo = System.IO.Directory.CreateDirectory(strDestDirectory);
+                                    System.IO.Directory.CreateDirectory(strDestDirectory);
                                     mboxFolderPath = destinationTextBox.Text + "\\" + strDirectoryName;
                                     System.IO.File.Create(mboxFolderPath).Close();
                                 }
@@ -203,7 +202,7 @@ namespace PSTConverterWizard
                                     if (System.IO.Directory.Exists(strDestDirectory + "\\" + Test) == false) {
                                         string strMboxPath = strDestDirectory + "\\" + Test;
                                         strDestDirectory = strDestDirectory + "\\" + Test + ".sbd";
-                                        System.IO.DirectoryInfo dirInfo = System.IO.Directory.CreateDirectory(strDestDirectory);
+                                        System.IO.Directory.CreateDirectory(strDestDirectory);
                                         mboxFolderPath = strMboxPath;
                                         if (System.IO.File.Exists(mboxFolderPath) == false) {
                                             if (mboxWriter != null) {
@@ -224,7 +223,7 @@ namespace PSTConverterWizard
                                         if (System.IO.Directory.Exists(strDestDirectory + "\\" + Test1) == false) {
                                             string strMboxPath = strDestDirectory + "\\" + Test1;
                                             strDestDirectory = strDestDirectory + "\\" + Test1 + ".sbd";
-                                            System.IO.DirectoryInfo dirInfo = System.IO.Directory.CreateDirectory(strDestDirectory);
+                                            System.IO.Directory.CreateDirectory(strDestDirectory);
                                             mboxFolderPath = strMboxPath;
                                             if (System.IO.File.Exists(mboxFolderPath) == false) {
                                                 if (mboxWriter != null) {
@@ -259,8 +258,7 @@ namespace PSTConverterWizard
                 str = str  + "\r\n\r\n\r\n" + destinationTextBox.Text.Trim();
                 if (errorCount > 0) str += "\n\n" + string.Format(Strings.FilesNotConverted, errorCount);
                 try {
-                    string output = "Output location: " + destinationTextBox.Text.Trim();
-                    createFile(output);
+                    createFile("Output location: " + destinationTextBox.Text.Trim());
                     if (isCancelled == true) createFile("Conversion cancelled by the user.");
                     else createFile("Conversion completed.");
                 }
@@ -268,7 +266,7 @@ namespace PSTConverterWizard
                 }
                 string hyplnkOne = destinationTextBox.Text;
                 ResetControls();
-                DialogResult res = TopMostMessageBox.Show(str, messageBoxCaption);
+                TopMostMessageBox.Show(str, messageBoxCaption);
                 if (hasSourceFolder == true) {
                     if (blFullTrialSaving == true) str = "The trial version converts a limited number of items. Please purchase the full version to convert all items.";
                     else str = "Please purchase the full version to use all features.";
@@ -277,10 +275,10 @@ namespace PSTConverterWizard
                 string strConvertedFile = strInstallationPath + "\\BlkInstall.txt";
                 if (System.IO.File.Exists(strConvertedFile)) System.Diagnostics.Process.Start("explorer.exe", strConvertedFile);
                 if (System.IO.Directory.Exists(hyplnkOne)) {
-                    Process pNotepad = Process.Start("explorer.exe", hyplnkOne);
+                    Process.Start("explorer.exe", hyplnkOne);
                 }
                 try {
-                    Process pNotepad = Process.Start(removeFileName(destinationTextBox.Text.Trim()));
+                    Process.Start(removeFileName(destinationTextBox.Text.Trim()));
                 }
                 catch {
                 }
@@ -378,7 +376,7 @@ namespace PSTConverterWizard
                     Process _process = Process.Start(AppPath, mappedFoldersArguments);
                     _process.WaitForExit();
                     UpdateAccountsList();
-                    bool blCheckValidPath = verifyPermission();
+                    verifyPermission();
                 }
             }
             catch {
@@ -388,7 +386,7 @@ namespace PSTConverterWizard
         private void converterHelpBoxClicked(object sender, EventArgs e)
         {
             if (useDefaultBrowser) {
-                Process pNotepad = Process.Start("https://www.product.example/help.html");
+                Process.Start("https://www.product.example/help.html");
             } else Process.Start(new ProcessStartInfo("https://www.product.example/support.html"));
         }
     }
