@@ -11,7 +11,7 @@ namespace PSTConverterWizard
         private void PerformMboxToVcard() {
             errorCount = 0;
             try {
-                int i2 = strSourceDirectory.Length;
+                int iSourceLength = strSourceDirectory.Length;
                 for (int i = 0; i < srcMboxFiles.Count; i++) {
                     try {
                         if (isCancelled == true) {
@@ -19,9 +19,9 @@ namespace PSTConverterWizard
                         }
                         string strDestDirectory = string.Empty;
                         string strDirectoryName = string.Empty;
-                        int icnt = strSourceDirectory.LastIndexOf('\\');
-                        if (icnt != -1) {
-                            strDirectoryName = strSourceDirectory.Substring(icnt + 1);
+                        int iPos = strSourceDirectory.LastIndexOf('\\');
+                        if (iPos != -1) {
+                            strDirectoryName = strSourceDirectory.Substring(iPos + 1);
                             strDestDirectory = strDirectoryName;
                             try {
                                 strDestDirectory = destinationTextBox.Text + "\\" + strDestDirectory;
@@ -34,59 +34,59 @@ namespace PSTConverterWizard
                         else {
                             strDestDirectory = destinationTextBox.Text;
                         }
-                        string DestDirectory = string.Empty;
-                        bool bValidFile = false;
-                        bool bValidFile1 = false;
-                        bool bValidFile2 = false;
+                        string strRelativePath = string.Empty;
+                        bool blHasFileC = false;
+                        bool blHasFileD = false;
+                        bool blHasFileE = false;
                         try {
-                            string MboxFilePath = srcMboxFiles[i] + "\\" + "C";
-                            if (System.IO.File.Exists(MboxFilePath) == true && new System.IO.FileInfo(MboxFilePath).Length > (200)) {
-                                bValidFile = true;
+                            string strFileCPath = srcMboxFiles[i] + "\\" + "C";
+                            if (System.IO.File.Exists(strFileCPath) == true && new System.IO.FileInfo(strFileCPath).Length > (200)) {
+                                blHasFileC = true;
                             }
-                            string MboxFilePath1 = srcMboxFiles[i] + "\\" + "D";
-                            if (System.IO.File.Exists(MboxFilePath1) == true && new System.IO.FileInfo(MboxFilePath1).Length > (200)) {
-                                bValidFile1 = true;
+                            string strFileDPath = srcMboxFiles[i] + "\\" + "D";
+                            if (System.IO.File.Exists(strFileDPath) == true && new System.IO.FileInfo(strFileDPath).Length > (200)) {
+                                blHasFileD = true;
                             }
-                            string MboxFilePath2 = srcMboxFiles[i] + "\\" + "E";
-                            if (System.IO.File.Exists(MboxFilePath2) == true && new System.IO.FileInfo(MboxFilePath2).Length > (200)) {
-                                bValidFile2 = true;
+                            string strFileEPath = srcMboxFiles[i] + "\\" + "E";
+                            if (System.IO.File.Exists(strFileEPath) == true && new System.IO.FileInfo(strFileEPath).Length > (200)) {
+                                blHasFileE = true;
                             }
                         }
                         catch { }
                         try {
-                            DestDirectory = srcMboxFiles[i].ToString().Substring(i2 + 1);
-                            if (DestDirectory.Length > 5) {
-                                string DestDirectory1 = DestDirectory.Substring(DestDirectory.Length - 5, 5);
-                                if (DestDirectory1 == ".Mbox") DestDirectory = DestDirectory.Replace(".Mbox", "");
+                            strRelativePath = srcMboxFiles[i].ToString().Substring(iSourceLength + 1);
+                            if (strRelativePath.Length > 5) {
+                                string strLastFive = strRelativePath.Substring(strRelativePath.Length - 5, 5);
+                                if (strLastFive == ".Mbox") strRelativePath = strRelativePath.Replace(".Mbox", "");
                             }
                         }
                         catch {
-                            DestDirectory = string.Empty;
+                            strRelativePath = string.Empty;
                         }
-                        icnt = strSourceDirectory.LastIndexOf('\\');
-                        if (icnt != -1) {
-                            while (icnt != -1) {
-                                icnt = DestDirectory.IndexOf('\\');
-                                if (icnt != -1) {
-                                    string Test = DestDirectory.Substring(0, icnt);
-                                    if (System.IO.Directory.Exists(strDestDirectory + "\\" + Test) == false) {
-                                        strDestDirectory = strDestDirectory + "\\" + Test;
+                        iPos = strSourceDirectory.LastIndexOf('\\');
+                        if (iPos != -1) {
+                            while (iPos != -1) {
+                                iPos = strRelativePath.IndexOf('\\');
+                                if (iPos != -1) {
+                                    string strFolderName = strRelativePath.Substring(0, iPos);
+                                    if (System.IO.Directory.Exists(strDestDirectory + "\\" + strFolderName) == false) {
+                                        strDestDirectory = strDestDirectory + "\\" + strFolderName;
                                         System.IO.Directory.CreateDirectory(strDestDirectory);
                                     }
                                     else {
-                                        strDestDirectory = strDestDirectory + "\\" + Test;
+                                        strDestDirectory = strDestDirectory + "\\" + strFolderName;
                                     }
-                                    DestDirectory = DestDirectory.Remove(0, icnt + 1);
+                                    strRelativePath = strRelativePath.Remove(0, iPos + 1);
                                 }
                                 else {
-                                    if (DestDirectory.ToLower().EndsWith(".mbox") || DestDirectory.ToLower().EndsWith(".pst") || DestDirectory.ToLower().EndsWith(".ost") || DestDirectory.ToLower().EndsWith(".nsf") || DestDirectory.ToLower().EndsWith(".eml") || DestDirectory.ToLower().EndsWith(".msg") || DestDirectory.ToLower().EndsWith(".emlx") || DestDirectory.ToLower().EndsWith(".wab") || DestDirectory.ToLower().EndsWith(".dbx") || DestDirectory.ToLower().EndsWith(".vcf") || DestDirectory.ToLower().EndsWith(".ics") || DestDirectory.ToLower().EndsWith(".vcard") || bValidFile == true || bValidFile1 == true || bValidFile2 == true) {
-                                        string Test1 = DestDirectory;
-                                        if (System.IO.Directory.Exists(strDestDirectory + "\\" + Test1) == false) {
-                                            strDestDirectory = strDestDirectory + "\\" + Test1;
+                                    if (strRelativePath.ToLower().EndsWith(".mbox") || strRelativePath.ToLower().EndsWith(".pst") || strRelativePath.ToLower().EndsWith(".ost") || strRelativePath.ToLower().EndsWith(".nsf") || strRelativePath.ToLower().EndsWith(".eml") || strRelativePath.ToLower().EndsWith(".msg") || strRelativePath.ToLower().EndsWith(".emlx") || strRelativePath.ToLower().EndsWith(".wab") || strRelativePath.ToLower().EndsWith(".dbx") || strRelativePath.ToLower().EndsWith(".vcf") || strRelativePath.ToLower().EndsWith(".ics") || strRelativePath.ToLower().EndsWith(".vcard") || blHasFileC == true || blHasFileD == true || blHasFileE == true) {
+                                        string strLastFolderName = strRelativePath;
+                                        if (System.IO.Directory.Exists(strDestDirectory + "\\" + strLastFolderName) == false) {
+                                            strDestDirectory = strDestDirectory + "\\" + strLastFolderName;
                                             System.IO.Directory.CreateDirectory(strDestDirectory);
                                         }
                                         else {
-                                            strDestDirectory = strDestDirectory + "\\" + Test1;
+                                            strDestDirectory = strDestDirectory + "\\" + strLastFolderName;
                                         }
                                     }
                                     break;
@@ -112,7 +112,7 @@ namespace PSTConverterWizard
                 }
                 catch {
                 }
-                string hyplnkOne = destinationTextBox.Text;
+                string strOutputFolder = destinationTextBox.Text;
                 ResetControls();
                 TopMostMessageBox.Show(str, messageBoxCaption);
                 if (hasSourceFolder == true) {
@@ -122,8 +122,8 @@ namespace PSTConverterWizard
                 }
                 string strConvertedFile = strInstallationPath + "\\BlkInstall.txt";
                 if (System.IO.File.Exists(strConvertedFile)) System.Diagnostics.Process.Start("explorer.exe", strConvertedFile);
-                if (System.IO.Directory.Exists(hyplnkOne)) {
-                    Process.Start("explorer.exe", hyplnkOne);
+                if (System.IO.Directory.Exists(strOutputFolder)) {
+                    Process.Start("explorer.exe", strOutputFolder);
                 }
                 try {
                     Process.Start(removeFileName(destinationTextBox.Text.Trim()));
@@ -131,15 +131,15 @@ namespace PSTConverterWizard
                 catch {
                 }
             }
-            catch (Exception my) {
-                MessageBox.Show(my.Message);
+            catch (Exception ex) {
+                MessageBox.Show(ex.Message);
             }
         }
 
         private void PerformMboxToMbox() {
             errorCount = 0;
             try {
-                int i2 = strSourceDirectory.Length;
+                int iSourceLength = strSourceDirectory.Length;
                 for (int i = 0; i < srcMboxFiles.Count; i++) {
                     try {
                         if (isCancelled == true) {
@@ -147,9 +147,9 @@ namespace PSTConverterWizard
                         }
                         string strDestDirectory = string.Empty;
                         string strDirectoryName = string.Empty;
-                        int icnt = strSourceDirectory.LastIndexOf('\\');
-                        if (icnt != -1) {
-                            strDirectoryName = strSourceDirectory.Substring(icnt + 1);
+                        int iPos = strSourceDirectory.LastIndexOf('\\');
+                        if (iPos != -1) {
+                            strDirectoryName = strSourceDirectory.Substring(iPos + 1);
                             strDestDirectory = strDirectoryName;
                             try {
                                 strDestDirectory = destinationTextBox.Text + "\\" + strDestDirectory + ".sbd";
@@ -164,44 +164,44 @@ namespace PSTConverterWizard
                         else {
                             strDestDirectory = destinationTextBox.Text;
                         }
-                        string DestDirectory = string.Empty;
-                        bool bValidFile = false;
-                        bool bValidFile1 = false;
-                        bool bValidFile2 = false;
+                        string strRelativePath = string.Empty;
+                        bool blHasFileC = false;
+                        bool blHasFileD = false;
+                        bool blHasFileE = false;
                         try {
-                            string MboxFilePath = srcMboxFiles[i] + "\\" + "C";
-                            if (System.IO.File.Exists(MboxFilePath) == true && new System.IO.FileInfo(MboxFilePath).Length > (200)) {
-                                bValidFile = true;
+                            string strFileCPath = srcMboxFiles[i] + "\\" + "C";
+                            if (System.IO.File.Exists(strFileCPath) == true && new System.IO.FileInfo(strFileCPath).Length > (200)) {
+                                blHasFileC = true;
                             }
-                            string MboxFilePath1 = srcMboxFiles[i] + "\\" + "D";
-                            if (System.IO.File.Exists(MboxFilePath1) == true && new System.IO.FileInfo(MboxFilePath1).Length > (200)) {
-                                bValidFile1 = true;
+                            string strFileDPath = srcMboxFiles[i] + "\\" + "D";
+                            if (System.IO.File.Exists(strFileDPath) == true && new System.IO.FileInfo(strFileDPath).Length > (200)) {
+                                blHasFileD = true;
                             }
-                            string MboxFilePath2 = srcMboxFiles[i] + "\\" + "E";
-                            if (System.IO.File.Exists(MboxFilePath2) == true && new System.IO.FileInfo(MboxFilePath2).Length > (200)) {
-                                bValidFile2 = true;
+                            string strFileEPath = srcMboxFiles[i] + "\\" + "E";
+                            if (System.IO.File.Exists(strFileEPath) == true && new System.IO.FileInfo(strFileEPath).Length > (200)) {
+                                blHasFileE = true;
                             }
                         }
                         catch { }
                         try {
-                            DestDirectory = srcMboxFiles[i].ToString().Substring(i2 + 1);
-                            if (DestDirectory.Length > 5) {
-                                string DestDirectory1 = DestDirectory.Substring(DestDirectory.Length - 5, 5);
-                                if (DestDirectory1 == ".Mbox") DestDirectory = DestDirectory.Replace(".Mbox", "");
+                            strRelativePath = srcMboxFiles[i].ToString().Substring(iSourceLength + 1);
+                            if (strRelativePath.Length > 5) {
+                                string strLastFive = strRelativePath.Substring(strRelativePath.Length - 5, 5);
+                                if (strLastFive == ".Mbox") strRelativePath = strRelativePath.Replace(".Mbox", "");
                             }
                         }
                         catch {
-                            DestDirectory = string.Empty;
+                            strRelativePath = string.Empty;
                         }
-                        icnt = strSourceDirectory.LastIndexOf('\\');
-                        if (icnt != -1) {
-                            while (icnt != -1) {
-                                icnt = DestDirectory.IndexOf('\\');
-                                if (icnt != -1) {
-                                    string Test = DestDirectory.Substring(0, icnt);
-                                    if (System.IO.Directory.Exists(strDestDirectory + "\\" + Test) == false) {
-                                        string strMboxPath = strDestDirectory + "\\" + Test;
-                                        strDestDirectory = strDestDirectory + "\\" + Test + ".sbd";
+                        iPos = strSourceDirectory.LastIndexOf('\\');
+                        if (iPos != -1) {
+                            while (iPos != -1) {
+                                iPos = strRelativePath.IndexOf('\\');
+                                if (iPos != -1) {
+                                    string strFolderName = strRelativePath.Substring(0, iPos);
+                                    if (System.IO.Directory.Exists(strDestDirectory + "\\" + strFolderName) == false) {
+                                        string strMboxPath = strDestDirectory + "\\" + strFolderName;
+                                        strDestDirectory = strDestDirectory + "\\" + strFolderName + ".sbd";
                                         System.IO.Directory.CreateDirectory(strDestDirectory);
                                         mboxFolderPath = strMboxPath;
                                         if (System.IO.File.Exists(mboxFolderPath) == false) {
@@ -213,16 +213,16 @@ namespace PSTConverterWizard
                                         }
                                     }
                                     else {
-                                        strDestDirectory = strDestDirectory + "\\" + Test;
+                                        strDestDirectory = strDestDirectory + "\\" + strFolderName;
                                     }
-                                    DestDirectory = DestDirectory.Remove(0, icnt + 1);
+                                    strRelativePath = strRelativePath.Remove(0, iPos + 1);
                                 }
                                 else {
-                                    if (DestDirectory.ToLower().EndsWith(".mbox") || DestDirectory.ToLower().EndsWith(".pst") || DestDirectory.ToLower().EndsWith(".ost") || DestDirectory.ToLower().EndsWith(".nsf") || DestDirectory.ToLower().EndsWith(".eml") || DestDirectory.ToLower().EndsWith(".msg") || DestDirectory.ToLower().EndsWith(".emlx") || DestDirectory.ToLower().EndsWith(".wab") || DestDirectory.ToLower().EndsWith(".dbx") || DestDirectory.ToLower().EndsWith(".vcf") || DestDirectory.ToLower().EndsWith(".ics") || DestDirectory.ToLower().EndsWith(".vcard") || bValidFile == true || bValidFile1 == true || bValidFile2 == true) {
-                                        string Test1 = DestDirectory;
-                                        if (System.IO.Directory.Exists(strDestDirectory + "\\" + Test1) == false) {
-                                            string strMboxPath = strDestDirectory + "\\" + Test1;
-                                            strDestDirectory = strDestDirectory + "\\" + Test1 + ".sbd";
+                                    if (strRelativePath.ToLower().EndsWith(".mbox") || strRelativePath.ToLower().EndsWith(".pst") || strRelativePath.ToLower().EndsWith(".ost") || strRelativePath.ToLower().EndsWith(".nsf") || strRelativePath.ToLower().EndsWith(".eml") || strRelativePath.ToLower().EndsWith(".msg") || strRelativePath.ToLower().EndsWith(".emlx") || strRelativePath.ToLower().EndsWith(".wab") || strRelativePath.ToLower().EndsWith(".dbx") || strRelativePath.ToLower().EndsWith(".vcf") || strRelativePath.ToLower().EndsWith(".ics") || strRelativePath.ToLower().EndsWith(".vcard") || blHasFileC == true || blHasFileD == true || blHasFileE == true) {
+                                        string strLastFolderName = strRelativePath;
+                                        if (System.IO.Directory.Exists(strDestDirectory + "\\" + strLastFolderName) == false) {
+                                            string strMboxPath = strDestDirectory + "\\" + strLastFolderName;
+                                            strDestDirectory = strDestDirectory + "\\" + strLastFolderName + ".sbd";
                                             System.IO.Directory.CreateDirectory(strDestDirectory);
                                             mboxFolderPath = strMboxPath;
                                             if (System.IO.File.Exists(mboxFolderPath) == false) {
@@ -234,7 +234,7 @@ namespace PSTConverterWizard
                                             }
                                         }
                                         else {
-                                            strDestDirectory = strDestDirectory + "\\" + Test1;
+                                            strDestDirectory = strDestDirectory + "\\" + strLastFolderName;
                                         }
                                     }
                                     break;
@@ -264,7 +264,7 @@ namespace PSTConverterWizard
                 }
                 catch {
                 }
-                string hyplnkOne = destinationTextBox.Text;
+                string strOutputFolder = destinationTextBox.Text;
                 ResetControls();
                 TopMostMessageBox.Show(str, messageBoxCaption);
                 if (hasSourceFolder == true) {
@@ -274,8 +274,8 @@ namespace PSTConverterWizard
                 }
                 string strConvertedFile = strInstallationPath + "\\BlkInstall.txt";
                 if (System.IO.File.Exists(strConvertedFile)) System.Diagnostics.Process.Start("explorer.exe", strConvertedFile);
-                if (System.IO.Directory.Exists(hyplnkOne)) {
-                    Process.Start("explorer.exe", hyplnkOne);
+                if (System.IO.Directory.Exists(strOutputFolder)) {
+                    Process.Start("explorer.exe", strOutputFolder);
                 }
                 try {
                     Process.Start(removeFileName(destinationTextBox.Text.Trim()));
@@ -283,15 +283,15 @@ namespace PSTConverterWizard
                 catch {
                 }
             }
-            catch (Exception my) {
-                MessageBox.Show(my.Message);
+            catch (Exception ex) {
+                MessageBox.Show(ex.Message);
             }
         }
 
         private string removeFileName(string strPath) {
             string strResult;
-            int icnt = strPath.LastIndexOf("\\");
-            strResult = icnt != -1 ? strPath.Substring(0, icnt) : strPath;
+            int iPos = strPath.LastIndexOf("\\");
+            strResult = iPos != -1 ? strPath.Substring(0, iPos) : strPath;
             return strResult;
         }
 
@@ -340,9 +340,9 @@ namespace PSTConverterWizard
         {
             if (saveBesideSourceCheckBox.Visible) {
                 if (saveBesideSourceCheckBox.Checked) {
-                    int icnt = strSourceDirectory.LastIndexOf('\\');
-                    if (icnt != -1) {
-                        destinationTextBox.Text = strSourceDirectory.Substring(0, icnt);
+                    int iPos = strSourceDirectory.LastIndexOf('\\');
+                    if (iPos != -1) {
+                        destinationTextBox.Text = strSourceDirectory.Substring(0, iPos);
                     } else destinationTextBox.Text = strSourceDirectory;
                     outputSuffix = "Default";
                     browseOutputButton.Enabled = false;
