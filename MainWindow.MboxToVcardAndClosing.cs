@@ -349,12 +349,12 @@ namespace PSTConverterWizard
                 } else {
                     DateTime dt;
                     dt = DateTime.Now;
-                    string dstFile;
-                    dstFile = dt.ToString("yyyyMMdd HHmm");
-                    string sysDir;
-                    sysDir = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
-                    sysDir = sysDir + "\\Converted Mailbox " + dstFile;
-                    destinationTextBox.Text = sysDir;
+                    string strTimeStamp;
+                    strTimeStamp = dt.ToString("yyyyMMdd HHmm");
+                    string strOutputPath;
+                    strOutputPath = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
+                    strOutputPath = strOutputPath + "\\Converted Mailbox " + strTimeStamp;
+                    destinationTextBox.Text = strOutputPath;
                     outputSuffix = "Default";
                     browseOutputButton.Enabled = true;
                 }
