@@ -143,10 +143,10 @@ namespace PSTConverterWizard
                         }
                         s = strChildDirectory[iChild];
                         string r = string.Empty;
-                        int strPosition = s.ToString().LastIndexOfAny(new[] { '\\', '/' });
+                        int strPosition = s.LastIndexOfAny(new[] { '\\', '/' });
                         if (strPosition != -1)
                         {
-                            r = s.ToString().Substring(strPosition + 1);
+                            r = s.Substring(strPosition + 1);
                         }
 
                         string[] arr_FileNames = Directory.GetFiles(s, "*", SearchOption.AllDirectories);
@@ -311,11 +311,11 @@ namespace PSTConverterWizard
                     if (arrFilePath.Length > 0)
                     {
                         string m = string.Empty;
-                        int index = arrFilePath[0].ToString().LastIndexOfAny(new[] { '\\', '/' });
+                        int index = arrFilePath[0].LastIndexOfAny(new[] { '\\', '/' });
                         if (index != -1)
                         {
-                            m = arrFilePath[0].ToString().Substring(0, (index + 1));
-                            strSourceDirectory = arrFilePath[0].ToString().Substring(0, (index));
+                            m = arrFilePath[0].Substring(0, (index + 1));
+                            strSourceDirectory = arrFilePath[0].Substring(0, (index));
                             folderTree.Invoke(new Add(Add1), new object[] { null, Environment.MachineName, 21, 21 });
                             TreeNode tn = folderTreeNode;
                             folderTree.Invoke(new Add(Add1), new object[] { tn, strSourceDirectory, 0, 0 });
@@ -324,10 +324,10 @@ namespace PSTConverterWizard
                             {
                                 s = arrFilePath[i];
                                 string r = string.Empty;
-                                int strPosition = s.ToString().LastIndexOfAny(new[] { '\\', '/' });
+                                int strPosition = s.LastIndexOfAny(new[] { '\\', '/' });
                                 if (strPosition != -1)
                                 {
-                                    r = s.ToString().Substring(strPosition + 1);
+                                    r = s.Substring(strPosition + 1);
                                 }
                                 if (r.Length > 5)
                                 {
@@ -493,7 +493,7 @@ namespace PSTConverterWizard
                     int filelength = files.Length;
                     if (filelength > 0)
                     {
-                        int Pos = files[0].ToString().LastIndexOfAny(new[] { '\\', '/' });
+                        int Pos = files[0].LastIndexOfAny(new[] { '\\', '/' });
                         if (Pos != -1)
                         {
                             string strFolderPath = files[0].Substring(0, Pos);
