@@ -310,11 +310,9 @@ namespace PSTConverterWizard
                     string[] arrFilePath = openFileDialog.FileNames;
                     if (arrFilePath.Length > 0)
                     {
-                        string m = string.Empty;
                         int index = arrFilePath[0].LastIndexOfAny(new[] { '\\', '/' });
                         if (index != -1)
                         {
-                            m = arrFilePath[0].Substring(0, (index + 1));
                             strSourceDirectory = arrFilePath[0].Substring(0, (index));
                             folderTree.Invoke(new Add(Add1), new object[] { null, Environment.MachineName, 21, 21 });
                             TreeNode tn = folderTreeNode;
@@ -490,8 +488,7 @@ namespace PSTConverterWizard
                 {
                     singleFilesSelected = true;
                     string[] files = openFileDialog.FileNames;
-                    int filelength = files.Length;
-                    if (filelength > 0)
+                    if (files.Length > 0)
                     {
                         int Pos = files[0].LastIndexOfAny(new[] { '\\', '/' });
                         if (Pos != -1)
