@@ -131,7 +131,7 @@ namespace PSTConverterWizard
         {
             try
             {
-                string s = string.Empty;
+                string strChildPath = string.Empty;
                 string[] strChildDirectory = Directory.GetDirectories(strSourcePath, "*", SearchOption.TopDirectoryOnly);
                 for (int iChild = 0; iChild < strChildDirectory.Length; iChild++)
                 {
@@ -141,81 +141,81 @@ namespace PSTConverterWizard
                         {
                             break;
                         }
-                        s = strChildDirectory[iChild];
-                        string r = string.Empty;
-                        int strPosition = s.LastIndexOfAny(new[] { '\\', '/' });
-                        if (strPosition != -1)
+                        strChildPath = strChildDirectory[iChild];
+                        string strFolderName = string.Empty;
+                        int iPos = strChildPath.LastIndexOfAny(new[] { '\\', '/' });
+                        if (iPos != -1)
                         {
-                            r = s.Substring(strPosition + 1);
+                            strFolderName = strChildPath.Substring(iPos + 1);
                         }
 
-                        string[] arr_FileNames = Directory.GetFiles(s, "*", SearchOption.AllDirectories);
+                        string[] arr_FileNames = Directory.GetFiles(strChildPath, "*", SearchOption.AllDirectories);
                         if (arr_FileNames.Length > 0)
                         {
-                            bool blFileAdded = false;
+                            bool blHasMessageFile = false;
                             for (int i = 0; i < arr_FileNames.Length; i++)
                             {
-                                string sdf = arr_FileNames[i];
-                                if (sdf.ToLower().EndsWith(".msg") || sdf.ToLower().EndsWith(".eml"))
+                                string strFilePath = arr_FileNames[i];
+                                if (strFilePath.ToLower().EndsWith(".msg") || strFilePath.ToLower().EndsWith(".eml"))
                                 {
-                                    blFileAdded = true;
+                                    blHasMessageFile = true;
                                     break;
                                 }
                             }
 
-                            if (blFileAdded)
+                            if (blHasMessageFile)
                             {
 
-                                string FileToCheck = strSourcePath + @"\" + r + @"\" + @"contactitems.eml";
-                                string FileToCheck1 = strSourcePath + @"\" + r + @"\" + @"appointmentitems.eml";
-                                string FileToCheck2 = strSourcePath + @"\" + r + @"\" + @"taskitems.eml";
-                                string FileToCheck3 = strSourcePath + @"\" + r + @"\" + @"stickynoteitems.eml";
+                                string strContactItemsFile = strSourcePath + @"\" + strFolderName + @"\" + @"contactitems.eml";
+                                string strAppointmentItemsFile = strSourcePath + @"\" + strFolderName + @"\" + @"appointmentitems.eml";
+                                string strTaskItemsFile = strSourcePath + @"\" + strFolderName + @"\" + @"taskitems.eml";
+                                string strStickyNoteItemsFile = strSourcePath + @"\" + strFolderName + @"\" + @"stickynoteitems.eml";
 
                                 bool blContactsFolder = false;
                                 bool blCalendarFolder = false;
                                 bool blNotesFolder = false;
                                 bool blTaskFolder = false;
-                                CheckFileRawLevel(s, ref blContactsFolder, ref blCalendarFolder, ref blNotesFolder, ref blTaskFolder);
+                                CheckFileRawLevel(strChildPath, ref blContactsFolder, ref blCalendarFolder, ref blNotesFolder, ref blTaskFolder);
 
                                 int iImage = 6;
-                                if ((r.ToLower().Trim().Contains("contacts") || r.ToLower().Trim().Contains("contact") || r.ToLower().Trim().Contains("contacts ")
-                                    || r.ToLower().Trim().Contains("contacts") || r.ToLower().Trim().Contains("contacts") || r.ToLower().Trim().Contains("contactitems")) || (File.Exists(FileToCheck) && new FileInfo(FileToCheck).Length > 200) || blContactsFolder)
+                                if ((strFolderName.ToLower().Trim().Contains("contacts") || strFolderName.ToLower().Trim().Contains("contact") || strFolderName.ToLower().Trim().Contains("contacts ")
+                                    || strFolderName.ToLower().Trim().Contains("contacts") || strFolderName.ToLower().Trim().Contains("contacts") || strFolderName.ToLower().Trim().Contains("contactitems")) || (File.Exists(strContactItemsFile) && new FileInfo(strContactItemsFile).Length > 200) || blContactsFolder)
                                 {
                                     iImage = 3;
                                 }
                                 else
 
 
-                                    if ((r.ToLower().Trim().Contains("calendar") || r.ToLower().Trim().Contains("calendar ")
+                                    if ((strFolderName.ToLower().Trim().Contains("calendar") || strFolderName.ToLower().Trim().Contains("calendar ")
                                         ||
-                                        r.ToLower().EndsWith("calendar")
+                                        strFolderName.ToLower().EndsWith("calendar")
                                         ||
-                                        r.ToLower().EndsWith("calendar ")
-                                        || File.Exists(FileToCheck1) && new FileInfo(FileToCheck1).Length > 200) || blCalendarFolder)
+                                        strFolderName.ToLower().EndsWith("calendar ")
+                                        || File.Exists(strAppointmentItemsFile) && new FileInfo(strAppointmentItemsFile).Length > 200) || blCalendarFolder)
                                 {
                                     iImage = 2;
                                 }
 
-                                else if (r.ToLower().Trim().Contains("drafts"))
+                                else if (strFolderName.ToLower().Trim().Contains("drafts"))
                                 {
                                     iImage = 4;
                                 }
 
-                                else if (r.ToLower().Trim().Contains("sent"))
+                                else if (strFolderName.ToLower().Trim().Contains("sent"))
                                 {
                                     iImage = 5;
                                 }
 
-                                else if (r.ToLower().Trim().Contains("inbox"))
+                                else if (strFolderName.ToLower().Trim().Contains("inbox"))
                                 {
                                     iImage = 8;
                                 }
 
-                                else if (r.ToLower().Trim().Contains("outbox") || r.ToLower().Trim().Contains("sending")
-                                    || r.ToLower().Trim().Contains("tasks") || r.ToLower().Trim().Contains("task")
-                                    || r.ToLower().Trim().Contains("to-do") || r.ToLower().Trim().Contains("todo")
-                                    || r.ToLower().Trim().Contains("to do") || r.ToLower().Trim().Contains("task-")
-                                    || r.ToLower().Trim().Contains("tasks-") || r.ToLower().Trim().Contains("taskitems") || parentNode.Parent != null && parentNode.Parent.Name == strSourceDirectory)
+                                else if (strFolderName.ToLower().Trim().Contains("outbox") || strFolderName.ToLower().Trim().Contains("sending")
+                                    || strFolderName.ToLower().Trim().Contains("tasks") || strFolderName.ToLower().Trim().Contains("task")
+                                    || strFolderName.ToLower().Trim().Contains("to-do") || strFolderName.ToLower().Trim().Contains("todo")
+                                    || strFolderName.ToLower().Trim().Contains("to do") || strFolderName.ToLower().Trim().Contains("task-")
+                                    || strFolderName.ToLower().Trim().Contains("tasks-") || strFolderName.ToLower().Trim().Contains("taskitems") || parentNode.Parent != null && parentNode.Parent.Name == strSourceDirectory)
                                 {
                                     string strFolderPath = strSourcePath + @"\" + "inbox";
 
@@ -229,38 +229,38 @@ namespace PSTConverterWizard
                                     }
                                     iImage = 17;
                                 }
-                                else if ((r.ToLower().Trim().Contains("notes") || File.Exists(FileToCheck3) && new FileInfo(FileToCheck3).Length > 200) || blNotesFolder)
+                                else if ((strFolderName.ToLower().Trim().Contains("notes") || File.Exists(strStickyNoteItemsFile) && new FileInfo(strStickyNoteItemsFile).Length > 200) || blNotesFolder)
                                 {
                                     iImage = 13;
                                 }
-                                else if ((r.ToLower().Trim().Contains("journals") || File.Exists(FileToCheck2) && new FileInfo(FileToCheck2).Length > 200) || blTaskFolder)
+                                else if ((strFolderName.ToLower().Trim().Contains("journals") || File.Exists(strTaskItemsFile) && new FileInfo(strTaskItemsFile).Length > 200) || blTaskFolder)
                                 {
                                     iImage = 18;
                                 }
 
-                                if (r.Length > 5)
+                                if (strFolderName.Length > 5)
                                 {
-                                    string first5 = r.Substring(r.Length - 5, 5);
-                                    if (first5 == "_Orig") r = r.Replace("_Orig", "");
+                                    string strLastFive = strFolderName.Substring(strFolderName.Length - 5, 5);
+                                    if (strLastFive == "_Orig") strFolderName = strFolderName.Replace("_Orig", "");
                                 }
 
-                                TreeNode tmp = null;
-                                if (!parentNode.Nodes.ContainsKey(r))
+                                TreeNode childNode = null;
+                                if (!parentNode.Nodes.ContainsKey(strFolderName))
                                 {
-                                    folderTree.Invoke(new Add(Add1), new object[] { parentNode, r, iImage, iImage });
-                                    tmp = folderTreeNode;
-                                    folderTreeNode.Tag = s;
+                                    folderTree.Invoke(new Add(Add1), new object[] { parentNode, strFolderName, iImage, iImage });
+                                    childNode = folderTreeNode;
+                                    folderTreeNode.Tag = strChildPath;
 
                                     if (folderTreeNode.Parent != null && folderTreeNode.Parent.Name == strSourceDirectory && strChildDirectory.Length == 1)
                                     {
-                                        string strFolderPath = s + @"\" + "inbox";
+                                        string strFolderPath = strChildPath + @"\" + "inbox";
 
                                         if (!Directory.Exists(strFolderPath))
                                         {
                                             if (!parentNode.Nodes.ContainsKey("Contacts"))
                                             {
                                                 iImage = 8;
-                                                folderTree.Invoke(new Add(Add1), new object[] { tmp, "Contacts", iImage, iImage });
+                                                folderTree.Invoke(new Add(Add1), new object[] { childNode, "Contacts", iImage, iImage });
                                             }
                                         }
                                         iImage = 17;
@@ -269,10 +269,10 @@ namespace PSTConverterWizard
                                 }
                                 else
                                 {
-                                    tmp = parentNode.Nodes[r];
+                                    childNode = parentNode.Nodes[strFolderName];
                                 }
 
-                                FillTreeNode(s, tmp);
+                                FillTreeNode(strChildPath, childNode);
                             }
                         }
                     }
@@ -306,7 +306,7 @@ namespace PSTConverterWizard
                 }
                 else
                 {
-                    string s = string.Empty;
+                    string strFilePath = string.Empty;
                     string[] arrFilePath = openFileDialog.FileNames;
                     if (arrFilePath.Length > 0)
                     {
@@ -320,20 +320,20 @@ namespace PSTConverterWizard
                             tn = folderTreeNode;
                             for (int i = 0; i < arrFilePath.Length; i++)
                             {
-                                s = arrFilePath[i];
-                                string r = string.Empty;
-                                int strPosition = s.LastIndexOfAny(new[] { '\\', '/' });
-                                if (strPosition != -1)
+                                strFilePath = arrFilePath[i];
+                                string strFileName = string.Empty;
+                                int iPos = strFilePath.LastIndexOfAny(new[] { '\\', '/' });
+                                if (iPos != -1)
                                 {
-                                    r = s.Substring(strPosition + 1);
+                                    strFileName = strFilePath.Substring(iPos + 1);
                                 }
-                                if (r.Length > 5)
+                                if (strFileName.Length > 5)
                                 {
-                                    string first5 = r.Substring(r.Length - 5, 5);
-                                    if (first5 == "_Orig") r = r.Replace("_Orig", "");
+                                    string strLastFive = strFileName.Substring(strFileName.Length - 5, 5);
+                                    if (strLastFive == "_Orig") strFileName = strFileName.Replace("_Orig", "");
                                 }
-                                folderTree.Invoke(new Add(Add1), new object[] { tn, r, 19, 20 });
-                                folderTreeNode.Tag = s;
+                                folderTree.Invoke(new Add(Add1), new object[] { tn, strFileName, 19, 20 });
+                                folderTreeNode.Tag = strFilePath;
                             }
                         }
                         openFileDialog.FileName = arrFilePath[0];
