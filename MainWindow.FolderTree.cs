@@ -67,8 +67,8 @@ namespace PSTConverterWizard
                             {
                                 if (strFiles.Length > 1)
                                 {
-                                    MailMessage Newone = MailMessage.Load(strFiles[1]);
-                                    mapiMsg = MapiMessage.FromMailMessage(Newone);
+                                    MailMessage secondEml = MailMessage.Load(strFiles[1]);
+                                    mapiMsg = MapiMessage.FromMailMessage(secondEml);
                                     if (mapiMsg.MessageClass == "IPM.Contact")
                                     {
                                         blContactsFolder = true;
@@ -79,8 +79,8 @@ namespace PSTConverterWizard
                             {
                                 if (strFiles.Length > 1)
                                 {
-                                    MailMessage Newone = MailMessage.Load(strFiles[1]);
-                                    mapiMsg = MapiMessage.FromMailMessage(Newone);
+                                    MailMessage secondEml = MailMessage.Load(strFiles[1]);
+                                    mapiMsg = MapiMessage.FromMailMessage(secondEml);
                                     if (mapiMsg.MessageClass == "IPM.Appointment" || mapiMsg.MessageClass == "IPM.Appointment.GC")
                                     {
                                         blCalendarFolder = true;
@@ -91,8 +91,8 @@ namespace PSTConverterWizard
                             {
                                 if (strFiles.Length > 1)
                                 {
-                                    MailMessage Newone = MailMessage.Load(strFiles[1]);
-                                    mapiMsg = MapiMessage.FromMailMessage(Newone);
+                                    MailMessage secondEml = MailMessage.Load(strFiles[1]);
+                                    mapiMsg = MapiMessage.FromMailMessage(secondEml);
                                     if (mapiMsg.MessageClass == "IPM.Task")
                                     {
                                         blTaskFolder = true;
@@ -103,8 +103,8 @@ namespace PSTConverterWizard
                             {
                                 if (strFiles.Length > 1)
                                 {
-                                    MailMessage Newone = MailMessage.Load(strFiles[1]);
-                                    mapiMsg = MapiMessage.FromMailMessage(Newone);
+                                    MailMessage secondEml = MailMessage.Load(strFiles[1]);
+                                    mapiMsg = MapiMessage.FromMailMessage(secondEml);
                                     if (mapiMsg.MessageClass == "IPM.StickyNote")
                                     {
                                         blNotesFolder = true;
@@ -483,17 +483,17 @@ namespace PSTConverterWizard
             try
             {
                 folderInfos.Clear();
-                DialogResult OpenFile = openFileDialog.ShowDialog();
-                if (OpenFile != DialogResult.Cancel)
+                DialogResult result = openFileDialog.ShowDialog();
+                if (result != DialogResult.Cancel)
                 {
                     singleFilesSelected = true;
                     string[] files = openFileDialog.FileNames;
                     if (files.Length > 0)
                     {
-                        int Pos = files[0].LastIndexOfAny(new[] { '\\', '/' });
-                        if (Pos != -1)
+                        int iPos = files[0].LastIndexOfAny(new[] { '\\', '/' });
+                        if (iPos != -1)
                         {
-                            string strFolderPath = files[0].Substring(0, Pos);
+                            string strFolderPath = files[0].Substring(0, iPos);
                             sourcePathTextBox.Text = strFolderPath;
                         }
                     }
