@@ -17,16 +17,16 @@ namespace PSTConverterWizard
         /// <summary>
         /// Function to add node in the tree
         /// </summary>
-        /// <param name="treeNodes">
+        /// <param name="parentNode">
         /// TreeNode already present in tree. Newly tree node will be added as a child node of this node.
         /// </param>
         /// <param name="strSource"> Source string to be added in the tree</param>
-        public void Add1(TreeNode treeNodes, string strSource, int iImage, int yImage)
+        public void Add1(TreeNode parentNode, string strSource, int iImage, int iSelectedImage)
         {
             detailLabel.Text = strSource + " folder";
             if (folderTree.Nodes.Count == 0)
             {
-                folderTreeNode = folderTree.Nodes.Add(strSource, strSource, iImage, yImage);
+                folderTreeNode = folderTree.Nodes.Add(strSource, strSource, iImage, iSelectedImage);
                 folderTree.SelectedNode = folderTree.Nodes[0];
                 folderTree.Focus();
             }
@@ -34,18 +34,18 @@ namespace PSTConverterWizard
             {
                 if (hasUserSubfolders)
                 {
-                    if (treeNodes.Level == 1)
+                    if (parentNode.Level == 1)
                     {
-                        folderTreeNode = treeNodes.Nodes.Add(strSource, strSource, 22, 22);
+                        folderTreeNode = parentNode.Nodes.Add(strSource, strSource, 22, 22);
                     }
                     else
                     {
-                        folderTreeNode = treeNodes.Nodes.Add(strSource, strSource, iImage, yImage);
+                        folderTreeNode = parentNode.Nodes.Add(strSource, strSource, iImage, iSelectedImage);
                     }
                 }
                 else
                 {
-                    folderTreeNode = treeNodes.Nodes.Add(strSource, strSource, iImage, yImage);
+                    folderTreeNode = parentNode.Nodes.Add(strSource, strSource, iImage, iSelectedImage);
                 }
             }
         }
