@@ -163,7 +163,7 @@ namespace PSTConverterWizard
         private void WarnIfTextEmpty(object sender, EventArgs e)
         {
             // Only a length of zero triggers the warning, so a name made only of spaces passes.
-            string profileName = profileNameTextBox.Text.ToString();
+            string profileName = profileNameTextBox.Text;
             if (profileName.Length == 0)
             {
 
