@@ -156,7 +156,7 @@ namespace PSTConverterWizard
         }
 
         /// <summary>
-        /// Warns the user when the output name has been left empty.
+        /// Warns the user when the profile name has been left empty.
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
@@ -178,7 +178,7 @@ namespace PSTConverterWizard
 
         private void ToggleComboEnabled(object sender, EventArgs e)
         {
-            // The split size combo is usable only while folderHierarchyCheckBox is checked.
+            // The hierarchy combo is usable only while folderHierarchyCheckBox is checked.
             if (folderHierarchyCheckBox.Checked)
                 hierarchyComboBox.Enabled = true;
             else
@@ -258,7 +258,7 @@ namespace PSTConverterWizard
                 passwordTextBox.Visible = false;
                 userNameLabel.Visible = false;
                 passwordLabel.Visible = false;
-                // The To and subject fields and their labels are hidden only in mode 3710,
+                // The host and port boxes and their labels are hidden only in mode 3710,
                 // matching the same check in ShowBatchModeDialog.
                 if (installMode == ResourceStrings.GetString(3710))
                 {
