@@ -33,7 +33,7 @@ namespace PSTConverterWizard
             {
                 // Both branches stamp the save dialog name the same way and differ only in the
                 // default path. The checked branch appends the timestamp after one resource
-                // string. The else branch appends the full prefix-plus-timestamp subject between
+                // string. The else branch appends the full prefix-plus-timestamp name between
                 // two resource strings.
                 if (saveToFolderCheckBox.Checked == true)
                 {
@@ -42,20 +42,20 @@ namespace PSTConverterWizard
                     // browsed earlier is not proposed again next to the new default.
                     folderBrowserDialog.SelectedPath = string.Empty;
 
-                    DateTime timeTable = DateTime.Now;
+                    DateTime now = DateTime.Now;
                     // The clock is read at the moment of the event and formatted with a pattern
                     // held in resources, so every call produces a fresh stamp.
-                    string time = timeTable.ToString(ResourceStrings.GetString(52601));
-                    string subject = ResourceStrings.GetString(8007) + time;
+                    string timeStamp = now.ToString(ResourceStrings.GetString(52601));
+                    string defaultName = ResourceStrings.GetString(8007) + timeStamp;
                     // The save dialog is preset with the same prefix-plus-time name that is used
                     // for the path, so both proposals stay in step.
-                    saveFileDialog.FileName = subject;
+                    saveFileDialog.FileName = defaultName;
 
                     string strDefaultPath = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
 
                     // This is plain concatenation, not Path.Combine, so any separator between the
                     // desktop folder and the stamp must come from the resource string itself.
-                    strDefaultPath = strDefaultPath + ResourceStrings.GetString(18826) + time;
+                    strDefaultPath = strDefaultPath + ResourceStrings.GetString(18826) + timeStamp;
 
                     destinationTextBox.Text = strDefaultPath;
 
@@ -66,14 +66,14 @@ namespace PSTConverterWizard
                 else
                 {
                     outputSuffix = ResourceStrings.GetString(8119);
-                    DateTime timeTable = DateTime.Now;
-                    string time = timeTable.ToString(ResourceStrings.GetString(52601));
-                    string subject = ResourceStrings.GetString(8007) + time;
-                    saveFileDialog.FileName = subject;
+                    DateTime now = DateTime.Now;
+                    string timeStamp = now.ToString(ResourceStrings.GetString(52601));
+                    string defaultName = ResourceStrings.GetString(8007) + timeStamp;
+                    saveFileDialog.FileName = defaultName;
                     destinationTextBox.Text = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
                     // With desktop D, prefix P and time T, the box ends up as D, then the first
                     // resource string, then P and T, then the closing resource string.
-                    destinationTextBox.Text = destinationTextBox.Text + ResourceStrings.GetString(4151) + subject + ResourceStrings.GetString(17697);
+                    destinationTextBox.Text = destinationTextBox.Text + ResourceStrings.GetString(4151) + defaultName + ResourceStrings.GetString(17697);
 
                 }
             }
