@@ -120,8 +120,8 @@ namespace PSTConverterWizard
                     else str = "Please purchase the full version to use all features.";
                     TopMostMessageBox.Show(str , messageBoxCaption);
                 }
-                string strConvertedFile = strInstallationPath + "\\BlkInstall.txt";
-                if (System.IO.File.Exists(strConvertedFile)) System.Diagnostics.Process.Start("explorer.exe", strConvertedFile);
+                string strReportFile = strInstallationPath + "\\BlkInstall.txt";
+                if (System.IO.File.Exists(strReportFile)) System.Diagnostics.Process.Start("explorer.exe", strReportFile);
                 if (System.IO.Directory.Exists(strOutputFolder)) {
                     Process.Start("explorer.exe", strOutputFolder);
                 }
@@ -272,8 +272,8 @@ namespace PSTConverterWizard
                     else str = "Please purchase the full version to use all features.";
                     TopMostMessageBox.Show(str , messageBoxCaption);
                 }
-                string strConvertedFile = strInstallationPath + "\\BlkInstall.txt";
-                if (System.IO.File.Exists(strConvertedFile)) System.Diagnostics.Process.Start("explorer.exe", strConvertedFile);
+                string strReportFile = strInstallationPath + "\\BlkInstall.txt";
+                if (System.IO.File.Exists(strReportFile)) System.Diagnostics.Process.Start("explorer.exe", strReportFile);
                 if (System.IO.Directory.Exists(strOutputFolder)) {
                     Process.Start("explorer.exe", strOutputFolder);
                 }
