@@ -145,7 +145,7 @@ namespace PSTConverterWizard
 					{
 						StartOffice365Thread();
 					};
-					object obj = this.Invoke(invoker, new object[0]);
+					this.Invoke(invoker, new object[0]);
 				}
 			}
 			catch
@@ -171,9 +171,7 @@ namespace PSTConverterWizard
 					}
 					if (flag)
 					{
-						string str = MailAuth.ResourceStrings.GetString(22960);
-						MessageBoxButtons oK = MessageBoxButtons.OK;
-						DialogResult dialogResult = MessageBox.Show(str, messageBoxCaption, oK, MessageBoxIcon.Exclamation);
+						MessageBox.Show(MailAuth.ResourceStrings.GetString(22960), messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 						ResetControls();
 						return;
 					}
@@ -229,9 +227,7 @@ namespace PSTConverterWizard
 						this.sourceMailbox = this.Client.GetMailboxInfo();
 						if (this.Client == null)
 						{
-							string str3 = MailAuth.ResourceStrings.GetString(23155);
-							MessageBoxButtons oK1 = MessageBoxButtons.OK;
-							DialogResult dialogResult1 = MessageBox.Show(str3, messageBoxCaption, oK1, MessageBoxIcon.Exclamation);
+							MessageBox.Show(MailAuth.ResourceStrings.GetString(23155), messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 							ResetControls();
 							return;
 						}
@@ -262,9 +258,7 @@ namespace PSTConverterWizard
 				{
 					// A failed sign-in can leave Client set (made before GetMailboxInfo threw, or
 					// kept from an earlier run), so the failure alone decides.
-					string str4 = MailAuth.ResourceStrings.GetString(23155);
-					MessageBoxButtons messageBoxButton = MessageBoxButtons.OK;
-					MessageBox.Show(str4, messageBoxCaption, messageBoxButton, MessageBoxIcon.Exclamation);
+					MessageBox.Show(MailAuth.ResourceStrings.GetString(23155), messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 					ResetControls();
 					return;
 				}
@@ -272,9 +266,7 @@ namespace PSTConverterWizard
 			}
 			catch (Exception)
 			{
-				string str5 = MailAuth.ResourceStrings.GetString(23272);
-				MessageBoxButtons oK2 = MessageBoxButtons.OK;
-				DialogResult dialogResult2 = MessageBox.Show(str5, messageBoxCaption, oK2, MessageBoxIcon.Exclamation);
+				MessageBox.Show(MailAuth.ResourceStrings.GetString(23272), messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 				ResetControls();
 			}
 		}
