@@ -156,20 +156,20 @@ namespace PSTConverterWizard
 
 		public void ExchangeServerOption()
 		{
-			bool flag;
+			bool blMissingInput;
 			try
 			{
 				try
 				{
 					if (userNameTextBox.Text.Trim() == string.Empty || passwordTextBox.Text.Trim() == string.Empty)
 					{
-						flag = true;
+						blMissingInput = true;
 					}
 					else
 					{
-						flag = hostTextBox.Text.Trim() == string.Empty;
+						blMissingInput = hostTextBox.Text.Trim() == string.Empty;
 					}
-					if (flag)
+					if (blMissingInput)
 					{
 						MessageBox.Show(MailAuth.ResourceStrings.GetString(22960), messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 						ResetControls();
@@ -196,33 +196,33 @@ namespace PSTConverterWizard
 						catch
 						{
 						}
-						string str1 = string.Concat(MailAuth.ResourceStrings.GetString(23098), hostTextBox.Text, MailAuth.ResourceStrings.GetString(23115));
-						int num = userNameTextBox.Text.IndexOf(MailAuth.ResourceStrings.GetString(4151));
-						int num1 = num;
-						if (num == -1)
+						string strServiceUrl = string.Concat(MailAuth.ResourceStrings.GetString(23098), hostTextBox.Text, MailAuth.ResourceStrings.GetString(23115));
+						int iFirstSeparator = userNameTextBox.Text.IndexOf(MailAuth.ResourceStrings.GetString(4151));
+						int iSeparator = iFirstSeparator;
+						if (iFirstSeparator == -1)
 						{
-							num1 = userNameTextBox.Text.IndexOf(MailAuth.ResourceStrings.GetString(23152));
+							iSeparator = userNameTextBox.Text.IndexOf(MailAuth.ResourceStrings.GetString(23152));
 						}
-						string empty = string.Empty;
-						string str2 = string.Empty;
-						if (num1 != -1)
+						string strUser = string.Empty;
+						string strDomain = string.Empty;
+						if (iSeparator != -1)
 						{
-							str2 = userNameTextBox.Text.Substring(0, num1);
-							empty = userNameTextBox.Text.Substring(num1 + 1);
+							strDomain = userNameTextBox.Text.Substring(0, iSeparator);
+							strUser = userNameTextBox.Text.Substring(iSeparator + 1);
 						}
 						else
 						{
-							empty = userNameTextBox.Text;
+							strUser = userNameTextBox.Text;
 						}
 						try
 						{
-							str2 = str2.Trim();
-							empty = empty.Trim();
+							strDomain = strDomain.Trim();
+							strUser = strUser.Trim();
 						}
 						catch
 						{
 						}
-						this.Client = EWSClient.GetEWSClient(str1, empty, passwordTextBox.Text, str2);
+						this.Client = EWSClient.GetEWSClient(strServiceUrl, strUser, passwordTextBox.Text, strDomain);
 						this.Client.UseSlashAsFolderSeparator = true;
 						this.sourceMailbox = this.Client.GetMailboxInfo();
 						if (this.Client == null)
