@@ -129,9 +129,7 @@ namespace PSTConverterWizard
                 // entered in the Microsoft sign-in window.
                 if (installMode == ResourceStrings.GetString(5413) && userNameTextBox.Text.Trim() == string.Empty)
                 {
-                    string message = ResourceStrings.GetString(58134);
-                    MessageBoxButtons buttons = MessageBoxButtons.OK;
-                    DialogResult result = MessageBox.Show(message, messageBoxCaption, buttons, MessageBoxIcon.Exclamation);
+                    MessageBox.Show(ResourceStrings.GetString(58134), messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     ResetControls();
                     return;
                 }
@@ -139,9 +137,7 @@ namespace PSTConverterWizard
                 // calls ResetConnection and stops before any network work.
                 if (installMode != ResourceStrings.GetString(5413) && (userNameTextBox.Text.Trim() == string.Empty || passwordTextBox.Text.Trim() == string.Empty))
                 {
-                    string message = ResourceStrings.GetString(58187);
-                    MessageBoxButtons buttons = MessageBoxButtons.OK;
-                    DialogResult result = MessageBox.Show(message, messageBoxCaption, buttons, MessageBoxIcon.Exclamation);
+                    MessageBox.Show(ResourceStrings.GetString(58187), messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     ResetControls();
                     return;
                 }
@@ -219,9 +215,7 @@ namespace PSTConverterWizard
 
                     if (Client == null)
                     {
-                        string message = ResourceStrings.GetString(58769);
-                        MessageBoxButtons buttons = MessageBoxButtons.OK;
-                        DialogResult result = MessageBox.Show(message, messageBoxCaption, buttons, MessageBoxIcon.Exclamation);
+                        MessageBox.Show(ResourceStrings.GetString(58769), messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                         ResetControls();
                         return;
                     }
@@ -256,9 +250,7 @@ namespace PSTConverterWizard
                 }
                 catch (Exception)
                 {
-                    string message = ResourceStrings.GetString(58769);
-                    MessageBoxButtons buttons = MessageBoxButtons.OK;
-                    DialogResult result = MessageBox.Show(message, messageBoxCaption, buttons, MessageBoxIcon.Exclamation);
+                    MessageBox.Show(ResourceStrings.GetString(58769), messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     ResetControls();
                     return;
                 }
@@ -270,11 +262,8 @@ namespace PSTConverterWizard
             }
             catch (Exception)
             {
-                string message = ResourceStrings.GetString(23272);
-                MessageBoxButtons buttons = MessageBoxButtons.OK;
-                MessageBox.Show(message, messageBoxCaption, buttons, MessageBoxIcon.Exclamation);
+                MessageBox.Show(ResourceStrings.GetString(23272), messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 ResetControls();
-                message = null;
             }
         }
     }
