@@ -150,8 +150,8 @@ namespace PSTConverterWizard
 
                     // A value of 0 is SecurityProtocolType.SystemDefault, which is left alone; any
                     // explicit protocol setting is replaced with TLS 1.2 only.
-                    int protocolBefore = (int)ServicePointManager.SecurityProtocol;
-                    if (protocolBefore != 0)
+                    SecurityProtocolType protocolBefore = ServicePointManager.SecurityProtocol;
+                    if (protocolBefore != SecurityProtocolType.SystemDefault)
                     {
                         ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
                     }
