@@ -4,7 +4,7 @@
  * equals resource string 5413, it gets an interactive MSAL token; otherwise it uses the address
  * and password. It tries a fixed list of endpoints in order, keeps the first client that connects,
  * and reads the mailbox details. Depending on allMailboxesCheckBox, it either lists every mailbox or
- * finishes through CompleteConnection. Form fields carry the outcome to other code: Client,
+ * finishes through StartOffice365Thread. Form fields carry the outcome to other code: Client,
  * apiEndpoint, proxyCredential, msalClient, sourceMailbox, targetMailbox, contactList and
  * hasSelectedFolders. TopMostMessageBox shows a message box whose owner is a tiny top-most form,
  * so the box cannot open behind other windows.
@@ -118,10 +118,10 @@ namespace PSTConverterWizard
 
         /// <summary>
         /// Because this is async void, the caller cannot await it or see its exceptions, so every
-        /// failure is handled inside. If skipCleanup is true, CompleteConnection is never called.
-        /// The mailbox-listing path also returns before CompleteConnection whatever skipCleanup is.
+        /// failure is handled inside. If connectOnly is true, StartOffice365Thread is never called.
+        /// The mailbox-listing path also returns before StartOffice365Thread whatever connectOnly is.
         /// </summary>
-        private async void ConnectToServer(bool skipCleanup)
+        private async void ConnectToServer(bool connectOnly)
         {
             try
             {
@@ -134,7 +134,7 @@ namespace PSTConverterWizard
                     return;
                 }
                 // The password mode needs both fields. Each validation failure shows a message,
-                // calls ResetConnection and stops before any network work.
+                // calls ResetControls and stops before any network work.
                 if (installMode != ResourceStrings.GetString(5413) && (userNameTextBox.Text.Trim() == string.Empty || passwordTextBox.Text.Trim() == string.Empty))
                 {
                     MessageBox.Show(ResourceStrings.GetString(58187), messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
@@ -232,8 +232,8 @@ namespace PSTConverterWizard
                         try
                         {
                             // Lists all mailboxes on the server and signals completion through
-                            // UpdateProgress(1). If this call throws, flow falls through to the
-                            // cleanup step instead.
+                            // UpdateProgress(1). If this call throws, flow falls through to
+                            // StartOffice365Thread instead.
                             contactList = Client.GetMailboxes();
                             hasSelectedFolders = true;
                             UpdateProgress(1);
@@ -255,7 +255,7 @@ namespace PSTConverterWizard
                     return;
                 }
 
-                if (!skipCleanup)
+                if (!connectOnly)
                 {
                     StartOffice365Thread();
                 }
