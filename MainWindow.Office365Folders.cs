@@ -48,10 +48,10 @@ namespace PSTConverterWizard
                               Client.ImpersonateUser(ItemChoice.SmtpAddress, sourcemailbox);
 
                             }
-                            catch (Exception ex) { throw; }
+                            catch (Exception) { throw; }
                             sourceMailbox = Client.GetMailboxInfo(sourcemailbox);
                         }
-                        catch (Exception ex)
+                        catch (Exception)
                         {
                             throw;
                         }
@@ -125,7 +125,7 @@ namespace PSTConverterWizard
                                             else
                                             {
                                                 string InfoURI = folderinfo.Uri;
-                                                Boolean aboo = Client.FolderExists(InfoURI, fldname1, out folderinfo);
+                                                Client.FolderExists(InfoURI, fldname1, out folderinfo);
                                                 if (folderinfo == null)
                                                 {
 
@@ -164,7 +164,7 @@ namespace PSTConverterWizard
                                             string state12 = fldname1.Substring(0, u);
                                             string parentURI = fldname1 == fldname ? sourceMailbox.RootUri : folderinfo.Uri;
 
-                                            Boolean aboo = Client.FolderExists(parentURI, state12, out folderinfo);
+                                            Client.FolderExists(parentURI, state12, out folderinfo);
 
                                             if (folderinfo == null)
                                             {
@@ -178,7 +178,7 @@ namespace PSTConverterWizard
                                         {
                                             if (folderinfo.Uri == null)
                                             {
-                                                Boolean aboo = Client.FolderExists(sourceMailbox.RootUri, fldname1, out folderinfo);
+                                                Client.FolderExists(sourceMailbox.RootUri, fldname1, out folderinfo);
                                                 if (folderinfo == null)
                                                 {
 
@@ -190,7 +190,7 @@ namespace PSTConverterWizard
                                             else
                                             {
                                                 string InfoURI = folderinfo.Uri;
-                                                Boolean aboo = Client.FolderExists(InfoURI, fldname1, out folderinfo);
+                                                Client.FolderExists(InfoURI, fldname1, out folderinfo);
                                                 if (folderinfo == null)
                                                 {
 
@@ -238,7 +238,7 @@ namespace PSTConverterWizard
                                             if (folderinfo.Uri == null)
                                             {
 
-                                                Boolean aboo = Client.FolderExists(sourceMailbox.RootUri, fldname1, out folderinfo);
+                                                Client.FolderExists(sourceMailbox.RootUri, fldname1, out folderinfo);
                                                 if (folderinfo == null)
                                                 {
 
@@ -250,7 +250,7 @@ namespace PSTConverterWizard
                                             else
                                             {
                                                 string InfoURI = folderinfo.Uri;
-                                                Boolean aboo = Client.FolderExists(InfoURI, fldname1, out folderinfo);
+                                                Client.FolderExists(InfoURI, fldname1, out folderinfo);
                                                 if (folderinfo == null)
                                                 {
 
@@ -290,7 +290,7 @@ namespace PSTConverterWizard
                                 }
                                 fldname = fldname.Replace("Outbox", "");
                                 String newfldname = fldname.Replace('|', '\\');
-                                Boolean bbb = Client.FolderExists(sourceMailbox.OutboxUri, newfldname, out folderinfo);
+                                Client.FolderExists(sourceMailbox.OutboxUri, newfldname, out folderinfo);
                                 if (folderinfo == null) folderinfo = Client.CreateFolder(sourceMailbox.OutboxUri, newfldname);
 
                             }
@@ -304,7 +304,7 @@ namespace PSTConverterWizard
                                 }
                                 fldname = fldname.Replace("Drafts", "");
                                 String newfldname = fldname.Replace('|', '\\');
-                                Boolean bbb = Client.FolderExists(sourceMailbox.DraftsUri, newfldname, out folderinfo);
+                                Client.FolderExists(sourceMailbox.DraftsUri, newfldname, out folderinfo);
                                 if (folderinfo == null) folderinfo = Client.CreateFolder(sourceMailbox.DraftsUri, newfldname);
 
                             }
@@ -323,7 +323,7 @@ namespace PSTConverterWizard
                                 }
                                 fldname = fldname.Replace("Personal Folders\\", "");
                                 String newfldname = fldname.Replace('|', '\\');
-                                Boolean bbb = Client.FolderExists(sourceMailbox.InboxUri, newfldname, out folderinfo);
+                                Client.FolderExists(sourceMailbox.InboxUri, newfldname, out folderinfo);
                                 if (folderinfo == null) folderinfo = Client.CreateFolder(sourceMailbox.InboxUri, newfldname);
 
                             }
@@ -344,7 +344,7 @@ namespace PSTConverterWizard
                                 }
                                 fldname = fldname.Replace("Personal Folders\\", "");
                                 String newfldname = fldname.Replace('|', '\\');
-                                Boolean bbb = Client.FolderExists(parentUri, newfldname, out folderinfo);
+                                Client.FolderExists(parentUri, newfldname, out folderinfo);
                                 if (folderinfo == null) folderinfo = Client.CreateFolder(parentUri, newfldname);
 
                             }
@@ -390,7 +390,7 @@ namespace PSTConverterWizard
                                 }
                                 fldname = fldname.Replace("Personal Folders\\", "");
                                 String newfldname = fldname.Replace('|', '\\');
-                                Boolean bbb = Client.FolderExists(parentUri, newfldname, out folderinfo);
+                                Client.FolderExists(parentUri, newfldname, out folderinfo);
                                 if (folderinfo == null) folderinfo = Client.CreateFolder(parentUri, newfldname);
 
                             }
@@ -418,7 +418,7 @@ namespace PSTConverterWizard
                                 }
                                 fldname = fldname.Replace("Personal Folders\\", "");
                                 String newfldname = fldname.Replace('|', '\\');
-                                Boolean bbb = Client.FolderExists(sourceMailbox.JournalUri, newfldname, out folderinfo);
+                                Client.FolderExists(sourceMailbox.JournalUri, newfldname, out folderinfo);
                                 if (folderinfo == null) folderinfo = Client.CreateFolder(sourceMailbox.JournalUri, newfldname);
 
                             }
@@ -432,7 +432,7 @@ namespace PSTConverterWizard
                                 }
                                 fldname = fldname.Replace("Personal Folders\\", "");
                                 String newfldname = fldname.Replace('|', '\\');
-                                Boolean bbb = Client.FolderExists(sourceMailbox.JunkeMailsUri, newfldname, out folderinfo);
+                                Client.FolderExists(sourceMailbox.JunkeMailsUri, newfldname, out folderinfo);
                                 if (folderinfo == null) folderinfo = Client.CreateFolder(sourceMailbox.JunkeMailsUri, newfldname);
 
                             }
@@ -441,13 +441,13 @@ namespace PSTConverterWizard
                                 string newfldname = fldname.Replace('|', '\\');
                                 try
                                 {
-                                    Boolean can = Client.FolderExists(sourceMailbox.RootUri, newfldname, out folderinfo);
+                                    Client.FolderExists(sourceMailbox.RootUri, newfldname, out folderinfo);
                                     if (folderinfo == null)
                                         folderinfo = Client.CreateFolder(sourceMailbox.RootUri, newfldname);
                                 }
-                                catch (Exception ex)
+                                catch (Exception)
                                 {
-                                    Boolean can = Client.FolderExists(sourceMailbox.RootUri, strOrigFolderName, out folderinfo);
+                                    Client.FolderExists(sourceMailbox.RootUri, strOrigFolderName, out folderinfo);
                                     if (folderinfo == null)
                                         folderinfo = Client.CreateFolder(sourceMailbox.RootUri, strOrigFolderName);
                                 }
@@ -455,7 +455,7 @@ namespace PSTConverterWizard
 
 
                         }
-                        catch (Exception ex)
+                        catch (Exception)
                         { throw; }
                     }
                     else
@@ -465,7 +465,7 @@ namespace PSTConverterWizard
                             string st1 = fldname.Replace('|', '\\');
                             string st11 = mStrDestinationFolder + "\\" + st1;
                             Client.UseSlashAsFolderSeparator = false;
-                            Boolean temp13 = Client.FolderExists(sourceMailbox.ContactsUri, st11, out folderinfo);
+                            Client.FolderExists(sourceMailbox.ContactsUri, st11, out folderinfo);
                             Client.UseSlashAsFolderSeparator = true;
                         }
                         else if (includecalendar)
@@ -473,7 +473,7 @@ namespace PSTConverterWizard
                             string st1 = fldname.Replace('|', '\\');
                             string st11 = mStrDestinationFolder + "\\" + st1;
                             Client.UseSlashAsFolderSeparator = false;
-                            Boolean temp13 = Client.FolderExists(sourceMailbox.CalendarUri, st11, out folderinfo);
+                            Client.FolderExists(sourceMailbox.CalendarUri, st11, out folderinfo);
                             Client.UseSlashAsFolderSeparator = true;
                         }
                         else if (includetask)
@@ -481,7 +481,7 @@ namespace PSTConverterWizard
                             string st1 = fldname.Replace('|', '\\');
                             string st11 = mStrDestinationFolder + "\\" + st1;
                             Client.UseSlashAsFolderSeparator = false;
-                            Boolean temp13 = Client.FolderExists(sourceMailbox.TasksUri, st11, out folderinfo);
+                            Client.FolderExists(sourceMailbox.TasksUri, st11, out folderinfo);
                             Client.UseSlashAsFolderSeparator = true;
                         }
                         else
@@ -494,13 +494,13 @@ namespace PSTConverterWizard
                                 st12 = sourceMailbox.RootUri;
                             }
                             else st12 = "public folders";
-                            Boolean qqq = Client.FolderExists(st12, st11, out folderinfo);
+                            Client.FolderExists(st12, st11, out folderinfo);
 
                         }
 
                     }
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
                     throw;
                 }
