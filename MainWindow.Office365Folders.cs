@@ -22,12 +22,12 @@ namespace PSTConverterWizard
                 catch { }
                 string[] Scopes = { "https://graph.microsoft.com/User.Read.All" };
                 IEnumerable<IAccount> AccountsResult = msalClient.GetAccountsAsync().Result;
-                AuthenticationResult AccessToken = msalClient.AcquireTokenSilent(Scopes, AccountsResult.FirstOrDefault()).WithForceRefresh(true).ExecuteAsync()
+                AuthenticationResult authResult = msalClient.AcquireTokenSilent(Scopes, AccountsResult.FirstOrDefault()).WithForceRefresh(true).ExecuteAsync()
                     .Result;
 
-                string access_token = AccessToken.AccessToken;
+                string accessToken = authResult.AccessToken;
 
-                proxyCredential = new OAuthNetworkCredential(access_token);
+                proxyCredential = new OAuthNetworkCredential(accessToken);
 
 
                 if (proxyCredential != null)
@@ -62,8 +62,8 @@ namespace PSTConverterWizard
                 {
 
                     string fldname = sourcefolder;
-                    string fldname1 = String.Empty;
-                    int u = -1;
+                    string remainingPath = String.Empty;
+                    int slashIndex = -1;
                     if (chkFlatMigration.Checked)
                     {
                         string folderdeleted = "deleted items";
@@ -83,41 +83,41 @@ namespace PSTConverterWizard
                             if (fldname.ToLower().EndsWith("notes")) folderinfo = Client.GetFolderInfo(sourceMailbox.NotesUri);
                             else if (includetask)
                             {
-                                fldname1 = fldname;
-                                u = fldname1.IndexOf('\\');
-                                if (u == -1)
+                                remainingPath = fldname;
+                                slashIndex = remainingPath.IndexOf('\\');
+                                if (slashIndex == -1)
                                 {
                                     folderinfo = Client.GetFolderInfo(sourceMailbox.TasksUri);
                                 }
                                 else
                                 {
-                                    while (u != -1)
+                                    while (slashIndex != -1)
                                     {
-                                        u = fldname1.IndexOf('\\');
-                                        if (u != -1)
+                                        slashIndex = remainingPath.IndexOf('\\');
+                                        if (slashIndex != -1)
                                         {
-                                            string state12 = fldname1.Substring(0, u);
-                                            string parentURI = fldname1 == fldname ? sourceMailbox.RootUri : folderinfo.Uri;
+                                            string firstFolder = remainingPath.Substring(0, slashIndex);
+                                            string parentURI = remainingPath == fldname ? sourceMailbox.RootUri : folderinfo.Uri;
 
-                                            Client.FolderExists(parentURI, state12, out folderinfo);
+                                            Client.FolderExists(parentURI, firstFolder, out folderinfo);
 
                                             if (folderinfo == null)
                                             {
 
-                                                folderinfo = Client.CreateFolder(parentURI, state12, ExchangeFolderType.Tasks);
+                                                folderinfo = Client.CreateFolder(parentURI, firstFolder, ExchangeFolderType.Tasks);
                                             }
 
-                                            fldname1 = fldname1.Remove(0, u + 1);
+                                            remainingPath = remainingPath.Remove(0, slashIndex + 1);
                                         }
                                         else
                                         {
                                             if (folderinfo.Uri == null)
                                             {
-                                                Client.FolderExists(sourceMailbox.RootUri, fldname1, out folderinfo);
+                                                Client.FolderExists(sourceMailbox.RootUri, remainingPath, out folderinfo);
                                                 if (folderinfo == null)
                                                 {
 
-                                                    folderinfo = Client.CreateFolder(sourceMailbox.RootUri, fldname1, ExchangeFolderType.Tasks);
+                                                    folderinfo = Client.CreateFolder(sourceMailbox.RootUri, remainingPath, ExchangeFolderType.Tasks);
                                                 }
 
 
@@ -125,11 +125,11 @@ namespace PSTConverterWizard
                                             else
                                             {
                                                 string InfoURI = folderinfo.Uri;
-                                                Client.FolderExists(InfoURI, fldname1, out folderinfo);
+                                                Client.FolderExists(InfoURI, remainingPath, out folderinfo);
                                                 if (folderinfo == null)
                                                 {
 
-                                                    folderinfo = Client.CreateFolder(InfoURI, fldname1, ExchangeFolderType.Tasks);
+                                                    folderinfo = Client.CreateFolder(InfoURI, remainingPath, ExchangeFolderType.Tasks);
                                                 }
 
                                             }
@@ -148,41 +148,41 @@ namespace PSTConverterWizard
                             else if (fldname.ToLower().EndsWith("journal")) folderinfo = Client.GetFolderInfo(sourceMailbox.JournalUri);
                             else if (includecalendar)
                             {
-                                fldname1 = fldname;
-                                u = fldname1.IndexOf('\\');
-                                if (u == -1)
+                                remainingPath = fldname;
+                                slashIndex = remainingPath.IndexOf('\\');
+                                if (slashIndex == -1)
                                 {
                                     folderinfo = Client.GetFolderInfo(sourceMailbox.CalendarUri);
                                 }
                                 else
                                 {
-                                    while (u != -1)
+                                    while (slashIndex != -1)
                                     {
-                                        u = fldname1.IndexOf('\\');
-                                        if (u != -1)
+                                        slashIndex = remainingPath.IndexOf('\\');
+                                        if (slashIndex != -1)
                                         {
-                                            string state12 = fldname1.Substring(0, u);
-                                            string parentURI = fldname1 == fldname ? sourceMailbox.RootUri : folderinfo.Uri;
+                                            string firstFolder = remainingPath.Substring(0, slashIndex);
+                                            string parentURI = remainingPath == fldname ? sourceMailbox.RootUri : folderinfo.Uri;
 
-                                            Client.FolderExists(parentURI, state12, out folderinfo);
+                                            Client.FolderExists(parentURI, firstFolder, out folderinfo);
 
                                             if (folderinfo == null)
                                             {
 
-                                                folderinfo = Client.CreateFolder(parentURI, state12, ExchangeFolderType.Calendar);
+                                                folderinfo = Client.CreateFolder(parentURI, firstFolder, ExchangeFolderType.Calendar);
                                             }
 
-                                            fldname1 = fldname1.Remove(0, u + 1);
+                                            remainingPath = remainingPath.Remove(0, slashIndex + 1);
                                         }
                                         else
                                         {
                                             if (folderinfo.Uri == null)
                                             {
-                                                Client.FolderExists(sourceMailbox.RootUri, fldname1, out folderinfo);
+                                                Client.FolderExists(sourceMailbox.RootUri, remainingPath, out folderinfo);
                                                 if (folderinfo == null)
                                                 {
 
-                                                    folderinfo = Client.CreateFolder(sourceMailbox.RootUri, fldname1, ExchangeFolderType.Calendar);
+                                                    folderinfo = Client.CreateFolder(sourceMailbox.RootUri, remainingPath, ExchangeFolderType.Calendar);
                                                 }
 
 
@@ -190,11 +190,11 @@ namespace PSTConverterWizard
                                             else
                                             {
                                                 string InfoURI = folderinfo.Uri;
-                                                Client.FolderExists(InfoURI, fldname1, out folderinfo);
+                                                Client.FolderExists(InfoURI, remainingPath, out folderinfo);
                                                 if (folderinfo == null)
                                                 {
 
-                                                    folderinfo = Client.CreateFolder(InfoURI, fldname1, ExchangeFolderType.Calendar);
+                                                    folderinfo = Client.CreateFolder(InfoURI, remainingPath, ExchangeFolderType.Calendar);
                                                 }
 
                                             }
@@ -207,42 +207,42 @@ namespace PSTConverterWizard
                             }
                             else if (includecontacts)
                             {
-                                fldname1 = fldname;
-                                u = fldname1.IndexOf('\\');
-                                if (u == -1)
+                                remainingPath = fldname;
+                                slashIndex = remainingPath.IndexOf('\\');
+                                if (slashIndex == -1)
                                 {
                                     folderinfo = Client.GetFolderInfo(sourceMailbox.ContactsUri);
                                 }
                                 else
                                 {
-                                    while (u != -1)
+                                    while (slashIndex != -1)
                                     {
-                                        u = fldname1.IndexOf('\\');
-                                        if (u != -1)
+                                        slashIndex = remainingPath.IndexOf('\\');
+                                        if (slashIndex != -1)
                                         {
-                                            string state12 = fldname1.Substring(0, u);
-                                            string parentURI = fldname1 == fldname ? sourceMailbox.RootUri : folderinfo.Uri;
+                                            string firstFolder = remainingPath.Substring(0, slashIndex);
+                                            string parentURI = remainingPath == fldname ? sourceMailbox.RootUri : folderinfo.Uri;
 
-                                            Client.FolderExists(parentURI, state12, out folderinfo);
+                                            Client.FolderExists(parentURI, firstFolder, out folderinfo);
 
                                             if (folderinfo == null)
                                             {
 
-                                                folderinfo = Client.CreateFolder(parentURI, state12, ExchangeFolderType.Contacts);
+                                                folderinfo = Client.CreateFolder(parentURI, firstFolder, ExchangeFolderType.Contacts);
                                             }
 
-                                            fldname1 = fldname1.Remove(0, u + 1);
+                                            remainingPath = remainingPath.Remove(0, slashIndex + 1);
                                         }
                                         else
                                         {
                                             if (folderinfo.Uri == null)
                                             {
 
-                                                Client.FolderExists(sourceMailbox.RootUri, fldname1, out folderinfo);
+                                                Client.FolderExists(sourceMailbox.RootUri, remainingPath, out folderinfo);
                                                 if (folderinfo == null)
                                                 {
 
-                                                    folderinfo = Client.CreateFolder(sourceMailbox.RootUri, fldname1, ExchangeFolderType.Contacts);
+                                                    folderinfo = Client.CreateFolder(sourceMailbox.RootUri, remainingPath, ExchangeFolderType.Contacts);
                                                 }
 
 
@@ -250,11 +250,11 @@ namespace PSTConverterWizard
                                             else
                                             {
                                                 string InfoURI = folderinfo.Uri;
-                                                Client.FolderExists(InfoURI, fldname1, out folderinfo);
+                                                Client.FolderExists(InfoURI, remainingPath, out folderinfo);
                                                 if (folderinfo == null)
                                                 {
 
-                                                    folderinfo = Client.CreateFolder(InfoURI, fldname1, ExchangeFolderType.Contacts);
+                                                    folderinfo = Client.CreateFolder(InfoURI, remainingPath, ExchangeFolderType.Contacts);
                                                 }
 
                                             }
@@ -462,39 +462,39 @@ namespace PSTConverterWizard
                     {
                         if (includecontacts)
                         {
-                            string st1 = fldname.Replace('|', '\\');
-                            string st11 = mStrDestinationFolder + "\\" + st1;
+                            string folderPath = fldname.Replace('|', '\\');
+                            string targetPath = mStrDestinationFolder + "\\" + folderPath;
                             Client.UseSlashAsFolderSeparator = false;
-                            Client.FolderExists(sourceMailbox.ContactsUri, st11, out folderinfo);
+                            Client.FolderExists(sourceMailbox.ContactsUri, targetPath, out folderinfo);
                             Client.UseSlashAsFolderSeparator = true;
                         }
                         else if (includecalendar)
                         {
-                            string st1 = fldname.Replace('|', '\\');
-                            string st11 = mStrDestinationFolder + "\\" + st1;
+                            string folderPath = fldname.Replace('|', '\\');
+                            string targetPath = mStrDestinationFolder + "\\" + folderPath;
                             Client.UseSlashAsFolderSeparator = false;
-                            Client.FolderExists(sourceMailbox.CalendarUri, st11, out folderinfo);
+                            Client.FolderExists(sourceMailbox.CalendarUri, targetPath, out folderinfo);
                             Client.UseSlashAsFolderSeparator = true;
                         }
                         else if (includetask)
                         {
-                            string st1 = fldname.Replace('|', '\\');
-                            string st11 = mStrDestinationFolder + "\\" + st1;
+                            string folderPath = fldname.Replace('|', '\\');
+                            string targetPath = mStrDestinationFolder + "\\" + folderPath;
                             Client.UseSlashAsFolderSeparator = false;
-                            Client.FolderExists(sourceMailbox.TasksUri, st11, out folderinfo);
+                            Client.FolderExists(sourceMailbox.TasksUri, targetPath, out folderinfo);
                             Client.UseSlashAsFolderSeparator = true;
                         }
                         else
                         {
-                            string st1 = fldname.Replace('|', '\\');
-                            string st11 = mStrDestinationFolder + "\\" + st1;
-                            string st12 = String.Empty;
+                            string folderPath = fldname.Replace('|', '\\');
+                            string targetPath = mStrDestinationFolder + "\\" + folderPath;
+                            string parentUri = String.Empty;
                             if (chkboxPublicFolders.Checked)
                             {
-                                st12 = sourceMailbox.RootUri;
+                                parentUri = sourceMailbox.RootUri;
                             }
-                            else st12 = "public folders";
-                            Client.FolderExists(st12, st11, out folderinfo);
+                            else parentUri = "public folders";
+                            Client.FolderExists(parentUri, targetPath, out folderinfo);
 
                         }
 
