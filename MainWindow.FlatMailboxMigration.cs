@@ -7,10 +7,10 @@ namespace PSTConverterWizard {
         {
             try
             {
-                string subFolder = "" + this.destinationTextBox.Text.ToString();
+                string subFolder = "" + this.destinationTextBox.Text;
                 string  baseFolder1 = "";
-                int lIndex = strSourceDirectory.ToString().LastIndexOfAny(new[] { '\\', '/' });
-                if (lIndex != -1) {baseFolder1 = strSourceDirectory.ToString().Substring(lIndex+1);}
+                int lIndex = strSourceDirectory.LastIndexOfAny(new[] { '\\', '/' });
+                if (lIndex != -1) {baseFolder1 = strSourceDirectory.Substring(lIndex+1);}
                 subFolder = subFolder + @"/" + baseFolder1;
                 mStrDestinationFolder = subFolder;
                 
@@ -336,7 +336,7 @@ namespace PSTConverterWizard {
                            checkEmptySpace(ref strFolderPath);
 
                            int ichecker = 0;
-                           lIndex = strSourceDirectory.ToString().LastIndexOfAny(new[] { '\\', '/' });
+                           lIndex = strSourceDirectory.LastIndexOfAny(new[] { '\\', '/' });
                            if (lIndex != -1)
                            {
                                do
@@ -489,7 +489,7 @@ namespace PSTConverterWizard {
                                                         {
                                                             string strFirstFolder1 = strSrcFMigration.Substring(0, lIndex);
                                                             string strParentUri1 = strSrcFMigration == subFolderOrg ? sourceMailbox.RootUri : subFolder1.Uri;
-                                                            bool subFolderExist = Client.FolderExists(strParentUri1, strFirstFolder1, out subFolder1);
+                                                            Client.FolderExists(strParentUri1, strFirstFolder1, out subFolder1);
                                                             if (Object.ReferenceEquals(subFolder1, null)) { subFolder1 = Client.CreateFolder(strParentUri1, strFirstFolder1, Aspose.Email.Clients.Exchange.ExchangeFolderType.Task); }
                                                             strSrcFMigration = strSrcFMigration.Remove(0, lIndex + 1);
                                                         }
@@ -497,13 +497,13 @@ namespace PSTConverterWizard {
                                                         {
                                                             if (Object.ReferenceEquals(subFolder1.Uri, null))
                                                             {
-                                                                bool subFolderExist = Client.FolderExists(sourceMailbox.RootUri, strSrcFMigration, out subFolder1);
+                                                                Client.FolderExists(sourceMailbox.RootUri, strSrcFMigration, out subFolder1);
                                                                 if (Object.ReferenceEquals(subFolder1, null)) { subFolder1 = Client.CreateFolder(sourceMailbox.RootUri, strSrcFMigration, Aspose.Email.Clients.Exchange.ExchangeFolderType.Task); }
                                                             }
                                                             else
                                                             {
                                                                 string strSubUri1 = subFolder1.Uri;
-                                                                bool subFolderExist = Client.FolderExists(strSubUri1, strSrcFMigration, out subFolder1);
+                                                                Client.FolderExists(strSubUri1, strSrcFMigration, out subFolder1);
                                                                 if (Object.ReferenceEquals(subFolder1, null)) { subFolder1 = Client.CreateFolder(strSubUri1, strSrcFMigration, Aspose.Email.Clients.Exchange.ExchangeFolderType.Task); }
                                                             }
 
@@ -560,7 +560,7 @@ namespace PSTConverterWizard {
                                                         {
                                                             string strFirstFolder1 = strSrcFMigration.Substring(0, lIndex);
                                                             string strParentUri1 = strSrcFMigration == subFolderOrg ? sourceMailbox.RootUri : subFolder1.Uri;
-                                                            bool subFolderExist = Client.FolderExists(strParentUri1, strFirstFolder1, out subFolder1);
+                                                            Client.FolderExists(strParentUri1, strFirstFolder1, out subFolder1);
                                                             if (Object.ReferenceEquals(subFolder1, null)) { subFolder1 = Client.CreateFolder(strParentUri1, strFirstFolder1, Aspose.Email.Clients.Exchange.ExchangeFolderType.Appointment); }
                                                             strSrcFMigration = strSrcFMigration.Remove(0, lIndex + 1);
                                                         }
@@ -568,13 +568,13 @@ namespace PSTConverterWizard {
                                                         {
                                                             if (Object.ReferenceEquals(subFolder1.Uri, null))
                                                             {
-                                                                bool subFolderExist = Client.FolderExists(sourceMailbox.RootUri, strSrcFMigration, out subFolder1);
+                                                                Client.FolderExists(sourceMailbox.RootUri, strSrcFMigration, out subFolder1);
                                                                 if (Object.ReferenceEquals(subFolder1, null)) { subFolder1 = Client.CreateFolder(sourceMailbox.RootUri, strSrcFMigration, Aspose.Email.Clients.Exchange.ExchangeFolderType.Appointment); }
                                                             }
                                                             else
                                                             {
                                                                 string strSubUri1 = subFolder1.Uri;
-                                                                bool subFolderExist = Client.FolderExists(strSubUri1, strSrcFMigration, out subFolder1);
+                                                                Client.FolderExists(strSubUri1, strSrcFMigration, out subFolder1);
                                                                 if (Object.ReferenceEquals(subFolder1, null)) { subFolder1 = Client.CreateFolder(strSubUri1, strSrcFMigration, Aspose.Email.Clients.Exchange.ExchangeFolderType.Appointment); }
                                                             }
 
@@ -601,7 +601,7 @@ namespace PSTConverterWizard {
                                                         {
                                                             string strFirstFolder1 = strSrcFMigration.Substring(0, lIndex);
                                                             string strParentUri1 = strSrcFMigration == subFolderOrg ? sourceMailbox.RootUri : subFolder1.Uri;
-                                                            bool subFolderExist = Client.FolderExists(strParentUri1, strFirstFolder1, out subFolder1);
+                                                            Client.FolderExists(strParentUri1, strFirstFolder1, out subFolder1);
                                                             if (Object.ReferenceEquals(subFolder1, null)) { subFolder1 = Client.CreateFolder(strParentUri1, strFirstFolder1, Aspose.Email.Clients.Exchange.ExchangeFolderType.Contact); }
                                                             strSrcFMigration = strSrcFMigration.Remove(0, lIndex + 1);
                                                         }
@@ -609,13 +609,13 @@ namespace PSTConverterWizard {
                                                         {
                                                             if (Object.ReferenceEquals(subFolder1.Uri, null))
                                                             {
-                                                                bool subFolderExist = Client.FolderExists(sourceMailbox.RootUri, strSrcFMigration, out subFolder1);
+                                                                Client.FolderExists(sourceMailbox.RootUri, strSrcFMigration, out subFolder1);
                                                                 if (Object.ReferenceEquals(subFolder1, null)) { subFolder1 = Client.CreateFolder(sourceMailbox.RootUri, strSrcFMigration, Aspose.Email.Clients.Exchange.ExchangeFolderType.Contact); }
                                                             }
                                                             else
                                                             {
                                                                 string strSubUri1 = subFolder1.Uri;
-                                                                bool subFolderExist = Client.FolderExists(strSubUri1, strSrcFMigration, out subFolder1);
+                                                                Client.FolderExists(strSubUri1, strSrcFMigration, out subFolder1);
                                                                 if (Object.ReferenceEquals(subFolder1, null)) { subFolder1 = Client.CreateFolder(strSubUri1, strSrcFMigration, Aspose.Email.Clients.Exchange.ExchangeFolderType.Contact); }
                                                             }
 
@@ -638,7 +638,7 @@ namespace PSTConverterWizard {
 
                                                     string strTargetPlace = strSrcFMigration.Replace("/", @"\");
 
-                                                    bool subFolderExist = Client.FolderExists(@"/root", strTargetPlace, out subFolder1);
+                                                    Client.FolderExists(@"/root", strTargetPlace, out subFolder1);
                                                     if (Object.ReferenceEquals(subFolder1, null)) subFolder1 = Client.CreateFolder(@"/root", strTargetPlace);
                                                 }
                                                 else if (strSrcFMigration.IndexOf(@"_Calendar/", StringComparison.OrdinalIgnoreCase) == 0)
@@ -651,7 +651,7 @@ namespace PSTConverterWizard {
                                                     string strTargetPlace = strSrcFMigration.Replace("/", @"\");
 
 
-                                                    bool subFolderExist = Client.FolderExists(sourceMailbox.NotesUri, strTargetPlace, out subFolder1);
+                                                    Client.FolderExists(sourceMailbox.NotesUri, strTargetPlace, out subFolder1);
                                                     if (Object.ReferenceEquals(subFolder1, null)) subFolder1 = Client.CreateFolder(sourceMailbox.NotesUri, strTargetPlace);
                                                 }
                                                 else if (strSrcFMigration.IndexOf(@"_ExtraCalendar/", StringComparison.OrdinalIgnoreCase) == 0)
@@ -663,7 +663,7 @@ namespace PSTConverterWizard {
                                                     }
                                                     string strTargetPlace = strSrcFMigration.Replace("/", @"\");
 
-                                                    bool subFolderExist = Client.FolderExists(sourceMailbox.TasksUri, strTargetPlace, out subFolder1);
+                                                    Client.FolderExists(sourceMailbox.TasksUri, strTargetPlace, out subFolder1);
                                                     if (Object.ReferenceEquals(subFolder1, null)) subFolder1 = Client.CreateFolder(sourceMailbox.TasksUri, strTargetPlace);
                                                 }
                                                 else if (strSrcFMigration.IndexOf(@"_Contacts/", StringComparison.OrdinalIgnoreCase) == 0 || strSrcFMigration.IndexOf(strLabel2 + @"\", StringComparison.OrdinalIgnoreCase) == 0)
@@ -675,7 +675,7 @@ namespace PSTConverterWizard {
                                                     }
                                                     string strTargetPlace = strSrcFMigration.Replace("/", @"\");
 
-                                                    bool subFolderExist = Client.FolderExists(sourceMailbox.InboxUri, strTargetPlace, out subFolder1);
+                                                    Client.FolderExists(sourceMailbox.InboxUri, strTargetPlace, out subFolder1);
                                                     if (Object.ReferenceEquals(subFolder1, null)) subFolder1 = Client.CreateFolder(sourceMailbox.InboxUri, strTargetPlace);
                                                 }
                                                 else if (strSrcFMigration.IndexOf(@"_Calendar/", StringComparison.OrdinalIgnoreCase) == 0 || strSrcFMigration.IndexOf(strLabel1 + @"\", StringComparison.OrdinalIgnoreCase) == 0)
@@ -693,7 +693,7 @@ namespace PSTConverterWizard {
                                                     }
                                                     string strTargetPlace = strSrcFMigration.Replace("/", @"\");
 
-                                                    bool subFolderExist = Client.FolderExists(sourceMailbox.DeletedItemsUri, strTargetPlace, out subFolder1);
+                                                    Client.FolderExists(sourceMailbox.DeletedItemsUri, strTargetPlace, out subFolder1);
                                                     if (Object.ReferenceEquals(subFolder1, null)) subFolder1 = Client.CreateFolder(sourceMailbox.DeletedItemsUri, strTargetPlace);
 
                                                 }
@@ -712,7 +712,7 @@ namespace PSTConverterWizard {
                                                     }
                                                     string strTargetPlace = strSrcFMigration.Replace("/", @"\");
 
-                                                    bool subFolderExist = Client.FolderExists(sourceMailbox.DraftsUri, strTargetPlace, out subFolder1);
+                                                    Client.FolderExists(sourceMailbox.DraftsUri, strTargetPlace, out subFolder1);
                                                     if (Object.ReferenceEquals(subFolder1, null)) subFolder1 = Client.CreateFolder(sourceMailbox.DraftsUri, strTargetPlace);
                                                 }
                                                 else if (strSrcFMigration.IndexOf(@"Email/", StringComparison.OrdinalIgnoreCase) == 0 || strSrcFMigration.IndexOf(@"operatorinbox/", StringComparison.OrdinalIgnoreCase) == 0 || strSrcFMigration.IndexOf(strLabel5 + @"\", StringComparison.OrdinalIgnoreCase) == 0)
@@ -735,7 +735,7 @@ namespace PSTConverterWizard {
                                                         strSrcFMigration = strSrcFMigration.Remove(lIndex2, 14);
                                                     }
                                                     string strTargetPlace = strSrcFMigration.Replace("/", @"\");
-                                                    bool subFolderExist = Client.FolderExists(sourceMailbox.SentItemsUri, strTargetPlace, out subFolder1);
+                                                    Client.FolderExists(sourceMailbox.SentItemsUri, strTargetPlace, out subFolder1);
                                                     if (Object.ReferenceEquals(subFolder1, null)) subFolder1 = Client.CreateFolder(sourceMailbox.SentItemsUri, strTargetPlace);
                                                 }
                                                 else if (strSrcFMigration.IndexOf(@"Sent_Items/", StringComparison.OrdinalIgnoreCase) == 0)
@@ -748,7 +748,7 @@ namespace PSTConverterWizard {
 
                                                     string strTargetPlace = strSrcFMigration.Replace("/", @"\");
 
-                                                    bool subFolderExist = Client.FolderExists(sourceMailbox.SentItemsUri, strTargetPlace, out subFolder1);
+                                                    Client.FolderExists(sourceMailbox.SentItemsUri, strTargetPlace, out subFolder1);
                                                     if (Object.ReferenceEquals(subFolder1, null)) subFolder1 = Client.CreateFolder(sourceMailbox.SentItemsUri, strTargetPlace);
                                                 }
                                                 else if (strSrcFMigration.IndexOf(@"Notes/", StringComparison.OrdinalIgnoreCase) == 0)
@@ -760,7 +760,7 @@ namespace PSTConverterWizard {
                                                     }
                                                     string strTargetPlace = strSrcFMigration.Replace("/", @"\");
 
-                                                    bool subFolderExist = Client.FolderExists(sourceMailbox.NotesUri, strTargetPlace, out subFolder1);
+                                                    Client.FolderExists(sourceMailbox.NotesUri, strTargetPlace, out subFolder1);
                                                     if (Object.ReferenceEquals(subFolder1, null)) subFolder1 = Client.CreateFolder(sourceMailbox.NotesUri, strTargetPlace);
                                                 }
                                                 else if (strSrcFMigration.IndexOf(@"Junk/", StringComparison.OrdinalIgnoreCase) == 0)
@@ -772,7 +772,7 @@ namespace PSTConverterWizard {
                                                     }
                                                     string strTargetPlace = strSrcFMigration.Replace("/", @"\");
 
-                                                    bool subFolderExist = Client.FolderExists(sourceMailbox.JunkeMailsUri, strTargetPlace, out subFolder1);
+                                                    Client.FolderExists(sourceMailbox.JunkeMailsUri, strTargetPlace, out subFolder1);
                                                     if (Object.ReferenceEquals(subFolder1, null)) subFolder1 = Client.CreateFolder(sourceMailbox.JunkeMailsUri, strTargetPlace);
                                                 }
                                                 else
@@ -780,13 +780,13 @@ namespace PSTConverterWizard {
                                                     string strNewFolderPath1 = strSrcFMigration.Replace("/", @"\");
                                                     try
                                                     {
-                                                        bool subFolderExist = Client.FolderExists(sourceMailbox.RootUri, strNewFolderPath1, out subFolder1);
+                                                        Client.FolderExists(sourceMailbox.RootUri, strNewFolderPath1, out subFolder1);
                                                         if (Object.ReferenceEquals(subFolder1, null)) subFolder1 = Client.CreateFolder(sourceMailbox.RootUri, strNewFolderPath1);
                                                     }
                                                     catch (Exception)
                                                     {
                                                        
-                                                        bool subFolderExist = Client.FolderExists(sourceMailbox.RootUri, strOrigFolderName, out subFolder1);
+                                                        Client.FolderExists(sourceMailbox.RootUri, strOrigFolderName, out subFolder1);
                                                         if (Object.ReferenceEquals(subFolder1, null)) subFolder1 = Client.CreateFolder(sourceMailbox.RootUri, strOrigFolderName);
                                                     }
                                                 }
@@ -933,7 +933,7 @@ namespace PSTConverterWizard {
             }
             catch (Exception ex)
             {
-                DialogResult dlgThreeway = MessageBox.Show(ex.Message);
+                MessageBox.Show(ex.Message);
                 ResetControls();
             }
 
