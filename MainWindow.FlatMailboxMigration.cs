@@ -8,10 +8,10 @@ namespace PSTConverterWizard {
             try
             {
                 string subFolder = "" + this.destinationTextBox.Text;
-                string  baseFolder1 = "";
+                string  baseFolder = "";
                 int lIndex = strSourceDirectory.LastIndexOfAny(new[] { '\\', '/' });
-                if (lIndex != -1) {baseFolder1 = strSourceDirectory.Substring(lIndex+1);}
-                subFolder = subFolder + @"/" + baseFolder1;
+                if (lIndex != -1) {baseFolder = strSourceDirectory.Substring(lIndex+1);}
+                subFolder = subFolder + @"/" + baseFolder;
                 mStrDestinationFolder = subFolder;
                 
                 int baseLen = strSourceDirectory.Length;
@@ -78,7 +78,7 @@ namespace PSTConverterWizard {
                 {
                    try
                     {
-                       bool rawInternationalizedFlag = false;
+                       bool blAddFolder = false;
                        if (allMailboxesCheckBox.Checked)
                        {
                            #region "SOAP-ImpersonateUserByStore"
@@ -86,25 +86,25 @@ namespace PSTConverterWizard {
                            {
                                try
                                {
-                                   rawInternationalizedFlag = true;
+                                   blAddFolder = true;
                                    string strImpUser = "";
-                                   string subFolder2 = srcMboxFiles[m].ToString();
+                                   string strUserFolder = srcMboxFiles[m].ToString();
 
-                                   subFolder2 = subFolder2.Substring(strSourceDirectory.Length + 1);
-                                   lIndex = subFolder2.IndexOfAny(new[] { '\\', '/' });
+                                   strUserFolder = strUserFolder.Substring(strSourceDirectory.Length + 1);
+                                   lIndex = strUserFolder.IndexOfAny(new[] { '\\', '/' });
                                    if (lIndex != -1)
                                    {
-                                       subFolder2 = subFolder2.Substring(0, lIndex);
+                                       strUserFolder = strUserFolder.Substring(0, lIndex);
 
                                    }
 
-                                   if (subFolder2 != "")
+                                   if (strUserFolder != "")
                                    {
                                        for (int mj = 0; mj < contactNames.Count; mj++)
                                        {
                                            try
                                            {
-                                               if (subFolder2.IndexOf(contactNames[mj], 0, subFolder2.Length, System.StringComparison.OrdinalIgnoreCase) == 0)
+                                               if (strUserFolder.IndexOf(contactNames[mj], 0, strUserFolder.Length, System.StringComparison.OrdinalIgnoreCase) == 0)
                                                {
                                                    strImpUser = accountEntries[mj];
                                                    break;
@@ -120,7 +120,7 @@ namespace PSTConverterWizard {
                                        {
                                            try
                                            {
-                                               Aspose.Email.Clients.Exchange.ExchangeMailboxInfo mailboxInfo2;
+                                               Aspose.Email.Clients.Exchange.ExchangeMailboxInfo mailboxInfo;
                                                String strImpUserActual;
 
                                                try
@@ -144,8 +144,8 @@ namespace PSTConverterWizard {
                                                    strImpUserCurrent = strImpUser;
                                                }
 
-                                               mailboxInfo2 = Client.GetMailboxInfo(strImpUser);
-                                               sourceMailbox = mailboxInfo2;
+                                               mailboxInfo = Client.GetMailboxInfo(strImpUser);
+                                               sourceMailbox = mailboxInfo;
 
                                                strImpUserActual = strImpUser;
 
@@ -156,14 +156,14 @@ namespace PSTConverterWizard {
                                                        try
                                                        {
                                                            string strLogging = "";
-                                                           strLogging = "Current user - " + "Before [ImpersonateUser] " + subFolder2;
+                                                           strLogging = "Current user - " + "Before [ImpersonateUser] " + strUserFolder;
                                                            AppendLogLine(strLogging);
                                                            strLogging = "Current user - " + "After - [ImpersonateUser]  " + strImpUserActual;
                                                            AppendLogLine(strLogging);
                                                        }
                                                        catch { }
                                                    }
-                                                   strFolderName = subFolder2;
+                                                   strFolderName = strUserFolder;
                                                    strImpUserPrev = strImpUserActual;
                                                }
                                            }
@@ -249,19 +249,19 @@ namespace PSTConverterWizard {
                        }
                        else if (hasSelectedFolders & blFlatBoxFlag)
                    {
-                       string subFolder2 = srcMboxFiles[m].ToString();
-                       subFolder2 = subFolder2.Substring(strSourceDirectory.Length + 1);
-                       lIndex = subFolder2.IndexOfAny(new[] { '\\', '/' });
+                       string strUserFolder = srcMboxFiles[m].ToString();
+                       strUserFolder = strUserFolder.Substring(strSourceDirectory.Length + 1);
+                       lIndex = strUserFolder.IndexOfAny(new[] { '\\', '/' });
                        if (lIndex != -1)
                        {
-                           subFolder2 = subFolder2.Substring(0, lIndex);
-                           strFolderName = subFolder2;
-                           rawInternationalizedFlag = true;
+                           strUserFolder = strUserFolder.Substring(0, lIndex);
+                           strFolderName = strUserFolder;
+                           blAddFolder = true;
                        }
 
                    } else if (!hasSelectedFolders & blFlatBoxFlag)
                         {
-                           rawInternationalizedFlag = true;
+                           blAddFolder = true;
                        }
                        #endregion
 
@@ -335,7 +335,7 @@ namespace PSTConverterWizard {
                            
                            checkEmptySpace(ref strFolderPath);
 
-                           int ichecker = 0;
+                           int iLevel = 0;
                            lIndex = strSourceDirectory.LastIndexOfAny(new[] { '\\', '/' });
                            if (lIndex != -1)
                            {
@@ -344,31 +344,31 @@ namespace PSTConverterWizard {
                                    lIndex = strFolderPath.IndexOfAny(new[] { '\\', '/' });
                                    if (lIndex != -1)
                                    {
-                                       string labelcheckrevert = strFolderPath.Substring(0, lIndex);
-                                       if(labelcheckrevert.Length>5)
+                                       string strLevelName = strFolderPath.Substring(0, lIndex);
+                                       if(strLevelName.Length>5)
                                        {
-                                           string strLast = labelcheckrevert.Substring(labelcheckrevert.Length - 5, 5);
+                                           string strLast = strLevelName.Substring(strLevelName.Length - 5, 5);
                                            if (strLast == @"\winmail")
-                                               labelcheckrevert = labelcheckrevert.Replace(@"\winmail", "");
+                                               strLevelName = strLevelName.Replace(@"\winmail", "");
                                        }
-                                       string strBackup = "";
+                                       string strSpacelessName = "";
                                        if (chkignorespace.Checked)
                                        {
-	                                       strBackup = checkForEmptySpace(ref labelcheckrevert);
+	                                       strSpacelessName = checkForEmptySpace(ref strLevelName);
                                        }
-                                       if(strBackup.Length > 0) labelcheckrevert = strBackup;
+                                       if(strSpacelessName.Length > 0) strLevelName = strSpacelessName;
 
-                                       if (ichecker == 0 && chkFlatMigration.Checked)
+                                       if (iLevel == 0 && chkFlatMigration.Checked)
                                        {
-                                           labelcheckrevert = "";
+                                           strLevelName = "";
                                        }
                                        if (subFolderOrg.Length == 0)
                                        {
-                                           subFolderOrg = subFolderOrg + labelcheckrevert;
+                                           subFolderOrg = subFolderOrg + strLevelName;
                                        }
                                        else
                                        {
-                                           subFolderOrg = subFolderOrg + @"/" + labelcheckrevert;
+                                           subFolderOrg = subFolderOrg + @"/" + strLevelName;
                                        }
                                        strFolderPath = strFolderPath.Remove(0, lIndex + 1);
                                    }
@@ -417,7 +417,7 @@ namespace PSTConverterWizard {
 
                                        break;
                                    }
-                                   ichecker = ichecker + 1;
+                                   iLevel = iLevel + 1;
                                } while (lIndex != -1);
 
                            }
@@ -426,10 +426,10 @@ namespace PSTConverterWizard {
 
                             strActualFolderName = subFolderOrg;
 
-                           Aspose.Email.Clients.Exchange.ExchangeFolderInfo subFolder1 = new Aspose.Email.Clients.Exchange.ExchangeFolderInfo();
+                           Aspose.Email.Clients.Exchange.ExchangeFolderInfo targetFolder = new Aspose.Email.Clients.Exchange.ExchangeFolderInfo();
                            strBackupFolderName = subFolderOrg;
                            strBackupLabel = strFolderName;
-                           strBackupBlankFlatFlag = rawInternationalizedFlag;
+                           strBackupBlankFlatFlag = blAddFolder;
                            strBackupContactFolder = contactsFolderFlag;
                            strBackupCalenderFolder = calenderFolderFlag;
                            strBackupTaskFolder = taskFolderFlag;
@@ -446,18 +446,18 @@ namespace PSTConverterWizard {
                                
                                try {
                                   if (chkFlatMigration.Checked) {
-                                     string strLabel1 = "Email/";
-                                       string strLabel2 = "_Contacts/";
-                                       string strLabel3 = "_Calendar/";
-                                       string strLabel4 = "_ExtraCalendar/";
-                                       string strLabel5 = "_Tasks/";
-                                       string strLabel6 = "Inbox/";
-                                       string strLabel7 = "Sent_Items/";
+                                     string strEmailLabel = "Email/";
+                                       string strContactsLabel = "_Contacts/";
+                                       string strCalendarLabel = "_Calendar/";
+                                       string strExtraCalendarLabel = "_ExtraCalendar/";
+                                       string strTasksLabel = "_Tasks/";
+                                       string strInboxLabel = "Inbox/";
+                                       string strSentItemsLabel = "Sent_Items/";
 
                                        if (chkignorespace.Checked)
                                        {
 
-	                                       checkEmptySpaceXMl(ref strLabel1, ref strLabel2, ref strLabel3, ref strLabel4, ref strLabel5, ref strLabel6, ref strLabel7);
+	                                       checkEmptySpaceXMl(ref strEmailLabel, ref strContactsLabel, ref strCalendarLabel, ref strExtraCalendarLabel, ref strTasksLabel, ref strInboxLabel, ref strSentItemsLabel);
                                        }
                                    
                                        try
@@ -469,7 +469,7 @@ namespace PSTConverterWizard {
                                             if (strSrcFMigration.ToLower().StartsWith("inbox") && lIndex == -1)
                                             {
                                                 //Inbox
-                                                subFolder1 = Client.GetFolderInfo(sourceMailbox.InboxUri);
+                                                targetFolder = Client.GetFolderInfo(sourceMailbox.InboxUri);
                                             }
                                             else if (taskFolderFlag)
                                             {
@@ -478,7 +478,7 @@ namespace PSTConverterWizard {
                                                 lIndex = strSrcFMigration.IndexOf('\\');
                                                 if (lIndex == -1)
                                                 {
-                                                    subFolder1 = Client.GetFolderInfo(sourceMailbox.TasksUri);
+                                                    targetFolder = Client.GetFolderInfo(sourceMailbox.TasksUri);
                                                 }
                                                 else
                                                 {
@@ -488,23 +488,23 @@ namespace PSTConverterWizard {
                                                         if (lIndex != -1)
                                                         {
                                                             string strFirstFolder1 = strSrcFMigration.Substring(0, lIndex);
-                                                            string strParentUri1 = strSrcFMigration == subFolderOrg ? sourceMailbox.RootUri : subFolder1.Uri;
-                                                            Client.FolderExists(strParentUri1, strFirstFolder1, out subFolder1);
-                                                            if (Object.ReferenceEquals(subFolder1, null)) { subFolder1 = Client.CreateFolder(strParentUri1, strFirstFolder1, Aspose.Email.Clients.Exchange.ExchangeFolderType.Task); }
+                                                            string strParentUri1 = strSrcFMigration == subFolderOrg ? sourceMailbox.RootUri : targetFolder.Uri;
+                                                            Client.FolderExists(strParentUri1, strFirstFolder1, out targetFolder);
+                                                            if (Object.ReferenceEquals(targetFolder, null)) { targetFolder = Client.CreateFolder(strParentUri1, strFirstFolder1, Aspose.Email.Clients.Exchange.ExchangeFolderType.Task); }
                                                             strSrcFMigration = strSrcFMigration.Remove(0, lIndex + 1);
                                                         }
                                                         else
                                                         {
-                                                            if (Object.ReferenceEquals(subFolder1.Uri, null))
+                                                            if (Object.ReferenceEquals(targetFolder.Uri, null))
                                                             {
-                                                                Client.FolderExists(sourceMailbox.RootUri, strSrcFMigration, out subFolder1);
-                                                                if (Object.ReferenceEquals(subFolder1, null)) { subFolder1 = Client.CreateFolder(sourceMailbox.RootUri, strSrcFMigration, Aspose.Email.Clients.Exchange.ExchangeFolderType.Task); }
+                                                                Client.FolderExists(sourceMailbox.RootUri, strSrcFMigration, out targetFolder);
+                                                                if (Object.ReferenceEquals(targetFolder, null)) { targetFolder = Client.CreateFolder(sourceMailbox.RootUri, strSrcFMigration, Aspose.Email.Clients.Exchange.ExchangeFolderType.Task); }
                                                             }
                                                             else
                                                             {
-                                                                string strSubUri1 = subFolder1.Uri;
-                                                                Client.FolderExists(strSubUri1, strSrcFMigration, out subFolder1);
-                                                                if (Object.ReferenceEquals(subFolder1, null)) { subFolder1 = Client.CreateFolder(strSubUri1, strSrcFMigration, Aspose.Email.Clients.Exchange.ExchangeFolderType.Task); }
+                                                                string strSubUri1 = targetFolder.Uri;
+                                                                Client.FolderExists(strSubUri1, strSrcFMigration, out targetFolder);
+                                                                if (Object.ReferenceEquals(targetFolder, null)) { targetFolder = Client.CreateFolder(strSubUri1, strSrcFMigration, Aspose.Email.Clients.Exchange.ExchangeFolderType.Task); }
                                                             }
 
                                                             break;
@@ -515,32 +515,32 @@ namespace PSTConverterWizard {
                                             else if (strSrcFMigration.ToLower().StartsWith(".inbox") && lIndex == -1)
                                             {
                                                 //Inbox
-                                                subFolder1 = Client.GetFolderInfo(sourceMailbox.InboxUri);
+                                                targetFolder = Client.GetFolderInfo(sourceMailbox.InboxUri);
                                             }
                                             else if (strSrcFMigration.ToLower().StartsWith("winmail") && lIndex == -1 || strSrcFMigration.ToLower().StartsWith(".deleted") && lIndex == -1)
                                             {
                                                 //Deleted
-                                                subFolder1 = Client.GetFolderInfo(sourceMailbox.DeletedItemsUri);
+                                                targetFolder = Client.GetFolderInfo(sourceMailbox.DeletedItemsUri);
                                             }
                                             else if (strSrcFMigration.ToLower().StartsWith(".drafts") && lIndex == -1)
                                             {
                                                 //Drafts
-                                                subFolder1 = Client.GetFolderInfo(sourceMailbox.DraftsUri);
+                                                targetFolder = Client.GetFolderInfo(sourceMailbox.DraftsUri);
                                             }
                                             else if (strSrcFMigration.ToLower().StartsWith(".sent") && lIndex == -1)
                                             {
                                                 //Sent
-                                                subFolder1 = Client.GetFolderInfo(sourceMailbox.SentItemsUri);
+                                                targetFolder = Client.GetFolderInfo(sourceMailbox.SentItemsUri);
                                             }
                                             else if (strSrcFMigration.ToLower().StartsWith(".outbox") && lIndex == -1)
                                             {
                                                 //outbox
-                                                subFolder1 = Client.GetFolderInfo(sourceMailbox.OutboxUri);
+                                                targetFolder = Client.GetFolderInfo(sourceMailbox.OutboxUri);
                                             }
                                             else if (strSrcFMigration.ToLower().StartsWith(".journal") && lIndex == -1)
                                             {
                                                 //Journal
-                                                subFolder1 = Client.GetFolderInfo(sourceMailbox.JournalUri);
+                                                targetFolder = Client.GetFolderInfo(sourceMailbox.JournalUri);
                                             }
                                             else if (calenderFolderFlag)
                                             {
@@ -549,7 +549,7 @@ namespace PSTConverterWizard {
                                                 lIndex = strSrcFMigration.IndexOf('\\');
                                                 if (lIndex == -1)
                                                 {
-                                                    subFolder1 = Client.GetFolderInfo(sourceMailbox.CalendarUri);
+                                                    targetFolder = Client.GetFolderInfo(sourceMailbox.CalendarUri);
                                                 }
                                                 else
                                                 {
@@ -559,23 +559,23 @@ namespace PSTConverterWizard {
                                                         if (lIndex != -1)
                                                         {
                                                             string strFirstFolder1 = strSrcFMigration.Substring(0, lIndex);
-                                                            string strParentUri1 = strSrcFMigration == subFolderOrg ? sourceMailbox.RootUri : subFolder1.Uri;
-                                                            Client.FolderExists(strParentUri1, strFirstFolder1, out subFolder1);
-                                                            if (Object.ReferenceEquals(subFolder1, null)) { subFolder1 = Client.CreateFolder(strParentUri1, strFirstFolder1, Aspose.Email.Clients.Exchange.ExchangeFolderType.Appointment); }
+                                                            string strParentUri1 = strSrcFMigration == subFolderOrg ? sourceMailbox.RootUri : targetFolder.Uri;
+                                                            Client.FolderExists(strParentUri1, strFirstFolder1, out targetFolder);
+                                                            if (Object.ReferenceEquals(targetFolder, null)) { targetFolder = Client.CreateFolder(strParentUri1, strFirstFolder1, Aspose.Email.Clients.Exchange.ExchangeFolderType.Appointment); }
                                                             strSrcFMigration = strSrcFMigration.Remove(0, lIndex + 1);
                                                         }
                                                         else
                                                         {
-                                                            if (Object.ReferenceEquals(subFolder1.Uri, null))
+                                                            if (Object.ReferenceEquals(targetFolder.Uri, null))
                                                             {
-                                                                Client.FolderExists(sourceMailbox.RootUri, strSrcFMigration, out subFolder1);
-                                                                if (Object.ReferenceEquals(subFolder1, null)) { subFolder1 = Client.CreateFolder(sourceMailbox.RootUri, strSrcFMigration, Aspose.Email.Clients.Exchange.ExchangeFolderType.Appointment); }
+                                                                Client.FolderExists(sourceMailbox.RootUri, strSrcFMigration, out targetFolder);
+                                                                if (Object.ReferenceEquals(targetFolder, null)) { targetFolder = Client.CreateFolder(sourceMailbox.RootUri, strSrcFMigration, Aspose.Email.Clients.Exchange.ExchangeFolderType.Appointment); }
                                                             }
                                                             else
                                                             {
-                                                                string strSubUri1 = subFolder1.Uri;
-                                                                Client.FolderExists(strSubUri1, strSrcFMigration, out subFolder1);
-                                                                if (Object.ReferenceEquals(subFolder1, null)) { subFolder1 = Client.CreateFolder(strSubUri1, strSrcFMigration, Aspose.Email.Clients.Exchange.ExchangeFolderType.Appointment); }
+                                                                string strSubUri1 = targetFolder.Uri;
+                                                                Client.FolderExists(strSubUri1, strSrcFMigration, out targetFolder);
+                                                                if (Object.ReferenceEquals(targetFolder, null)) { targetFolder = Client.CreateFolder(strSubUri1, strSrcFMigration, Aspose.Email.Clients.Exchange.ExchangeFolderType.Appointment); }
                                                             }
 
                                                             break;
@@ -590,7 +590,7 @@ namespace PSTConverterWizard {
                                                 lIndex = strSrcFMigration.IndexOf('\\');
                                                 if (lIndex == -1)
                                                 {
-                                                    subFolder1 = Client.GetFolderInfo(sourceMailbox.ContactsUri);
+                                                    targetFolder = Client.GetFolderInfo(sourceMailbox.ContactsUri);
                                                 }
                                                 else
                                                 {
@@ -600,23 +600,23 @@ namespace PSTConverterWizard {
                                                         if (lIndex != -1)
                                                         {
                                                             string strFirstFolder1 = strSrcFMigration.Substring(0, lIndex);
-                                                            string strParentUri1 = strSrcFMigration == subFolderOrg ? sourceMailbox.RootUri : subFolder1.Uri;
-                                                            Client.FolderExists(strParentUri1, strFirstFolder1, out subFolder1);
-                                                            if (Object.ReferenceEquals(subFolder1, null)) { subFolder1 = Client.CreateFolder(strParentUri1, strFirstFolder1, Aspose.Email.Clients.Exchange.ExchangeFolderType.Contact); }
+                                                            string strParentUri1 = strSrcFMigration == subFolderOrg ? sourceMailbox.RootUri : targetFolder.Uri;
+                                                            Client.FolderExists(strParentUri1, strFirstFolder1, out targetFolder);
+                                                            if (Object.ReferenceEquals(targetFolder, null)) { targetFolder = Client.CreateFolder(strParentUri1, strFirstFolder1, Aspose.Email.Clients.Exchange.ExchangeFolderType.Contact); }
                                                             strSrcFMigration = strSrcFMigration.Remove(0, lIndex + 1);
                                                         }
                                                         else
                                                         {
-                                                            if (Object.ReferenceEquals(subFolder1.Uri, null))
+                                                            if (Object.ReferenceEquals(targetFolder.Uri, null))
                                                             {
-                                                                Client.FolderExists(sourceMailbox.RootUri, strSrcFMigration, out subFolder1);
-                                                                if (Object.ReferenceEquals(subFolder1, null)) { subFolder1 = Client.CreateFolder(sourceMailbox.RootUri, strSrcFMigration, Aspose.Email.Clients.Exchange.ExchangeFolderType.Contact); }
+                                                                Client.FolderExists(sourceMailbox.RootUri, strSrcFMigration, out targetFolder);
+                                                                if (Object.ReferenceEquals(targetFolder, null)) { targetFolder = Client.CreateFolder(sourceMailbox.RootUri, strSrcFMigration, Aspose.Email.Clients.Exchange.ExchangeFolderType.Contact); }
                                                             }
                                                             else
                                                             {
-                                                                string strSubUri1 = subFolder1.Uri;
-                                                                Client.FolderExists(strSubUri1, strSrcFMigration, out subFolder1);
-                                                                if (Object.ReferenceEquals(subFolder1, null)) { subFolder1 = Client.CreateFolder(strSubUri1, strSrcFMigration, Aspose.Email.Clients.Exchange.ExchangeFolderType.Contact); }
+                                                                string strSubUri1 = targetFolder.Uri;
+                                                                Client.FolderExists(strSubUri1, strSrcFMigration, out targetFolder);
+                                                                if (Object.ReferenceEquals(targetFolder, null)) { targetFolder = Client.CreateFolder(strSubUri1, strSrcFMigration, Aspose.Email.Clients.Exchange.ExchangeFolderType.Contact); }
                                                             }
 
                                                             break;
@@ -638,8 +638,8 @@ namespace PSTConverterWizard {
 
                                                     string strTargetPlace = strSrcFMigration.Replace("/", @"\");
 
-                                                    Client.FolderExists(@"/root", strTargetPlace, out subFolder1);
-                                                    if (Object.ReferenceEquals(subFolder1, null)) subFolder1 = Client.CreateFolder(@"/root", strTargetPlace);
+                                                    Client.FolderExists(@"/root", strTargetPlace, out targetFolder);
+                                                    if (Object.ReferenceEquals(targetFolder, null)) targetFolder = Client.CreateFolder(@"/root", strTargetPlace);
                                                 }
                                                 else if (strSrcFMigration.IndexOf(@"_Calendar/", StringComparison.OrdinalIgnoreCase) == 0)
                                                 {
@@ -651,8 +651,8 @@ namespace PSTConverterWizard {
                                                     string strTargetPlace = strSrcFMigration.Replace("/", @"\");
 
 
-                                                    Client.FolderExists(sourceMailbox.NotesUri, strTargetPlace, out subFolder1);
-                                                    if (Object.ReferenceEquals(subFolder1, null)) subFolder1 = Client.CreateFolder(sourceMailbox.NotesUri, strTargetPlace);
+                                                    Client.FolderExists(sourceMailbox.NotesUri, strTargetPlace, out targetFolder);
+                                                    if (Object.ReferenceEquals(targetFolder, null)) targetFolder = Client.CreateFolder(sourceMailbox.NotesUri, strTargetPlace);
                                                 }
                                                 else if (strSrcFMigration.IndexOf(@"_ExtraCalendar/", StringComparison.OrdinalIgnoreCase) == 0)
                                                 {
@@ -663,27 +663,27 @@ namespace PSTConverterWizard {
                                                     }
                                                     string strTargetPlace = strSrcFMigration.Replace("/", @"\");
 
-                                                    Client.FolderExists(sourceMailbox.TasksUri, strTargetPlace, out subFolder1);
-                                                    if (Object.ReferenceEquals(subFolder1, null)) subFolder1 = Client.CreateFolder(sourceMailbox.TasksUri, strTargetPlace);
+                                                    Client.FolderExists(sourceMailbox.TasksUri, strTargetPlace, out targetFolder);
+                                                    if (Object.ReferenceEquals(targetFolder, null)) targetFolder = Client.CreateFolder(sourceMailbox.TasksUri, strTargetPlace);
                                                 }
-                                                else if (strSrcFMigration.IndexOf(@"_Contacts/", StringComparison.OrdinalIgnoreCase) == 0 || strSrcFMigration.IndexOf(strLabel2 + @"\", StringComparison.OrdinalIgnoreCase) == 0)
+                                                else if (strSrcFMigration.IndexOf(@"_Contacts/", StringComparison.OrdinalIgnoreCase) == 0 || strSrcFMigration.IndexOf(strContactsLabel + @"\", StringComparison.OrdinalIgnoreCase) == 0)
                                                 {
-                                                    int lIndex2 = strSrcFMigration.IndexOf(strLabel2 + @"\", StringComparison.OrdinalIgnoreCase);
+                                                    int lIndex2 = strSrcFMigration.IndexOf(strContactsLabel + @"\", StringComparison.OrdinalIgnoreCase);
                                                     if (lIndex2 != -1)
                                                     {
-                                                        strSrcFMigration = strSrcFMigration.Remove(lIndex2, strLabel2.Length + 1);
+                                                        strSrcFMigration = strSrcFMigration.Remove(lIndex2, strContactsLabel.Length + 1);
                                                     }
                                                     string strTargetPlace = strSrcFMigration.Replace("/", @"\");
 
-                                                    Client.FolderExists(sourceMailbox.InboxUri, strTargetPlace, out subFolder1);
-                                                    if (Object.ReferenceEquals(subFolder1, null)) subFolder1 = Client.CreateFolder(sourceMailbox.InboxUri, strTargetPlace);
+                                                    Client.FolderExists(sourceMailbox.InboxUri, strTargetPlace, out targetFolder);
+                                                    if (Object.ReferenceEquals(targetFolder, null)) targetFolder = Client.CreateFolder(sourceMailbox.InboxUri, strTargetPlace);
                                                 }
-                                                else if (strSrcFMigration.IndexOf(@"_Calendar/", StringComparison.OrdinalIgnoreCase) == 0 || strSrcFMigration.IndexOf(strLabel1 + @"\", StringComparison.OrdinalIgnoreCase) == 0)
+                                                else if (strSrcFMigration.IndexOf(@"_Calendar/", StringComparison.OrdinalIgnoreCase) == 0 || strSrcFMigration.IndexOf(strEmailLabel + @"\", StringComparison.OrdinalIgnoreCase) == 0)
                                                 {
-                                                    int lIndex2 = strSrcFMigration.IndexOf(strLabel1 + @"\", StringComparison.OrdinalIgnoreCase);
+                                                    int lIndex2 = strSrcFMigration.IndexOf(strEmailLabel + @"\", StringComparison.OrdinalIgnoreCase);
                                                     if (lIndex2 != -1)
                                                     {
-                                                        strSrcFMigration = strSrcFMigration.Remove(lIndex2, strLabel1.Length + 1);
+                                                        strSrcFMigration = strSrcFMigration.Remove(lIndex2, strEmailLabel.Length + 1);
                                                     }
 
                                                     lIndex2 = strSrcFMigration.IndexOf(@"_Calendar/", StringComparison.OrdinalIgnoreCase);
@@ -693,16 +693,16 @@ namespace PSTConverterWizard {
                                                     }
                                                     string strTargetPlace = strSrcFMigration.Replace("/", @"\");
 
-                                                    Client.FolderExists(sourceMailbox.DeletedItemsUri, strTargetPlace, out subFolder1);
-                                                    if (Object.ReferenceEquals(subFolder1, null)) subFolder1 = Client.CreateFolder(sourceMailbox.DeletedItemsUri, strTargetPlace);
+                                                    Client.FolderExists(sourceMailbox.DeletedItemsUri, strTargetPlace, out targetFolder);
+                                                    if (Object.ReferenceEquals(targetFolder, null)) targetFolder = Client.CreateFolder(sourceMailbox.DeletedItemsUri, strTargetPlace);
 
                                                 }
-                                                else if (strSrcFMigration.IndexOf(@"_Tasks/", StringComparison.OrdinalIgnoreCase) == 0 || strSrcFMigration.IndexOf(strLabel4 + @"\", StringComparison.OrdinalIgnoreCase) == 0)
+                                                else if (strSrcFMigration.IndexOf(@"_Tasks/", StringComparison.OrdinalIgnoreCase) == 0 || strSrcFMigration.IndexOf(strExtraCalendarLabel + @"\", StringComparison.OrdinalIgnoreCase) == 0)
                                                 {
-                                                    int lIndex2 = strSrcFMigration.IndexOf(strLabel4 + @"\", StringComparison.OrdinalIgnoreCase);
+                                                    int lIndex2 = strSrcFMigration.IndexOf(strExtraCalendarLabel + @"\", StringComparison.OrdinalIgnoreCase);
                                                     if (lIndex2 != -1)
                                                     {
-                                                        strSrcFMigration = strSrcFMigration.Remove(lIndex2, strLabel4.Length + 1);
+                                                        strSrcFMigration = strSrcFMigration.Remove(lIndex2, strExtraCalendarLabel.Length + 1);
                                                     }
 
                                                     lIndex2 = strSrcFMigration.IndexOf(@"_Tasks/", StringComparison.OrdinalIgnoreCase);
@@ -712,15 +712,15 @@ namespace PSTConverterWizard {
                                                     }
                                                     string strTargetPlace = strSrcFMigration.Replace("/", @"\");
 
-                                                    Client.FolderExists(sourceMailbox.DraftsUri, strTargetPlace, out subFolder1);
-                                                    if (Object.ReferenceEquals(subFolder1, null)) subFolder1 = Client.CreateFolder(sourceMailbox.DraftsUri, strTargetPlace);
+                                                    Client.FolderExists(sourceMailbox.DraftsUri, strTargetPlace, out targetFolder);
+                                                    if (Object.ReferenceEquals(targetFolder, null)) targetFolder = Client.CreateFolder(sourceMailbox.DraftsUri, strTargetPlace);
                                                 }
-                                                else if (strSrcFMigration.IndexOf(@"Email/", StringComparison.OrdinalIgnoreCase) == 0 || strSrcFMigration.IndexOf(@"operatorinbox/", StringComparison.OrdinalIgnoreCase) == 0 || strSrcFMigration.IndexOf(strLabel5 + @"\", StringComparison.OrdinalIgnoreCase) == 0)
+                                                else if (strSrcFMigration.IndexOf(@"Email/", StringComparison.OrdinalIgnoreCase) == 0 || strSrcFMigration.IndexOf(@"operatorinbox/", StringComparison.OrdinalIgnoreCase) == 0 || strSrcFMigration.IndexOf(strTasksLabel + @"\", StringComparison.OrdinalIgnoreCase) == 0)
                                                 {
-                                                    int lIndex2 = strSrcFMigration.IndexOf(strLabel5 + @"\", StringComparison.OrdinalIgnoreCase);
+                                                    int lIndex2 = strSrcFMigration.IndexOf(strTasksLabel + @"\", StringComparison.OrdinalIgnoreCase);
                                                     if (lIndex2 != -1)
                                                     {
-                                                        strSrcFMigration = strSrcFMigration.Remove(lIndex2, strLabel5.Length + 1);
+                                                        strSrcFMigration = strSrcFMigration.Remove(lIndex2, strTasksLabel.Length + 1);
                                                     }
 
                                                     lIndex2 = strSrcFMigration.IndexOf(@"_Email/", StringComparison.OrdinalIgnoreCase);
@@ -735,8 +735,8 @@ namespace PSTConverterWizard {
                                                         strSrcFMigration = strSrcFMigration.Remove(lIndex2, 14);
                                                     }
                                                     string strTargetPlace = strSrcFMigration.Replace("/", @"\");
-                                                    Client.FolderExists(sourceMailbox.SentItemsUri, strTargetPlace, out subFolder1);
-                                                    if (Object.ReferenceEquals(subFolder1, null)) subFolder1 = Client.CreateFolder(sourceMailbox.SentItemsUri, strTargetPlace);
+                                                    Client.FolderExists(sourceMailbox.SentItemsUri, strTargetPlace, out targetFolder);
+                                                    if (Object.ReferenceEquals(targetFolder, null)) targetFolder = Client.CreateFolder(sourceMailbox.SentItemsUri, strTargetPlace);
                                                 }
                                                 else if (strSrcFMigration.IndexOf(@"Sent_Items/", StringComparison.OrdinalIgnoreCase) == 0)
                                                 {
@@ -748,8 +748,8 @@ namespace PSTConverterWizard {
 
                                                     string strTargetPlace = strSrcFMigration.Replace("/", @"\");
 
-                                                    Client.FolderExists(sourceMailbox.SentItemsUri, strTargetPlace, out subFolder1);
-                                                    if (Object.ReferenceEquals(subFolder1, null)) subFolder1 = Client.CreateFolder(sourceMailbox.SentItemsUri, strTargetPlace);
+                                                    Client.FolderExists(sourceMailbox.SentItemsUri, strTargetPlace, out targetFolder);
+                                                    if (Object.ReferenceEquals(targetFolder, null)) targetFolder = Client.CreateFolder(sourceMailbox.SentItemsUri, strTargetPlace);
                                                 }
                                                 else if (strSrcFMigration.IndexOf(@"Notes/", StringComparison.OrdinalIgnoreCase) == 0)
                                                 {
@@ -760,8 +760,8 @@ namespace PSTConverterWizard {
                                                     }
                                                     string strTargetPlace = strSrcFMigration.Replace("/", @"\");
 
-                                                    Client.FolderExists(sourceMailbox.NotesUri, strTargetPlace, out subFolder1);
-                                                    if (Object.ReferenceEquals(subFolder1, null)) subFolder1 = Client.CreateFolder(sourceMailbox.NotesUri, strTargetPlace);
+                                                    Client.FolderExists(sourceMailbox.NotesUri, strTargetPlace, out targetFolder);
+                                                    if (Object.ReferenceEquals(targetFolder, null)) targetFolder = Client.CreateFolder(sourceMailbox.NotesUri, strTargetPlace);
                                                 }
                                                 else if (strSrcFMigration.IndexOf(@"Junk/", StringComparison.OrdinalIgnoreCase) == 0)
                                                 {
@@ -772,34 +772,34 @@ namespace PSTConverterWizard {
                                                     }
                                                     string strTargetPlace = strSrcFMigration.Replace("/", @"\");
 
-                                                    Client.FolderExists(sourceMailbox.JunkeMailsUri, strTargetPlace, out subFolder1);
-                                                    if (Object.ReferenceEquals(subFolder1, null)) subFolder1 = Client.CreateFolder(sourceMailbox.JunkeMailsUri, strTargetPlace);
+                                                    Client.FolderExists(sourceMailbox.JunkeMailsUri, strTargetPlace, out targetFolder);
+                                                    if (Object.ReferenceEquals(targetFolder, null)) targetFolder = Client.CreateFolder(sourceMailbox.JunkeMailsUri, strTargetPlace);
                                                 }
                                                 else
                                                 {
                                                     string strNewFolderPath1 = strSrcFMigration.Replace("/", @"\");
                                                     try
                                                     {
-                                                        Client.FolderExists(sourceMailbox.RootUri, strNewFolderPath1, out subFolder1);
-                                                        if (Object.ReferenceEquals(subFolder1, null)) subFolder1 = Client.CreateFolder(sourceMailbox.RootUri, strNewFolderPath1);
+                                                        Client.FolderExists(sourceMailbox.RootUri, strNewFolderPath1, out targetFolder);
+                                                        if (Object.ReferenceEquals(targetFolder, null)) targetFolder = Client.CreateFolder(sourceMailbox.RootUri, strNewFolderPath1);
                                                     }
                                                     catch (Exception)
                                                     {
                                                        
-                                                        Client.FolderExists(sourceMailbox.RootUri, strOrigFolderName, out subFolder1);
-                                                        if (Object.ReferenceEquals(subFolder1, null)) subFolder1 = Client.CreateFolder(sourceMailbox.RootUri, strOrigFolderName);
+                                                        Client.FolderExists(sourceMailbox.RootUri, strOrigFolderName, out targetFolder);
+                                                        if (Object.ReferenceEquals(targetFolder, null)) targetFolder = Client.CreateFolder(sourceMailbox.RootUri, strOrigFolderName);
                                                     }
                                                 }
 
                                             }
                                         }
-                                       catch (Exception ers)
+                                       catch (Exception ex)
                                         {
-                                            if (ers.Message.IndexOf("Invalid credentials.", 0) != -1 ||
-                                                ers.Message.IndexOf("Server cannot process the request due to timeout.", 0) != -1 && tokenSession == "Google")
+                                            if (ex.Message.IndexOf("Invalid credentials.", 0) != -1 ||
+                                                ex.Message.IndexOf("Server cannot process the request due to timeout.", 0) != -1 && tokenSession == "Google")
                                             {
                                                 callAgain = true;
-                                                completelogic(11, strImpUserCurrent, ref subFolder1, strBackupFolderName, strBackupLabel, strBackupBlankFlatFlag, strBackupContactFolder, strBackupCalenderFolder, strBackupEmailFolder, strBackupTaskFolder, strBackupEMLFlag);
+                                                completelogic(11, strImpUserCurrent, ref targetFolder, strBackupFolderName, strBackupLabel, strBackupBlankFlatFlag, strBackupContactFolder, strBackupCalenderFolder, strBackupEmailFolder, strBackupTaskFolder, strBackupEMLFlag);
                                             }
                                             else {
                                                 callAgain = true;
@@ -815,7 +815,7 @@ namespace PSTConverterWizard {
                                             string subHierFix = subFolderOrg.Replace("/", @"\");
                                             string subHierFixAct = mStrDestinationFolder + @"\" + subHierFix;
                                             Client.UseSlashAsFolderSeparator = false;
-                                            subFolder1 = Client.CreateFolder(sourceMailbox.ContactsUri, subHierFixAct, Aspose.Email.Clients.Exchange.ExchangeFolderType.Contact);
+                                            targetFolder = Client.CreateFolder(sourceMailbox.ContactsUri, subHierFixAct, Aspose.Email.Clients.Exchange.ExchangeFolderType.Contact);
                                             Client.UseSlashAsFolderSeparator = true;
                                         }
                                         else if (calenderFolderFlag)
@@ -823,7 +823,7 @@ namespace PSTConverterWizard {
                                             string subHierFix = subFolderOrg.Replace("/", @"\");
                                             string subHierFixAct = mStrDestinationFolder + @"\" + subHierFix;
                                             Client.UseSlashAsFolderSeparator = false;
-                                            subFolder1 = Client.CreateFolder(sourceMailbox.CalendarUri, subHierFixAct, Aspose.Email.Clients.Exchange.ExchangeFolderType.Appointment);
+                                            targetFolder = Client.CreateFolder(sourceMailbox.CalendarUri, subHierFixAct, Aspose.Email.Clients.Exchange.ExchangeFolderType.Appointment);
                                             Client.UseSlashAsFolderSeparator = true;
                                         }
                                         else if (taskFolderFlag)
@@ -831,7 +831,7 @@ namespace PSTConverterWizard {
                                             string subHierFix = subFolderOrg.Replace("/", @"\");
                                             string subHierFixAct = mStrDestinationFolder + @"\" + subHierFix;
                                             Client.UseSlashAsFolderSeparator = false;
-                                            subFolder1 = Client.CreateFolder(sourceMailbox.TasksUri, subHierFixAct, Aspose.Email.Clients.Exchange.ExchangeFolderType.Task);
+                                            targetFolder = Client.CreateFolder(sourceMailbox.TasksUri, subHierFixAct, Aspose.Email.Clients.Exchange.ExchangeFolderType.Task);
                                             Client.UseSlashAsFolderSeparator = true;
                                         }
                                         else if (emailFolderFlag)
@@ -839,7 +839,7 @@ namespace PSTConverterWizard {
                                             string subHierFix = subFolderOrg.Replace("/", @"\");
                                             string subHierFixAct = mStrDestinationFolder + @"\" + subHierFix;
                                             Client.UseSlashAsFolderSeparator = false;
-                                            subFolder1 = Client.CreateFolder(sourceMailbox.NotesUri, subHierFixAct, Aspose.Email.Clients.Exchange.ExchangeFolderType.SmartFolder);
+                                            targetFolder = Client.CreateFolder(sourceMailbox.NotesUri, subHierFixAct, Aspose.Email.Clients.Exchange.ExchangeFolderType.SmartFolder);
                                             Client.UseSlashAsFolderSeparator = true;
 
                                         }
@@ -852,18 +852,18 @@ namespace PSTConverterWizard {
                                                 strParentUri2 = sourceMailbox.RootUri;
                                             else
                                                 strParentUri2 = "/root";
-                                            subFolder1 = Client.CreateFolder(strParentUri2, subHierFixAct);
+                                            targetFolder = Client.CreateFolder(strParentUri2, subHierFixAct);
                                         }
 
                                     }
                                }
-                                catch (Exception ersn)
+                                catch (Exception ex)
                                {
-                                   if (ersn.Message.IndexOf("Invalid credentials.", 0) != -1 ||
-                                            ersn.Message.IndexOf("Server cannot process the request due to timeout.", 0) != -1 && tokenSession == "Google")
+                                   if (ex.Message.IndexOf("Invalid credentials.", 0) != -1 ||
+                                            ex.Message.IndexOf("Server cannot process the request due to timeout.", 0) != -1 && tokenSession == "Google")
                                     {
                                        callAgain = true;
-                                       completelogic(11, strImpUserCurrent, ref subFolder1, strBackupFolderName, strBackupLabel, strBackupBlankFlatFlag, strBackupContactFolder, strBackupCalenderFolder, strBackupEmailFolder, strBackupTaskFolder, strBackupEMLFlag);
+                                       completelogic(11, strImpUserCurrent, ref targetFolder, strBackupFolderName, strBackupLabel, strBackupBlankFlatFlag, strBackupContactFolder, strBackupCalenderFolder, strBackupEmailFolder, strBackupTaskFolder, strBackupEMLFlag);
                                     }
                                     else {
                                        callAgain = true;
@@ -871,7 +871,7 @@ namespace PSTConverterWizard {
                                    }
                                }
                            }
-                            ReadFolderStructure(m, 11, null, null,null, subFolderOrg, srcMboxFiles[m].ToString(), "", null, null, null, subFolder1);
+                            ReadFolderStructure(m, 11, null, null,null, subFolderOrg, srcMboxFiles[m].ToString(), "", null, null, null, targetFolder);
                        }
                        catch { }
                        
