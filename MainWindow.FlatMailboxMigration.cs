@@ -179,29 +179,29 @@ namespace PSTConverterWizard {
                                        }
 
 
-                                       Aspose.Email.Clients.Exchange.WebService.IEWSClient ews2 = this.Client;
-                                       String strParentUri2 = "";
+                                       Aspose.Email.Clients.Exchange.WebService.IEWSClient ews = this.Client;
+                                       String strParentUri = "";
                                        if (chkboxPublicFolders.Checked)
-                                           strParentUri2 = sourceMailbox.RootUri;
+                                           strParentUri = sourceMailbox.RootUri;
                                        else
-                                           strParentUri2 = "/root";
+                                           strParentUri = "/root";
 
                                        if (chkFlatMigration.Checked)
                                        {
 	                                       try
                                            {
 
-                                               String strLoopFoldername2 = "";
-                                               String strPrevFoldername2 = "";
+                                               String strLoopFoldername = "";
+                                               String strPrevFoldername = "";
                                                for (int mj = 0; mj < srcMboxFiles.Count; mj++)
                                                {
                                                    lIndex = srcMboxFiles[mj].ToString().IndexOfAny(new[] { '\\', '/' }, baseLen);
                                                    if (lIndex != -1)
                                                    {
-                                                       strLoopFoldername2 = srcMboxFiles[mj].ToString().Substring(lIndex + 1);
+                                                       strLoopFoldername = srcMboxFiles[mj].ToString().Substring(lIndex + 1);
                                                        if (mj > 0)
                                                        {
-                                                           if (strLoopFoldername2.IndexOf(strPrevFoldername2, 0) != 0)
+                                                           if (strLoopFoldername.IndexOf(strPrevFoldername, 0) != 0)
                                                            {
                                                                blFlatBoxFlag = false;
                                                                break;
@@ -209,11 +209,11 @@ namespace PSTConverterWizard {
                                                        }
                                                        else
                                                        {
-                                                           strPrevFoldername2 = strLoopFoldername2;
-                                                           lIndex = strPrevFoldername2.IndexOfAny(new[] { '\\', '/' }, 0);
+                                                           strPrevFoldername = strLoopFoldername;
+                                                           lIndex = strPrevFoldername.IndexOfAny(new[] { '\\', '/' }, 0);
                                                            if (lIndex != -1)
                                                            {
-                                                               strPrevFoldername2 = strPrevFoldername2.Substring(0, lIndex);
+                                                               strPrevFoldername = strPrevFoldername.Substring(0, lIndex);
                                                            }
                                                        }
                                                    }
@@ -221,14 +221,14 @@ namespace PSTConverterWizard {
 
                                            }
                                            catch { }
-                                           exchangeFolder = ews2.GetFolderInfo(strParentUri2);
+                                           exchangeFolder = ews.GetFolderInfo(strParentUri);
 
                                        }
                                        else
                                        {
-                                          ews2.FolderExists(strParentUri2, subFolder,  out exchangeFolder);
+                                          ews.FolderExists(strParentUri, subFolder,  out exchangeFolder);
                                           if(Object.ReferenceEquals(exchangeFolder,null))
-                                             exchangeFolder = ews2.CreateFolder(strParentUri2, subFolder);
+                                             exchangeFolder = ews.CreateFolder(strParentUri, subFolder);
 
                                        }
                                    }
@@ -487,10 +487,10 @@ namespace PSTConverterWizard {
                                                         lIndex = strSrcFMigration.IndexOf('\\');
                                                         if (lIndex != -1)
                                                         {
-                                                            string strFirstFolder1 = strSrcFMigration.Substring(0, lIndex);
-                                                            string strParentUri1 = strSrcFMigration == subFolderOrg ? sourceMailbox.RootUri : targetFolder.Uri;
-                                                            Client.FolderExists(strParentUri1, strFirstFolder1, out targetFolder);
-                                                            if (Object.ReferenceEquals(targetFolder, null)) { targetFolder = Client.CreateFolder(strParentUri1, strFirstFolder1, Aspose.Email.Clients.Exchange.ExchangeFolderType.Task); }
+                                                            string strFirstFolder = strSrcFMigration.Substring(0, lIndex);
+                                                            string strParentUri = strSrcFMigration == subFolderOrg ? sourceMailbox.RootUri : targetFolder.Uri;
+                                                            Client.FolderExists(strParentUri, strFirstFolder, out targetFolder);
+                                                            if (Object.ReferenceEquals(targetFolder, null)) { targetFolder = Client.CreateFolder(strParentUri, strFirstFolder, Aspose.Email.Clients.Exchange.ExchangeFolderType.Task); }
                                                             strSrcFMigration = strSrcFMigration.Remove(0, lIndex + 1);
                                                         }
                                                         else
@@ -502,9 +502,9 @@ namespace PSTConverterWizard {
                                                             }
                                                             else
                                                             {
-                                                                string strSubUri1 = targetFolder.Uri;
-                                                                Client.FolderExists(strSubUri1, strSrcFMigration, out targetFolder);
-                                                                if (Object.ReferenceEquals(targetFolder, null)) { targetFolder = Client.CreateFolder(strSubUri1, strSrcFMigration, Aspose.Email.Clients.Exchange.ExchangeFolderType.Task); }
+                                                                string strSubUri = targetFolder.Uri;
+                                                                Client.FolderExists(strSubUri, strSrcFMigration, out targetFolder);
+                                                                if (Object.ReferenceEquals(targetFolder, null)) { targetFolder = Client.CreateFolder(strSubUri, strSrcFMigration, Aspose.Email.Clients.Exchange.ExchangeFolderType.Task); }
                                                             }
 
                                                             break;
@@ -558,10 +558,10 @@ namespace PSTConverterWizard {
                                                         lIndex = strSrcFMigration.IndexOf('\\');
                                                         if (lIndex != -1)
                                                         {
-                                                            string strFirstFolder1 = strSrcFMigration.Substring(0, lIndex);
-                                                            string strParentUri1 = strSrcFMigration == subFolderOrg ? sourceMailbox.RootUri : targetFolder.Uri;
-                                                            Client.FolderExists(strParentUri1, strFirstFolder1, out targetFolder);
-                                                            if (Object.ReferenceEquals(targetFolder, null)) { targetFolder = Client.CreateFolder(strParentUri1, strFirstFolder1, Aspose.Email.Clients.Exchange.ExchangeFolderType.Appointment); }
+                                                            string strFirstFolder = strSrcFMigration.Substring(0, lIndex);
+                                                            string strParentUri = strSrcFMigration == subFolderOrg ? sourceMailbox.RootUri : targetFolder.Uri;
+                                                            Client.FolderExists(strParentUri, strFirstFolder, out targetFolder);
+                                                            if (Object.ReferenceEquals(targetFolder, null)) { targetFolder = Client.CreateFolder(strParentUri, strFirstFolder, Aspose.Email.Clients.Exchange.ExchangeFolderType.Appointment); }
                                                             strSrcFMigration = strSrcFMigration.Remove(0, lIndex + 1);
                                                         }
                                                         else
@@ -573,9 +573,9 @@ namespace PSTConverterWizard {
                                                             }
                                                             else
                                                             {
-                                                                string strSubUri1 = targetFolder.Uri;
-                                                                Client.FolderExists(strSubUri1, strSrcFMigration, out targetFolder);
-                                                                if (Object.ReferenceEquals(targetFolder, null)) { targetFolder = Client.CreateFolder(strSubUri1, strSrcFMigration, Aspose.Email.Clients.Exchange.ExchangeFolderType.Appointment); }
+                                                                string strSubUri = targetFolder.Uri;
+                                                                Client.FolderExists(strSubUri, strSrcFMigration, out targetFolder);
+                                                                if (Object.ReferenceEquals(targetFolder, null)) { targetFolder = Client.CreateFolder(strSubUri, strSrcFMigration, Aspose.Email.Clients.Exchange.ExchangeFolderType.Appointment); }
                                                             }
 
                                                             break;
@@ -599,10 +599,10 @@ namespace PSTConverterWizard {
                                                         lIndex = strSrcFMigration.IndexOf('\\');
                                                         if (lIndex != -1)
                                                         {
-                                                            string strFirstFolder1 = strSrcFMigration.Substring(0, lIndex);
-                                                            string strParentUri1 = strSrcFMigration == subFolderOrg ? sourceMailbox.RootUri : targetFolder.Uri;
-                                                            Client.FolderExists(strParentUri1, strFirstFolder1, out targetFolder);
-                                                            if (Object.ReferenceEquals(targetFolder, null)) { targetFolder = Client.CreateFolder(strParentUri1, strFirstFolder1, Aspose.Email.Clients.Exchange.ExchangeFolderType.Contact); }
+                                                            string strFirstFolder = strSrcFMigration.Substring(0, lIndex);
+                                                            string strParentUri = strSrcFMigration == subFolderOrg ? sourceMailbox.RootUri : targetFolder.Uri;
+                                                            Client.FolderExists(strParentUri, strFirstFolder, out targetFolder);
+                                                            if (Object.ReferenceEquals(targetFolder, null)) { targetFolder = Client.CreateFolder(strParentUri, strFirstFolder, Aspose.Email.Clients.Exchange.ExchangeFolderType.Contact); }
                                                             strSrcFMigration = strSrcFMigration.Remove(0, lIndex + 1);
                                                         }
                                                         else
@@ -614,9 +614,9 @@ namespace PSTConverterWizard {
                                                             }
                                                             else
                                                             {
-                                                                string strSubUri1 = targetFolder.Uri;
-                                                                Client.FolderExists(strSubUri1, strSrcFMigration, out targetFolder);
-                                                                if (Object.ReferenceEquals(targetFolder, null)) { targetFolder = Client.CreateFolder(strSubUri1, strSrcFMigration, Aspose.Email.Clients.Exchange.ExchangeFolderType.Contact); }
+                                                                string strSubUri = targetFolder.Uri;
+                                                                Client.FolderExists(strSubUri, strSrcFMigration, out targetFolder);
+                                                                if (Object.ReferenceEquals(targetFolder, null)) { targetFolder = Client.CreateFolder(strSubUri, strSrcFMigration, Aspose.Email.Clients.Exchange.ExchangeFolderType.Contact); }
                                                             }
 
                                                             break;
@@ -777,11 +777,11 @@ namespace PSTConverterWizard {
                                                 }
                                                 else
                                                 {
-                                                    string strNewFolderPath1 = strSrcFMigration.Replace("/", @"\");
+                                                    string strNewFolderPath = strSrcFMigration.Replace("/", @"\");
                                                     try
                                                     {
-                                                        Client.FolderExists(sourceMailbox.RootUri, strNewFolderPath1, out targetFolder);
-                                                        if (Object.ReferenceEquals(targetFolder, null)) targetFolder = Client.CreateFolder(sourceMailbox.RootUri, strNewFolderPath1);
+                                                        Client.FolderExists(sourceMailbox.RootUri, strNewFolderPath, out targetFolder);
+                                                        if (Object.ReferenceEquals(targetFolder, null)) targetFolder = Client.CreateFolder(sourceMailbox.RootUri, strNewFolderPath);
                                                     }
                                                     catch (Exception)
                                                     {
@@ -847,12 +847,12 @@ namespace PSTConverterWizard {
                                         {
                                             string subHierFix = subFolderOrg.Replace("/", @"\");
                                             string subHierFixAct = mStrDestinationFolder + @"\" + subHierFix;
-                                            string strParentUri2 = "";
+                                            string strParentUri = "";
                                             if (chkboxPublicFolders.Checked)
-                                                strParentUri2 = sourceMailbox.RootUri;
+                                                strParentUri = sourceMailbox.RootUri;
                                             else
-                                                strParentUri2 = "/root";
-                                            targetFolder = Client.CreateFolder(strParentUri2, subHierFixAct);
+                                                strParentUri = "/root";
+                                            targetFolder = Client.CreateFolder(strParentUri, subHierFixAct);
                                         }
 
                                     }
