@@ -1,16 +1,8 @@
 using System;
-using System.Collections.Generic;
-using System.Linq;
 using System.Windows.Forms;
-using System.Threading.Tasks;
 using System.IO;
 using System.Diagnostics;
-using Microsoft.Win32;
-using System.Runtime.InteropServices;
 using Aspose.Email.Clients.Exchange.WebService;
-using Aspose.Email.Mapi;
-using Aspose.Email;
-using Aspose.Email.Clients;
 using Aspose.Email.Clients.Exchange;
 
 namespace PSTConverterWizard
