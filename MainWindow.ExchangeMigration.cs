@@ -13,12 +13,12 @@ namespace PSTConverterWizard
         {
             try
             {
-                string rootfolder = string.Concat(this.destinationTextBox.Text.ToString());
+                string rootfolder = this.destinationTextBox.Text;
                 string folder_name = string.Empty;
-                int k = this.strSourceDirectory.ToString().LastIndexOfAny(new[] { '\\', '/' });
+                int k = this.strSourceDirectory.LastIndexOfAny(new[] { '\\', '/' });
                 if (k != -1)
                 {
-                    folder_name = this.strSourceDirectory.ToString().Substring((k + 1));
+                    folder_name = this.strSourceDirectory.Substring((k + 1));
                 }
                 rootfolder = rootfolder + "_&_" + folder_name;
                 this.mStrDestinationFolder = rootfolder;
@@ -81,7 +81,7 @@ namespace PSTConverterWizard
 
                             }
                         }
-                        catch (Exception ex)
+                        catch (Exception)
                         {
                         }
                         this.exchangeFolder = ewsClient.GetFolderInfo(rootfolderpath);
@@ -96,9 +96,6 @@ namespace PSTConverterWizard
                 #endregion
 
                 string previoususername = string.Empty;
-                bool boolusernamecheck = false;
-                string folder_namecheck = string.Empty;
-                string strdupusername = string.Empty;
                 for (int i = 0; (i
                             <= (this.srcMboxFiles.Count - 1)); i++)
                 {
@@ -174,11 +171,10 @@ namespace PSTConverterWizard
                                                     {
                                                     }
                                                 }
-                                                strdupusername = strfilename_;
                                                 previoususername = Value;
                                             }
                                         }
-                                        catch (Exception ex)
+                                        catch (Exception)
                                         {
                                             continue;
                                         }
@@ -238,14 +234,14 @@ namespace PSTConverterWizard
 
                                             }
                                         }
-                                        catch (Exception ex)
+                                        catch (Exception)
                                         {
                                         }
                                         this.exchangeFolder = ewsClient.GetFolderInfo(rootfolderpath);
                                     }
                                     else
                                     {
-                                        bool flag = ewsClient.FolderExists(rootfolderpath, rootfolder, out this.exchangeFolder);
+                                        ewsClient.FolderExists(rootfolderpath, rootfolder, out this.exchangeFolder);
 
                                         if ((this.exchangeFolder == null))
                                             this.exchangeFolder = ewsClient.CreateFolder(rootfolderpath, rootfolder);
@@ -265,7 +261,6 @@ namespace PSTConverterWizard
                             if ((k != -1))
                             {
                                 strusername_ = strusername_.Substring(0, (k));
-                                strdupusername = strusername_;
                                 baddfolder = true;
                             }
                         }
@@ -286,9 +281,9 @@ namespace PSTConverterWizard
                             if ((k != -1))
                             {
                                 thirdName = this.srcMboxFiles[i].ToString().Substring((k + 1));
-                                k = thirdName.ToString().LastIndexOf('.');
+                                k = thirdName.LastIndexOf('.');
                                 if ((k != -1))
-                                    thirdName = thirdName.ToString().Substring(0, (k));
+                                    thirdName = thirdName.Substring(0, (k));
                             }
 
                             string secondName = string.Empty;
@@ -355,7 +350,7 @@ namespace PSTConverterWizard
                             }
                             checkEmptySpace(ref strpos);
                             int flds = 0;
-                            k = this.strSourceDirectory.ToString().LastIndexOfAny(new[] { '\\', '/' });
+                            k = this.strSourceDirectory.LastIndexOfAny(new[] { '\\', '/' });
                             if ((k != -1))
                             {
                                 while ((k != -1))
@@ -376,7 +371,6 @@ namespace PSTConverterWizard
                                         {
                                             srcfoldername = checkForEmptySpace(ref origfolder);
                                         }
-                                        string srctmpfolder = origfolder;
                                         if ((srcfoldername.Length > 0))
                                         {
                                             origfolder = srcfoldername;
@@ -501,7 +495,7 @@ namespace PSTConverterWizard
                                                     {
                                                         string subfolder = strpos.Substring(0, k);
                                                         string parentUri = fInfo.Uri ?? sourceMailbox.RootUri;
-                                                        bool flag = this.Client.FolderExists(parentUri, subfolder, out fInfo);
+                                                        this.Client.FolderExists(parentUri, subfolder, out fInfo);
                                                         if ((fInfo == null))
                                                         {
                                                             fInfo = this.Client.CreateFolder(parentUri, subfolder, ExchangeFolderType.Tasks);
@@ -513,7 +507,7 @@ namespace PSTConverterWizard
 
                                                         if ((fInfo.Uri == null))
                                                         {
-                                                            bool flag = this.Client.FolderExists(sourceMailbox.RootUri, strpos, out fInfo);
+                                                            this.Client.FolderExists(sourceMailbox.RootUri, strpos, out fInfo);
                                                             if ((fInfo == null))
                                                             {
                                                                 fInfo = this.Client.CreateFolder(this.sourceMailbox.RootUri, strpos, ExchangeFolderType.Tasks);
@@ -522,7 +516,7 @@ namespace PSTConverterWizard
                                                         else
                                                         {
                                                             String URI1 = fInfo.Uri;
-                                                            bool flag = this.Client.FolderExists(URI1, strpos, out fInfo);
+                                                            this.Client.FolderExists(URI1, strpos, out fInfo);
 
                                                             if ((fInfo == null))
                                                             {
@@ -563,7 +557,7 @@ namespace PSTConverterWizard
                                                     {
                                                         string subfolder = strpos.Substring(0, k);
                                                         string parentUri = fInfo.Uri ?? sourceMailbox.RootUri;
-                                                        bool flag = this.Client.FolderExists(parentUri, subfolder, out fInfo);
+                                                        this.Client.FolderExists(parentUri, subfolder, out fInfo);
                                                         if ((fInfo == null))
                                                         {
                                                             fInfo = this.Client.CreateFolder(parentUri, subfolder, ExchangeFolderType.Appointments);
@@ -575,7 +569,7 @@ namespace PSTConverterWizard
 
                                                         if ((fInfo.Uri == null))
                                                         {
-                                                            bool flag = this.Client.FolderExists(sourceMailbox.RootUri, strpos, out fInfo);
+                                                            this.Client.FolderExists(sourceMailbox.RootUri, strpos, out fInfo);
                                                             if ((fInfo == null))
                                                             {
                                                                 fInfo = this.Client.CreateFolder(this.sourceMailbox.RootUri, strpos, ExchangeFolderType.Appointments);
@@ -584,7 +578,7 @@ namespace PSTConverterWizard
                                                         else
                                                         {
                                                             String URI1 = fInfo.Uri;
-                                                            bool flag = this.Client.FolderExists(URI1, strpos, out fInfo);
+                                                            this.Client.FolderExists(URI1, strpos, out fInfo);
 
                                                             if ((fInfo == null))
                                                             {
@@ -613,7 +607,7 @@ namespace PSTConverterWizard
                                                     {
                                                         string subfolder = strpos.Substring(0, k);
                                                         string parentUri = fInfo.Uri ?? sourceMailbox.RootUri;
-                                                        bool flag = this.Client.FolderExists(parentUri, subfolder, out fInfo);
+                                                        this.Client.FolderExists(parentUri, subfolder, out fInfo);
                                                         if ((fInfo == null))
                                                         {
                                                             fInfo = this.Client.CreateFolder(parentUri, subfolder, ExchangeFolderType.Contacts);
@@ -625,7 +619,7 @@ namespace PSTConverterWizard
 
                                                         if ((fInfo.Uri == null))
                                                         {
-                                                            bool flag = this.Client.FolderExists(sourceMailbox.RootUri, strpos, out fInfo);
+                                                            this.Client.FolderExists(sourceMailbox.RootUri, strpos, out fInfo);
                                                             if ((fInfo == null))
                                                             {
                                                                 fInfo = this.Client.CreateFolder(this.sourceMailbox.RootUri, strpos, ExchangeFolderType.Contacts);
@@ -634,7 +628,7 @@ namespace PSTConverterWizard
                                                         else
                                                         {
                                                             String URI1 = fInfo.Uri;
-                                                            bool flag = this.Client.FolderExists(URI1, strpos, out fInfo);
+                                                            this.Client.FolderExists(URI1, strpos, out fInfo);
 
                                                             if ((fInfo == null))
                                                             {
@@ -657,7 +651,7 @@ namespace PSTConverterWizard
                                                     temporiginalFolder = temporiginalFolder.Remove(strrpl, 6);
                                                 }
                                                 folder_namechange = temporiginalFolder.Replace(@"\", @"_&_");
-                                                bool flag = this.Client.FolderExists(@"\Privatefolders", folder_namechange, out fInfo);
+                                                this.Client.FolderExists(@"\Privatefolders", folder_namechange, out fInfo);
                                                 if ((fInfo == null))
                                                     fInfo = this.Client.CreateFolder(@"\Privatefolders", folder_namechange);
                                             }
@@ -669,7 +663,7 @@ namespace PSTConverterWizard
                                                     temporiginalFolder = temporiginalFolder.Remove(strrpl, 6);
                                                 }
                                                 folder_namechange = temporiginalFolder.Replace(@"\", @"_&_");
-                                                bool flag = this.Client.FolderExists(this.sourceMailbox.NotesUri, folder_namechange, out fInfo);
+                                                this.Client.FolderExists(this.sourceMailbox.NotesUri, folder_namechange, out fInfo);
                                                 if ((fInfo == null))
                                                     fInfo = this.Client.CreateFolder(this.sourceMailbox.NotesUri, folder_namechange);
                                             }
@@ -681,7 +675,7 @@ namespace PSTConverterWizard
                                                     temporiginalFolder = temporiginalFolder.Remove(strrpl, 6);
                                                 }
                                                 folder_namechange = temporiginalFolder.Replace(@"\", @"_&_");
-                                                bool flag = this.Client.FolderExists(this.sourceMailbox.TasksUri, folder_namechange, out fInfo);
+                                                this.Client.FolderExists(this.sourceMailbox.TasksUri, folder_namechange, out fInfo);
                                                 if ((fInfo == null))
                                                     fInfo = this.Client.CreateFolder(this.sourceMailbox.TasksUri, folder_namechange);
                                             }
@@ -693,7 +687,7 @@ namespace PSTConverterWizard
                                                     temporiginalFolder = temporiginalFolder.Remove(strrpl, (strInbox.Length + 1));
                                                 }
                                                 folder_namechange = temporiginalFolder.Replace(@"\", @"_&_");
-                                                bool flag = this.Client.FolderExists(this.sourceMailbox.InboxUri, folder_namechange, out fInfo);
+                                                this.Client.FolderExists(this.sourceMailbox.InboxUri, folder_namechange, out fInfo);
                                                 if ((fInfo == null))
                                                     fInfo = this.Client.CreateFolder(this.sourceMailbox.InboxUri, folder_namechange);
                                             }
@@ -710,7 +704,7 @@ namespace PSTConverterWizard
                                                     temporiginalFolder = temporiginalFolder.Remove(strrpl, 36).TrimStart('\\');
                                                 }
                                                 folder_namechange = temporiginalFolder.Replace(@"\", @"_&_");
-                                                bool flag = this.Client.FolderExists(this.sourceMailbox.DeletedItemsUri, folder_namechange, out fInfo);
+                                                this.Client.FolderExists(this.sourceMailbox.DeletedItemsUri, folder_namechange, out fInfo);
                                                 if ((fInfo == null))
                                                     fInfo = this.Client.CreateFolder(this.sourceMailbox.DeletedItemsUri, folder_namechange);
                                             }
@@ -727,7 +721,7 @@ namespace PSTConverterWizard
                                                     temporiginalFolder = temporiginalFolder.Remove(strrpl, 30);
                                                 }
                                                 folder_namechange = temporiginalFolder.Replace(@"\", @"_&_");
-                                                bool flag = this.Client.FolderExists(this.sourceMailbox.DraftsUri, folder_namechange, out fInfo);
+                                                this.Client.FolderExists(this.sourceMailbox.DraftsUri, folder_namechange, out fInfo);
                                                 if ((fInfo == null))
                                                     fInfo = this.Client.CreateFolder(this.sourceMailbox.DraftsUri, folder_namechange);
                                             }
@@ -750,7 +744,7 @@ namespace PSTConverterWizard
                                                     temporiginalFolder = temporiginalFolder.Remove(strrpl, 5);
                                                 }
                                                 folder_namechange = temporiginalFolder.Replace(@"\", @"_&_");
-                                                bool flag = this.Client.FolderExists(this.sourceMailbox.SentItemsUri, folder_namechange, out fInfo);
+                                                this.Client.FolderExists(this.sourceMailbox.SentItemsUri, folder_namechange, out fInfo);
                                                 if ((fInfo == null))
                                                     fInfo = this.Client.CreateFolder(this.sourceMailbox.SentItemsUri, folder_namechange);
                                             }
@@ -762,7 +756,7 @@ namespace PSTConverterWizard
                                                     temporiginalFolder = temporiginalFolder.Remove(strrpl, 29).TrimStart('\\');
                                                 }
                                                 folder_namechange = temporiginalFolder.Replace(@"\", @"_&_");
-                                                bool flag = this.Client.FolderExists(this.sourceMailbox.OutboxUri, folder_namechange, out fInfo);
+                                                this.Client.FolderExists(this.sourceMailbox.OutboxUri, folder_namechange, out fInfo);
                                                 if ((fInfo == null))
                                                     fInfo = this.Client.CreateFolder(this.sourceMailbox.OutboxUri, folder_namechange);
                                             }
@@ -774,7 +768,7 @@ namespace PSTConverterWizard
                                                     temporiginalFolder = temporiginalFolder.Remove(strrpl, 30).TrimStart('\\');
                                                 }
                                                 folder_namechange = temporiginalFolder.Replace(@"\", @"_&_");
-                                                bool flag = this.Client.FolderExists(this.sourceMailbox.JournalUri, folder_namechange, out fInfo);
+                                                this.Client.FolderExists(this.sourceMailbox.JournalUri, folder_namechange, out fInfo);
                                                 if ((fInfo == null))
                                                     fInfo = this.Client.CreateFolder(this.sourceMailbox.JournalUri, folder_namechange);
                                             }
@@ -786,7 +780,7 @@ namespace PSTConverterWizard
                                                     temporiginalFolder = temporiginalFolder.Remove(strrpl, 34).TrimStart('\\');
                                                 }
                                                 folder_namechange = temporiginalFolder.Replace(@"\", @"_&_");
-                                                bool flag = this.Client.FolderExists(this.sourceMailbox.JunkeMailsUri, folder_namechange, out fInfo);
+                                                this.Client.FolderExists(this.sourceMailbox.JunkeMailsUri, folder_namechange, out fInfo);
                                                 if ((fInfo == null))
                                                     fInfo = this.Client.CreateFolder(this.sourceMailbox.JunkeMailsUri, folder_namechange);
                                             }
@@ -797,13 +791,13 @@ namespace PSTConverterWizard
                                                 try
                                                 {
 
-                                                    bool flag = this.Client.FolderExists(this.sourceMailbox.RootUri, temp1, out fInfo);
+                                                    this.Client.FolderExists(this.sourceMailbox.RootUri, temp1, out fInfo);
                                                     if ((fInfo == null))
                                                         fInfo = this.Client.CreateFolder(this.sourceMailbox.RootUri, temp1);
                                                 }
-                                                catch (Exception ex)
+                                                catch (Exception)
                                                 {
-                                                    bool flag = this.Client.FolderExists(this.sourceMailbox.RootUri, this.strOrigFolderName, out fInfo);
+                                                    this.Client.FolderExists(this.sourceMailbox.RootUri, this.strOrigFolderName, out fInfo);
                                                     if ((fInfo == null))
                                                         fInfo = this.Client.CreateFolder(this.sourceMailbox.RootUri, this.strOrigFolderName);
                                                 }
@@ -900,12 +894,11 @@ namespace PSTConverterWizard
                 msg += "\r\nNotes: " + notes;
                 try
                 {
-                    string msvcheck = "Notes: " + notes;
-                    AppendLogLine(msvcheck);
+                    AppendLogLine("Notes: " + notes);
                     if (this.isCancelled)
-                        AppendLogLine(string.Concat(new string[] { "Abnormal termination of Migration process and may or may not be correct!" }));
+                        AppendLogLine("Abnormal termination of Migration process and may or may not be correct!");
                     else
-                        AppendLogLine(string.Concat(new string[] { "Normal termination of Migration process and may or may not be correct!" }));
+                        AppendLogLine("Normal termination of Migration process and may or may not be correct!");
                 }
                 catch
                 {
@@ -914,7 +907,7 @@ namespace PSTConverterWizard
 
 
                 ResetControls();
-                DialogResult dr = TopMostMessageBox.Show(msg, this.messageBoxCaption);
+                TopMostMessageBox.Show(msg, this.messageBoxCaption);
 
                 if (this.hasSourceFolder)
                 {
@@ -927,7 +920,7 @@ namespace PSTConverterWizard
                 string logFile = (this.strInstallationPath + @"Exchange_Admin_LogInfo.txt");
                 if (System.IO.File.Exists(logFile))
                 {
-                    Process Instance = Process.Start("notepad.exe", logFile);
+                    Process.Start("notepad.exe", logFile);
                 }
             }
             catch (Exception ex)
