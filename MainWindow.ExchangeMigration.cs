@@ -23,9 +23,9 @@ namespace PSTConverterWizard
                 rootfolder = rootfolder + "_&_" + folder_name;
                 this.mStrDestinationFolder = rootfolder;
 
-                int dircount = this.strSourceDirectory.Length;
+                int baseLen = this.strSourceDirectory.Length;
 
-                bool istrue = true;
+                bool blFlatBoxFlag = true;
 
                 #region "MoveToExchange ASPOSE"
                 if ((this.allMailboxesCheckBox.Checked == false))
@@ -50,31 +50,31 @@ namespace PSTConverterWizard
                     {
                         try
                         {
-                            string strpos1 = string.Empty;
-                            string strprev = string.Empty;
+                            string strLoopFoldername = string.Empty;
+                            string strPrevFoldername = string.Empty;
                             for (int i = 0; (i
                                         <= (this.srcMboxFiles.Count - 1)); i++)
                             {
-                                k = this.srcMboxFiles[i].ToString().IndexOfAny(new[] { '\\', '/' }, dircount);
+                                k = this.srcMboxFiles[i].ToString().IndexOfAny(new[] { '\\', '/' }, baseLen);
                                 if ((k != -1))
                                 {
-                                    strpos1 = this.srcMboxFiles[i].ToString().Substring((k + 1));
+                                    strLoopFoldername = this.srcMboxFiles[i].ToString().Substring((k + 1));
                                     if ((i > 0))
                                     {
-                                        if ((strpos1.IndexOf(strprev, 0) != 0))
+                                        if ((strLoopFoldername.IndexOf(strPrevFoldername, 0) != 0))
                                         {
-                                            istrue = false;
+                                            blFlatBoxFlag = false;
 
                                             break;
                                         }
                                     }
                                     else
                                     {
-                                        strprev = strpos1;
-                                        k = strprev.IndexOfAny(new[] { '\\', '/' }, 0);
+                                        strPrevFoldername = strLoopFoldername;
+                                        k = strPrevFoldername.IndexOfAny(new[] { '\\', '/' }, 0);
                                         if ((k != -1))
                                         {
-                                            strprev = strprev.Substring(0, k);
+                                            strPrevFoldername = strPrevFoldername.Substring(0, k);
                                         }
                                     }
                                 }
@@ -111,15 +111,15 @@ namespace PSTConverterWizard
                                 {
 
                                     baddfolder = true;
-                                    string strusername_check = string.Empty;
-                                    string strfilename_ = this.srcMboxFiles[i].ToString();
-                                    strfilename_ = strfilename_.Substring(((this.strSourceDirectory.Length + 1)));
-                                    k = strfilename_.IndexOfAny(new[] { '\\', '/' });
+                                    string strImpUser = string.Empty;
+                                    string strUserFolder = this.srcMboxFiles[i].ToString();
+                                    strUserFolder = strUserFolder.Substring(((this.strSourceDirectory.Length + 1)));
+                                    k = strUserFolder.IndexOfAny(new[] { '\\', '/' });
                                     if (k != -1)
                                     {
-                                        strfilename_ = strfilename_.Substring(0, (k));
+                                        strUserFolder = strUserFolder.Substring(0, (k));
                                     }
-                                    if ((strfilename_ == ""))
+                                    if ((strUserFolder == ""))
                                     {
                                         continue;
                                     }
@@ -128,9 +128,9 @@ namespace PSTConverterWizard
                                     {
                                         try
                                         {
-                                            if (strfilename_.IndexOf(this.contactNames[s], 0, (strfilename_.Length), StringComparison.OrdinalIgnoreCase) == 0)
+                                            if (strUserFolder.IndexOf(this.contactNames[s], 0, (strUserFolder.Length), StringComparison.OrdinalIgnoreCase) == 0)
                                             {
-                                                strusername_check = this.accountEntries[s];
+                                                strImpUser = this.accountEntries[s];
 
                                                 break;
                                             }
@@ -139,39 +139,39 @@ namespace PSTConverterWizard
                                         {
                                         }
                                     }
-                                    if ((strusername_check != @"info@mailhost.example"))
+                                    if ((strImpUser != @"info@mailhost.example"))
                                     {
                                         try
                                         {
                                             try
                                             {
-                                                Client.ImpersonateUser(ItemChoice.SmtpAddress, strusername_check);
+                                                Client.ImpersonateUser(ItemChoice.SmtpAddress, strImpUser);
                                             }
                                             catch (Exception ex)
                                             {
-                                                AppendLogLine(strfilename_ + " : " + ex.Message);
+                                                AppendLogLine(strUserFolder + " : " + ex.Message);
                                                 continue;
                                             }
-                                            ExchangeMailboxInfo mailInfo = Client.GetMailboxInfo(strusername_check);
+                                            ExchangeMailboxInfo mailInfo = Client.GetMailboxInfo(strImpUser);
                                             this.sourceMailbox = mailInfo;
-                                            String Value = strusername_check;
-                                            if ((Value != previoususername))
+                                            String strImpUserActual = strImpUser;
+                                            if ((strImpUserActual != previoususername))
                                             {
-                                                if (Value.Length > 0)
+                                                if (strImpUserActual.Length > 0)
                                                 {
                                                     try
                                                     {
                                                         string msg1 = string.Empty;
-                                                        msg1 = "folder Name" + ":- " + strfilename_;
+                                                        msg1 = "folder Name" + ":- " + strUserFolder;
                                                         AppendLogLine(msg1);
-                                                        msg1 = "Email " + ":- " + Value;
+                                                        msg1 = "Email " + ":- " + strImpUserActual;
                                                         AppendLogLine(msg1);
                                                     }
                                                     catch
                                                     {
                                                     }
                                                 }
-                                                previoususername = Value;
+                                                previoususername = strImpUserActual;
                                             }
                                         }
                                         catch (Exception)
@@ -203,31 +203,31 @@ namespace PSTConverterWizard
                                     {
                                         try
                                         {
-                                            string strpos1 = string.Empty;
-                                            string strprev = string.Empty;
+                                            string strLoopFoldername = string.Empty;
+                                            string strPrevFoldername = string.Empty;
                                             for (int _i = 0; (_i
                                                         <= (this.srcMboxFiles.Count - 1)); _i++)
                                             {
-                                                k = this.srcMboxFiles[_i].ToString().IndexOfAny(new[] { '\\', '/' }, dircount);
+                                                k = this.srcMboxFiles[_i].ToString().IndexOfAny(new[] { '\\', '/' }, baseLen);
                                                 if ((k != -1))
                                                 {
-                                                    strpos1 = this.srcMboxFiles[_i].ToString().Substring((k + 1));
+                                                    strLoopFoldername = this.srcMboxFiles[_i].ToString().Substring((k + 1));
                                                     if ((_i > 0))
                                                     {
-                                                        if ((strpos1.IndexOf(strprev, 0) != 0))
+                                                        if ((strLoopFoldername.IndexOf(strPrevFoldername, 0) != 0))
                                                         {
-                                                            istrue = false;
+                                                            blFlatBoxFlag = false;
 
                                                             break;
                                                         }
                                                     }
                                                     else
                                                     {
-                                                        strprev = strpos1;
-                                                        k = strprev.IndexOfAny(new[] { '\\', '/' }, 0);
+                                                        strPrevFoldername = strLoopFoldername;
+                                                        k = strPrevFoldername.IndexOfAny(new[] { '\\', '/' }, 0);
                                                         if ((k != -1))
                                                         {
-                                                            strprev = strprev.Substring(0, k);
+                                                            strPrevFoldername = strPrevFoldername.Substring(0, k);
                                                         }
                                                     }
                                                 }
@@ -253,18 +253,18 @@ namespace PSTConverterWizard
 
                             }
                         }
-                        else if ((hasSelectedFolders == true) & (istrue == true))
+                        else if ((hasSelectedFolders == true) & (blFlatBoxFlag == true))
                         {
-                            string strusername_ = this.srcMboxFiles[i].ToString();
-                            strusername_ = strusername_.Substring(((this.strSourceDirectory.Length + 1)));
-                            k = strusername_.IndexOfAny(new[] { '\\', '/' });
+                            string strUserFolder = this.srcMboxFiles[i].ToString();
+                            strUserFolder = strUserFolder.Substring(((this.strSourceDirectory.Length + 1)));
+                            k = strUserFolder.IndexOfAny(new[] { '\\', '/' });
                             if ((k != -1))
                             {
-                                strusername_ = strusername_.Substring(0, (k));
+                                strUserFolder = strUserFolder.Substring(0, (k));
                                 baddfolder = true;
                             }
                         }
-                        else if ((hasSelectedFolders == false) & (istrue == true))
+                        else if ((hasSelectedFolders == false) & (blFlatBoxFlag == true))
                         {
                             baddfolder = true;
                         }
@@ -295,7 +295,7 @@ namespace PSTConverterWizard
                             bool isnote = false;
                             try
                             {
-                                strpos = this.srcMboxFiles[i].ToString().Substring((dircount + 1));
+                                strpos = this.srcMboxFiles[i].ToString().Substring((baseLen + 1));
                                 if ((strpos.Length > 5))
                                 {
                                     strpos = strpos.Replace(@"\Data", "");
@@ -349,7 +349,7 @@ namespace PSTConverterWizard
                             {
                             }
                             checkEmptySpace(ref strpos);
-                            int flds = 0;
+                            int iLevel = 0;
                             k = this.strSourceDirectory.LastIndexOfAny(new[] { '\\', '/' });
                             if ((k != -1))
                             {
@@ -361,9 +361,9 @@ namespace PSTConverterWizard
                                         string origfolder = strpos.Substring(0, k);
                                         if (origfolder.Length > 5)
                                         {
-                                            string temp = origfolder.Substring((origfolder.Length - 5),
+                                            string strLast = origfolder.Substring((origfolder.Length - 5),
                                             5);
-                                            if ((temp == @"\Data"))
+                                            if ((strLast == @"\Data"))
                                                 origfolder = origfolder.Replace(@"\Data", "");
                                         }
                                         string srcfoldername = string.Empty;
@@ -375,7 +375,7 @@ namespace PSTConverterWizard
                                         {
                                             origfolder = srcfoldername;
                                         }
-                                        if (((flds == 0)
+                                        if (((iLevel == 0)
                                                     & this.chkFlatMigration.Checked))
                                         {
                                             origfolder = string.Empty;
@@ -443,7 +443,7 @@ namespace PSTConverterWizard
                                         }
                                         break;
                                     }
-                                    flds = (flds + 1);
+                                    iLevel = (iLevel + 1);
                                 }
                             }
                             checkEmptySpace(ref folder_name);
@@ -515,12 +515,12 @@ namespace PSTConverterWizard
                                                         }
                                                         else
                                                         {
-                                                            String URI1 = fInfo.Uri;
-                                                            this.Client.FolderExists(URI1, strpos, out fInfo);
+                                                            String folderUri = fInfo.Uri;
+                                                            this.Client.FolderExists(folderUri, strpos, out fInfo);
 
                                                             if ((fInfo == null))
                                                             {
-                                                                fInfo = this.Client.CreateFolder(URI1, strpos, ExchangeFolderType.Tasks);
+                                                                fInfo = this.Client.CreateFolder(folderUri, strpos, ExchangeFolderType.Tasks);
                                                             }
                                                         }
                                                         break;
@@ -577,12 +577,12 @@ namespace PSTConverterWizard
                                                         }
                                                         else
                                                         {
-                                                            String URI1 = fInfo.Uri;
-                                                            this.Client.FolderExists(URI1, strpos, out fInfo);
+                                                            String folderUri = fInfo.Uri;
+                                                            this.Client.FolderExists(folderUri, strpos, out fInfo);
 
                                                             if ((fInfo == null))
                                                             {
-                                                                fInfo = this.Client.CreateFolder(URI1, strpos, ExchangeFolderType.Appointments);
+                                                                fInfo = this.Client.CreateFolder(folderUri, strpos, ExchangeFolderType.Appointments);
                                                             }
                                                         }
                                                         break;
@@ -627,12 +627,12 @@ namespace PSTConverterWizard
                                                         }
                                                         else
                                                         {
-                                                            String URI1 = fInfo.Uri;
-                                                            this.Client.FolderExists(URI1, strpos, out fInfo);
+                                                            String folderUri = fInfo.Uri;
+                                                            this.Client.FolderExists(folderUri, strpos, out fInfo);
 
                                                             if ((fInfo == null))
                                                             {
-                                                                fInfo = this.Client.CreateFolder(URI1, strpos, ExchangeFolderType.Contacts);
+                                                                fInfo = this.Client.CreateFolder(folderUri, strpos, ExchangeFolderType.Contacts);
                                                             }
                                                         }
                                                         break;
@@ -645,10 +645,10 @@ namespace PSTConverterWizard
                                             string folder_namechange = string.Empty;
                                             if (temporiginalFolder.IndexOf(@"Top of Outlook data file\", System.StringComparison.OrdinalIgnoreCase) == 0)
                                             {
-                                                int strrpl = temporiginalFolder.IndexOf(@"\Inbox", System.StringComparison.OrdinalIgnoreCase);
-                                                if ((strrpl != -1))
+                                                int index = temporiginalFolder.IndexOf(@"\Inbox", System.StringComparison.OrdinalIgnoreCase);
+                                                if ((index != -1))
                                                 {
-                                                    temporiginalFolder = temporiginalFolder.Remove(strrpl, 6);
+                                                    temporiginalFolder = temporiginalFolder.Remove(index, 6);
                                                 }
                                                 folder_namechange = temporiginalFolder.Replace(@"\", @"_&_");
                                                 this.Client.FolderExists(@"\Privatefolders", folder_namechange, out fInfo);
@@ -657,10 +657,10 @@ namespace PSTConverterWizard
                                             }
                                             else if (temporiginalFolder.IndexOf(@"\Top of Personal Folders\", System.StringComparison.OrdinalIgnoreCase) == 0)
                                             {
-                                                int strrpl = temporiginalFolder.IndexOf(@"\Top of Personal Folders\", System.StringComparison.OrdinalIgnoreCase);
-                                                if ((strrpl != -1))
+                                                int index = temporiginalFolder.IndexOf(@"\Top of Personal Folders\", System.StringComparison.OrdinalIgnoreCase);
+                                                if ((index != -1))
                                                 {
-                                                    temporiginalFolder = temporiginalFolder.Remove(strrpl, 6);
+                                                    temporiginalFolder = temporiginalFolder.Remove(index, 6);
                                                 }
                                                 folder_namechange = temporiginalFolder.Replace(@"\", @"_&_");
                                                 this.Client.FolderExists(this.sourceMailbox.NotesUri, folder_namechange, out fInfo);
@@ -669,10 +669,10 @@ namespace PSTConverterWizard
                                             }
                                             else if (temporiginalFolder.IndexOf(@"\Top of Archive Folders\", System.StringComparison.OrdinalIgnoreCase) == 0)
                                             {
-                                                int strrpl = temporiginalFolder.IndexOf(@"\Top of Archive Folders\", System.StringComparison.OrdinalIgnoreCase);
-                                                if ((strrpl != -1))
+                                                int index = temporiginalFolder.IndexOf(@"\Top of Archive Folders\", System.StringComparison.OrdinalIgnoreCase);
+                                                if ((index != -1))
                                                 {
-                                                    temporiginalFolder = temporiginalFolder.Remove(strrpl, 6);
+                                                    temporiginalFolder = temporiginalFolder.Remove(index, 6);
                                                 }
                                                 folder_namechange = temporiginalFolder.Replace(@"\", @"_&_");
                                                 this.Client.FolderExists(this.sourceMailbox.TasksUri, folder_namechange, out fInfo);
@@ -681,10 +681,10 @@ namespace PSTConverterWizard
                                             }
                                             else if (temporiginalFolder.IndexOf(@"Top of Archive Folders\Inbox\", System.StringComparison.OrdinalIgnoreCase) == 0 || temporiginalFolder.IndexOf(strInbox + @"\", System.StringComparison.OrdinalIgnoreCase) == 0)
                                             {
-                                                int strrpl = temporiginalFolder.IndexOf(strInbox + @"\", System.StringComparison.OrdinalIgnoreCase);
-                                                if ((strrpl != -1))
+                                                int index = temporiginalFolder.IndexOf(strInbox + @"\", System.StringComparison.OrdinalIgnoreCase);
+                                                if ((index != -1))
                                                 {
-                                                    temporiginalFolder = temporiginalFolder.Remove(strrpl, (strInbox.Length + 1));
+                                                    temporiginalFolder = temporiginalFolder.Remove(index, (strInbox.Length + 1));
                                                 }
                                                 folder_namechange = temporiginalFolder.Replace(@"\", @"_&_");
                                                 this.Client.FolderExists(this.sourceMailbox.InboxUri, folder_namechange, out fInfo);
@@ -693,15 +693,15 @@ namespace PSTConverterWizard
                                             }
                                             else if (temporiginalFolder.IndexOf(@"Top of Archive Folders\Deleted Items", System.StringComparison.OrdinalIgnoreCase) == 0 || temporiginalFolder.IndexOf(strDeleted + @"\", System.StringComparison.OrdinalIgnoreCase) == 0)
                                             {
-                                                int strrpl = temporiginalFolder.IndexOf(strDeleted + @"\", System.StringComparison.OrdinalIgnoreCase);
-                                                if ((strrpl != -1))
+                                                int index = temporiginalFolder.IndexOf(strDeleted + @"\", System.StringComparison.OrdinalIgnoreCase);
+                                                if ((index != -1))
                                                 {
-                                                    temporiginalFolder = temporiginalFolder.Remove(strrpl, (strDeleted.Length + 1));
+                                                    temporiginalFolder = temporiginalFolder.Remove(index, (strDeleted.Length + 1));
                                                 }
-                                                strrpl = temporiginalFolder.IndexOf(@"Top of Archive Folders\Deleted Items", System.StringComparison.OrdinalIgnoreCase);
-                                                if ((strrpl != -1))
+                                                index = temporiginalFolder.IndexOf(@"Top of Archive Folders\Deleted Items", System.StringComparison.OrdinalIgnoreCase);
+                                                if ((index != -1))
                                                 {
-                                                    temporiginalFolder = temporiginalFolder.Remove(strrpl, 36).TrimStart('\\');
+                                                    temporiginalFolder = temporiginalFolder.Remove(index, 36).TrimStart('\\');
                                                 }
                                                 folder_namechange = temporiginalFolder.Replace(@"\", @"_&_");
                                                 this.Client.FolderExists(this.sourceMailbox.DeletedItemsUri, folder_namechange, out fInfo);
@@ -710,15 +710,15 @@ namespace PSTConverterWizard
                                             }
                                             else if (temporiginalFolder.IndexOf(@"Top of Archive Folders\Drafts\", System.StringComparison.OrdinalIgnoreCase) == 0 || temporiginalFolder.IndexOf(strDrafts + @"\", System.StringComparison.OrdinalIgnoreCase) == 0)
                                             {
-                                                int strrpl = temporiginalFolder.IndexOf(strDrafts + @"\", System.StringComparison.OrdinalIgnoreCase);
-                                                if ((strrpl != -1))
+                                                int index = temporiginalFolder.IndexOf(strDrafts + @"\", System.StringComparison.OrdinalIgnoreCase);
+                                                if ((index != -1))
                                                 {
-                                                    temporiginalFolder = temporiginalFolder.Remove(strrpl, (strDrafts.Length + 1));
+                                                    temporiginalFolder = temporiginalFolder.Remove(index, (strDrafts.Length + 1));
                                                 }
-                                                strrpl = temporiginalFolder.IndexOf(@"Top of Archive Folders\Drafts\", System.StringComparison.OrdinalIgnoreCase);
-                                                if ((strrpl != -1))
+                                                index = temporiginalFolder.IndexOf(@"Top of Archive Folders\Drafts\", System.StringComparison.OrdinalIgnoreCase);
+                                                if ((index != -1))
                                                 {
-                                                    temporiginalFolder = temporiginalFolder.Remove(strrpl, 30);
+                                                    temporiginalFolder = temporiginalFolder.Remove(index, 30);
                                                 }
                                                 folder_namechange = temporiginalFolder.Replace(@"\", @"_&_");
                                                 this.Client.FolderExists(this.sourceMailbox.DraftsUri, folder_namechange, out fInfo);
@@ -728,20 +728,20 @@ namespace PSTConverterWizard
                                             else if (temporiginalFolder.IndexOf(@"Top of Archive Folders\Sent Items", System.StringComparison.OrdinalIgnoreCase) == 0 || temporiginalFolder.IndexOf(@"Sent\", System.StringComparison.OrdinalIgnoreCase) == 0 || temporiginalFolder.IndexOf(strSent + @"\", System.StringComparison.OrdinalIgnoreCase) == 0)
                                             {
 
-                                                int strrpl = temporiginalFolder.IndexOf(strSent + @"\", System.StringComparison.OrdinalIgnoreCase);
-                                                if ((strrpl != -1))
+                                                int index = temporiginalFolder.IndexOf(strSent + @"\", System.StringComparison.OrdinalIgnoreCase);
+                                                if ((index != -1))
                                                 {
-                                                    temporiginalFolder = temporiginalFolder.Remove(strrpl, (strSent.Length + 1));
+                                                    temporiginalFolder = temporiginalFolder.Remove(index, (strSent.Length + 1));
                                                 }
-                                                strrpl = temporiginalFolder.IndexOf(@"Top of Archive Folders\Sent Items", System.StringComparison.OrdinalIgnoreCase);
-                                                if ((strrpl != -1))
+                                                index = temporiginalFolder.IndexOf(@"Top of Archive Folders\Sent Items", System.StringComparison.OrdinalIgnoreCase);
+                                                if ((index != -1))
                                                 {
-                                                    temporiginalFolder = temporiginalFolder.Remove(strrpl, 33).TrimStart('\\');
+                                                    temporiginalFolder = temporiginalFolder.Remove(index, 33).TrimStart('\\');
                                                 }
-                                                strrpl = temporiginalFolder.IndexOf(@"Sent\", System.StringComparison.OrdinalIgnoreCase);
-                                                if ((strrpl != -1))
+                                                index = temporiginalFolder.IndexOf(@"Sent\", System.StringComparison.OrdinalIgnoreCase);
+                                                if ((index != -1))
                                                 {
-                                                    temporiginalFolder = temporiginalFolder.Remove(strrpl, 5);
+                                                    temporiginalFolder = temporiginalFolder.Remove(index, 5);
                                                 }
                                                 folder_namechange = temporiginalFolder.Replace(@"\", @"_&_");
                                                 this.Client.FolderExists(this.sourceMailbox.SentItemsUri, folder_namechange, out fInfo);
@@ -750,10 +750,10 @@ namespace PSTConverterWizard
                                             }
                                             else if (temporiginalFolder.IndexOf(@"Top of Archive Folders\Outbox", System.StringComparison.OrdinalIgnoreCase) == 0)
                                             {
-                                                int strrpl = temporiginalFolder.IndexOf(@"Top of Archive Folders\Outbox", System.StringComparison.OrdinalIgnoreCase);
-                                                if ((strrpl != -1))
+                                                int index = temporiginalFolder.IndexOf(@"Top of Archive Folders\Outbox", System.StringComparison.OrdinalIgnoreCase);
+                                                if ((index != -1))
                                                 {
-                                                    temporiginalFolder = temporiginalFolder.Remove(strrpl, 29).TrimStart('\\');
+                                                    temporiginalFolder = temporiginalFolder.Remove(index, 29).TrimStart('\\');
                                                 }
                                                 folder_namechange = temporiginalFolder.Replace(@"\", @"_&_");
                                                 this.Client.FolderExists(this.sourceMailbox.OutboxUri, folder_namechange, out fInfo);
@@ -762,10 +762,10 @@ namespace PSTConverterWizard
                                             }
                                             else if (temporiginalFolder.IndexOf(@"Top of Archive Folders\Journal", System.StringComparison.OrdinalIgnoreCase) == 0)
                                             {
-                                                int strrpl = temporiginalFolder.IndexOf(@"Top of Archive Folders\Journal", System.StringComparison.OrdinalIgnoreCase);
-                                                if ((strrpl != -1))
+                                                int index = temporiginalFolder.IndexOf(@"Top of Archive Folders\Journal", System.StringComparison.OrdinalIgnoreCase);
+                                                if ((index != -1))
                                                 {
-                                                    temporiginalFolder = temporiginalFolder.Remove(strrpl, 30).TrimStart('\\');
+                                                    temporiginalFolder = temporiginalFolder.Remove(index, 30).TrimStart('\\');
                                                 }
                                                 folder_namechange = temporiginalFolder.Replace(@"\", @"_&_");
                                                 this.Client.FolderExists(this.sourceMailbox.JournalUri, folder_namechange, out fInfo);
@@ -774,10 +774,10 @@ namespace PSTConverterWizard
                                             }
                                             else if (temporiginalFolder.IndexOf(@"Top of Archive Folders\Junk E-Mail", System.StringComparison.OrdinalIgnoreCase) == 0)
                                             {
-                                                int strrpl = temporiginalFolder.IndexOf(@"Top of Archive Folders\Junk E-Mail", System.StringComparison.OrdinalIgnoreCase);
-                                                if ((strrpl != -1))
+                                                int index = temporiginalFolder.IndexOf(@"Top of Archive Folders\Junk E-Mail", System.StringComparison.OrdinalIgnoreCase);
+                                                if ((index != -1))
                                                 {
-                                                    temporiginalFolder = temporiginalFolder.Remove(strrpl, 34).TrimStart('\\');
+                                                    temporiginalFolder = temporiginalFolder.Remove(index, 34).TrimStart('\\');
                                                 }
                                                 folder_namechange = temporiginalFolder.Replace(@"\", @"_&_");
                                                 this.Client.FolderExists(this.sourceMailbox.JunkeMailsUri, folder_namechange, out fInfo);
@@ -787,13 +787,13 @@ namespace PSTConverterWizard
                                             else
                                             {
 
-                                                string temp1 = temporiginalFolder.Replace(@"\", "_&_");
+                                                string strTargetName = temporiginalFolder.Replace(@"\", "_&_");
                                                 try
                                                 {
 
-                                                    this.Client.FolderExists(this.sourceMailbox.RootUri, temp1, out fInfo);
+                                                    this.Client.FolderExists(this.sourceMailbox.RootUri, strTargetName, out fInfo);
                                                     if ((fInfo == null))
-                                                        fInfo = this.Client.CreateFolder(this.sourceMailbox.RootUri, temp1);
+                                                        fInfo = this.Client.CreateFolder(this.sourceMailbox.RootUri, strTargetName);
                                                 }
                                                 catch (Exception)
                                                 {
