@@ -9,11 +9,7 @@
  * called from another thread.
  */
 using System;
-using System.Collections.Generic;
-using System.Data;
-using System.Diagnostics;
 using System.IO;
-using System.Timers;
 using System.Windows.Forms;
 using MailAuth;
 
