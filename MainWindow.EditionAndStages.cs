@@ -340,7 +340,7 @@ namespace PSTConverterWizard
 
                             mainTabs.TabPages.Insert(1, filtersTabPage);
 
-                            bool blStart = UpdatePrivilegeToAdmin();
+                            UpdatePrivilegeToAdmin();
                             break;
                     }
                 }
@@ -351,7 +351,7 @@ namespace PSTConverterWizard
                     // path are swallowed by the catch below.
                     ShowScreenHandler d = new ShowScreenHandler(ShowStage);
                     object[] objParams = new object[] { intAppPage };
-                    object oStatus = this.Invoke(d, objParams);
+                    this.Invoke(d, objParams);
                 }
             }
             catch
