@@ -1,5 +1,3 @@
-using System.Resources;
-
 namespace PSTConverterWizard
 {
     public partial class MainWindow : System.Windows.Forms.Form
