@@ -11,7 +11,7 @@ namespace PSTConverterWizard
                     mainTabs.SelectedTab.Text = Strings.SourcePathTabText;
                     string szMessage = Strings.EmptySourcePath;
                     System.Windows.Forms.MessageBoxButtons Buttons = System.Windows.Forms.MessageBoxButtons.OK;
-                    System.Windows.Forms.DialogResult Result = System.Windows.Forms.MessageBox.Show(szMessage, messageBoxCaption, Buttons, System.Windows.Forms.MessageBoxIcon.Warning);
+                    System.Windows.Forms.MessageBox.Show(szMessage, messageBoxCaption, Buttons, System.Windows.Forms.MessageBoxIcon.Warning);
                     return;
                 }
                 else if (currentStage + 1 == 4)
@@ -33,7 +33,7 @@ namespace PSTConverterWizard
 
                     for (int i = 0; i < ListFolderPath.Count; i++)
                     {
-                        int res = srcMboxFiles.Add(ListFolderPath[i].ToString());
+                        srcMboxFiles.Add(ListFolderPath[i].ToString());
 
                         if (m_bNeedMovetoFolder)
                         {
@@ -101,7 +101,7 @@ namespace PSTConverterWizard
                             {
                                 string szMessage = Strings.NoMailFilesFound;
                                 System.Windows.Forms.MessageBoxButtons Buttons = System.Windows.Forms.MessageBoxButtons.OK;
-                                System.Windows.Forms.DialogResult Result = System.Windows.Forms.MessageBox.Show(szMessage, messageBoxCaption, Buttons, System.Windows.Forms.MessageBoxIcon.Warning);
+                                System.Windows.Forms.MessageBox.Show(szMessage, messageBoxCaption, Buttons, System.Windows.Forms.MessageBoxIcon.Warning);
                                 return;
                             }
 
@@ -123,7 +123,7 @@ namespace PSTConverterWizard
                                     {
                                         string szMessage = Strings.InputFrom;
                                         System.Windows.Forms.MessageBoxButtons Buttons = System.Windows.Forms.MessageBoxButtons.OK;
-                                        System.Windows.Forms.DialogResult Result = System.Windows.Forms.MessageBox.Show(szMessage, messageBoxCaption, Buttons, System.Windows.Forms.MessageBoxIcon.Warning);
+                                        System.Windows.Forms.MessageBox.Show(szMessage, messageBoxCaption, Buttons, System.Windows.Forms.MessageBoxIcon.Warning);
                                         return;
                                     }
                                 }
@@ -143,7 +143,7 @@ namespace PSTConverterWizard
                                     {
                                         string szMessage = Strings.InputAttachmentType;
                                         System.Windows.Forms.MessageBoxButtons Buttons = System.Windows.Forms.MessageBoxButtons.OK;
-                                        System.Windows.Forms.DialogResult Result = System.Windows.Forms.MessageBox.Show(szMessage, messageBoxCaption, Buttons, System.Windows.Forms.MessageBoxIcon.Warning);
+                                        System.Windows.Forms.MessageBox.Show(szMessage, messageBoxCaption, Buttons, System.Windows.Forms.MessageBoxIcon.Warning);
                                         return;
                                     }
                                 }
@@ -233,7 +233,7 @@ namespace PSTConverterWizard
                                 {
                                     string szMessage = Strings.EmptyDestinationDir;
                                     System.Windows.Forms.MessageBoxButtons Buttons = System.Windows.Forms.MessageBoxButtons.OK;
-                                    System.Windows.Forms.DialogResult Result = System.Windows.Forms.MessageBox.Show(szMessage, messageBoxCaption, Buttons, System.Windows.Forms.MessageBoxIcon.Warning);
+                                    System.Windows.Forms.MessageBox.Show(szMessage, messageBoxCaption, Buttons, System.Windows.Forms.MessageBoxIcon.Warning);
 
                                     SelectDestinationField();
                                     return;
@@ -319,7 +319,7 @@ namespace PSTConverterWizard
                                         {
                                             try
                                             {
-                                                System.IO.DirectoryInfo Create = System.IO.Directory.CreateDirectory(destinationTextBox.Text);
+                                                System.IO.Directory.CreateDirectory(destinationTextBox.Text);
                                             }
                                             catch
                                             {
@@ -377,7 +377,7 @@ namespace PSTConverterWizard
                     }
                     catch (System.Exception exc)
                     {
-                        System.Windows.Forms.DialogResult dr = System.Windows.Forms.MessageBox.Show(exc.ToString());
+                        System.Windows.Forms.MessageBox.Show(exc.ToString());
                     }
 
                     return;
