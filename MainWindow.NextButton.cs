@@ -33,13 +33,13 @@ namespace PSTConverterWizard
 
                     for (int i = 0; i < ListFolderPath.Count; i++)
                     {
-                        srcMboxFiles.Add(ListFolderPath[i].ToString());
+                        srcMboxFiles.Add(ListFolderPath[i]);
 
                         if (m_bNeedMovetoFolder)
                         {
                             try
                             {
-                                string szFolderName = ListFolderPath[i].ToString();
+                                string szFolderName = ListFolderPath[i];
                                 szFolderName = szFolderName.Substring(strSourceDirectory.Length + 1);
                                 int index = szFolderName.IndexOf('\\');
 
