@@ -9,9 +9,7 @@ namespace PSTConverterWizard
                 if (currentStage + 1 == 3 && sourcePathTextBox.Text.Length == 0)
                 {
                     mainTabs.SelectedTab.Text = Strings.SourcePathTabText;
-                    string szMessage = Strings.EmptySourcePath;
-                    System.Windows.Forms.MessageBoxButtons Buttons = System.Windows.Forms.MessageBoxButtons.OK;
-                    System.Windows.Forms.MessageBox.Show(szMessage, messageBoxCaption, Buttons, System.Windows.Forms.MessageBoxIcon.Warning);
+                    System.Windows.Forms.MessageBox.Show(Strings.EmptySourcePath, messageBoxCaption, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning);
                     return;
                 }
                 else if (currentStage + 1 == 4)
@@ -20,9 +18,7 @@ namespace PSTConverterWizard
                     System.Collections.Generic.List<string> ListFolderPath = GetCheckedFolderPaths(folderTree.Nodes);
                     if (ListFolderPath.Count == 0)
                     {
-                        string szMessage = Strings.EmptySearchDir;
-                        System.Windows.Forms.MessageBoxButtons Buttons = System.Windows.Forms.MessageBoxButtons.OK;
-                        System.Windows.Forms.MessageBox.Show(szMessage, messageBoxCaption, Buttons, System.Windows.Forms.MessageBoxIcon.Warning);
+                        System.Windows.Forms.MessageBox.Show(Strings.EmptySearchDir, messageBoxCaption, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning);
                         return;
                     }
                     m_lstMajorFolder.Clear();
@@ -85,9 +81,7 @@ namespace PSTConverterWizard
                         {
                             if (workerThread != null) workerThread.Suspend();
 
-                            string szMessage = Strings.AreYouSureYouWantToStopTheOperation;
-                            System.Windows.Forms.MessageBoxButtons Buttons = System.Windows.Forms.MessageBoxButtons.YesNo;
-                            System.Windows.Forms.DialogResult dr = System.Windows.Forms.MessageBox.Show(szMessage, messageBoxCaption, Buttons, System.Windows.Forms.MessageBoxIcon.Question);
+                            System.Windows.Forms.DialogResult dr = System.Windows.Forms.MessageBox.Show(Strings.AreYouSureYouWantToStopTheOperation, messageBoxCaption, System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Question);
                             if (dr == System.Windows.Forms.DialogResult.Yes) isCancelled = true; else isCancelled = false;
 
                             if (workerThread != null) workerThread.Resume();
@@ -99,9 +93,7 @@ namespace PSTConverterWizard
 
                             if (srcMboxFiles.Count == 0)
                             {
-                                string szMessage = Strings.NoMailFilesFound;
-                                System.Windows.Forms.MessageBoxButtons Buttons = System.Windows.Forms.MessageBoxButtons.OK;
-                                System.Windows.Forms.MessageBox.Show(szMessage, messageBoxCaption, Buttons, System.Windows.Forms.MessageBoxIcon.Warning);
+                                System.Windows.Forms.MessageBox.Show(Strings.NoMailFilesFound, messageBoxCaption, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning);
                                 return;
                             }
 
@@ -111,9 +103,7 @@ namespace PSTConverterWizard
                                 {
                                     if (sizeLimitTextBox.Text.Length == 0)
                                     {
-                                        string szMessage = Strings.InputSubject;
-                                        System.Windows.Forms.MessageBoxButtons Buttons = System.Windows.Forms.MessageBoxButtons.OK;
-                                        System.Windows.Forms.MessageBox.Show(szMessage, messageBoxCaption, Buttons, System.Windows.Forms.MessageBoxIcon.Warning);
+                                        System.Windows.Forms.MessageBox.Show(Strings.InputSubject, messageBoxCaption, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning);
                                         return;
                                     }
                                 }
@@ -121,9 +111,7 @@ namespace PSTConverterWizard
                                 {
                                     if (startDateTextBox.Text.Length == 0)
                                     {
-                                        string szMessage = Strings.InputFrom;
-                                        System.Windows.Forms.MessageBoxButtons Buttons = System.Windows.Forms.MessageBoxButtons.OK;
-                                        System.Windows.Forms.MessageBox.Show(szMessage, messageBoxCaption, Buttons, System.Windows.Forms.MessageBoxIcon.Warning);
+                                        System.Windows.Forms.MessageBox.Show(Strings.InputFrom, messageBoxCaption, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning);
                                         return;
                                     }
                                 }
@@ -131,9 +119,7 @@ namespace PSTConverterWizard
                                 {
                                     if (dtpDateFrom.Text.Length == 0)
                                     {
-                                        string szMessage = Strings.InputCorrectMessage;
-                                        System.Windows.Forms.MessageBoxButtons Buttons = System.Windows.Forms.MessageBoxButtons.OK;
-                                        System.Windows.Forms.MessageBox.Show(szMessage, messageBoxCaption, Buttons, System.Windows.Forms.MessageBoxIcon.Warning);
+                                        System.Windows.Forms.MessageBox.Show(Strings.InputCorrectMessage, messageBoxCaption, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning);
                                         return;
                                     }
                                 }
@@ -141,9 +127,7 @@ namespace PSTConverterWizard
                                 {
                                     if (m_txtAttachmentType.Text.Length == 0)
                                     {
-                                        string szMessage = Strings.InputAttachmentType;
-                                        System.Windows.Forms.MessageBoxButtons Buttons = System.Windows.Forms.MessageBoxButtons.OK;
-                                        System.Windows.Forms.MessageBox.Show(szMessage, messageBoxCaption, Buttons, System.Windows.Forms.MessageBoxIcon.Warning);
+                                        System.Windows.Forms.MessageBox.Show(Strings.InputAttachmentType, messageBoxCaption, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning);
                                         return;
                                     }
                                 }
@@ -231,9 +215,7 @@ namespace PSTConverterWizard
                             {
                                 if (destinationTextBox.Text.Trim() == string.Empty)
                                 {
-                                    string szMessage = Strings.EmptyDestinationDir;
-                                    System.Windows.Forms.MessageBoxButtons Buttons = System.Windows.Forms.MessageBoxButtons.OK;
-                                    System.Windows.Forms.MessageBox.Show(szMessage, messageBoxCaption, Buttons, System.Windows.Forms.MessageBoxIcon.Warning);
+                                    System.Windows.Forms.MessageBox.Show(Strings.EmptyDestinationDir, messageBoxCaption, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning);
 
                                     SelectDestinationField();
                                     return;
