@@ -146,9 +146,9 @@ namespace PSTConverterWizard
 
                                 strCurTime = System.DateTime.Now.ToString(Strings.CurrentTimeFormat);
 
-                                string szLogMessagePath = Strings.LogFilePath + strCurTime;
+                                string szLogStartLine = Strings.LogFilePath + strCurTime;
                                 AppendLogLine(Strings.MessageStart);
-                                AppendLogLine(szLogMessagePath);
+                                AppendLogLine(szLogStartLine);
                                 AppendLogLine(Strings.MessageStart);
                                 if (m_szSavingFormatForAll == Strings.PDFFormat) AppendLogLine(Strings.SavingAllMessages); else if (m_szSavingFormatForAll == Strings.EMLFormat) AppendLogLine(Strings.EMLSavingAllMessages); else if (m_szSavingFormatForAll == Strings.MBOXFormat) AppendLogLine(Strings.MBOXConValueTime); else if (m_szSavingFormatForAll == Strings.OLMFormat) AppendLogLine(Strings.OLMConValueTime); else if (m_szSavingFormatForAll == Strings.PSTFormat) AppendLogLine(Strings.PSTConValueTime); else if (m_szSavingFormatForAll == Strings.DOCFormat) AppendLogLine(Strings.DOCConValueTime); else if (m_szSavingFormatForAll == Strings.HTMFormat) AppendLogLine(Strings.HTMConValueTime); else if (m_szSavingFormatForAll == Strings.RTFFormat) AppendLogLine(Strings.RTFConValueTime); else if (m_szSavingFormatForAll == Strings.TextFormat) AppendLogLine(Strings.TextConValueTime); else if (m_szSavingFormatForAll == Strings.MsgFormat) AppendLogLine(Strings.MsgConValueTime); else if (m_szSavingFormatForAll == Strings.XPSFormat) AppendLogLine(Strings.XPSConValueTime);
                                 else if (m_szSavingFormatForAll == Strings.GMailFormat) AppendLogLine(Strings.GmailConValueTime);
