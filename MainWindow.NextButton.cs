@@ -312,8 +312,7 @@ namespace PSTConverterWizard
                                         strCurTime = System.DateTime.Now.ToString(Strings.CurrentTimeFormat);
                                         strBackupDirName = destinationTextBox.Text + Strings.BackDirectory + Strings.MailBoxFiles + strCurTime;
 
-                                        System.IO.FileStream fs = System.IO.File.Create(strBackupDirName);
-                                        fs.Close();
+                                        System.IO.File.Create(strBackupDirName).Close();
 
                                         strBackupDirName = destinationTextBox.Text + Strings.BackDirectory + Strings.MailBoxFiles + strCurTime + Strings.BackupFolderName;
 
