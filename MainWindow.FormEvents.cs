@@ -31,7 +31,7 @@ namespace PSTConverterWizard
             {
                 // The help dialog is modal, so its fields are read only after the user closes it.
                 GarvilixMigrator.Source_Files.AddFolderHelp frmObj = new GarvilixMigrator.Source_Files.AddFolderHelp(isMultiUserMode, hasSourceFolder);
-                DialogResult dr = frmObj.ShowDialog();
+                frmObj.ShowDialog();
                 frmObj.Dispose();
                 // isExporting is copied from the dialog whether or not blClicked is set.
                 isExporting = frmObj.blMultipleUsers;
