@@ -30,26 +30,26 @@ namespace PSTConverterWizard
             try
             {
                 // The help dialog is modal, so its fields are read only after the user closes it.
-                GarvilixMigrator.Source_Files.AddFolderHelp frmObj = new GarvilixMigrator.Source_Files.AddFolderHelp(isMultiUserMode, hasSourceFolder);
-                frmObj.ShowDialog();
-                frmObj.Dispose();
+                GarvilixMigrator.Source_Files.AddFolderHelp helpDialog = new GarvilixMigrator.Source_Files.AddFolderHelp(isMultiUserMode, hasSourceFolder);
+                helpDialog.ShowDialog();
+                helpDialog.Dispose();
                 // isExporting is copied from the dialog whether or not blClicked is set.
-                isExporting = frmObj.blMultipleUsers;
-                if (frmObj.blClicked)
+                isExporting = helpDialog.blMultipleUsers;
+                if (helpDialog.blClicked)
                 {
                     // The folder list is cleared before the picker opens, so cancelling the picker
                     // still leaves folderInfos empty.
                     folderInfos.Clear();
-                    FolderSelect.FolderSelectDialog flderSelObj = new FolderSelect.FolderSelectDialog();
+                    FolderSelect.FolderSelectDialog folderPicker = new FolderSelect.FolderSelectDialog();
 
                     // The form's handle is passed so the picker opens as a child of this window.
-                    if (flderSelObj.ShowDialog(this.Handle))
+                    if (folderPicker.ShowDialog(this.Handle))
                     {
                         // The text box and strSourceDirectory always receive the same chosen path.
-                        sourcePathTextBox.Text = flderSelObj.FileName;
+                        sourcePathTextBox.Text = folderPicker.FileName;
                         isSelectingFolders = false;
                         singleFilesSelected = false;
-                        strSourceDirectory = flderSelObj.FileName;
+                        strSourceDirectory = folderPicker.FileName;
                         
                     }
                    
