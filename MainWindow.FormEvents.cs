@@ -102,22 +102,22 @@ namespace PSTConverterWizard
         /// Example: ticking a root with a folder that has two subfolders ticks the folder, which
         /// then ticks both subfolders.
         /// </summary>
-        private void CheckChildNodes(TreeNode checknode)
+        private void CheckChildNodes(TreeNode parentNode)
         {
-            foreach (TreeNode node in checknode.Nodes)
+            foreach (TreeNode node in parentNode.Nodes)
             {
-                node.Checked = checknode.Checked;
+                node.Checked = parentNode.Checked;
             }
         }
         /// <summary>
         /// Same body as CheckChildNodes. It copies the parent's current Checked value, so it clears
         /// children only because it is called after the parent was unchecked.
         /// </summary>
-        private void UncheckChildNodes(TreeNode uncheknode)
+        private void UncheckChildNodes(TreeNode parentNode)
         {
-            foreach (TreeNode node in uncheknode.Nodes)
+            foreach (TreeNode node in parentNode.Nodes)
             {
-                node.Checked = uncheknode.Checked;
+                node.Checked = parentNode.Checked;
             }
         }
         private void ContinueClick(object sender, System.EventArgs e)
