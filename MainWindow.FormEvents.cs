@@ -235,8 +235,7 @@ namespace PSTConverterWizard
                 Process.Start(MailAuth.ResourceStrings.GetString(17526));
             else
             { 
-                ProcessStartInfo sInfo = new ProcessStartInfo(MailAuth.ResourceStrings.GetString(16243));
-                Process.Start(sInfo);
+                Process.Start(new ProcessStartInfo(MailAuth.ResourceStrings.GetString(16243)));
             }
         }
         private void OpenSupportLink(object sender, LinkLabelLinkClickedEventArgs e)
