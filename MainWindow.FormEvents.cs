@@ -6,7 +6,6 @@
  * (isMultiUserMode, hasSourceFolder, folderInfos, useDefaultBrowser) and write strSourceDirectory,
  * isExporting and isSelectingFolders for later steps.
  */
-using System;
 using System.Diagnostics;
 using System.Windows.Forms;
 

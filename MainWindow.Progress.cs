@@ -10,10 +10,7 @@
  * defaults.
  */
 using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.ComponentModel;
-using System.Data;
 using System.IO;
 using System.Text;
 using System.Windows.Forms;
