@@ -258,28 +258,28 @@ namespace PSTConverterWizard
                                         {
                                             try
                                             {
-                                                String current_folder_name = this.accountEntries[j];
+                                                String candidate = this.accountEntries[j];
                                                 // A full-name hit, tested case-sensitively and then
                                                 // ignoring case, takes the first such entry and ends
                                                 // the scan for this name.
-                                                if (current_folder_name.Contains(compareString))
+                                                if (candidate.Contains(compareString))
                                                 {
-                                                    this.mappingGrid.Rows[k].Cells[1].Value = current_folder_name;
+                                                    this.mappingGrid.Rows[k].Cells[1].Value = candidate;
                                                     break;
                                                 }
-                                                else if (current_folder_name.IndexOf(compareString, 0, StringComparison.OrdinalIgnoreCase) != -1) // ignore case
+                                                else if (candidate.IndexOf(compareString, 0, StringComparison.OrdinalIgnoreCase) != -1) // ignore case
                                                 {
-                                                    this.mappingGrid.Rows[k].Cells[1].Value = current_folder_name;
+                                                    this.mappingGrid.Rows[k].Cells[1].Value = candidate;
                                                     break;
                                                 }
                                                 else
                                                 {
                                                     // Search "username" from username@gmail.com
-                                                    String afterCompareString = compareString;
-                                                    Int32 index = afterCompareString.IndexOf('@');
+                                                    String namePrefix = compareString;
+                                                    Int32 index = namePrefix.IndexOf('@');
                                                     if (index == -1)
                                                     {
-                                                        index = afterCompareString.IndexOf('.');
+                                                        index = namePrefix.IndexOf('.');
                                                     }
 
                                                     // A name with neither '@' nor '.' gets no prefix
@@ -287,19 +287,19 @@ namespace PSTConverterWizard
                                                     // empty prefix, which every entry contains.
                                                     if (index != -1)
                                                     {
-                                                        afterCompareString = afterCompareString.Substring(0, index);
-                                                        if (current_folder_name.Contains(afterCompareString))
+                                                        namePrefix = namePrefix.Substring(0, index);
+                                                        if (candidate.Contains(namePrefix))
                                                         {
                                                             // Prefix hits do not break, so the scan goes on. A
                                                             // later prefix hit replaces this one, and a later
                                                             // full-name hit replaces it and ends the scan; with
                                                             // entries A then B both containing "alice", B stays
                                                             // in the cell.
-                                                            this.mappingGrid.Rows[k].Cells[1].Value = current_folder_name;
+                                                            this.mappingGrid.Rows[k].Cells[1].Value = candidate;
                                                         }
-                                                        else if (current_folder_name.IndexOf(afterCompareString, 0, StringComparison.OrdinalIgnoreCase) != -1) // ignore case
+                                                        else if (candidate.IndexOf(namePrefix, 0, StringComparison.OrdinalIgnoreCase) != -1) // ignore case
                                                         {
-                                                            this.mappingGrid.Rows[k].Cells[1].Value = current_folder_name;
+                                                            this.mappingGrid.Rows[k].Cells[1].Value = candidate;
                                                         }
                                                     }
                                                 }
@@ -379,15 +379,15 @@ namespace PSTConverterWizard
                                                 // cut made while checking one entry would carry into
                                                 // the next.
                                                 compareString = this.contactNames[k];
-                                                String current_folder_name = this.failedFileNames[j];
-                                                if (current_folder_name.Contains(compareString))
+                                                String candidate = this.failedFileNames[j];
+                                                if (candidate.Contains(compareString))
                                                 {
-                                                    this.mappingGrid.Rows[k].Cells[1].Value = current_folder_name;
+                                                    this.mappingGrid.Rows[k].Cells[1].Value = candidate;
                                                     break;
                                                 }
-                                                else if (current_folder_name.IndexOf(compareString, 0, StringComparison.OrdinalIgnoreCase) != -1) // ignore case
+                                                else if (candidate.IndexOf(compareString, 0, StringComparison.OrdinalIgnoreCase) != -1) // ignore case
                                                 {
-                                                    this.mappingGrid.Rows[k].Cells[1].Value = current_folder_name;
+                                                    this.mappingGrid.Rows[k].Cells[1].Value = candidate;
                                                     break;
                                                 }
                                                 else
@@ -400,13 +400,13 @@ namespace PSTConverterWizard
                                                     if (index != -1)
                                                     {
                                                         compareString = compareString.Substring(0, index);
-                                                        if (current_folder_name.Contains(compareString))
+                                                        if (candidate.Contains(compareString))
                                                         {
-                                                            this.mappingGrid.Rows[k].Cells[1].Value = current_folder_name;
+                                                            this.mappingGrid.Rows[k].Cells[1].Value = candidate;
                                                         }
-                                                        else if (current_folder_name.IndexOf(compareString, 0, StringComparison.OrdinalIgnoreCase) != -1) // ignore case
+                                                        else if (candidate.IndexOf(compareString, 0, StringComparison.OrdinalIgnoreCase) != -1) // ignore case
                                                         {
-                                                            this.mappingGrid.Rows[k].Cells[1].Value = current_folder_name;
+                                                            this.mappingGrid.Rows[k].Cells[1].Value = candidate;
                                                         }
                                                     }
                                                 }
