@@ -687,9 +687,7 @@ namespace PSTConverterWizard
                         // While the task is not finished, the path is shown. A null path throws on
                         // Length, and the label keeps its previous text.
                         this.detailLabel.Visible = true;
-                        String strValueProcess = string.Empty;
-                        strValueProcess = strFolderFullPath;
-                        String strFolderFullPathProcess = strValueProcess;
+                        String strFolderFullPathProcess = strFolderFullPath;
                         // Keep only the last 80 characters
                         if (strFolderFullPathProcess.Length > 80)
                         {
