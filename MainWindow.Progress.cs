@@ -488,11 +488,9 @@ namespace PSTConverterWizard
                     else if (value == 1)
                     {
                         this.progressLabel.Visible = true;
-                        String strValue = String.Empty;
                         // Code 1 and larger counts share the form path + 19368 + count. They end
                         // differently, with 19375 for one item and 19412 otherwise.
-                        strValue = strValue + this.lastFolderPath + ResourceStrings.GetString(19368) + value.ToString() + ResourceStrings.GetString(19375);
-                        this.progressLabel.Text = strValue;
+                        this.progressLabel.Text = this.lastFolderPath + ResourceStrings.GetString(19368) + value.ToString() + ResourceStrings.GetString(19375);
                     }
                     else if (value != -2)
                     {
@@ -500,9 +498,7 @@ namespace PSTConverterWizard
                         // lastFolderPath + 19368 + "7" + 19412, and -5 is shown the same way with
                         // "-5".
                         this.progressLabel.Visible = true;
-                        String strValue = String.Empty;
-                        strValue = strValue + this.lastFolderPath + ResourceStrings.GetString(19368) + value.ToString() + ResourceStrings.GetString(19412);
-                        this.progressLabel.Text = strValue;
+                        this.progressLabel.Text = this.lastFolderPath + ResourceStrings.GetString(19368) + value.ToString() + ResourceStrings.GetString(19412);
                     }
                 }
             }
@@ -619,20 +615,16 @@ namespace PSTConverterWizard
                 {
                     // 1
                     this.progressLabel.Visible = true;
-                    String strValue = String.Empty;
                     // For exactly one item the text is 19780 + 19827, with no number. From 2
                     // upward the count sits between 19842 and 19891, so 12 gives 19842 + "12" +
                     // 19891. Codes below -3 get no text.
-                    strValue = strValue + ResourceStrings.GetString(19780) + ResourceStrings.GetString(19827);
-                    this.progressLabel.Text = strValue;
+                    this.progressLabel.Text = ResourceStrings.GetString(19780) + ResourceStrings.GetString(19827);
                 }
                 else if (value > 1)
                 {
                     // >1
                     this.progressLabel.Visible = true;
-                    String strValue = String.Empty;
-                    strValue = strValue + ResourceStrings.GetString(19842) + value.ToString() + ResourceStrings.GetString(19891);
-                    this.progressLabel.Text = strValue;
+                    this.progressLabel.Text = ResourceStrings.GetString(19842) + value.ToString() + ResourceStrings.GetString(19891);
                 }
             }
             catch
