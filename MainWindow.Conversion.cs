@@ -34,7 +34,7 @@ namespace PSTConverterWizard
 				else
 				{
 					SetupConversionCb d = new SetupConversionCb(this.DoConversion);
-					object ret = this.Invoke(d);
+					this.Invoke(d);
 				}
 			}
 			catch
@@ -98,7 +98,7 @@ namespace PSTConverterWizard
                     }
                     else
                     {
-                        var dir = Directory.CreateDirectory(exportPath);
+                        Directory.CreateDirectory(exportPath);
                         destinationTextBox.Text = exportPath;
                         outputSuffix = MailAuth.ResourceStrings.GetString(8029);
                     }
