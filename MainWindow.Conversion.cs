@@ -241,9 +241,9 @@ namespace PSTConverterWizard
 
             try
             {
-                if (message.Subject.ToString().Length > 0)
+                if (message.Subject.Length > 0)
                 {
-                    subject = message.Subject.ToString().Trim();
+                    subject = message.Subject.Trim();
                     foreach (char invalidChar in invalidChars)
                         subject = subject.Replace(invalidChar, '_');
                 }
