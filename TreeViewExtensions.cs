@@ -64,7 +64,7 @@ namespace PSTConverterWizard
                 StateMask = TVIS_STATEIMAGEMASK,
                 State = 0
             };
-            IntPtr res = SendMessage(node.TreeView.Handle, TVM_SETITEM, IntPtr.Zero, ref tvi);
+            SendMessage(node.TreeView.Handle, TVM_SETITEM, IntPtr.Zero, ref tvi);
         }
         #endregion Public methods
     }
