@@ -16,7 +16,7 @@ namespace MailAuth
     internal class GmailServiceFactory
     {
         #region[Gmail]
-            public static GmailService CreateGmailService(string applicationName, string clientId, string clientSecret, string option1, string userName, string option2, string option3, ref string accessToken, ref UserCredential credential, string tokenStorePath)
+            public static GmailService CreateGmailService(string applicationName, string clientId, string clientSecret, string authUri, string userName, string installationPath, string tokenUri, ref string accessToken, ref UserCredential credential, string tokenStorePath)
             {
                 try
                 {
