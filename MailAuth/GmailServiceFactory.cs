@@ -25,15 +25,13 @@ namespace MailAuth
                     string[] Scopes = { GmailService.Scope.GmailReadonly, GmailService.Scope.GmailLabels, GmailService.Scope.GmailInsert, PeopleServiceService.Scope.Contacts };
                     // .Result blocks the calling thread until the user finishes or abandons the
                     // consent flow.
-                    UserCredential credentialgmai = GoogleWebAuthorizationBroker.AuthorizeAsync(new ClientSecrets
+                    credential = GoogleWebAuthorizationBroker.AuthorizeAsync(new ClientSecrets
                     {
                         ClientId = clientId,
                         ClientSecret = clientSecret
                     }, Scopes, userName, CancellationToken.None, new FileDataStore(tokenStorePath, true), null).Result;
-                    credential = credentialgmai;
                     accessToken = credential.Token.AccessToken;
-                    var service = new GmailService(new BaseClientService.Initializer { HttpClientInitializer = credential, ApplicationName = applicationName });
-                    return service;
+                    return new GmailService(new BaseClientService.Initializer { HttpClientInitializer = credential, ApplicationName = applicationName });
                 }
                 catch
                 {
