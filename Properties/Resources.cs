@@ -1,7 +1,6 @@
 /*
  * The readable resources that the IMAP and Gmail options (MainWindow.ImapGmailOptions.cs) show and
- * use; each text is written from its name. The Chilkat unlock key is a licence and stays empty, so
- * the unlock is refused.
+ * use. The Chilkat unlock key is a licence and stays empty, so the unlock is refused.
  */
 namespace PSTConverterWizard.Properties
 {
