@@ -137,7 +137,7 @@ namespace PSTConverterWizard
             mappingGrid = new DataGridView { Location = new Point(8, 20), Size = new Size(744, 320), AllowUserToAddRows = false };
             sourceColumn = new DataGridViewTextBoxColumn { Width = 300, HeaderText = "Contact" };
             destinationColumn = new DataGridViewTextBoxColumn { Width = 300, HeaderText = "Account" };
-            removeColumn = new DataGridViewButtonColumn { HeaderText = "Choose" };
+            chooseAccountColumn = new DataGridViewButtonColumn { HeaderText = "Choose" };
             addMappingButton = new Button { Location = new Point(652, 350), Width = 100, Text = "Start" };
             mappingGroupBox.Controls.AddRange(new Control[] { mappingGrid, addMappingButton });
             mappingTabPage.Controls.Add(mappingGroupBox);

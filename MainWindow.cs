@@ -209,7 +209,7 @@ namespace PSTConverterWizard
         TabPage mappingTabPage;
         DataGridViewTextBoxColumn sourceColumn;
         DataGridViewTextBoxColumn destinationColumn;
-        DataGridViewButtonColumn removeColumn;
+        DataGridViewButtonColumn chooseAccountColumn;
         ContextMenuStrip accountsMenu;
         Label mappingLabel;
         Panel mappingPanel;
@@ -369,9 +369,9 @@ namespace PSTConverterWizard
             }
 
             // AddRange adds the columns in the order given, so the source column gets index 0, the
-            // destination column index 1 and the remove-button column index 2. Any code that reads
-            // cells by index depends on that order.
-            mappingGrid.Columns.AddRange(sourceColumn, destinationColumn, removeColumn);
+            // destination column index 1 and the choose-account button column index 2. Any code
+            // that reads cells by index depends on that order.
+            mappingGrid.Columns.AddRange(sourceColumn, destinationColumn, chooseAccountColumn);
         }
 
         /// <summary>
