@@ -107,9 +107,9 @@ namespace PSTConverterWizard
                 dtpDateFrom.Visible = true;
                 dtpDateTo.Visible = true;
                 endDateLabel.Visible = true;
-                startDateTextBox.Visible = true;
-                endDateTextBox.Visible = true;
-                sizeLimitTextBox.Visible = true;
+                senderFilterTextBox.Visible = true;
+                recipientFilterTextBox.Visible = true;
+                subjectFilterTextBox.Visible = true;
             }
             else
             {
@@ -122,9 +122,9 @@ namespace PSTConverterWizard
                 dtpDateFrom.Visible = false;
                 dtpDateTo.Visible = false;
                 endDateLabel.Visible = false;
-                startDateTextBox.Visible = false;
-                endDateTextBox.Visible = false;
-                sizeLimitTextBox.Visible = false;
+                senderFilterTextBox.Visible = false;
+                recipientFilterTextBox.Visible = false;
+                subjectFilterTextBox.Visible = false;
             }
         }
 
@@ -138,12 +138,12 @@ namespace PSTConverterWizard
                 // A default caption is set first and is replaced only for the three listed modes
                 // when allMailboxesCheckBox is checked. UpdateHintTextByCheckbox sets the same
                 // replacement text.
-                loginButton.Text = ResourceStrings.GetString(5396);
+                nextButton.Text = ResourceStrings.GetString(5396);
                 if (installMode == ResourceStrings.GetString(5413) || installMode == ResourceStrings.GetString(5434) || installMode == ResourceStrings.GetString(5465))
                 {
                     if (allMailboxesCheckBox.Checked)
                     {
-                        loginButton.Text = ResourceStrings.GetString(5510);
+                        nextButton.Text = ResourceStrings.GetString(5510);
                     }
                 }
             }
@@ -193,11 +193,11 @@ namespace PSTConverterWizard
 
         private void UpdateHintTextByCheckbox(object sender, EventArgs e)
         {
-            // The login button shows one of two captions that mirror the checkbox state.
+            // The Next button shows one of two captions that mirror the checkbox state.
             if (allMailboxesCheckBox.Checked)
-                loginButton.Text = ResourceStrings.GetString(5510);
+                nextButton.Text = ResourceStrings.GetString(5510);
             else
-                loginButton.Text = ResourceStrings.GetString(5352);
+                nextButton.Text = ResourceStrings.GetString(5352);
         }
 
         private void ShowRowContextMenu(object sender, DataGridViewCellEventArgs e)
@@ -268,8 +268,8 @@ namespace PSTConverterWizard
                     hostLabel.Visible = false;
                 }
             }
-            // Whatever the mode, the reset always ends with the same login button caption.
-            loginButton.Text = ResourceStrings.GetString(5510);
+            // Whatever the mode, the reset always ends with the same Next button caption.
+            nextButton.Text = ResourceStrings.GetString(5510);
         }
 
         private void OnDataGridCellClick(object sender, DataGridViewCellEventArgs e)
@@ -335,7 +335,7 @@ namespace PSTConverterWizard
             else
             {
                 // Adding mappings is disabled and the first tab shown before the run starts.
-                addMappingButton.Enabled = false;
+                startMappingButton.Enabled = false;
                 mainTabs.SelectedIndex = 0;
                 // The modes are tested in order: 5413 starts a single run, 5434 or 5465 a server
                 // run, and otherwise batch mode chooses between migration and conversion through
@@ -449,7 +449,7 @@ namespace PSTConverterWizard
                 mainProgressBar.Visible = false;
                 // The third tab, index 2, is shown to let the user review the proposed mapping.
                 mainTabs.SelectedIndex = 2;
-                addMappingButton.Enabled = true;
+                startMappingButton.Enabled = true;
 
                 // Each contact name gets one row, in order. The row holds the unmapped marker that
                 // ValidateAndProcessRows tests for, plus the fixed third-column label that
@@ -673,10 +673,10 @@ namespace PSTConverterWizard
 
         private void ToggleSecondaryOptions(object sender, EventArgs e)
         {
-            // When overwriteCheckBox is checked, the help link, the convert-only option and the
+            // When noPasswordCheckBox is checked, the help link, the convert-only option and the
             // password controls are all hidden. Unchecking shows them again and resets the
             // password label text.
-            if (overwriteCheckBox.Checked)
+            if (noPasswordCheckBox.Checked)
             {
                 helpLink.Visible = false;
                 convertOnlyCheckBox.Visible = false;

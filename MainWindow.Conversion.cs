@@ -16,11 +16,11 @@ namespace PSTConverterWizard
 			{
 				if (formatPanel.InvokeRequired == false)
 				{
-					this.loginButton.Enabled = true;
+					this.nextButton.Enabled = true;
 					this.workerThread = new Thread(new ThreadStart(ConvertThread));
 					if (this.workerThread != null)
 					{
-						loginButton.Text = "Stop";
+						nextButton.Text = "Stop";
 						this.browseOutputButton.Enabled = false;
 
 						this.userNameTextBox.Enabled = false;

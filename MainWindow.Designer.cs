@@ -72,7 +72,7 @@ namespace PSTConverterWizard
             hierarchyComboBox = new ComboBox { Location = new Point(600, 116), Width = 148, DropDownStyle = ComboBoxStyle.DropDownList };
             batchModeCheckBox = new CheckBox { Location = new Point(0, 212), AutoSize = true, Text = "Batch mode" };
             convertOnlyCheckBox = new CheckBox { Location = new Point(160, 212), AutoSize = true, Text = "Convert only" };
-            overwriteCheckBox = new CheckBox { Location = new Point(320, 212), AutoSize = true, Text = "No password" };
+            noPasswordCheckBox = new CheckBox { Location = new Point(320, 212), AutoSize = true, Text = "No password" };
             useMappingCheckBox = new CheckBox { Location = new Point(480, 212), AutoSize = true, Text = "Map accounts..." };
             verboseCheckBox = new CheckBox { Location = new Point(0, 240), AutoSize = true, Text = "Verbose" };
             dryRunCheckBox = new CheckBox { Location = new Point(160, 240), AutoSize = true, Text = "Dry run" };
@@ -107,7 +107,7 @@ namespace PSTConverterWizard
             chkignorespace = new CheckBox { Location = new Point(480, 300), AutoSize = true, Text = "No spaces in folder names" };
             m_chk_LeaveFormat = new CheckBox { Location = new Point(320, 272), AutoSize = true, Visible = false };
             useImapCheckBox = new CheckBox { Location = new Point(480, 272), AutoSize = true, Text = "Use IMAP" };
-            formatPanel.Controls.AddRange(new Control[] { savingFormatLabel, convertingKindLabel, profileNameLabel, namingLabel, formatLabel, formatComboBox, destinationLabel, destinationTextBox, browseOutputButton, saveToFolderCheckBox, allMailboxesCheckBox, userNameLabel, userNameTextBox, passwordLabel, passwordTextBox, hostLabel, hostTextBox, portLabel, portTextBox, profileNameTextBox, folderHierarchyCheckBox, hierarchyComboBox, batchModeCheckBox, convertOnlyCheckBox, overwriteCheckBox, useMappingCheckBox, verboseCheckBox, dryRunCheckBox, preserveFoldersCheckBox, customRulesCheckBox, helpLink, m_cmbSavingFormat, m_cmbConvertingKind, namingComboBox, m_chk_LeaveFormat, useImapCheckBox, modeComboBox, c2e7fed9ed52f0efeedbaa372be2bff92, saveBesideSourceCheckBox, chk_Gmail, chkFlatMigration, chkboxPublicFolders, chkignorespace });
+            formatPanel.Controls.AddRange(new Control[] { savingFormatLabel, convertingKindLabel, profileNameLabel, namingLabel, formatLabel, formatComboBox, destinationLabel, destinationTextBox, browseOutputButton, saveToFolderCheckBox, allMailboxesCheckBox, userNameLabel, userNameTextBox, passwordLabel, passwordTextBox, hostLabel, hostTextBox, portLabel, portTextBox, profileNameTextBox, folderHierarchyCheckBox, hierarchyComboBox, batchModeCheckBox, convertOnlyCheckBox, noPasswordCheckBox, useMappingCheckBox, verboseCheckBox, dryRunCheckBox, preserveFoldersCheckBox, customRulesCheckBox, helpLink, m_cmbSavingFormat, m_cmbConvertingKind, namingComboBox, m_chk_LeaveFormat, useImapCheckBox, modeComboBox, c2e7fed9ed52f0efeedbaa372be2bff92, saveBesideSourceCheckBox, chk_Gmail, chkFlatMigration, chkboxPublicFolders, chkignorespace });
             mainTabPage.Controls.AddRange(new Control[] { instructionsBox, sourcePathLabel, sourcePathTextBox, browseButton, sourcePathHintLabel, filesButton, folderTree, progressPanel, formatPanel });
 
             // Filters tab.
@@ -122,14 +122,14 @@ namespace PSTConverterWizard
             endDateLabel = new Label { Location = new Point(380, 30), AutoSize = true, Text = "To:" };
             dtpDateTo = new DateTimePicker { Location = new Point(500, 26) };
             chkSenderFilter = new CheckBox { Location = new Point(0, 64), AutoSize = true, Text = "Sender" };
-            startDateTextBox = new TextBox { Location = new Point(140, 62), Width = 400 };
+            senderFilterTextBox = new TextBox { Location = new Point(140, 62), Width = 400 };
             chkSubjectFilter = new CheckBox { Location = new Point(0, 94), AutoSize = true, Text = "Subject" };
-            sizeLimitTextBox = new TextBox { Location = new Point(140, 92), Width = 400 };
+            subjectFilterTextBox = new TextBox { Location = new Point(140, 92), Width = 400 };
             chkRecipientFilter = new CheckBox { Location = new Point(0, 124), AutoSize = true, Text = "Recipient" };
-            endDateTextBox = new TextBox { Location = new Point(140, 122), Width = 400 };
+            recipientFilterTextBox = new TextBox { Location = new Point(140, 122), Width = 400 };
             m_rdAttachment = new CheckBox { Location = new Point(0, 154), AutoSize = true, Text = "Attachment type" };
             m_txtAttachmentType = new TextBox { Location = new Point(140, 152), Width = 400 };
-            dateFilterPanel.Controls.AddRange(new Control[] { chkDateFilter, startDateLabel, dtpDateFrom, endDateLabel, dtpDateTo, chkSenderFilter, startDateTextBox, chkSubjectFilter, sizeLimitTextBox, chkRecipientFilter, endDateTextBox, m_rdAttachment, m_txtAttachmentType });
+            dateFilterPanel.Controls.AddRange(new Control[] { chkDateFilter, startDateLabel, dtpDateFrom, endDateLabel, dtpDateTo, chkSenderFilter, senderFilterTextBox, chkSubjectFilter, subjectFilterTextBox, chkRecipientFilter, recipientFilterTextBox, m_rdAttachment, m_txtAttachmentType });
             filtersTabPage.Controls.AddRange(new Control[] { dateFilterPanel, filterGroupBox });
 
             // Mapping tab.
@@ -138,14 +138,14 @@ namespace PSTConverterWizard
             sourceColumn = new DataGridViewTextBoxColumn { Width = 300, HeaderText = "Contact" };
             destinationColumn = new DataGridViewTextBoxColumn { Width = 300, HeaderText = "Account" };
             chooseAccountColumn = new DataGridViewButtonColumn { HeaderText = "Choose" };
-            addMappingButton = new Button { Location = new Point(652, 350), Width = 100, Text = "Start" };
-            mappingGroupBox.Controls.AddRange(new Control[] { mappingGrid, addMappingButton });
+            startMappingButton = new Button { Location = new Point(652, 350), Width = 100, Text = "Start" };
+            mappingGroupBox.Controls.AddRange(new Control[] { mappingGrid, startMappingButton });
             mappingTabPage.Controls.Add(mappingGroupBox);
             accountsMenu = new ContextMenuStrip(components);
 
             // Below the tabs: navigation, title and links.
             backButton = new Button { Location = new Point(472, 456), Width = 100, Text = "< Back" };
-            loginButton = new Button { Location = new Point(580, 456), Width = 100, Text = "Next >" };
+            nextButton = new Button { Location = new Point(580, 456), Width = 100, Text = "Next >" };
             repairButton = new Button { Location = new Point(8, 456), Width = 100 };
             clearSelectionButton = new Button { Location = new Point(116, 456), Width = 100 };
             m_btnExit = new Button { Location = new Point(688, 456), Width = 100, Text = "Exit" };
@@ -169,7 +169,7 @@ namespace PSTConverterWizard
             secondaryWorker = new BackgroundWorker();
 
             // Wizard steps, source tree and output choices.
-            loginButton.Click += m_btnNext_Click;
+            nextButton.Click += m_btnNext_Click;
             backButton.Click += BackClick;
             m_btnExit.Click += (sender, e) => Close();
             browseButton.Click += BrowseButtonClick;
@@ -198,15 +198,15 @@ namespace PSTConverterWizard
             batchModeCheckBox.CheckedChanged += ShowBatchModeDialog;
             useMappingCheckBox.CheckedChanged += ImportMailAccounts;
             mappingGrid.CellClick += ShowRowContextMenu;
-            addMappingButton.Click += ValidateAndProcessRows;
-            overwriteCheckBox.CheckedChanged += ToggleSecondaryOptions;
+            startMappingButton.Click += ValidateAndProcessRows;
+            noPasswordCheckBox.CheckedChanged += ToggleSecondaryOptions;
             dryRunCheckBox.CheckedChanged += SyncCheckboxesFromFirst;
             verboseCheckBox.CheckedChanged += ToggleLinkedCheckboxes;
             FormClosing += MainPanelClosing;
             FormClosed += MainPanelClosed;
 
             ClientSize = new Size(800, 540);
-            Controls.AddRange(new Control[] { mainTabs, backButton, loginButton, m_btnExit, languageLabel, languageComboBox, repairButton, clearSelectionButton, bannerLabel, titleLabel, licenseLink, websiteLink, supportLink, linkLabel_AmazonWorkDocs });
+            Controls.AddRange(new Control[] { mainTabs, backButton, nextButton, m_btnExit, languageLabel, languageComboBox, repairButton, clearSelectionButton, bannerLabel, titleLabel, licenseLink, websiteLink, supportLink, linkLabel_AmazonWorkDocs });
             Load += (sender, e) => { DetectInstallation(); MainWindow_Load(); LoadLicense(); };
         }
     }

@@ -318,7 +318,7 @@ namespace PSTConverterWizard
                             sourcePathLabel.Visible = false;
                             formatPanel.Visible = false;
                             backButton.Visible = true;
-                            loginButton.Text = ResourceStrings.GetString(5352);
+                            nextButton.Text = ResourceStrings.GetString(5352);
                             mainTabs.TabPages.Remove(filtersTabPage);
                             mainTabs.TabPages.Remove(mappingTabPage);
                             break;
@@ -326,7 +326,7 @@ namespace PSTConverterWizard
                             mainTabs.TabPages[0].Text = ResourceStrings.GetString(5367);
                             formatPanel.Visible = true;
                             folderTree.Visible = false;
-                            loginButton.Text = ResourceStrings.GetString(5396);
+                            nextButton.Text = ResourceStrings.GetString(5396);
                             // Button text 5510 applies only when installMode equals one of three
                             // resource strings and allMailboxesCheckBox is checked; otherwise the text
                             // stays 5396.
@@ -334,7 +334,7 @@ namespace PSTConverterWizard
                             {
                                 if (allMailboxesCheckBox.Checked)
                                 {
-                                    loginButton.Text = ResourceStrings.GetString(5510);
+                                    nextButton.Text = ResourceStrings.GetString(5510);
                                 }
                             }
 

@@ -19,16 +19,16 @@ namespace PSTConverterWizard
 					c7e512d111e2991a86a870d1e69ff3afc = false;
 					this.workerThread = null;
 					c2e7fed9ed52f0efeedbaa372be2bff92.Enabled = true;
-					loginButton.Enabled = true;
+					nextButton.Enabled = true;
 					mainProgressBar.Visible = false;
 					progressLabel.Visible = false;
 					detailLabel.Visible = false;
-					loginButton.Text = MailAuth.ResourceStrings.GetString(15521);
+					nextButton.Text = MailAuth.ResourceStrings.GetString(15521);
 					if (this.installMode == MailAuth.ResourceStrings.GetString(5413) || this.installMode == MailAuth.ResourceStrings.GetString(5434) || this.installMode == MailAuth.ResourceStrings.GetString(5465))
 					{
 						if (allMailboxesCheckBox.Checked)
 						{
-							loginButton.Text = MailAuth.ResourceStrings.GetString(5510);
+							nextButton.Text = MailAuth.ResourceStrings.GetString(5510);
 						}
 					}
 					this.isCancelled = false;
@@ -128,11 +128,11 @@ namespace PSTConverterWizard
 				MethodInvoker invoker = null;
 				if (!this.formatPanel.InvokeRequired)
 				{
-					loginButton.Enabled = true;
+					nextButton.Enabled = true;
 					this.workerThread = new Thread(new ThreadStart(this.MigrateRawMailboxFolders));
 					if (workerThread != null)
 					{
-						loginButton.Text = MailAuth.ResourceStrings.GetString(5776);
+						nextButton.Text = MailAuth.ResourceStrings.GetString(5776);
 						browseOutputButton.Enabled = false;
 						userNameTextBox.Enabled = false;
 						passwordTextBox.Enabled = false;
@@ -278,11 +278,11 @@ namespace PSTConverterWizard
 				MethodInvoker invoker = null;
 				if (!this.formatPanel.InvokeRequired)
 				{
-					loginButton.Enabled = true;
+					nextButton.Enabled = true;
 					this.workerThread = new Thread(new ThreadStart(this.MoveToExchangeEx));
 					if (this.workerThread != null)
 					{
-						loginButton.Text = MailAuth.ResourceStrings.GetString(5776);
+						nextButton.Text = MailAuth.ResourceStrings.GetString(5776);
 						browseOutputButton.Enabled = false;
 						userNameTextBox.Enabled = false;
 						passwordTextBox.Enabled = false;

@@ -178,8 +178,8 @@ namespace PSTConverterWizard
                         Subject_Match = Subject_Match.Replace('\t', '_');
                         Subject_Match = Subject_Match.Replace('\n', '_');
                     }
-                    // The subject filter text comes from sizeLimitTextBox.
-                    string SubjectText_Filter = sizeLimitTextBox.Text;
+                    // The subject filter text comes from subjectFilterTextBox.
+                    string SubjectText_Filter = subjectFilterTextBox.Text;
                     if (Subject_Match.Length > 0 && SubjectText_Filter.Length > 0)
                     {
                         // The search is a case-insensitive substring test done by lowercasing both
@@ -199,7 +199,7 @@ namespace PSTConverterWizard
             try
             {
                 // Works the same way as the subject filter, but on DisplayTo with the text from
-                // endDateTextBox. A null DisplayTo throws at Length, and the empty catch leaves
+                // recipientFilterTextBox. A null DisplayTo throws at Length, and the empty catch leaves
                 // this filter unmatched.
                 if (chkRecipientFilter.Checked == true)
                 {
@@ -221,7 +221,7 @@ namespace PSTConverterWizard
                         Recipient_Match = Recipient_Match.Replace('\t', '_');
                         Recipient_Match = Recipient_Match.Replace('\n', '_');
                     }
-                    string RecipientText_Filter = endDateTextBox.Text;
+                    string RecipientText_Filter = recipientFilterTextBox.Text;
                     if (Recipient_Match.Length > 0 && RecipientText_Filter.Length > 0)
                     {
                         if (Recipient_Match.ToLower().IndexOf(RecipientText_Filter.ToLower(), 0) != -1)
@@ -239,7 +239,7 @@ namespace PSTConverterWizard
             try
             {
                 // Works the same way as the subject filter, but on strFrom with the text from
-                // startDateTextBox.
+                // senderFilterTextBox.
                 if (chkSenderFilter.Checked == true)
                 {
                     iFilterCount = iFilterCount + 1;
@@ -260,7 +260,7 @@ namespace PSTConverterWizard
                     }
                     // For example, strFrom "Alice Smith" with the filter "smith" counts as a
                     // match.
-                    string SenderText_Filter = startDateTextBox.Text;
+                    string SenderText_Filter = senderFilterTextBox.Text;
                     if (Sender_Match.Length > 0 && SenderText_Filter.Length > 0)
                     {
                         if (Sender_Match.ToLower().IndexOf(SenderText_Filter.ToLower(), 0) != -1)

@@ -368,11 +368,11 @@ namespace PSTConverterWizard
             {
                 if (!formatPanel.InvokeRequired)
                 {
-                    loginButton.Enabled = true;
+                    nextButton.Enabled = true;
                     workerThread = new System.Threading.Thread(new System.Threading.ThreadStart(ProcessIMAPContent));
                     if (workerThread != null)
                     {
-                        loginButton.Text = Resources.PROCESSING;
+                        nextButton.Text = Resources.PROCESSING;
                         browseOutputButton.Enabled = false;
                         userNameTextBox.Enabled = false;
                         passwordTextBox.Enabled = false;

@@ -17,13 +17,13 @@ namespace PSTConverterWizard
         {
             selectedLanguage = languageComboBox.SelectedIndex + 1;
             string pstPathLabel = sourcePathLabel.Text, pstPathPlaceholder = sourcePathHintLabel.Text, pstBrowseLabel = browseButton.Text;
-            string savePathLabel = destinationLabel.Text, savePathPlaceholder = string.Empty, convertText = loginButton.Text, systemMsg = languageLabel.Text;
+            string savePathLabel = destinationLabel.Text, savePathPlaceholder = string.Empty, convertText = nextButton.Text, systemMsg = languageLabel.Text;
             LanguageChange(ref pstPathLabel, ref pstPathPlaceholder, ref pstBrowseLabel, ref savePathLabel, ref savePathPlaceholder, ref convertText, ref systemMsg);
             sourcePathLabel.Text = pstPathLabel;
             sourcePathHintLabel.Text = pstPathPlaceholder;
             browseButton.Text = pstBrowseLabel;
             destinationLabel.Text = savePathLabel;
-            if (currentStage == 4) loginButton.Text = convertText;
+            if (currentStage == 4) nextButton.Text = convertText;
             languageLabel.Text = systemMsg;
         }
     }

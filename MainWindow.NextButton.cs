@@ -77,7 +77,7 @@ namespace PSTConverterWizard
                 {
                     try
                     {
-                        if (loginButton.Text == Strings.Stop)
+                        if (nextButton.Text == Strings.Stop)
                         {
                             if (workerThread != null) workerThread.Suspend();
 
@@ -101,7 +101,7 @@ namespace PSTConverterWizard
                             {
                                 if (chkSubjectFilter.Checked)
                                 {
-                                    if (sizeLimitTextBox.Text.Length == 0)
+                                    if (subjectFilterTextBox.Text.Length == 0)
                                     {
                                         System.Windows.Forms.MessageBox.Show(Strings.InputSubject, messageBoxCaption, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning);
                                         return;
@@ -109,7 +109,7 @@ namespace PSTConverterWizard
                                 }
                                 if (chkSenderFilter.Checked)
                                 {
-                                    if (startDateTextBox.Text.Length == 0)
+                                    if (senderFilterTextBox.Text.Length == 0)
                                     {
                                         System.Windows.Forms.MessageBox.Show(Strings.InputFrom, messageBoxCaption, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning);
                                         return;
@@ -196,7 +196,7 @@ namespace PSTConverterWizard
 
                                 strCurTime = System.DateTime.Now.ToString(Strings.CurrentTimeFormat);
                                 destinationTextBox.Text = strCurTime;
-                                loginButton.Text = Strings.Stop;
+                                nextButton.Text = Strings.Stop;
                                 userNameTextBox.Enabled = false;
                                 passwordTextBox.Enabled = false;
                                 Client = null;
@@ -329,7 +329,7 @@ namespace PSTConverterWizard
 
                                     if (workerThread != null)
                                     {
-                                        loginButton.Text = Strings.Stop;
+                                        nextButton.Text = Strings.Stop;
                                         m_btnExit.Enabled = false;
                                         if (formatPanel.Visible)
                                         {
@@ -344,7 +344,7 @@ namespace PSTConverterWizard
                                     if (m_szSavingFormatForAll == Strings.PDFFormat) workerThread = new System.Threading.Thread(SaveToSinglePDFFile); else if (m_szSavingFormatForAll == Strings.NSFSourceFormat) workerThread = new System.Threading.Thread(SaveToSingleNSFFile);
                                     if (workerThread != null)
                                     {
-                                        loginButton.Text = Strings.Stop;
+                                        nextButton.Text = Strings.Stop;
                                         if (formatPanel.Visible)
                                         {
                                             formatPanel.Enabled = false;

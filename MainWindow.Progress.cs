@@ -75,7 +75,7 @@ namespace PSTConverterWizard
                             this.progressLabel.Text = ResourceStrings.GetString(18847);
 
                             // The button stays disabled until code 1 has filled the grid.
-                            this.addMappingButton.Enabled = false;
+                            this.startMappingButton.Enabled = false;
 
                             this.mappingGrid.Rows.Clear();
                             // Emptying accountEntries matters for code 1, which builds entries
@@ -203,7 +203,7 @@ namespace PSTConverterWizard
                                 this.progressLabel.Text = "";
                                 this.mainProgressBar.Visible = false;
                                 this.mainTabs.SelectedIndex = 2;
-                                this.addMappingButton.Enabled = true;
+                                this.startMappingButton.Enabled = true;
 
                                 // Add folders in grid
                                 for (int i = 0; i < this.contactNames.Count; i++)
@@ -326,7 +326,7 @@ namespace PSTConverterWizard
                                 this.progressLabel.Text = "";
                                 this.mainProgressBar.Visible = false;
                                 this.mainTabs.SelectedIndex = 2;
-                                this.addMappingButton.Enabled = true;
+                                this.startMappingButton.Enabled = true;
 
                                 // Add folders in grid
                                 for (int i = 0; i < this.contactNames.Count; i++)

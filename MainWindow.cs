@@ -114,7 +114,7 @@ namespace PSTConverterWizard
         Label filterLabel;
         Panel accountPanel;
         Label accountLabel;
-        Button loginButton;
+        Button nextButton;
         Label statusLabel;
         Panel menuPanel;
         ToolStripMenuItem fileMenuItem;
@@ -191,11 +191,11 @@ namespace PSTConverterWizard
         Label startDateLabel;
         CheckBox chkSenderFilter;
         Label endDateLabel;
-        TextBox startDateTextBox;
+        TextBox senderFilterTextBox;
         CheckBox chkDateFilter;
-        TextBox endDateTextBox;
+        TextBox recipientFilterTextBox;
         DateTimePicker dtpDateTo;
-        TextBox sizeLimitTextBox;
+        TextBox subjectFilterTextBox;
         DateTimePicker dtpDateFrom;
         CheckBox chkSubjectFilter;
         CheckBox chkRecipientFilter;
@@ -216,7 +216,7 @@ namespace PSTConverterWizard
         GroupBox mappingGroupBox;
         DataGridView mappingGrid;
         Panel buttonPanel;
-        Button addMappingButton;
+        Button startMappingButton;
         Button removeMappingButton;
         Button clearMappingButton;
         Button saveMappingButton;
@@ -228,7 +228,7 @@ namespace PSTConverterWizard
         CheckBox dryRunCheckBox;
         Label notesLabel;
         CheckBox batchModeCheckBox;
-        CheckBox overwriteCheckBox;
+        CheckBox noPasswordCheckBox;
         CheckBox confirmCheckBox;
 
         bool launchInstaller = true;

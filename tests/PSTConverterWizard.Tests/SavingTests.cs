@@ -15,7 +15,7 @@ namespace PSTConverterWizard.Tests
             window.Get<ComboBox>("m_cmbSavingFormat").SelectedItem = format;
             window.Get<ComboBox>("m_cmbConvertingKind").SelectedItem = kind;
             window.Get<TextBox>("destinationTextBox").Text = destination;
-            window.Press("loginButton");
+            window.Press("nextButton");
             Thread run = window.Get<Thread>("workerThread");
             Window.PumpUntil(() => (run == null || !run.IsAlive) && !window.Get<System.ComponentModel.BackgroundWorker>("secondaryWorker").IsBusy, 60);
             return destination;
@@ -111,7 +111,7 @@ namespace PSTConverterWizard.Tests
             MailFolders.Eml(Path.Combine(inbox, "six.eml"), "Holiday schedule", "erin@example.com", DateTime.Now);
             Window.Run(window =>
             {
-                window.Press("loginButton");
+                window.Press("nextButton");
                 // The file dialog: both names typed into its name box, then Open.
                 Window.Handle = form =>
                 {
@@ -125,13 +125,13 @@ namespace PSTConverterWizard.Tests
                 Window.Handle = null;
                 Assert.Equal(inbox, window.Get<TextBox>("sourcePathTextBox").Text);
 
-                window.Press("loginButton");
+                window.Press("nextButton");
                 var tree = window.Get<TreeView>("folderTree");
                 Window.PumpUntil(() => !window.Get<System.ComponentModel.BackgroundWorker>("mainWorker").IsBusy && tree.Nodes.Count > 0);
                 TreeNode folder = tree.Nodes[0].Nodes[0];
                 Assert.Equal(new[] { "one.eml", "six.eml" }, folder.Nodes.Cast<TreeNode>().Select(n => n.Text));
                 folder.Checked = true;
-                window.Press("loginButton");
+                window.Press("nextButton");
                 string output = Run(window, Strings.EMLFormat, Strings.SingleToMultipleFile, NewFolder());
                 Assert.Equal(new[] { "Holiday schedule", "Quarterly report" }, Files(output).Select(f => File.ReadAllLines(f).First(l => l.StartsWith("Subject: ")).Substring(9)).OrderBy(t => t));
             });
@@ -181,12 +181,12 @@ namespace PSTConverterWizard.Tests
                 window.Get<ComboBox>("m_cmbConvertingKind").SelectedItem = Strings.SingleToMultipleFile;
                 string output = NewFolder();
                 window.Get<TextBox>("destinationTextBox").Text = output;
-                window.Get<Button>("loginButton").PerformClick();
+                window.Get<Button>("nextButton").PerformClick();
                 Thread run = window.Get<Thread>("workerThread");
-                Assert.Equal(Strings.Stop, window.Get<Button>("loginButton").Text);
+                Assert.Equal(Strings.Stop, window.Get<Button>("nextButton").Text);
                 // The run waits for this thread to show its progress, so it is still at the start.
                 Window.Answer = DialogResult.Yes;
-                window.Get<Button>("loginButton").PerformClick();
+                window.Get<Button>("nextButton").PerformClick();
                 Window.Answer = DialogResult.OK;
                 Assert.Contains(Window.Dialogs, d => d.Contains(Strings.AreYouSureYouWantToStopTheOperation));
                 Window.PumpUntil(() => !run.IsAlive);

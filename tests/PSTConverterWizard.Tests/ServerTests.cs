@@ -40,7 +40,7 @@ namespace PSTConverterWizard.Tests
             window.Get<TextBox>("userNameTextBox").Text = account;
             window.Get<TextBox>("passwordTextBox").Text = password;
             window.Get<TextBox>("destinationTextBox").Text = folder;
-            window.Press("loginButton");
+            window.Press("nextButton");
             Directory.Delete(folder);
         }
 
@@ -144,7 +144,7 @@ namespace PSTConverterWizard.Tests
                 Assert.Equal("Inbox", grid.Rows[0].Cells[0].Value);
                 menu.Tag = 0;
                 menu.Items.Cast<ToolStripItem>().Single(item => item.Text.Contains("bob@example.com")).PerformClick();
-                window.Press("addMappingButton");
+                window.Press("startMappingButton");
                 AwaitEnd("Migration Completed", "THIS IS A TRIAL VERSION");
             });
             // The account is cut out of the chosen entry between string-table markers, which read
@@ -183,7 +183,7 @@ namespace PSTConverterWizard.Tests
                 Window.PumpUntil(() => grid.Rows.Count == 1 && menu.Items.Count == 2);
                 menu.Tag = 0;
                 menu.Items.Cast<ToolStripItem>().Single(item => item.Text.Contains("bob@example.com")).PerformClick();
-                window.Press("addMappingButton");
+                window.Press("startMappingButton");
                 AwaitEnd("Migration Completed", "THIS IS A TRIAL VERSION");
             });
             string written = Path.GetDirectoryName(Directory.GetFiles(server, "*.eml", SearchOption.AllDirectories).Single());

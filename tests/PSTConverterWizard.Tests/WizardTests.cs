@@ -18,18 +18,18 @@ namespace PSTConverterWizard.Tests
         {
             Window.Run(window =>
             {
-                window.Press("loginButton");
+                window.Press("nextButton");
                 Assert.Equal(2, window.Get<int>("currentStage"));
                 Assert.True(window.Get<TextBox>("sourcePathTextBox").Visible);
                 Assert.False(window.Get<RichTextBox>("instructionsBox").Visible);
 
-                window.Press("loginButton");
+                window.Press("nextButton");
                 Assert.Equal(2, window.Get<int>("currentStage"));
                 Assert.Contains(Window.Dialogs, d => d.Contains(Strings.EmptySourcePath));
 
                 window.Get<TextBox>("sourcePathTextBox").Text = MailFolders.Make();
                 window.Set("strSourceDirectory", window.Get<TextBox>("sourcePathTextBox").Text);
-                window.Press("loginButton");
+                window.Press("nextButton");
                 Assert.Equal(3, window.Get<int>("currentStage"));
                 Assert.True(window.Get<TreeView>("folderTree").Visible);
                 Window.PumpUntil(() => !window.Get<System.ComponentModel.BackgroundWorker>("mainWorker").IsBusy);
@@ -49,10 +49,10 @@ namespace PSTConverterWizard.Tests
             string source = MailFolders.Make();
             Window.Run(window =>
             {
-                window.Press("loginButton");
+                window.Press("nextButton");
                 window.Get<TextBox>("sourcePathTextBox").Text = source;
                 window.Set("strSourceDirectory", source);
-                window.Press("loginButton");
+                window.Press("nextButton");
                 Window.PumpUntil(() => !window.Get<System.ComponentModel.BackgroundWorker>("mainWorker").IsBusy);
                 var tree = window.Get<TreeView>("folderTree");
                 Window.PumpUntil(() => Find(tree.Nodes, "Sent") != null);
@@ -65,7 +65,7 @@ namespace PSTConverterWizard.Tests
                 Application.DoEvents();
                 Assert.True(Find(inbox.Nodes, "Projects").Checked);
 
-                window.Press("loginButton");
+                window.Press("nextButton");
                 Assert.Equal(4, window.Get<int>("currentStage"));
                 var sources = window.Get<ArrayList>("srcMboxFiles").Cast<string>().ToList();
                 Assert.Equal(new[] { Path.Combine(source, "Inbox"), Path.Combine(source, "Inbox", "Projects") }, sources);
@@ -87,14 +87,14 @@ namespace PSTConverterWizard.Tests
         /// <summary>Walks the wizard to step 4 with the given folders of source checked.</summary>
         internal static void ToStepFourFrom(MainWindow window, string source, params string[] folders)
         {
-            window.Press("loginButton");
+            window.Press("nextButton");
             window.Get<TextBox>("sourcePathTextBox").Text = source;
             window.Set("strSourceDirectory", source);
-            window.Press("loginButton");
+            window.Press("nextButton");
             var tree = window.Get<TreeView>("folderTree");
             Window.PumpUntil(() => !window.Get<System.ComponentModel.BackgroundWorker>("mainWorker").IsBusy && folders.All(folder => Find(tree.Nodes, folder) != null));
             foreach (string folder in folders) Find(tree.Nodes, folder).Checked = true;
-            window.Press("loginButton");
+            window.Press("nextButton");
         }
 
         // J4: the format and kind chosen on step 4 reach the Start dispatch; the destination
@@ -113,7 +113,7 @@ namespace PSTConverterWizard.Tests
                 Assert.Equal(Strings.SingleToMultipleFile, window.Get<string>("m_cmbConvertingFormat"));
 
                 window.Get<TextBox>("destinationTextBox").Text = "";
-                window.Press("loginButton");
+                window.Press("nextButton");
                 Assert.Contains(Window.Dialogs, d => d.Contains(Strings.EmptyDestinationDir));
                 Assert.Null(window.Get<System.Threading.Thread>("workerThread"));
             });
@@ -149,7 +149,7 @@ namespace PSTConverterWizard.Tests
                 TickRule(window, rule);
                 window.Get<ComboBox>("m_cmbSavingFormat").SelectedItem = Strings.EMLFormat;
                 window.Get<ComboBox>("m_cmbConvertingKind").SelectedItem = Strings.SingleToMultipleFile;
-                window.Press("loginButton");
+                window.Press("nextButton");
                 Assert.Contains(Window.Dialogs, d => d.Contains(Strings.ResourceManager.GetString(message)));
                 Assert.Null(window.Get<System.Threading.Thread>("workerThread"));
             });
