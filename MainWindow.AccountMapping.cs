@@ -646,10 +646,10 @@ namespace PSTConverterWizard
                     // The dialog's source ID and password lists are stored as form fields. The
                     // first pair is copied into the single-account boxes, which requires the
                     // dialog to return at least one entry.
-                    failedFileNames = batchDialog.strSourceEmailID;
-                    warningMessages = batchDialog.strSourcePwd;
-                    userNameTextBox.Text = failedFileNames[0];
-                    passwordTextBox.Text = warningMessages[0];
+                    batchUserNames = batchDialog.strSourceEmailID;
+                    batchPasswords = batchDialog.strSourcePwd;
+                    userNameTextBox.Text = batchUserNames[0];
+                    passwordTextBox.Text = batchPasswords[0];
                     // The login starts right away with the same sender and event arguments, so a
                     // confirmed batch dialog leads straight into login.
                     StartLogin(sender, e);

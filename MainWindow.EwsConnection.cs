@@ -14,9 +14,9 @@ namespace PSTConverterWizard
                 string[] scopes = { "https://outlook.office365.com/EWS.AccessAsUser.All" };
                 var accounts = msalClient.GetAccountsAsync().Result;
                 var result = msalClient.AcquireTokenSilent(scopes, accounts.FirstOrDefault()).WithForceRefresh(true).ExecuteAsync().Result;
-                proxyCredential = new OAuthNetworkCredential(result.AccessToken);
-                if(proxyCredential != null)
-                    Client = EWSClient.GetEWSClient(apiEndpoint, proxyCredential);
+                oauthCredential = new OAuthNetworkCredential(result.AccessToken);
+                if(oauthCredential != null)
+                    Client = EWSClient.GetEWSClient(apiEndpoint, oauthCredential);
                 else
                     Client = EWSClient.GetEWSClient(apiEndpoint, userNameTextBox.Text, passwordTextBox.Text);
                 Client.UseSlashAsFolderSeparator = true;

@@ -105,7 +105,7 @@ namespace PSTConverterWizard
                         bool baddfolder = false;
                         if (this.allMailboxesCheckBox.Checked == true)
                         {
-                            if (hasSelectedFolders == true)
+                            if (hasMailboxList == true)
                             {
                                 try
                                 {
@@ -253,7 +253,7 @@ namespace PSTConverterWizard
 
                             }
                         }
-                        else if ((hasSelectedFolders == true) & (blFlatBoxFlag == true))
+                        else if ((hasMailboxList == true) & (blFlatBoxFlag == true))
                         {
                             string strUserFolder = this.srcMboxFiles[i].ToString();
                             strUserFolder = strUserFolder.Substring(((this.strSourceDirectory.Length + 1)));
@@ -264,7 +264,7 @@ namespace PSTConverterWizard
                                 baddfolder = true;
                             }
                         }
-                        else if ((hasSelectedFolders == false) & (blFlatBoxFlag == true))
+                        else if ((hasMailboxList == false) & (blFlatBoxFlag == true))
                         {
                             baddfolder = true;
                         }

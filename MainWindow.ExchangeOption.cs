@@ -236,14 +236,14 @@ namespace PSTConverterWizard
 							this.targetMailbox = this.sourceMailbox;
 							if (!allMailboxesCheckBox.Checked)
 							{
-								this.hasSelectedFolders = false;
+								this.hasMailboxList = false;
 							}
 							else
 							{
 								try
 								{
 									this.contactList = this.Client.GetMailboxes();
-									this.hasSelectedFolders = true;
+									this.hasMailboxList = true;
 									UpdateProgress(1);
 									return;
 								}

@@ -82,7 +82,7 @@ namespace PSTConverterWizard {
                        if (allMailboxesCheckBox.Checked)
                        {
                            #region "SOAP-ImpersonateUserByStore"
-                           if (hasSelectedFolders)
+                           if (hasMailboxList)
                            {
                                try
                                {
@@ -247,7 +247,7 @@ namespace PSTConverterWizard {
 
                            #region "SOAP - ImpersonateUserByBatch / Google Tenant"
                        }
-                       else if (hasSelectedFolders & blFlatBoxFlag)
+                       else if (hasMailboxList & blFlatBoxFlag)
                    {
                        string strUserFolder = srcMboxFiles[m].ToString();
                        strUserFolder = strUserFolder.Substring(strSourceDirectory.Length + 1);
@@ -259,7 +259,7 @@ namespace PSTConverterWizard {
                            blAddFolder = true;
                        }
 
-                   } else if (!hasSelectedFolders & blFlatBoxFlag)
+                   } else if (!hasMailboxList & blFlatBoxFlag)
                         {
                            blAddFolder = true;
                        }
@@ -429,10 +429,10 @@ namespace PSTConverterWizard {
                            Aspose.Email.Clients.Exchange.ExchangeFolderInfo targetFolder = new Aspose.Email.Clients.Exchange.ExchangeFolderInfo();
                            strBackupFolderName = subFolderOrg;
                            strBackupLabel = strFolderName;
-                           strBackupBlankFlatFlag = blAddFolder;
-                           strBackupContactFolder = contactsFolderFlag;
-                           strBackupCalenderFolder = calenderFolderFlag;
-                           strBackupTaskFolder = taskFolderFlag;
+                           blBackupBlankFlatFlag = blAddFolder;
+                           blBackupContactFolder = contactsFolderFlag;
+                           blBackupCalenderFolder = calenderFolderFlag;
+                           blBackupTaskFolder = taskFolderFlag;
                            
                            bool callAgain =true;
                            int insideCounter = 0;
@@ -799,7 +799,7 @@ namespace PSTConverterWizard {
                                                 ex.Message.IndexOf("Server cannot process the request due to timeout.", 0) != -1 && tokenSession == "Google")
                                             {
                                                 callAgain = true;
-                                                completelogic(11, strImpUserCurrent, ref targetFolder, strBackupFolderName, strBackupLabel, strBackupBlankFlatFlag, strBackupContactFolder, strBackupCalenderFolder, strBackupEmailFolder, strBackupTaskFolder, strBackupEMLFlag);
+                                                completelogic(11, strImpUserCurrent, ref targetFolder, strBackupFolderName, strBackupLabel, blBackupBlankFlatFlag, blBackupContactFolder, blBackupCalenderFolder, blBackupEmailFolder, blBackupTaskFolder, blBackupEMLFlag);
                                             }
                                             else {
                                                 callAgain = true;
@@ -863,7 +863,7 @@ namespace PSTConverterWizard {
                                             ex.Message.IndexOf("Server cannot process the request due to timeout.", 0) != -1 && tokenSession == "Google")
                                     {
                                        callAgain = true;
-                                       completelogic(11, strImpUserCurrent, ref targetFolder, strBackupFolderName, strBackupLabel, strBackupBlankFlatFlag, strBackupContactFolder, strBackupCalenderFolder, strBackupEmailFolder, strBackupTaskFolder, strBackupEMLFlag);
+                                       completelogic(11, strImpUserCurrent, ref targetFolder, strBackupFolderName, strBackupLabel, blBackupBlankFlatFlag, blBackupContactFolder, blBackupCalenderFolder, blBackupEmailFolder, blBackupTaskFolder, blBackupEMLFlag);
                                     }
                                     else {
                                        callAgain = true;

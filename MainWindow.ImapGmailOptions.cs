@@ -18,13 +18,13 @@ namespace PSTConverterWizard
                 if (userNameTextBox.Text.Trim() == string.Empty || passwordTextBox.Text.Trim() == string.Empty)
                 {
                     string strMsg = string.Empty;
-                    if (chrClicked == MigrateEmailType.IMAP)
+                    if (selectedEmailType == MigrateEmailType.IMAP)
                         strMsg = Resources.IMAP_CREDENTIALS_REQUIRED;
-                    else if (chrClicked == MigrateEmailType.GMAIL)
+                    else if (selectedEmailType == MigrateEmailType.GMAIL)
                         strMsg = Resources.GMAIL_CREDENTIALS_REQUIRED;
-                    else if (chrClicked == MigrateEmailType.YAHOOMAIL)
+                    else if (selectedEmailType == MigrateEmailType.YAHOOMAIL)
                         strMsg = Resources.YAHOOMAIL_CREDENTIALS_REQUIRED;
-                    else if (chrClicked == MigrateEmailType.OFFICE365 || chrClicked == MigrateEmailType.OUTLOOKCOM)
+                    else if (selectedEmailType == MigrateEmailType.OFFICE365 || selectedEmailType == MigrateEmailType.OUTLOOKCOM)
                         strMsg = Resources.OFFICE365_CREDENTIALS_REQUIRED;
                     MessageBox.Show(strMsg, messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     batchModeCheckBox.Checked = false;
@@ -54,19 +54,19 @@ namespace PSTConverterWizard
                 {
                     UpdateStatusLabel(-1);
                     string strMsgPart = string.Empty;
-                    if (chrClicked == MigrateEmailType.IMAP || chrClicked == MigrateEmailType.GMAIL)
+                    if (selectedEmailType == MigrateEmailType.IMAP || selectedEmailType == MigrateEmailType.GMAIL)
                     {
                         strMsgPart = Resources.IMAP_GMAIL_FIELD;
                         imapHostName = Resources.IMAP_GMAIL_SERVER;
                         imapPort = 993;
                     }
-                    else if(chrClicked == MigrateEmailType.YAHOOMAIL)
+                    else if(selectedEmailType == MigrateEmailType.YAHOOMAIL)
                     {
                         strMsgPart = Resources.IMAP_YAHOO_FIELD;
                         imapHostName = Resources.IMAP_YAHOO_SERVER;
                         imapPort = 993;
                     }
-                    else if (chrClicked == MigrateEmailType.OFFICE365 || chrClicked == MigrateEmailType.OUTLOOKCOM)
+                    else if (selectedEmailType == MigrateEmailType.OFFICE365 || selectedEmailType == MigrateEmailType.OUTLOOKCOM)
                     {
                         if (hostTextBox.Text.Trim() == string.Empty || portTextBox.Text.Trim() == string.Empty)
                         {
@@ -102,16 +102,16 @@ namespace PSTConverterWizard
                     }
                     if (success == false || loginSuccess == false)
                     {
-                        if (chrClicked == MigrateEmailType.IMAP || chrClicked == MigrateEmailType.GMAIL)
+                        if (selectedEmailType == MigrateEmailType.IMAP || selectedEmailType == MigrateEmailType.GMAIL)
                         {
                             MessageBox.Show(Resources.IMAP_NOT_ENABLED, messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                         }
-                        else if (chrClicked == MigrateEmailType.YAHOOMAIL)
+                        else if (selectedEmailType == MigrateEmailType.YAHOOMAIL)
                         {
                             MessageBox.Show(Resources.YAHOO_IMAP_NOT_ENABLED, messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                             Process.Start(Resources.Website_Yahoo_API);
                         }
-                        else if (chrClicked == MigrateEmailType.OFFICE365 || chrClicked == MigrateEmailType.OUTLOOKCOM)
+                        else if (selectedEmailType == MigrateEmailType.OFFICE365 || selectedEmailType == MigrateEmailType.OUTLOOKCOM)
                         {
                             MessageBox.Show(Resources.OTHER_IMAP_NOT_ENABLED, messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                         }
@@ -127,16 +127,16 @@ namespace PSTConverterWizard
                 }
                 catch
                 {
-                    if (chrClicked == MigrateEmailType.IMAP || chrClicked == MigrateEmailType.GMAIL)
+                    if (selectedEmailType == MigrateEmailType.IMAP || selectedEmailType == MigrateEmailType.GMAIL)
                     {
                         MessageBox.Show(Resources.IMAP_NOT_ENABLED, messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     }
-                    else if (chrClicked == MigrateEmailType.YAHOOMAIL)
+                    else if (selectedEmailType == MigrateEmailType.YAHOOMAIL)
                     {
                         MessageBox.Show(Resources.YAHOO_IMAP_NOT_ENABLED, messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                         Process.Start(Resources.Website_Yahoo_API);
                     }
-                    else if (chrClicked == MigrateEmailType.OFFICE365 || chrClicked == MigrateEmailType.OUTLOOKCOM)
+                    else if (selectedEmailType == MigrateEmailType.OFFICE365 || selectedEmailType == MigrateEmailType.OUTLOOKCOM)
                     {
                         MessageBox.Show(Resources.OTHER_IMAP_NOT_ENABLED, messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     }
@@ -165,7 +165,7 @@ namespace PSTConverterWizard
 
         public void GmailOption()
         {
-            if ((chrClicked == MigrateEmailType.IMAP || chrClicked == MigrateEmailType.GMAIL) && chk_Gmail.Checked == true)
+            if ((selectedEmailType == MigrateEmailType.IMAP || selectedEmailType == MigrateEmailType.GMAIL) && chk_Gmail.Checked == true)
             {
                 try
                 {
@@ -173,9 +173,9 @@ namespace PSTConverterWizard
                     if (userNameTextBox.Text.Trim() == string.Empty)
                     {
                         string strMsg = string.Empty;
-                        if (chrClicked == MigrateEmailType.IMAP)
+                        if (selectedEmailType == MigrateEmailType.IMAP)
                             strMsg = Resources.IMAP_CREDENTIALS_REQUIRED;
-                        else if (chrClicked == MigrateEmailType.GMAIL)
+                        else if (selectedEmailType == MigrateEmailType.GMAIL)
                             strMsg = Resources.GMAIL_EMAIL_REQUIRED;
                         MessageBox.Show(strMsg, messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                         batchModeCheckBox.Checked = false;
@@ -216,13 +216,13 @@ namespace PSTConverterWizard
                     if (userNameTextBox.Text.Trim() == string.Empty || passwordTextBox.Text.Trim() == string.Empty)
                     {
                         string strMsg = string.Empty;
-                        if (chrClicked == MigrateEmailType.IMAP)
+                        if (selectedEmailType == MigrateEmailType.IMAP)
                             strMsg = Resources.IMAP_CREDENTIALS_REQUIRED;
-                        else if (chrClicked == MigrateEmailType.GMAIL)
+                        else if (selectedEmailType == MigrateEmailType.GMAIL)
                             strMsg = Resources.GMAIL_CREDENTIALS_REQUIRED;
-                        else if (chrClicked == MigrateEmailType.YAHOOMAIL)
+                        else if (selectedEmailType == MigrateEmailType.YAHOOMAIL)
                             strMsg = Resources.YAHOOMAIL_CREDENTIALS_REQUIRED;
-                        else if (chrClicked == MigrateEmailType.OFFICE365 || chrClicked == MigrateEmailType.OUTLOOKCOM)
+                        else if (selectedEmailType == MigrateEmailType.OFFICE365 || selectedEmailType == MigrateEmailType.OUTLOOKCOM)
                             strMsg = Resources.OFFICE365_CREDENTIALS_REQUIRED;
                         MessageBox.Show(strMsg, messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                         batchModeCheckBox.Checked = false;
@@ -235,19 +235,19 @@ namespace PSTConverterWizard
                     {
                         UpdateStatusLabel(-1);
                         string strMsgPart = string.Empty;
-                        if (chrClicked == MigrateEmailType.IMAP || chrClicked == MigrateEmailType.GMAIL)
+                        if (selectedEmailType == MigrateEmailType.IMAP || selectedEmailType == MigrateEmailType.GMAIL)
                         {
                             strMsgPart = Resources.IMAP_GMAIL_FIELD;
                             imapHostName = Resources.IMAP_GMAIL_SERVER;
                             imapPort = 993;
                         }
-                        else if (chrClicked == MigrateEmailType.YAHOOMAIL)
+                        else if (selectedEmailType == MigrateEmailType.YAHOOMAIL)
                         {
                             strMsgPart = Resources.IMAP_YAHOO_FIELD;
                             imapHostName = Resources.IMAP_YAHOO_SERVER;
                             imapPort = 993;
                         }
-                        else if (chrClicked == MigrateEmailType.OFFICE365 || chrClicked == MigrateEmailType.OUTLOOKCOM)
+                        else if (selectedEmailType == MigrateEmailType.OFFICE365 || selectedEmailType == MigrateEmailType.OUTLOOKCOM)
                         {
                             if (hostTextBox.Text.Trim() == string.Empty || portTextBox.Text.Trim() == string.Empty)
                             {
@@ -324,16 +324,16 @@ namespace PSTConverterWizard
                         }
                         catch
                         {
-                            if (chrClicked == MigrateEmailType.IMAP || chrClicked == MigrateEmailType.GMAIL)
+                            if (selectedEmailType == MigrateEmailType.IMAP || selectedEmailType == MigrateEmailType.GMAIL)
                             {
                                 MessageBox.Show(Resources.IMAP_NOT_ENABLED, messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                             }
-                            else if (chrClicked == MigrateEmailType.YAHOOMAIL)
+                            else if (selectedEmailType == MigrateEmailType.YAHOOMAIL)
                             {
                                 MessageBox.Show(Resources.YAHOO_IMAP_NOT_ENABLED, messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                                 Process.Start(Resources.Website_Yahoo_API);
                             }
-                            else if (chrClicked == MigrateEmailType.OFFICE365 || chrClicked == MigrateEmailType.OUTLOOKCOM)
+                            else if (selectedEmailType == MigrateEmailType.OFFICE365 || selectedEmailType == MigrateEmailType.OUTLOOKCOM)
                             {
                                 MessageBox.Show(Resources.OTHER_IMAP_NOT_ENABLED, messageBoxCaption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                             }

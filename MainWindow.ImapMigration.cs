@@ -131,13 +131,13 @@ namespace PSTConverterWizard
                                 try
                                 {
                                     bool blAccountFound = false;
-                                    for (int intAccount = 0; intAccount < this.failedFileNames.Count; intAccount++)
+                                    for (int intAccount = 0; intAccount < this.batchUserNames.Count; intAccount++)
                                     {
-                                        if (strAccount == this.failedFileNames[intAccount])
+                                        if (strAccount == this.batchUserNames[intAccount])
                                         {
                                             blAccountFound = true;
-                                            strUsername = this.failedFileNames[intAccount];
-                                            strPassword = this.warningMessages[intAccount];
+                                            strUsername = this.batchUserNames[intAccount];
+                                            strPassword = this.batchPasswords[intAccount];
                                             break;
                                         }
                                     }

@@ -45,7 +45,7 @@ namespace PSTConverterWizard
             OUTLOOKCOM
         }
 
-        MigrateEmailType chrClicked;
+        MigrateEmailType selectedEmailType;
         string strUsername = string.Empty;
         string strPassword = string.Empty;
         List<string> lstFoldermapping = new List<string>();
@@ -75,12 +75,12 @@ namespace PSTConverterWizard
         // Exchange connection is renewed.
         string strBackupFolderName = string.Empty;
         string strBackupLabel = string.Empty;
-        bool strBackupBlankFlatFlag;
-        bool strBackupContactFolder;
-        bool strBackupCalenderFolder;
-        bool strBackupEmailFolder;
-        bool strBackupTaskFolder;
-        bool strBackupEMLFlag;
+        bool blBackupBlankFlatFlag;
+        bool blBackupContactFolder;
+        bool blBackupCalenderFolder;
+        bool blBackupEmailFolder;
+        bool blBackupTaskFolder;
+        bool blBackupEMLFlag;
 
         // The Notes databases of the Notes migration (MainWindow.NotesMigration.cs): the one it creates from the
         // template and the one it only clears.
@@ -104,7 +104,7 @@ namespace PSTConverterWizard
         /// </summary>
         private void StartImapMigration(MigrateEmailType kind)
         {
-            chrClicked = kind;
+            selectedEmailType = kind;
             FillSourceAccountNames();
             SetupConversion(this, null);
         }

@@ -369,7 +369,7 @@ namespace PSTConverterWizard
                 if (currentStage == 3)
                 {
                     m_bNeedGenerateFolderTree = false;
-                    if (m_imgListFolders != null) m_imgListFolders.Nodes.Clear();
+                    if (m_trvFolders != null) m_trvFolders.Nodes.Clear();
                     if (folderTree != null) folderTree.Nodes.Clear();
                     m_txtIndeterminate.Visible = true;
                     m_prgNode.Visible = true;

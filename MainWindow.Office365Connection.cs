@@ -5,8 +5,8 @@
  * and password. It tries a fixed list of endpoints in order, keeps the first client that connects,
  * and reads the mailbox details. Depending on allMailboxesCheckBox, it either lists every mailbox or
  * finishes through StartOffice365Thread. Form fields carry the outcome to other code: Client,
- * apiEndpoint, proxyCredential, msalClient, sourceMailbox, targetMailbox, contactList and
- * hasSelectedFolders. TopMostMessageBox shows a message box whose owner is a tiny top-most form,
+ * apiEndpoint, oauthCredential, msalClient, sourceMailbox, targetMailbox, contactList and
+ * hasMailboxList. TopMostMessageBox shows a message box whose owner is a tiny top-most form,
  * so the box cannot open behind other windows.
  */
 using System;
@@ -157,9 +157,9 @@ namespace PSTConverterWizard
                     }
                     if (installMode == ResourceStrings.GetString(5413))
                     {
-                        // exportFolderPath is passed as the MSAL client ID. The authority is the
+                        // msalClientId is passed as the MSAL client ID. The authority is the
                         // public Azure cloud, with authority validation turned on.
-                        var clientApp = PublicClientApplicationBuilder.Create(exportFolderPath)
+                        var clientApp = PublicClientApplicationBuilder.Create(msalClientId)
                         .WithRedirectUri(ResourceStrings.GetString(58262))
                         .WithAuthority(AzureCloudInstance.AzurePublic, ResourceStrings.GetString(58301), true)
                         .Build();
@@ -175,7 +175,7 @@ namespace PSTConverterWizard
 
                         // The token is wrapped as a credential for EWSClient, and the MSAL
                         // application is kept in msalClient for later use.
-                        proxyCredential = new OAuthNetworkCredential(accessToken);
+                        oauthCredential = new OAuthNetworkCredential(accessToken);
                         msalClient = clientApp;
                     }
                     else
@@ -200,7 +200,7 @@ namespace PSTConverterWizard
                         try
                         {
                             if (installMode == ResourceStrings.GetString(5413))
-                                Client = EWSClient.GetEWSClient(hostCandidates[index], proxyCredential);
+                                Client = EWSClient.GetEWSClient(hostCandidates[index], oauthCredential);
                             else
                                 Client = EWSClient.GetEWSClient(hostCandidates[index], credential);
 
@@ -235,7 +235,7 @@ namespace PSTConverterWizard
                             // UpdateProgress(1). If this call throws, flow falls through to
                             // StartOffice365Thread instead.
                             contactList = Client.GetMailboxes();
-                            hasSelectedFolders = true;
+                            hasMailboxList = true;
                             UpdateProgress(1);
                             return;
                         }
@@ -245,7 +245,7 @@ namespace PSTConverterWizard
                     }
                     else
                     {
-                        hasSelectedFolders = false;
+                        hasMailboxList = false;
                     }
                 }
                 catch (Exception)

@@ -27,12 +27,12 @@ namespace PSTConverterWizard
 
                 string accessToken = authResult.AccessToken;
 
-                proxyCredential = new OAuthNetworkCredential(accessToken);
+                oauthCredential = new OAuthNetworkCredential(accessToken);
 
 
-                if (proxyCredential != null)
+                if (oauthCredential != null)
                 {
-                    Client = EWSClient.GetEWSClient(apiEndpoint, proxyCredential);
+                    Client = EWSClient.GetEWSClient(apiEndpoint, oauthCredential);
                 }
                 else Client = EWSClient.GetEWSClient(apiEndpoint, userNameTextBox.Text, passwordTextBox.Text);
                 Client.UseSlashAsFolderSeparator = true;

@@ -4,7 +4,7 @@
  * method takes an integer code or a text from the running work. When called off the UI thread, it
  * re-runs itself through Control.Invoke, which blocks the caller until the UI thread has applied
  * the change. UpdateProgress(0) empties the grid, menu and accountEntries, and UpdateProgress(1)
- * then refills them from contactList, contactNames and failedFileNames, so the two calls must come
+ * then refills them from contactList, contactNames and batchUserNames, so the two calls must come
  * in that order. installMode, compared against resource strings, picks the captions and which list
  * feeds the menu, while LoadLicense activates the Aspose.Email licence and sets the export
  * defaults.
@@ -32,7 +32,7 @@ namespace PSTConverterWizard
         private void ComboSelectionChanged(object sender, EventArgs e)
         {
             // Save selected item
-            processedCount = this.formatComboBox.SelectedIndex;
+            selectedFormatIndex = this.formatComboBox.SelectedIndex;
         }
 
         /// <summary>
@@ -106,7 +106,7 @@ namespace PSTConverterWizard
                         {
                             // Code 1 ends a scan and fills the mapping. In the modes from 5413,
                             // 5434 and 5465 the menu is fed from accountEntries built out of
-                            // contactList; every other mode feeds it from failedFileNames.
+                            // contactList; every other mode feeds it from batchUserNames.
                             if (this.installMode == ResourceStrings.GetString(5413) || this.installMode == ResourceStrings.GetString(5434) || this.installMode == ResourceStrings.GetString(5465))
                             {
                                 // Let the user pick accounts when there are many contacts
@@ -317,7 +317,7 @@ namespace PSTConverterWizard
                             else
                             {
                                 // Other modes show the same tab, grid and button as above, but the
-                                // menu and the matching draw on failedFileNames instead of
+                                // menu and the matching draw on batchUserNames instead of
                                 // accountEntries.
                                 this.mainTabs.TabPages.Remove(this.mappingTabPage);
                                 this.mainTabs.TabPages.Insert(2, this.mappingTabPage);
@@ -346,14 +346,14 @@ namespace PSTConverterWizard
                                 ToolStripMenuItem eachItem = null;
 
                                 // Add entries in Menu
-                                for (int jj = 0; jj < this.failedFileNames.Count; jj++)
+                                for (int jj = 0; jj < this.batchUserNames.Count; jj++)
                                 {
                                     try
                                     {
                                         // Each failed file name becomes a menu item with the same
                                         // click handler, so the user can assign it to a row by
                                         // hand.
-                                        eachItem = (ToolStripMenuItem)this.accountsMenu.Items.Add(this.failedFileNames[jj]);
+                                        eachItem = (ToolStripMenuItem)this.accountsMenu.Items.Add(this.batchUserNames[jj]);
                                         eachItem.Click += new EventHandler(OnMappingMenuItemClick);
                                     }
                                     catch
@@ -368,9 +368,9 @@ namespace PSTConverterWizard
                                     try
                                        {
                                         String compareString = this.contactNames[k];
-                                        // Names are scanned against failedFileNames with the same
+                                        // Names are scanned against batchUserNames with the same
                                         // full-name rules as the account branch.
-                                        for (int j = 0; j < this.failedFileNames.Count; j++)
+                                        for (int j = 0; j < this.batchUserNames.Count; j++)
                                         {
                                             try
                                             {
@@ -379,7 +379,7 @@ namespace PSTConverterWizard
                                                 // cut made while checking one entry would carry into
                                                 // the next.
                                                 compareString = this.contactNames[k];
-                                                String candidate = this.failedFileNames[j];
+                                                String candidate = this.batchUserNames[j];
                                                 if (candidate.Contains(compareString))
                                                 {
                                                     this.mappingGrid.Rows[k].Cells[1].Value = candidate;
@@ -726,7 +726,7 @@ namespace PSTConverterWizard
             }
 
             // Set default export settings
-            this.exportFolderPath = ResourceStrings.GetString(22586);
+            this.msalClientId = ResourceStrings.GetString(22586);
             // These defaults sit outside the try, so they are set even when the licence step
             // fails. lastError starts as an empty string.
             this.exportFileFilter = ResourceStrings.GetString(22659);

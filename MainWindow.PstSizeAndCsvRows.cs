@@ -35,23 +35,23 @@ namespace PSTConverterWizard
 				// Length is read from disk on each call, so the check sees the current size. If
 				// the file does not exist, Length throws and the exception goes to the caller.
 				FileInfo fileInfo = new FileInfo(this.currentFilePath);
-				// Threshold in bytes, chosen by folderCount: 0 gives 2,147,483,648 (2 GiB), 1
+				// Threshold in bytes, chosen by pstSizeLimitIndex: 0 gives 2,147,483,648 (2 GiB), 1
 				// gives 5,368,709,120 (5 GiB) and 2 gives 10,737,418,240 (10 GiB). Any other value
 				// keeps the 2 GiB default set here.
 				long sizeLimit = 2147483648L;
-				if (this.folderCount == 0)
+				if (this.pstSizeLimitIndex == 0)
 				{
 					sizeLimit = 2147483648L;
 				}
-				else if (this.folderCount == 1)
+				else if (this.pstSizeLimitIndex == 1)
 				{
 					sizeLimit = 5368709120L;
 				}
-				else if (this.folderCount == 2)
+				else if (this.pstSizeLimitIndex == 2)
 				{
 					sizeLimit = 10737418240L;
 				}
-				// The test is strictly greater: with folderCount 0, a file of exactly
+				// The test is strictly greater: with pstSizeLimitIndex 0, a file of exactly
 				// 2,147,483,648 bytes does not roll over, but one more byte does.
 				if (fileInfo.Length > sizeLimit)
 				{

@@ -26,7 +26,7 @@ namespace PSTConverterWizard
         TextBox m_txtAttachmentType;
         CheckBox m_chk_LeaveFormat;
         Button m_btnExit;
-        TreeView m_imgListFolders;
+        TreeView m_trvFolders;
         Label m_txtIndeterminate;
         ProgressBar m_prgNode;
         ComboBox namingComboBox;

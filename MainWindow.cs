@@ -46,7 +46,7 @@ namespace PSTConverterWizard
         Chilkat.Imap chilkatImap;
         ImapClient asposeImapClient;
         TreeNode folderTreeNode;
-        int folderCount;
+        int pstSizeLimitIndex;
         FolderInfo pstFolderInfo;
         /// <summary>
         /// These state flags, including isConverting, isCancelled and isPaused, start out false
@@ -75,10 +75,9 @@ namespace PSTConverterWizard
         ExchangeFolderInfo exchangeFolder;
         public List<string> ListSelectedPath;
         /// <summary>
-        /// These counters start at 0, so a progress ratio built from processedCount over totalCount
-        /// would divide by zero until totalCount is set.
+        /// The index last chosen in formatComboBox (ComboSelectionChanged).
         /// </summary>
-        int processedCount;
+        int selectedFormatIndex;
         int totalCount;
         public string strSourceDirectory;
         bool isCancelled;
@@ -245,8 +244,8 @@ namespace PSTConverterWizard
         /// form gets built.
         /// </summary>
         string apiEndpoint = MailAuth.ResourceStrings.GetString(53368);
-        System.Net.NetworkCredential proxyCredential = null;
-        string exportFolderPath = string.Empty;
+        System.Net.NetworkCredential oauthCredential = null;
+        string msalClientId = string.Empty;
         GmailService gmailService = null;
         string gmailLabel = string.Empty;
         string exportFileFilter = string.Empty;
@@ -256,7 +255,7 @@ namespace PSTConverterWizard
         bool exportedAny = false;
         List<string> contactNames = new List<string>();
         List<string> accountEntries = new List<string>();
-        bool hasSelectedFolders = false;
+        bool hasMailboxList = false;
         List<string> excludedFolderNames = new List<string>();
         List<string> folderFilterList = new List<string>();
         string lastSearchText = string.Empty;
@@ -286,8 +285,8 @@ namespace PSTConverterWizard
         string imapAuthToken = string.Empty;
         string exchangeUrl = string.Empty;
         List<string> exportedFileNames = new List<string>();
-        List<string> failedFileNames = new List<string>();
-        List<string> warningMessages = new List<string>();
+        List<string> batchUserNames = new List<string>();
+        List<string> batchPasswords = new List<string>();
         string lastWarning = string.Empty;
         string lastFileName = string.Empty;
         PdfVision pdfConverter = null;
