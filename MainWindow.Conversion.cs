@@ -73,7 +73,7 @@ namespace PSTConverterWizard
 
 
 
-		private void DoAction(object sender, EventArgs e)
+		private void BrowseOutputButtonClick(object sender, EventArgs e)
 		{
             DateTime startTime;
             string timeStamp;

@@ -100,7 +100,7 @@ namespace PSTConverterWizard
             modeComboBox.Items.AddRange(new object[] { "IMAP", "EML_To_Live_Exchange", "EML_To_Hosted_Exchange" });
             c2e7fed9ed52f0efeedbaa372be2bff92 = new Button { Location = new Point(648, 240), Width = 100, Visible = false };
             saveBesideSourceCheckBox = new CheckBox { Location = new Point(240, 180), AutoSize = true, Text = "Save beside the source" };
-            saveBesideSourceCheckBox.CheckedChanged += remotefileURLcheckBoxCheckedChanged;
+            saveBesideSourceCheckBox.CheckedChanged += saveBesideSourceCheckBoxCheckedChanged;
             chk_Gmail = new CheckBox { Location = new Point(0, 300), AutoSize = true, Text = "Gmail API" };
             chkFlatMigration = new CheckBox { Location = new Point(160, 300), AutoSize = true, Text = "Existing folders" };
             chkboxPublicFolders = new CheckBox { Location = new Point(320, 300), AutoSize = true, Text = "Under the root folder" };
@@ -173,14 +173,14 @@ namespace PSTConverterWizard
             backButton.Click += BackClick;
             m_btnExit.Click += (sender, e) => Close();
             browseButton.Click += BrowseButtonClick;
-            filesButton.Click += btnBrowse_Click;
-            cancelScanButton.Click += btnCancel_Click;
-            mainWorker.DoWork += backgroundWorker1_DoWork;
+            filesButton.Click += filesButton_Click;
+            cancelScanButton.Click += cancelScanButton_Click;
+            mainWorker.DoWork += mainWorker_DoWork;
             folderTree.AfterCheck += TreeNodeChecked;
             // Root rows lose their checkbox only where the tree is drawn by its owner; under Mono,
             // which lacks user32, the tree keeps the normal drawing.
             folderTree.DrawNode += SourceTreeDrawNode;
-            browseOutputButton.Click += DoAction;
+            browseOutputButton.Click += BrowseOutputButtonClick;
             saveToFolderCheckBox.CheckedChanged += SetDateStampedOutputPath;
             customRulesCheckBox.CheckedChanged += ToggleAdvancedOptionsVisibility;
             folderHierarchyCheckBox.CheckedChanged += ToggleComboEnabled;

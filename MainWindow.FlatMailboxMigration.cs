@@ -799,7 +799,7 @@ namespace PSTConverterWizard {
                                                 ex.Message.IndexOf("Server cannot process the request due to timeout.", 0) != -1 && tokenSession == "Google")
                                             {
                                                 callAgain = true;
-                                                completelogic(11, strImpUserCurrent, ref targetFolder, strBackupFolderName, strBackupLabel, blBackupBlankFlatFlag, blBackupContactFolder, blBackupCalenderFolder, blBackupEmailFolder, blBackupTaskFolder, blBackupEMLFlag);
+                                                CreateFolderAfterReconnect(11, strImpUserCurrent, ref targetFolder, strBackupFolderName, strBackupLabel, blBackupBlankFlatFlag, blBackupContactFolder, blBackupCalenderFolder, blBackupEmailFolder, blBackupTaskFolder, blBackupEMLFlag);
                                             }
                                             else {
                                                 callAgain = true;
@@ -863,7 +863,7 @@ namespace PSTConverterWizard {
                                             ex.Message.IndexOf("Server cannot process the request due to timeout.", 0) != -1 && tokenSession == "Google")
                                     {
                                        callAgain = true;
-                                       completelogic(11, strImpUserCurrent, ref targetFolder, strBackupFolderName, strBackupLabel, blBackupBlankFlatFlag, blBackupContactFolder, blBackupCalenderFolder, blBackupEmailFolder, blBackupTaskFolder, blBackupEMLFlag);
+                                       CreateFolderAfterReconnect(11, strImpUserCurrent, ref targetFolder, strBackupFolderName, strBackupLabel, blBackupBlankFlatFlag, blBackupContactFolder, blBackupCalenderFolder, blBackupEmailFolder, blBackupTaskFolder, blBackupEMLFlag);
                                     }
                                     else {
                                        callAgain = true;

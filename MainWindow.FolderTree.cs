@@ -21,7 +21,7 @@ namespace PSTConverterWizard
         /// TreeNode already present in tree. Newly tree node will be added as a child node of this node.
         /// </param>
         /// <param name="strSource"> Source string to be added in the tree</param>
-        public void Add1(TreeNode parentNode, string strSource, int iImage, int iSelectedImage)
+        public void AddFolderNode(TreeNode parentNode, string strSource, int iImage, int iSelectedImage)
         {
             detailLabel.Text = strSource + " folder";
             if (folderTree.Nodes.Count == 0)
@@ -224,7 +224,7 @@ namespace PSTConverterWizard
                                         if (!parentNode.Nodes.ContainsKey("Contacts"))
                                         {
                                             iImage = 8;
-                                            folderTree.Invoke(new Add(Add1), new object[] { parentNode, "Contacts", iImage, iImage });
+                                            folderTree.Invoke(new Add(AddFolderNode), new object[] { parentNode, "Contacts", iImage, iImage });
                                         }
                                     }
                                     iImage = 17;
@@ -247,7 +247,7 @@ namespace PSTConverterWizard
                                 TreeNode childNode = null;
                                 if (!parentNode.Nodes.ContainsKey(strFolderName))
                                 {
-                                    folderTree.Invoke(new Add(Add1), new object[] { parentNode, strFolderName, iImage, iImage });
+                                    folderTree.Invoke(new Add(AddFolderNode), new object[] { parentNode, strFolderName, iImage, iImage });
                                     childNode = folderTreeNode;
                                     folderTreeNode.Tag = strChildPath;
 
@@ -260,7 +260,7 @@ namespace PSTConverterWizard
                                             if (!parentNode.Nodes.ContainsKey("Contacts"))
                                             {
                                                 iImage = 8;
-                                                folderTree.Invoke(new Add(Add1), new object[] { childNode, "Contacts", iImage, iImage });
+                                                folderTree.Invoke(new Add(AddFolderNode), new object[] { childNode, "Contacts", iImage, iImage });
                                             }
                                         }
                                         iImage = 17;
@@ -296,9 +296,9 @@ namespace PSTConverterWizard
             {
                 if (!singleFilesSelected)
                 {
-                    folderTree.Invoke(new Add(Add1), new object[] { null, Environment.MachineName, 21, 21 });
+                    folderTree.Invoke(new Add(AddFolderNode), new object[] { null, Environment.MachineName, 21, 21 });
                     TreeNode tn = folderTreeNode;
-                    folderTree.Invoke(new Add(Add1), new object[] { tn, strSourceDirectory, 0, 0 });
+                    folderTree.Invoke(new Add(AddFolderNode), new object[] { tn, strSourceDirectory, 0, 0 });
                     tn = folderTreeNode;
                     FillTreeNode(strSourceDirectory, tn);
 
@@ -314,9 +314,9 @@ namespace PSTConverterWizard
                         if (index != -1)
                         {
                             strSourceDirectory = arrFilePath[0].Substring(0, (index));
-                            folderTree.Invoke(new Add(Add1), new object[] { null, Environment.MachineName, 21, 21 });
+                            folderTree.Invoke(new Add(AddFolderNode), new object[] { null, Environment.MachineName, 21, 21 });
                             TreeNode tn = folderTreeNode;
-                            folderTree.Invoke(new Add(Add1), new object[] { tn, strSourceDirectory, 0, 0 });
+                            folderTree.Invoke(new Add(AddFolderNode), new object[] { tn, strSourceDirectory, 0, 0 });
                             tn = folderTreeNode;
                             for (int i = 0; i < arrFilePath.Length; i++)
                             {
@@ -332,7 +332,7 @@ namespace PSTConverterWizard
                                     string strLastFive = strFileName.Substring(strFileName.Length - 5, 5);
                                     if (strLastFive == "_Orig") strFileName = strFileName.Replace("_Orig", "");
                                 }
-                                folderTree.Invoke(new Add(Add1), new object[] { tn, strFileName, 19, 20 });
+                                folderTree.Invoke(new Add(AddFolderNode), new object[] { tn, strFileName, 19, 20 });
                                 folderTreeNode.Tag = strFilePath;
                             }
                         }
@@ -468,7 +468,7 @@ namespace PSTConverterWizard
             {
             }
         }
-        private void backgroundWorker1_DoWork(object sender, DoWorkEventArgs e)
+        private void mainWorker_DoWork(object sender, DoWorkEventArgs e)
         {
             try
             {
@@ -478,7 +478,7 @@ namespace PSTConverterWizard
             {
             }
         }
-        private void btnBrowse_Click(object sender, EventArgs e)
+        private void filesButton_Click(object sender, EventArgs e)
         {
             try
             {
@@ -504,7 +504,7 @@ namespace PSTConverterWizard
                 m_prgNode.Visible = false;
             }
         }
-        private void btnCancel_Click(object sender, System.EventArgs e)
+        private void cancelScanButton_Click(object sender, System.EventArgs e)
         {
             string message = "Are you sure you want to cancel this operation?";
             MessageBoxButtons buttons = MessageBoxButtons.YesNo;

@@ -336,7 +336,7 @@ namespace PSTConverterWizard
         {
         }
 
-        private void remotefileURLcheckBoxCheckedChanged(object sender, EventArgs e)
+        private void saveBesideSourceCheckBoxCheckedChanged(object sender, EventArgs e)
         {
             if (saveBesideSourceCheckBox.Visible) {
                 if (saveBesideSourceCheckBox.Checked) {

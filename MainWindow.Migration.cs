@@ -71,7 +71,7 @@ namespace PSTConverterWizard
         string strOrigFolderName = string.Empty;
         string strActualFolderName = string.Empty;
 
-        // The folder being migrated, kept so that completelogic can create it again after the
+        // The folder being migrated, kept so that CreateFolderAfterReconnect can create it again after the
         // Exchange connection is renewed.
         string strBackupFolderName = string.Empty;
         string strBackupLabel = string.Empty;

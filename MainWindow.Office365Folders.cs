@@ -10,7 +10,7 @@ namespace PSTConverterWizard
 {
     public partial class MainWindow : Form
     {
-        private void completelogic(int savetype, string sourcemailbox, ref ExchangeFolderInfo folderinfo, string sourcefolder, string displayname, bool emailreport, bool includecontacts, bool includecalendar, bool includenotes, bool includetask, bool includejournal)
+        private void CreateFolderAfterReconnect(int savetype, string sourcemailbox, ref ExchangeFolderInfo folderinfo, string sourcefolder, string label, bool blankflat, bool includecontacts, bool includecalendar, bool includeemail, bool includetask, bool emlflag)
         {
             try
             {

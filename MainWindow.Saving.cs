@@ -259,7 +259,7 @@ namespace PSTConverterWizard
             {
                 if (isCancelled) break;
                 string strFolder = srcMboxFiles[i].ToString();
-                // A picked message file (btnBrowse_Click) is converted alone, in the folder that
+                // A picked message file (filesButton_Click) is converted alone, in the folder that
                 // holds it; the picked files of one folder share its mbox file and trial limit.
                 string[] strPicked = File.Exists(strFolder) ? new[] { strFolder } : null;
                 if (strPicked != null) strFolder = Path.GetDirectoryName(strFolder);
